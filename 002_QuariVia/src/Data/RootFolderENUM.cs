@@ -1,0 +1,19 @@
+using System.ComponentModel;
+
+namespace QuariVia.Data
+{
+    /// <summary>
+    /// Values skip 2 and 3; keep the stored numbers stable.
+    /// </summary>
+    public enum RootFolderENUM
+    {
+        [Description("none")]
+        None = 0,
+
+        [Description("system")]
+        System = 1,
+
+        [Description("Contacts")]
+        Contacts = 4
+    }
+}

@@ -1,0 +1,197 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Text;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using AlriTia.Controls.Tagging;
+using AlriTia.Extra.More;
+using AlriTia.SimpleControls;
+using UIInfrastructure.Strategies;
+
+using Point = System.Drawing.Point;
+using AlriTia.Windows;
+using AlriTia.Windows.Abstracts;
+
+namespace AlriTia.Controls.Complex.FloatControls;
+
+[ToolboxItem(true)]
+public partial class ExTextBoxFloat : Control, IDialogPaneProxy
+{
+    [DllImport("user32.dll", EntryPoint = "mouse_event", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
+    public static extern void mouse_event(long dwFlags, long dx, long dy, long cButtons, long dwExtraInfo);
+
+    private const int MOUSEEVENTF_LEFTDOWN = 0x02;
+    private const int MOUSEEVENTF_LEFTUP = 0x04;
+    private const int WM_LBUTTONDOWN = 0x0201;
+
+    private readonly Brush brush;
+    private readonly Pen pen;
+    private Image Buffer = new Bitmap(1, 1);
+    private bool clicked = false;
+    private ExTextBox textBox;
+    
+    public ExTextBoxFloat()
+    {
+        InitializeComponent();
+        HoldCloseOnDeactivate = false;
+        pen = new Pen(Color.Silver);
+        brush = new SolidBrush(Color.White);
+    }
+
+
+    protected override void OnPaint(PaintEventArgs pe)
+    {
+        base.OnPaint(pe);
+        pe.Graphics.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
+        var clib = pe.ClipRectangle;
+        // A Bitmap cannot have zero width or height, so empty clips are skipped.
+        if (clib.Width < 1 || clib.Height < 1) return;
+        Buffer.Dispose();
+        Buffer = new Bitmap(clib.Width, clib.Height);
+        using (var g = Graphics.FromImage(Buffer))
+        {
+            g.FillRectangle(brush, clib);
+            // One pixel smaller so the right and bottom border lines fall inside the bitmap.
+            g.DrawRectangle(pen, new Rectangle(clib.X, clib.Y, clib.Width - 1, clib.Height - 1));
+            g.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
+            if (!string.IsNullOrEmpty(Text))
+                g.DrawString(Text, Font, Brushes.Black, new Rectangle(3, 3, clib.Width - 6, clib.Height - 6));
+            else
+            if (!string.IsNullOrEmpty(StandByText))
+                g.DrawString(StandByText, Font, Brushes.Gray, new Rectangle(3, 3, clib.Width - 6, clib.Height - 6));
+        }
+
+        pe.Graphics.DrawImage(Buffer, 0, 0);
+    }
+
+    protected override void OnMouseClick(MouseEventArgs e)
+    {
+        base.OnMouseClick(e);
+        OpenFloat();
+    }
+
+    private void OpenFloat()
+    {
+        textBox = new ExTextBox { Multiline = true, Location = new Point(0, 0), Size = Size };
+        textBox.SetBackground(FactoryBackgrounds.BoundedBox(Color.Silver, Color.White), Color.White);
+        textBox.Text = Text;
+        textBox.SelectionStart = TextLength;
+        textBox.SelectionLength = 0;
+        textBox.TextChangedEvent += textBox_TextChangedEvent;
+        textBox.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+        // The window opens at this control's screen position and size, so the editor covers the
+        // control.
+        var pt = PointToScreen(Point.Empty);
+        var d = DialogsAssistant.GetWindow<FlatWindow>(textBox, pt, Size);
+        d.AutoSize = false;
+        d.Size = Size;
+        d.Proxy = this;
+        d.ShadowVisible = false;
+        d.Closing += d_Closing;
+        d.Show();
+        Reg();
+    }
+
+    public event EventHandler? TextChangedEvent;
+
+    private void textBox_TextChangedEvent(object? sender, EventArgs e)
+    {
+        Text = textBox.Text;
+        InvokeTextChangedEvent(e);
+    }
+
+    private void InvokeTextChangedEvent(EventArgs e)
+    {
+        if (TextChangedEvent != null) TextChangedEvent(this, e);
+    }
+
+    private void d_Closing(object? sender, CancelEventArgs e)
+    {
+        // Remove the hook first, then copy the final text back and repaint.
+        UnReg();
+        Text = textBox.Text;
+        Invalidate();
+    }
+
+    public bool CanParentCloseOnDeactivate => true;
+    public bool HoldCloseOnDeactivate { get; set; }
+    public string? StandByText { get; set; }
+
+    public int TextLength => string.IsNullOrEmpty(Text) ? 0 : Text.Length;
+
+
+    public void Clear()
+    {
+        Text = null;
+        Invalidate();
+    }
+
+    public void Activate()
+    {
+        OpenFloat();
+    }
+
+    private void Reg()
+    {
+        clicked = false;
+        // Keep the delegate in a field, because the native hook calls it after this method returns
+        // and an unreferenced delegate could be collected.
+        HookDelegate = Listen;
+        _hookID = Win32API.SetHook(HookDelegate);
+    }
+
+    private Win32API.LowLevelMouseProc? HookDelegate;
+
+    private static nint _hookID = IntPtr.Zero;
+
+
+    /// <summary>
+    /// Only the first left-button press outside this control's rectangle is acted on. The window
+    /// under the cursor is brought forward, the press is replayed there, and the hook is removed.
+    /// Presses inside leave the editor open.
+    /// </summary>
+    private nint Listen(int nCode, nint wParam, IntPtr lParam)
+    {
+        if (!clicked)
+            if ((nCode >= 0) && (WM_LBUTTONDOWN == (int)wParam))
+                try
+                {
+                    var p = Cursor.Position;
+                    var pc = PointToClient(p);
+                    var rec = ClientRectangle.Contains(pc);
+                    if (!rec)
+                    {
+                        clicked = true;
+                        var s = Win32API.WindowFromPoint(p.X, p.Y);
+                        var pl = Win32API.SetForegroundWindow(s);
+                        Debug.WriteLine($"outside. Inside: {(pl ? s.ToString() : "unknown")}");
+                        // With no move flag and zero offsets, the press lands at the current
+                        // cursor position.
+                        mouse_event(MOUSEEVENTF_LEFTDOWN, 0, 0, 0, 0);
+                        UnReg();
+                    }
+                    else
+                        Debug.WriteLine("inside");
+                }
+                catch (Exception e)
+                {
+                    Debug.WriteLine(e.Message);
+                }
+
+        // Runs even after an exception or a handled press, so the press still reaches other hooks
+        // and its target.
+        return Win32API.CallNextHookEx(_hookID, nCode, wParam, lParam);
+    }
+
+
+    private void UnReg()
+    {
+        // Clearing HookDelegate makes a second call do nothing, such as the one from Closing after
+        // an outside press.
+        if (HookDelegate != null) Win32API.UnhookWindowsHookEx(_hookID);
+        HookDelegate = null;
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Drawing;
+using QuariVia.Data;
+using AlriTia.Config;
+using AlriTia.Controls.Indi.Extra;
+using AlriTia.SideBar;
+using AlriTia.Controls.Indi.Extra.ToolstripRenderers;
+
+namespace AlriTia.Controls.General
+{
+    /// <summary>
+    /// Contact item director for tool strips
+    /// </summary>
+    public class ToolStripSBContactDirector : ToolStripItemDirector<ContactClass>
+    {
+        readonly ISideBarControl Sidebar;
+
+        Image image;
+        public override Image Image
+        {
+            get
+            {
+                return image;
+            }
+            protected set
+            {
+                base.Image = value;
+            }
+        }
+
+        public override string Text
+        {
+            get
+            {
+                // Text follows the wrapped contact's Caption. It is an empty string, never null,
+                // when no contact is wrapped.
+                if (ObjectWrapped != null)
+                {
+                    return ObjectWrapped.Caption;
+                }
+                else
+                    return String.Empty;
+            }
+            protected set
+            {
+                // Text is derived from the contact, so a set is reported as not implemented rather
+                // than stored.
+                Extra.MoreQuameLia.NotImplemented(this, System.Reflection.MethodBase.GetCurrentMethod().ToString());                
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.ComponentModel;
+using AlriTia.Presentation;
+using AlriTia.SimpleControls.Buttons.Abstracts;
+
+namespace AlriTia.Controls.Simple.Buttons
+{
+    [ToolboxItem(false)]
+    public class ExAddWorkspaceButton : ExButton
+    {
+        /// <summary>
+        /// Default text; assigning Caption replaces it for this instance only.
+        /// </summary>
+        private string caption = "Add Workspace";
+        
+        public ExAddWorkspaceButton() {
+            ShowFocus = true;
+        }
+
+        public override string Caption
+        {
+            get { return caption; }
+            set { caption = value; }
+        }
+    }
+}

@@ -1,0 +1,147 @@
+using System;
+using System.Drawing;
+using AlriTia.Extra.More.Generics;
+
+namespace AlriTia.Data.Menus.Abstracts
+{
+    public class MenuAction : IDisposable
+    {
+        #region Delegates
+
+        public delegate void Action();
+
+        public delegate bool ConditionD(params string[] strings);
+
+        public delegate bool ConditionDD();
+
+        #endregion
+
+        public ConditionD Condition;
+        public ConditionD ConditionTarget;
+
+        private Action _handler;
+        private MenuActions _sub;
+
+        private string _lbl;
+        private string _name;
+
+        private Image _icon;
+
+        private bool _enabled;
+
+        private bool _multi;
+
+        private bool _jit;
+
+        private AlriTia.Extra.More.Generics.Func<MenuAction> _jitGen;
+
+        private bool _separator;
+
+        private bool _checked;
+
+        private string _description;
+
+        public MenuActions SubMenu { get { return _sub; } set { _sub = value; } }
+
+        public string Label { get { return _lbl; } set { _lbl = value; } }
+
+        public string Name { get { return _name; } set { _name = value; } }
+
+        public Image Icon { get { return _icon; } set { _icon = value; } }
+
+        public bool Enabled { get { return _enabled; } set { _enabled = value; } }
+
+        public bool CanBeMulti { get { return _multi; } set { _multi = value; } }
+
+        public bool IsJIT { get { return _jit; } set { _jit = value; } }
+
+        public AlriTia.Extra.More.Generics.Func<MenuAction> JITGenMethod { get { return _jitGen; } set { _jitGen = value; } }
+
+        /// <summary>
+        /// Each read builds a new entry through the private constructor, so its handler, Condition
+        /// and ConditionTarget stay null.
+        /// </summary>
+        public static MenuAction Separator { get { return new MenuAction {IsSeparator = true}; } }
+
+        public bool IsSeparator { get { return _separator; } private set { _separator = value; } }
+
+        public bool Checked { get { return _checked; } set { _checked = value; } }
+
+        public string Description { get { return _description; } set { _description = value; } }
+
+        public event Action handler
+        {
+            add { _handler += value; }
+            remove { _handler -= value; }
+        }
+
+        private static Action _handl = () => { };
+        private static ConditionD _condition = strings => true;
+
+        private MenuAction()
+        {
+            Enabled = true;
+        }
+
+        public MenuAction(string name, Image icon, Action handler) : this(name, icon, handler, null, null)
+        {
+        }
+
+        public MenuAction(string name, Image icon, Action handler, ConditionD condition) : this(name, icon, handler, condition, null)
+        {
+        }
+
+        public MenuAction(string name, Image icon, Action handler, MenuActions subMenu) : this(name, icon, handler, null, subMenu)
+        {
+        }
+
+        public MenuAction(string name, Image icon, Action handler, ConditionD condition, MenuActions subMenu)
+        {
+            Enabled = true;
+            IsSeparator = false;
+
+            SubMenu = subMenu;
+
+            Label = name;
+            Name = name;
+
+            Icon = icon;
+
+            // Falls back to a shared no-op so DropDownHandler can always invoke without a null
+            // check.
+            _handler = handler ?? _handl;
+            Condition = condition ?? _condition;
+
+            // ConditionTarget starts as the same delegate as Condition; reassigning one leaves the
+            // other unchanged.
+            ConditionTarget = condition ?? _condition;
+        }
+
+        public void DropDownHandler(object sender, EventArgs e)
+        {
+            // Must not run after Dispose, which nulls the delegate.
+            _handler();
+        }
+
+
+        public void Dispose()
+        {
+            Label = string.Empty;
+
+            // The entry owns its icon, so one Image shared by several entries is disposed for all
+            // of them.
+            if (Icon != null) Icon.Dispose();
+
+            if (SubMenu != null) SubMenu.Dispose();
+
+            _handler = null;
+        }
+
+        public void CopyHandlerFromItem(MenuAction action)
+        {
+            // Appends the other entry's handler after this one's; both run on click. A null source
+            // handler leaves this chain unchanged.
+            handler += action._handler;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Microsoft.Win32;
+
+namespace AlriTia.Extra
+{
+    internal class DebugT
+    {
+        /// <summary>
+        /// Read once, when the type is first used. Later configuration changes do not apply.
+        /// </summary>
+        public static bool ShowUIDebugOutput = TalnenorCore.Assistants.Configuration.Instance.UI_ShowUIDebugOutput;
+        public static void WriteLine(string message)
+        {
+            System.Diagnostics.Debug.WriteLineIf(ShowUIDebugOutput, message);
+        }
+    }
+}

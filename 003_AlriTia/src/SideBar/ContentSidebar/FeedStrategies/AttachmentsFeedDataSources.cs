@@ -1,0 +1,69 @@
+using System;
+using System.Data;
+using AlriTia.Controls.Complex.ActionsItems;
+using QuariVia.Assistants;
+using QuariVia.Data;
+using QuariVia.Data.Enums;
+
+namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
+{
+    public class AttachmentsFeedDataSources : CustomDataSources<AttachmentConversationItem>
+    {
+        public AttachmentsFeedDataSources()
+        {
+            items = new AttachmentsFeedItemsCollection();
+        }
+
+        public override void LoadData(IData element)
+        {
+            // This overload never forces a reload, so passing the same element again keeps the
+            // table already loaded.
+            LoadData(element, false);
+        }
+
+        private class AttachmentsFeedItemsCollection : DataContentItemsCollection<AttachmentConversationItem>
+        {
+            protected override DataContentItem<AttachmentConversationItem> GenerateItem(long ID, DataRow row)
+            {
+                var att = new AttachmentConversationItem(row);
+                return new DataContentItem<AttachmentConversationItem>(att);
+            }
+        }
+
+        private bool _allThread;
+        public bool AllThread
+        {
+            get => _allThread;
+            set => _allThread = value;
+        }
+
+        public override void LoadData(IData element, bool reload)
+        {
+            if (element == null) throw new ArgumentNullException("element");
+            // Object identity decides the skip, not the ID: a different object for the same item
+            // still reloads.
+            if (!reload && items.Table != null && ReferenceEquals(CurrentElement, element)) return;
+
+            CurrentElement = element;
+            DataTable dat;
+            if (DataProvider != null)
+            {
+                if (AllThread)
+                    dat = DataProvider.GetOutlookItemAttachements(element.ID);
+                else
+                {
+                    dat = DataProvider.GetOutlookItemAttachementsNoThread(element.ID);
+                }
+            }
+            else
+            {
+                // Without a DataProvider the thread-less query is always used, whatever AllThread
+                // says.
+                dat = Explore.Instance.GetOutlookItemAttachementsNoThread(element.ID);
+            }
+            items.Table = dat;
+            // The filter is rebuilt on every load that reaches this point.
+            items.Filter = BuildFilter();
+        }
+    }
+}

@@ -1,0 +1,292 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.ComponentModel;
+using System.Drawing.Drawing2D;
+using UIInfrastructure.Strategies;
+using AlriTia.Extra;
+using UIInfrastructure.Extra;
+
+namespace AlriTia.SimpleControls.Buttons.Abstracts
+{
+    /// <summary>
+    /// Rebuilds its four state images whenever size, caption, font or icon changes, except inside a
+    /// BeginInit/EndInit batch.
+    /// </summary>
+    [ToolboxItem(true)]
+    public class ExTextButton : ExBase, IButtonControl, ISupportInitialize
+    {
+
+        private const int HEIGHT = 24;
+
+        private string text = "button";
+        private Image icon;
+        private Font font = new Font("Tahoma", 8);
+        private Color textColorNormal = Color.FromArgb(21, 66, 139);
+        private Color textColorOver = Color.FromArgb(56, 56, 56);
+        private Color textColorDown = Color.FromArgb(56, 56, 56);
+
+
+
+        private DialogResult dialogResult;
+        private bool suspandLayout = false;
+
+        /// <summary>
+        /// Text and Caption share one field. Setting either raises TextChanged, which rebuilds the
+        /// images.
+        /// </summary>
+        public override string Text
+        {
+            get
+            {
+                return Caption;
+            }
+            set
+            {
+                Caption = value;
+            }
+        }
+
+        [Category("Appearance")]
+        [Browsable(true)]
+        public string Caption
+        {
+            get
+            {
+                return text;
+            }
+            set
+            {
+                text = value;
+                base.Text = value;
+                OnTextChanged(EventArgs.Empty);
+            }
+        }
+
+        [Browsable(true)]
+        [Category("Appearance")]
+        public Image Icon
+        {
+            get
+            {
+                return icon;
+
+            }
+            set
+            {
+                icon = value;
+                ReInit();
+            }
+        }
+
+        /// <summary>
+        /// The font is also kept in a field so Init measures and draws with it.
+        /// </summary>
+        public override Font Font
+        {
+            get
+            {
+                return font;
+            }
+            set
+            {
+                font = value;
+                base.Font = value;
+                ReInit();
+            }
+        }
+
+        /// <summary>
+        /// The text colours are read only by Init, so a new colour shows after the next rebuild.
+        /// </summary>
+        public Color TextColorNormal
+        {
+            get
+            {
+                return textColorNormal;
+            }
+
+            set
+            {
+                textColorNormal = value;
+            }
+        }
+
+        public Color TextColorOver
+        {
+            get
+            {
+                return textColorOver;
+            }
+
+            set
+            {
+                textColorOver = value;
+            }
+        }
+
+        public Color TextColorDown
+        {
+            get
+            {
+                return textColorDown;
+            }
+
+            set
+            {
+                textColorDown = value;
+            }
+        }
+        public ExTextButton() : base()
+        {
+            InitializeComponent();
+        }
+
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            ReInit();
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            ReInit();
+        }
+
+        /// <summary>
+        /// Does nothing while a BeginInit batch is open; EndInit rebuilds once at the end.
+        /// </summary>
+        private void ReInit()
+        {
+            if (suspandLayout) return;
+            Init();
+            Invalidate();
+        }
+
+
+        protected void Init()
+        {
+            // A disposed or zero-sized control keeps its previous state images.
+            if (suspandLayout || IsDisposed || Size.IsEmpty) return;
+            var f = font;
+            var ts = TextRenderer.MeasureText(text, f);
+            // The caption width is capped at Width - 10, and the icon width is added after the
+            // cap. For example, Width 80 and a caption measuring 95 give 70, and a 16px icon makes
+            // it 88.
+            var wt = Math.Min(Width - 10, ts.Width);
+            if (icon != null)
+            {
+                wt += icon.Width+2;
+            }
+
+            var w0 = Size.Width;
+            // Centres the caption box. For example, Width 80, wt 50, Height 24 and a text height
+            // of 13 give l = 15 and t = 5, because the int cast truncates 5.5.
+            var l = (int)(Width / 2f - wt / 2f);
+            var t = (int)(Height / 2f - ts.Height / 2f);
+            Rectangle r;
+            r = new Rectangle(l, t, wt, ts.Height);
+            Font fnClone;
+            // One clone is shared by all four images and disposed afterwards, so the font field
+            // itself is never disposed here.
+            fnClone = (Font)f.Clone();
+            try
+            {
+                // Each state stretches its left, fill and right resources to the full control
+                // size, then draws the caption and icon inside r.
+                Normal = new ExVisualState(FactoryBackgrounds.SimpleImage(
+                GraphicAssistant.WeldTextAndIconLayerToImage(text, icon, r, fnClone,
+                TextColorNormal, 2, GraphicAssistant.AssembleImage(
+                    Properties.Resources.button_left_regular, Properties.Resources.button_fill_regular,
+                    Properties.Resources.button_right_regular, w0, Height))));
+
+                Down = new ExVisualState(FactoryBackgrounds.SimpleImage(
+                GraphicAssistant.WeldTextAndIconLayerToImage(text, icon, r, fnClone,
+                TextColorDown, 2, GraphicAssistant.AssembleImage(
+                    Properties.Resources.button_left_pushed, Properties.Resources.button_fill_pushed,
+                    Properties.Resources.button_right_pushed, w0, Height))));
+
+                Over = new ExVisualState(FactoryBackgrounds.SimpleImage(
+                GraphicAssistant.WeldTextAndIconLayerToImage(text, icon, r, fnClone,
+                TextColorOver, 2, GraphicAssistant.AssembleImage(
+                    Properties.Resources.button_left_over, Properties.Resources.button_fill_over,
+                    Properties.Resources.button_right_over, w0, Height))));
+                // Disabled text is always Silver, whatever the colour properties hold.
+                Disabled = new ExVisualState(FactoryBackgrounds.SimpleImage(
+                GraphicAssistant.WeldTextAndIconLayerToImage(text, icon, r, fnClone,
+                Color.Silver, 2, GraphicAssistant.AssembleImage(
+                    Properties.Resources.button_left_disable, Properties.Resources.button_fill_disable,
+                    Properties.Resources.button_right_disable, w0, Height))));
+            }
+            finally
+            {
+                if (fnClone != null) fnClone.Dispose();
+
+            }
+            // A rebuild always leaves the button showing Normal or Disabled, even if it was
+            // hovered or pressed.
+            if (Enabled)
+                Current = Normal;
+            else
+            {
+                Current = Disabled;
+            }
+        }
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            font = new System.Drawing.Font("Tahoma", 8F);
+            this.Size = new System.Drawing.Size(80, HEIGHT);
+            this.Name = "ExButton";
+            this.ResumeLayout(false);
+        }
+
+        #region IButtonControl Members
+
+        /// <summary>
+        /// Only true has an effect: an enabled button takes the hover look and focus. False changes
+        /// nothing.
+        /// </summary>
+        public void NotifyDefault(bool value)
+        {
+            if (value)
+            {
+                if (!Enabled) return;
+                Current = Over;
+                Invalidate();
+                Focus();
+            }
+        }
+
+        /// <summary>
+        /// This class only stores the value.
+        /// </summary>
+        public DialogResult DialogResult
+        {
+            get => dialogResult;
+            set => dialogResult = value;
+        }
+
+        #endregion
+
+        #region ISupportInitialize Members
+
+        public void BeginInit()
+        {
+            suspandLayout = true;
+        }
+
+        public void EndInit()
+        {
+            suspandLayout = false;
+            Init();
+            Invalidate();
+        }
+
+        #endregion
+    }
+}

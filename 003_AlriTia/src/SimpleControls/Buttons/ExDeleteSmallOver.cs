@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+using AlriTia.SimpleControls.Buttons.Abstracts;
+using System.Drawing;
+using AlriTia.Controls.Wall.Tech;
+using System.Security;
+
+namespace AlriTia.SimpleControls.Buttons
+{
+    [ToolboxItem(false)]
+    class ExDeleteSmallOver : ExDeleteSmall, IButton, IComeToLife
+    {
+        #region IButton        
+        #region private members
+        /// <summary>
+        /// ResetEvents raises the handlers held here. Changes to this field go through the
+        /// lock-free accessors below.
+        /// </summary>
+        EventHandler onResetEvent;
+        EventHandler ClickProxy = null;
+        MouseEventHandler MouseClickProxy = null;
+        EventHandler LostFocusEventProxy = null;
+        EventHandler MouseLeaveEventProxy = null;
+        MouseEventHandler MouseWheelEventProxy = null;
+        #endregion
+        #region IButton members
+        public HotSpot2 CurrentOwner { get; set; }
+        public bool IsTemp { get; set; }
+        #endregion
+        #region members
+        public Control control
+        {
+            get
+            {
+                return this;
+            }
+        }        
+        /// <summary>
+        /// The Click remove accessor ignores its argument, so removing null still drops the one
+        /// held click handler. Reset listeners are told afterwards.
+        /// </summary>
+        public void ResetEvents()
+        {
+            this.Click -= null;
+            this.InvokeOnResetEvent();
+        }
+        public event EventHandler OnResetEvent
+        {
+            add
+            {
+                EventHandler temp;
+                EventHandler t;
+                // This loops until the field is unchanged between the read and the swap, so two
+                // threads subscribing at once both keep their handlers.
+                do
+                {
+                    temp = this.onResetEvent;
+                    t = (EventHandler)Delegate.Combine(temp, value);
+                }
+                while (temp != System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.onResetEvent, t, temp));
+            }
+            remove
+            {
+                EventHandler temp;
+                EventHandler t;
+                do
+                {
+                    temp = this.onResetEvent;
+                    t = (EventHandler)Delegate.Remove(temp, value);
+                }
+                while (temp != System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.onResetEvent, t, temp));
+            }
+        }
+        void InvokeOnResetEvent()
+        {
+            // A local copy keeps a removal on another thread from nulling the delegate between the
+            // check and the call.
+            EventHandler handle = this.onResetEvent;
+            if (handle == null)
+                return;
+            handle(this, EventArgs.Empty);
+        }
+        #endregion
+        #region events
+        // adding again the base overloaded events
+        public new event EventHandler Click
+        {
+            // The old proxy is detached before the new one is stored, so only one handler is ever
+            // attached and a new one replaces it. Detaching a null proxy does nothing.
+            add
+            {
+                base.Click -= ClickProxy;
+                this.ClickProxy = value;
+                base.Click += ClickProxy;
+            }
+            // This drops whatever handler is held, whichever one is passed in.
+            remove
+            {
+                base.Click -= ClickProxy;
+                this.ClickProxy = null;
+            }
+        }
+        /// <summary>
+        /// The same replace-on-add, one-handler rule as Click applies here and to the events below.
+        /// </summary>
+        public new event MouseEventHandler MouseClick
+        {
+            add
+            {
+                base.MouseClick -= MouseClickProxy;
+                this.MouseClickProxy = value;
+                base.MouseClick += MouseClickProxy;
+            }
+            remove
+            {
+                base.MouseClick -= MouseClickProxy;
+                this.MouseClickProxy = null;
+            }
+        }
+        public new event EventHandler LostFocus
+        {
+            add
+            {
+                base.LostFocus -= LostFocusEventProxy;
+                this.LostFocusEventProxy = value;
+                base.LostFocus += LostFocusEventProxy;
+            }
+            remove
+            {
+                base.LostFocus -= LostFocusEventProxy;
+                this.LostFocusEventProxy = null;
+            }
+        }
+        public new event EventHandler MouseLeave
+        {
+            add
+            {
+                base.MouseLeave -= MouseLeaveEventProxy;
+                this.MouseLeaveEventProxy = value;
+                base.MouseLeave += MouseLeaveEventProxy;
+            }
+            remove
+            {
+                base.MouseLeave -= MouseLeaveEventProxy;
+                this.MouseLeaveEventProxy = null;
+            }
+        }
+        public new event MouseEventHandler MouseWheel
+        {
+            add
+            {
+                base.MouseWheel -= MouseWheelEventProxy;
+                this.MouseWheelEventProxy = value;
+                base.MouseWheel += MouseWheelEventProxy;
+            }
+            remove
+            {
+                base.MouseWheel -= MouseWheelEventProxy;
+                this.MouseWheelEventProxy = null;
+            }
+        }
+        #endregion  
+        #region IComeToLife Members
+        /// <summary>
+        /// These explicit members forward to the control itself, so callers holding only the
+        /// interface can position, size, show and draw the button.
+        /// </summary>
+        Point AlriTia.Controls.Wall.Tech.IComeToLife.Location
+        {
+            get { return this.Location; }
+            set { this.Location = value; }
+        }
+        /// <summary>
+        /// Bounds can only be set through the interface, not read.
+        /// </summary>
+        Rectangle AlriTia.Controls.Wall.Tech.IComeToLife.Bounds
+        {
+            set { this.Bounds = value; }
+        }
+        Size AlriTia.Controls.Wall.Tech.IComeToLife.Size
+        {
+            get { return (Size)this.Size; }
+            set { this.Size = value; }
+        }
+
+        bool AlriTia.Controls.Wall.Tech.IComeToLife.Visible
+        {
+            get { return this.Visible; }
+            set { this.Visible = value; }
+        }
+        void AlriTia.Controls.Wall.Tech.IComeToLife.DrawToBitmap(Bitmap bmp, Rectangle bounds)
+        {
+            this.DrawToBitmap(bmp, bounds);
+        }
+        #endregion
+        #endregion
+    }
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using AlriTia.Auxilliary;
+using AlriTia.Controls.Complex.NiceTree4;
+using AlriTia.Proxies;
+using QuariVia.Data;
+
+namespace AlriTia.Windows
+{
+    /// <summary>
+    /// Строитель конкретного класса контакта.
+    /// </summary>
+    [NoNeedForUIFacade]
+    class ContactBuilder : NiceItemWithPreCheckExternalBuilder<ContactClass, Controls.Complex.NiceItem>
+    {
+        /// <summary>
+        /// Создание для построения и предварительной проверки (метод
+        /// PreCheckItem).
+        /// </summary>
+        /// <param name="format"></param>
+        /// <param name="itemsToCheck"></param>
+        public ContactBuilder(INiceTreeItemFormat<ContactClass> format, List<ContactClass> itemsToCheck):
+            base(format,itemsToCheck)
+        {
+        }
+        /// <summary>
+        /// Создание для построения и предварительной проверки (метод
+        /// PreCheckItem) единичного элемента.
+        /// </summary>
+        /// <param name="format"></param>
+        /// <param name="item"></param>
+        public ContactBuilder(INiceTreeItemFormat<ContactClass> format, ContactClass item):
+            base(format,item)
+        {          
+        } 
+        /// <summary>
+        /// Вносит основные данные контакта внутрь обобщенного типа.
+        /// </summary>
+        /// <param name="item">элемент из которого будут браться данные.</param>
+        /// <param name="toBuild">обобщенный тип для внесения данных.</param>
+        public override void BuildItem(ContactClass item, Controls.Complex.NiceItem toBuild)
+        {
+            //Тип данных контакт!
+
+            base.BuildItem(item, toBuild);
+
+            // Runs after base.BuildItem, so the icon set here wins over any icon the base set. The
+            // icon comes from the shared icon library by the contact's IconID.
+            toBuild.Icon = UIProxyIconsLibrary.Instance.GetIcon(item.IconID);
+
+            // Contact items always show the selection frame.
+            toBuild.ShowSelectionRect = true;
+
+            // The item's search string is the contact's SearchText.
+            toBuild.SearchString = item.SearchText;
+        }
+    }
+}

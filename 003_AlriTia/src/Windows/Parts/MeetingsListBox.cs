@@ -1,0 +1,31 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+using QuariVia.Data;
+using AlriTia.Extra;
+using AlriTia.Extra.FunctionalMethodsLocale;
+using AlriTia.Windows.Dialogs;
+
+namespace AlriTia.Windows.Parts
+{
+    /// <summary>
+    /// List box of MeetingClass entries, kept out of the designer toolbox.
+    /// </summary>
+    [ToolboxItem(false)]
+    public class MeetingsListBox : ExListBox<MeetingClass>
+    {
+
+        #region Constructor
+
+
+
+
+        public MeetingsListBox()
+        {
+
+        }
+
+
+
+        #endregion
+    }
+}

@@ -1,0 +1,11 @@
+namespace UIInfrastructure.Abstracts.Controls
+{
+    /// <summary>
+    /// Contract for elements exposing a read-only text description.
+    /// </summary>
+    public interface IHaveDescription
+    {
+        string Description { get; }
+
+    }
+}

@@ -1,0 +1,13 @@
+using System.Drawing;
+
+namespace UIInfrastructure.Abstracts.View
+{
+    /// <summary>
+    /// Contract for elements whose position can be read and set.
+    /// </summary>
+    public interface IHaveLocation
+    {
+        Point Location { get; set; }
+
+    }
+}

@@ -1,0 +1,18 @@
+using System.Drawing;
+using UIInfrastructure.Controls;
+using UIInfrastructure.Tools;
+
+namespace UIInfrastructure.Abstracts.View
+{
+    /// <summary>
+    /// Contract for tabs that supply four mask images, read-only.
+    /// </summary>
+    internal interface ITabWithMasks
+    {
+        Image MaskImage1 { get; }
+        Image MaskImage2 { get; }
+        Image MaskImage3 { get; }
+        Image MaskImage4 { get; }
+
+    }
+}

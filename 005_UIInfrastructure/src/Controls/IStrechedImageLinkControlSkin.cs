@@ -1,0 +1,20 @@
+using System;
+using System.Drawing;
+using UIInfrastructure.Abstracts.Skin;
+using UIInfrastructure.Skins;
+
+namespace UIInfrastructure.Controls
+{
+    /// <summary>
+    /// Skin supplying one image per link state; being IDisposable, its owner must dispose it.
+    /// </summary>
+    public interface IStrechedImageLinkControlSkin : ISkin, IDisposable
+    {
+        Image Normal { get; }
+        Image Hover { get; }
+        Image Down { get; }
+        Image Disabled { get; }
+
+
+    }
+}

@@ -1,0 +1,54 @@
+using System.Runtime.InteropServices;
+
+namespace veltatra.Office.Outlook
+{
+    [ComVisible(false)]
+    public class OLExplorers
+    {
+        private ExplorersEvents_SinkHelper events;
+        private OLExplorersSinkHelper sinkHelper;
+        private OLApplication application;
+
+        public ExplorersEvents_SinkHelper Events { get { return events; } }
+        private void SetEvents(ExplorersEvents_SinkHelper s) { events = s; }
+        public OLExplorersSinkHelper SinkHelper { get { return sinkHelper; } }
+        private void SetSinkHelper(OLExplorersSinkHelper s) { sinkHelper = s; }
+        public OLApplication Application { get { return application; } }
+        private void SetApplication(OLApplication s) { application = s; }
+
+        /// <summary>
+        /// Binds to the application's explorers collection and subscribes to its events; the
+        /// application is kept only when binding succeeds.
+        /// </summary>
+        public bool BindToObject(OLApplication appObj)
+        {
+            bool flag = false;
+            if (appObj != null)
+            {
+                flag = SinkHelper.BindToPtr(appObj.SinkHelper.LPExplorers);
+                if (flag)
+                {
+                    SetApplication(appObj);
+                    Advise();
+                }
+            }
+            return flag;
+        }
+
+        public void Release()
+        {
+            SinkHelper.Release();
+        }
+
+        /// <summary>
+        /// Parent is set on the event sink even when Advise fails, so handlers can reach this
+        /// wrapper either way.
+        /// </summary>
+        public bool Advise()
+        {
+            bool num = SinkHelper.m_COMSINK.Advise(Events, ref IIDLIB.IID_IExplorersEvents);
+            Events.Parent = this;
+            return num;
+        }
+    }
+}
