@@ -25,7 +25,7 @@ namespace Talnenor.Server.API
         /// A null Size leaves the parameter length to the provider, which suits fixed-width types
         /// such as integers and dates.
         /// </summary>
-        public abstract DbParameter AddParameter(DbCommand Command, string Name, DbType Type, int? Size);
+        public abstract DbParameter AddParameter(DbCommand Command, string Name, DbType Type, int? Size = null);
         
         /// <summary>
         /// Appone l'insieme dei valori ai parametri specificati

@@ -96,7 +96,7 @@ namespace Talnenor.Server.API
         /// </summary>
         public abstract DbCommand CreateCommand(DbConnection Connection, string CommandText);
 
-        public abstract DbParameter AddParameter(DbCommand Command, string Name, DbType Type, int? Size);
+        public abstract DbParameter AddParameter(DbCommand Command, string Name, DbType Type, int? Size = null);
 
         /// <summary>
         /// Inputs map parameter names to values. The overloads below pass null, so implementations

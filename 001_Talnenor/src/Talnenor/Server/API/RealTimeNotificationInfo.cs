@@ -184,9 +184,9 @@ namespace Talnenor.Server.API {
         /// Возвращает действие которое необходимо выполнить над содержимым
         /// </summary>
         public RealTimeNotificationActionType ActionType {
-            get { return actionType == null ? RealTimeNotificationActionType.None : actionType.Value; }
+            get { return actionType == null ? RealTimeNotificationActionType.Nothing : actionType.Value; }
             // None is stored as null, and the getter maps null back to None.
-            set { actionType = value == RealTimeNotificationActionType.None ? (RealTimeNotificationActionType?)null : value; }
+            set { actionType = value == RealTimeNotificationActionType.Nothing ? (RealTimeNotificationActionType?)null : value; }
         }
         /// <summary>
         /// Возвращает информационную запись рабочей области

@@ -1,0 +1,93 @@
+using System;
+using Talnenor.Server.API;
+using Xunit;
+
+namespace Talnenor.Tests
+{
+  public class ContractTests
+  {
+    // 011 TalnenorService Select/Execute: rows travel as DataValueCollection text; long rows are
+    // GZip+Base64 compressed ('#' prefix) and must read back the same.
+    [Fact]
+    public void RowTextRoundTripsAndCompressesLongRows()
+    {
+      var row = new DataValueCollection(42);
+      row["Name"] = "Weekly report, v1.2\nsecond line";
+      row["Count"] = 7L;
+      row["Done"] = true;
+      row["Details"] = new string('x', 20000);
+
+      string text = row.ToString();
+      Assert.StartsWith("#", text);
+      Assert.True(text.Length < 20000);
+
+      var back = DataValueCollection.FromString(text);
+      Assert.Equal(42, back.ID);
+      Assert.Equal("Weekly report, v1.2\nsecond line", back["name"].ToString());
+      Assert.Equal(7L, back["Count"].ToInt64(null));
+      Assert.True(back["Done"].ToBoolean(null));
+      Assert.Equal(new string('x', 20000), back["Details"].ToString());
+    }
+
+    // SignupService.Invite filters addresses with Validations.IsEmail; station ids are GUIDs,
+    // document ids UIDs.
+    [Fact]
+    public void ValidationsTellGoodIdentitiesFromBadOnes()
+    {
+      Assert.Equal(new[] { "ann@mail.example" },
+        Array.FindAll(new[] { "ann@mail.example", "bob", "a b@mail.example", "", null }, Validations.IsEmail));
+      string guid = Guid.NewGuid().ToString("d");
+      Assert.True(Validations.IsGuid(guid));
+      Assert.False(Validations.IsGuid("not-a-guid"));
+      Assert.True(Validations.IsUID(guid));
+      Assert.False(Validations.IsUID("has space"));
+      Assert.False(Validations.IsUID(new string('a', 65)));
+    }
+
+    // NotificationsService receives a BinaryFormatter RealTimeNotificationCollection and reads it
+    // with RealTimeNotificationCollection.Deserialize.
+    [Fact]
+    public void NotificationCollectionSurvivesSerialization()
+    {
+      var sent = new RealTimeNotificationCollection("ann@mail.example") { IsNewStation = true };
+      var info = sent.CreateNew();
+      info.Workspace = 1001;
+      info.ActionType = RealTimeNotificationActionType.NewComment;
+      info.ModifiedUtc = new DateTime(2012, 5, 1, 10, 0, 0, DateTimeKind.Utc);
+      AddItem(sent, info);
+      sent.Rows.GetRow("IMP_Tags", 1001)["Name"] = "Budget";
+
+      var read = RealTimeNotificationCollection.Deserialize(sent.Serialize());
+
+      Assert.Equal("ann@mail.example", read.User);
+      Assert.True(read.IsNewStation);
+      Assert.Equal(1, read.Count);
+      var item = read.Find(Workspace: 1001);
+      Assert.Equal(RealTimeNotificationActionType.NewComment, item.ActionType);
+      Assert.Same(read, item.Collection);
+      Assert.Equal("Budget", read.Rows.GetRow("IMP_Tags", 1001)["Name"]);
+      Assert.Null(read.Find(Action: RealTimeNotificationActionType.NewTag));
+    }
+
+    // The server builds the collection; the test reaches the protected Items list the same way.
+    private static void AddItem(RealTimeNotificationCollection collection, RealTimeNotificationInfo item)
+    {
+      var items = (System.Collections.Generic.List<RealTimeNotificationInfo>)typeof(RealTimeNotificationCollection)
+        .GetProperty("Items", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+        .GetValue(collection, null);
+      items.Add(item);
+    }
+
+    // Recipients/followers travel as option text ("5,3,5") and are read back as a sorted,
+    // distinct set (011 ClientExchange, Documents; 002 IsBCC).
+    [Fact]
+    public void OptionsTextBecomesSortedDistinctSet()
+    {
+      OptionsSet<long> set = "5,3,5,1";
+      Assert.Equal(new long[] { 1, 3, 5 }, set.OptionsArray);
+      Assert.True(set.Contains(3));
+      Assert.False(set.Contains(2));
+      Assert.Equal("1,3,5", (string)set);
+    }
+  }
+}
