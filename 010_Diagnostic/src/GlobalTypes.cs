@@ -6,6 +6,7 @@ public enum AssertTreat : int
 	Ignore = 0,
 	Warning = 1,
 	Error = 2,
+	BreakAfterAssert = 3,
 }
 
 public delegate void ErrorEventHandler(object sender, System.IO.ErrorEventArgs e);

@@ -201,7 +201,7 @@ public sealed class Stopwatch : IDisposable
         }
         catch (Exception ex)
         {
-            Errors.OnWarning(this, ex);
+            Diagnostic.Errors.OnWarning(this, ex);
         }
         finally
         {

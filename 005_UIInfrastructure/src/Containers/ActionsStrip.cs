@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using UIInfrastructure.Abstracts.Controls;
-using UIInfrastructure.Controls.LinksContainer;
+using static UIInfrastructure.Controls.LinksContainer;
 using UIInfrastructure.StandAloneControls;
 
 namespace UIInfrastructure.Containers {

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using UIInfrastructure.Abstracts.Skin;
-using UIInfrastructure.Skins;
 
 namespace UIInfrastructure.Controls
 {

@@ -74,7 +74,7 @@ namespace UIInfrastructure.Controls
                 }
 
                 private Image _linkImage;
-                public virtual Image LinkImage
+                public override Image LinkImage
                 {
                     get { return _linkImage; }
                     set 

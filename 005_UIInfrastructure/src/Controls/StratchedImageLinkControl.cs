@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using UIInfrastructure.Abstracts.Controls;
-using UIInfrastructure.Abstracts.Controls.LinkControlStates;
+using static UIInfrastructure.Abstracts.Controls.LinkControlStates;
 using UIInfrastructure.Abstracts.Skin;
 using UIInfrastructure.Extra;
 

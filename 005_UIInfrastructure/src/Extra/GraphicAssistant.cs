@@ -4,14 +4,14 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Windows.Forms;
 
-using LiveDox.Diagnostic;
+using Diagnostic;
 
 namespace UIInfrastructure.Extra
 {
 	// this namespace holds general functional classes that are not application-related at all
 
 
-	public sealed class GraphicAssistant
+	public static class GraphicAssistant
 	{
 		/// <summary>
 		/// Uses the provided colour as background mask to extract a Region
@@ -302,7 +302,7 @@ namespace UIInfrastructure.Extra
 		/// <param name="margin">The margin to put between the two images.</param>
 		/// <param name="alignment">So for instance TopRight will put the first image at the bottom left and the second image at the top right.</param>
 		/// <returns>An image which has the two images welded in the arranged order.</returns>
-		public static Image WeldImageToImage(Image image1, Image image2, int margin, ContentAlignment alignment)
+		public static Image WeldImageToImage(this Image image1, Image image2, int margin, ContentAlignment alignment)
 		{
 			try
 			{
@@ -490,7 +490,7 @@ namespace UIInfrastructure.Extra
 			return (int)Math.Ceiling((float)totalHeight / (float)lineHeight);
 		}
 
-		public static Bitmap DrawImageDisabled(Image image, Color backColor)
+		public static Bitmap DrawImageDisabled(this Image image, Color backColor)
 		{
 			Bitmap b = new Bitmap(image);
 

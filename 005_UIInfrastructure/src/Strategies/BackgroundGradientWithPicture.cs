@@ -42,6 +42,7 @@ namespace UIInfrastructure.Strategies {
 					break;
 
 				case FactoryBackgrounds.PictureAlignment.TopRight:
+				case FactoryBackgrounds.PictureAlignment.AnchorRight:
 					top = bounds.Top;
 					left = bounds.Width - backgroundImage.Width;
 					break;

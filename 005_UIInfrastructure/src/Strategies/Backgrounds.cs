@@ -107,7 +107,9 @@ namespace UIInfrastructure.Strategies
             Top,
             Left,
             Bottom,
-            Right
+            Right,
+            Solid,
+            Solid_1
         }
 
         #region Backgrounds
@@ -142,6 +144,10 @@ namespace UIInfrastructure.Strategies
                     // The end X is Width-1 with no X offset, so it is only correct when bounds
                     // start at X = 0.
                     g.DrawLine(Pen, bounds.X, bounds.Y + bounds.Height, bounds.Width - 1, bounds.Y + bounds.Height);
+                    break;
+                case BorderStyles.Solid:
+                case BorderStyles.Solid_1:
+                    g.DrawRectangle(Pen, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
                     break;
                 default:
                 case BorderStyles.Top:

@@ -129,7 +129,9 @@ namespace UIInfrastructure.Strategies {
         {
             BottomRight,
             TopRight,
-            TopLeftUnscaled
+            TopLeftUnscaled,
+            AnchorRight,
+            Auto
         }
     }
 }

@@ -17,12 +17,12 @@ namespace GardaRia.Web.Services.Client.CollaborationWebService {
 
         public static implicit operator GardaRia.Web.Services.Client.CollaborationWebService.ClientID(GardaRia.Web.Services.Client.CollaborationWebService.ClientIDEx value)
         {
-            return GardaRia.Utils.Casting<GardaRia.Web.Services.Client.CollaborationWebService.ClientIDEx, GardaRia.Web.Services.Client.CollaborationWebService.ClientID>.Default.Cast(value);
+            return GardaRia.Web.Services.Client.Casting<GardaRia.Web.Services.Client.CollaborationWebService.ClientIDEx, GardaRia.Web.Services.Client.CollaborationWebService.ClientID>.Default.Cast(value);
         }
 
         public static implicit operator GardaRia.Web.Services.Client.CollaborationWebService.ClientIDEx(GardaRia.Web.Services.Client.CollaborationWebService.ClientID value)
         {
-            return GardaRia.Utils.Casting<GardaRia.Web.Services.Client.CollaborationWebService.ClientIDEx, GardaRia.Web.Services.Client.CollaborationWebService.ClientID>.Default.CastEx(value);
+            return GardaRia.Web.Services.Client.Casting<GardaRia.Web.Services.Client.CollaborationWebService.ClientIDEx, GardaRia.Web.Services.Client.CollaborationWebService.ClientID>.Default.CastEx(value);
         }
         
         [global::System.ComponentModel.BrowsableAttribute(false)]
@@ -97,12 +97,12 @@ namespace GardaRia.Web.Services.Client.CollaborationWebService {
 
         public static implicit operator GardaRia.Web.Services.Client.CollaborationWebService.ServerID(GardaRia.Web.Services.Client.CollaborationWebService.ServerIDEx value)
         {
-            return GardaRia.Utils.Casting<GardaRia.Web.Services.Client.CollaborationWebService.ServerIDEx, GardaRia.Web.Services.Client.CollaborationWebService.ServerID>.Default.Cast(value);
+            return GardaRia.Web.Services.Client.Casting<GardaRia.Web.Services.Client.CollaborationWebService.ServerIDEx, GardaRia.Web.Services.Client.CollaborationWebService.ServerID>.Default.Cast(value);
         }
 
         public static implicit operator GardaRia.Web.Services.Client.CollaborationWebService.ServerIDEx(GardaRia.Web.Services.Client.CollaborationWebService.ServerID value)
         {
-            return GardaRia.Utils.Casting<GardaRia.Web.Services.Client.CollaborationWebService.ServerIDEx, GardaRia.Web.Services.Client.CollaborationWebService.ServerID>.Default.CastEx(value);
+            return GardaRia.Web.Services.Client.Casting<GardaRia.Web.Services.Client.CollaborationWebService.ServerIDEx, GardaRia.Web.Services.Client.CollaborationWebService.ServerID>.Default.CastEx(value);
         }
         
         [global::System.ComponentModel.BrowsableAttribute(false)]
@@ -189,12 +189,12 @@ namespace GardaRia.Web.Services.Client.CollaborationWebService {
 
         public static explicit operator GardaRia.Web.Services.Client.CollaborationWebService.ClientLink(GardaRia.Web.Services.Client.CollaborationWebService.ClientLinkEx value)
         {
-            return GardaRia.Utils.Casting<GardaRia.Web.Services.Client.CollaborationWebService.ClientLinkEx, GardaRia.Web.Services.Client.CollaborationWebService.ClientLink>.Default.Cast(value);
+            return GardaRia.Web.Services.Client.Casting<GardaRia.Web.Services.Client.CollaborationWebService.ClientLinkEx, GardaRia.Web.Services.Client.CollaborationWebService.ClientLink>.Default.Cast(value);
         }
 
         public static implicit operator GardaRia.Web.Services.Client.CollaborationWebService.ClientLinkEx(GardaRia.Web.Services.Client.CollaborationWebService.ClientLink value)
         {
-            return GardaRia.Utils.Casting<GardaRia.Web.Services.Client.CollaborationWebService.ClientLinkEx, GardaRia.Web.Services.Client.CollaborationWebService.ClientLink>.Default.CastEx(value);
+            return GardaRia.Web.Services.Client.Casting<GardaRia.Web.Services.Client.CollaborationWebService.ClientLinkEx, GardaRia.Web.Services.Client.CollaborationWebService.ClientLink>.Default.CastEx(value);
         }
         
         [global::System.ComponentModel.BrowsableAttribute(false)]

@@ -1,7 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
 using System.ServiceModel;
-using GardaRia.Security;
 
 namespace GardaRia.Web.Services.Client.CollaborationWebService {
     /// <summary>

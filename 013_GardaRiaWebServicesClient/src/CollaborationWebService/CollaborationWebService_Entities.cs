@@ -1,9 +1,5 @@
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using GardaRia.Data.Serialization;
-using GardaRia.Data;
-using GardaRia.Data.Collaboration;
-using GardaRia.ServiceModel;
 using System.ServiceModel;
 namespace GardaRia.Web.Services.Client.CollaborationWebService
 {

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.CodeDom.Compiler;
 using System.ServiceModel;
-using GardaRia.Security;
 
 namespace GardaRia.Web.Services.Client.DocumentsMonitorWebService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

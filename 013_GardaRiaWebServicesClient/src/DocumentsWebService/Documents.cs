@@ -1,7 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
 using System.ServiceModel;
-using GardaRia.Security;
 
 namespace GardaRia.Web.Services.Client.DocumentsWebService
 {
@@ -10,12 +9,12 @@ namespace GardaRia.Web.Services.Client.DocumentsWebService
     internal interface Documents {
         [System.ServiceModel.OperationContractAttribute(Action="http://www.gardaria.com/Documents/IsAvailableEx", ReplyAction="http://www.gardaria.com/Documents/IsAvailableExResponse")]
         IsAvailableExResponse IsAvailableEx(IsAvailableExRequest request);
-        [System.ServiceModel.OperationContractAttribute(Action="http://www.gardaria.com/Documents/BeginWrite", ReplyAction="http://www.gardaria.com/Documents/BeginWriteResponse")]
-        BeginWriteResponse BeginWrite(BeginWriteRequest request);
+        [System.ServiceModel.OperationContractAttribute(Name="BeginWrite", Action="http://www.gardaria.com/Documents/BeginWrite", ReplyAction="http://www.gardaria.com/Documents/BeginWriteResponse")]
+        BeginWriteResponse StartWrite(BeginWriteRequest request); // Mono takes a contract method named Begin* for an async Begin method
         [System.ServiceModel.OperationContractAttribute(Action="http://www.gardaria.com/Documents/EndWrite", ReplyAction="http://www.gardaria.com/Documents/EndWriteResponse")]
         EndWriteResponse EndWrite(EndWriteRequest request);
-        [System.ServiceModel.OperationContractAttribute(Action="http://www.gardaria.com/Documents/BeginRead", ReplyAction="http://www.gardaria.com/Documents/BeginReadResponse")]
-        BeginReadResponse BeginRead(BeginReadRequest request);
+        [System.ServiceModel.OperationContractAttribute(Name="BeginRead", Action="http://www.gardaria.com/Documents/BeginRead", ReplyAction="http://www.gardaria.com/Documents/BeginReadResponse")]
+        BeginReadResponse StartRead(BeginReadRequest request); // Mono takes a contract method named Begin* for an async Begin method
         [System.ServiceModel.OperationContractAttribute(Action="http://www.gardaria.com/Documents/EndRead", ReplyAction="http://www.gardaria.com/Documents/EndReadResponse")]
         EndReadResponse EndRead(EndReadRequest request);
         [System.ServiceModel.OperationContractAttribute(Action="http://www.gardaria.com/Documents/Write", ReplyAction="http://www.gardaria.com/Documents/WriteResponse")]

@@ -41,9 +41,9 @@ namespace GardaRia.Web.Services.Client.DocumentsWebService {
 			return false;
 		}
 		
-		CommunicationState IWebService.State
+		GardaRia.Web.Services.Client.CommunicationState IWebService.State
 		{
-			get { return (CommunicationState)base.State; }
+			get { return (GardaRia.Web.Services.Client.CommunicationState)base.State; }
 		}
 		
 		bool disposed;
@@ -110,7 +110,7 @@ namespace GardaRia.Web.Services.Client.DocumentsWebService {
             BeginWriteRequest request = new BeginWriteRequest(Client, User, Session, UID);
 
 			BeginWriteResponse response = 
-				WebOperationSafeInvoker.Instance.Invoke<BeginWriteRequest, BeginWriteResponse>(new WebOperationSafeInvoker.MethodInvoker<BeginWriteRequest, BeginWriteResponse>(BeginWrite), request, false);
+				WebOperationSafeInvoker.Instance.Invoke<BeginWriteRequest, BeginWriteResponse>(new WebOperationSafeInvoker.MethodInvoker<BeginWriteRequest, BeginWriteResponse>(StartWrite), request, false);
 
 			if (response != null)
 				return response.BeginWriteResult;
@@ -148,7 +148,7 @@ namespace GardaRia.Web.Services.Client.DocumentsWebService {
             BeginReadRequest request = new BeginReadRequest(Client, User, Session, UID);
 
 			BeginReadResponse response = 
-				WebOperationSafeInvoker.Instance.Invoke<BeginReadRequest, BeginReadResponse>(new WebOperationSafeInvoker.MethodInvoker<BeginReadRequest, BeginReadResponse>(BeginRead), request, false);
+				WebOperationSafeInvoker.Instance.Invoke<BeginReadRequest, BeginReadResponse>(new WebOperationSafeInvoker.MethodInvoker<BeginReadRequest, BeginReadResponse>(StartRead), request, false);
 
 			if (response != null)
 				return response.BeginReadResult;
@@ -407,16 +407,16 @@ namespace GardaRia.Web.Services.Client.DocumentsWebService {
             return base.Channel.IsAvailableEx(request);
         }
         
-        public BeginWriteResponse BeginWrite(BeginWriteRequest request) {
-            return base.Channel.BeginWrite(request);
+        public BeginWriteResponse StartWrite(BeginWriteRequest request) {
+            return base.Channel.StartWrite(request);
         }
         
         public EndWriteResponse EndWrite(EndWriteRequest request) {
             return base.Channel.EndWrite(request);
         }
         
-        public BeginReadResponse BeginRead(BeginReadRequest request) {
-            return base.Channel.BeginRead(request);
+        public BeginReadResponse StartRead(BeginReadRequest request) {
+            return base.Channel.StartRead(request);
         }
         
         public EndReadResponse EndRead(EndReadRequest request) {

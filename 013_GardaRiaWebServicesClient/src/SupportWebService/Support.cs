@@ -2,7 +2,6 @@ using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.ServiceModel;
-using GardaRia.Security;
 using GardaRia.Web.Services;
 
 namespace GardaRia.Web.Services.Client.SupportWebService

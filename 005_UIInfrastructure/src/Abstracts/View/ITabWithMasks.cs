@@ -1,6 +1,5 @@
 using System.Drawing;
 using UIInfrastructure.Controls;
-using UIInfrastructure.Tools;
 
 namespace UIInfrastructure.Abstracts.View
 {
