@@ -339,6 +339,14 @@ namespace pelvevio.COM
             // @Note: Query~Validity
             return (z == 0 && IntPtr.Zero != ppv);
         }
+
+        // Where COM activation does not exist (Mono), HKCU\Software\GardaRia\Impera\CLSID\{clsid} may name a managed
+        // stand-in: values CodeBase (assembly path) and Class (type name). Without that key this returns null.
+        public static object GetManagedServer(Guid rclsid)
+        {
+            using (Microsoft.Win32.RegistryKey Key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\GardaRia\\Impera\\CLSID\\" + rclsid.ToString("B").ToUpperInvariant(), false))
+                return null == Key ? null : System.Reflection.Assembly.LoadFrom(Convert.ToString(Key.GetValue("CodeBase"))).CreateInstance(Convert.ToString(Key.GetValue("Class")), false);
+        }
     }
     #endregion
 }
@@ -579,15 +587,16 @@ namespace pelvevio.sqlite32
         /// </summary>
         public bool Init(string zSQlite3CPP_BUILD_DLL_PATH)
         {
-            if (IntPtr.Zero == m_LPSERVER)
+            if (IntPtr.Zero == m_LPSERVER && null == SupportObj)
             {
                 IntPtr LP = IntPtr.Zero;
-                bool cRet = COM.COMAPI.GetServer(ref CLSIID_RPCSERVER, ref IID_IRemoteCSQliteSupport, out LP);
+                object Managed = COM.COMAPI.GetManagedServer(CLSIID_RPCSERVER);
+                bool cRet = null != Managed || COM.COMAPI.GetServer(ref CLSIID_RPCSERVER, ref IID_IRemoteCSQliteSupport, out LP);
 
                 if (cRet)
                 {
                     m_LPSERVER = LP;
-                    SupportObj = (IRemoteSQliteSupport)Marshal.GetTypedObjectForIUnknown(m_LPSERVER, typeof(IRemoteSQliteSupport));
+                    SupportObj = (IRemoteSQliteSupport)(Managed ?? Marshal.GetTypedObjectForIUnknown(m_LPSERVER, typeof(IRemoteSQliteSupport)));
                     LoggedIn = (0 == SupportObj.LogOn(zSQlite3CPP_BUILD_DLL_PATH));
                 }
             }
@@ -635,7 +644,7 @@ namespace pelvevio.sqlite32
         /// </summary>
         public void Release()
         {
-            if (null != SupportObj)
+            if (null != SupportObj && Marshal.IsComObject(SupportObj))
                 Marshal.ReleaseComObject(SupportObj);
 
             if (IntPtr.Zero != m_LPSERVER)
