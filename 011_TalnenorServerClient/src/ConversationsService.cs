@@ -3,6 +3,7 @@ using GardaRia.Web.Services;
 using GardaRia.Web.Services.Client;
 using GardaRia.Web.Services.Client.ConversationsWebService;
 using System;
+using Diagnostic;
 using ConversationsService_Client = GardaRia.Web.Services.Client.ConversationsWebService.ConversationsService;
 
 namespace Talnenor.Server.Client

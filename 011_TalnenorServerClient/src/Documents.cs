@@ -12,22 +12,18 @@ using System.Xml.XPath;
 using System.Data.Common;
 using System.Linq;
 
-using Mentor.Utils;
-using Mentor.Utils.Extensions;
 
 using GardaRia.Web.Services;
 using GardaRia.Web.Services.Client;
 using GardaRia.Web.Services.Client.DocumentsWebService;
-using GardaRia.Web.Services.Info;
-using GardaRia.Web.Services.Info.MetadataWebService;
 
-using Talnenor.Library.Commands;
 using Talnenor.Server.Client.Helpers;
 using Talnenor.Server.API;
 
 using Diagnostic;
+using Debug = System.Diagnostics.Debug;
 
-using pelvevio.Talnenor;
+using pelvevio.Impera;
 namespace Talnenor.Server.Client {
 	[Support("support@vendor.example")]
 	internal sealed class Documents : BaseService<DocumentsService> , IDocumentsService {
@@ -58,7 +54,7 @@ namespace Talnenor.Server.Client {
 		public const string TABLE_NAME = "Documents";
 
 
-		public static readonly pelvevio.sqlite32.CSQliteSvr32 pData = TalnenorDb.Instance.Svr32;
+		public static readonly pelvevio.sqlite32.CSQliteSvr32 pData = ImperaDb.Instance.Svr32;
 		#region Constructor
 		/// <summary>
 		/// Lazy creation is not synchronised.

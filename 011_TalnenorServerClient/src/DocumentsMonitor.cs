@@ -1,6 +1,4 @@
 using System;
-using Talnenor.Client.Services;
-using Talnenor.Server.Client.Database;
 using Talnenor.Server.API;
 using GardaRia.Web.Services;
 using GardaRia.Web.Services.Client;
@@ -53,7 +51,7 @@ namespace Talnenor.Server.Client
 		{
 			get
 			{
-				return General.Version;
+				return API.General.Version;
 			}
 		}
 

@@ -4,8 +4,10 @@ using System.Data;
 using Talnenor.Server.API;
 using Talnenor.Server.Client.Helpers;
 using Talnenor.Server.Client.Data;
+using DataRow = System.Data.DataRow;
+using DataTable = System.Data.DataTable;
 
-using QuameLia.Diagnostic;
+using Diagnostic;
 
 namespace Talnenor.Server.Client
 {

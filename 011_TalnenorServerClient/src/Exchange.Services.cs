@@ -192,7 +192,7 @@ namespace Talnenor.Server.Client
         {
             try
             {
-                if (null != exchange) exchange.Dispose();
+                if (null != exchange) ((IDisposable)exchange).Dispose();
             }
             catch
             {
@@ -363,7 +363,7 @@ namespace Talnenor.Server.Client
                     return null;
                 }
 
-                Talnenor.Server.API.HttpQueryString Qry = Talnenor.Server.API.HttpQueryString.CreateNewFromWorkspace(synchId, OID, caption, Talnenor.Server.API.HttpQueryStringError.None, View);
+                Talnenor.Server.API.HttpQueryString Qry = Talnenor.Server.API.HttpQueryString.CreateNewFromWorkspace(synchId, OID, caption, Talnenor.Server.API.HttpQueryStringError.NoError, View);
                 if (null != Qry) ret = GeneratePortalUrl(Qry);
                 
             }
@@ -441,7 +441,7 @@ namespace Talnenor.Server.Client
          /// <summary>
          /// The service is created on first access and disposed by the finalizer.
          /// </summary>
-         internal ITalnenorService Exchange
+         internal IImperaService Exchange
         {
             get
             {

@@ -7,6 +7,7 @@ using GardaRia.Web.Services;
 using System.IO;
 using System.Diagnostics;
 using Registry = GardaRia.Utils.Registry;
+using WebTagsService = GardaRia.Web.Services.Client.TagsWebService.TagsService;
 
 namespace Talnenor.Server.Client
 {
@@ -16,7 +17,7 @@ namespace Talnenor.Server.Client
     /// </summary>
     internal static class NotificationsServiceWrapper
     {
-        public static Response<string> GetResponse(TagsService Service, GetRealTimeNotificationsArgsEx e)
+        public static Response<string> GetResponse(WebTagsService Service, GetRealTimeNotificationsArgsEx e)
         {
             if (Service is not null) return Service.GetRealTimeNotifications(e);
             // The empty string is converted to a Response by an implicit conversion.
@@ -27,7 +28,7 @@ namespace Talnenor.Server.Client
     /// Single shared instance that fetches real-time notifications and owns the registry
     /// checkpoint.
     /// </summary>
-    internal sealed class NotificationsService : BaseService<TagsService>, INotificationsService
+    internal sealed class NotificationsService : BaseService<WebTagsService>, INotificationsService
     {
         public static readonly NotificationsService Instance = new NotificationsService();
 
@@ -101,22 +102,22 @@ namespace Talnenor.Server.Client
             }
         }
 
-        protected override TagsService CreateService()
+        protected override WebTagsService CreateService()
         {
             Services.Init();
             var S = ServiceFactory.Instance.CreateTagsService();
             return S;
         }
 
-        protected override int InvokeIsAvailableMethod(TagsService Service, int Echo)
+        protected override int InvokeIsAvailableMethod(WebTagsService Service, int Echo)
         {
             if (Service is null) throw new ArgumentNullException(nameof(Service));
             return ((IWebService)Service).IsAvailable(Echo);
         }
 
-        protected override int Version => General.Version;
+        protected override int Version => API.General.Version;
 
-        private string User => General.User;
+        private string User => API.General.User;
 
         void INotificationsService.SetCheckPoint(long value) { CheckPoint = value; }
 
@@ -150,7 +151,7 @@ namespace Talnenor.Server.Client
             }
         }
 
-        private string ClientUID => General.Client;
+        private string ClientUID => API.General.Client;
         /// <summary>
         /// Any failure is reported through OnError and turned into an empty string, so callers
         /// never see the exception.
@@ -161,7 +162,7 @@ namespace Talnenor.Server.Client
             if (e is null) throw new ArgumentNullException(nameof(e));
             try
             {
-                if (AssertIsServiceAvailable(out TagsService Service))
+                if (AssertIsServiceAvailable(out WebTagsService Service))
                     if (GetResponse<Response<string>, GetRealTimeNotificationsArgsEx>(e, (E) => NotificationsServiceWrapper.GetResponse(Service, E), out var dr))
                         R = dr.Value;
             }

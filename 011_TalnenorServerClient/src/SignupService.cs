@@ -11,7 +11,7 @@ using GardaRia.Web.Services.Client.SignupWebService;
 
 using Talnenor.Server.API;
 using Talnenor.Server.API.Signup;
-using Talnenor.Installer;
+using Database = Talnenor.Installer.Database;
 
 using WebSignupService = GardaRia.Web.Services.Client.SignupWebService.SignupService;
 
@@ -262,7 +262,10 @@ namespace Talnenor.Server.Client
                 // UserID is set only on success, so a failed login leaves it null even when a
                 // Message is returned.
                 if (res.Succeed)
+                {
                     UserID = res.UserID;
+                    Registration.Client.LocalRegistration.Instance.Register(res.UserID, User);
+                }
                 return res.Succeed;
             }
             return false;

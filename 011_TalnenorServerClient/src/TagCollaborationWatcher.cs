@@ -2,6 +2,7 @@ using Talnenor.Server.Client.Properties;
 using GardaRia.Web.Services;
 using GardaRia.Web.Services.Client.TagsWebService;
 using System;
+using Diagnostic;
 using System.CodeDom.Compiler;
 using System.Threading;
 

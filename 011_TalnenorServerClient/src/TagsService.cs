@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Diagnostics;
+using Errors = Diagnostic.Errors;
 using System.Reflection;
 using System.Xml;
-using QuameLia.Utils;
 
 
 namespace Talnenor.Server.Client
@@ -767,7 +767,7 @@ namespace Talnenor.Server.Client
       bool? ret = null;
 
       if (ID <= 0) { return null; }
-      try { ret = ((ImperaService)Services.Instance.Exchange).CanView(General.LocalUser, "IMP_Tags", ID); }
+      try { ret = ((TalnenorService)Services.Instance.Exchange).CanView(General.LocalUser, "IMP_Tags", ID); }
       catch (Exception x) { OnError(x); }
 
       return ret;

@@ -1,4 +1,5 @@
 using System;
+using Diagnostic;
 using System.Collections.Generic;
 
 using System.IO;
@@ -15,7 +16,7 @@ using CollaborationWebService = GardaRia.Web.Services.Client.CollaborationWebSer
 namespace Talnenor.Server.Client
 {
 	[Diagnostic.Support("support@vendor.example")]
-	internal sealed class TalnenorService : BaseService<CollaborationWebService.CollaborationService>, ITalnenorService
+	internal sealed class TalnenorService : BaseService<CollaborationWebService.CollaborationService>, IImperaService
 	{
 		private Dictionary<string, Dictionary<string, Dictionary<long, bool>>> CanViewCache;
 		protected override CollaborationWebService.CollaborationService CreateService()
@@ -98,7 +99,7 @@ namespace Talnenor.Server.Client
 					// A mismatch in affected rows is only reported as a warning; the result is
 					// still returned.
 					if (R.AffectedRows != e.Values.Length)
-						Debug.Assert(this, R.AffectedRows != e.Values.Length, "number of row that were affected is not equals to number of rows that were sent.", new object[]
+						Debug.Assert(this, R.AffectedRows == e.Values.Length, "number of row that were affected is not equals to number of rows that were sent.", new object[]
 						{
 							R.AffectedRows,
 							e.Values.Length
@@ -760,7 +761,7 @@ namespace Talnenor.Server.Client
 							};
 							// Add throws if Elements repeats an ID; the exception goes to OnError,
 							// and the values built so far are returned.
-							values.Add(S, value);
+							values.Add(S, value.ToElementIdentifier());
 						}
 					}
 				}
@@ -1107,7 +1108,7 @@ namespace Talnenor.Server.Client
 			}
 			return result;
 		}
-		bool ITalnenorService.WriteStatisticRecord(StatisticRecord Item)
+		bool IImperaService.WriteStatisticRecord(StatisticRecord Item)
 		{
 			bool result = false;
 			if (Disposed) throw new ObjectDisposedException(GetType().FullName);
@@ -1194,7 +1195,7 @@ namespace Talnenor.Server.Client
 				return API.General.Version;
 			}
 		}
-		Dictionary<string, long> ITalnenorService.GetExtID(string[] ExtCID)
+		Dictionary<string, long> IImperaService.GetExtID(string[] ExtCID)
 		{
 			Dictionary<string, long> values = null;
 			if (Disposed) throw new ObjectDisposedException(GetType().FullName);
@@ -1257,7 +1258,7 @@ namespace Talnenor.Server.Client
 			}
 			return values;
 		}
-		int ITalnenorService.AddUsers(params long[] Users)
+		int IImperaService.AddUsers(params long[] Users)
 		{
 			return AddUsers(Users);
 		}

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Data.Common;
 
-using QuameLia.Diagnostic;
+using Diagnostic;
+using Debug = System.Diagnostics.Debug;
 using Talnenor.Server.API;
 using Talnenor.Server.Client.Helpers;
 
@@ -227,9 +228,9 @@ namespace Talnenor.Server.Client
                     + field_deleted + "] IS NULL OR [" + TableName + "].["
                     + field_deleted + "] = 0)");
 
-        public override string GetWorkspaceCollaboratorCommandText => ("SELECT TOP (1) from_item_id FROM Links WHERE "
-                    + "(IsDeleted IS NULL OR IsDeleted = 0) AND ([Type] = 2) AND "
-                    + "(from_item_id = {0}) AND (to_item_id = {1})");
+        public override string GetWorkspaceCollaboratorCommandText => ("SELECT from_item_id FROM Links WHERE "
+                    + "(deleted IS NULL OR deleted = 0) AND (linktype_id = 2) AND "
+                    + "(from_item_id = {0}) AND (to_item_id = {1}) LIMIT 1");
     }
 
 	public sealed class WorkspaceMirrorsFinder : BaseWorkspaceMirrorsFinder

@@ -1,4 +1,5 @@
 using System;
+using Diagnostic;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -139,7 +140,7 @@ namespace Talnenor.Server.Client.Data
       Consolid = null;
       return result;
     }
-    private ImperaService Service 
+    private TalnenorService Service 
     { get { return Table.Service; } }
     private bool Reload(long[] items)
     {

@@ -10,7 +10,7 @@ namespace Talnenor.Server.Client.Data
         /// Table names are compared without regard to case, and a name that is not listed throws
         /// ArgumentOutOfRangeException.
         /// </summary>
-        public static BaseTable Create(ITalnenorService Service, string Name)
+        public static BaseTable Create(IImperaService Service, string Name)
         {
             if (null == Service) throw new ArgumentNullException("Service");
             if (string.IsNullOrEmpty(Name)) throw new ArgumentNullException("Name");

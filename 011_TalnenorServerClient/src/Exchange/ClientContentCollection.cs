@@ -6,7 +6,6 @@ using System.Diagnostics;
 
 using Microsoft.Win32;
 
-using QuameLia.Web.Services.Client;
 using Talnenor.Server.API;
 using Talnenor.Server.Client.Helpers;
 

@@ -4,21 +4,19 @@ using System.Text;
 using System.Data.Common;
 using System.Data;
 using System.Diagnostics;
+using Errors = Diagnostic.Errors;
 using System.Threading;
 using System.Collections;
 using System.IO;
 using Talnenor.Server.Client.Helpers;
 using Talnenor.Server.Client.Data;
-using Talnenor.Server.Client.Data.Columns;
 using Talnenor.Server.Client.Data.Tables;
 using Talnenor.Server.API.Tables;
 using Talnenor.Server.API.Exchange;
 using Talnenor.Server.API;
-using GardaRia.Registration;
-using QuameLia.Utils;
-using QuameLia.Deployment;
 using DataRow = System.Data.DataRow;
 using DataColumn = System.Data.DataColumn;
+using DataTable = System.Data.DataTable;
 using Tables = Talnenor.Server.API.Tables;
 
 namespace Talnenor.Server.Client.Exchange
@@ -56,7 +54,7 @@ namespace Talnenor.Server.Client.Exchange
 		private DateTime? LastConvertionTableLoadTime = null;
 		private TimeSpan? SynchronizeElapsedTiming = null;
 
-		public ITalnenorService Service { get { return Services.Instance.Exchange; } }
+		public IImperaService Service { get { return Services.Instance.Exchange; } }
 
 		private bool AssertIsServiceAvailable(out TalnenorService Service)
 		{
@@ -881,7 +879,7 @@ namespace Talnenor.Server.Client.Exchange
 								finally
 								{
 									if (Changes != null)
-										Changes.Dispose();
+										((IDisposable)Changes).Dispose();
 								}
 							}
 					}
@@ -2772,7 +2770,7 @@ namespace Talnenor.Server.Client.Exchange
 						nRet = OnUntagContentItem(ObjectID, ItemID, TagID, Type);
 					else
 						nRet = OnTagContentItem(ObjectID, ItemID, TagID, LinkID, Type);
-					Debug.Assert(this, nRet, "Tagging was not handled", ObjectID, ItemID, TagID);
+					Diagnostic.Debug.Assert(this, nRet, "Tagging was not handled", ObjectID, ItemID, TagID);
 				}
 			}
 			return nRet;
@@ -3699,7 +3697,7 @@ namespace Talnenor.Server.Client.Exchange
 					this.FinishSynchronize = new AutoResetEvent(false);
 					// The wait is at most one hour.
 					this.FinishSynchronize.WaitOne(Talnenor.Server.Client.Exchange.ClientExchange.SynchronizeTimeout, false);
-					Debug.Assert(this, (!this.IsSynchronizing && this.IsSynchronized),
+					Diagnostic.Debug.Assert(this, (!this.IsSynchronizing && this.IsSynchronized),
 						"EndSynchronize failed",
 						new object[] { this.IsSynchronizing, this.IsSynchronized },
 						AssertTreat.BreakAfterAssert);

@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Text;
 using Talnenor.Server.Client.Sql;
-using QuameLia.Diagnostic;
+using Diagnostic;
 
 namespace Talnenor.Server.Client.Helpers
 {
@@ -35,9 +35,9 @@ namespace Talnenor.Server.Client.Helpers
         /// <summary>
         /// Gets Talnenor database service.
         /// </summary>
-        public static pelvevio.Talnenor.TalnenorDb Service
+        public static pelvevio.Impera.ImperaDb Service
         {
-            get { return pelvevio.Talnenor.TalnenorDb.Instance; }
+            get { return pelvevio.Impera.ImperaDb.Instance; }
         }
 
         #endregion
@@ -188,7 +188,7 @@ namespace Talnenor.Server.Client.Helpers
         /// <param name="Name">Parameter name.</param>
         /// <param name="Type">Parameter type.</param>
         /// <param name="Size">Parameter size.</param>
-        public static DbParameter AddParameter(DbCommand Command, string Name, DbType Type, int? Size)
+        public static DbParameter AddParameter(this DbCommand Command, string Name, DbType Type, int? Size = null)
         {
             DbParameter param = null;
 
@@ -212,7 +212,7 @@ namespace Talnenor.Server.Client.Helpers
         /// <param name="Command">Command that should be executed</param>
         /// <param name="Nullable">true to return null if the value is null, false to return default value instead.</param>
         /// <returns>the first column of the first row in the result set (null if no information is selected).</returns>
-        public static T ExecuteScalar<T>(DbCommand Command, bool Nullable)
+        public static T ExecuteScalar<T>(DbCommand Command, bool Nullable = false)
         {
             return ExecuteScalar<T>(Command, null, Nullable);
         }
@@ -250,7 +250,7 @@ namespace Talnenor.Server.Client.Helpers
         /// </summary>
         /// <param name="Command">Command that should be executed</param>
         /// <returns>A name:value pair dictionary for the first row in the result or NULL if no values selected</returns>
-        public static Dictionary<string, object> ReadRow(DbCommand Command)
+        public static Dictionary<string, object> ReadRow(this DbCommand Command)
         {
             return ReadRow(Command, null);
         }
@@ -308,7 +308,7 @@ namespace Talnenor.Server.Client.Helpers
         /// <param name="CommandText">Command that should be executed</param>
         /// <param name="Nullable">true to return null if the value is null, false to return default value instead.</param>
         /// <returns>The value of the first column in the first row selected (null or default value if no row selected)</returns>
-        public static T ExecuteScalar<T>(string CommandText, bool Nullable)
+        public static T ExecuteScalar<T>(string CommandText, bool Nullable = false)
         {
             using (DbCommand command = CreateCommand(CommandText))
             {

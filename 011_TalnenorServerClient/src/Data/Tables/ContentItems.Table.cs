@@ -15,7 +15,7 @@ namespace Talnenor.Server.Client.Data.Tables
             }
         }
 
-        public ContentItemsTable(ITalnenorService Service) :
+        public ContentItemsTable(IImperaService Service) :
             base(Service, TableName, API.Tables.ContentItems.Fields.ToArray)
 	    {		 
 	    }

@@ -1,5 +1,3 @@
-using GardaRia.Data;
-using GardaRia.Data.Expressions;
 using Talnenor.Server.API;
 using System.Linq;
 

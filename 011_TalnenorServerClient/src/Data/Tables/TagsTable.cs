@@ -16,7 +16,7 @@ namespace Talnenor.Server.Client.Data.Tables
         public const String TableName = "IMP_Tags";
 
 
-        public TagsTable(ITalnenorService Service)
+        public TagsTable(IImperaService Service)
             : base(Service, TableName, Fields.ToArray)
         {}
 

@@ -15,7 +15,7 @@ namespace Talnenor.Server.Client.Data.Tables
             }
         }
 
-        public UsersTable(ITalnenorService Service) :
+        public UsersTable(IImperaService Service) :
             base(Service, TableName, API.Tables.Users.Fields.ToArray)
 	    {		 
 	    }

@@ -1,8 +1,6 @@
 using System.Net.Sockets;
 
-using Talnenor.Server.Client.Diagnostic;
 using Talnenor.Server.Client;
-using Talnenor.Server.Client.Setup;
 using Talnenor.Server.Client.Helpers;
 
 using Registration.API;

@@ -1,7 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.Text;
-using QuameLia.Diagnostic;
+using Diagnostic;
+using Debug = System.Diagnostics.Debug;
 
 namespace Registration.Client
 {
@@ -145,7 +146,7 @@ namespace Registration.Client
 			if (string.IsNullOrEmpty(Name))
 				throw new ArgumentNullException("Name");
 
-			String val = lbxutlex.Registry.GetValue(lbxutlex.Registry.CurrentUserRegistryKeyFullName + "\\Client", Name);
+			String val = GardaRia.Utils.Registry.GetValue(GardaRia.Utils.Registry.CurrentUserRegistryKeyFullName + "\\Client", Name);
 			long longVal = 0;
 
 			// A missing, empty or non-numeric registry value reads as null rather than zero.
@@ -164,7 +165,7 @@ namespace Registration.Client
 
 			Debug.WriteLine(Name + "=" + Value, "LocalIdentity.SetValue");
 
-			lbxutlex.Registry.SetValue(lbxutlex.Registry.CurrentUserRegistryKeyFullName + "\\Client", Name, Value.ToString());
+			GardaRia.Utils.Registry.SetValue(GardaRia.Utils.Registry.CurrentUserRegistryKeyFullName + "\\Client", Name, Value.ToString());
 		}
 
 		private void AssertDefined(bool validate)

@@ -1,5 +1,5 @@
 using System;
-using QuameLia.Diagnostic;
+using Diagnostic;
 
 namespace Registration.Client
 {
