@@ -1,17 +1,15 @@
 using QuariVia.Assistants;
 using QuariVia.Data;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
 using AlriTia.SideBar.ContentSidebar.FeedStrategies;
-using AlriTia.SimpleProxies;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using QuameLia;
 using AlriTia.Controls.Complex;
 using AlriTia.Controls.Tagging;
-using AlriTia.Widgets.SingleForms;
+using Diagnostic;
 
 namespace AlriTia
 {

@@ -3,8 +3,10 @@ namespace AlriTia {
 	using QuariVia.Assistants;
 	using QuariVia.Outlook;
 	using AlriTia.Windows;
-	using AlriTia.Windows.DialogsAssistant;
+	using static AlriTia.Windows.DialogsAssistant;
 	using AlriTia.Windows.Documents;
+	using System.Diagnostics;
+	using Errors = Diagnostic.Errors;
 
 	public static class Tray {
 		public static readonly UIFacade facade = new UIFacade (1111);

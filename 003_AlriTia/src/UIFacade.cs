@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Diagnostic;
-using TalnenorCore.Assistants;
-using TalnenorCore.Data;
-using TalnenorCore.Data.Classes;
-using TalnenorCore.Extentions;
-using TalnenorCore.Outlook;
+using QuariVia.Assistants;
+using QuariVia.Data;
+using QuariVia.Data.Classes;
+using QuariVia.Extentions;
+using QuariVia.Outlook;
 using AlriTia.Auxilliary;
 using AlriTia.Controls.General;
 using AlriTia.Controls.SideBar;
@@ -195,7 +195,7 @@ namespace AlriTia
 
             // Multi-select means more than one element in total, e.g. two items under one object
             // count as 2.
-            int numOfElements = AlriTia.Extra.MoreLiveDox.Data.CountElements(elementsDictionary);
+            int numOfElements = AlriTia.Extra.MoreQuameLia.Data.CountElements(elementsDictionary);
             TaggingToolStrip_CWorkerDoWork(taggingToolStrip, objectId, itemId, numOfElements > 1);
         }
 
@@ -460,7 +460,7 @@ namespace AlriTia
         #region UI Data Object Mediator Users
 
         [Updated("Dana", "22/8/2012")]
-        public ILiveDoxCoreDataProvider CreateDataProviderInstance(long objectId, long itemId)
+        public IQuameLiaCoreDataProvider CreateDataProviderInstance(long objectId, long itemId)
         {
             SidebarDataPackage dataPackage = null;
             try
@@ -477,13 +477,13 @@ namespace AlriTia
         }
 
         [Updated("Dana", "21/8/2012")]
-        public ILiveDoxCoreDataProvider CreateDataProviderInstance(BaseContentClass baseContentClass)
+        public IQuameLiaCoreDataProvider CreateDataProviderInstance(BaseContentClass baseContentClass)
         {
             return MainDataProviderCollection.CreateDataProviderInstance(baseContentClass);
         }
 
         [Updated("Dana", "26/8/2012")]
-        public ILiveDoxCoreDataProvider CreateDataProviderDisconnectedInstance(int componentId, long id, SystemObjects objectType)
+        public IQuameLiaCoreDataProvider CreateDataProviderDisconnectedInstance(int componentId, long id, SystemObjects objectType)
         {
             return MainDataProviderCollection.CreateDataProviderDisconnectedInstance(componentId, id, objectType);
         }

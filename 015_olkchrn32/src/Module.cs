@@ -367,7 +367,7 @@ namespace olkchrn32
 			if (FLAG_DISABLE_ACTIVATION) return;
 			// Each new explorer gets its frame's pane docked on the left before SetSpecs sizes
 			// that dock.
-			e.Window.Views[DockType.olDockLeft].Component.Controls.Add(LModule.Frames[e.Handle][SysCtrlType.Pane]);
+			e.Window.Views[DockType.Left].Component.Controls.Add(LModule.Frames[e.Handle][SysCtrlType.Pane]);
 			SetSpecs(e);
 		}
 
@@ -537,8 +537,8 @@ namespace olkchrn32
 			// Outlook 2010 and 2013 use the ribbon, so the version-11 command-bar update is
 			// skipped for them.
 			if (
-				OlApplication.Version == OLVersion.olVersion2010 ||
-				OlApplication.Version == OLVersion.olVersion2013)
+				OlApplication.Version == OLVersion.v2010 ||
+				OlApplication.Version == OLVersion.v2015)
 				return;
 
 			using (CMessageInfo z = new CMessageInfo(msg))
@@ -581,8 +581,8 @@ namespace olkchrn32
 		{
 			if (null == pRibbon) return;
 			// Outlook 2003 and 2007 have no ribbon controls to invalidate.
-			if (OlApplication.Version == OLVersion.olVersion2003 ||
-				OlApplication.Version == OLVersion.olVersion2007) return;
+			if (OlApplication.Version == OLVersion.v2003 ||
+				OlApplication.Version == OLVersion.v2007) return;
 			pRibbon.InvalidateControl("MELDEVO_LOCK");
 			pRibbon.InvalidateControl("MELDEVO_TAG");
 		}
@@ -597,7 +597,7 @@ namespace olkchrn32
 		{
 			// For Word mail in Outlook 2003, the inspector handle is replaced by the ID that was
 			// recorded from the latest opus view.
-			if (OlApplication.Version == OLVersion.olVersion2003 && e.SinkHelper.IsWordMail)
+			if (OlApplication.Version == OLVersion.v2003 && e.SinkHelper.IsWordMail)
 				e.SinkHelper.Handle = (IntPtr)LModule.RPC_E_INSPECTORID;
 
 			List<TCategory> ctgCtrlSet; // msg categories
@@ -616,10 +616,10 @@ namespace olkchrn32
 					if (!e.SinkHelper.IsWordMail) /* abort for word mail */
 					{
 						//** create uxbars
-						if (OlApplication.Version == OLVersion.olVersion2003) e.CommandBars.Load(Assembly.GetExecutingAssembly(), typeof(inspector_11), "olkchrnbar", true);
+						if (OlApplication.Version == OLVersion.v2003) e.CommandBars.Load(Assembly.GetExecutingAssembly(), typeof(inspector_11), "olkchrnbar", true);
 
 						// add ctgctrl to inspector window view
-						e.Window.Views[DockType.olDockLeft].Component.Controls.Add(
+						e.Window.Views[DockType.Left].Component.Controls.Add(
 							new TCtgCtrl(
 								ctgCtrlSet = GetCategories(msg)
 								));
@@ -747,8 +747,8 @@ namespace olkchrn32
 						{
 							// The left dock is shown only for user-defined folders that are not
 							// search folders, and only those update the frame context.
-							bool f = z.PR_FolderType != MAPI_FOLDER_TYPE.olFolderSearch && z.IsUserDefined;
-							e.Parent.Window.Views[DockType.olDockLeft].Properties.Visible = f;
+							bool f = z.PR_FolderType != MAPI_FOLDER_TYPE.FOLDER_SEARCH && z.IsUserDefined;
+							e.Parent.Window.Views[DockType.Left].Properties.Visible = f;
 							if (f) LModule.E_ContextChanged(e.Parent.Handle, z);
 							mo.Release();
 						}
@@ -762,7 +762,7 @@ namespace olkchrn32
 			if (!FLAG_ENABLE_SYNCHRONIZATION) return;
 
 			//** search folders keep their filter
-			if (obj.MAPI_TYPE != MAPI_FOLDER_TYPE.olFolderSearch)
+			if (obj.MAPI_TYPE != MAPI_FOLDER_TYPE.FOLDER_SEARCH)
 				E_Toolbar.E_DoClearFilter(e.Parent);
 
 			if (fIsHandsOffContainer(e.Parent)) E_Explorer_Handle_DisableUIEx(e.Parent);
@@ -1092,7 +1092,7 @@ namespace olkchrn32
 		private static void TE_DocumentFinal(TOpusView v, bool final)
 		{
 			// Marking a document final is skipped for the 2003 hosts.
-			if (TDApplication.Version == OLVersion.olVersion2003) return;
+			if (TDApplication.Version == OLVersion.v2003) return;
 			ITDoc doc = TDApplication.GetObject(null, false);
 			if (null == doc) return;
 			doc.Final = final;
@@ -1113,7 +1113,7 @@ namespace olkchrn32
 			TPaneSetSpecs(v.Window, false);
 			TCtgCtrl ctgctrl = new TCtgCtrl();
 			ctgctrl.Dock = DockStyle.Fill;
-			v.Window.Views[DockType.olDockLeft].Component.Controls.Add(ctgctrl);
+			v.Window.Views[DockType.Left].Component.Controls.Add(ctgctrl);
 			SetSpecsOLSidebar(v.Sidebar);
 		}
 
@@ -1279,7 +1279,7 @@ namespace olkchrn32
 		{
 			if (FLAG_DISABLE_MODULE_CONTROL) return;
 			if (null == e) return;
-			TPane v = e.Views[DockType.olDockLeft];
+			TPane v = e.Views[DockType.Left];
 			v.Splitter.Properties.Enabled = false;
 			// The left pane is fixed at 23 with its splitter disabled, and only its visibility
 			// follows fState.
@@ -1307,7 +1307,7 @@ namespace olkchrn32
 
 		private static TCtgCtrl GetCtgCtrl(TWindow w)
 		{
-			if (null != w) return w.Views[DockType.olDockLeft].ContainedControl as TCtgCtrl;
+			if (null != w) return w.Views[DockType.Left].ContainedControl as TCtgCtrl;
 			return null;
 		}
 
@@ -1500,7 +1500,7 @@ namespace olkchrn32
 			zText = string.Empty;
 
 			if (FLAG_DOC_MODE)
-				if (TDApplication.HostType == MsoHostType.WORD)
+				if (TDApplication.HostType == MsoHostType.Word)
 					using (WdSelection sel = new WdSelection())
 					{
 						using (WdBookmarks bookmarks = new WdBookmarks())
@@ -1533,7 +1533,7 @@ namespace olkchrn32
 		private static bool WdBookmarkexists(string zName)
 		{
 			if (FLAG_DOC_MODE)
-				if (TDApplication.HostType == MsoHostType.WORD)
+				if (TDApplication.HostType == MsoHostType.Word)
 					using (WdDocument doc = new WdDocument())
 					{
 						using (WdBookmarks bookmarks = new WdBookmarks())
@@ -1556,7 +1556,7 @@ namespace olkchrn32
 			IntPtr i = IntPtr.Zero;
 
 			if (FLAG_DOC_MODE)
-				if (TDApplication.HostType == MsoHostType.WORD)
+				if (TDApplication.HostType == MsoHostType.Word)
 					if (!WdBookmarkexists(z))
 						using (WdSelection selection = new WdSelection())
 						{
@@ -1580,7 +1580,7 @@ namespace olkchrn32
 		private static void WdGotobookmark(string z)
 		{
 			if (FLAG_DOC_MODE)
-				if (TDApplication.HostType == MsoHostType.WORD)
+				if (TDApplication.HostType == MsoHostType.Word)
 					using (WdDocument doc = new WdDocument())
 					{
 						using (WdBookmarks bookmarks = new WdBookmarks())
@@ -1601,7 +1601,7 @@ namespace olkchrn32
 		private static void WdCompare(string z)
 		{
 			if (FLAG_DOC_MODE)
-				if (TDApplication.HostType == MsoHostType.WORD)
+				if (TDApplication.HostType == MsoHostType.Word)
 					using (WdDocument doc = new WdDocument())
 					{
 						if (doc.BindToPtr(TDApplication.Word.SinkHelper.LPActiveDocument))
@@ -1767,13 +1767,13 @@ namespace olkchrn32
 		/// <param name="e"></param>
 		private static void SetSpecsOLView(OLExplorer e)
 		{
-			// setting DockType.olDockLeft to pane size 30 will result to
+			// setting DockType.Left to pane size 30 will result to
 			// scroll overflow on DirectX rendering (30 x 12px)
 			//
 			// 36 (9 x 4px) seems to be the optimal fit height. DirectX 
 			// renders horizontal/vertical scroll when size value is set below 36
-			e.Window.Views[DockType.olDockLeft].Properties.Size = 36;
-			e.Window.Views[DockType.olDockLeft].Splitter.Properties.Enabled = false;
+			e.Window.Views[DockType.Left].Properties.Size = 36;
+			e.Window.Views[DockType.Left].Splitter.Properties.Enabled = false;
 		}
 
 		/// <summary>
@@ -1783,8 +1783,8 @@ namespace olkchrn32
 		private static void SetSpecsOLBar(OLExplorer e)
 		{
 			if (
-				OlApplication.Version == OLVersion.olVersion2010 ||
-				OlApplication.Version == OLVersion.olVersion2013
+				OlApplication.Version == OLVersion.v2010 ||
+				OlApplication.Version == OLVersion.v2015
 			) return;
 
 			if (FLAG_ENABLE_SYNCHRONIZATION)
@@ -1838,8 +1838,8 @@ namespace olkchrn32
 		/// <param name="e"></param>
 		public static void SetSpecsOLMenuBar(MSOCommandBarsSinkHelper e)
 		{
-			if (OlApplication.Version == OLVersion.olVersion2010 ||
-				OlApplication.Version == OLVersion.olVersion2013 || !e.Connected) return;
+			if (OlApplication.Version == OLVersion.v2010 ||
+				OlApplication.Version == OLVersion.v2015 || !e.Connected) return;
 
 			MSOCommandBarSinkHelper activebar = e.Add(e.SinkHelper.LPActiveMenuBar);
 
@@ -1877,8 +1877,8 @@ namespace olkchrn32
 		public static void SetOpusappMenuBarEx()
 		{
 			// The extra command bar exists only for Word 2003.
-			if (TDApplication.HostType != MsoHostType.WORD ||
-				TDApplication.Version != OLVersion.olVersion2003) return;
+			if (TDApplication.HostType != MsoHostType.Word ||
+				TDApplication.Version != OLVersion.v2003) return;
 			MSOCommandBarSinkHelper bar = TDApplication.CommandBars.Add(
 				"&Allavel", 1, Type.Missing, true);
 			bar.Controls.Load();

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using AlriTia.Controls.Tagging;
 using AlriTia.SimpleControls.Buttons;
 using AlriTia.SimpleControls;
-using AlriTia.Extra.ErrorMessages.Dialogs;
+using static AlriTia.Extra.ErrorMessages.Dialogs;
 using QuariVia.Assistants;
 using AlriTia.Extra;
 using QuariVia.Data;

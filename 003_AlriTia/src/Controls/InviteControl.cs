@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using GardaRia.Graphics;
 using AlriTia.Proxies;
 using QuariVia.Assistants;
 using QuariVia.Extentions;

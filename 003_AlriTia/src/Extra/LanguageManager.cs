@@ -5,7 +5,7 @@ using System.Text;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Resources;
-using QuameLia.Diagnostic;
+using Diagnostic;
 
 namespace AlriTia.Extra {
 	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]

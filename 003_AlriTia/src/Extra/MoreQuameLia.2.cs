@@ -1,6 +1,6 @@
 using System;
 using QuariVia.Data;
-using More.Generics;
+using static AlriTia.Extra.More.Generics;
 using System.Collections.Generic;
 
 namespace AlriTia.Extra

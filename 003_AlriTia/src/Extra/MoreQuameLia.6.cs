@@ -1,4 +1,3 @@
-using ImperaCore;
 using QuariVia.Data;
 
 namespace AlriTia.Extra

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using AlriTia.Controls.Complex;
-using More.Generics;
+using static AlriTia.Extra.More.Generics;
 using QuariVia.Data;
 using QuariVia.Assistants;
 using AlriTia.Proxies;
-using ImperaCore;
 using System.Collections.ObjectModel;
+using Diagnostic;
 
 namespace AlriTia.Extra
 {

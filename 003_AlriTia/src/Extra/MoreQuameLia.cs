@@ -1,5 +1,6 @@
 using System;
-using ImperaCore.Configurations;
+using QuariVia.Configurations;
+using Diagnostic;
 
 namespace AlriTia.Extra
 {

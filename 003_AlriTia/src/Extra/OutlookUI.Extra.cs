@@ -7,7 +7,7 @@ namespace AlriTia.Extra
         /// <summary>
         /// Read once, when the type is first used. Later configuration changes do not apply.
         /// </summary>
-        public static bool ShowUIDebugOutput = TalnenorCore.Assistants.Configuration.Instance.UI_ShowUIDebugOutput;
+        public static bool ShowUIDebugOutput = QuariVia.Assistants.Configuration.Instance.UI_ShowUIDebugOutput;
         public static void WriteLine(string message)
         {
             System.Diagnostics.Debug.WriteLineIf(ShowUIDebugOutput, message);

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using QuariVia.Data;
-using AlriTia.Proxies.SideBarAssistant;
+using static AlriTia.Proxies.SideBarAssistant;
 using AlriTia.SideBar;
 
 namespace AlriTia.Extra

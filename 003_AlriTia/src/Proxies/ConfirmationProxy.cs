@@ -2,9 +2,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using QuariVia.Data;
 using QuariVia.Extentions;
-using ImperaCore.Interfaces;
 using QuariVia.Presentations;
-using ImperaCore.Proxies;
 
 namespace AlriTia.Proxies
 {

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
-using ImperaCore.Auxillary.Mixin;
 using QuariVia.Data;
 using QuariVia.Extentions;
 using AlriTia.Auxilliary;
 using AlriTia.Data.Menus.Abstracts;
-using AlriTia.Extra.MoreQuameLia.Theme.Renderers;
+using static AlriTia.Extra.MoreQuameLia.Theme.Renderers;
 using AlriTia.Proxies;
+using Errors = Diagnostic.Errors;
 
 namespace AlriTia.Proxies
 {

@@ -1,5 +1,4 @@
 using QuariVia.Data;
-using AlriTia.UIHelperClasses;
 
 namespace AlriTia.Proxies
 {

@@ -1,5 +1,4 @@
 using QuariVia.Data;
-using QuariVia.Data.Menu.StateResults;
 using AlriTia.Controls.Wall.Tech;
 using AlriTia.Data.Menus.Abstracts;
 using AlriTia.Data.Abstracts;

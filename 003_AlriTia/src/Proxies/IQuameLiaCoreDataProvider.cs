@@ -3,18 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using QuariVia.Data;
-using ImperaCore.Extra;
-using QuariVia.Data.Enums;
-using IC = ImperaCore;
-using QuameLia.Diagnostic;
+using Diagnostic;
 using AlriTia.SideBar.Header;
-using ImperaCore.Diagnostic;
-using QuariVia.Data.Menu.StateResults;
-using ImperaCore.Extensions;
 using QuariVia.Data.Classes;
 using QuariVia.Assistants;
-using AlriTia.Assistants;
-using QuariVia.Data.TransferObjects;
 
 namespace AlriTia.Proxies
 {

@@ -5,10 +5,11 @@ using System.Drawing;
 using System.Drawing.Text;
 using QuariVia.Assistants;
 using QuariVia.Data;
-using AlriTia.Extra.MoreQuameLia.Theme;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 using System.Windows.Forms;
 using AlriTia.Properties;
 using Font = System.Drawing.Font;
+using Diagnostic;
 
 #endregion
 

@@ -11,12 +11,11 @@ namespace AlriTia.Proxies
 
     using QuariVia.Data;
     using QuariVia.Extentions;
-    using ImperaCore.Options;
 
     using AlriTia.Controls.Complex;
     using AlriTia.Extra;
-    using AlriTia.Extra.More.Generics;
-    using QuameLia.Impera.Server.ClientDataAccessor;
+    using static AlriTia.Extra.More.Generics;
+    using Diagnostic;
 
     /// <summary>
     /// impera quick view manager

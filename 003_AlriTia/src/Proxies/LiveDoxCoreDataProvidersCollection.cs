@@ -6,6 +6,7 @@ namespace AlriTia.Proxies
     using QuariVia.Assistants;
     using QuariVia.Data;
     using QuariVia.Data.Classes;
+    using Errors = Diagnostic.Errors;
 
     [Diagnostic.Support("developer@mail.example")]
     public class LiveDoxCoreDataProvidersCollection : IDisposable
@@ -14,7 +15,7 @@ namespace AlriTia.Proxies
         /// Holds entries only for the current view, since every Create method clears it.
         /// </summary>
         public Dictionary<long, ContactClass> ContactsCache = new Dictionary<long, ContactClass>();
-        LiveDoxCoreDataProvider _currentItem;
+        QuameLiaCoreDataProvider _currentItem;
 
         public UIFacade UIFacade { get; set; }
 
@@ -29,7 +30,7 @@ namespace AlriTia.Proxies
         }
 
         [QuariVia.Extentions.Updated("Sam", "21/8/2012")]
-        public ILiveDoxCoreDataProvider CreateDataProviderInstance(BaseContentClass element)
+        public IQuameLiaCoreDataProvider CreateDataProviderInstance(BaseContentClass element)
         {
             // The cache is cleared before the null check, so a null element still empties it and
             // leaves the current item unchanged.
@@ -43,7 +44,7 @@ namespace AlriTia.Proxies
         }
 
         [QuariVia.Extentions.Updated("Sam", "21/8/2012")]
-        public ILiveDoxCoreDataProvider CreateDataProviderInstance(SidebarDataPackage dataPackage)
+        public IQuameLiaCoreDataProvider CreateDataProviderInstance(SidebarDataPackage dataPackage)
         {
             ContactsCache.Clear();
             LiveDoxCoreDataProvider item = new LiveDoxCoreDataProvider(UIFacade, this, dataPackage, _currentItem);
@@ -52,7 +53,7 @@ namespace AlriTia.Proxies
         }
 
         [QuariVia.Extentions.Updated("Sam", "21/8/2012")]
-        public ILiveDoxCoreDataProvider CreateDataProviderDisconnectedInstance()
+        public IQuameLiaCoreDataProvider CreateDataProviderDisconnectedInstance()
         {
             ContactsCache.Clear();
             LiveDoxCoreDataProvider item = LiveDoxCoreDataProvider.GetDisconnectedItem();
@@ -61,7 +62,7 @@ namespace AlriTia.Proxies
         }
 
         [QuariVia.Extentions.Updated("Sam", "21/8/2012")]
-        public ILiveDoxCoreDataProvider CreateDataProviderDisconnectedInstance(int componentId, long id, SystemObjects objectType)
+        public IQuameLiaCoreDataProvider CreateDataProviderDisconnectedInstance(int componentId, long id, SystemObjects objectType)
         {
             ContactsCache.Clear();
             LiveDoxCoreDataProvider item = LiveDoxCoreDataProvider.GetDisconnectedItem(componentId, id, objectType);
@@ -71,7 +72,7 @@ namespace AlriTia.Proxies
 
 
         [QuariVia.Extentions.Updated("Sam", "21/8/2012")]
-        public bool ReloadElementUpdated(QuariVia.Data.DataUpdateEventsArgs dataUpdateEventsArgs, out ILiveDoxCoreDataProvider updatedDataProvider)
+        public bool ReloadElementUpdated(QuariVia.Data.DataUpdateEventsArgs dataUpdateEventsArgs, out IQuameLiaCoreDataProvider updatedDataProvider)
         {
             // Assigned first so that every false return, including after an exception, yields
             // null.

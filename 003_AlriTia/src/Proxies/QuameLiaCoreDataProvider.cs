@@ -7,14 +7,12 @@ using QuariVia.Assistants;
 using QuariVia.Data;
 using QuariVia.Data.Classes;
 using AlriTia.Auxilliary;
-using AlriTia.Extra.MoreQuameLia.Types;
+using static AlriTia.Extra.MoreQuameLia.Types;
 
 using System.Linq;
 using QuariVia.Extentions;
 using AlriTia.SideBar;
 using AlriTia.SideBar.Header;
-using AlriTia.SideBar.PopupColoredItems;
-using UIServiceBase;
 
 namespace AlriTia.Proxies
 {
@@ -29,7 +27,7 @@ namespace AlriTia.Proxies
                 
         private UIFacade _uiFacade;
 
-        private readonly QuameLiaCoreDataProvidersCollection _parentCollection;
+        private readonly LiveDoxCoreDataProvidersCollection _parentCollection;
         // ReSharper disable once InconsistentNaming
         private SidebarDataPackage dataPackage;
 
@@ -145,7 +143,7 @@ namespace AlriTia.Proxies
         }
 
         [Updated("dev", "21/8/2012")]
-        public QuameLiaCoreDataProvider(UIFacade uiFacade, QuameLiaCoreDataProvidersCollection parentCollection,
+        public QuameLiaCoreDataProvider(UIFacade uiFacade, LiveDoxCoreDataProvidersCollection parentCollection,
                                           BaseContentClass currentElement)
         {
             _parentCollection = parentCollection;
@@ -158,7 +156,7 @@ namespace AlriTia.Proxies
 
 
         [Updated("dev", "21/8/2012")]
-        public QuameLiaCoreDataProvider(UIFacade uiFacade, QuameLiaCoreDataProvidersCollection parentCollection,
+        public QuameLiaCoreDataProvider(UIFacade uiFacade, LiveDoxCoreDataProvidersCollection parentCollection,
                                           BaseContentClass currentElement, QuameLiaCoreDataProvider previousProvider)
             : this(uiFacade, parentCollection, currentElement)
         {
@@ -173,7 +171,7 @@ namespace AlriTia.Proxies
         }
 
         [Updated("dev", "21/8/2012")]
-        public QuameLiaCoreDataProvider(UIFacade uiFacade, QuameLiaCoreDataProvidersCollection parentCollection,
+        public QuameLiaCoreDataProvider(UIFacade uiFacade, LiveDoxCoreDataProvidersCollection parentCollection,
                                        SidebarDataPackage dataPackage)
         {
             _parentCollection = parentCollection;
@@ -185,7 +183,7 @@ namespace AlriTia.Proxies
         }
 
         [Updated("dev", "21/8/2012")]
-        public QuameLiaCoreDataProvider(UIFacade uiFacade, QuameLiaCoreDataProvidersCollection parentCollection, SidebarDataPackage dataPackage,
+        public QuameLiaCoreDataProvider(UIFacade uiFacade, LiveDoxCoreDataProvidersCollection parentCollection, SidebarDataPackage dataPackage,
                                           QuameLiaCoreDataProvider previousProvider) : this(uiFacade, parentCollection,dataPackage)
         {
             if (previousProvider != null)
@@ -198,7 +196,7 @@ namespace AlriTia.Proxies
 
         //These calls are made by the core, so we listen and set the right data
 
-        [Version(0, 9)]
+        [AlriTia.Auxilliary.Version(0, 9)]
         [Updated("dev", "21/8/2012")]
         public void SetCurrentDataPackage(SidebarDataPackage dataPackage)
         {
@@ -463,7 +461,7 @@ namespace AlriTia.Proxies
             }
             catch (Exception e)
             {
-                ErrorHandling.Errors.OnError(this, e);
+                Diagnostic.Errors.OnError(this, e);
             }
             Debug.WriteLine("QuameLia UI: Collaborator added");
         }

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using AlriTia.Controls.Wall.Tech;
 using AlriTia.Extra;
+using Diagnostic;
 
 namespace AlriTia.Proxies
 {

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using AlriTia.Controls.Wall.Tech;
 using AlriTia.Extra;
+using Diagnostic;
 
 namespace AlriTia.Proxies
 {

@@ -1,6 +1,8 @@
 using QuariVia.Assistants;
 using QuariVia.Data;
 using System.Collections.Generic;
+using System.Diagnostics;
+using Errors = Diagnostic.Errors;
 
 namespace AlriTia.Proxies
 {

@@ -7,6 +7,7 @@ using Microsoft.Win32;
 
 using UiProperties = AlriTia.Properties;
 using AlriTia.Extra;
+using Diagnostic;
 
 namespace AlriTia.Proxies {
 	/// <summary>

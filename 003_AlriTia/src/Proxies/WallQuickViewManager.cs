@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using AlriTia.Controls.Complex.NiceTree4;
-using AlriTia.Forms.Abstracts;
-using AlriTia.Forms.Factories;
+using static AlriTia.Controls.Complex.NiceTree4;
 using System.ComponentModel;
 using System.Drawing;
 using AlriTia.Extra;
+using Diagnostic;
 
 namespace AlriTia.Proxies
 {

@@ -7,10 +7,12 @@ using QuariVia.Assistants;
 using QuariVia.Assistants.Tips;
 using QuariVia.Assistants.Tips.Providers;
 using AlriTia.Auxilliary;
-using AlriTia.Extra.MoreQuameLia.Theme;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 using AlriTia.Proxies;
 using QuariVia.Outlook;
 using UIInfrastructure.Strategies;
+using System.Diagnostics;
+using Errors = Diagnostic.Errors;
 
 namespace AlriTia.SideBar
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using AlriTia.Auxilliary;
 using AlriTia.Proxies;
 using AlriTia.Extra;
-using AlriTia.Proxies.Liveforce;
 using UIInfrastructure.Strategies;
 using AlriTia.Data.Menus;
 using QuariVia.Outlook;

@@ -23,7 +23,7 @@ namespace AlriTia.SimpleControls
         /// </summary>
         private void InitializeComponent( )
         {
-            this.backgroundPanel3 = new AlriTia.BackgroundPanel();
+            this.backgroundPanel3 = new AlriTia.SimpleControls.BackgroundPanel();
             this.textBox1 = new System.Windows.Forms.TextBox();
             this.backgroundPanel3.SuspendLayout();
             this.SuspendLayout();

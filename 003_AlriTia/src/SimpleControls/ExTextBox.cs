@@ -1,10 +1,10 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using AlriTia.Extra.MoreQuameLia;
-using AlriTia.Diagnostic;
+using static AlriTia.Extra.MoreQuameLia;
+using Diagnostic;
 using System.ComponentModel;
-using AlriTia.UIInfrastructure.Strategies;
+using UIInfrastructure.Strategies;
 
 namespace AlriTia.SimpleControls
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using QuariVia.Assistants;
-using QuariVia.Data.CustomDomain.SharePoint_;
 using QuariVia.Drivers;
 
 namespace AlriTia.Testing {

@@ -1,9 +1,8 @@
 using QuariVia.Assistants;
-using AlriTia.Extra.More.Generics;
-using AlriTia.Widgets.SingleForms;
+using static AlriTia.Extra.More.Generics;
 using System;
 using System.Windows.Forms;
-using QuameLia;
+using System.Diagnostics;
 
 namespace AlriTia.Windows
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using AlriTia.Auxilliary;
-using AlriTia.Controls.Complex.NiceTree4;
+using static AlriTia.Controls.Complex.NiceTree4;
 using AlriTia.Proxies;
 using QuariVia.Data;
 

@@ -320,7 +320,7 @@ namespace AlriTia.Windows
             // list tags nothing.
             if (TagsList != null && TagsList.Count > 0)
             {
-                Tagging.Instance.Tag(currentElement.ID, TagsList.ConvertAll(tag => tag.ID).ToArray());
+                QuariVia.Assistants.Tagging.Instance.Tag(currentElement.ID, TagsList.ConvertAll(tag => tag.ID).ToArray());
             }
             itemResult = currentElement;
             return itemResult;
@@ -348,7 +348,7 @@ namespace AlriTia.Windows
         private void workspaceSimplePropertiesControl1_NameFieldChanged(object sender, EventArgs e)
         {
             // A name already used in the selected category disables OK, even when it is not empty.
-            if (Tagging.Instance.TagExistsInCategory(workspaceSimplePropertiesControl1.CategorySelected.ID, workspaceSimplePropertiesControl1.NameField))
+            if (QuariVia.Assistants.Tagging.Instance.TagExistsInCategory(workspaceSimplePropertiesControl1.CategorySelected.ID, workspaceSimplePropertiesControl1.NameField))
                 exOKButton.Enabled = false;
             else if (!string.IsNullOrEmpty(workspaceSimplePropertiesControl1.NameField))
                 exOKButton.Enabled = true;
@@ -363,7 +363,7 @@ namespace AlriTia.Windows
             if (lastCategorySelectedID != workspaceSimplePropertiesControl1.CategorySelected.ID)
             {
                 lastCategorySelectedID = workspaceSimplePropertiesControl1.CategorySelected.ID;
-                if (Tagging.Instance.TagExistsInCategory(workspaceSimplePropertiesControl1.CategorySelected.ID, workspaceSimplePropertiesControl1.NameField))
+                if (QuariVia.Assistants.Tagging.Instance.TagExistsInCategory(workspaceSimplePropertiesControl1.CategorySelected.ID, workspaceSimplePropertiesControl1.NameField))
                     exOKButton.Enabled = false;
                 else
                     exOKButton.Enabled = !string.IsNullOrEmpty(workspaceSimplePropertiesControl1.NameField);

@@ -7,15 +7,11 @@ namespace AlriTia.Windows {
     using AlriTia.Controls.Tagging;
     using AlriTia.Controls.Wall.Controls.WallNewItem;
     using AlriTia.Extra;
-    using AlriTia.Extra.More;
-    using AlriTia.Extra.More.Datatypes;
-    using AlriTia.Extra.More.Generics;
+    using static AlriTia.Extra.More;
+    using static AlriTia.Extra.More.Generics;
     using AlriTia.Proxies;
     using AlriTia.SimpleControls;
-    using AlriTia.Style;
-    using AlriTia.UI;
     using AlriTia.Windows.Abstracts;
-    using AlriTia.Windows.Controls;
     using AlriTia.Windows.Documents;
     using AlriTia.Windows.GettingStarted;
     using AlriTia.Windows.Manage;
@@ -25,6 +21,7 @@ namespace AlriTia.Windows {
     using System.Diagnostics;
     using System.Drawing;
     using System.Windows.Forms;
+    using Errors = Diagnostic.Errors;
 
     /// <summary>
     /// Opens the tagging, sharing, filter and management dialogs and the floating pickers. Only one

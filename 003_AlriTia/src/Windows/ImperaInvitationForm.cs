@@ -7,6 +7,7 @@ using AlriTia.Controls.Complex.Groups;
 using AlriTia.Controls.Search.HyperSearch;
 using AlriTia.Auxilliary;
 using AlriTia.Windows.Abstracts;
+using System.Diagnostics;
 
 namespace AlriTia.Windows
 {

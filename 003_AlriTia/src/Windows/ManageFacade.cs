@@ -6,19 +6,16 @@ using System.Windows.Forms;
 
 using QuariVia.Assistants;
 using QuariVia.Data;
-using QuariVia.Data.Categories;
 using QuariVia.Data.Classes;
 
 using AlriTia.Auxilliary;
 using AlriTia.Controls.Complex;
-using AlriTia.Controls.Complex.NiceTree4;
-using AlriTia.Controls.Paint;
+using static AlriTia.Controls.Complex.NiceTree4;
 using AlriTia.Controls.Tagging.Categories;
 using AlriTia.Controls.Tagging.Manage;
-using AlriTia.Core;
 using AlriTia.Extra;
-using AlriTia.Extra.More;
-using AlriTia.Extra.MoreQuameLia;
+using static AlriTia.Extra.More;
+using static AlriTia.Extra.MoreQuameLia;
 using AlriTia.Proxies;
 using AlriTia.Windows.Abstracts;
 using AlriTia.Windows.Manage;

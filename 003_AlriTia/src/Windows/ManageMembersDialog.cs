@@ -3,17 +3,18 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using ImperaCore;
 using QuariVia.Assistants;
 using QuariVia.Data;
 using QuariVia.Extentions;
 using AlriTia.Auxilliary;
-using AlriTia.Extra.MoreLiveDox;
-using AlriTia.Extra.MoreLiveDox.Lists;
-using AlriTia.Extra.MoreLiveDox.Theme;
+using static AlriTia.Extra.MoreQuameLia;
+using static AlriTia.Extra.MoreQuameLia.Lists;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 using AlriTia.Windows.Abstracts;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
 using UIInfrastructure.Strategies;
+using System.Diagnostics;
+using Errors = Diagnostic.Errors;
 
 namespace AlriTia.Windows
 {

@@ -4,20 +4,20 @@ using System.Linq;
 using System.Windows.Forms;
 using AlriTia.Controls.Complex;
 using QuariVia.Data;
-using AlriTia.Extra.MoreLiveDox.Theme;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 using AlriTia.Data;
 using QuariVia.Assistants;
 using QuariVia.Assistants.Suggestion;
 using UIInfrastructure.Strategies;
 using System.Drawing;
-using AlriTia.Presentations;
 using QuariVia.Presentations;
-using AlriTia.Extra.MoreLiveDox;
+using static AlriTia.Extra.MoreQuameLia;
 using System.Diagnostics;
 using AlriTia.Auxilliary;
 using AlriTia.Extra;
 using AlriTia.SimpleControls.Buttons;
 using AlriTia.Proxies;
+using Errors = Diagnostic.Errors;
 
 namespace AlriTia.Windows {
     [NoNeedForUIFacade]

@@ -2,14 +2,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using ImperaCore;
 using QuariVia.Assistants;
 using QuariVia.Assistants.Tips;
 using QuariVia.Presentations;
 using AlriTia.Auxilliary;
-using AlriTia.Strategies;
 using AlriTia.Windows.Abstracts;
-using QuameLia;
 using UIInfrastructure;
 using UIInfrastructure.Strategies;
 

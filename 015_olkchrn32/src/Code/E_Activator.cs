@@ -165,7 +165,7 @@ namespace olkchrn32.Code
 		{ if (null == e) return;
 		  // Outlook 2010 and 2013 show these commands on the ribbon, so only the older command-bar
 		  // builds are updated here.
-		  if (Module.OlApplication.Version == OLVersion.Outlook2k10 || Module.OlApplication.Version == OLVersion.Outlook2k13) return;
+		  if (Module.OlApplication.Version == OLVersion.v2010 || Module.OlApplication.Version == OLVersion.v2015) return;
 		  bool pCheked = e.Sidebar.Properties.Visible; MSOCommandBarSinkHelper pCbar = e.CommandBars.GetObject(e.CommandBars.SinkHelper.LPActiveMenuBar, true);
 		  if (null == pCbar) return;
 		  MSOCommandBarButtonSinkHelper pMeldevo = ((MSOCommandBarPopUpSinkHelper)pCbar["IDM_LIVEBOX11"]).Controls["MELDEVO_BARV11"] as MSOCommandBarButtonSinkHelper;
@@ -176,12 +176,12 @@ namespace olkchrn32.Code
 		  // The button reads as pressed (down) while the panel is hidden.
 		  pMeldevo.SinkHelper.State = pCheked ? MsoButtonState.msoButtonUp : MsoButtonState.msoButtonDown;
 		  pMeldevo.Control.Caption = pCheked ? "Hide Allavel Bar" : "Show Allavel Bar";
-		  pCbar.SinkHelper.Protection = MsoBarProtection.msoBarNoCustomize | MsoBarProtection.msoBarNoChangeVis | MsoBarProtection.msoBarNoChangeDock;
+		  pCbar.SinkHelper.Protection = MsoBarProtection.msoBarNoCustomize | MsoBarProtection.msoBarNoChangeVisible | MsoBarProtection.msoBarNoChangeDock;
 		}
 
 		public static void   Update_MELDEVO_CLEAR11(OLExplorer e)
 		{ if (null == e) return;
-		  if (Module.OlApplication.Version == OLVersion.Outlook2k10 || Module.OlApplication.Version == OLVersion.Outlook2k13) return;
+		  if (Module.OlApplication.Version == OLVersion.v2010 || Module.OlApplication.Version == OLVersion.v2015) return;
 		  MSOCommandBarSinkHelper pCbar = e.CommandBars["olkchrnbar"];
 		  if (null != pCbar && null != pCbar.SinkHelper) {
 			  pCbar.SinkHelper.Protection = MsoBarProtection.msoBarNoProtection;
@@ -195,13 +195,13 @@ namespace olkchrn32.Code
 		}
 
 		public static void   Update_MELDEVO_CLEAR14(OLExplorer e)
-		{ if (null == e || (Module.OlApplication.Version != OLVersion.Outlook2k10 && Module.OlApplication.Version != OLVersion.Outlook2k13)) return;
+		{ if (null == e || (Module.OlApplication.Version != OLVersion.v2010 && Module.OlApplication.Version != OLVersion.v2015)) return;
 		  if (null == Module.pRibbon) return;
 		  Module.pRibbon.InvalidateControl("MELDEVO_CLEAR");
 		}
 
 		public static void   Update_MELDEVO_BAR14(OLVersion e)
-		{ if (e == OLVersion.Outlook2k || e == OLVersion.OutlookXP) return;
+		{ if (e == OLVersion.v2000 || e == OLVersion.v2002) return;
 		  if (null == Module.pRibbon) return;
 		  Module.pRibbon.InvalidateControl("MELDEVO_BAR_ON");
 		  Module.pRibbon.InvalidateControl("MELDEVO_BAR_OFF");

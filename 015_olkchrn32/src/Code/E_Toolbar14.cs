@@ -249,7 +249,7 @@ namespace olkchrn32.Code
         {
             // No ribbon exists on the 2003 version or before the ribbon is loaded, so invalidation
             // is skipped.
-            if (null == Module.pRibbon || Module.OlApplication.Version == veltatra.Office.Outlook.OLVersion.OLVersion_2003) return;
+            if (null == Module.pRibbon || Module.OlApplication.Version == veltatra.Office.Outlook.OLVersion.v2003) return;
             // Forces the ribbon to re-query these two controls when an explorer becomes active.
             Module.pRibbon.InvalidateControl("MELDEVO_ACTIVATE");
             Module.pRibbon.InvalidateControl("IDM_TOOLS");

@@ -7,6 +7,7 @@ using EArgs = System.EventArgs;
 using System.Drawing.Text;
 using System.Drawing.Drawing2D;
 using QuariVia.Extentions;
+using Errors = Diagnostic.Errors;
 
 namespace AlriTia.Controls.Complex
 {

@@ -5,11 +5,8 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using AlriTia.Extra;
-using AlriTia.Extra.More.Managers;
-using AlriTia.Extra.Trees;
 using QuariVia.Extentions;
-using AlriTia.Extra.MoreQuameLia;
-using AlriTia.Extra.WinNative;
+using static AlriTia.Extra.MoreQuameLia;
 namespace AlriTia.Controls.Complex
 {
     /// <summary>
@@ -503,7 +500,7 @@ namespace AlriTia.Controls.Complex
             }
             catch (Exception exc)
             {
-                AlriTia.Errors.OnError(this, exc);
+                Diagnostic.Errors.OnError(this, exc);
             }
         }
         [DebuggerStepThrough]
@@ -614,7 +611,7 @@ namespace AlriTia.Controls.Complex
             }
             catch (Exception exc)
             {
-                AlriTia.Errors.OnError(this, exc);
+                Diagnostic.Errors.OnError(this, exc);
             }
             // Cleared even when painting failed.
             invalidated = false;

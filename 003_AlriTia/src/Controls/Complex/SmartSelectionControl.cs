@@ -9,13 +9,14 @@ using AlriTia.Controls.Search;
 using AlriTia.Controls.General;
 using AlriTia.Controls.General.NiceTreeFormats;
 using QuariVia.Extentions;
-using AlriTia.Extra.MoreQuameLia.Theme;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 using AlriTia.Controls.Tagging.Categories;
 using AlriTia.Controls.Tagging;
 using AlriTia.Proxies;
 using ImperaHyperSearch = AlriTia.Controls.Search.HyperSearch;
 using ImperaSuperSearchBox = AlriTia.Controls.Search.SuperSearchBox;
 using AlriTiaGeneral = AlriTia.Controls.General;
+using Diagnostic;
 
 namespace AlriTia.Controls.Complex
 {

@@ -6,9 +6,8 @@ using QuariVia.Assistants;
 using QuariVia.Data;
 
 using AlriTia.Extra;
-using AlriTia.Holders;
 using AlriTia.SimpleControls.Buttons;
-using AlriTia.Windows.DialogsAssistant;
+using static AlriTia.Windows.DialogsAssistant;
 
 namespace AlriTia.Controls.ContentView {
     /// <summary>

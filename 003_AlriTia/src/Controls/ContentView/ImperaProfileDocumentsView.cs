@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 using QuariVia.Data;
 using AlriTia.Controls.Complex.Documents;
-using AlriTia.Extra.MoreQuameLia.EventArgsTypes;
+using static AlriTia.Extra.MoreQuameLia.EventArgsTypes;
 
 namespace AlriTia.Controls.ContentView
 {

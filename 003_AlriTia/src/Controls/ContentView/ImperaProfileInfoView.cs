@@ -11,11 +11,10 @@ using QuariVia.Outlook;
 using AlriTia.Auxilliary;
 using AlriTia.Data.Menus.Abstracts;
 using AlriTia.Extra;
-using AlriTia.Extra.More;
-using AlriTia.Extra.More.Generics;
-using AlriTia.Extra.MoreQuameLia.Theme;
+using static AlriTia.Extra.More;
+using static AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 using AlriTia.Proxies;
-using AlriTia.Types;
 using UIInfrastructure.Strategies;
 
 using ExtraMore=AlriTia.Extra.More;

@@ -3,13 +3,12 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Linq;
 using System.Collections.Generic;
-using QuameLia.Impera.Server.Client;
-using ImperaCore;
 using QuariVia.Data;
 using AlriTia;
 using AlriTia.Windows;
 using QuariVia.Extentions;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
+using Diagnostic;
 
 namespace AlriTia.Controls.Folder_Strip
 {
@@ -154,7 +153,7 @@ namespace AlriTia.Controls.Folder_Strip
                 Refresh(H1, H2, 0, 0, 0);
                 // From here on MyCollaborationSpaceID is non-zero, so link, share and unlink take
                 // the collaboration-space branches for this folder.
-                MyCollaborationSpaceID = ImperaCore.DataEngine.Instance.GenerateID();
+                MyCollaborationSpaceID = QuariVia.DataEngine.Instance.GenerateID();
             }
             else
             {
@@ -211,7 +210,7 @@ namespace AlriTia.Controls.Folder_Strip
                     // Counts live (Deleted 0 or NULL) links of type 2 pointing at this workspace,
                     // e.g. three such rows give "Shared with 3 people".
                     m_SharedWithCount =
-                        ImperaCore.DataEngine.Instance.TableCount("links",
+                        QuariVia.DataEngine.Instance.TableCount("links",
                         "(Deleted = 0 OR Deleted IS NULL) AND linktype_id = 2 AND to_item_id = " + WorkspaceID);
                 }
                 return m_SharedWithCount;
@@ -507,7 +506,7 @@ namespace AlriTia.Controls.Folder_Strip
         {
             get
             {
-                return ImperaCore.DataEngine.Instance.ExecuteScalar<long>("Select stateid from syncobj where extid = " + OutlookID + " LIMIT 1");
+                return QuariVia.DataEngine.Instance.ExecuteScalar<long>("Select stateid from syncobj where extid = " + OutlookID + " LIMIT 1");
             }
         }
         private void ValidateSyncObj()
@@ -536,7 +535,7 @@ namespace AlriTia.Controls.Folder_Strip
                     QuariVia.Assistants.General.Instance.SetWorkspaceTemplate(this.OutlookID, H1, H2, !this.ConnectedWorkspace);
                     // Reads back the workspace just created for this folder; if it is still 0,
                     // nothing is tagged below.
-                    WorkspaceID = ImperaCore.DataEngine.Instance.ExecuteScalar<long>("Select stateid from syncobj where id = " + OutlookID);
+                    WorkspaceID = QuariVia.DataEngine.Instance.ExecuteScalar<long>("Select stateid from syncobj where id = " + OutlookID);
                 }
                 if (WorkspaceID > 0)
                 {

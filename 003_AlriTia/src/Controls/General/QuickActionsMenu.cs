@@ -9,11 +9,10 @@ namespace AlriTia.Controls.General
     using QuariVia.Extentions;
     using AlriTia.Auxilliary;
     using AlriTia.Data.Menus.Abstracts;
-    using AlriTia.Extra.More.Generics;
-    using AlriTia.Extra.MoreLiveDox.Theme;
+    using static AlriTia.Extra.More.Generics;
+    using static AlriTia.Extra.MoreQuameLia.Theme;
     using AlriTia.Proxies;
     using AlriTia.Windows;
-    using EventArgs = System.EventArgs;
 
     public class QuickActionsMenu : MenuActions
     {
@@ -230,7 +229,7 @@ namespace AlriTia.Controls.General
         [Updated("Noa", "21/8/2012")]
         public ToolStripLabel AddToWorkspacesAndFoldersTextActionInstance(
                IntPtr parentHandle, 
-               ILiveDoxCoreDataProvider dataProvider,
+               IQuameLiaCoreDataProvider dataProvider,
                int width)
         {
             return
@@ -246,7 +245,7 @@ namespace AlriTia.Controls.General
 
         private ToolStripLabel AddToWorkspacesAndFoldersTextActionInstance(
             IntPtr parentHandle,
-            ILiveDoxCoreDataProvider dataProvider,
+            IQuameLiaCoreDataProvider dataProvider,
             int width,
             Predicate<ITag> lockItemsCondition,
             bool supportManage,
@@ -267,7 +266,7 @@ namespace AlriTia.Controls.General
         /// Tag holds the data provider itself rather than an element.
         /// </summary>
         private static ToolStripLabel AddToWorkspacesAndFoldersTextActionInstance(
-            ILiveDoxCoreDataProvider dataProvider,
+            IQuameLiaCoreDataProvider dataProvider,
             EventHandler onClick)
         {
             var inst = dataProvider;
@@ -286,7 +285,7 @@ namespace AlriTia.Controls.General
         public void AddToWorkspacesAndFoldersTextAction(
             ToolStrip strip,
             IntPtr parentHandle,
-            ILiveDoxCoreDataProvider dataProvider,
+            IQuameLiaCoreDataProvider dataProvider,
             int width)
         {
             var inst = dataProvider;
@@ -306,7 +305,7 @@ namespace AlriTia.Controls.General
         private void AddToWorkspacesAndFoldersTextAction(
             ToolStrip strip,
             IntPtr parentHandle,
-            ILiveDoxCoreDataProvider dataProvider,
+            IQuameLiaCoreDataProvider dataProvider,
             int width,
             Predicate<ITag> lockItemsCondition,
             bool supportManage,

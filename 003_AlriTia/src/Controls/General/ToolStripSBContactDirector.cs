@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using QuariVia.Data;
-using AlriTia.Config;
 using AlriTia.Controls.Indi.Extra;
 using AlriTia.SideBar;
 using AlriTia.Controls.Indi.Extra.ToolstripRenderers;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using AlriTia.Iterfaces;
 using System.Drawing.Drawing2D;
 
 using AlriTia.Auxilliary;
@@ -12,6 +11,7 @@ using UIInfrastructure.Abstracts.Skin;
 using UIInfrastructure.Strategies;
 using AlriTia.SimpleControls.Buttons.Abstracts;
 using AlriTia.Extra;
+using Diagnostic;
 namespace AlriTia.Controls.Search
 {
     /// <summary>

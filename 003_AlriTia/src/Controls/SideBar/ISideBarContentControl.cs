@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using QuariVia.Data;
-using ImperaCore.Extra;
 using AlriTia.Data.Menus;
 using AlriTia.Controls;
 using AlriTia.Controls.Wall;

@@ -7,8 +7,6 @@ using AlriTia.Auxilliary;
 using AlriTia.SideBar.WorkspacesFeed;
 using QuariVia.Data;
 using QuariVia.Data.Classes;
-using QuariVia.Data.Types;
-using QuariVia.Data.Types.Progs;
 using QuariVia.Extentions;
 using QuariVia.Presentations;
 using QuariVia.Widgets;
@@ -25,6 +23,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using AlriTia.SideBar;
 using veltatra.Windows.Remote;
+using Errors = Diagnostic.Errors;
 
 namespace AlriTia.Controls.SideBar
 {

@@ -1,17 +1,14 @@
 using System;
 using System.Collections.Generic;
 using AlriTia.Controls.Complex;
-using AlriTia.Controls.Complex.NiceTree4;
 using AlriTia.Controls.General.NiceTreeFormats;
-using AlriTia.Extra.More.Generics;
-using AlriTia.Extra.More.General;
-using Gardaria.InfrastructureWinControls;
+using static AlriTia.Extra.More.Generics;
 using QuariVia.Data;
 using QuariVia.Extentions;
 using AlriTia.Extra;
-using AlriTia.Extra.More;
+using static AlriTia.Extra.More;
 using QuariVia.Assistants;
-using AlriTia.Controls.Complex.NiceTree4;
+using static AlriTia.Controls.Complex.NiceTree4;
 
 
 namespace AlriTia.Controls.Tagging

@@ -6,8 +6,6 @@ namespace AlriTia.Controls.Tagging
     using QuariVia.Extentions;
 
     using AlriTia.Controls.Complex;
-    using AlriTia.Localization;
-    using AlriTia.Enumerations;
     using AlriTia.Properties;
 
     /// <summary>

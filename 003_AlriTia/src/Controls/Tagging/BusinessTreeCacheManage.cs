@@ -6,7 +6,7 @@ using QuariVia.Data;
 using QuariVia.Extentions;
 using AlriTia.Controls.Complex;
 using AlriTia.Proxies;
-using AlriTia.Windows.ManageFacade;
+using static AlriTia.Windows.ManageFacade;
 
 namespace AlriTia.Controls.Tagging
 {

@@ -6,7 +6,7 @@ using QuariVia.Extentions;
 using AlriTia.Controls.Complex;
 using AlriTia.Controls.General;
 using AlriTia.Proxies;
-using AlriTia.Windows.ManageFacade;
+using static AlriTia.Windows.ManageFacade;
 namespace AlriTia.Controls.Tagging
 {
     /// <summary>

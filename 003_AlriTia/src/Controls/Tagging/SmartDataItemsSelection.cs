@@ -6,9 +6,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 
-using ImperaCore;
 using QuariVia.Data;
-using QuariVia.Data.Tags;
 using QuariVia.Extentions;
 
 using AlriTia.Controls.Complex;
@@ -16,13 +14,14 @@ using AlriTia.Controls.General.NiceTreeFormats;
 using AlriTia.Controls.Search;
 using AlriTia.Data.Menus.Abstracts;
 using AlriTia.Extra;
-using AlriTia.Extra.More;
-using AlriTia.Extra.More.Generics;
-using AlriTia.Extra.MoreQuameLia.Theme;
+using static AlriTia.Extra.More;
+using static AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 using AlriTia.Proxies;
 using AlriTia.SimpleControls;
 using AlriTia.SimpleControls.Buttons;
 using AlriTia.Windows.Tagging;
+using Diagnostic;
 
 namespace AlriTia.Controls.Tagging
 {

@@ -4,10 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using AlriTia.Controls.Search.HyperSearch;
 using AlriTia.Extra;
-using AlriTia.Extra.More.Generics;
-using AlriTia.Localization;
+using static AlriTia.Extra.More.Generics;
 using AlriTia.Proxies;
-using AlriTia.UIFacade;
+using static AlriTia.UIFacade;
 using AlriTia.Windows;
 using QuariVia.Data;
 
@@ -24,7 +23,7 @@ namespace AlriTia.Controls.Toolbars
 		/// <summary>
 		/// Called on every ElementsList read, so each read returns a freshly generated list.
 		/// </summary>
-		private readonly Func <List <T>> elementsListGenerator;
+		private readonly System.Func <List <T>> elementsListGenerator;
 
 		/// <summary>
 		/// Поле содержит указатель на выделенный элемент.
@@ -77,7 +76,7 @@ namespace AlriTia.Controls.Toolbars
 
 		#endregion
 		
-		public HyperSearchElementOps (Func <List <T>> elementsListGenerator)
+		public HyperSearchElementOps (System.Func <List <T>> elementsListGenerator)
 		{
 			this.elementsListGenerator = elementsListGenerator;
 			// The constraint is Groups for every T.

@@ -8,12 +8,12 @@ namespace AlriTia.Controls.Toolbars
 
     using QuariVia.Data;
 
-    using AlriTia.Extra.More.Generics;
+    using static AlriTia.Extra.More.Generics;
     using AlriTia.Properties;
     using AlriTia.Windows;
 
     using Search.HyperSearch;
-    using Search.HyperSearch.HyperSearchBoxStrip;
+    using static AlriTia.Controls.Search.HyperSearch.HyperSearchBoxStrip;
 
     using SearchProxy = AlriTia.Proxies.SearchProxy;
     /// <summary>

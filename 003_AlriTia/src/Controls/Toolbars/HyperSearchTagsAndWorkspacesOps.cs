@@ -9,7 +9,7 @@ using AlriTia.Controls.Complex.Groups;
 using AlriTia.Controls.Search.HyperSearch;
 using AlriTia.Controls.Tagging;
 using AlriTia.Extra;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
 using AlriTia.Properties;
 using AlriTia.Proxies;
 using AlriTia.Windows;

@@ -1,10 +1,7 @@
 using System.Drawing;
-using ImperaCore.Services.Abstracts;
 using AlriTia.Data.Menus.Abstracts;
 using QuariVia.Assistants;
 using QuariVia.Data;
-using ImperaCore.Handlers;
-using AlriTia.Abstracts;
 using AlriTia.Extra;
 using AlriTia.Proxies;
 using AlriTia.Properties;

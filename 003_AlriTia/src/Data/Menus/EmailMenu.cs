@@ -2,9 +2,6 @@ using System.Drawing;
 using AlriTia.Data.Menus.Abstracts;
 using QuariVia.Assistants;
 using QuariVia.Data;
-using ImperaCore.Handlers;
-using ImperaCore.Services.Abstracts;
-using AlriTia.Abstracts;
 using AlriTia.Properties;
 
 namespace AlriTia.Data.Menus

@@ -1,11 +1,9 @@
 using System.Windows.Forms;
 
-using TalnenorCore.Assistants;
-using TalnenorCore.Data;
+using QuariVia.Assistants;
+using QuariVia.Data;
 using AlriTia.Data.Menus.Abstracts;
-using AlriTia.Data.Menus.Helpers;
 using AlriTia.Properties;
-using AlriTia.ServerAccess;
 
 namespace AlriTia.Data.Menus
 {

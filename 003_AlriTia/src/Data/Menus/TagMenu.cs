@@ -13,9 +13,8 @@ namespace AlriTia.Data.Menus
     using AlriTia.Extra;
     using AlriTia.Properties;
     using AlriTia.Proxies;
-    using AlriTia.Views.Single;
     using AlriTia.Windows;
-    using QuameLia.Diagnostic;
+    using Diagnostic;
 
     /// <summary>
     /// Context menus for one workspace tag. The constructor is private, so menus come only from the

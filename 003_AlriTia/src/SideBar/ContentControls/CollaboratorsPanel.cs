@@ -6,11 +6,13 @@ using System.Drawing;
 using System.Windows.Forms;
 using QuariVia.Data;
 using QuariVia.Drivers;
-using AlriTia.Data.Menus.ContactMenu;
+using static AlriTia.Data.Menus.ContactMenu;
 using AlriTia.Proxies;
 using AlriTia.SideBar.ContentSidebar;
 using AlriTia.Windows;
 using Generics = AlriTia.Extra.More.Generics;
+using System.Diagnostics;
+using Errors = Diagnostic.Errors;
 
 #endregion
  

@@ -5,16 +5,13 @@ namespace AlriTia.SideBar.ContentSidebar
     using System.Drawing;
     using System.Windows.Forms;
     using QuariVia.Assistants;
-    using ImperaCore.Controls.Wall.Tech2;
     using QuariVia.Outlook;
     using AlriTia.Controls.Wall.Tech;
     using AlriTia.Controls.Wall.Tech2;
-    using AlriTia.Extra.MoreQuameLia.Theme;
-    using AlriTia.Outlook.SideBar;
+    using static AlriTia.Extra.MoreQuameLia.Theme;
     using AlriTia.SideBar.ContentSidebar.FeedStrategies;
     using AlriTia.SimpleControls.Buttons;
     using AlriTia.Windows;
-    using AlriTia.Attachments;
 
     #endregion
 

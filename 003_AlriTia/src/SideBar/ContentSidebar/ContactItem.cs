@@ -1,12 +1,12 @@
 using QuariVia.Data;
-using AlriTia.Extra.More;
+using static AlriTia.Extra.More;
 using AlriTia.Proxies;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Text;
 using System.Windows.Forms;
-using AlriTia.Extra.MoreQuameLia.Theme;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 
 namespace AlriTia.SideBar.ContentSidebar
 {

@@ -7,14 +7,9 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using QuariVia.Data;
 using QuariVia.Extentions;
-using AlriTia.Lync;
 using AlriTia.Controls.Indi.Extra;
 using AlriTia.Controls.Indi.Extra.Transitions;
 using AlriTia.SimpleControls.Buttons;
-using AlriTia.SimpleControls.Views;
-using AlriTia.Views.Gadgets;
-using AlriTia.Views.MainEditor;
-using Gardaria.SixSense.UIInfrastructure.Extentions;
 
 namespace AlriTia.SideBar.ContentSidebar
 {

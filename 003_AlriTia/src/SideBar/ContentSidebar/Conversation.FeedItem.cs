@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using QuariVia.Assistants;
 using QuariVia.Data;
 using QuariVia.Outlook;
-using GardaRia.Impera.Server.API;
 using AlriTia.Proxies;
 using AlriTia.SideBar.ContentSidebar.FeedStrategies;
 using AlriTia.Windows;
@@ -18,6 +17,7 @@ using WallControl2 = AlriTia.Controls.Wall.Tech2.WallControl2;
 using Theme = AlriTia.Extra.MoreQuameLia.Theme;
 using System.Drawing.Imaging;
 using AlriTia.Extra;
+using Diagnostic;
 
 namespace AlriTia.SideBar.ContentSidebar
 {

@@ -6,16 +6,17 @@ using AlriTia.Controls.Complex;
 using AlriTia.Controls.Complex.ActionsItems;
 using AlriTia.Controls.Complex.Groups;
 using AlriTia.Controls.Wall.Tech;
-using AlriTia.Controls.Wall.Tech.Comments;
 using AlriTia.Controls.Wall.Tech2;
 using AlriTia.Extra;
 using AlriTia.Proxies;
-using AlriTia.Proxies.WallItemMenusVisitorManager;
+using static AlriTia.Proxies.WallItemMenusVisitorManager;
 using AlriTia.SideBar.ContentSidebar.FeedStrategies;
 using AlriTia.SimpleControls.Buttons;
-using AlriTia.Controls.Complex.NiceTree4;
+using static AlriTia.Controls.Complex.NiceTree4;
 using System.Reflection;
 using AlriTia.Auxilliary;
+using System.Diagnostics;
+using Errors = Diagnostic.Errors;
 
 namespace AlriTia.SideBar.ContentSidebar {
     [System.ComponentModel.ToolboxItem(true)]
@@ -64,7 +65,7 @@ namespace AlriTia.SideBar.ContentSidebar {
             Tree.ItemSelectionChanged += tree_ItemSelected;
             Tree.FirstVisibleIndexChanged += Tree_FirstVisibleIndexChanged;
 
-            LiveDoxWallControlFactory labelFactory = LiveDoxWallControlFactory;
+            QuameLiaWallControlFactory labelFactory = QuameLiaWallControlFactory;
             labelFactory.LoadLink();
             labelFactory.LoadLinkSmall();
             labelFactory.LoadLinkBold();
@@ -99,12 +100,12 @@ namespace AlriTia.SideBar.ContentSidebar {
             labelFactory.RegisterQuickView<ExConversationItemCollapseOver>(HotSpotsManager, "Show less");
             labelFactory.RegisterQuickView<ExSaveOver>(HotSpotsManager, "Save");
             labelFactory.RegisterQuickView<LinkBoldOver>(HotSpotsManager, null);
-            labelFactory.RegisterQuickView<LiveDoxWallControlFactory.LinkSmallBoldOver>(HotSpotsManager, null);
+            labelFactory.RegisterQuickView<QuameLiaWallControlFactory.LinkSmallBoldOver>(HotSpotsManager, null);
             labelFactory.RegisterQuickView<ExShareModeButton>(HotSpotsManager, null);
             labelFactory.RegisterQuickView<LinkOver>(HotSpotsManager, null);
             labelFactory.RegisterQuickView<LabelOver>(HotSpotsManager, null);
-            labelFactory.RegisterQuickView<LiveDoxWallControlFactory.LinkSmallOver>(HotSpotsManager, null);
-            labelFactory.RegisterQuickView<LiveDoxWallControlFactory.LabelSmallOver>(HotSpotsManager, null);
+            labelFactory.RegisterQuickView<QuameLiaWallControlFactory.LinkSmallOver>(HotSpotsManager, null);
+            labelFactory.RegisterQuickView<QuameLiaWallControlFactory.LabelSmallOver>(HotSpotsManager, null);
         }
 
         #endregion
@@ -124,7 +125,7 @@ namespace AlriTia.SideBar.ContentSidebar {
 
         #region Data Provider
 
-        public ILiveDoxCoreDataProvider DataProvider {
+        public IQuameLiaCoreDataProvider DataProvider {
             get;
             set;
         }
@@ -133,7 +134,7 @@ namespace AlriTia.SideBar.ContentSidebar {
         /// This updates the provider in three places: this control, the strategy, and the
         /// strategy's list source. The reload flag is passed on to the list source.
         /// </summary>
-        public void LoadDataProvider(ILiveDoxCoreDataProvider dataProvider, bool reload) {
+        public void LoadDataProvider(IQuameLiaCoreDataProvider dataProvider, bool reload) {
             if (Disposing || IsDisposed) return;
             DataProvider = dataProvider;
 
@@ -265,7 +266,7 @@ namespace AlriTia.SideBar.ContentSidebar {
         /// Only reports that it is not implemented, and always returns null.
         /// </summary>
         public NiceVirtualItem InsertIntoWall(NiceItem item, IContent comment, int i) {
-            MoreLiveDox.NotImplemented(this, MethodBase.GetCurrentMethod().ToString());
+            MoreQuameLia.NotImplemented(this, MethodBase.GetCurrentMethod().ToString());
             return null;
         }
 

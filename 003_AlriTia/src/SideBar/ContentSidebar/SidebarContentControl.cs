@@ -16,13 +16,12 @@ namespace AlriTia.SideBar.ContentSidebar
     using AlriTia.Proxies;
     using AlriTia.SideBar.ContentControls;
     using AlriTia.SideBar.ContentSidebar.FeedStrategies;
-    using AlriTia.SideBar.ContentSidebar.ItemCreators;
-    using AlriTia.SideBar.ContentSidebar.Packages;
     using AlriTia.SideBar.Header;
     using AlriTia.SimpleControls;
 
     using UIInfrastructure;
     using UIInfrastructure.Strategies;
+    using Errors = Diagnostic.Errors;
 
     [UIFacadeAssigned(true)]
     [ToolboxItem(true)]

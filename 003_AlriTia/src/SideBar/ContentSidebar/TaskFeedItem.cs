@@ -9,9 +9,8 @@ namespace AlriTia.SideBar.ContentSidebar
     using AlriTia.SideBar.ContentSidebar.FeedStrategies;
     using AlriTia.SimpleControls.Buttons;
     using AlriTia.SimpleControls.Buttons.Abstracts;
-    using AlriTia.Extra.FunctionalMethodsLocale;
     using AlriTia.Extra;
-    using AlriTia.Extra.MoreQuameLia.Theme;
+    using static AlriTia.Extra.MoreQuameLia.Theme;
 
     /// <summary>
     /// Task entry in the sidebar feed, built from hot spots: a completion checkbox over the

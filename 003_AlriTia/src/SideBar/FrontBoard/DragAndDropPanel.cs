@@ -4,17 +4,13 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using AlriTia.Extra.MoreQuameLia;
-using AlriTia.Extra.MoreQuameLia.EventArgsTypes;
+using static AlriTia.Extra.MoreQuameLia;
+using static AlriTia.Extra.MoreQuameLia.EventArgsTypes;
 using AlriTia.Proxies;
-using AlriTia.Data.Menus.Cross;
 using QuariVia.Data;
 using QuariVia.Assistants;
 using QuariVia.Outlook;
-using QuameLia.Impera.Server.API;
-using AlriTia.Services;
-using Gardaria.SixSense.UIInfrastructure;
-using GardaRia.Impera.Server.API.WorkFavorites;
+using UIInfrastructure;
 
 
 namespace AlriTia.SideBar.FrontBoard

@@ -2,13 +2,10 @@ using System.Collections.Generic;
 using System.Drawing;
 
 using QuariVia.Data;
-using ImperaCore.Extensions;
 
 using AlriTia.Controls.Indi.Extra.ToolstripRenderers;
 using AlriTia.Data.Menus.Abstracts;
-using AlriTia.Pipeline;
 using AlriTia.Proxies;
-using AlriTia.Tools;
 
 namespace AlriTia.SideBar.Header
 {

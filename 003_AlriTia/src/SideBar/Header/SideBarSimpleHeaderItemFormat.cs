@@ -8,7 +8,7 @@ namespace AlriTia.SideBar.Header
     using QuariVia.Drivers;
 
     using AlriTia.Extra;
-    using AlriTia.Extra.MoreQuameLia;
+    using static AlriTia.Extra.MoreQuameLia;
     using AlriTia.Proxies;
 
     /// <summary>

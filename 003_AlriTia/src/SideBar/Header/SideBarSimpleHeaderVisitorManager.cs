@@ -11,10 +11,10 @@ namespace AlriTia.SideBar.Header
     using QuariVia.Drivers;
 
     using AlriTia.Extra;
-    using AlriTia.Extra.MoreQuameLia;
+    using static AlriTia.Extra.MoreQuameLia;
     using AlriTia.Proxies;
+    using Diagnostic;
 
-    using QuameLia.Impera.Server.Client;
 
     /// <summary>
     /// The side bar simple header visitor manager.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
+using Diagnostic;
 
 namespace AlriTia.SideBar.Header
 {
@@ -866,7 +867,7 @@ namespace AlriTia.SideBar.Header
         {
             if (e.Button != System.Windows.Forms.MouseButtons.Left) return;
 
-            System.EventHandler action = this.tagsToolStrip1.EmptyTagLinkAction;
+            AlriTia.Extra.More.Generics.Action action = this.tagsToolStrip1.EmptyTagLinkAction;
 
             if (action != null)
                 this.UIFacade.FactoryQuickActions.AddToWorkspacesAndFoldersTextAction(

@@ -3,13 +3,13 @@ using QuariVia.Assistants;
 using QuariVia.Data;
 using AlriTia.Data.Menus;
 using AlriTia.Data.Menus.Abstracts;
-using AlriTia.Data.Menus.CategoryMenu;
-using AlriTia.Data.Menus.ContactMenu;
-using AlriTia.Data.Menus.DocumentMenu;
-using AlriTia.Data.Menus.EmailMenu;
-using AlriTia.Data.Menus.MeetingMenu;
-using AlriTia.Data.Menus.TagMenu;
-using AlriTia.Data.Menus.TaskMenu;
+using static AlriTia.Data.Menus.CategoryMenu;
+using static AlriTia.Data.Menus.ContactMenu;
+using static AlriTia.Data.Menus.DocumentMenu;
+using static AlriTia.Data.Menus.EmailMenu;
+using static AlriTia.Data.Menus.MeetingMenu;
+using static AlriTia.Data.Menus.TagMenu;
+using static AlriTia.Data.Menus.TaskMenu;
 using AlriTia.Extra;
 
 namespace AlriTia.SideBar.QuickActions

@@ -4,15 +4,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using AlriTia.SimpleControls.Buttons.Abstracts;
-using Impera.ProgressPicture;
-using LiveDox.Impera.Server.Client;
 using UIInfrastructure;
 using UIInfrastructure.Strategies;
 using AlriTia.Auxilliary;
 using AlriTia.Properties;
-using GardaRia.Impera.Operations;
-using Gardaria.SuperPanels;
-using Gardaria.SixSense.UIInfrastructure;
 using QuariVia.Data.Classes;
 using QuariVia.Assistants;
 
@@ -331,7 +326,7 @@ namespace AlriTia.SideBar.WorkspacesFeed
             // the selected index, so it must be in place before the new first item is selected.
             currentQuestionsIDsList.Insert(0, questionUD);
      
-            stringsListBox1.AddItemFirst(new AlriTia.Extra.MoreLiveDox.Lists.ListBoxElementItemWrapper<AlriTia.Windows.Parts.StringsListBox.StringElement>(new Windows.Parts.StringsListBox.StringElement(exTextBoxAsk.Text)));
+            stringsListBox1.AddItemFirst(new AlriTia.Extra.MoreQuameLia.Lists.ListBoxElementItemWrapper<AlriTia.Windows.Parts.StringsListBox.StringElement>(new Windows.Parts.StringsListBox.StringElement(exTextBoxAsk.Text)));
             stringsListBox1.SelectedIndex = 0;
             exTextBoxAsk.Clear();
         }

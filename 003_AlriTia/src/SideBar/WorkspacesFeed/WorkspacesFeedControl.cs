@@ -1,4 +1,4 @@
-using TalnenorCore.Data;
+using QuariVia.Data;
 using System;
 using System.Windows.Forms;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 namespace AlriTia.SimpleControls.Buttons
 {
-    [System.ComponentModel.ToolboxItem(false)]
     public partial class ExActionsWall
     {
         #region Component Designer generated code

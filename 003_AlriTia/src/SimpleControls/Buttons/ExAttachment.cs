@@ -251,6 +251,7 @@ namespace AlriTia.SimpleControls.Buttons
         /// </summary>
         System.Drawing.Rectangle AlriTia.Controls.Wall.Tech.IComeToLife.Bounds
         {
+            get { return Bounds; }
             set
             {
                 this.Bounds = value;

@@ -201,6 +201,7 @@ namespace AlriTia.SimpleControls.Buttons
 
         Rectangle IComeToLife.Bounds
         {
+            get { return Bounds; }
             set { Bounds = value; }
         }
 

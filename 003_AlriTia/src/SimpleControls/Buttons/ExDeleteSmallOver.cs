@@ -177,6 +177,7 @@ namespace AlriTia.SimpleControls.Buttons
         /// </summary>
         Rectangle AlriTia.Controls.Wall.Tech.IComeToLife.Bounds
         {
+            get { return Bounds; }
             set { this.Bounds = value; }
         }
         Size AlriTia.Controls.Wall.Tech.IComeToLife.Size

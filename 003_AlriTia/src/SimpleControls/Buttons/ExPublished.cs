@@ -83,6 +83,7 @@ namespace AlriTia.SimpleControls.Buttons
         /// </summary>
         Rectangle IComeToLife.Bounds
         {
+            get => Bounds;
             set => Bounds = value;
         }
         Size IComeToLife.Size

@@ -146,6 +146,7 @@ namespace AlriTia.SimpleControls.Buttons
         Rectangle IComeToLife.Bounds
         {
             // Bounds can only be set through the interface.
+            get => Bounds;
             set => Bounds = value;
         }
 

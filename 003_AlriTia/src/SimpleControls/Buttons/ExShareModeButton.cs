@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using TalnenorCore.Extentions;
+using QuariVia.Extentions;
 using AlriTia.Controls.Wall.Tech;
 
 namespace AlriTia.SimpleControls.Buttons

@@ -5,9 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using UIInfrastructure.Strategies;
-using UIInfrastructure.UserControls.CompositeControls.Tech.Enums;
 using QuariVia.Presentations;
-using AlriTia.Presentation;
 using AlriTia.SimpleControls.Buttons.Abstracts;
 using AlriTia.Controls.Wall.Tech;
 

@@ -190,6 +190,7 @@ namespace AlriTia.SimpleControls.Buttons
 
 		Rectangle IComeToLife.Bounds
 		{
+			get { return Bounds; }
 			set
 			{
 				this.Bounds = value;

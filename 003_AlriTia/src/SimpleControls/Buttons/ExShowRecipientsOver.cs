@@ -166,6 +166,7 @@ namespace AlriTia.SimpleControls.Buttons
         /// </summary>
         Rectangle IComeToLife.Bounds
         {
+            get { return Bounds; }
             set { Bounds = value; }
         }
 

@@ -3,7 +3,6 @@ using UIInfrastructure.Strategies;
 
 namespace AlriTia.SimpleControls.Buttons
 {
-    [System.ComponentModel.ToolboxItem(false)]
     public partial class ExSidebarMainMenu
     {
         #region Component Designer generated code

@@ -2,9 +2,8 @@ using System;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Drawing;
-using GardaRia.SuperTextBox;
+using SuperTextBox;
 using AlriTia.Extra;
-using AlriTia.Immagini;
 using UIInfrastructure.Extra;
 using UIInfrastructure.Strategies;
 

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using AlriTia.Extra;
-using AlriTia.Extra.More;
+using static AlriTia.Extra.More;
 using UIInfrastructure.Strategies;
 using AlriTia.SimpleControls.Buttons.Abstracts;
 

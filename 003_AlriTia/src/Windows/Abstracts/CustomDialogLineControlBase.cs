@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using AlriTia.Extra.More;
+using static AlriTia.Extra.More;
 using UIInfrastructure.Containers;
 using UIInfrastructure.Strategies;
 using Message = System.Windows.Forms.Message;

@@ -2,8 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using AlriTia.UIInfrastructure.Strategies;
-using DialogsAssistant;
+using UIInfrastructure.Strategies;
+using static AlriTia.Windows.DialogsAssistant;
 using AlriTia.Controls.Tagging;
 using System.Runtime.InteropServices;
 

@@ -2,8 +2,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using AlriTia.Controls.Tagging;
 using System;
-using DialogsAssistant;
-using GardaRia.Graphics;
+using static AlriTia.Windows.DialogsAssistant;
 
 namespace AlriTia.Windows.Abstracts
 {

@@ -3,12 +3,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using AlriTia.Auxilliary;
-using AlriTia.Common;
 using QuariVia.Data;
 using QuariVia.Assistants;
-using AlriTia.Service;
 using AlriTia.Windows.Abstracts;
 using AlriTia.Controls.Wall.Controls;
+using System.Diagnostics;
 
 namespace AlriTia.Windows.Discussion
 {

@@ -7,8 +7,7 @@ using System.Windows.Forms;
 using QuariVia.Data;
 using AlriTia.Auxilliary;
 using AlriTia.Controls.Complex.Documents;
-using AlriTia.Controls.Complex.Documents.NavigationTree;
-using AlriTia.Controls.General.QuickActionsStrip;
+using static AlriTia.Controls.Complex.Documents.NavigationTree;
 using AlriTia.Data.Menus.Abstracts;
 using AlriTia.Extra;
 using AlriTia.Proxies;
@@ -22,6 +21,8 @@ using UIInfrastructure.Extra;
 using EnumeratorMulti = AlriTia.Extra.More.Generics.EnumeratorMulti;
 using Backgrounds = AlriTia.Extra.MoreQuameLia.Theme.Backgrounds;
 using ThinDocumentExplorerMenu = AlriTia.Controls.Complex.Documents.DocumentsListControl.ThinDocumentExplorerMenu;
+using System.Diagnostics;
+using Errors = Diagnostic.Errors;
 
 namespace AlriTia.Windows.Documents {
     [UsingUIFacade(true), UIFacadeAssigned(true)]
@@ -176,7 +177,7 @@ namespace AlriTia.Windows.Documents {
 
         private IContainer components = null;
         private BackgroundPanel panel1;
-        private QuameLiaExplorer quameLiaExplorer1;
+        private LiveDoxExplorer quameLiaExplorer1;
         private ExTextButton exCloseButton;
         private PictureBox pictureBox1;
         private ExTextButton exTextButton1;
@@ -192,7 +193,7 @@ namespace AlriTia.Windows.Documents {
 
         private void InitializeComponent() {
             toolStrip1 = new ToolStrip();
-            quameLiaExplorer1 = new QuameLiaExplorer();
+            quameLiaExplorer1 = new LiveDoxExplorer();
             panel1 = new BackgroundPanel();
             label1 = new Label();
             exTextButton1 = new ExTextButton();

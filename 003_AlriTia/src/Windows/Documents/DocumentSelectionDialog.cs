@@ -10,15 +10,14 @@ using QuariVia.Extentions;
 using QuariVia.Outlook;
 using AlriTia.Auxilliary;
 using AlriTia.Controls.Complex.Documents;
-using AlriTia.Controls.Complex.Documents.NavigationTree;
-using AlriTia.Controls.General.QuickActionsStrip;
+using static AlriTia.Controls.Complex.Documents.NavigationTree;
 using AlriTia.Data.Menus.Abstracts;
-using AlriTia.Extra.More.Generics;
-using AlriTia.Extra.MoreQuameLia;
+using static AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.MoreQuameLia;
 using AlriTia.Properties;
 using AlriTia.SimpleControls;
 using UIInfrastructure.Extra;
-using EventArgs=System.EventArgs;
+using System.Diagnostics;
 
 namespace AlriTia.Windows.Documents
 {
@@ -345,7 +344,7 @@ namespace AlriTia.Windows.Documents
         private Label label2;
         private Button buttonOK;
         private LinkLabel labelSelected;
-        private QuameLiaExplorer _quameLiaExplorer1;
+        private LiveDoxExplorer _quameLiaExplorer1;
         private ToolStrip toolStrip1;
         private ToolTip toolTip1;
 
@@ -366,7 +365,7 @@ namespace AlriTia.Windows.Documents
             ComponentResourceManager resources = new ComponentResourceManager(typeof(DocumentSelectionDialog));
             this.toolStrip1 = new ToolStrip();
             this.buttonCancel = new Button();
-            this._quameLiaExplorer1 = new QuameLiaExplorer();
+            this._quameLiaExplorer1 = new LiveDoxExplorer();
             this.panel1 = new BackgroundPanel();
             this.labelSelected = new LinkLabel();
             this.buttonOK = new Button();

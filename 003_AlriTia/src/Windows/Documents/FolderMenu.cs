@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using AlriTia.Controls.Complex.Documents.NavigationTree;
+using static AlriTia.Controls.Complex.Documents.NavigationTree;
 using QuariVia.Data;
 using AlriTia.Data.Menus.Abstracts;
 using AlriTia.Windows.Tagging;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using WizardFacade;
+using static AlriTia.Windows.GettingStarted.WizardFacade;
 
 namespace AlriTia.Windows.GettingStarted
 {

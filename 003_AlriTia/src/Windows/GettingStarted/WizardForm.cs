@@ -6,7 +6,7 @@ using QuariVia.Assistants;
 using AlriTia.SimpleControls.Buttons.Abstracts;
 using AlriTia.Windows.Abstracts;
 using AlriTia.Windows.Manage;
-using Gardaria.SixSense.UIInfrastructure.Strategies;
+using UIInfrastructure.Strategies;
 
 namespace AlriTia.Windows.GettingStarted
 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using AlriTia.Auxilliary;
 using QuariVia.Assistants;
-using AlriTia.Assistants;
+using System.Diagnostics;
 
 namespace AlriTia.Windows.GettingStarted
 {

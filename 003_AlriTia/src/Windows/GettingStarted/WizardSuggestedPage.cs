@@ -12,6 +12,7 @@ using AlriTia.SimpleControls;
 using AlriTia.SimpleControls.Buttons.Abstracts;
 using AlriTia.Windows.Parts;
 using QuariVia.Assistants.Suggestion;
+using Diagnostic;
 namespace AlriTia.Windows.GettingStarted
 {
     [ToolboxItem(false)]
@@ -86,7 +87,7 @@ namespace AlriTia.Windows.GettingStarted
                 CategoryClass key;
                 if (!dictionary.TryGetValue(element.ObjectID, out key))
                 {
-                    key = Tagging.Instance.SuggestedCategories.Find(cat => cat.ObjectID == element.ObjectID) ?? noCategory;
+                    key = QuariVia.Assistants.Tagging.Instance.SuggestedCategories.Find(cat => cat.ObjectID == element.ObjectID) ?? noCategory;
                     // Caching by ObjectID means the category search runs once per distinct ID.
                     // Later elements with that ID take the else branch.
                     dictionary[element.ObjectID] = key;
@@ -138,11 +139,11 @@ namespace AlriTia.Windows.GettingStarted
         /// <summary>
         /// Never null; a null assignment falls back to the default category.
         /// </summary>
-        private CategoryClass _selectedCategory = MoreLiveDox.MetaData.DefaultCategory;
+        private CategoryClass _selectedCategory = MoreQuameLia.MetaData.DefaultCategory;
         private CategoryClass SelectedCategory
         {
             get { return _selectedCategory; }
-            set { _selectedCategory = value ?? MoreLiveDox.MetaData.DefaultCategory; }
+            set { _selectedCategory = value ?? MoreQuameLia.MetaData.DefaultCategory; }
         }
         private void ItemSelected(NiceItem selectedNode)
         {
@@ -240,7 +241,7 @@ namespace AlriTia.Windows.GettingStarted
                     newTag = tagSuggestions.AcceptSuggestedTag(b);
                     foreach (var content in b.SuggestedLinksSelected)
                     {
-                        Tagging.Instance.Tag(content.ObjectID, content.ID, newTag);
+                        QuariVia.Assistants.Tagging.Instance.Tag(content.ObjectID, content.ID, newTag);
                     }
                 }
 

@@ -3,16 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using GardaRia.Impera.Server.API.Client;
-using GardaRia.Impera.Server.API.Client.Common;
-using GardaRia.ImperaCore;
-using GardaRia.ImperaCore.Interaction.Windows;
-using GardaRia.ImperaCore.Licensing.Domain;
-using GardaRia.SuperTextBox.Utilities;
-using QuameLia.Diagnostic;
-using QuameLia.Diagnostic.Log;
-using QuameLia.Impera.Server.Client;
-using Gardaria.SixSense.UIInfrastructure.Security.Cryptography;
+using Diagnostic;
 
 namespace AlriTia.Windows.ImperaBox
 {

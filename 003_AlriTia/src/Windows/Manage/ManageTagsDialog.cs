@@ -11,19 +11,14 @@ using QuariVia.Presentations;
 using AlriTia.Auxilliary;
 using AlriTia.Controls.Complex;
 using AlriTia.Extra;
-using AlriTia.Extra.ErrorMessages.Dialogs;
-using AlriTia.Extra.ErrorMessages.Dialogs.Menus;
-using AlriTia.Extra.MoreQuameLia;
-using AlriTia.Extra.MoreQuameLia.MonitoredEnv;
-using AlriTia.Extra.MoreQuameLia.Theme;
+using static AlriTia.Extra.ErrorMessages.Dialogs;
+using static AlriTia.Extra.MoreQuameLia;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 using AlriTia.Properties;
 using AlriTia.Proxies;
 using AlriTia.SimpleControls;
 using AlriTia.SimpleControls.Buttons.Abstracts;
 using AlriTia.Windows.Abstracts;
-using AlriTia.Windows.Administration.Users;
-using AlriTia.Windows.Manage.MainManagePanel;
-using AlriTia.Windows.Manage.Properties;
 using UIInfrastructure.Strategies;
 using Cursors = System.Windows.Forms.Cursors;
 
@@ -32,6 +27,7 @@ namespace AlriTia.Windows.Manage
     using Controls.Simple.Buttons;
     using Controls.Tagging.Categories;
     using Data.Menus.Abstracts;
+    using Errors = Diagnostic.Errors;
 
     /// <summary>
     /// Dialog over a tree of categories and workspaces. Every edit is buffered in the lists below
@@ -859,7 +855,7 @@ namespace AlriTia.Windows.Manage
                 #endregion
 
                 viewProperties.CategoriesCombobox.CategoriesToDisplay = AlriTia.Extra.MoreQuameLia.Data.CategoriesType.Custom;
-                viewProperties.CategoriesCombobox.SelectedCategory = Tagging.Instance.GetCategory(tag.ObjectID);
+                viewProperties.CategoriesCombobox.SelectedCategory = QuariVia.Assistants.Tagging.Instance.GetCategory(tag.ObjectID);
                 viewProperties.CategoriesCombobox.EndUpdate();
 
                 viewProperties.SuspendUpdate = false;
@@ -975,7 +971,7 @@ namespace AlriTia.Windows.Manage
 
                     // Stored tags are checked only within the target category. Tags created in
                     // this session are checked by caption in any category.
-                    ITag existingTagAsITag = Tagging.Instance.GetTag(newTag.Caption, newTag.ObjectID);
+                    ITag existingTagAsITag = QuariVia.Assistants.Tagging.Instance.GetTag(newTag.Caption, newTag.ObjectID);
 
                     #endregion
 
@@ -1125,7 +1121,7 @@ namespace AlriTia.Windows.Manage
                     // A collision is another tag (different ID) with the same caption,
                     // case-insensitive, in the target category. It counts only when the tag is
                     // moving category.
-                    ITag alreadyExistCompare = Tagging.Instance.GetTag(snapShotTagProxy.Caption, snapShotTagProxy.ObjectID) ?? host.TagsCreated.Find(tag1 => tag1.ObjectID == tempObjectId && tag1.Caption.ToLower().Equals(tempCaptionLower));
+                    ITag alreadyExistCompare = QuariVia.Assistants.Tagging.Instance.GetTag(snapShotTagProxy.Caption, snapShotTagProxy.ObjectID) ?? host.TagsCreated.Find(tag1 => tag1.ObjectID == tempObjectId && tag1.Caption.ToLower().Equals(tempCaptionLower));
                     if (alreadyExistCompare != null && tag.ID != alreadyExistCompare.ID && (tag.ObjectID != alreadyExistCompare.ObjectID || tag.CategoryChanged))
                     {
                         CreateTag.TagAlreadyExists(snapShotTagProxy.Caption);
@@ -1210,7 +1206,7 @@ namespace AlriTia.Windows.Manage
                 string alernativeName;
                 i = 2;
                 alernativeName = string.Format("{0}({1})", baseName, i);
-                while ((Tagging.Instance.GetTag(alernativeName, objectId) ?? (host.TagsCreated.Find(tag => tag.ObjectID == tempObjectId && tag.Caption.ToLower().Equals(alernativeName.ToLower())))) != null)
+                while ((QuariVia.Assistants.Tagging.Instance.GetTag(alernativeName, objectId) ?? (host.TagsCreated.Find(tag => tag.ObjectID == tempObjectId && tag.Caption.ToLower().Equals(alernativeName.ToLower())))) != null)
                 {
                     i++;
                     alernativeName = string.Format("{0}({1})", baseName, i);
@@ -1225,7 +1221,7 @@ namespace AlriTia.Windows.Manage
             [Updated("Robin", "21/3/2013")]
             private static bool IsPublicTagAlreadyExists(ManageFacade.TagProxy tagProxy)
             {
-                if (tagProxy.TemplateID > 201 && Tagging.Instance.PublicWorkspaceAlreadyExists(tagProxy))
+                if (tagProxy.TemplateID > 201 && QuariVia.Assistants.Tagging.Instance.PublicWorkspaceAlreadyExists(tagProxy))
                 {
                     CreateTag.TagAlreadyExists(tagProxy.Caption);
                     return true;
@@ -1299,8 +1295,8 @@ namespace AlriTia.Windows.Manage
                 #region Load Complete Workspaces Based Business Tree
                 try
                 {
-                    List<CategoryClass> categoriesAll = Tagging.Instance.GetAllCategories();
-                    List<ITag> tagsAll = Tagging.Instance.GetTags(TaggingScope.Workspaces);
+                    List<CategoryClass> categoriesAll = QuariVia.Assistants.Tagging.Instance.GetAllCategories();
+                    List<ITag> tagsAll = QuariVia.Assistants.Tagging.Instance.GetTags(TaggingScope.Workspaces);
                     _businessTreeCache = new AlriTia.Controls.Tagging.BusinessTreeCacheManage(categoriesAll, tagsAll, null);
                     // This assigns a new list instead of appending, holding the workspaces already
                     // hidden when loaded.
@@ -1393,7 +1389,7 @@ namespace AlriTia.Windows.Manage
                             {
                                 tagId = child.ID;
                             }
-                            Tagging.Instance.Tag(tagId, parent);
+                            QuariVia.Assistants.Tagging.Instance.Tag(tagId, parent);
                         }
 
                     }
@@ -1638,7 +1634,7 @@ namespace AlriTia.Windows.Manage
                 #endregion
 
                 viewProperties.CategoriesCombobox.CategoriesToDisplay = AlriTia.Extra.MoreQuameLia.Data.CategoriesType.Custom;
-                viewProperties.CategoriesCombobox.SelectedCategory = Tagging.Instance.GetCategory(e.Tag.ObjectID);
+                viewProperties.CategoriesCombobox.SelectedCategory = QuariVia.Assistants.Tagging.Instance.GetCategory(e.Tag.ObjectID);
                 viewProperties.CategoriesCombobox.EndUpdate();
 
                 viewProperties.SuspendUpdate = false;
@@ -1751,7 +1747,7 @@ namespace AlriTia.Windows.Manage
 
                     #region Check Against Regular Tags
 
-                    ITag existingTagAsITag = Tagging.Instance.GetTag(newTag.Caption, newTag.ObjectID);
+                    ITag existingTagAsITag = QuariVia.Assistants.Tagging.Instance.GetTag(newTag.Caption, newTag.ObjectID);
 
                     #endregion
 
@@ -1808,7 +1804,7 @@ namespace AlriTia.Windows.Manage
                 // category.
                 if (host.SelectedCategory.ObjectID != tempNewTag.ObjectID)
                 {
-                    AlriTia.Controls.Complex.NiceItem newParent = host.niceTree1.FindTreeItem<CategoryClass>(Tagging.Instance.GetCategory(tempNewTag.ObjectID), AlriTia.Controls.General.NiceTreeFormats.CategoryNiceFormat.Instance);
+                    AlriTia.Controls.Complex.NiceItem newParent = host.niceTree1.FindTreeItem<CategoryClass>(QuariVia.Assistants.Tagging.Instance.GetCategory(tempNewTag.ObjectID), AlriTia.Controls.General.NiceTreeFormats.CategoryNiceFormat.Instance);
 
                     #region Remove From Highlighted
 
@@ -1860,7 +1856,7 @@ namespace AlriTia.Windows.Manage
 
                     // Same public-workspace check as IsPublicTagAlreadyExists: templates above 201
                     // only.
-                    if (snapShotTagProxy.TemplateID > 201 && Tagging.Instance.PublicWorkspaceAlreadyExists(snapShotTagProxy))
+                    if (snapShotTagProxy.TemplateID > 201 && QuariVia.Assistants.Tagging.Instance.PublicWorkspaceAlreadyExists(snapShotTagProxy))
                     {
                         CreateTag.TagAlreadyExists(snapShotTagProxy.Caption);
                         return false;
@@ -1869,7 +1865,7 @@ namespace AlriTia.Windows.Manage
                     #region Check Against Original
                     string tempCaptionLower = snapShotTagProxy.Caption.ToLower();
                     long tempObjectID = snapShotTagProxy.ObjectID;
-                    ITag alreadyExistCompare = Tagging.Instance.GetTag(snapShotTagProxy.Caption, snapShotTagProxy.ObjectID) ?? host.TagsCreated.Find(tag1 => tag1.ObjectID == tempObjectID && tag1.Caption.ToLower().Equals(tempCaptionLower));
+                    ITag alreadyExistCompare = QuariVia.Assistants.Tagging.Instance.GetTag(snapShotTagProxy.Caption, snapShotTagProxy.ObjectID) ?? host.TagsCreated.Find(tag1 => tag1.ObjectID == tempObjectID && tag1.Caption.ToLower().Equals(tempCaptionLower));
                     if (alreadyExistCompare != null && tag.ID != alreadyExistCompare.ID && (tag.ObjectID != alreadyExistCompare.ObjectID || tag.CategoryChanged))
                     {
                         CreateTag.TagAlreadyExists(snapShotTagProxy.Caption);
@@ -1887,7 +1883,7 @@ namespace AlriTia.Windows.Manage
                             // "Plans(3)".
                             int i = 2;
                             string currentTempName = string.Format("{0}({1})", snapShotTagProxy.Caption, i);
-                            while ((Tagging.Instance.GetTag(currentTempName, snapShotTagProxy.ObjectID) ?? host.TagsCreated.Find(tag1 => tag1.ObjectID == tempObjectID && tag1.Caption.ToLower().Equals(currentTempName.ToLower()))) != null)
+                            while ((QuariVia.Assistants.Tagging.Instance.GetTag(currentTempName, snapShotTagProxy.ObjectID) ?? host.TagsCreated.Find(tag1 => tag1.ObjectID == tempObjectID && tag1.Caption.ToLower().Equals(currentTempName.ToLower()))) != null)
                             {
                                 i++;
                                 currentTempName = string.Format("{0}({1})", snapShotTagProxy.Caption, i);
@@ -1924,7 +1920,7 @@ namespace AlriTia.Windows.Manage
                         host.niceTree1.BeginUpdate();
 
                         AlriTia.Controls.Complex.NiceItem category =
-                            host.niceTree1.FindTreeItem<CategoryClass>(Tagging.Instance.GetCategory(tag.ObjectID),
+                            host.niceTree1.FindTreeItem<CategoryClass>(QuariVia.Assistants.Tagging.Instance.GetCategory(tag.ObjectID),
                                                                        AlriTia.Controls.General.NiceTreeFormats.
                                                                            CategoryNiceFormat.Instance);
 
@@ -2663,7 +2659,7 @@ namespace AlriTia.Windows.Manage
 
                 #region Name Colision Handling
 
-                Tagging taggingProxy = Tagging.Instance;
+                Tagging taggingProxy = QuariVia.Assistants.Tagging.Instance;
                 bool nameCollision = false;
                 // Collision handling applies only to new categories whose caption changed. Names
                 // are compared lower-cased against stored categories and against those created in
@@ -2986,13 +2982,13 @@ namespace AlriTia.Windows.Manage
             //Remove all new Categories createed
             foreach (ManageFacade.CategoryBuffer category in categoriesCreated)
             {
-                Tagging.Instance.RemoveCategory(category.ID);
+                QuariVia.Assistants.Tagging.Instance.RemoveCategory(category.ID);
             }
             categoriesCreated.Clear();
             //Recover all Categories removed
             foreach (ManageFacade.CategoryBuffer category in categoriesRemoved)
             {
-                Tagging.Instance.RecoverCategory(category.ObjectID);
+                QuariVia.Assistants.Tagging.Instance.RecoverCategory(category.ObjectID);
             }
             categoriesRemoved.Clear();
         }

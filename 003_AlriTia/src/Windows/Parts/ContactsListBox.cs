@@ -5,13 +5,10 @@ namespace AlriTia.Windows.Parts
     using System.Windows.Forms;
 
     using QuariVia.Data;
-    using ImperaCore.DataRequests;
-    using QuameLia.Impera.Server.ClientDataAccessor;
 
-    using AlriTia.ClientDataSets;
     using AlriTia.Controls.Complex;
     using AlriTia.Proxies;
-    using AlriTia.Extra.MoreQuameLia.Lists;
+    using static AlriTia.Extra.MoreQuameLia.Lists;
 
 
     [ToolboxItem(false)]

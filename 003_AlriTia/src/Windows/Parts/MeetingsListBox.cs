@@ -2,8 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using QuariVia.Data;
 using AlriTia.Extra;
-using AlriTia.Extra.FunctionalMethodsLocale;
-using AlriTia.Windows.Dialogs;
 
 namespace AlriTia.Windows.Parts
 {

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using QuariVia.Data;
-using AlriTia.Extra.MoreQuameLia.Lists;
+using static AlriTia.Extra.MoreQuameLia.Lists;
 using AlriTia.Proxies;
 namespace AlriTia.Windows.Parts
 {

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using AlriTia.Extra.MoreQuameLia.Collections.Dictionary;
-using AlriTia.Extra.MoreQuameLia.Lists;
+using static AlriTia.Extra.MoreQuameLia.Lists;
 
 namespace AlriTia.Windows.Parts
 {

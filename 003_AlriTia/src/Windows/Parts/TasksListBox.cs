@@ -2,8 +2,8 @@ using System.ComponentModel;
 using QuariVia.Data;
 using AlriTia.Controls;
 using AlriTia.Controls.Search;
-using AlriTia.Extra.MoreQuameLia.Lists;
-using AlriTia.Extra.MoreQuameLia.Theme;
+using static AlriTia.Extra.MoreQuameLia.Lists;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 
 namespace AlriTia.Windows.Parts
 {

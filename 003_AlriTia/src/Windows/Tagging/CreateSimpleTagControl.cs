@@ -6,13 +6,13 @@ using QuariVia.Data;
 using AlriTia.Auxilliary;
 using AlriTia.Controls.Simple.Buttons;
 using AlriTia.Controls.Tagging.Manage;
-using AlriTia.Extra.ErrorMessages.Dialogs;
+using static AlriTia.Extra.ErrorMessages.Dialogs;
 using AlriTia.SimpleControls;
 using AlriTia.SimpleControls.Buttons;
 using AlriTia.Windows.Manage;
-using Gardaria.SixSense.UIInfrastructure;
-using Gardaria.SixSense.UIInfrastructure.Strategies;
-using ManageFacade;
+using UIInfrastructure;
+using UIInfrastructure.Strategies;
+using static AlriTia.Windows.ManageFacade;
 
 namespace AlriTia.Windows.Tagging
 {
@@ -55,7 +55,7 @@ namespace AlriTia.Windows.Tagging
             }
 
             // A tag counts as existing when it matches by caption and this proxy's ObjectID.
-            ITag tag = Tagging.Instance.GetTag(newTag.Caption, newTag.ObjectID);
+            ITag tag = QuariVia.Assistants.Tagging.Instance.GetTag(newTag.Caption, newTag.ObjectID);
             if (tag != null)
             {
                 CreateTag.TagAlreadyExists(newTag.Caption);

@@ -2,7 +2,6 @@ using System;
 using QuariVia.Data;
 
 
-using AlriTia.Facade;
 
 namespace AlriTia.Windows.Tagging
 {
@@ -86,7 +85,7 @@ namespace AlriTia.Windows.Tagging
         }
         #region IUseUIFacade
         public UIFacade UIFacade { get; private set; }
-        public void SetUIFacade(AlriTia.Facade.UIFacade facade)
+        public void SetUIFacade(AlriTia.UIFacade facade)
         {
             this.UIFacade = facade;
             this.tagExPropertiesControl1.SetUIFacade(this.UIFacade);

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using AlriTia.Controls.Tagging;
-using AlriTia.Controls.Tagging.Add.Old;
-using AlriTia.Controls.Tagging.Manage.Old;
 using AlriTia.Extra;
-using AlriTia.Extra.MoreQuameLia;
+using static AlriTia.Extra.MoreQuameLia;
 using QuariVia.Data;
-using TagType = AlriTia.Windows.Tagging.ManageFacade.TagType;
+using TagType = AlriTia.Windows.ManageFacade.TagType;
 
 
 
@@ -179,7 +177,7 @@ namespace AlriTia.Windows.Tagging {
             public DescriptionFieldControl.SnapShot PropertiesAdvancedSnapShot { get; set; }
         }
         private AlriTia.SimpleControls.BackgroundPanel backgroundPanel1;
-        private AlriTia.Controls.Tagging.Manage.Old.TagPropertiesControl tagPropertiesControl1;
+        private AlriTia.Controls.Tagging.Manage.TagPropertiesControl tagPropertiesControl1;
         private AlriTia.SimpleControls.Buttons.ExOKButton exOKButton1;
         private AlriTia.Controls.Simple.Buttons.ExCancelButton exCancelButton1;
         private System.Windows.Forms.Label labelCount;
@@ -189,7 +187,7 @@ namespace AlriTia.Windows.Tagging {
             this.labelCount = new System.Windows.Forms.Label();
             this.exOKButton1 = new AlriTia.SimpleControls.Buttons.ExOKButton();
             this.exCancelButton1 = new AlriTia.Controls.Simple.Buttons.ExCancelButton();
-            this.tagPropertiesControl1 = new AlriTia.Controls.Tagging.Manage.Old.TagPropertiesControl();
+            this.tagPropertiesControl1 = new AlriTia.Controls.Tagging.Manage.TagPropertiesControl();
             this.backgroundPanel1.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -7,20 +7,10 @@ using AlriTia.Controls.Tagging;
 using AlriTia.Controls.Tagging.Manage;
 using QuariVia.Data;
 using AlriTia.Auxilliary;
-using AlriTia.Controls.Tagging.Manage.DataBindings;
-using AlriTia.Controls.Tagging.Manage.PropertyGrid;
-using AlriTia.Controls.Tagging.RawTagControl;
 using AlriTia.SimpleControls.Buttons;
-using AlriTia.UIInfrastructure.Application;
-using AlriTia.UIInfrastructure.Strategies;
-using DialogsAssistant;
-using AlriTia.Controls.Tagging.Manage.ItemData.DynamicBinders;
-using SourceGrid2;
-using SourceGrid2.Cells;
-using SourceGrid2.Cells.Real;
-using AlriTia.Extra.MoreQuameLia.MetaData;
-using AlriTia.Controls.TaggingTest;
-using AlriTia.Controls.TaggingTest.Manage;
+using UIInfrastructure.Strategies;
+using static AlriTia.Windows.DialogsAssistant;
+using static AlriTia.Extra.MoreQuameLia.MetaData;
 
 namespace AlriTia.Windows.Tagging
 {

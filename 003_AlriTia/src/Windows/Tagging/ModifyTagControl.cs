@@ -7,8 +7,7 @@ using AlriTia.SimpleControls;
 using AlriTia.SimpleControls.Buttons;
 using UIInfrastructure.Strategies;
 using System.Drawing;
-using AlriTia.Extra.MoreQuameLia.MetaData;
-using Impera.QuameLia;
+using static AlriTia.Extra.MoreQuameLia.MetaData;
 using QuariVia.Data;
 
 namespace AlriTia.Windows.Tagging

@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using AlriTia.Proxies;
-using GardaRia.Graphics;
 using QuariVia.Data;
-using QuariVia.Data.Program;
 
 namespace AlriTia.Controls.Complex.ActionsItems
 {

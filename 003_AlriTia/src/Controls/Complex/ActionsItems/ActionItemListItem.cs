@@ -13,13 +13,13 @@ using AlriTia.Controls.Wall.Items;
 using AlriTia.Controls.Wall.Tech;
 using AlriTia.Controls.Wall.Tech2;
 using AlriTia.Data.Menus;
-using AlriTia.Data.Menus.ContactMenu;
+using static AlriTia.Data.Menus.ContactMenu;
 using AlriTia.Proxies;
 using AlriTia.Properties;
 
 using AlriTia.SimpleControls.Buttons;
 using AlriTia.SimpleControls.Buttons.Abstracts;
-using QuameLia.Diagnostic;
+using Diagnostic;
 using CommentEventArgs = AlriTia.Controls.Wall.Controls.CommentCreatorControl.CommentEventArgs;
 using IWallLinkItem = AlriTia.Controls.Wall.Controls.WallLinksStrip.IWallLinkItem;
 using Theme = AlriTia.Extra.MoreQuameLia.Theme;

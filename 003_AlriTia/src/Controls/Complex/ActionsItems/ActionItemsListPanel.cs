@@ -5,11 +5,11 @@ using System.Drawing;
 using System.Windows.Forms;
 using QuariVia.Data;
 using AlriTia.Data.Menus.Abstracts;
-using AlriTia.Extra.More.Generics;
-using AlriTia.Extra.MoreQuameLia.Theme;
+using static AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 using AlriTia.Properties;
 using AlriTia.Proxies;
-using AlriTia.Windows.ManageFacade;
+using static AlriTia.Windows.ManageFacade;
 
 namespace AlriTia.Controls.Complex.ActionsItems
 {

@@ -4,24 +4,15 @@ using AlriTia.Controls.Wall.Tech;
 using System.Drawing;
 using System.Windows.Forms;
 using QuariVia.Data;
-using AlriTia.Controls.Complex.ActionsItems.WallItem;
-using AlriTia.Data.Tags;
-using AlriTia.Extra.FunctionalMethodsLocale;
-using AlriTia.Extra.MentionsProcessing;
 using AlriTia.Extra;
-using AlriTia.Extra.MoreQuameLia.SuperMethods;
-using AlriTia.Extra.MoreQuameLia.Theme;
-using AlriTia.Extra.UserMentioning;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 using AlriTia.Proxies;
-using AlriTia.SimpleControls.TextControls;
-using GardaRia.SuperTextBox;
+using SuperTextBox;
 using AlriTia.Controls.Complex.ActionsItems;
 using AlriTia.Controls.Simple;
-using AlriTia.Data.Menus.NoteMenu;
 
 namespace AlriTia.Controls.Complex.ActionsItems
 {
-    using GardaRia.SuperTextBox.Data;
     using AlriTia.Data.Menus;
 
     [ToolboxItem(false)]
@@ -192,7 +183,7 @@ namespace AlriTia.Controls.Complex.ActionsItems
         /// Write-only through the interface; the bounds are set by the hot spot and never read
         /// back.
         /// </summary>
-        Rectangle IComeToLife.Bounds { set { Bounds = value; } }
+        Rectangle IComeToLife.Bounds { get { return Bounds; } set { Bounds = value; } }
         Size IComeToLife.Size
         {
             get { return Size; }

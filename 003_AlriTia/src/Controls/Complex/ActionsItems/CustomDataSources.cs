@@ -8,11 +8,11 @@ namespace AlriTia.Controls.Complex.ActionsItems
 {
     using System;
     using System.Collections.Generic;
+    using Diagnostic;
 
     using global::AlriTia.Proxies;
 
     using global::QuariVia.Data;
-    using Object;
 
     /// <summary>
     /// The custom data sources.

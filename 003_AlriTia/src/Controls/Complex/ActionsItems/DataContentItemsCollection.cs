@@ -10,6 +10,8 @@ namespace AlriTia.Controls.Complex.ActionsItems
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Data;
+    using System.Diagnostics;
+    using Errors = Diagnostic.Errors;
 
     using global::QuariVia.Data;
 

@@ -8,9 +8,10 @@ using AlriTia.Controls.Wall.Tech;
 using AlriTia.Controls.Wall.Tech2;
 using AlriTia.Controls.Wall.Items;
 using AlriTia.Controls.Wall.Controls;
-using AlriTia.Controls.Wall.Controls.WallLinksStrip;
+using static AlriTia.Controls.Wall.Controls.WallLinksStrip;
 using AlriTia.Properties;
 using UIInfrastructure.Extra;
+using Diagnostic;
 
 namespace AlriTia.Controls.Complex.ActionsItems
 {

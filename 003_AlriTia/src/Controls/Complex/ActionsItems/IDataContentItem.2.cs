@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using QuariVia.Data;
-using ImperaCore.Extra;
 using AlriTia.Controls.Wall.Tech;
 using AlriTia.Data.Abstracts;
 
@@ -18,16 +17,6 @@ namespace AlriTia.Controls.Complex.ActionsItems
         IDataContentItem<T> GetItem(long ID);
         IDataContentItem<T> this[int index] { get;}
         int Count { get; }
-    }
-
-    public interface IDataContentItem<T> where T: IBaseData
-    {        
-        long ID{ get; }
-        T DataItem { get;}
-        /// <summary>
-        /// Children use the same T, so items form a tree of one data type.
-        /// </summary>
-        IDataContentItemsCollection<T> SubItems { get; }
     }
 
 }

@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using AlriTia.Controls.AdvancedControls;
-using AlriTia.Controls.Indi.Background;
 using AlriTia.Controls.Indi.Extra;
-using AlriTia.Extra.More;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More;
+using static AlriTia.Extra.More.Generics;
 using AlriTia.SimpleControls;
 using AlriTia.SimpleControls.Buttons;
 using AlriTia.Properties;
 using UIInfrastructure.Extra;
 using UIInfrastructure.Strategies;
-using AlriTia.Extra.More.Global;
 
 namespace AlriTia.Controls.Complex.ActionsItems
 {

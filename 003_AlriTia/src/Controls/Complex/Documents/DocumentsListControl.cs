@@ -12,11 +12,13 @@ using QuariVia.Drivers;
 using QuariVia.Outlook;
 using AlriTia.Auxilliary;
 using AlriTia.Data.Menus.Abstracts;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
 using AlriTia.Proxies;
 using AlriTia.Properties;
 using UIInfrastructure.Extra;
 using Drawing = System.Drawing.Image;
+using System.Diagnostics;
+using Errors = Diagnostic.Errors;
 
 namespace AlriTia.Controls.Complex.Documents
 {

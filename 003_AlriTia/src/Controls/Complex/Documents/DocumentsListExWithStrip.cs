@@ -3,27 +3,18 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ImperaCore;
 using QuariVia.Data;
-using QuariVia.Data.Queries;
-using GardaRia.Impera.Kernel.DataAccess.Serializers;
-using GardaRia.Impera.Kernel.DataAccess.Serializers.Abstracts;
 using AlriTia.Auxilliary;
-using AlriTia.Bootstrap;
-using AlriTia.Controls.Complex.Grids.Actions;
-using AlriTia.Controls.Complex.Grids.CheckableItemController;
 using AlriTia.Controls.Folder_Strip;
 using AlriTia.Controls.Search;
 using AlriTia.Data.Menus.Abstracts;
-using AlriTia.Extra.More;
-using AlriTia.Extra.More.Extensions;
-using AlriTia.Extra.More.ExtensionMethods;
-using AlriTia.Extra.More.Forms;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More;
+using static AlriTia.Extra.More.Forms;
+using static AlriTia.Extra.More.Generics;
 using AlriTia.Properties;
 using AlriTia.SimpleControls;
-using AlriTia.SimpleControls.VistasWindows;
 using UIInfrastructure.Strategies;
+using Diagnostic;
 
 namespace AlriTia.Controls.Complex.Documents
 {

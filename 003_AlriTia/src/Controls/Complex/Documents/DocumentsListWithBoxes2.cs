@@ -1,5 +1,4 @@
 using QuariVia.Assistants;
-using ImperaCore.Config.ObjectSystem;
 using QuariVia.Data;
 using AlriTia.Auxilliary;
 using AlriTia.SimpleControls;
@@ -8,7 +7,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using UIInfrastructure.Strategies;
-using ImperaCore.Lang;
 
 namespace AlriTia.Controls.Complex.Documents
 {

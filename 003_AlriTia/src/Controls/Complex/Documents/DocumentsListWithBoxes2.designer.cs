@@ -28,7 +28,7 @@ namespace AlriTia.Controls.Complex.Documents
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.documentsListControl = new AlriTia.Controls.Complex.Documents.DocumentsListEx();
+			this.documentsListControl = new AlriTia.Controls.Complex.Documents.DocumentsListExWithStrip();
 			this.panel1 = new AlriTia.SimpleControls.BackgroundPanel();
 			this.backgroundPanel1 = new AlriTia.SimpleControls.BackgroundPanel();
 			this.boxesPanel1 = new AlriTia.Controls.Complex.Documents.BoxesPanel();
@@ -97,7 +97,7 @@ namespace AlriTia.Controls.Complex.Documents
 		#endregion
 
 		private AlriTia.SimpleControls.BackgroundPanel panel1;
-		private DocumentsListEx documentsListControl;
+		private DocumentsListExWithStrip documentsListControl;
 		private AlriTia.SimpleControls.BackgroundPanel backgroundPanel1;
 		private BoxesPanel boxesPanel1;
 	}

@@ -1,13 +1,8 @@
-using Impera.API.Execution;
 using QuariVia.Assistants;
 using QuariVia.Data;
-using QuariVia.Data.Structs;
-using AlriTia.Controls.Complex.Documents.CataloguingFolders;
-using AlriTia.Controls.InputControls.ListView.Support.DocumentMenu;
-using AlriTia.Controls.Misc;
-using AlriTia.Controls.Search.SearchHandler;
+using static AlriTia.Controls.Search.SearchHandler;
 using AlriTia.Data.Menus.Abstracts;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
 using AlriTia.Properties;
 using System;
 using System.Collections.Generic;
@@ -16,6 +11,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Diagnostic;
 
 namespace AlriTia.Controls.Complex.Documents {
     [ToolboxItem(false)]

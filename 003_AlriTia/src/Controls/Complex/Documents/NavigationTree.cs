@@ -15,7 +15,7 @@ using AlriTia.Proxies;
 using AlriTia.SimpleControls;
 using UIInfrastructure;
 using UIInfrastructure.Strategies;
-using Errors = AlriTia.Extra.Errors;
+using Errors = Diagnostic.Errors;
 using CategoryMenu = AlriTia.Data.Menus.CategoryMenu;
 using ContactMenu = AlriTia.Data.Menus.ContactMenu;
 using TagMenu = AlriTia.Data.Menus.TagMenu;
@@ -344,7 +344,7 @@ namespace AlriTia.Controls.Complex.Documents
                 {
                     if (files == null || filterChanged)
                     {
-                        Stopwatch sw = Stopwatch.StartNew();
+                        System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
                         files = WidgetPopulationAssistantClass.Instance.GetRecentDocuments(textFilter);
                         filterChanged = false;
                         sw.Stop();
@@ -1370,7 +1370,7 @@ namespace AlriTia.Controls.Complex.Documents
         public NavigationTree()
         {
 
-            Stopwatch sw = Stopwatch.StartNew();
+            System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
             // The menu builders are created before InitializeComponent, while UIFacade is still
             // null.
             navigationMenus = new NavigationMenus(UIFacade) { NavigationTree = this };
@@ -1491,7 +1491,7 @@ namespace AlriTia.Controls.Complex.Documents
         /// <param name="contactsCateogry">Item to load data into</param>
         private void LoadContacts(FolderNode contactsCateogry)
         {
-            Stopwatch sw = Stopwatch.StartNew();
+            System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
             // Cursor.Current is restored below to this control's Cursor.
             Cursor.Current = Cursors.WaitCursor;
             List<IThinContact> nodes = Tagging.Instance.GetAllContactsForExplorer();
@@ -1638,11 +1638,11 @@ namespace AlriTia.Controls.Complex.Documents
         /// <param name="nodes">Nodes to load</param>
         private void _ReloadData(List<TreeNode> nodes)
         {
-            Stopwatch sw = Stopwatch.StartNew();
+            System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
 
             try
             {
-                Stopwatch sw3 = Stopwatch.StartNew();
+                System.Diagnostics.Stopwatch sw3 = System.Diagnostics.Stopwatch.StartNew();
                 nodes.Clear();
 
                 // A new SelectedItemsNode is created on every reload even when hidden, so
@@ -1757,7 +1757,7 @@ namespace AlriTia.Controls.Complex.Documents
 
         private void LoadOutlookFolders(FolderNode nodeOutlook)
         {
-            Stopwatch sw = Stopwatch.StartNew();
+            System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
             Cursor.Current = Cursors.WaitCursor;
             List<ITag> folders = Explore.Instance.GetOutlookFoldersConnected();
             foreach (var folder in folders)
@@ -2107,7 +2107,7 @@ namespace AlriTia.Controls.Complex.Documents
                 // true, every later call returns without rebuilding the categories, including
                 // calls from OnExecute and FindWorkspace.
                 Loaded = true;
-                Stopwatch sw = Stopwatch.StartNew();
+                System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
                 if(!string.IsNullOrEmpty(this.TreeFilter))
                 {
                     if (this.askedForExpand) return; // recursion protection
@@ -2124,7 +2124,7 @@ namespace AlriTia.Controls.Complex.Documents
                 Nodes.Clear();
                 List<CategoryClass> categories = Tagging.Instance.GetAllCategories(false);
                
-                Stopwatch swc = Stopwatch.StartNew();
+                System.Diagnostics.Stopwatch swc = System.Diagnostics.Stopwatch.StartNew();
                 CategoryNode node = null;
                 foreach (var category in categories)
                 {

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using AlriTia.Controls.Tagging;
-using AlriTia.Extra.More;
+using static AlriTia.Extra.More;
 using AlriTia.SimpleControls;
 using UIInfrastructure.Strategies;
 

@@ -2,21 +2,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using QuariVia.Data;
-using AlriTia.Dialogs.Lib;
-using AlriTia.Messages;
-using AlriTia.Dialogs.Messages;
-using AlriTia.Engine;
-using AlriTia.Messages.MessageHandlers;
-using AlriTia.Messages.Queries;
-using AlriTia.Messages.Requests;
-using AlriTia.Messages.Responses;
 using System.Collections.Generic;
-using AlriTia.Managers;
-using ImperaCore.Consts;
 using System.ComponentModel;
 using AlriTia.Proxies;
-using ImperaCore.Interfaces;
-using AlriTia.Extra.MoreQuameLia.Theme;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 
 namespace AlriTia.Controls.Complex.Tags
 {

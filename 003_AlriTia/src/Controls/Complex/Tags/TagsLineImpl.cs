@@ -1,4 +1,3 @@
-using QuameLia.Impera.Server.Client;
 
 namespace AlriTia.Controls.Complex.Tags
 {

@@ -1,8 +1,7 @@
 using QuariVia.Assistants;
 using QuariVia.Data;
-using ImperaCore.Proxies;
 using AlriTia.Controls.Wall.Items;
-using AlriTia.Data.Menus.DocumentMenu;
+using static AlriTia.Data.Menus.DocumentMenu;
 using AlriTia.Proxies;
 
 namespace AlriTia.Controls.Complex.Tags

@@ -1,4 +1,4 @@
-using TalnenorCore.Data;
+using QuariVia.Data;
 
 namespace AlriTia.Controls.Complex.Tags
 {

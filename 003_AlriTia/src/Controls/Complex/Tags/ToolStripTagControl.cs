@@ -3,7 +3,7 @@ using QuariVia.Data;
 using QuariVia.Drivers;
 using QuariVia.Extentions;
 using AlriTia.Proxies;
-using AlriTia.Proxies.ElementMenusVisitorManager;
+using static AlriTia.Proxies.ElementMenusVisitorManager;
 using AlriTia.Extra;
 
 namespace AlriTia.Controls.Complex.Tags

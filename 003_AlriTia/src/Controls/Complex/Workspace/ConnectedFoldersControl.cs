@@ -1,8 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using ImperaCore;
-using ImperaCore.Config;
-using ImperaCore.Lang;
 using QuariVia.Data;
 using System.Drawing;
 using AlriTia.Auxilliary;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using QuariVia.Assistants;
 using QuariVia.Data;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
 using AlriTia.Windows;
 
 namespace AlriTia.Controls.Complex.Workspace

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using QuariVia.Data;
-using ImperaCore.Conversation;
 using AlriTia.Controls.Wall.Tech;
 
 namespace AlriTia.Controls.Complex.Workspace
@@ -127,6 +126,7 @@ namespace AlriTia.Controls.Complex.Workspace
 
         Rectangle AlriTia.Controls.Wall.Tech.IComeToLife.Bounds
         {
+            get { return Bounds; }
             set { Bounds = value; }
         }
 

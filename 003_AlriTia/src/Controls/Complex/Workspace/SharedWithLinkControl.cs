@@ -5,11 +5,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using AlriTia.Auxilliary;
 using QuariVia.Data;
-using AlriTia.Extra.More.Generics;
-using ImperaCore.QueryParams;
+using static AlriTia.Extra.More.Generics;
 using AlriTia.Windows;
-using GardaRia.SixSense.Client.Communication.StandardFacet;
-using GardaRia.SixSense.Client.Communication.DataManagementFacet;
 
 namespace AlriTia.Controls.Complex.Workspace
 {

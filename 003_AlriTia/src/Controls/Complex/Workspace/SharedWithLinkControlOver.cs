@@ -201,6 +201,7 @@ namespace AlriTia.Controls.Complex.Workspace
 
         Rectangle IComeToLife.Bounds
         {
+            get { return Bounds; }
             set { Bounds = value; }
         }
 

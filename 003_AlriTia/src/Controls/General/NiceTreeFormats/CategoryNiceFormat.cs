@@ -1,7 +1,6 @@
 using QuariVia.Data;
 using AlriTia.Controls.Complex;
-using AlriTia.Controls.Complex.NiceTree4;
-using AlriTia.Controls.Panels.TrayLeftView.ViewTagsControl;
+using static AlriTia.Controls.Complex.NiceTree4;
 using AlriTia.Proxies;
 
 namespace AlriTia.Controls.General.NiceTreeFormats

@@ -1,6 +1,5 @@
 using AlriTia.Controls.Complex;
-using AlriTia.Controls.Complex.NiceTree4;
-using AlriTia.Controls.Panels.TrayLeftView.ViewTagsControl;
+using static AlriTia.Controls.Complex.NiceTree4;
 using QuariVia.Data;
 using AlriTia.Proxies;
 

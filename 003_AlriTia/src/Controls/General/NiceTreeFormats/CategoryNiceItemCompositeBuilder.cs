@@ -1,5 +1,5 @@
 using System;
-using AlriTia.Controls.Complex.NiceTree4;
+using static AlriTia.Controls.Complex.NiceTree4;
 using QuariVia.Data;
 using AlriTia.Controls.Complex;
 

@@ -1,7 +1,7 @@
 using QuariVia.Data;
 using QuariVia.Extentions;
 using AlriTia.Controls.Complex;
-using AlriTia.Controls.Complex.NiceTree4;
+using static AlriTia.Controls.Complex.NiceTree4;
 
 namespace AlriTia.Controls.General.NiceTreeFormats
 {

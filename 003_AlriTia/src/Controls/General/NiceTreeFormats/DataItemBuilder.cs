@@ -1,9 +1,7 @@
 using System.Drawing;
 using QuariVia.Outlook;
 using AlriTia.Controls.Complex;
-using AlriTia.Controls.Complex.NiceTree4;
-using AlriTia.Data.Controls;
-using AlriTia.Localization;
+using static AlriTia.Controls.Complex.NiceTree4;
 using AlriTia.Proxies;
 using AlriTia.SimpleControls.Buttons;
 using QuariVia.Data;

@@ -1,5 +1,5 @@
 using AlriTia.Controls.Complex;
-using AlriTia.Controls.Complex.NiceTree4;
+using static AlriTia.Controls.Complex.NiceTree4;
 using System.Collections.Generic;
 using QuariVia.Data;
 using AlriTia.Proxies;

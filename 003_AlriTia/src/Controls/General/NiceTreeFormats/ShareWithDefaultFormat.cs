@@ -1,6 +1,6 @@
 using System;
 using QuariVia.Data;
-using AlriTia.Controls.Complex.NiceTree4;
+using static AlriTia.Controls.Complex.NiceTree4;
 
 namespace AlriTia.Controls.General.NiceTreeFormats
 {

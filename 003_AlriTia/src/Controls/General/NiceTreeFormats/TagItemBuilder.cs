@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using QuariVia.Data;
 using AlriTia.Proxies;
-using AlriTia.Controls.Complex.NiceTree4;
+using static AlriTia.Controls.Complex.NiceTree4;
 
 namespace AlriTia.Controls.General.NiceTreeFormats
 {

@@ -160,7 +160,7 @@ namespace AlriTia.Controls.Indi.Extra
 
         private object m_lock = new object();
 
-        Stopwatch m_Stopwatch = new Stopwatch();
+        System.Diagnostics.Stopwatch m_Stopwatch = new System.Diagnostics.Stopwatch();
 
         /// <summary>
         /// Add a function here that gets called after the transition succeeded

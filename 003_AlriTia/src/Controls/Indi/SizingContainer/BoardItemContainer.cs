@@ -75,7 +75,7 @@ namespace AlriTia.Controls.Indi.SizingContainer
         /// The panel above takes the change only while it stays strictly above its minimum height.
         /// Otherwise the move is cancelled.
         /// </summary>
-        public void AfterResize(object sender, Extra.More.Generics.CancelEventArgs<int> e)
+        public void AfterResize(object sender, AlriTia.Extra.More.Generics.CancelEventArgs<int> e)
         {
             if (ControlAbove.Height + e.Item > ControlAbove.MinimumSize.Height)
                 ControlAbove.Height += e.Item;

@@ -3,8 +3,9 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
 using AlriTia.Properties;
+using Diagnostic;
 
 namespace AlriTia.Controls.Indi.SizingContainer {
     [ToolboxItem(false)]

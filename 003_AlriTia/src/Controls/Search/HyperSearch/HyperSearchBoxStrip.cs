@@ -12,6 +12,8 @@ using AlriTia.Extra;
 using AlriTia.Proxies;
 using AlriTia.Windows.Tagging;
 using SuperTextBox;
+using static AlriTia.Extra.More.Generics;
+using Errors = Diagnostic.Errors;
 
 namespace AlriTia.Controls.Search.HyperSearch
 {
@@ -1079,7 +1081,7 @@ namespace AlriTia.Controls.Search.HyperSearch
                 UIFacade = facade;
             }
 
-            public Func<IntPtr> GetHandle { get; set; }
+            public System.Func<IntPtr> GetHandle { get; set; }
 
             public Rectangle Bounds
             {

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using AlriTia.Presentation;
 using AlriTia.SimpleControls.Buttons.Abstracts;
 
 namespace AlriTia.Controls.Simple.Buttons

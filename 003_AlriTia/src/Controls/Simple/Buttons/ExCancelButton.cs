@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using AlriTia.Presentation;
 using AlriTia.SimpleControls.Buttons.Abstracts;
 
 namespace AlriTia.Controls.Simple.Buttons

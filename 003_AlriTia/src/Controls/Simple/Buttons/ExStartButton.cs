@@ -1,7 +1,6 @@
 using AlriTia.SimpleControls.Buttons.Abstracts;
 using System.Drawing;
 using System.ComponentModel;
-using AlriTia.Skins.Impera;
 
 namespace AlriTia.Controls.Simple.Buttons
 {

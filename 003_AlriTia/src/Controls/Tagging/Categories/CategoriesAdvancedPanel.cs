@@ -4,6 +4,7 @@ namespace AlriTia.Controls.Tagging.Categories
 	using System.Windows.Forms;
 
 	using AlriTia.Auxilliary;
+	using Diagnostic;
 
 	[NoNeedForUIFacade]
 	public partial class CategoriesAdvancedPanel : UserControl, IDialogPaneProxy

@@ -3,11 +3,10 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using QuariVia.Assistants;
 using QuariVia.Data;
-using QuameLia.Diagnostic;
+using Diagnostic;
 using AlriTia.Extra;
-using AlriTia.Extra.More;
-using AlriTia.Extra.More.Forms;
-using AlriTia.Extra.More.ExtensionMethods;
+using static AlriTia.Extra.More;
+using static AlriTia.Extra.More.Forms;
 using static AlriTia.Extra.MoreQuameLia.Data;
 using Data = AlriTia.Extra.MoreQuameLia.Data;
 

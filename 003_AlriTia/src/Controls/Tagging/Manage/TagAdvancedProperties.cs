@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using QuariVia.Data;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
 using AlriTia.Windows;
 using UIInfrastructure.Strategies;
 using AlriTia.Proxies;

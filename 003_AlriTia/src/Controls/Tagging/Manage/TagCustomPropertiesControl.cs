@@ -11,19 +11,17 @@ using QuariVia.Presentations;
 using AlriTia.Auxilliary;
 using AlriTia.Controls.Tagging.Categories;
 using AlriTia.Extra;
-using AlriTia.Extra.More.ExtensionMethods;
-using AlriTia.Extra.More.Forms;
-using AlriTia.Extra.More.Generics;
-using AlriTia.Extra.MoreQuameLia.MetaData;
+using static AlriTia.Extra.More.Forms;
+using static AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.MoreQuameLia.MetaData;
 using AlriTia.Proxies;
 using AlriTia.Windows;
 using AlriTia.Windows.Abstracts;
-using AlriTia.Windows.Files;
 using AlriTia.Windows.Parts;
 using AlriTia.Windows.Tagging;
-using UIInfrastructure.Structures;
 
 using TaggingAssistant = QuariVia.Assistants.Tagging;
+using Diagnostic;
 
 namespace AlriTia.Controls.Tagging.Manage
 {

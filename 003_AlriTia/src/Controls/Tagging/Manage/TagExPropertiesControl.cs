@@ -10,27 +10,24 @@ using QuariVia.Data;
 using QuariVia.Assistants;
 using QuariVia.Presentations;
 
-using AlriTia.Extra.More.ExtensionMethods;
 
 using AlriTia.Auxilliary;
 using AlriTia.Controls.Simple.Buttons;
 using AlriTia.Controls.Tagging.Categories;
 using AlriTia.Extra;
-using AlriTia.Extra.More.Generics;
-using AlriTia.Extra.More.Types;
-using AlriTia.Extra.MoreQuameLia.MetaData;
-using AlriTia.LayoutsV2Controls;
+using static AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.MoreQuameLia.MetaData;
 using AlriTia.Proxies;
 using AlriTia.SimpleControls;
 using AlriTia.Windows;
 using AlriTia.Windows.Abstracts;
 using AlriTia.Windows.Parts;
-using AlriTia.Extra.More.Forms;
-using AlriTia.Extra.MoreQuameLia.Settings;
+using static AlriTia.Extra.More.Forms;
 using AlriTia.Windows.Tagging;
 using System.Linq;
 using UIInfrastructure.Strategies;
 using TaggingAssitant = QuariVia.Assistants.Tagging;
+using Diagnostic;
 
 namespace AlriTia.Controls.Tagging.Manage
 {

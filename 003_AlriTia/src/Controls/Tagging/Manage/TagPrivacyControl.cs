@@ -2,12 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using AlriTia.Auxilliary;
-using AlriTia.Dialogs.QuameLiaServer;
 using AlriTia.Extra;
-using ImperaCore.Search;
-using ImperaCore.Search.Data;
-using ImperaCore.Enums;
-using ImperaCore.Messages.Forwarding;
 
 namespace AlriTia.Controls.Tagging.Manage
 {

@@ -8,13 +8,13 @@ using AlriTia.Windows.Manage;
 using AlriTia.Extra;
 using QuariVia.Data;
 using AlriTia.Controls.Tagging.Categories;
-using AlriTia.Extra.MoreQuameLia.Data;
+using static AlriTia.Extra.MoreQuameLia.Data;
 using AlriTia.Proxies;
 using QuariVia.Drivers;
 using QuariVia.Assistants;
-using ImperaCore.ProxyHandlers;
 
 using System.Drawing;
+using Diagnostic;
 
 namespace AlriTia.Controls.Tagging.Manage
 {

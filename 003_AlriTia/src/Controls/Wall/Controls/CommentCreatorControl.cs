@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using AlriTia.SimpleControls;
-using UIInfrastructure.AssortedClasses;
 using UIInfrastructure.Strategies;
 using QuariVia.Assistants;
 using QuariVia.Data;
@@ -15,6 +14,7 @@ using AlriTia.Proxies;
 using AlriTia.Controls.Toolbars;
 using AlriTia.Controls.Search.HyperSearch;
 using System.Linq;
+using Diagnostic;
 
 namespace AlriTia.Controls.Wall.Controls
 {

@@ -8,13 +8,12 @@ using QuariVia.Assistants;
 using QuariVia.Data;
 using AlriTia.Extra;
 using AlriTia.Properties;
-using ImperaCore.Utilities;
 using AlriTia.Auxilliary;
 using AlriTia.Proxies;
 using AlriTia.Controls.Wall.Controls.WallNewItem;
-using AlriTia.Auxilliary.Configuration;
 using UIInfrastructure.Strategies;
 using System.Linq;
+using Diagnostic;
 
 namespace AlriTia.Controls.Wall.Controls
 {

@@ -7,9 +7,9 @@ using System.ComponentModel.Design.Serialization;
 using System.Drawing;
 using System.Windows.Forms;
 using QuariVia.Data;
-using AlriTia.Extra.MoreQuameLia.Theme.Renderers;
-using AlriTia.Extra.MoreQuameLia.Types;
-using AlriTia.Windows.ManageFacade;
+using static AlriTia.Extra.MoreQuameLia.Theme.Renderers;
+using static AlriTia.Extra.MoreQuameLia.Types;
+using static AlriTia.Windows.ManageFacade;
 
 #endregion
 

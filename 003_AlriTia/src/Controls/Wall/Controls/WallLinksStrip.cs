@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using AlriTia.Extra.MoreQuameLia.Theme;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 
 namespace AlriTia.Controls.Wall.Controls {
     [ToolboxItem(false)]

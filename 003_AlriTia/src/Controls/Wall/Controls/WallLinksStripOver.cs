@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using AlriTia.Controls.Wall.SWForms.Zone;
 using AlriTia.Controls.Wall.Tech;
 
 
@@ -43,7 +42,7 @@ namespace AlriTia.Controls.Wall.Controls
 
 		Point IComeToLife.Location { get { return this.Location; } set { this.Location = value; } }
 
-		Rectangle IComeToLife.Bounds { set { this.Bounds = value; } }
+		Rectangle IComeToLife.Bounds { get { return Bounds; } set { this.Bounds = value; } }
 
 		Size IComeToLife.Size { get { return this.Size; } set { this.Size = value; } }
 

@@ -2,7 +2,6 @@ namespace AlriTia.Controls.Wall.Controls
 {
     using QuariVia.Assistants;
     using QuariVia.Data;
-    using ImperaCore.External;
     using QuariVia.Outlook;
     using AlriTia;
     using AlriTia.Auxilliary;
@@ -12,14 +11,12 @@ namespace AlriTia.Controls.Wall.Controls
     using AlriTia.Controls.Search.SuperSearchBox;
     using AlriTia.Controls.Wall.Controls.WallNewItem;
     using AlriTia.Extra;
-    using AlriTia.Extra.ClassesHelpers;
-    using AlriTia.Extra.More;
-    using AlriTia.Extra.More.Generics;
+    using static AlriTia.Extra.More;
+    using static AlriTia.Extra.More.Generics;
     using AlriTia.Proxies;
     using AlriTia.SideBar;
     using AlriTia.SimpleControls;
     using AlriTia.SimpleControls.Buttons;
-    using AlriTia.Utilities;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -27,6 +24,7 @@ namespace AlriTia.Controls.Wall.Controls
     using System.IO;
     using System.Windows.Forms;
     using UIInfrastructure.Strategies;
+    using Diagnostic;
 
     /// <summary>
     /// Edit panel for a new discussion: recipients, subject, body, attachments, follow-up and

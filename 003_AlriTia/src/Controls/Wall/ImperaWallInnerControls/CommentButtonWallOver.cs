@@ -161,6 +161,7 @@ namespace AlriTia.Controls.Wall.ImperaWallInnerControls
         /// </summary>
         Rectangle IComeToLife.Bounds
         {
+            get { return Bounds; }
             set { Bounds = value; }
         }
 

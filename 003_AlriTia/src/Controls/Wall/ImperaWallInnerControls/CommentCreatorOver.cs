@@ -195,6 +195,7 @@ namespace AlriTia.Controls.Wall.ImperaWallInnerControls
 
         Rectangle AlriTia.Controls.Wall.Tech.IComeToLife.Bounds
         {
+            get { return Bounds; }
             set
             {
                 this.Bounds = value;

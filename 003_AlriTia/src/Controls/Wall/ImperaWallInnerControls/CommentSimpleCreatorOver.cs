@@ -52,6 +52,7 @@ namespace AlriTia.Controls.Wall.ImperaWallInnerControls
 
 		Rectangle IComeToLife.Bounds
 		{
+			get { return Bounds; }
 			set
 			{
 				Bounds = value;

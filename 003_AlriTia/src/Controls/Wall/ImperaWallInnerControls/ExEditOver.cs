@@ -4,8 +4,7 @@ using System.ComponentModel;
 using AlriTia.SimpleControls.Buttons;
 using AlriTia.Controls.Wall.Tech;
 using System.Windows.Forms;
-using ImperaCore.Consts;
-using AlriTia.Extra.MoreQuameLia.Theme;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 
 namespace AlriTia.Controls.Wall.ImperaWallInnerControls
 {
@@ -186,6 +185,7 @@ namespace AlriTia.Controls.Wall.ImperaWallInnerControls
         /// </summary>
         Rectangle IComeToLife.Bounds
         {
+            get { return Bounds; }
             set
             {
                 this.Bounds = value;

@@ -5,30 +5,27 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Forms;
-using Gardaria.SixSense.UIInfrastructure.RTF;
-using ImperaCore;
 using QuariVia.Assistants;
-using QuariVia.Assistants.Executions;
 using QuariVia.Data;
 using QuariVia.Outlook;
-using ImperaCore.UIFacade;
 using AlriTia.Controls.Complex.Tags;
 using AlriTia.Controls.Complex.Workspace;
-using AlriTia.Controls.ImperaTree;
 using AlriTia.Controls.Wall.ImperaWallInnerControls;
 using AlriTia.Controls.Wall.Tech;
 using AlriTia.Controls.Wall.Tech2;
 using AlriTia.Controls.Wall.Controls;
-using AlriTia.Controls.Wall.Controls.WallLinksStrip;
+using static AlriTia.Controls.Wall.Controls.WallLinksStrip;
 using AlriTia.Data.Menus.Abstracts;
-using AlriTia.Data.Menus.ContactMenu;
+using static AlriTia.Data.Menus.ContactMenu;
 using AlriTia.SimpleControls.Buttons;
 using AlriTia.SimpleControls.Buttons.Abstracts;
 using AlriTia.Extra;
 using AlriTia.Properties;
 using AlriTia.Proxies;
 using AlriTia.Windows;
-using AlriTia.Extra.MoreQuameLia;
+using static AlriTia.Extra.MoreQuameLia;
+using System.Diagnostics;
+using Errors = Diagnostic.Errors;
 
 namespace AlriTia.Controls.Wall.Items
 {

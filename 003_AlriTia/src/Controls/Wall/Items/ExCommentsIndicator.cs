@@ -3,12 +3,6 @@ using AlriTia.Controls.Wall.Tech;
 
 namespace AlriTia.Controls.Wall.Items
 {
-    internal interface IExCommentsIndicator : IPictureBox
-    {
-        int CommentsNumber { get; set; }
-        int NewCommentsNumber { get; set; }
-    }
-
     /// <summary>
     /// Holds comment counts for a wall item. The tooltip is recomputed from CommentsNumber on every
     /// read, and NewCommentsNumber has no effect on it.

@@ -7,9 +7,9 @@ using QuariVia.Data;
 
 using AlriTia.Controls.Wall.Controls;
 using AlriTia.Controls.Wall.Tech2;
-using AlriTia.Extra.More.ExtensionMethods;
 using AlriTia.Proxies;
 using AlriTia.SimpleControls.Buttons;
+using Diagnostic;
 
 namespace AlriTia.Controls.Wall.Items
 {

@@ -1,10 +1,8 @@
 using System;
 using QuariVia.Assistants;
 using QuariVia.Data;
-using AlriTia.Controls.Abstracts;
-using AlriTia.Controls.Generic.StatusStrips;
-using AlriTia.Controls.Wall.Controls.WallLinksStrip;
-using AlriTia.Data.Menus.DocumentMenu;
+using static AlriTia.Controls.Wall.Controls.WallLinksStrip;
+using static AlriTia.Data.Menus.DocumentMenu;
 using AlriTia.Proxies;
 
 namespace AlriTia.Controls.Wall.Items

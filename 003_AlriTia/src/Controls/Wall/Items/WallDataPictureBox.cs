@@ -4,11 +4,6 @@ using AlriTia.Controls.Wall.Tech;
 
 namespace AlriTia.Controls.Wall.Items
 {
-    internal interface IWallDataPictureBox : IPictureBox
-    {
-        BaseDocumentClass Item { get; set; }
-    }
-
     /// <summary>
     /// Picture box bound to one document. Its tooltip text is built from Item on every read.
     /// </summary>

@@ -1,7 +1,6 @@
 using WForms = System.Windows.Forms;
 using System.Windows.Forms;
 using System.ComponentModel;
-using System.Windows.Forms.Calendar;
 using System;
 
 namespace AlriTia.Controls.Wall.Tech {

@@ -182,6 +182,7 @@ namespace AlriTia.Controls.Wall.Tech
         /// </summary>
         Rectangle IComeToLife.Bounds
         {
+            get { return Bounds; }
             set 
             { 
                 this.Bounds = value; 

@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing;
 using UIInfrastructure.Extra;
 using UIInfrastructure.Strategies;
-using SistemaNewsScrum.Wall;
 
 namespace AlriTia.Controls.Wall.Tech
 {
@@ -159,7 +158,7 @@ namespace AlriTia.Controls.Wall.Tech
         /// the interface.
         /// </summary>
         Point IComeToLife.Location { get => Location; set => Location = value; }
-        Rectangle IComeToLife.Bounds { set => Bounds = value; }
+        Rectangle IComeToLife.Bounds { get => Bounds; set => Bounds = value; }
         Size IComeToLife.Size { get => Size; set => Size = value; }
         bool IComeToLife.Visible { get => Visible; set => Visible = value; }
         void IComeToLife.DrawToBitmap(Bitmap bitmap, Rectangle targetBounds) => DrawToBitmap(bitmap, targetBounds);

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using AlriTia.Controls.Wall.ImperaWallInnerControls;
-using AlriTia.Controls.Wall.ImperaWallZone;
+using Diagnostic;
 
 namespace AlriTia.Controls.Wall.Tech
 {
@@ -210,6 +210,7 @@ namespace AlriTia.Controls.Wall.Tech
 			/// </summary>
 			Rectangle IComeToLife.Bounds
 			{
+				get { return Bounds; }
 				set { Bounds = value; }
 			}
 

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using AlriTia.Controls.Wall.Tech2;
 using AlriTia.Extra;
+using Diagnostic;
 
 namespace AlriTia.Controls.Wall.Tech
 {

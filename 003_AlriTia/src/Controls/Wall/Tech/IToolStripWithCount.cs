@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using QuariVia.Data;
-using QuariVia.Data.Types;
 using AlriTia.Proxies;
 
 namespace AlriTia.Controls.Wall.Tech

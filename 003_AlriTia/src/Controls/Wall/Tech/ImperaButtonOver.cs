@@ -39,37 +39,6 @@ namespace AlriTia.Controls.Wall.Tech
         IExchangeObject Element { get; set; }
     }
 
-    /// <summary>
-    /// IButton exposes the events that ButtonOver narrows to one handler each, plus reset
-    /// notification.
-    /// </summary>
-    interface IButton
-    {
-        Control control { get; }
-        event EventHandler Click;
-        event MouseEventHandler MouseClick;
-        event EventHandler LostFocus;
-        event EventHandler MouseLeave;
-
-        event MouseEventHandler MouseWheel;
-        bool Visible { get; set; }
-        #region Interfaces
-
-
-        HotSpot2 CurrentOwner { get; set; }
-        bool IsTemp { get; set; }
-        void ResetEvents();
-        event EventHandler OnResetEvent;
-        
-
-        #endregion
-
-        Size Size { get; set; }
-
-        Point Location { set; get; }
-
-        void DrawToBitmap(Bitmap bmp, Rectangle targetBounds);
-    }
     #endregion
 
 

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using QuariVia.Data;
 using System.Threading;
-using QuariVia.Data.Objects;
 using QuariVia.Assistants;
 
 
@@ -341,6 +340,7 @@ namespace AlriTia.Controls.Wall.Tech
         /// </summary>
         Rectangle IComeToLife.Bounds
         {
+            get { return Bounds; }
             set { Bounds = value; }
         }
 

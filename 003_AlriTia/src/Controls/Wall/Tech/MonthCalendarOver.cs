@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using System.Windows.Forms.Calendar;
 using System;
 
 namespace AlriTia.Controls.Wall.Tech {

@@ -205,6 +205,7 @@ namespace AlriTia.Controls.Wall.Tech
 		/// </summary>
 		Rectangle IComeToLife.Bounds
 		{
+			get { return Bounds; }
 			set
 			{
 				Bounds = value;

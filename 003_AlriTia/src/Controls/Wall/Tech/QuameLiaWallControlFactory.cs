@@ -471,6 +471,7 @@ namespace AlriTia.Controls.Wall.Tech
         /// </summary>
         System.Drawing.Rectangle IComeToLife.Bounds
         {
+            get => Bounds;
             set => this.Bounds = value;
         }
 

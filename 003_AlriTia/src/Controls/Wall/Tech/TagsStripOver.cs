@@ -3,7 +3,6 @@ using AlriTia.Controls.Complex.Tags;
 using System.ComponentModel;
 using AlriTia.Controls.Indi;
 using System.Windows.Forms;
-using System.Windows.Forms.Calendar;
 using System;
 
 namespace AlriTia.Controls.Wall.Tech {

@@ -197,7 +197,7 @@ namespace AlriTia.Controls.Wall.Tech2
         /// <summary>
         /// Bounds is write-only through IComeToLife.
         /// </summary>
-        Rectangle IComeToLife.Bounds { set => this.Bounds = value; }
+        Rectangle IComeToLife.Bounds { get => Bounds; set => this.Bounds = value; }
         Size IComeToLife.Size { get => Size; set => Size = value; }
         bool IComeToLife.Visible { get => Visible; set => Visible = value; }
 

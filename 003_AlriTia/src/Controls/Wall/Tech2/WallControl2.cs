@@ -6,11 +6,12 @@ using QuariVia.Data;
 using AlriTia.Controls.Complex;
 using AlriTia.Controls.Wall.Abstracts;
 using AlriTia.Controls.Wall.Tech;
+using Diagnostic;
 
 namespace AlriTia.Controls.Wall.Tech2 {
 
 	[System.ComponentModel.ToolboxItem( false )]
-	public class WallControl2 : UserControl, IWallControl {
+	public partial class WallControl2 : UserControl, IWallControl {
 		private NiceTree4 niceTree21;
 
 		protected override void Dispose( bool disposing ) {

@@ -6,10 +6,9 @@ using QuariVia.Data;
 using AlriTia.Controls.Complex;
 using AlriTia.Controls.Wall.Abstracts;
 using AlriTia.Controls.Wall.Tech;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
 
-using ImperaWin;
-using AlriTia.Controls.Wall.Controls.CommentCreatorControl;
+using static AlriTia.Controls.Wall.Controls.CommentCreatorControl;
 
 namespace AlriTia.Controls.Wall.Tech2
 {

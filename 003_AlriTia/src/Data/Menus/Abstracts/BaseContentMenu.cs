@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
-using ImperaCore;
 using QuariVia.Assistants;
 using QuariVia.Drivers;
 using QuariVia.Extentions;
@@ -10,8 +9,8 @@ using AlriTia.Proxies;
 using QuariVia.Data;
 using AlriTia.Auxilliary;
 using AlriTia.Data.Menus;
-using AlriTia.Extra.More;
-using AlriTia.Extra.MoreQuameLia;
+using static AlriTia.Extra.More;
+using static AlriTia.Extra.MoreQuameLia;
 
 namespace AlriTia.Data.Menus.Abstracts
 {

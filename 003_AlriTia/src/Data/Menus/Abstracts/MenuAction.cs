@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
 
 namespace AlriTia.Data.Menus.Abstracts
 {

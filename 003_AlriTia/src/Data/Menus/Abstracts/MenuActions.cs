@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
 
 namespace AlriTia.Data.Menus.Abstracts
 {
@@ -76,7 +76,7 @@ namespace AlriTia.Data.Menus.Abstracts
 				return;
 			}
 			try { this.Actions.Add(action.Name, action); }
-			catch (ArgumentException exc) { Debug.Errors.OnError(this, exc); }
+			catch (ArgumentException exc) { Diagnostic.Errors.OnError(this, exc); }
 		}
 		/// <summary>
 		/// An index at or past the end appends, and a negative index is treated as 0. For example,
@@ -116,7 +116,7 @@ namespace AlriTia.Data.Menus.Abstracts
 					this.Actions.Add(keys[i], actions[i]);
 				}
 			}
-			catch (ArgumentException exc) { Debug.Errors.OnError(this, exc); }
+			catch (ArgumentException exc) { Diagnostic.Errors.OnError(this, exc); }
 		}
 
 		public void AddMenuActionJIT(MenuAction action)

@@ -3,7 +3,6 @@ using System.Data;
 using AlriTia.Controls.Complex.ActionsItems;
 using QuariVia.Assistants;
 using QuariVia.Data;
-using QuariVia.Data.Enums;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
 {

@@ -1,14 +1,11 @@
-using ConversationFeed;
+using static AlriTia.SideBar.ContentSidebar.ConversationFeed;
 using AlriTia.Controls.Complex;
 using AlriTia.Controls.Complex.ActionsItems;
-using AlriTia.Controls.Wall.Eshcol.AttachmentsFeed;
-using AlriTia.Controls.Wall.Tech2.WallControl2;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Controls.Wall.Tech2.WallControl2;
+using static AlriTia.Extra.More.Generics;
 using AlriTia.Controls.Wall.Tech2;
 using AlriTia.Controls.Wall.Tech;
 using QuariVia.Data;
-using ImperaCore.Tasks;
-using ImperaCore.Tasks.Tech.Tasks;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
 {

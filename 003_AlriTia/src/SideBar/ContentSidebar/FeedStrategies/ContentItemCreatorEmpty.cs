@@ -1,11 +1,6 @@
 using System;
-using AlriTia.Authentication;
 using AlriTia.Proxies;
-using ImperaCore.Settings;
-using AlriTia.WinUITools;
-using ImperaCore.Communication;
 using QuariVia.Drivers;
-using AlriTia.FormsForDataHandling;
 using QuariVia.Data;
 using AlriTia.Extra;
 using AlriTia.SideBar.ContentSidebar.FeedStrategies;

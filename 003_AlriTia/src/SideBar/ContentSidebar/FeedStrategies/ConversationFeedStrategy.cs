@@ -1,23 +1,17 @@
 using System;
 using System.Collections.Generic;
-using IC = ImperaCore;
 using AlriTia.Controls.Complex;
 using AlriTia.Controls.Complex.ActionsItems;
 using AlriTia.Data.Abstracts;
-using AlriTia.Controls.Search.HyperSearch.ConversationFeed;
+using static AlriTia.SideBar.ContentSidebar.ConversationFeed;
 using QuariVia.Assistants;
 using System.Windows.Forms;
-using AlriTia.Controls.Tools;
 using AlriTia.Controls.Wall.Tech2;
 using AlriTia.Controls.Wall.Tech;
 using QuariVia.Data;
-using QuariVia.Data.Managers;
-using QuariVia.Data.Types;
-using AlriTia.Forms;
 using AlriTia.Proxies;
 using AlriTia.Controls.Tagging;
-using AlriTia.Extensions;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
 {
@@ -209,7 +203,7 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
                     return false;
                 }               
             }
-            catch (Exception e) { QuameLia.Diagnostic.Errors.OnError(this, e); }
+            catch (Exception e) { Diagnostic.Errors.OnError(this, e); }
             
             // Reached after an exception, or when the header's object is a base document but the
             // header is not a BaseDocumentClass.

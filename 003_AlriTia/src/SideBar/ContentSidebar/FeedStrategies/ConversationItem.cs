@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using AlriTia.Extra;
+using Diagnostic;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Data;
 using QuariVia.Assistants;
 using QuariVia.Data;
-using AlriTia.Extra.More.ExtensionMethods;
+using Diagnostic;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
 {

@@ -7,11 +7,11 @@ using System.Windows.Forms;
 using QuariVia.Assistants;
 using QuariVia.Data;
 using QuariVia.Extentions;
-using LiveDox.Diagnostic;
+using Diagnostic;
 using UIInfrastructure.Strategies;
 using AlriTia.Controls.Search.HyperSearch;
 using AlriTia.Extra;
-using AlriTia.Extra.MoreLiveDox;
+using static AlriTia.Extra.MoreQuameLia;
 using AlriTia.Proxies;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
@@ -112,13 +112,13 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
             //DO nothing
         }
 
-        private ILiveDoxCoreDataProvider DataProvider
+        private IQuameLiaCoreDataProvider DataProvider
         {
             get;
             set;
         }
 
-        public void LoadDataProvider(ILiveDoxCoreDataProvider dataProvider)
+        public void LoadDataProvider(IQuameLiaCoreDataProvider dataProvider)
         {
             DataProvider = dataProvider;
         }

@@ -1,5 +1,5 @@
 using System.Data;
-using AlriTia.Extra.More.ExtensionMethods;
+using Diagnostic;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
 {

@@ -4,7 +4,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Tools;
+using Diagnostic;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
 {
@@ -188,7 +188,7 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
                 }
 
                 // Saving
-                TalnenorCore.Assistants.Discussions.Instance.ModifyDocumentComment(DataProvider.ElementAsBaseDocumentClass, textBox1.Text);
+                QuariVia.Assistants.Discussions.Instance.ModifyDocumentComment(DataProvider.ElementAsBaseDocumentClass, textBox1.Text);
 
             }
             catch (Exception ex)
@@ -279,7 +279,7 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
             buttonSave.Text = "Edit";
         }
 
-        public void LoadHeader(TalnenorCore.Data.BaseContentClass element)
+        public void LoadHeader(QuariVia.Data.BaseContentClass element)
         {
         }
 

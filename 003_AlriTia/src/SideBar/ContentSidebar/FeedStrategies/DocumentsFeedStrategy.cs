@@ -2,10 +2,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using QuariVia.Assistants;
 using AlriTia.Controls.Complex.ActionsItems;
-using AlriTia.Controls.Complex.NiceTree;
-using AlriTia.Controls.Complex.NiceTree4;
+using static AlriTia.Controls.Complex.NiceTree4;
 using AlriTia.Controls.Wall.Tech;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
 using AlriTia.Proxies;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies

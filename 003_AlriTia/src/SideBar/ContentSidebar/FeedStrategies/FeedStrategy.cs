@@ -2,41 +2,21 @@ using System.Drawing.Drawing2D;
 using QuariVia.Assistants;
 using QuariVia.Data;
 using AlriTia.Auxilliary;
-using AlriTia.Commands;
-using AlriTia.Controls.Complex.ActionsItems.Wall;
 using AlriTia.Controls.Wall.Tech2;
-using AlriTia.Controls.Wall.Tech2.DrawableGroup;
-using AlriTia.Controls.Wall.Tech2.WallControl2;
-using AlriTia.Controls.Wall.Tech2.WallDrawables.Toolpanel.Item;
-using AlriTia.Controls.Wall.Tech2.WallDrawables.Toolpanel.Item.Button.Actionsmenubutton.WallActionButton;
-using AlriTia.Controls.Wall.Tech2.WallDrawables.Toolpanel.Manager;
-using AlriTia.Controls.Wall.Tech2.WallDrawables.Toolpanel.Manager.ObjMgr;
-using AlriTia.Controls.Wall.Tech2.Wallmanager;
-using AlriTia.Extra.More;
-using AlriTia.Extra.MoreQuameLia.Theme;
-using AlriTia.Feeds.Mails;
-using AlriTia.Impera;
-using AlriTia.Parameters;
-using AlriTia.Parameters.Management;
-using AlriTia.Parameters.WallParameters.Wall.Tech2.Wallmanager.GridStrategy;
+using static AlriTia.Controls.Wall.Tech2.WallControl2;
+using static AlriTia.Extra.More;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 using AlriTia.Properties;
 using AlriTia.Proxies;
 using AlriTia.SideBar.ContentSidebar.FeedStrategies;
-using AlriTia.Types;
 using System.Windows.Forms;
 using ExtraMore=AlriTia.Extra.More;
-using AlriTia.Extra.MoreQuameLia.TreeView.ThumbnailView;
 using AlriTia.Controls.Complex;
-using AlriTia.Forms.WorkspaceWindows;
-using AlriTia.Workspace;
-using AlriTia.Controls.Complex.ExplorerTreeView;
 using AlriTia.Controls.Complex.ActionsItems;
 
-using AlriTia.Controls.Wall.Tech2.WallControl2.HotspotGroup.Layouts;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
 {	
-	using Extra.More;
 
 	/// <summary>
 	/// Base for feed strategies. Subclasses supply the data source, group builder, item accessors,

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using QuariVia.Data;
 using AlriTia.Controls.Complex.ActionsItems;
-using Dbg = QuameLia.Diagnostic;
-using AlriTia.Extensions;
 using AlriTia.Proxies;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies

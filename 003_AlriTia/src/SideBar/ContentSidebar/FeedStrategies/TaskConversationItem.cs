@@ -1,13 +1,8 @@
 using System;
 using System.Data;
 using QuariVia.Assistants;
-using ImperaCore.Helpers;
-using AlriTia.Extra.More;
-using AlriTia.Forms;
-using AlriTia.Reflection;
-using AlriTia.SideBar.ContentSidebar.PopupContentControl;
-using AlriTia.Utilities;
-using AlriTia.Extra.More.ExtensionMethods;
+using static AlriTia.Extra.More;
+using Diagnostic;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
 {

@@ -203,14 +203,14 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
         /// Set a new UI Facade for the object and all internal references.
         /// </summary>
         /// <param name="facade"></param>
-        public void SetUIFacade(UIInfrastructure.UI.UIFacade facade)
+        public void SetUIFacade(AlriTia.UIFacade facade)
         {
             this.UIFacade = facade;
 
             if (shareWithField != null)
                 shareWithField.SetUIFacade(facade);
         }
-        public UIInfrastructure.UI.UIFacade UIFacade { get; private set; }
+        public AlriTia.UIFacade UIFacade { get; private set; }
 
         private System.Windows.Forms.Button buttonShare;
         private System.Windows.Forms.PictureBox pictureBox1;

@@ -11,6 +11,7 @@ using AlriTia.Controls.Complex.FloatControls;
 using AlriTia.Controls.Search.HyperSearch;
 using AlriTia.Extra;
 using UIInfrastructure.Strategies;
+using Diagnostic;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
 {

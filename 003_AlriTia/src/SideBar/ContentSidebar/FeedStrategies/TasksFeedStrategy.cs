@@ -1,14 +1,13 @@
 using System;
 using System.Linq;
-using ConversationFeed;
-using ImperaCore;
+using static AlriTia.SideBar.ContentSidebar.ConversationFeed;
 using QuariVia.Assistants;
-using ImperaCore.Client;
 using QuariVia.Data;
 using AlriTia.Controls.Complex;
 using AlriTia.Controls.Complex.ActionsItems;
 using AlriTia.Controls.Wall.Tech;
-using AlriTia.Controls.Wall.Tech2.WallControl2;
+using static AlriTia.Controls.Wall.Tech2.WallControl2;
+using Diagnostic;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
 {

@@ -3,8 +3,8 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using AlriTia.UIInfrastructure.Extra;
-using AlriTia.UIInfrastructure.Strategies;
+using UIInfrastructure.Extra;
+using UIInfrastructure.Strategies;
 
 namespace AlriTia.SimpleControls.Buttons.Abstracts
 {

@@ -1,5 +1,4 @@
 using System;
-using UIInfrastructure.StatesAndBehavioralModifiers;
 using UIInfrastructure.Strategies;
 
 namespace AlriTia.SimpleControls.Buttons.Abstracts

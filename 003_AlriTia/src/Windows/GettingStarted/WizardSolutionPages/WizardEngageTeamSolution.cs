@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ImperaCore.CommonObjects;
 using QuariVia.Presentations;
 using AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts;
 

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using AlriTia.Windows.ImperaBox;
 
 namespace AlriTia.Windows.TalnenorBox.Windows_Box
 {
@@ -23,7 +24,7 @@ namespace AlriTia.Windows.TalnenorBox.Windows_Box
             // Only an existing directory is opened. Any other label text, including a folder
             // deleted since it was chosen, does nothing.
             if (System.IO.Directory.Exists(linkLabelPath.Text))
-                TalnenorCore.Assistants.ProcessAssistant.Instance.Start(linkLabelPath.Text);
+                QuariVia.Assistants.ProcessAssistant.Instance.Start(linkLabelPath.Text);
         }
 
         private void WindowsBoxPanel_Load(object sender, EventArgs e)
@@ -47,11 +48,11 @@ namespace AlriTia.Windows.TalnenorBox.Windows_Box
             if (_loaded) return;
             if (DesignMode) return;
             
-            this.chkFolderToWorkspace.Checked = TalnenorCore.Assistants.Configuration.Instance.CreateWindowsFoldersForMyWorkspaces;
-            this.chkWorkspaceToFolder.Checked = TalnenorCore.Assistants.Configuration.Instance.CreateWorkspaceForWindowsFoldersCreated;
-            this.chkAutomaticallyCreateFolderOnlyForFollowed.Checked = TalnenorCore.Assistants.Configuration.Instance.CreateWindowsFoldersForMyWorkspacesOnlyFollowed;
-            this.chkShareAutomatically.Checked = TalnenorCore.Assistants.Configuration.Instance.AutomateTalnenorBoxWebFolders;
-            this.chkTrackDocumentsInServerFolder.Checked = TalnenorCore.Assistants.Configuration.Instance.AddPackagesToWindowsFoldersContent;
+            this.chkFolderToWorkspace.Checked = QuariVia.Assistants.Configuration.Instance.CreateWindowsFoldersForMyWorkspaces;
+            this.chkWorkspaceToFolder.Checked = QuariVia.Assistants.Configuration.Instance.CreateWorkspaceForWindowsFoldersCreated;
+            this.chkAutomaticallyCreateFolderOnlyForFollowed.Checked = QuariVia.Assistants.Configuration.Instance.CreateWindowsFoldersForMyWorkspacesOnlyFollowed;
+            this.chkShareAutomatically.Checked = QuariVia.Assistants.Configuration.Instance.AutomateTalnenorBoxWebFolders;
+            this.chkTrackDocumentsInServerFolder.Checked = QuariVia.Assistants.Configuration.Instance.AddPackagesToWindowsFoldersContent;
 
             // Runs only on the first load. After it, the text no longer contains the placeholder.
             this.chkShareAutomatically.Text = this.chkShareAutomatically.Text.Replace("[cloud name]", "LiveDox");
@@ -63,11 +64,11 @@ namespace AlriTia.Windows.TalnenorBox.Windows_Box
         {
             if (!_loaded) return;
             
-            TalnenorCore.Assistants.Configuration.Instance.CreateWindowsFoldersForMyWorkspaces = this.chkFolderToWorkspace.Checked;
-            TalnenorCore.Assistants.Configuration.Instance.CreateWorkspaceForWindowsFoldersCreated = this.chkWorkspaceToFolder.Checked;
-            TalnenorCore.Assistants.Configuration.Instance.AutomateTalnenorBoxWebFolders = this.chkShareAutomatically.Checked;
-            TalnenorCore.Assistants.Configuration.Instance.CreateWindowsFoldersForMyWorkspacesOnlyFollowed = this.chkAutomaticallyCreateFolderOnlyForFollowed.Checked;
-            TalnenorCore.Assistants.Configuration.Instance.AddPackagesToWindowsFoldersContent = this.chkTrackDocumentsInServerFolder.Checked;
+            QuariVia.Assistants.Configuration.Instance.CreateWindowsFoldersForMyWorkspaces = this.chkFolderToWorkspace.Checked;
+            QuariVia.Assistants.Configuration.Instance.CreateWorkspaceForWindowsFoldersCreated = this.chkWorkspaceToFolder.Checked;
+            QuariVia.Assistants.Configuration.Instance.AutomateTalnenorBoxWebFolders = this.chkShareAutomatically.Checked;
+            QuariVia.Assistants.Configuration.Instance.CreateWindowsFoldersForMyWorkspacesOnlyFollowed = this.chkAutomaticallyCreateFolderOnlyForFollowed.Checked;
+            QuariVia.Assistants.Configuration.Instance.AddPackagesToWindowsFoldersContent = this.chkTrackDocumentsInServerFolder.Checked;
         }
 
         private void chkFolderToWorkspace_CheckedChanged(object sender, EventArgs e)

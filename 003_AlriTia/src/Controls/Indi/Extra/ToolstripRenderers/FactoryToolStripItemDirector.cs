@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using QuariVia.Data;
 using AlriTia.Controls.General;
-using AlriTia.Controls.Indi.Extra.ToolBars;
 using AlriTia.SideBar;
-using AlriTia.Skins.Impera;
 
 
 namespace AlriTia.Controls.Indi.Extra.ToolstripRenderers

@@ -23,7 +23,7 @@ namespace AlriTia.Controls.Wall.Filters.CustomFilters {
         /// the contents of this method with the code editor.
         /// </summary>
         private void InitializeComponent() {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(WallTagsFilterControl));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(WallCustomListFilterControl));
             this.niceTree = new AlriTia.Controls.Complex.NiceTree4();
             this.linkClear = new System.Windows.Forms.LinkLabel();
             this.contentInnerPane.SuspendLayout();
@@ -96,7 +96,7 @@ namespace AlriTia.Controls.Wall.Filters.CustomFilters {
             this.ResumeLayout(false);
 
         }
-        private Controls.Complex.NiceTree4 niceTree;
+        private AlriTia.Controls.Complex.NiceTree4 niceTree;
 
         #endregion
 
