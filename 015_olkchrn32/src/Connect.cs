@@ -23,7 +23,6 @@ namespace olkchrn32
 			Module.appObject = app;
 			Module.addinInstance = instance;
 			// The hidden control every BeginInvoke posts through; made here, on the host's UI thread.
-			E_ModuleControl.CreateControlHandle();
 			if (Module.FLAG_DOC_MODE)
 			{
 				LModule.RPC_E_FLAG_OPUSMODE = true;

@@ -53,7 +53,7 @@ internal sealed partial class ExplorerPaneMonitor : IDisposable {
         this.SetSwitching(false);
         if (this.handler != null)
             this.handler.xj(sink, explorer);
-        this.panes.bkb();
+        this.panes.BeginUpdateVisibility();
     }
 
     private void OnViewSwitch(OLExplorersAdviseSink sink, ExplorerEvents_10_SinkHelper explorer) {
@@ -64,7 +64,7 @@ internal sealed partial class ExplorerPaneMonitor : IDisposable {
         this.SetSwitching(false);
         if (this.handler != null)
             this.handler.xk(sink, explorer);
-        this.panes.bkb();
+        this.panes.BeginUpdateVisibility();
     }
 
     private void OnBeforeFolderSwitch(OLExplorersAdviseSink sink, ExplorerEvents_10_SinkHelper explorer, object target, ref bool cancel) {
@@ -74,7 +74,7 @@ internal sealed partial class ExplorerPaneMonitor : IDisposable {
             return;
         // The pane is passed a zero handle and the switching flag is set before the handler runs.
         // That way the handler sees the switch as started even if it sets cancel.
-        this.panes.bjr(IntPtr.Zero);
+        this.panes.SetBase(IntPtr.Zero);
         this.SetSwitching(true);
         if (this.handler == null)
             return;
@@ -86,7 +86,7 @@ internal sealed partial class ExplorerPaneMonitor : IDisposable {
             return;
         if (explorer.Parent.Handle != this.GetExplorerHandle())
             return;
-        this.panes.bjr(IntPtr.Zero);
+        this.panes.SetBase(IntPtr.Zero);
         this.SetSwitching(true);
         if (this.handler == null)
             return;

@@ -264,3 +264,23 @@
         /// </summary>
         internal delegate void KWKWEvent(System.Collections.Generic.IEnumerable<KWKIcon> selected);
     }
+
+/// <summary>A keyword picked in the board: the values of its table row.</summary>
+internal sealed class KWKIcon
+{
+    public readonly object[] Values;
+    public KWKIcon(object[] values) { Values = values; }
+}
+
+/// <summary>A board line made from one MAPI table row (first value as its text).</summary>
+internal sealed class ListViewItemKeyword : System.Windows.Forms.ListViewItem
+{
+    readonly object[] values;
+    public ListViewItemKeyword(int index, veltatra.MAPI.CSRow row)
+    {
+        values = new object[row.Count];
+        for (int i = 0; i < row.Count; i++) values[i] = row[i].NativeValue;
+        Text = values.Length > 0 ? System.Convert.ToString(values[0]) : string.Empty;
+    }
+    public System.Collections.Generic.IEnumerable<KWKIcon> Get() { yield return new KWKIcon(values); }
+}

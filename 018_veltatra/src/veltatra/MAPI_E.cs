@@ -21,6 +21,7 @@ namespace veltatra
         /// <summary>
         /// Same value as the COM generic failure code E_FAIL.
         /// </summary>
+        CALL_FAILED = 0x80004005, INVALID_OBJECT = 0x80040108, BAD_CHARWIDTH = 0x80040103, BAD_VALUE = 0x80040301,
         MAPI_E_CALL_FAILED                = 0x80004005,
         
         MAPI_E_NO_SUPPORT                 = 0x80040102,

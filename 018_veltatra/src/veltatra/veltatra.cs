@@ -81,7 +81,8 @@ namespace veltatra
             KEEP_OPEN_READONLY = 0x00000001,
             KEEP_OPEN_READWRITE = 0x00000002,
             FORCE_SAVE = 0x00000004,
-            MAPI_DEFERRED_ERRORS = 0x00000008
+            MAPI_DEFERRED_ERRORS = 0x00000008,
+            DEFERRED_ERRORS = MAPI_DEFERRED_ERRORS
         }
 
         /// <summary>

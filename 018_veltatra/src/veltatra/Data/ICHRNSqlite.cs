@@ -67,3 +67,15 @@ uint ExecuteStmt([In,MarshalAs(UnmanagedType.I4)]int hDb, [In,MarshalAs(Unmanage
 uint ExecuteData([In,MarshalAs(UnmanagedType.I4)]int hDb, [In,MarshalAs(UnmanagedType.LPWStr)]string zStmt, [In,MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_VARIANT)]object[] vaArgs, [Out,MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_VARIANT)]out object[] vaData);
 }
 }
+
+namespace veltatra.Data
+{
+    /// <summary>Fixed SQL pieces of the SQLite helper.</summary>
+    internal static class BibleV42
+    {
+        /// <summary>All columns.</summary>
+        internal const string STAR = "*";
+        /// <summary>How date-time values are written to SQLite (its own text form).</summary>
+        internal const string DTFS = "yyyy-MM-dd HH:mm:ss";
+    }
+}

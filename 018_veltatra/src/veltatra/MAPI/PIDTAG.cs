@@ -2512,6 +2512,28 @@ namespace veltatra.MAPI
 
         [PidDsc(PR = "PR_VIEW_VIEWTYPE_KEY", T = PT.PT_BINARY)]
         PidTagViewTypeKey = 0x683F,
+    
+        // Short names (PR_ names) other parts use; aliases of the members above.
+        ADDRTYPE_W = PidTagAddressType, ATTACHMENT_CONTACTPHOTO = PidTagAttachmentContactPhoto, ATTACHMENT_FLAGS = PidTagAttachmentFlags, ATTACHMENT_HIDDEN = PidTagAttachmentHidden,
+        ATTACH_CONTENT_ID = PidTagAttachContentId, ATTACH_EXTENSION = PidTagAttachExtension, ATTACH_FILENAME = PidTagAttachFilename, ATTACH_FLAGS = PidTagAttachFlags,
+        ATTACH_LONG_FILENAME = PidTagAttachLongFilename, ATTACH_METHOD = PidTagAttachMethod, ATTACH_MIME_TAG = PidTagAttachMimeTag, ATTACH_NUM = PidTagAttachNumber,
+        ATTACH_SIZE = PidTagAttachSize, BUSINESS_TELEPHONE_NUMBER = PidTagBusinessTelephoneNumber, COMMENT = PidTagComment, COMPANY_NAME = PidTagCompanyName,
+        CONTAINER_CLASS = PidTagContainerClass, CONTENT_COUNT = PidTagContentCount, CONTENT_UNREAD = PidTagContentUnreadCount, CONVERSATION_INDEX = PidTagConversationIndex,
+        DISPLAY_NAME_W = PidTagDisplayName, EMAIL_ADDRESS = PidTagEmailAddress, ENTRYID = PidTagEntryId, FLAG_COMPLETE_TIME = PidTagFlagCompleteTime,
+        FLAG_STATUS = PidTagFlagStatus, FOLDER_TYPE = PidTagFolderType, ICON_INDEX = PidTagIconIndex, INTERNET_MESSAGE_ID = PidTagInternetMessageId,
+        INTERNET_REFERENCES = PidTagInternetReferences, MESSAGE_CLASS = PidTagMessageClass, MESSAGE_DELIVERY_TIME = PidTagMessageDeliveryTime, MOBILE_TELEPHONE_NUMBER = PidTagMobileTelephoneNumber,
+        OBJECT_TYPE = PidTagObjectType, ORIG_MESSAGE_CLASS = PidTagOriginalMessageClass, PARENT_ENTRYID = PidTagParentEntryId, PIDTAG_CONVERSATION_TOPIC = PidTagConversationTopic,
+        PIDTAG_HASATTACH = PidTagHasAttachments, PIDTAG_IMPORTANCE = PidTagImportance, PIDTAG_MESSAGE_SIZE = PidTagMessageSize, PIDTAG_NORMALIZED_SUBJECT = PidTagNormalizedSubject,
+        PIDTAG_SENSITIVITY = PidTagSensitivity, PRIORITY = PidTagPriority, PR_ATTACHMENT_HIDDEN = PidTagAttachmentHidden, PR_ATTACH_DATA_BIN = PidTagAttachDataBinary,
+        PR_ATTACH_DATA_OBJ = PidTagAttachDataObject, PR_ATTACH_METHOD = PidTagAttachMethod, PR_BODY = PidTagBody, PR_DELETE_AFTER_SUBMIT = PidTagDeleteAfterSubmit,
+        PR_ENTRYID = PidTagEntryId, PR_HTML = PidTagHtml, PR_ICON_INDEX = PidTagIconIndex, PR_INTERNET_CPID = PidTagInternetCodepage,
+        PR_IPM_DRAFTS_ENTRYID = PidTagIpmDraftsEntryId, PR_IPM_OUTBOX_ENTRYID = PidTagIpmOutboxEntryId, PR_IPM_SENTMAIL_ENTRYID = PidTagIpmSentMailEntryId, PR_IPM_TASK_ENTRYID = PidTagIpmTaskEntryId,
+        PR_MESSAGE_CODEPAGE = PidTagMessageCodepage, PR_MESSAGE_LOCALE_ID = PidTagMessageLocaleId, PR_ORDINAL_MOST = PidTagOrdinalMost, PR_RENDERING_POSITION = PidTagRenderingPosition,
+        PR_RTF_IN_SYNC = PidTagRtfInSync, PR_SENTMAIL_ENTRYID = PidTagSentMailEntryId, PR_SUBJECT = PidTagSubject, RECORD_KEY = PidTagRecordKey,
+        SEARCH_KEY = PidTagSearchKey, SENDER_ADDRTYPE_W = PidTagSenderAddressType, SENDER_EMAIL_ADDRESS = PidTagSenderEmailAddress, SENDER_ENTRYID = PidTagSenderEntryId,
+        SENDER_NAME = PidTagSenderName, SMTP_ADDRESS_W = PidTagSmtpAddress, STORE_ENTRYID = PidTagStoreEntryId, SUBFOLDERS = PidTagSubfolders,
+        SUBJECT_W = PidTagSubject, TITLE = PidTagTitle,
+        PR_MESSAGE_CLASS_A = PidTagMessageClass, PR_MESSAGE_EDITOR_FORMAT = PidTagMessageEditorFormat,
     }
 
 }

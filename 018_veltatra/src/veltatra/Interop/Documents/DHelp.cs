@@ -1,15 +1,9 @@
 using System;
-using veltatra.BRCommon;
-using veltatra.Common;
-using veltatra.Interop.MSO;
 using veltatra.Interop.Office.Documents.PPT;
 using veltatra.Interop.Office.Documents.Word;
 using veltatra.Interop.Office.Documents.XLS;
 using veltatra.Office.Outlook;
 using veltatra.OLE32;
-using veltatra.ShellApi;
-using veltatra.Win32.STDC;
-using veltatra.Win32.User32;
 
 namespace veltatra.Interop.Documents
 {

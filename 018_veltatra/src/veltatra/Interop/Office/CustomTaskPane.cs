@@ -16,6 +16,12 @@ public class CustomTaskPane : IDisposable, IBind
 	private CustomTaskPaneSinkHelper sinkHelper;
 	private OLExplorer explorer;
 
+	public CustomTaskPane(OLExplorer explorer)
+	{
+		Explorer = explorer;
+		SinkHelper = new CustomTaskPaneSinkHelper();
+	}
+
 	public CustomTaskPaneSinkHelper SinkHelper
 	{
 		get

@@ -55,7 +55,7 @@ namespace veltatra.Interop.Office
             {
                 E_CommandBarButton_Click(this, Ctrl, ref Cancel);
             }
-            veltatra.E_ModuleControl._CommandBarButton_Click(this, Ctrl, ref Cancel);
+            E_ModuleControl.RaiseCommandBarBtnSink_OnClick(this, Ctrl, ref Cancel);
             // Ctrl is released after every handler returns, so no handler may keep Ctrl for later
             // use.
             CCOM.ReleaseComObj(Ctrl);

@@ -55,7 +55,7 @@ namespace veltatra.Interop.Office
             {
                 E_CommandBarCombo_Change(this, Ctrl);
             }
-            veltatra.E_ModuleControl._CommandBarComboBox_Change(this, Ctrl);
+            E_ModuleControl.RaiseCommandBarCmbSink_OnChange(this, Ctrl);
             // Ctrl is released once both handlers return, so neither may hold on to it afterwards.
             CCOM.ReleaseComObj(Ctrl);
             

@@ -61,6 +61,13 @@ public class MSOCommandBarControlSinkHelper : IDisposable, IBind, ICommandBarCon
         }
     }
 
+    public MSOCommandBarControlSinkHelper(MSOCommandBarControlsSinkHelper parent)
+    {
+        SetParent(parent);
+        SetSinkHelper(new MSOCommandBarControl());
+        SetWindow(new TPane(this));
+    }
+
     public MSOCommandBarControl SinkHelper => m_SinkHelper;
 
     private void SetSinkHelper(MSOCommandBarControl control)
@@ -113,7 +120,7 @@ public class MSOCommandBarControlSinkHelper : IDisposable, IBind, ICommandBarCon
     /// </summary>
     public void OnUIActivate()
     {
-        Window.Attach(Parent.CommandBar.HostWindow.Hwnd, SinkHelper);
+        Window.ShowAttach(Parent.CommandBar.HostWindow.Hwnd, SinkHelper);
     }
 
     /// <summary>

@@ -27,6 +27,10 @@ namespace veltatra.Interop.Office
         
         MSOCommandBarControls sinkHelper = null;
         
+        public MSOCommandBarControlsSinkHelper(MSOCommandBarSinkHelper bar) { CommandBar = bar; SinkHelper = new MSOCommandBarControls(); }
+
+        public MSOCommandBarControlsSinkHelper(MSOCommandBarPopUpSinkHelper popup) { Popup = popup; CommandBar = popup.Parent.CommandBar; SinkHelper = new MSOCommandBarControls(); }
+
         public MSOCommandBarSinkHelper CommandBar {
             get { return commandBar; }
             private set { commandBar = value; }

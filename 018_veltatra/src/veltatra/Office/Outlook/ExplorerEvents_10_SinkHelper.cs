@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using tlbimp_MS_Outlook_Namespace;
 
 namespace veltatra.Office.Outlook
 {

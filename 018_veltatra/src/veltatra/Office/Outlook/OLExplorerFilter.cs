@@ -21,6 +21,8 @@ namespace veltatra.Office.Outlook
             searchFolder = null;
         }
 
+        internal static OLExplorerFilter Create(OLExplorer owner) { var f = new OLExplorerFilter(); f.SetParent(owner); return f; }
+
         public OLExplorer Parent { get { return parent; } }
         private void SetParent(OLExplorer s) { parent = s; }
 

@@ -9,6 +9,8 @@ namespace veltatra.Office.Outlook
         private OLExplorersSinkHelper sinkHelper;
         private OLApplication application;
 
+        public OLExplorers() { SetEvents(new ExplorersEvents_SinkHelper()); SetSinkHelper(new OLExplorersSinkHelper()); }
+
         public ExplorersEvents_SinkHelper Events { get { return events; } }
         private void SetEvents(ExplorersEvents_SinkHelper s) { events = s; }
         public OLExplorersSinkHelper SinkHelper { get { return sinkHelper; } }

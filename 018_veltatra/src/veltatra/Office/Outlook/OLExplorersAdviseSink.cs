@@ -189,7 +189,7 @@ namespace veltatra.Office.Outlook {
                 explorer.BindToPtr((System.IntPtr)source);
             } else {
                 explorer.BindToObject(source);
-                Interop.CCOM.ReleaseComObj(source);
+                CCOM.ReleaseComObj(source);
             }
             // Events are hooked before the explorer is added and announced, so no event from the
             // window is missed once subscribers know about it.
@@ -198,7 +198,7 @@ namespace veltatra.Office.Outlook {
             // The window is bound before the sidebar call and before the NewExplorer subscribers
             // run, so they receive an explorer whose window is already set up.
             explorer.Window.BindToObject(explorer);
-            explorer.Sidebar.bos();
+            explorer.Sidebar.Initialize();
             if (E_Explorers_NewExplorer != null)
                 E_Explorers_NewExplorer(this, explorer);
             // The layout update runs after the subscribers, so any change they make is part of

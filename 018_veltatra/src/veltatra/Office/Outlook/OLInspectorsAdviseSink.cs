@@ -219,7 +219,7 @@ namespace veltatra.Office.Outlook
 				{
 					// The first inspector whose handle matches wins; a zero pointer never matches
 					// and returns null.
-					if (intPtrPointer == oLInspector.SinkHelper.get_Handle)
+					if (intPtrPointer == oLInspector.SinkHelper.Handle)
 					{
 						return oLInspector;
 					}
@@ -292,7 +292,7 @@ namespace veltatra.Office.Outlook
 		private void OnActivate(InspectorEvents_10_SinkHelper inspectorEvents_10SinkHelper)
 		{
 			// Activation is forwarded only while the inspector still has a non-zero handle.
-			if (this.E_Inspector_Activate != null && IntPtr.Zero != inspectorEvents_10SinkHelper.Parent.SinkHelper.get_Handle)
+			if (this.E_Inspector_Activate != null && IntPtr.Zero != inspectorEvents_10SinkHelper.Parent.SinkHelper.Handle)
 			{
 				this.E_Inspector_Activate(this, inspectorEvents_10SinkHelper);
 			}

@@ -40,6 +40,26 @@ namespace veltatra.Windows.Panes
         #region "Starts"
 
         /// <summary>
+        /// Builds the pane control, its splitter and specs; the pane's settings are applied each
+        /// time it is shown.
+        /// </summary>
+        public TPane()
+        {
+            InitializeComponent();
+            pane.Pane = this;
+            Splitter.Parent = this;
+            pane.VisibleChanged += PaneVisibleAfterSetting;
+            pane.ShowDropFrame();
+            pane.MonitorMouseMove();
+        }
+
+        public TPane(IContainer container)
+            : this()
+        {
+            container.Add(this);
+        }
+
+        /// <summary>
         /// Automatic Create Optional M
         /// </summary>
         /// <param name="obj"></param>
@@ -307,7 +327,7 @@ namespace veltatra.Windows.Panes
             if (Component.Controls.Count==0)
             {
                 // With no control bound yet, the module is asked to supply the content view.
-                E_ModuleControl.UpdatesCardView(this);
+                E_ModuleControl.RaiseGetUserCtrl(this);
             }                        
         }
        

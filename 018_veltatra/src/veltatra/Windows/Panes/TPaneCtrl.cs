@@ -31,6 +31,11 @@ namespace veltatra.Windows.Panes
 		#endregion
 
 		#region -> Framework	
+		public TPaneCtrl()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
@@ -58,6 +63,11 @@ namespace veltatra.Windows.Panes
 		}
 		#endregion
 		#endregion
+		/// <summary>Fits the contained control to the pane.</summary>
+		internal void MakesResize() { if (Controls.Count > 0) Controls[0].Dock = DockStyle.Fill; }
+		/// <summary>Lets the pane scroll its content.</summary>
+		internal void MakesAutoScroll() { AutoScroll = true; }
+
 		#region -> DropFrame
 
 		private void OnDropFrameClosed(object sender,EventArgs e)
@@ -465,14 +475,14 @@ namespace veltatra.Windows.Panes
 		{
 			if(!CCOM.VerifyControl(this.DropDownControl,false))
 				return ;
-			E_ModuleControl.akq(DropFrameHost, ref this.dropctrl);
+			E_ModuleControl.RaiseGetDropdownCtrlBeforeClose(DropFrameHost, ref this.dropctrl);
 		}
 
 		private void _DropFrameHostOpening(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			if(!CCOM.VerifyControl(this.DropDownControl,false))
 				return ; 
-			E_ModuleControl.akr(DropFrameHost, ref this.dropctrl);
+			E_ModuleControl.RaiseGetDropdownCtrlBeforeOpen(DropFrameHost, ref this.dropctrl);
 		}
 
 		public bool Dropdownraisecloseevent
@@ -498,7 +508,7 @@ namespace veltatra.Windows.Panes
 			{
 				if(null==this.dropctrl)
 				{
-					E_ModuleControl.akp
+					E_ModuleControl.RaiseGetDropdownCtrl
 					(
 						DropFrameHost, ref this.dropctrl	)			;
 

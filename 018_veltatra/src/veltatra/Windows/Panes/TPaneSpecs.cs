@@ -188,6 +188,19 @@ namespace veltatra.Windows.Panes
 			}
 		}
 
+		private bool _Active, _UserDropDown, _AutoResize, _AutoScroll;
+
+		/// <summary>Fits the contained control to the pane.</summary>
+		internal bool AutoResize() { return _AutoResize; }
+		/// <summary>Scrolls the pane's content.</summary>
+		internal bool AutoScroll() { return _AutoScroll; }
+		/// <summary>A command-bar pane that drops a window down is shown pressed while it is active.</summary>
+		internal bool IsDown() { return _UserDropDown && _Active; }
+		/// <summary>An active command-bar pane is placed even while hidden.</summary>
+		internal bool NoUpdate() { return _Active; }
+		internal void SetActive(bool Val) { _Active = Val; }
+		internal void SetUserDropDown(bool Val) { _UserDropDown = Val; }
+
 		/// <summary>
 		/// Despite the name, this returns the flag that SkipState sets, and a true value means a
 		/// layout update is pending.

@@ -56,6 +56,12 @@ namespace veltatra.Windows.Panes
 			}
 		}
 
+		public TPanes(IContainer container)
+			: this()
+		{
+			container.Add(this);
+		}
+
 		/// <summary>
 		/// Unhooks in the same design-mode case the constructor hooked, so the handlers are only
 		/// removed where they were added.
@@ -248,6 +254,29 @@ namespace veltatra.Windows.Panes
 			}
 		}
 
+		/// <summary>
+		/// Takes the host's document window as the window the panes are fitted around.
+		/// </summary>
+		internal void AssociateWithInspector(IntPtr hWnd)
+		{
+			SetBase(hWnd);
+		}
+
+		/// <summary>
+		/// Places the panes beside the host window and lays them out; false while no host window
+		/// is associated.
+		/// </summary>
+		internal bool InitializeOnUISegmentation()
+		{
+			if (!USER32.IsWindow(Handle))
+			{
+				return false;
+			}
+			aj.kc(this, Handle);
+			UpdateLayout(true);
+			return true;
+		}
+
 		internal bool CheckNCaret()
 		{
 			if (_NCaretStruct == null)
@@ -275,7 +304,7 @@ namespace veltatra.Windows.Panes
 
 		private void _UNLOAD(Csbcls S)
 		{
-			E_ModuleControl.akw(S.Hwnd);
+			E_ModuleControl.Raise_DocWidnowClosed(S.Hwnd);
 		}
 
 		private bool IsWPChanging()

@@ -48,6 +48,12 @@ namespace veltatra.Windows.Panes
         #endregion
                 
         #region initialize component
+        public TWindow()
+        {
+            InitializeComponent();
+            m_views.SetParent(this);
+        }
+
         /// <summary>
         /// Views depends on this container, so disposing components also disposes the panes it
         /// created.

@@ -45,7 +45,7 @@ namespace veltatra.Windows.Remote
         /// caution!
         /// This property must not be accessed from other than a main thread.
         /// </remarks>
-        public static System.Windows.Forms.Control Window { get { return Interop.Office.E_ModuleControl.Thing; } }
+        public static System.Windows.Forms.Control Window { get { return Interop.Office.E_ModuleControl.InvokeControl; } }
 
         /// <summary>
         /// True only while the marshalling control exists, is not disposing, has a handle and the

@@ -49,6 +49,18 @@ namespace veltatra.Windows.Remote
         }
         #endregion
 
+        public TCHRNCtrl(IntPtr hFrame, System.Enum userType)
+        {
+            InitializeComponent();
+            WMV_HFRAME(hFrame);
+            WMV_UserType(userType);
+            this.HandleCreated += new EventHandler(TCHRNCtrl_HandleCreated);
+            this.HandleDestroyed += new EventHandler(TCHRNCtrl_HandleDestroyed);
+            this.Paint += new PaintEventHandler(TCHRNCtrl_Paint);
+            this.BindingContextChanged += new EventHandler(TCHRNCtrl_BindingContextChanged);
+            this.Disposed += new EventHandler(TCHRNCtrl_Disposed);
+        }
+
         public IntPtr HFRAME { get { return m_HFRAME; } }
         private void WMV_HFRAME(IntPtr p) { m_HFRAME = p; }
         private IntPtr m_HFRAME;
@@ -96,7 +108,7 @@ namespace veltatra.Windows.Remote
                 Methods.UIDeactivate(this);
         }
 
-        public void OnDataChanged(object[] va)
+        public void OnDataChanged(params object[] va)
         {
             if (va == null) { return; }
             // The payload is kept so it can be replayed after the handle is created.

@@ -35,6 +35,15 @@ namespace veltatra.Windows.Sidbar
             splitter.Parent = obj;
         }
 
+        public Frame(bool popUpMode)
+        {
+            InitializeComponent();
+            InitializeStyles();
+            SetPopUpMode(popUpMode);
+            ApplyVersionLayout();
+            AttachSplitter();
+        }
+
         #region Grip
 
         private TGripAction GetGripAction()

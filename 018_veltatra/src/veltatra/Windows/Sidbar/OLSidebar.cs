@@ -80,7 +80,7 @@ namespace veltatra.Windows.Sidbar {
 			}
 		}
 		private void OnFrameHandleCreated(object sender, global::System.EventArgs e) {
-			ModuleControl.akn(this);
+			ModuleControl.RaiseGetSidebarCtrl(this);
 		}
 		public FrameSpecs Properties {
 			get {
@@ -89,7 +89,7 @@ namespace veltatra.Windows.Sidbar {
 		}
 		public TSplt32 Splitter {
 			get {
-				return _frame.bmp;
+				return _frame.splitter;
 			}
 		}
 
@@ -244,7 +244,7 @@ namespace veltatra.Windows.Sidbar {
 			if (_taskPane != null) {
 				if (Version == Outlook.OLVersion.v2010 || Version == Outlook.OLVersion.v2015) {
 					_taskPane.SinkHelper.Visible = fShow;
-					SidebarAction callback = new SidebarAction(ModuleControl.akt);
+					SidebarAction callback = new SidebarAction(ModuleControl.RaiseSpBarStateChanged);
 					var args = new object[] {
 						this
 					};
@@ -272,7 +272,7 @@ namespace veltatra.Windows.Sidbar {
 			global::veltatra.WinAPI.USER32.LockWindowUpdate(HParent);
 			SetWidth(width);
 			global::veltatra.WinAPI.USER32.LockWindowUpdate(global::System.IntPtr.Zero);
-			ModuleControl.akt(this);
+			ModuleControl.RaiseSpBarStateChanged(this);
 		}
 
 		public void SetWidth(int width) {
@@ -374,7 +374,7 @@ namespace veltatra.Windows.Sidbar {
 		/// </summary>
 		public void Validate() {
 			if (ContainedControl == null || !Loaded) {
-				ModuleControl.akn(this);
+				ModuleControl.RaiseGetSidebarCtrl(this);
 			}
 		}
 

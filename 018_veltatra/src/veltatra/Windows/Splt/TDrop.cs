@@ -57,7 +57,7 @@ namespace veltatra.Windows.Splt {
 			AutoSize = false;
 			Padding = new global::System.Windows.Forms.Padding(1, 1, 1, 17);
 			Closed += new global::System.Windows.Forms.ToolStripDropDownClosedEventHandler((sender, e) => {
-				Pane.bij(false);
+				Pane.SetFeed(false);
 				Items.Clear();
 			});
 			Opening += OnDropDownOpening;
@@ -80,6 +80,12 @@ namespace veltatra.Windows.Splt {
 				Close(global::System.Windows.Forms.ToolStripDropDownCloseReason.CloseCalled);
 			});
 			ResumeLayout(false);
+		}
+
+		public TDrop(TPaneCtrl pane) {
+			InitializeComponent();
+			SetPane(pane);
+			Renderer = _renderer;
 		}
 
 		public TPaneCtrl Pane {
@@ -117,7 +123,7 @@ namespace veltatra.Windows.Splt {
 		}
 
 		private void OnDropDownOpening(object sender, global::System.ComponentModel.CancelEventArgs e) {
-			Pane.bij(true);
+			Pane.SetFeed(true);
 		}
 
 		/// <summary>

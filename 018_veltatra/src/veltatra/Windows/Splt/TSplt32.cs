@@ -49,6 +49,12 @@ namespace veltatra.Windows.Splt
 
         #region Initialization Code
 
+        public TSplt32(IContainer container)
+        {
+            container.Add(this);
+            InitializeComponent();
+        }
+
         private void InitializeComponent()
         {
             _Container_    = new System.ComponentModel.Container(    );
@@ -556,7 +562,7 @@ namespace veltatra.Windows.Splt
 
             // Each visible pane docked on another side extends the rectangle by its own size, so
             // the parent still covers those panes.
-            foreach ( TPane tP in RunSptt.Pane.Parent.Panes )
+            foreach ( TPane tP in RunSptt.Pane.Parent.TList )
             {
                 if ( tP.Properties.Visible )
                 {

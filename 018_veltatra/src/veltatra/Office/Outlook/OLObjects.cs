@@ -1,0 +1,356 @@
+using System;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using veltatra.Interop.Office;
+using veltatra.Windows.Panes;
+using veltatra.Windows.Sidbar;
+
+namespace veltatra.Office.Outlook
+{
+    public delegate void ExplorersEx_Notify1(OLExplorersAdviseSink sender, ExplorerEvents_10_SinkHelper explorer);
+    public delegate void ExplorersEx_Notify2(OLExplorersAdviseSink sender, ExplorerEvents_10_SinkHelper explorer, ref bool cancel);
+    public delegate void ExplorersEx_BeforeFolderSwitch(OLExplorersAdviseSink sender, ExplorerEvents_10_SinkHelper explorer, object newFolder, ref bool cancel);
+    public delegate void ExplorersEx_BeforeViewSwitch(OLExplorersAdviseSink sender, ExplorerEvents_10_SinkHelper explorer, object newView, ref bool cancel);
+    public delegate void ExplorersEx_BeforeItemPaste(OLExplorersAdviseSink sender, ExplorerEvents_10_SinkHelper explorer, ref object clipboardContent, object target, ref bool cancel);
+    public delegate void ExplorersEx_NewExplorer(OLExplorersAdviseSink sender, OLExplorer explorer);
+    public delegate void IApplicationEvents_10_AdvancedSearchComplete(ApplicationEvents_10_SinkHelper sender, object SearchObject);
+
+    [ComImport, Guid("0006304C-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface IApplicationEvents_10
+    {
+        [DispId(61442)] uint ItemSend(object Item, ref bool Cancel);
+        [DispId(61443)] uint NewMail();
+        [DispId(61444)] uint Reminder(object Item);
+        [DispId(61445)] uint OptionsPagesAdd(object Pages);
+        [DispId(61446)] uint Startup();
+        [DispId(61447)] uint Quit();
+        [DispId(64106)] void AdvancedSearchComplete(object SearchObject);
+        [DispId(64107)] void AdvancedSearchStopped(object SearchObject);
+        [DispId(64144)] void MAPILogonComplete();
+    }
+
+    /// <summary>Sink for an Outlook item's events; the item delegates name it as their sender.</summary>
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
+    public sealed class ItemEvents_10_SinkHelper { }
+
+    /// <summary>
+    /// One bound host object (Outlook object model) reached by late binding: the same calls serve a COM
+    /// object (IDispatch) and a managed stand-in registered with CCOM.
+    /// </summary>
+    [ComVisible(false)]
+    public class OLObject : IBind, IDisposable
+    {
+        public UCOMSINK m_COMSINK = new UCOMSINK();
+        protected virtual Guid IID => IIDLIB.IID_IDispatch;
+        public object Object => m_COMSINK.Object;
+        public virtual bool BindToObject(object Unk) { var iid = IID; return m_COMSINK.BindToObject(Unk, ref iid); }
+        public virtual bool BindToPtr(IntPtr pUnk) { var iid = IID; return m_COMSINK.BindToPtr(pUnk, ref iid); }
+        public virtual void Release() => m_COMSINK.Release();
+        public void Dispose() => Release();
+        static object Late(object o, string name, BindingFlags f, object[] args)
+            => o == null ? null : o.GetType().InvokeMember(name, f, null, o, args);
+        public object Get(string name) => Late(Object, name, BindingFlags.GetProperty, null);
+        public void Set(string name, object v) => Late(Object, name, BindingFlags.SetProperty, new[] { v });
+        public object Call(string name, params object[] args) => Late(Object, name, BindingFlags.InvokeMethod, args);
+        /// <summary>An object as an interface pointer (COM) or a stand-in handle (managed).</summary>
+        public static IntPtr Ptr(object o) => o == null ? IntPtr.Zero : Marshal.IsComObject(o) ? Marshal.GetIUnknownForObject(o) : CCOM.Register(o);
+        public static object Obj(IntPtr p) => p == IntPtr.Zero ? null : CCOM.GetObject(p) ?? Marshal.GetObjectForIUnknown(p);
+        public IntPtr GetPtr(string name) { var o = Get(name); try { return Ptr(o); } finally { CCOM.ReleaseComObj(o); } }
+    }
+
+    public class OLApplicationSinkHelper : OLObject
+    {
+        public IntPtr LPSession => GetPtr("Session");
+        public IntPtr LPExplorers => GetPtr("Explorers");
+        public IntPtr LPInspectors => GetPtr("Inspectors");
+        public IntPtr LPActiveWindow => GetPtr("ActiveWindow");
+    }
+
+    [ComVisible(false)]
+    public class OLApplication : IDisposable
+    {
+        public readonly OLApplicationSinkHelper SinkHelper = new OLApplicationSinkHelper();
+        public readonly ApplicationEvents_10_SinkHelper Events = new ApplicationEvents_10_SinkHelper();
+        public readonly OLExplorersAdviseSink ExplorersAdviseSink = new OLExplorersAdviseSink();
+        public readonly OLInspectorsAdviseSink InspectorsAdviseSink = new OLInspectorsAdviseSink();
+        readonly OLExplorers explorers = new OLExplorers();
+        readonly OLInspectors inspectors = new OLInspectors();
+        public ICTPFactory CTPFactory { get; set; }
+
+        public OLVersion Version
+        {
+            get
+            {
+                int major = 0;
+                int.TryParse(Convert.ToString(SinkHelper.Get("Version"))?.Split('.')[0], out major);
+                return major <= 9 ? OLVersion.v2000 : major == 10 ? OLVersion.v2002 : major == 11 ? OLVersion.v2003 : major == 12 ? OLVersion.v2007 : major == 14 ? OLVersion.v2010 : OLVersion.v2015;
+            }
+        }
+        public static string GetDocumentWindowClass() => "rctrl_renwnd32";
+
+        /// <summary>Binds the host application on the add-in's UI thread, where the module's invoker window is made.</summary>
+        public bool BindToObject(object obj)
+        {
+            if (!SinkHelper.BindToObject(obj)) return false;
+            E_ModuleControl.CreateControlHandle();
+            Events.Parent = this;
+            var iid = IIDLIB.IID_IApplicationEvents_10;
+            SinkHelper.m_COMSINK.Advise(Events, ref iid);
+            return true;
+        }
+        public void ClientLogOnComplete() => E_MAPILogonCompleteEx();
+        /// <summary>After logon the explorer and inspector lists are bound.</summary>
+        public void E_MAPILogonCompleteEx()
+        {
+            if (explorers.BindToObject(this)) ExplorersAdviseSink.BindToObject(explorers);
+            if (inspectors.BindToObject(this)) InspectorsAdviseSink.BindToObject(inspectors);
+        }
+        public OLExplorer ActiveExplorerEx { get { foreach (var e in ExplorersAdviseSink) if (e.Active) return e; return null; } }
+        public OLInspector ActiveInspectorEx { get { foreach (var i in InspectorsAdviseSink) if (IsActive(i)) return i; return null; } }
+        public bool IsActive(OLInspector i) => i != null && i.Handle != IntPtr.Zero && i.Handle == WinAPI.USER32.GetActiveWindow();
+        public object this[IRibbonControl ctl]
+        {
+            get
+            {
+                object ctx = ctl?.Context;
+                try
+                {
+                    foreach (var e in ExplorersAdviseSink) if (e.SinkHelper.Object != null && e.SinkHelper.Object.Equals(ctx)) return e;
+                    foreach (var i in InspectorsAdviseSink) if (i.SinkHelper.Object != null && i.SinkHelper.Object.Equals(ctx)) return i;
+                    return null;
+                }
+                finally { CCOM.ReleaseComObj(ctx); }
+            }
+        }
+        /// <summary>The first selected item of an explorer.</summary>
+        public OLItem GetSelectedItem(OLExplorer e)
+        {
+            if (e == null) return null;
+            using (var s = new OLSelection())
+                if (s.BindToPtr(e.SinkHelper.LPSelection) && s.Count > 0) { var it = new OLItem(); if (it.SinkHelper.BindToPtr(s.GetItem(1))) return it; }
+            return null;
+        }
+        /// <summary>The item with the entry id in the store with the given key, opened through the session.</summary>
+        public OLItem GetSelectedItem(string eid, string key, long msoId)
+        {
+            using (var ns = new OLNamespace())
+            {
+                if (!ns.BindToPtr(SinkHelper.LPSession)) return null;
+                var it = new OLItem();
+                return it.SinkHelper.BindToObject(ns.Call("GetItemFromID", eid, key)) ? it : null;
+            }
+        }
+        public void Release()
+        {
+            ExplorersAdviseSink.Release(); InspectorsAdviseSink.Release();
+            explorers.Release(); inspectors.Release(); SinkHelper.Release();
+        }
+        public void Dispose() => Release();
+    }
+
+    public class OLExplorersSinkHelper : OLObject
+    {
+        protected override Guid IID => IIDLIB.IID_IDispatch;
+        public int Count => Convert.ToInt32(Get("Count"));
+        public object GetItem(int i) => Call("Item", i);
+    }
+
+
+    public class OLExplorerSinkHelper : OLObject
+    {
+        public IntPtr LPCurrentFolder { get => GetPtr("CurrentFolder"); set => Set("CurrentFolder", Obj(value)); }
+        public IntPtr LPSelection => GetPtr("Selection");
+        public object CurrentView => Get("CurrentView");
+        public void Activate() => Call("Activate");
+    }
+
+    [ComVisible(false)]
+    public class OLExplorer : IDisposable, IWin32Window
+    {
+        public readonly OLExplorerSinkHelper SinkHelper = new OLExplorerSinkHelper();
+        public readonly ExplorerEvents_10_SinkHelper Events = new ExplorerEvents_10_SinkHelper();
+        public readonly OLExplorersAdviseSink Explorers;
+        public readonly TWindow Window = new TWindow();
+        public readonly OLSidebar Sidebar;
+        public readonly OLExplorerFilter Filter;
+        public readonly MSOCommandBarsSinkHelper CommandBars = new MSOCommandBarsSinkHelper();
+        public OLExplorer(OLExplorersAdviseSink explorers)
+        {
+            Explorers = explorers; Sidebar = new OLSidebar(this); Filter = OLExplorerFilter.Create(this); Events.Parent = this;
+        }
+        public IntPtr Handle => SinkHelper.m_COMSINK.Info.hFrame;
+        public bool Active => Handle != IntPtr.Zero && Handle == WinAPI.USER32.GetActiveWindow();
+        public bool BindToPtr(IntPtr p) => Bind(SinkHelper.BindToPtr(p));
+        public bool BindToObject(object o) => Bind(SinkHelper.BindToObject(o));
+        bool Bind(bool ok)
+        {
+            if (!ok) return false;
+            var iid = IIDLIB.IID_IExplorerEvents_10;
+            SinkHelper.m_COMSINK.Advise(Events, ref iid);
+            CommandBars.BindToObject(SinkHelper.Get("CommandBars"));
+            CommandBars.Parent = this;
+            return true;
+        }
+        public void Release() { Filter.Release(); CommandBars.Release(); SinkHelper.Release(); }
+        public void Dispose() { Sidebar.Dispose(); Window.Dispose(); CommandBars.Dispose(); }
+    }
+
+    public class OLInspectorsSinkHelper : OLObject { }
+
+    [ComVisible(false)]
+    public class OLInspectors
+    {
+        public readonly OLInspectorsSinkHelper SinkHelper = new OLInspectorsSinkHelper();
+        public readonly InspectorsEvents_SinkHelper Events = new InspectorsEvents_SinkHelper();
+        public OLApplication Application { get; private set; }
+        public bool BindToObject(OLApplication app)
+        {
+            if (app == null || !SinkHelper.BindToPtr(app.SinkHelper.LPInspectors)) return false;
+            Application = app; Events.Parent = this;
+            var iid = typeof(InspectorsEvents).GUID;
+            return SinkHelper.m_COMSINK.Advise(Events, ref iid);
+        }
+        public void Release() => SinkHelper.Release();
+    }
+
+    public class OLInspectorSinkHelper : OLObject
+    {
+        IntPtr handle;
+        public IntPtr Handle { get => handle != IntPtr.Zero ? handle : m_COMSINK.Info.hFrame; set => handle = value; }
+        /// <summary>True when the inspector edits with Word (Outlook 2003 and older WordMail).</summary>
+        public bool IsWordMail => Convert.ToBoolean(Call("IsWordMail") ?? false);
+    }
+
+    [ComVisible(false)]
+    public class OLInspector : IDisposable, IWin32Window
+    {
+        public readonly OLInspectorSinkHelper SinkHelper = new OLInspectorSinkHelper();
+        public readonly InspectorEvents_10_SinkHelper Events = new InspectorEvents_10_SinkHelper();
+        public readonly TWindow Window = new TWindow();
+        public readonly MSOCommandBarsSinkHelper CommandBars = new MSOCommandBarsSinkHelper();
+        public string Key;
+        public string Parameter;
+        public OLInspector() { Events.Parent = this; }
+        public IntPtr Handle => SinkHelper.Handle;
+        public OLItem CurrentItem { get { var it = new OLItem(); return it.SinkHelper.BindToObject(SinkHelper.Get("CurrentItem")) ? it : null; } }
+        public dynamic Document => SinkHelper.Get("WordEditor");
+        public bool BindToPtr(IntPtr p) => Bind(SinkHelper.BindToPtr(p));
+        public bool BindToObject(object o) => Bind(SinkHelper.BindToObject(o));
+        bool Bind(bool ok)
+        {
+            if (!ok) return false;
+            var iid = IIDLIB.IID_InspectorEvents_10;
+            SinkHelper.m_COMSINK.Advise(Events, ref iid);
+            CommandBars.BindToObject(SinkHelper.Get("CommandBars"));
+            CommandBars.Parent = this;
+            return true;
+        }
+        public void Release() { CommandBars.Release(); SinkHelper.Release(); }
+        public void Dispose() { Window.Dispose(); Events.Dispose(); CommandBars.Dispose(); }
+    }
+
+    public class OLItemSinkHelper : OLObject
+    {
+        public readonly object Parent;
+        public OLItemSinkHelper(object parent) { Parent = parent; }
+        public OLItemSinkHelper() { }
+        public bool IsInspector => Parent is OLInspector;
+        public IntPtr LPAttachments => GetPtr("Attachments");
+        public string EntryID => Convert.ToString(Get("EntryID"));
+        /// <summary>The item's MAPI object (IUnknown of its message).</summary>
+        public object LPMAPIOBJECT => Get("MAPIOBJECT");
+        /// <summary>PR_ENTRYID and PR_SEARCH_KEY in hex, read through the item's property accessor.</summary>
+        public string MAPIEntryID => BinProp("0x0FFF0102");
+        public string MAPISearchKey => BinProp("0x300B0102");
+        string BinProp(string tag)
+        {
+            object pa = Get("PropertyAccessor");
+            try { return pa == null ? null : MAPI.MAPIDataUtils.EntryIdToString(pa.GetType().InvokeMember("GetProperty", BindingFlags.InvokeMethod, null, pa, new object[] { "http://schemas.microsoft.com/mapi/proptag/" + tag }) as byte[]); }
+            finally { CCOM.ReleaseComObj(pa); }
+        }
+    }
+
+    [ComVisible(false)]
+    public class OLItem : IDisposable
+    {
+        public readonly OLItemSinkHelper SinkHelper;
+        public OLItem(object parent = null) { SinkHelper = new OLItemSinkHelper(parent); }
+        public object Parent => SinkHelper.Parent;
+        public bool Submitted => Convert.ToBoolean(SinkHelper.Get("Submitted") ?? false);
+        /// <summary>Raises the module's pre-send notice for this item.</summary>
+        public void wnchtn32Preprocess() => E_ModuleControl.RaiseOLItemSendEvent(this);
+        public void Dispose() => SinkHelper.Release();
+    }
+
+    public class OLMAPIFolder : OLObject
+    {
+        public string EntryID => Convert.ToString(Get("EntryID"));
+        public string StoreID => Convert.ToString(Get("StoreID"));
+        public object LPMAPIOBJECT => Get("MAPIOBJECT");
+        public int MAPI_TYPE => Convert.ToInt32(Get("DefaultItemType"));
+        public bool WebViewOn => Convert.ToBoolean(Get("WebViewOn") ?? false);
+    }
+
+    public class OLSelection : OLObject
+    {
+        public int Count => Convert.ToInt32(Get("Count"));
+        public IntPtr GetItem(int i) => Ptr(Call("Item", i));
+        /// <summary>The entry id (hex) of a selected item.</summary>
+        public string CalcEID(IntPtr item, bool fRelease)
+        {
+            using (var it = new OLItemSinkHelper())
+                try { return it.BindToPtr(item) ? it.EntryID : null; }
+                finally { if (fRelease) CCOM.Release(item); }
+        }
+        /// <summary>
+        /// Property values of a selected item read through the MAPI server, as the server gives them
+        /// ({values, sizes, types}); null when the item or the server cannot be reached.
+        /// </summary>
+        public object[] GetProps(IntPtr item, uint[] tags, bool fRelease)
+        {
+            using (var it = new OLItemSinkHelper())
+                try
+                {
+                    if (!it.BindToPtr(item)) return null;
+                    object unk = it.LPMAPIOBJECT;
+                    using (var mo = unk == null ? null : MAPI.MAPISUPPORT.Session.GetObject(unk))
+                    {
+                        CCOM.ReleaseComObj(unk);
+                        return mo?.INTERFACE != null && CCOM.SUCCEEDED(mo.INTERFACE.GetProps(tags, out object[] v)) ? v : null;
+                    }
+                }
+                finally { if (fRelease) CCOM.Release(item); }
+        }
+    }
+
+    public class OLNamespace : OLObject
+    {
+        public IntPtr GetFolderFromID(string entryID, string storeID) => Ptr(Call("GetFolderFromID", entryID, storeID));
+        public IntPtr LPAccounts => GetPtr("Accounts");
+    }
+
+    public class OLAccounts : OLObject
+    {
+        public int Count => Convert.ToInt32(Get("Count"));
+        public IntPtr GetItem(int i) => Ptr(Call("Item", i));
+    }
+
+    public class OLAccount : OLObject
+    {
+        public string SmtpAddress => Convert.ToString(Get("SmtpAddress"));
+        public string UserName => Convert.ToString(Get("UserName"));
+    }
+
+    public class OLAttachments : OLObject
+    {
+        public IntPtr Add(object source, object type, object position, object displayName) => Ptr(Call("Add", source, type, position, displayName));
+    }
+
+    public enum OLViewType { olTableView = 0, olCardView = 1, olCalendarView = 2, olIconView = 3, olTimelineView = 4, olIcons = olIconView }
+
+    public class OLView : OLObject
+    {
+        public OLViewType ViewType => (OLViewType)Convert.ToInt32(Get("ViewType"));
+    }
+}
