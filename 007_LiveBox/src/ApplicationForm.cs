@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.Security.Principal;
 using lbxutl32;
-using lbxutlex;
+using GardaRia.Utils;
 using LiveBox.Properties;
 using AlriTia;
 using QuariVia.Assistants;
@@ -233,7 +233,7 @@ namespace LiveBox
         }
         private void OnNotifyMouseDbClick(object sender, MouseEventArgs e)
         {
-            DoAction(IcotrayCId.OpenWorkspacesWindowsFolder);
+            DoAction(IcotrayCId.mnuOpenImperaBox);
         }
 
         private void PopupMenuOnOpening(object sender, CancelEventArgs e)
@@ -258,12 +258,12 @@ namespace LiveBox
 
         public void OpenSignupForm()
         {
-            DoAction(IcotrayCId.JoinOrLeaveServices);
+            DoAction(IcotrayCId.mnuRegister);
         }
 
         private void OnOpenGardaRiaWindowsFolderClick(object sender, EventArgs e)
         {
-            DoAction(IcotrayCId.OpenWorkspacesWindowsFolder);
+            DoAction(IcotrayCId.mnuOpenImperaBox);
         }
 
         private void OnBaloonToolTipClicked(object sender, EventArgs e)
@@ -279,27 +279,27 @@ namespace LiveBox
 
         public void OpenLiveBoxDocumentsExplorer()
         {
-            DoAction(IcotrayCId.OpenDocumentsExplorer);
+            DoAction(IcotrayCId.mnuExplorer);
         }
 
         private void OnOpenPortalClick(object sender, EventArgs e)
         {
-            DoAction(IcotrayCId.OpenPortal);
+            DoAction(IcotrayCId.mnuOpenPortal);
         }
 
         private void OnOpenManageWorkspaces(object sender, EventArgs e)
         {
-            DoAction(IcotrayCId.OpenManageWorkspaces);
+            DoAction(IcotrayCId.mnuManage);
         }
 
         private void OnSync(object sender, EventArgs e)
         {
-            DoAction(IcotrayCId.Synchronize);
+            DoAction(IcotrayCId.mnuSynch);
         }
 
         private void OnHelpClick(object sender, EventArgs e)
         {
-            DoAction(IcotrayCId.Help);
+            DoAction(IcotrayCId.mnuHelp);
         }
 
         private void OnExitClick(object sender, EventArgs e)
@@ -319,14 +319,14 @@ namespace LiveBox
         {
             switch (e)
             {
-                case IcotrayCId.OpenWorkspacesWindowsFolder:
+                case IcotrayCId.mnuOpenImperaBox:
                 {
                     break;
                 }
 
                 // The Exit action closes the global event handler before the WinForms message loop
                 // ends.
-                case IcotrayCId.Exit:
+                case IcotrayCId.mnuExit:
                 {
                     QuariVia.Assistants.Application.GlobalEventHandler.Source.Close();
                     System.Windows.Forms.Application.Exit();

@@ -4,20 +4,21 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 
-using TalnenorCore;
-using TalnenorCore.Data;
-using TalnenorCore.Configurations;
-using TalnenorCore.Assistants;
-using TalnenorCore.Assistants.Application;
-using TalnenorCore.Drivers;
+using QuariVia;
+using QuariVia.Data;
+using QuariVia.Configurations;
+using QuariVia.Assistants;
+using QuariVia.Assistants.Application;
+using QuariVia.Drivers;
 
 using AlriTia;
 using AlriTia.Extra;
-using AlriTia.Extra.MoreLiveDox.Theme;
+using static AlriTia.Extra.MoreQuameLia.Theme;
 using AlriTia.Windows;
 using AlriTia.Windows.Abstracts;
 using AlriTia.Controls.Tagging;
-using AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.More.Generics;
+using Diagnostic;
 
 namespace LiveBox
 {
@@ -447,8 +448,8 @@ namespace LiveBox
                     if (this.selectedWorkspaceID > 0)
                     {
                         Tagging.Instance.Tag(3708L, shadowid, this.selectedWorkspaceID, null);
-                        string location2 = TalnenorCore.DataEngine.Instance.ExecuteScalar<string>("Select location from collaborationspaces where id = " + CollaborationSpaceID + " LIMIT 1");
-                        TalnenorCore.Assistants.ServiceCommunication.Instance.OnAddToLiveBoxUpload(TalnenorCollaborationSpaceID, location2);                        
+                        string location2 = QuariVia.DataEngine.Instance.ExecuteScalar<string>("Select location from collaborationspaces where id = " + CollaborationSpaceID + " LIMIT 1");
+                        QuariVia.Assistants.ServiceCommunication.Instance.OnAddToLiveBoxUpload(TalnenorCollaborationSpaceID, location2);                        
                     }
 				}
 				else
@@ -485,18 +486,18 @@ namespace LiveBox
                 // The space's TalnenorID is what OpenWorkspace receives as the workspace ID.
                 long impType                            = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from CollaborationSpaces where id = " + CollaborationSpace);
 				
-				if(Command == ShellEventType.workspace && !fIsFile)
+				if(Command == ShellEventType.Browse && !fIsFile)
 				{
 					Debug.WriteLine("SHELL: Browse folder");
                     this.OpenWorkspace(impType);
 				}
-                else if (Command == ShellEventType.share || Command == ShellEventType.add)
+                else if (Command == ShellEventType.Share1 || Command == ShellEventType.Add2Workspace1)
                 {
                     Debug.WriteLine("SHELL: Add to Workspace");
 
                     this.ConnectToExistingWorkspace(CollaborationSpace, this.UIFacade );
                 }
-                else if ( (Command == ShellEventType.open || Command == ShellEventType.shareopen) && fIsFile)
+                else if ( (Command == ShellEventType.open || Command == ShellEventType.Share2) && fIsFile)
 				{
                     long DocumentID = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from CollaborationSpaces where id = " + CollaborationSpace + " LIMIT 1");
 					if(DocumentID > 0)

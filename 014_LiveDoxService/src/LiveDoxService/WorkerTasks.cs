@@ -17,7 +17,7 @@ namespace LiveDoxService
         public static Boolean Terminate(Byte index)
         {
             if (1 > index || index > 99) return false;
-            String v = lbxutlex.Registry.GetValue(lbxutlex.Registry.CurrentUserRegistryKeyFullName, String.Format("TerminateWorker{0:00}", index));
+            String v = GardaRia.Utils.Registry.GetValue(GardaRia.Utils.Registry.CurrentUserRegistryKeyFullName, String.Format("TerminateWorker{0:00}", index));
             return "1" == v;
         }
         static Boolean Run_W1()

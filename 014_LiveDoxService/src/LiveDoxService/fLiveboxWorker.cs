@@ -2,25 +2,16 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using TalnenorCore;
-using TalnenorCore.Configurations;
-using TalnenorCore.Assistants;
-using TalnenorCore.Assistants.Application;
+using QuariVia;
+using QuariVia.Configurations;
+using QuariVia.Assistants;
+using QuariVia.Assistants.Application;
 
-using TalnenorCore.Drivers;
+using QuariVia.Drivers;
 
-using TalnenorCore.Configurations.Application;
-using TalnenorCore.Assistants.Update.WebService;
-using TalnenorCore.Configurations.Connection;
-using TalnenorCore.Assistants.Update;
-using TalnenorCore.Services.SixSense;
 using LiveBox;
 
 using AlriTia;
-using AlriTia.Configurations;
-using TalnenorCore.Network.LiveDoxWS;
-
-using sLiveDox.UIInfrastructure.SixSense.Tasks;
 
 namespace LiveDoxService
 {
