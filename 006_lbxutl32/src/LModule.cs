@@ -1,7 +1,3 @@
-extern alias Events;
-extern alias Descriptor;
-extern alias Menus;
-extern alias CLIENT_002E2014a;
 using System;
 using System.Data;
 using System.Diagnostics;
@@ -16,20 +12,15 @@ using AlriTia.Controls.Search;
 using pelvevio;
 using veltatra;
 using veltatra.MAPI;
-using veltatra.Runtime;
 using veltatra.Windows.Remote;
 
-using Talnenor.Client;
 
-using lbxutl32.Legals;
 
-using lbxutl32.Intro;
 using lbxutl32.Properties;
 using lbxutl32.Remote;
 using lbxutl32.MSO;
 using lbxutl32.Db;
 using lbxutl32.Db.SyncObjects;
-using lbxutl32.Ltc;
 using lbxutl32.UI;
 using lbxutl32.UI.Forms;
 
@@ -188,7 +179,7 @@ namespace lbxutl32
         internal static Boolean FLAG_CHRNDB_SERVER_AVAILABLE
         {
             // Reads the connection state on each access and does not cache it.
-            get { return pelvevio.Talnenor.TalnenorDb.Instance.Svr32.Connected; }
+            get { return pelvevio.Impera.ImperaDb.Instance.Svr32.Connected; }
         }
         public static Boolean FLAG_INDEXING_MODE
         {
@@ -384,11 +375,11 @@ namespace lbxutl32
                     ctrl = obj.Facade.CreateFilteringToolStrip();
                     // Clicking inside the search box is turned off for strips created as
                     // HyperSearchBoxStrip.
-                    if (ctrl is HyperSearch.HyperSearchBoxStrip) ((HyperSearch.HyperSearchBoxStrip)ctrl).EnableClickInside = false;
+                    if (ctrl is AlriTia.Controls.Search.HyperSearch.HyperSearchBoxStrip) ((AlriTia.Controls.Search.HyperSearch.HyperSearchBoxStrip)ctrl).EnableClickInside = false;
                     break;
                 case SysCtrlType.TagStrip:
                     ctrl = obj.Facade.CreateTaggingToolStrip();
-                    if (ctrl is HyperSearch.HyperSearchBoxStrip) ((HyperSearch.HyperSearchBoxStrip)ctrl).EnableClickInside = false;
+                    if (ctrl is AlriTia.Controls.Search.HyperSearch.HyperSearchBoxStrip) ((AlriTia.Controls.Search.HyperSearch.HyperSearchBoxStrip)ctrl).EnableClickInside = false;
                     break;
                 case SysCtrlType.Sidebar:
                     ctrl = obj.Facade.SideBar;

@@ -4,28 +4,18 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 
-using TalnenorCore;
-using AlriTia.UI;
-using AlriTia.UI.Context;
-using AlriTia.Extra.More;
-using AlriTia.Extra.More.Generics;
-using AlriTia.Extra.MoreLiveDox;
-using LiveDox.Talnenor.Server.Client;
-using lbxreg;
+using static AlriTia.Extra.More.Generics;
+using static AlriTia.Extra.MoreQuameLia;
 using AlriTia;
-using TalnenorReactor;
-using TalnenorCore.Data;
-using TalnenorDb.Client.RemoteDb;
+using QuariVia.Data;
 using lbxutl32.Db;
 using AlriTia.Controls.Search;
 using lbxutl32.Components;
 using AlriTia.Controls.Search.HyperSearch;
-using AlriTia.Controls.Common;
 
 
 using lbxutl32.UI;
 using lbxutl32.MSO;
-using veltatra.MAPI.WM;
 using lbxutl32;
 
 namespace lbxutl32

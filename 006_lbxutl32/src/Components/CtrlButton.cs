@@ -176,7 +176,9 @@ namespace lbxutl32.Components
             {
                 using (Graphics graphics = CreateGraphics())
                 {
-                    using (Region region = Utils.GetRegion(bImg as Bitmap))
+                    // The control keeps using its region (Mono clips painting with it), so the
+                    // region is not disposed here.
+                    Region region = Utils.GetRegion(bImg as Bitmap);
                     {
                         // The control is one pixel larger than the region image in each direction;
                         // OnPaint shrinks the client area by one pixel per side, so for an 80 by

@@ -131,7 +131,7 @@ namespace lbxutl32.Components
 
             RenderBricks(rc, pe, Maximum, Value, 10, true);
 
-            RenderFrame(pe, HRGN.ToInt32(), Width, Height);
+            RenderFrame(pe, RegionObj, Width, Height);
 
             if (!string.IsNullOrEmpty(zGliph = GetText()))
                 RenderText(pe, zGliph);
@@ -198,22 +198,22 @@ namespace lbxutl32.Components
             }
         }
         /// <summary>
-        /// GDI's FrameRgn needs a raw HDC. GetHdc locks the Graphics, so the GDI+ DrawRectangle
-        /// must wait until ReleaseHdc has run.
+        /// Frames the region one pixel wide in the border colour (what GDI's FrameRgn did): the
+        /// border is the region less the points whose four neighbours are all inside it.
         /// </summary>
-        private static void RenderFrame(PaintEventArgs e, int hrgn, int Width, int Height)
+        private static void RenderFrame(PaintEventArgs e, Region rgn, int Width, int Height)
         {
-            IntPtr HDC = e.Graphics.GetHdc();
-            // The GDI brush is freed with DeleteObject before the HDC goes back to the Graphics.
-            int color = CreateSolidBrush(ColorTranslator.ToWin32(Color.FromArgb(162, 185, 219)));
+            if (null != rgn)
+                using (Region inner = rgn.Clone())
+                using (Brush color = new SolidBrush(Color.FromArgb(162, 185, 219)))
+                {
+                    foreach (Point d in new[] { new Point(1, 0), new Point(-1, 0), new Point(0, 1), new Point(0, -1) })
+                        using (Region moved = rgn.Clone()) { moved.Translate(d.X, d.Y); inner.Intersect(moved); }
+                    using (Region border = rgn.Clone()) { border.Exclude(inner); e.Graphics.FillRegion(color, border); }
+                }
 
             // White inner outline inset 2 px, e.g. a 100x20 bar gives (2, 2, 95, 15).
             Rectangle inf = new Rectangle(2, 2, Width - 5, Height - 5);
-
-            FrameRgn(HDC.ToInt32(), hrgn, color, 1, 1);
-
-            DeleteObject(color);
-            e.Graphics.ReleaseHdc(HDC);
 
             /// render inf bck
             e.Graphics.DrawRectangle(Pens.White, inf);
@@ -268,7 +268,7 @@ namespace lbxutl32.Components
             if (null != HRGNGRPHOBJ)
             {
                 Region.Dispose();
-                DeleteObject(HRGN.ToInt32());
+                RegionObj.ReleaseHrgn(HRGN);
                 HRGNGRPHOBJ.Dispose();
                 HRGNGRPHOBJ = null;
                 HRGN = IntPtr.Zero;

@@ -14,7 +14,7 @@ namespace lbxutl32.Db
         /// link (found by SQL_LINK) is updated only if fUpdateIfExist or fDelete is set. A missing
         /// link with fDelete set is not created, and the lookup result is returned.
         /// </summary>
-        public static long Link(bool fComposed, long FromObjId, long FromId, long ToObjId, long ToId, bool fDelete, long LinkTypeId, long msoId, bool fUpdateIfExist)
+        public static long Link(bool fComposed, long FromObjId, long FromId, long ToObjId, long ToId, bool fDelete, long LinkTypeId = 0L, long msoId = 0L, bool fUpdateIfExist = true)
         {
             long num = -1L;
             string whr = Synchronizer.SQL_LINK(FromId, ToId);

@@ -3,21 +3,16 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using veltatra;
-using imperacore32;
 using System.Runtime.InteropServices;
-using ImperaCore.StgEx;
+using QuariVia.StgEx;
 using lbxutl32.MSO;
 using lbxutl32.Db;
-using QdbTableMeta;
-using ImperaCore.UIEx;
 using lbxutl32.UI;
 using veltatra.UI.MAPI;
 using lbxutl32.Db.SyncObjects;
 using veltatra.MAPI;
-using ImperaCore;
 using pelvevio;
 using pelvevio.Impera;
-using lbxutl32.UI.MAPI;
 namespace lbxutl32.Db
 {
     /// <summary>
@@ -205,9 +200,8 @@ namespace lbxutl32.Db
             // Input must be longer than 36 characters, as in a "guid-version" string. A bare
             // 36-character GUID gives an empty result here.
             if (!string.IsNullOrEmpty(z) && z.Length > PIID_NULL_CLSID.Length) zguid = z.Substring(0, PIID_NULL_CLSID.Length);
-            // CLSIDFromString returns 0 on success. Any other code means the prefix is not a valid
-            // GUID, so it is dropped.
-            if (!string.IsNullOrEmpty(zguid) && CLSIDFromString("{" + zguid + "}", ref cg) != 0) zguid = string.Empty;
+            // A prefix that is not a valid GUID is dropped (parsed as ole32's CLSIDFromString would).
+            if (!string.IsNullOrEmpty(zguid) && !Guid.TryParseExact(zguid, "D", out cg)) zguid = string.Empty;
             return zguid;
         }
 
@@ -296,7 +290,7 @@ namespace lbxutl32.Db
         /// <param name="T"></param>
         /// <param name="fUseKey"></param>
         /// <returns></returns>
-        public static long HubId(string SEID, string PEID, string EID, string Key, MAPI_OBJTYPE T,bool fUseKey)
+        public static long HubId(string SEID, string PEID, string EID, string Key, MAPI_OBJTYPE T,bool fUseKey = false)
         {
             long id = 0;
             // Lookup by Key plus parent entry ID and object type. This is used only when Key is
@@ -725,7 +719,7 @@ namespace lbxutl32.Db
                 // Object id 3699 chooses color type 2 and the Folder icon. Any other value chooses
                 // type 3 and the IMPERA16 icon.
                 res.ColorType = 3699 == Convert.ToInt64(f[1]) ? (TCategoryColor)2 : (TCategoryColor)3;
-                res.Icon = 3699 == Convert.ToInt64(f[1]) ? Properties.Resources.Folder : Properties.Resources.IMPERA16;
+                res.Icon = 3699 == Convert.ToInt64(f[1]) ? Properties.Resources.Folder : Properties.Resources.TALNENOR16;
             }
             return res;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QuameLia.Impera.Server.Client;
 using System.Collections;
 using System.Diagnostics;
 using pelvevio;

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Gardaria.AlriTia;
 using veltatra.MAPI;
 using veltatra.OLE32;
 using veltatra.WinAPI;
@@ -79,22 +78,22 @@ namespace lbxutl32.MSO
       return false;
     }
     public static System.Boolean WritePidNameUUID(System.String zPath, System.String zRes) {
-      return veltatra.OLE32.DCOM.WriteMultiple(zPath, ref veltatra.MAPI.PRPDCM.FMTID_UDP, new object[] { veltatra.MAPI.PRPSPCMSG.PidNameUUID }, new object[] { zRes }, new System.Runtime.InteropServices.VarEnum[] { System.Runtime.InteropServices.VarEnum.VT_LPWSTR });
+      return veltatra.OLE32.DCOM.WriteMultiple(zPath, ref PRPDCM.FMTID_UDP, new object[] { PRPSPCMSG.PidNameUUID }, new object[] { zRes }, new System.Runtime.InteropServices.VarEnum[] { System.Runtime.InteropServices.VarEnum.VT_LPWSTR });
     }
     public static System.Object ReadPidNameUUID(System.String zPath) {
-      return ((System.Object[])veltatra.OLE32.DCOM.ReadMultiple(zPath, ref veltatra.MAPI.PRPDCM.FMTID_UDP, new object[] { PRPSPCMSG.PidNameUUID }))[0];
+      return ((System.Object[])veltatra.OLE32.DCOM.ReadMultiple(zPath, ref PRPDCM.FMTID_UDP, new object[] { PRPSPCMSG.PidNameUUID }))[0];
     }
     public static System.String Save(System.String uuid) {
       System.String zName = System.String.Empty;
    
-      using (veltatra.MAPI.MAPIOBJECT obj = MsoId2MAPIOBJECT(System.Convert.ToInt64(lbxutl32.Db.Synchronizer.ReadField(lbxutl32.Db.objtype.attachment, lbxutl32.Db.Synchronizer.SQL_FIELD_STRING("piidUUID", uuid), "extid"))))
+      using (veltatra.MAPI.MAPIOBJECT obj = MsoId2MAPIOBJECT(System.Convert.ToInt64(lbxutl32.Db.Synchronizer.ReadField(lbxutl32.MSO.objtype.attachment, lbxutl32.Db.Synchronizer.SQL_FIELD_STRING("piidUUID", uuid), "extid"))))
         veltatra.MAPI.MAPISUPPORT.Session.SaveAttach(obj, false, out zName);
       
       return zName;
     }
     public static System.String Save(System.Int64 id) {
       System.String zName = System.String.Empty;
-      using (veltatra.MAPI.MAPIOBJECT obj = MsoId2MAPIOBJECT(System.Convert.ToInt64(lbxutl32.Db.Synchronizer.ReadField(lbxutl32.Db.objtype.attachment, lbxutl32.Db.Synchronizer.SQL_FIELD_LONG("id", id), "extid"))))
+      using (veltatra.MAPI.MAPIOBJECT obj = MsoId2MAPIOBJECT(System.Convert.ToInt64(lbxutl32.Db.Synchronizer.ReadField(lbxutl32.MSO.objtype.attachment, lbxutl32.Db.Synchronizer.SQL_FIELD_LONG("id", id), "extid"))))
         veltatra.MAPI.MAPISUPPORT.Session.SaveAttach(obj, false, out zName);
 
       return zName;
@@ -111,7 +110,7 @@ namespace lbxutl32.MSO
       object obj;
       object res;
       MAPIOBJECT ao;
-      using (ao = MsoId2MAPIOBJECT(System.Convert.ToInt64(lbxutl32.Db.Synchronizer.ReadField(lbxutl32.Db.objtype.attachment, lbxutl32.Db.Synchronizer.SQL_FIELD_LONG("id", Id), "extid")))) {
+      using (ao = MsoId2MAPIOBJECT(System.Convert.ToInt64(lbxutl32.Db.Synchronizer.ReadField(lbxutl32.MSO.objtype.attachment, lbxutl32.Db.Synchronizer.SQL_FIELD_LONG("id", Id), "extid")))) {
       // The attachment data is opened as a stream with deny-write sharing, so no one can change it
       // while it is copied to the file.
       if (null != ao && veltatra.CCOM.SUCCEEDED(ao.INTERFACE.OpenProperty(OXTAG.PR_ATTACH_DATA_BIN, OXTAG.IID_ISTREAM, (UInt32)VOPTS.STGM_SHARE_DENY_WRITE, 0, out obj))) {
@@ -191,7 +190,7 @@ namespace lbxutl32.MSO
       return id;
     }
     public static System.Boolean ShowItem(System.Int64 ObjectId, System.Int64 Id) {
-      if (lbxutl32.Db.sysinfo.GetObjType(ObjectId) == Db.objtype.recipient)
+      if (lbxutl32.Db.sysinfo.GetObjType(ObjectId) == objtype.recipient)
        return ShowContact(Id);
       else {
         MAPIOBJECT obj = SysId2MAPIOBJECT(ObjectId, Id);

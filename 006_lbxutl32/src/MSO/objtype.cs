@@ -15,6 +15,8 @@ namespace lbxutl32.MSO
     link = 7,
     tagtype = 8,
     PrjTask=9,
-    error=10
+    error=10,
+    /// <summary>A note item; its rows are content items, as an e-mail's.</summary>
+    chrnOTYPENOTE1 = email
   }
 }

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using GardaRia.ImperaCore.Db;
 using lbxutl32.Db.SyncObjects;
 namespace lbxutl32.Remote
 {

@@ -6,15 +6,12 @@ namespace lbxutl32.Remote
 	using System.Collections.Generic;
 	using System.Runtime.CompilerServices;
 
-	using GardaRia.TalnenorCore;
-	using TalnenorCore.Data;
-	using TalnenorCore.Drivers;
-	using TalnenorCore.Processors;
+	using QuariVia.Data;
+	using QuariVia.Drivers;
 
-	using QuameLia.Talnenor.Server.Client;
-	using TalnenorCore.Assistants;
+	using QuariVia.Assistants;
 
-	using EOT = TalnenorCore.Drivers.LocalModuleRemoteInvoke.EOutgoingRPC;
+	using EOT = lbxutl32.Remote.LocalModuleRemoteInvoke.EOutgoingRPC;
 
 	using lbxutl32;
 	using lbxutl32.MSO;
@@ -58,7 +55,7 @@ namespace lbxutl32.Remote
 		/// The sync command enum is sent as its int value, so renumbering syncMeldevoType breaks the
 		/// receiver.
 		/// </summary>
-		public static void	E_REQUEST_SyncFolder(int H1, int H2, long msoId, long WorkspaceId, string Text, SyncObjects.syncMeldevoType meldevo)
+		public static void	E_REQUEST_SyncFolder(int H1, int H2, long msoId, long WorkspaceId, string Text, Db.SyncObjects.syncMeldevoType meldevo)
 		{
 			LModuleEvents.ESource32.Notify
 			(
@@ -278,7 +275,7 @@ namespace lbxutl32.Remote
 			LModule.RPC_E_FLAG_REGSTATE 	= RegistrationAssistant.Instance.IsRegistered;
 			// The database is reported usable only when it is operational and the server is also
 			// available.
-			LModule.RPC_E_FLAG_DBSTATE 		= TalnenorDatabaseOperator.Instance.IsDatabaseOperational && LModule.FLAG_CHRNDB_SERVER_AVAILABLE;
+			LModule.RPC_E_FLAG_DBSTATE 		= ImperaDatabaseOperator.Instance.IsDatabaseOperational && LModule.FLAG_CHRNDB_SERVER_AVAILABLE;
 			LModule.RPC_E_LUSERID			= RegistrationAssistant.Instance.MyUserID;
 
 			LModuleEvents.ESource32.Notify

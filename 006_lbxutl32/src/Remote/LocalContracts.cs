@@ -1,9 +1,6 @@
 using System;
 using lbxutl32.Db;
 using lbxutl32.Db.SyncObjects;
-using GardaRia.ImperaCore.Db;
-using GardaRia.ImperaCore.Db.Models;
-using GardaRia.ImperaCore.Api;
 namespace lbxutl32.Remote
 {
     /// <summary>

@@ -1,12 +1,6 @@
 using lbxutl32.Db;
 using lbxutl32.Db.SyncObjects;
 using System.Windows.Forms;
-using GardaRia.ImperaCore.Api;
-using GardaRia.ImperaCore.Api.Base;
-using GardaRia.ImperaCore.Api.Schemas;
-using GardaRia.ImperaCore.Db;
-using GardaRia.ImperaCore.Db.Models;
-using GardaRia.ImperaCore.Verbose;
 using lbxutl32.MSO;
 namespace lbxutl32.Remote
 {

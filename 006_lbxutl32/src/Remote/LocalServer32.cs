@@ -11,33 +11,24 @@ using System.IO;
 using System.IO.Compression;
 using System.Threading;
 
-using veltatra.Clients;
-using veltatra.Geometry;
 using veltatra.MAPI;
-using veltatra.Presentation;
-using veltatra.Presentations;
 using veltatra.Panes;
-using veltatra.Reflection;
-using veltatra.Types;
 using veltatra.Windows.Remote;
 
 using pelvevio;
 using pelvevio.Impera;
 
-using ImperaCore.Configurations;
+using QuariVia.Configurations;
 using QuariVia.Assistants;
 using QuariVia.Assistants.Application;
 using QuariVia.Data;
 using QuariVia.Drivers;
-using ImperaCore.Interoperability;
 using QuariVia.Outlook;
 using QuariVia.Presentations;
-using ImperaCore.StgEx;
+using QuariVia.StgEx;
 
 
 using AlriTia;
-using AlriTia.Extra.More.Generics;
-using AlriTia.Facades;
 
 using lbxutl32.Db;
 using lbxutl32.Db.SyncObjects;

@@ -9,7 +9,6 @@ namespace lbxutl32.Remote
 	using lbxutl32.MSO;
 	using lbxutl32.UI.Forms;
 
-	using QuameLia.Talnenor.Server.Client;
 
 	public static class UtilEx
 	{

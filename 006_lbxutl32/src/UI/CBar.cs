@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.ComponentModel;
 
-using TalnenorDb.Client.RemoteDb;
 using veltatra.UI;
 using veltatra.UI.MAPI;
 

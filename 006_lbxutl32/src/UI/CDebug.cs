@@ -9,7 +9,6 @@ using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Data;
 
-using ImperaCore;
 using QuariVia.Assistants;
 
 namespace lbxutl32.UI {

@@ -1,17 +1,10 @@
 using System;
 using System.Windows.Forms;
 using System.Diagnostics;
-using QuariVia.Data.Serial;
-using lbxutl32.Extensions;
 using lbxutl32.Components;
 using System.ComponentModel;
 using lbxutl32.Properties;
-using lbxutl32.Helpers;
-using lbxutl32.Items;
-using GardaRia.ImperaCore;
-using GardaRia.ImperaCore.Jsons;
-using ImperaCore.Configurations;
-using lbxutl32.Mains;
+using QuariVia.Configurations;
 
 namespace lbxutl32.UI
 {

@@ -1,12 +1,9 @@
-extern alias CLIENT_002E2014a;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using veltatra.MAPI;
-using veltatra.MAPI.Explorer.Extensions;
 using veltatra;
-using veltatra.MAPI.Common;
 using veltatra.UI;
 using veltatra.WinAPI;
 using veltatra.Windows.Remote;

@@ -2,9 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.Windows.Forms;
-using Gardaria.AlriTia.Controls;
-using GardaRia.ImperaCore;
-using Gardaria.AlriTia.Dialog;
 using veltatra; //libex.notify
 using pelvevio; //libex.pfl
 

@@ -142,7 +142,7 @@ namespace lbxutl32.Db.SyncObjects
                 }
       return fSync;
     }
-    public static bool Sync(long msoId, sncobjtype T, bool fCallSync, object State)
+    public static bool Sync(long msoId, sncobjtype T, bool fCallSync, object State = null)
     {
       var f = false;
       // A non-positive mso id always gives false. Without fCallSync this only checks that the sync

@@ -1,4 +1,3 @@
-using GardaRia.ImperaCore.Db;
 namespace lbxutl32.Db.SyncObjects
 {
   /// <summary>

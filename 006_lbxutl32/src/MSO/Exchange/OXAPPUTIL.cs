@@ -7,8 +7,6 @@ using System.IO;
 using System.Runtime.InteropServices.ComTypes;
 using System.Timers;
 
-using Gardaria.AlriTia.Windows;
-using TalnenorCore.StgEx;
 using veltatra;
 using veltatra.MAPI;
 using lbxutl32.Properties;

@@ -3,8 +3,7 @@ using System.Runtime.InteropServices.ComTypes;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 
-using Gardaria.AlriTia.Windows;
-using TalnenorCore.StgEx;
+using QuariVia.StgEx;
 using veltatra;
 using veltatra.MAPI;
 using lbxutl32.Properties;

@@ -92,7 +92,7 @@ namespace lbxutl32.UI.Forms
             // panel1
             // 
             this.panel1.BackColor = System.Drawing.Color.Transparent;
-            this.panel1.BackgroundImage = global::lbxutl32.Properties.Resources.Impera;
+            this.panel1.BackgroundImage = global::lbxutl32.Properties.Resources.Talnenor;
             this.panel1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             this.panel1.Location = new System.Drawing.Point(21, 41);
             this.panel1.Name = "panel1";

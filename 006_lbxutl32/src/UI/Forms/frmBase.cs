@@ -207,7 +207,7 @@ namespace lbxutl32.UI.Forms
                 Y = Utils.HIWORD(lParam)
             };
 
-            ScreenToClient(hWnd, ref zPosition);
+            zPosition = PointToClient(zPosition);
 
             M_X = zPosition.X;
             M_Y = zPosition.Y;
@@ -233,7 +233,7 @@ namespace lbxutl32.UI.Forms
             // repaints at most once per move.
             wndelement SelectedElement = wndelement.canvas;
 
-            if (PtInRegion(HRGNNC, zPosition.X, zPosition.Y))
+            if (null != RgnNC && RgnNC.IsVisible(zPosition))
             {
                 // Inside the HRGNNC region, rows above 32 px count as the close button only within
                 // BtnRct. Lower rows are navbutton.
@@ -266,9 +266,9 @@ namespace lbxutl32.UI.Forms
         bool PtInClient(Point p, bool fScrn)
         {
             if (fScrn)
-                ScreenToClient(this.Handle, ref p);
+                p = PointToClient(p);
 
-            return !PtInRegion(HRGNNC, p.X, p.Y);
+            return !(null != RgnNC && RgnNC.IsVisible(p));
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -369,7 +369,7 @@ namespace lbxutl32.UI.Forms
         {
             // WM_CLOSE is posted, not sent, so the close runs after the current message handler
             // returns.
-            PostMessage(this.Handle, 0x0010, 0, 0);
+            BeginInvoke(new MethodInvoker(Close));
         }
 
         public void UpdateFormLocation(IntPtr H)
@@ -378,7 +378,11 @@ namespace lbxutl32.UI.Forms
 
             rc = new Rectangle();
 
-            GetClientRect(H, ref rc);
+            // The owner's client size: a window of this process through WinForms, another one
+            // through user32 where it exists.
+            Control owner = Control.FromHandle(H);
+            if (null != owner) rc = owner.ClientRectangle;
+            else try { GetClientRect(H, ref rc); } catch (DllNotFoundException) { rc = Screen.PrimaryScreen.WorkingArea; }
 
             // GetClientRect fills a RECT of left, top, right, bottom; with left and top at 0 the
             // Rectangle's Width and Height equal the client size. A client of 800x600 and a form

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using AlriTia;
-using Talnenor.Quotidian;
-using Talnenor.Quotidian.Options;
-using veltatra.Chart;
 
 namespace lbxutl32.UI.Forms
 {

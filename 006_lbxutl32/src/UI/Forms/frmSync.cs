@@ -34,7 +34,7 @@ namespace lbxutl32.UI.Forms
                 object pRetVal;
 
                 using (MsoItemInfo se = new MsoItemInfo(msoId))
-                    if (MAPI_OBJTYPE.fldr == se.T)
+                    if (MAPI_OBJTYPE.MAPI_FOLDER == se.T)
                         if (CCOM.SUCCEEDED(MAPISUPPORT.Session.Support.GetObject(new object[] { se.piidSEntryID, se.piidEntryID }, out lpContext)))
                             if (CCOM.SUCCEEDED(MAPISUPPORT.Session.Support.GetContentsTable(lpContext, 0U, out lpData)))
                                 if (CCOM.SUCCEEDED(lpData.SetColumns(new uint[] { PSETID.PR_ENTRYID })))
@@ -273,7 +273,7 @@ namespace lbxutl32.UI.Forms
         {
             // The close is posted to the message queue; closing raises FormClosing, which releases
             // the MAPI objects whether the walk finished or was stopped.
-            PostMessage(Handle, 16, 0, 0); // WM_CLOSE
+            BeginInvoke(new MethodInvoker(Close)); // WM_CLOSE, posted
         }
         #endregion
 
@@ -289,7 +289,7 @@ namespace lbxutl32.UI.Forms
                     // Only objects whose type property equals 5 are linked or unlinked; everything
                     // else is ignored.
                     if ((0 < (props = MsgHub.GetProps(uuiid)).Count) && Convert.ToInt32(props[0]) == 5)
-                        DoWork(MsgHub, SyncUtil.HubId(Convert.ToString(props[1]), Convert.ToString(props[2]), Convert.ToString(props[3]), Convert.ToString(props[4]), MAPI_OBJTYPE.msg));
+                        DoWork(MsgHub, SyncUtil.HubId(Convert.ToString(props[1]), Convert.ToString(props[2]), Convert.ToString(props[3]), Convert.ToString(props[4]), MAPI_OBJTYPE.MAPI_MESSAGE));
                 }
         }
 

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using pelvevio;
 using pelvevio.Impera;
 
-using ImperaCore;
 
 namespace lbxutl32.UI.Workspaces {
     internal class CWContact:ListView {

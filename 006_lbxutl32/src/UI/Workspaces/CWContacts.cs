@@ -8,7 +8,6 @@ namespace lbxutl32.UI.Workspaces
 	using lbxutl32.Db;
 	using lbxutl32.Properties;
 
-	using GardaRia.AlriTia;
 
 	using lbxutl32.UI.Forms;
 

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using TalnenorCore.Drivers;
+using QuariVia.Drivers;
 using veltatra;
 using System.Linq;
 using lbxutl32.Db;

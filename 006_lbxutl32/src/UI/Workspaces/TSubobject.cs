@@ -1,12 +1,9 @@
-extern alias CLIENT_002E2014a;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using veltatra.Runtime;
-using veltatra.DataModel.Objects.O365.Enterprise.Subobjects;
 
 namespace lbxutl32.UI.Workspaces
 {
