@@ -342,7 +342,7 @@ namespace Talnenor.Server.Client {
 				try {
 					// The return value of the native delete is ignored, so a missing or locked
 					// file fails silently.
-					DeleteFile(Location);
+					System.IO.File.Delete(Location); // managed delete: kernel32's DeleteFile is not there under Mono
 				}
 				catch (Exception Error) {
                     Debug.WriteLine(Error.Message, Error.GetType().FullName);

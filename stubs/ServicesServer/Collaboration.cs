@@ -17,7 +17,7 @@ namespace ServicesServer
     {
         static readonly string[] Tables = { "IMP_Users", "IMP_Tags", "IMP_TagsTypes", "IMP_ContentItems", "IMP_Documents", "IMP_Links" };
         static readonly Dictionary<string, string[]> IdentifierFields = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase) {
-            { "IMP_Users", new[] { "Email" } }, { "IMP_Tags", new[] { "UID", "Name", "CategoryID", "ParentID", "IsPublic" } },
+            { "IMP_Users", new[] { "Email" } }, { "IMP_Tags", new[] { "UID", "Name", "CategoryID:Category", "ParentID:Parent", "IsPublic" } },
             { "IMP_ContentItems", new[] { "UID" } }, { "IMP_Documents", new[] { "UID" } }, { "IMP_TagsTypes", new[] { "Name" } } };
 
         object Collaboration(string op, XElement e)
@@ -32,8 +32,8 @@ namespace ServicesServer
             {
                 case "ExecuteReadCommand":
                     if (Get<int>(e, "Function") == 1)
-                        return Result(op, G, Array(G, "Items", "long", Fill(table, Get<string>(e, "Filter"), Get<string>(e, "Sort")).Cast<object>()));
-                    return Result(op, G, Array(G, "Values", "string", Select(client, table, Longs(e, "Items"))));
+                        return Result(op, G, Array(G, "Items", "long", Fill(table, Get<string>(e, "Filter"), Get<string>(e, "Sort")).Cast<object>()), new XElement(G + "Suceed", true));
+                    return Result(op, G, Array(G, "Values", "string", Select(client, table, Longs(e, "Items"))), new XElement(G + "Suceed", true));
                 case "ExecuteWriteCommand":
                     return Result(op, G, new XElement(G + "AffectedRows", Write(client, table, Get<int>(e, "Function"), Strings(e, "Values"))));
                 case "GetChanges": return GetChanges(client, table, Child(e, "Items"));
@@ -264,9 +264,11 @@ namespace ServicesServer
             var elements = fresh.Select(r =>
             {
                 DataValueCollection row = DataValueCollection.FromString((string)r[1], General.TimeZone);
-                return new XElement(G + "SerializableElementIdentifier", Array(G, "Fields", "string", fields),
+                // "Key:Field" names a key of 001's typed identifier and the row field it comes from; keys without a value are left out
+                var keys = fields.Select(f => f.Split(':')).Where(f => Value(row, f.Last()) != null).ToArray();
+                return new XElement(G + "SerializableElementIdentifier", Array(G, "Fields", "string", keys.Select(f => f[0])),
                     new XElement(G + "ID", r[0]), new XElement(G + "Table", table),
-                    Array(G, "Values", "string", fields.Select(f => (object)Convert.ToString(Value(row, f), System.Globalization.CultureInfo.InvariantCulture))));
+                    Array(G, "Values", "string", keys.Select(f => (object)Convert.ToString(Value(row, f.Last()), System.Globalization.CultureInfo.InvariantCulture))));
             });
             return Result("GetNewItems", C, new XElement(C + "Elements", elements),
                 new XElement(C + "ServerAdded", fresh.Select(r => new XElement(G + "ServerID", new XElement(G + "ID", r[0])))));

@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
+using Talnenor.Server.API;
+using Talnenor.Server.Client;
+using Talnenor.Server.Client.Exchange;
+using Talnenor.Server.Client.Helpers;
+using Xunit;
+
+namespace TalnenorServerClient.Tests
+{
+    [Collection("server")]
+    public class DocumentsTests
+    {
+        readonly ServerFixture fixture;
+        public DocumentsTests(ServerFixture fixture) { this.fixture = fixture; }
+
+        // UploadDocument sends the document row and then the file in 64 KB chunks (GZip); 011's own download path
+        // (BeginRead, Read, EndRead; private, no caller yet) brings the same bytes back.
+        [Fact]
+        public void DocumentIsUploadedAndDownloadedBackByteForByte()
+        {
+            var content = new byte[150000];
+            new Random(7).NextBytes(content);
+            string uid = Guid.NewGuid().ToString("d"), path = Path.Combine(fixture.Folder, "report.bin");
+            File.WriteAllBytes(path, content);
+            long id = 6000000000L + new Random().Next(1, int.MaxValue);
+            fixture.LocalUser();
+            Assert.True(SqlHelper.InsertRow("documents", new Dictionary<string, object> { { "id", id }, { "uid", uid }, { "rootuid", Guid.NewGuid().ToString("d") },
+                { "name", "report" }, { "extension", ".bin" }, { "size", content.Length }, { "objectid", SystemCategories.Documents },
+                { "creator", Talnenor.Server.Client.General.LocalUserID }, { "crdate", DateTime.Now }, { "deleted", 0 } }));
+
+            IDocumentsService documents = Services.Instance.Documents;
+            ExchangeEvents.ValidateItem += ServerFixture.Accept;
+            try { documents.UploadDocument(uid, path, false, "upload", false); } // true also when it only queued the upload
+            finally { ExchangeEvents.ValidateItem -= ServerFixture.Accept; }
+            Assert.True(documents.IsDocumentUploaded(uid));
+            Assert.True(SqlHelper.ExecuteScalar<long>("SELECT synchid FROM documents WHERE id = " + id) > 0);
+
+            Type type = documents.GetType();
+            Func<string, object[], object> call = (name, args) => type.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic,
+                null, Array.ConvertAll(args, a => a.GetType()), null).Invoke(documents, args);
+            var file = (Guid?)call("BeginRead", new object[] { uid });
+            Assert.True(file.HasValue);
+            var zipped = new MemoryStream();
+            for (byte[] chunk; (chunk = (byte[])call("Read", new object[] { file.Value, (int)zipped.Length, 65536 })) != null && chunk.Length > 0;)
+                zipped.Write(chunk, 0, chunk.Length);
+            Assert.True((bool)call("EndRead", new object[] { file.Value, false }));
+
+            var back = new MemoryStream();
+            zipped.Position = 0;
+            using (var unzip = new GZipStream(zipped, CompressionMode.Decompress)) unzip.CopyTo(back);
+            Assert.Equal(content, back.ToArray());
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using Talnenor.Server.API;
+using Talnenor.Server.Client;
+using Talnenor.Server.Client.Exchange;
+using Talnenor.Server.Client.Helpers;
+using Xunit;
+
+namespace TalnenorServerClient.Tests
+{
+    [Collection("server")]
+    public class ExchangeTests
+    {
+        readonly ServerFixture fixture;
+        public ExchangeTests(ServerFixture fixture) { this.fixture = fixture; }
+
+
+        // One sync pass: a tag and a content item (in that tag's workspace) created locally reach the server and get
+        // their server IDs; a tag another station wrote on the server reaches the local store.
+        [Fact]
+        public void SyncPassExchangesTagsAndContentItems()
+        {
+            fixture.LocalUser();
+            long tag = TagsTests.NewLocalTag("Local tag"), item = 8000000000L + new Random().Next(1, int.MaxValue);
+            string uid = Guid.NewGuid().ToString("d");
+            Assert.True(SqlHelper.InsertRow("contentitems", new Dictionary<string, object> { { "id", item }, { "uid", uid }, { "caption", "Local item" },
+                { "objectid", SystemCategories.Tasks }, { "scanned", 1 }, { "shadowof", tag }, { "creator", Talnenor.Server.Client.General.LocalUserID },
+                { "crdate", DateTime.Now }, { "deleted", 0 }, { "synched", 0 } }));
+            long remote = 9000000000L + new Random().Next(1, int.MaxValue);
+            var row = new DataValueCollection(remote);
+            row[Talnenor.Server.API.Tables.Tags.Fields.Name] = "Remote tag";
+            row[Talnenor.Server.API.Tables.Tags.Fields.Category] = SystemCategories.General;
+            row[Talnenor.Server.API.Tables.Tags.Fields.CreateDate] = DateTime.UtcNow;
+            fixture.InsertAsOtherStation("IMP_Tags", row.ToString());
+
+            IClientExchange exchange = Services.ClientExchange;
+            ExchangeEvents.ValidateItem += ServerFixture.Accept;
+            try
+            {
+                Assert.True(exchange.BeginSynchronize(false, 0));
+                exchange.EndSynchronize();
+            }
+            finally { ExchangeEvents.ValidateItem -= ServerFixture.Accept; }
+
+            long tagID = SqlHelper.ExecuteScalar<long>("SELECT synchid FROM tags WHERE id = " + tag), itemID = SqlHelper.ExecuteScalar<long>("SELECT synchid FROM contentitems WHERE id = " + item);
+            Assert.True(tagID > 0 && itemID > 0, "local items not sent (tag " + tagID + ", item " + itemID + ")");
+            Assert.Equal("Local tag", fixture.ServerRow("IMP_Tags", tagID)[Talnenor.Server.API.Tables.Tags.Fields.Name].ToString());
+            Assert.Equal(uid, fixture.ServerRow("IMP_ContentItems", itemID)[Talnenor.Server.API.Tables.ContentItems.Fields.UID].ToString());
+            Assert.Equal("Remote tag", SqlHelper.ExecuteScalar<string>("SELECT caption FROM tags WHERE synchid = " + remote));
+        }
+    }
+}
