@@ -1,10 +1,7 @@
 namespace QuariVia.Assistants
 {
   using System;
-  using LiveDox.Impera.Server.Client;
-  using LiveDox;
-  using GardaRia.ImperaCore;
-  using LiveDox.Controls.AlertMessageBox;
+  using Diagnostic;
 
   /// <summary>
   /// Reads and writes the domain part of a workspace's keyword field, leaving the second part

@@ -7,6 +7,7 @@ using QuariVia.Data;
 using QuariVia.Extentions;
 using QuariVia.Outlook;
 using pelvevio.Impera;
+using Errors = Diagnostic.Errors;
 
 #region GenerateElement
 

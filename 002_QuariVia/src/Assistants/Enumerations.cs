@@ -69,6 +69,16 @@ namespace QuariVia.Assistants
         TopicsTagging = 4,
 
         ConnectToExisting = 5,
+
+        UserDefined = 6,
+        UserDefinedNoTodoOrRequest = 7,
+        Default = 8,
+        Trash = 9,
+        All = 10,
+        AllWorkspaces = 11,
+        Public = 12,
+        Business = 13,
+        Workspaces = 14,
     }
 
     /// <summary>
@@ -146,6 +156,15 @@ namespace QuariVia.Assistants
         Campaigns = 3756,
         Solutions = 3757,
 
+        Emails = EMails,
+        OutlookEmails = 3313,
+        SentEmails = 3315,
+        Images = Picture,
+        Tags = MyTags,
+        All = 0,
+        Company = Companies,
+        LiveDoxFile = 3109,
+
     }
 
     /// <summary>
@@ -181,7 +200,9 @@ namespace QuariVia.Data
         TagsChanged = 2,
         ConntectedDataChanged = 3,
         Read = 4,
-        TopicUpdated = 5
+        TopicUpdated = 5,
+        Existence = 6,
+        Move = 7
     }
 
     public enum BusinessActivitiesCubePeriod
@@ -249,6 +270,10 @@ namespace QuariVia.Assistants.Application
         /// <summary>
         /// Content changed command
         /// </summary>
-        ContentChanged = 0x101
+        ContentChanged = 0x101,
+
+        AddFile = 0x102,
+
+        open = 0x103
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using QuariVia.Data;
 using QuariVia.Outlook;
+using Diagnostic;
 namespace QuariVia.Assistants
 {
   /// <summary>

@@ -1,4 +1,5 @@
-using GardaRia.Impera.Server.API;
+using Talnenor.Server.API;
+using Diagnostic;
 
 namespace QuariVia.Assistants
 {

@@ -13,10 +13,6 @@ using System.Data;
 using System.Net.NetworkInformation;
 using Microsoft.Win32;
 using QuariVia.Extentions;
-using QuariVia.Extension.Selection;
-using QuariVia.Grouping;
-using QuariVia.Filtering;
-using QuariVia.Extension.Grouping;
 
 namespace QuariVia.Assistants
 {

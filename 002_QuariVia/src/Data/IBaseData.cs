@@ -446,6 +446,11 @@ namespace QuariVia.Data
         List<IContent> SuggestedLinkedContent { get; }
 
         /// <summary>
+        /// Get the linked contents the user chose to tag when the suggestion is accepted.
+        /// </summary>
+        List<IContent> SuggestedLinksSelected { get; }
+
+        /// <summary>
         /// Get or set value indicating if most relevent flag is set.
         /// </summary>
         bool MostRelevent { get; set; }

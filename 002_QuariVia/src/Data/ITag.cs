@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using QuariVia.Outlook;
-using ImperaCore.Utilities;
-using Microsoft.SharePoint.Client;
 
 namespace QuariVia.Data
 {

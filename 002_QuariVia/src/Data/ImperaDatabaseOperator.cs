@@ -1,6 +1,6 @@
 using System;
 using QuariVia.Assistants;
-using ImperaCore.Configurations;
+using QuariVia.Configurations;
 using Talnenor.Installer.Database;
 
 namespace QuariVia.Data
@@ -61,7 +61,7 @@ namespace QuariVia.Data
 				// Any failed validation clears the ProductUpdate value under the current user's
 				// registry key.
 				if(!value)
-					lbxutlex.Registry.SetValue(lbxutlex.Registry.CurrentUserRegistryKeyFullName, "ProductUpdate", "");
+					GardaRia.Utils.Registry.SetValue(GardaRia.Utils.Registry.CurrentUserRegistryKeyFullName, "ProductUpdate", "");
 			}
 		}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
-using ImperaCore;
-using QuariVia.Data.Model;
+using Diagnostic;
 using QuariVia.Extentions;
 using QuariVia.Assistants;
 

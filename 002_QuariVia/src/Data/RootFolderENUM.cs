@@ -14,6 +14,14 @@ namespace QuariVia.Data
         System = 1,
 
         [Description("Contacts")]
-        Contacts = 4
+        Contacts = 4,
+
+        RootFolderNone = 5,
+
+        custom = 6,
+
+        nonRoot = 7,
+
+        _NoDefinition_ = 8
     }
 }

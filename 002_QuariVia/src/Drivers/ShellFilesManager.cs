@@ -4,8 +4,7 @@ using System.Security;
 using System.Windows.Forms;
 using QuariVia.Assistants;
 using QuariVia.Assistants.Application;
-using QuariVia.Assistants.Scheduling.Local;
-using QuariVia.Assistants.Sharing;
+using Errors = Diagnostic.Errors;
 using QuariVia.Drivers;
 using pelvevio.Impera;
 

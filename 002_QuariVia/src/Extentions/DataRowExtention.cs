@@ -9,7 +9,7 @@ namespace QuariVia.Extentions
     /// </summary>
     public static class DataRowExtention
     {
-        public static string ExtractString(DataRow row, string column)
+        public static string ExtractString(this DataRow row, string column)
         {
             // Empty string, not null, comes back for a null column.
             if (row.IsNull(column) || DBNull.Value.Equals(row[column]))
@@ -18,7 +18,7 @@ namespace QuariVia.Extentions
                 return Convert.ToString(row[column]);
         }
 
-        public static Int32 ExtractInt32(DataRow row, string column)
+        public static Int32 ExtractInt32(this DataRow row, string column)
         {
             if (row.IsNull(column))
                 return 0;
@@ -26,7 +26,7 @@ namespace QuariVia.Extentions
                 return Convert.ToInt32(row[column]);
         }
 
-        public static Int64 ExtractInt64(DataRow row, string column)
+        public static Int64 ExtractInt64(this DataRow row, string column)
         {
             if (row.IsNull(column))
                 return 0;
@@ -34,7 +34,7 @@ namespace QuariVia.Extentions
                 return Convert.ToInt64(row[column]);
         }
 
-        public static DateTime ExtractDateTime(DataRow row, string column)
+        public static DateTime ExtractDateTime(this DataRow row, string column)
         {
             // DateTime.MinValue stands for a missing date, so callers must test for it rather than
             // for null.
@@ -44,7 +44,7 @@ namespace QuariVia.Extentions
                 return Convert.ToDateTime(row[column]);
         }
 
-        public static Boolean ExtractBoolean(DataRow row, string column)
+        public static Boolean ExtractBoolean(this DataRow row, string column)
         {
             if (row.IsNull(column))
                 return false;

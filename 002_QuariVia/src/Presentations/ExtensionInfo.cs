@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.IO;
-using lbxutlex;
+using GardaRia.Utils;
 
 namespace QuariVia.Presentations
 {
@@ -594,7 +594,10 @@ namespace QuariVia.Presentations
 					catch (Exception e)
 					{
 						Debug.WriteLine(e.Message, e.GetType().FullName);
-						icon = null;
+						// Without shell32 (Linux/Mono) the file's icon cannot be read: a blank icon
+						// stands in for it.
+						icon = (e is DllNotFoundException || e is EntryPointNotFoundException)
+							? System.Drawing.Icon.FromHandle(new Bitmap(16, 16).GetHicon()) : null;
 					}
 				}
 				//	try potential similar extension content type

@@ -18,6 +18,10 @@ namespace QuariVia.Presentations
         SolutionEnhanceProjectCollaboration=12,
         SolutionEffectiveActionsManagement=13,
         SolutionDriveSharepointAdoption=14,
-        SolutionAddSocialCollaborationLayer=15
+        SolutionAddSocialCollaborationLayer=15,
+        EngageTeamSol=16,
+        ID_InternalCommunicationPlatform=17,
+        ManageWorkspaces=18,
+        MetaGroupsManage=19
     }
 }

@@ -13,7 +13,9 @@ namespace QuariVia.Presentations
         Boxes=6,
         OneChoice=7,
         IsTopic=8,
-        Stages=9
+        Stages=9,
+        CheckBoxesHELP=10,
+        ConnectedBoxes=11
     }
 
 }

@@ -162,7 +162,11 @@ namespace QuariVia.Presentations
         /// <summary>
         /// Value 55 is skipped.
         /// </summary>
-        FoldersObject=56
+        FoldersObject=56,
+
+        Selected=57,
+
+        sure_close_tips=58
 
         #endregion
     }
