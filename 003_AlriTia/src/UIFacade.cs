@@ -29,6 +29,13 @@ namespace AlriTia
 
         public int ID { get; set; }
 
+        /// <summary>
+        /// A facade with no host window (ID 0), as the test form uses it.
+        /// </summary>
+        public UIFacade() : this(0)
+        {
+        }
+
         [UsingExternalEvent]
         public UIFacade(int id)
         {
@@ -38,7 +45,7 @@ namespace AlriTia
 
             ID = id;
             // The gateway holds one delegate. A later facade replaces this one.
-            TalnenorRequestsGateway.Instance.RetrieveCurrentSelectedItems = RetrieveCurrentSelectedItems;
+            ImperaRequestsGateway.Instance.RetrieveCurrentSelectedItems = RetrieveCurrentSelectedItems;
             NerveCenter.Instance.ElementUpdated += Instance_ElementUpdated;
             UIProxyIconsLibrary.Instance.Subscribe();
         }
@@ -156,7 +163,7 @@ namespace AlriTia
                     taggingToolStrip.ExecuteButtonEnabled = false;
                     taggingToolStrip.SetOps(new HyperSearchTagsAndWorkspacesOps());
 
-                    TalnenorRequestsGateway.Instance.ExternalElementChanged += this.TaggingToolStrip_OnExternalElementChanged;
+                    ImperaRequestsGateway.Instance.ExternalElementChanged += this.TaggingToolStrip_OnExternalElementChanged;
                     // The Disposed handler clears the field, so the next access builds a fresh
                     // strip and worker.
                     taggingToolStrip.Disposed += OnTaggingToolStripOnDisposed;
@@ -176,7 +183,7 @@ namespace AlriTia
             // facade for a strip that is gone.
             taggingToolStrip.Disposed -= OnTaggingToolStripOnDisposed;
 
-            TalnenorRequestsGateway.Instance.ExternalElementChanged -= this.TaggingToolStrip_OnExternalElementChanged;
+            ImperaRequestsGateway.Instance.ExternalElementChanged -= this.TaggingToolStrip_OnExternalElementChanged;
 
             taggingToolStrip = null;
             if (null != taggingToolStrip_worker)
@@ -397,7 +404,7 @@ namespace AlriTia
 
         public void ClearWallFilters(bool fireEvent)
         {
-            TalnenorRequestsGateway.Instance.FireClear();
+            ImperaRequestsGateway.Instance.FireClear();
         }
         #endregion
 
@@ -419,7 +426,7 @@ namespace AlriTia
             taggingToolStrip.SetOps(new HyperSearchTagsAndWorkspacesOps());
             taggingToolStrip.EnableRapidChangeInBackground();
 
-            TalnenorRequestsGateway.Instance.ExternalElementChanged += taggingToolStrip.ExternalElementTagsChangedDelegate;
+            ImperaRequestsGateway.Instance.ExternalElementChanged += taggingToolStrip.ExternalElementTagsChangedDelegate;
             OutlookRequestsGateway.Instance.WallSelectionChanged += taggingToolStrip.ExternalElementTagsChangedDelegate;
             // Unsubscribes from both gateway singletons on dispose. Without this, their events
             // would keep the strip referenced.
@@ -436,7 +443,7 @@ namespace AlriTia
         {
             var strip = sender as HyperSearchBoxStrip;
             if (null == strip) return;
-            TalnenorRequestsGateway.Instance.ExternalElementChanged -= strip.ExternalElementTagsChangedDelegate;
+            ImperaRequestsGateway.Instance.ExternalElementChanged -= strip.ExternalElementTagsChangedDelegate;
             OutlookRequestsGateway.Instance.WallSelectionChanged -= strip.ExternalElementTagsChangedDelegate;
 
         }
@@ -565,7 +572,7 @@ namespace AlriTia
             if (dataProvider.IsCurrentElementDisconnected)
                 sidebarControl.StandByDisconnected(System.IO.Path.GetFileName(documentFilePath), String.Empty);                
             else
-                TalnenorRequestsGateway.Instance.FireOnDocumentOpened(id);
+                ImperaRequestsGateway.Instance.FireOnDocumentOpened(id);
            
         }
 

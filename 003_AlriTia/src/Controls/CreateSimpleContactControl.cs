@@ -119,9 +119,9 @@ namespace AlriTia.Controls
             // The lookup must run before FindOrCreateContact, because once the contact has been
             // created it would be found and the flag would always be false. An ID of zero or less
             // means no contact has this address yet.
-            isNew = (General.Instance.GetContactIDByMail(email) <= 0);
+            isNew = (QuariVia.Assistants.General.Instance.GetContactIDByMail(email) <= 0);
 
-            return General.Instance.FindOrCreateContact(email);
+            return QuariVia.Assistants.General.Instance.FindOrCreateContact(email);
         }
         #endregion
 

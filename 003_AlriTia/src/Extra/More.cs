@@ -58,15 +58,18 @@ namespace AlriTia.Extra
                 }
             }
 
-            public class CancelEventArgs<T> : System.ComponentModel.CancelEventArgs
+            /// <summary>
+            /// An EventArgs&lt;T&gt; the handler can cancel, so it can be passed on to handlers of the item.
+            /// </summary>
+            public class CancelEventArgs<T> : EventArgs<T>
             {
-                public T Item { get; private set; }
+                public bool Cancel { get; set; }
 
                 public CancelEventArgs(T item) : this(item, false) { }
 
-                public CancelEventArgs(T item, bool cancel) : base(cancel)
+                public CancelEventArgs(T item, bool cancel) : base(item)
                 {
-                    Item = item;
+                    Cancel = cancel;
                 }
             }
 

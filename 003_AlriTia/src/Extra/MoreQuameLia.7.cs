@@ -467,7 +467,7 @@ namespace AlriTia.Extra
                 // Counts starred tags that are neither hidden nor deleted; a NULL Hide or deleted
                 // value counts as 0.
                 int count =
-                    DataEngine.Instance.TableCount(
+                    QuariVia.DataEngine.Instance.TableCount(
                     "tags",
                     "(Hide = 0 OR Hide IS Null) AND (deleted = 0 OR deleted IS NULL) AND (starred = 1)");
 

@@ -490,7 +490,7 @@ namespace AlriTia.Proxies
         {
             try
             {
-                var currOpts = StaticOptions.Instance.UIOptions.GetUIInterfaceOptions();
+                var currOpts = QuariVia.Assistants.StaticOptions.Instance.UIOptions.GetUIInterfaceOptions();
 
                 if (currOpts.QuickViewEnabled == false)
                 { return; }
@@ -507,6 +507,30 @@ namespace AlriTia.Proxies
                 this.timer.Start();
             }
             catch(Exception ex)
+            {
+                Errors.OnError(this, ex);
+            }
+        }
+
+        /// <summary>
+        /// The hover delay ran out: the quick view of the hovered control (for a tool-strip item,
+        /// of its strip) opens below right of the pointer. Its text is only a placeholder, since
+        /// the tip is owner drawn from the registered data.
+        /// </summary>
+        void timer_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                this.timer.Stop();
+                var item = this.timer.Tag as ToolStripItem;
+                Control control = item != null ? item.Owner : this.timer.Tag as Control;
+                if (control == null || control.IsDisposed || !control.IsHandleCreated)
+                { return; }
+
+                Point location = Point.Add(control.PointToClient(Control.MousePosition), this.OffsetExtra);
+                this.toolTip.Show(UnimportantString, control, location, this.toolTip.AutoPopDelay);
+            }
+            catch (Exception ex)
             {
                 Errors.OnError(this, ex);
             }

@@ -38,7 +38,7 @@ namespace AlriTia.Proxies
             if (element == null)
                 return null;
             // The previous item is handed to the new one before it replaces the current item.
-            LiveDoxCoreDataProvider item = new LiveDoxCoreDataProvider(UIFacade, this, element, _currentItem);
+            QuameLiaCoreDataProvider item = new QuameLiaCoreDataProvider(UIFacade, this, element, _currentItem);
             _currentItem = item;
             return item;
         }
@@ -47,7 +47,7 @@ namespace AlriTia.Proxies
         public IQuameLiaCoreDataProvider CreateDataProviderInstance(SidebarDataPackage dataPackage)
         {
             ContactsCache.Clear();
-            LiveDoxCoreDataProvider item = new LiveDoxCoreDataProvider(UIFacade, this, dataPackage, _currentItem);
+            QuameLiaCoreDataProvider item = new QuameLiaCoreDataProvider(UIFacade, this, dataPackage, _currentItem);
             _currentItem = item;
             return item;
         }
@@ -56,7 +56,7 @@ namespace AlriTia.Proxies
         public IQuameLiaCoreDataProvider CreateDataProviderDisconnectedInstance()
         {
             ContactsCache.Clear();
-            LiveDoxCoreDataProvider item = LiveDoxCoreDataProvider.GetDisconnectedItem();
+            QuameLiaCoreDataProvider item = QuameLiaCoreDataProvider.GetDisconnectedItem();
             _currentItem = item;
             return item;
         }
@@ -65,7 +65,7 @@ namespace AlriTia.Proxies
         public IQuameLiaCoreDataProvider CreateDataProviderDisconnectedInstance(int componentId, long id, SystemObjects objectType)
         {
             ContactsCache.Clear();
-            LiveDoxCoreDataProvider item = LiveDoxCoreDataProvider.GetDisconnectedItem(componentId, id, objectType);
+            QuameLiaCoreDataProvider item = QuameLiaCoreDataProvider.GetDisconnectedItem(componentId, id, objectType);
             _currentItem = item;
             return item;
         }

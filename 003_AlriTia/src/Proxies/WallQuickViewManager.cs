@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using AlriTia.Controls.Complex;
 using static AlriTia.Controls.Complex.NiceTree4;
 using System.ComponentModel;
 using System.Drawing;

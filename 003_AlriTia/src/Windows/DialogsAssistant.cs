@@ -1969,6 +1969,15 @@ namespace AlriTia.Windows {
 			return fw;
 		}
 
+		/// <summary>
+		/// As below, with no item locked.
+		/// </summary>
+		public SmartDataItemsSelection<ITag> SelectWorkspacesControl(int width,
+			List<ITag> itemsToCheck, bool includeFolders, bool showTodoAndRequest,
+			EventHandler<EventArgs<List<ITag>>> del) {
+			return SelectWorkspacesControl(width, itemsToCheck, includeFolders, showTodoAndRequest, null, del);
+		}
+
 		public SmartDataItemsSelection<ITag> SelectWorkspacesControl(int width,
 			List<ITag> itemsToCheck, bool includeFolders, bool showTodoAndRequest,
 			Predicate<ITag> lockItemCondition,

@@ -111,6 +111,18 @@ namespace AlriTia.Windows
             return returnValue;
         }
 
+        /// <summary>
+        /// The same dialog, kept above other windows when topMost and shown in the task bar when
+        /// showInTaskBar.
+        /// </summary>
+        public ManageTagsDialog ManageBusinessTagsAndWorkspaces(IData element, bool topMost, bool showInTaskBar)
+        {
+            var returnValue = ManageBusinessTagsAndWorkspaces(element);
+            returnValue.TopMost = topMost;
+            returnValue.ShowInTaskbar = showInTaskBar;
+            return returnValue;
+        }
+
         private void OnManageTagsAndWorkspaces_Closed(object sender, EventArgs e)
         {
             ManageTagsDialogActive = false;
@@ -165,7 +177,7 @@ namespace AlriTia.Windows
         #region properties
 
         public void ModifyWorkspaceDialog(IntPtr parentHandle, bool asDialog, TagClass tag,
-                                                  EventHandler<DialogsAssistant.DialogResultEventArgs> callbackMethod)
+                                                  EventHandler<DialogsAssistant.DialogResultEventArgs> callbackMethod = null)
         {
             // Content size. The window is 14 wider and 73 taller, 294 by 462, and uses that as its
             // minimum too.

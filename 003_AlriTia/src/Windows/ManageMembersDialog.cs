@@ -256,7 +256,7 @@ namespace AlriTia.Windows
             if ((e.State & DrawItemState.Selected) != 0)
             {
                 e.Graphics.FillRectangle(ItemSelectedBrush, e.Bounds);
-                textBrush = Brushes.White;
+                textBrush = System.Drawing.Brushes.White;
             }
             else
             {

@@ -553,6 +553,23 @@ namespace AlriTia.Controls.Complex
         public int GetCheckedTreeItemsCount() { return niceTree.GetCheckedTreeItemsCount(); }
         public List<NiceVirtualItem> GetUnCheckedTreeItems() { return niceTree.GetUnCheckedTreeItems(); }
         public List<NiceItem> SelectedItems { get { return niceTree.SelectedItems; } }
+        public NiceVirtualItem SelectedItem { get { return niceTree.SelectedItem; } }
+        public List<NiceVirtualItem> ItemCollection { get { return niceTree.ItemCollection; } }
+
+        /// <summary>
+        /// The rows shown now: from the first visible item down to the bottom of the view.
+        /// </summary>
+        public List<NiceVirtualItem> GetVisibleItems()
+        {
+            var list = new List<NiceVirtualItem>();
+            int top = 0;
+            for (NiceVirtualItem item = niceTree.FirstVisibleItem; item != null && top < niceTree.ClientSize.Height; item = item.GetNextVisibleItem())
+            {
+                list.Add(item);
+                top += item.Height + SpaceBetweenItems;
+            }
+            return list;
+        }
         public NiceItem LastItemHotTracked { get { return niceTree.LastItemHotTracked; } }
         public NiceVirtualItem GetItemAt(Point location) { return niceTree.GetItemAt(location); }
 

@@ -289,6 +289,17 @@ namespace AlriTia.Controls.Complex
         }
 
         [Updated("Avery", "14/1/2013")]
+        /// <summary>
+        /// The folders under a workspace, as items of the tree's type; other items have none.
+        /// </summary>
+        private static List<T> GetItemsFolders<T>(NiceItemCheckGroup parent, T item) where T : class, IData
+        {
+            var tag = item as ITag;
+            if (tag == null || !tag.IsWorkspace) return null;
+            var tagging = QuariVia.Assistants.Tagging.Instance;
+            return tagging.GetFoldersIDs(tag.ID, 0).ConvertAll(id => tagging.GetTag(id) as T).FindAll(folder => folder != null);
+        }
+
         private void AddNiceItemsToParent<T>(NiceItemCheckGroup groupItem, IEnumerable<T> items, NiceTree4.IUseExternalBuilder<T, NiceItemCheckGroup> groupBuilder,
             NiceTree4.IUseExternalBuilder<T, NiceItem> tagBuilder, Func<NiceItemCheckGroup, T, List<T>> getSubItems) where T : class, IData
         {

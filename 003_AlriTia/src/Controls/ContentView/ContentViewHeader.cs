@@ -201,12 +201,12 @@ namespace AlriTia.Controls.ContentView {
         #region Method -> label1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         private void label1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             // The discussions page is the default target.
-            string webURL = Tagging.Instance.GetWorkspaceDiscussionsUrl(currentElement.ID);
+            string webURL = QuariVia.Assistants.Tagging.Instance.GetWorkspaceDiscussionsUrl(currentElement.ID);
 
             // Elements with this ObjectID open the workspace documents page instead of the
             // discussions page.
             if (this.currentElement.ObjectID == 3105L)
-                webURL = Tagging.Instance.GetWorkspaceDocumentsUrl(currentElement.ID);
+                webURL = QuariVia.Assistants.Tagging.Instance.GetWorkspaceDocumentsUrl(currentElement.ID);
 
             // Only a well-formed absolute URL is started; an empty, null or relative URL shows the
             // unavailable message instead.

@@ -323,7 +323,7 @@ namespace AlriTia.Controls.ContentView
 
 			labelName.Text = element.Caption;
 			// ObjectID 3309 shows ContactsString instead of a category name from Tagging.
-			labelCategory.Text = element.ObjectID == 3309 ? ContactsString : Tagging.Instance.GetCategoryName(element.ObjectID);
+			labelCategory.Text = element.ObjectID == 3309 ? ContactsString : QuariVia.Assistants.Tagging.Instance.GetCategoryName(element.ObjectID);
 			// Null or empty Details shows NoDescriptionString.
 			labelDescription.Text = string.IsNullOrEmpty(element.Details) ? NoDescriptionString : element.Details;
 
@@ -343,7 +343,7 @@ namespace AlriTia.Controls.ContentView
 			SuspendLayout();
 
 			labelName.Text = element.Caption;
-			labelCategory.Text = element.ObjectID == 3309 ? ContactsString : Tagging.Instance.GetCategoryName(element.ObjectID);
+			labelCategory.Text = element.ObjectID == 3309 ? ContactsString : QuariVia.Assistants.Tagging.Instance.GetCategoryName(element.ObjectID);
 			labelDescription.Text = string.IsNullOrEmpty(element.Details) ? NoDescriptionString : element.Details;
 
 			LoadMembers(element);
@@ -376,7 +376,7 @@ namespace AlriTia.Controls.ContentView
 			listView1.BeginUpdate();
 			listView1.Items.Clear();
 
-			var innerContents = Tagging.Instance.GetPeopleOf(element);
+			var innerContents = QuariVia.Assistants.Tagging.Instance.GetPeopleOf(element);
 			foreach (var people in innerContents)
 			{
 				var contact = people.Key;
@@ -442,7 +442,7 @@ namespace AlriTia.Controls.ContentView
 			graph.DrawString(text, contactNameFont, contactNameBrush, e.Bounds.Left + 34, e.Bounds.Top + 2);
 			if (texts.Length >1)
 			{
-				graph.DrawString(texts[1], e.Item.Font, Brushes.Black, e.Bounds.Left + 34, e.Bounds.Top + 16);
+				graph.DrawString(texts[1], e.Item.Font, System.Drawing.Brushes.Black, e.Bounds.Left + 34, e.Bounds.Top + 16);
 			}
 		}
 		private void listView1_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)

@@ -60,7 +60,7 @@ namespace AlriTia.Controls.General
            EventHandler<EventArgs<List<ITag>>> callback)
         {
             return
-                this.TagActionInstance(
+                TagActionInstance(
                  owner,
                 (sender, e) =>
                 {
@@ -80,7 +80,7 @@ namespace AlriTia.Controls.General
             EventHandler<EventArgs<List<ITag>>> callback)
         {
             return
-                this.TagActionInstance(
+                TagActionInstance(
                  owner,
                 (sender, e) =>
                     {

@@ -14,6 +14,18 @@ namespace AlriTia.Controls.General
     {
         readonly ISideBarControl Sidebar;
 
+        /// <summary>
+        /// Shows the contact's cached picture; the link opens the contact in the side-bar.
+        /// </summary>
+        public ToolStripSBContactDirector(ContactClass contact, ISideBarControl sidebar) : base(contact)
+        {
+            Sidebar = sidebar;
+            if (contact != null)
+                image = AlriTia.Proxies.ContactsPicturesCache.Instance.GetCachedPicture(contact.ID);
+            if (contact != null && sidebar != null && sidebar.UIFacade != null)
+                LinkAction = (s, e) => Sidebar.UIFacade.DrillDown(contact);
+        }
+
         Image image;
         public override Image Image
         {

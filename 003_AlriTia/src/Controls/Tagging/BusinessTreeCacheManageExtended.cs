@@ -238,7 +238,7 @@ namespace AlriTia.Controls.Tagging
 
         private void BuildFolder<TGroup>(ITag item, TGroup toBuild) where TGroup : NiceItem
         {
-            NiceTree4.INiceTreeItemFormat<ITag> format = NiceTreeFormats.ElementDataNiceFormat<ITag>.Instance;
+            NiceTree4.INiceTreeItemFormat<ITag> format = General.NiceTreeFormats.ElementDataNiceFormat<ITag>.Instance;
             toBuild.Initialized();
             toBuild.Text = format.GetText(item);
             toBuild.PaintEvent = format.GetPaintHandler(item);

@@ -38,7 +38,7 @@ namespace AlriTia.Controls.Toolbars
         public HyperSearchFilterOps()
         {
             Execute = Filter;
-            SetSearchConstraints(new List<SearchConstraints> { SearchConstraints.Tags, SearchConstraints.Groups });
+            SetSearchConstraints(new List<SearchConstraints> { SearchProxy.SearchConstraints.Tags, SearchProxy.SearchConstraints.Groups });
             SearchMode = HyperSearchBoxStrip.SearchModes.DontCreateNewTags;
             ExecuteIcon = More.GetImage("toolbar_icon_filter.png");
             // Both handlers are removed again in Dispose; keep the two lists in step, or the

@@ -9,6 +9,7 @@ namespace AlriTia.Controls.Toolbars
     using QuariVia.Data;
 
     using static AlriTia.Extra.More.Generics;
+    using static AlriTia.Extra.More;
     using AlriTia.Properties;
     using AlriTia.Windows;
 
@@ -67,6 +68,37 @@ namespace AlriTia.Controls.Toolbars
         /// </summary>
         [DefaultValue(false)]
         public bool LockAllItems { get; set; }
+
+        #region Serialize
+
+        private System.Windows.Forms.Timer serializeTimer;
+
+        /// <summary>
+        /// Restarted on every change of the share-with list; when it ticks (no change for its
+        /// interval) the element is written to the store with its new list.
+        /// </summary>
+        private System.Windows.Forms.Timer SerializeTimer
+        {
+            get
+            {
+                if (serializeTimer == null)
+                {
+                    serializeTimer = new System.Windows.Forms.Timer();
+                    serializeTimer.Tick += SerializeTimer_Tick;
+                }
+                return serializeTimer;
+            }
+        }
+
+        private void SerializeTimer_Tick(object sender, System.EventArgs e)
+        {
+            serializeTimer.Stop();
+            var content = this.Element as BaseContentClass;
+            if (content != null && content.ID > 0)
+                content.CommitChanges();
+        }
+
+        #endregion
 
         #region Predicates
         /// <summary>

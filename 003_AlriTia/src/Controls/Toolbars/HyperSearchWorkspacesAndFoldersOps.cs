@@ -10,6 +10,7 @@ using AlriTia.Controls.Search.HyperSearch;
 using AlriTia.Controls.Tagging;
 using static AlriTia.Extra.More.Generics;
 using static AlriTia.Extra.MoreQuameLia;
+using AlriTia.Extra;
 using AlriTia.Proxies;
 using AlriTia.Windows;
 using AlriTia.Windows.Tagging;
@@ -67,7 +68,7 @@ namespace AlriTia.Controls.Toolbars
             // A fake element is not part of the selection, so its own tags seed the picker.
             if (Element.IsFake)
             {
-                currentElements = Data.BuildDictionaryFromElements(new IContent[] { Element });
+                currentElements = MoreQuameLia.Data.BuildDictionaryFromElements(new IContent[] { Element });
                 currentTags = new List<ITag>();
                 currentTags.AddRange(Element.Tags);
             }
@@ -76,7 +77,7 @@ namespace AlriTia.Controls.Toolbars
                 currentElements = UIFacade.CurrentSelectedItems;
                 // For real items the picker starts from the tags the selected items have in
                 // common.
-                currentTags = Data.CollectElementsJoinOfTags(currentElements);
+                currentTags = MoreQuameLia.Data.CollectElementsJoinOfTags(currentElements);
             }
 
             EventHandler<EventArgs<List<ITag>>> onCloseCallbackMethod = (sender, e) =>
@@ -153,7 +154,7 @@ namespace AlriTia.Controls.Toolbars
             // Builds the element from its IDs instead of using the loaded Element.
             IData element = ElementsFactory.Instance.GenerateAnyElement(objectID, elementID);
 
-            Dictionary<long, List<long>> currentElements = Data.BuildDictionaryFromElements(new IData[] { element });
+            Dictionary<long, List<long>> currentElements = MoreQuameLia.Data.BuildDictionaryFromElements(new IData[] { element });
 
             List<ITag> currentTags = new List<ITag>(element.Tags);
 

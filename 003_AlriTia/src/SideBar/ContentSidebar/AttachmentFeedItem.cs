@@ -9,6 +9,7 @@ namespace AlriTia.SideBar.ContentSidebar
     using AlriTia.Controls.Wall.Tech;
     using AlriTia.Controls.Wall.Tech2;
     using static AlriTia.Extra.MoreQuameLia.Theme;
+    using static AlriTia.Extra.MoreQuameLia;
     using AlriTia.SideBar.ContentSidebar.FeedStrategies;
     using AlriTia.SimpleControls.Buttons;
     using AlriTia.Windows;
@@ -98,7 +99,7 @@ namespace AlriTia.SideBar.ContentSidebar
             if (e.Button == MouseButtons.Left)
             {
                 //open the attachment
-                Assistants.General.Instance.OpenDocument(item.ID);
+                QuariVia.Assistants.General.Instance.OpenDocument(item.ID);
             }
         }
         #endregion

@@ -15,6 +15,7 @@ namespace AlriTia.SideBar.ContentSidebar
     using static AlriTia.Data.Menus.DocumentMenu;
     using static AlriTia.Data.Menus.MainMenu;
     using static AlriTia.Extra.MoreQuameLia.Theme;
+    using static AlriTia.Extra.MoreQuameLia;
     using AlriTia.Proxies;
     using AlriTia.SideBar.ContentSidebar.FeedStrategies;
     using AlriTia.SimpleControls.Buttons;
@@ -172,7 +173,7 @@ namespace AlriTia.SideBar.ContentSidebar
                     //subscribe to the after open event and request for open.
 					CrossAppCommunication.AfterDocumentOpened += CrossAppCommunication_AfterDocumentOpened;
                     Debug.WriteLine("Allavel UI: Calling Open Document");
-					var resOpenDocument = Assistants.General.Instance.OpenDocument(item.ID);
+					var resOpenDocument = QuariVia.Assistants.General.Instance.OpenDocument(item.ID);
 
                     //if something went really wrong, we stop.
                     if (!resOpenDocument)

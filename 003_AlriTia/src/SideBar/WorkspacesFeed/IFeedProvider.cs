@@ -4,6 +4,7 @@ using System.Drawing;
 using QuariVia.Data;
 using System.Windows.Forms;
 using AlriTia.Data.Abstracts;
+using NerveCenter = QuariVia.Data.NerveCenter;
 
 namespace AlriTia.SideBar.WorkspacesFeed
 {

@@ -45,9 +45,10 @@ namespace AlriTia.Windows.Abstracts
         {
             if (DialogResult == DialogResult.None) DialogResult = DialogResult.Cancel;
             
-            // Posted rather than sent, so WM_CLOSE is handled after the click handling returns. It
-            // is skipped once a close was already sent.
-            if(!closeMessageSent)PostMessage(this.Handle, 0x10, 0, 0);
+            // Posted rather than sent (BeginInvoke in place of user32's PostMessage(WM_CLOSE)), so
+            // the close runs after the click handling returns. It is skipped once a close was
+            // already sent.
+            if(!closeMessageSent)BeginInvoke(new MethodInvoker(Close));
 
             
         }
@@ -69,10 +70,10 @@ namespace AlriTia.Windows.Abstracts
                 if (DialogResult == DialogResult.None) DialogResult = DialogResult.Cancel;
                 if (!closeMessageSent)
                 {
-                    // Set before the synchronous send, so any path that reaches here again during
-                    // the close finds the flag set and sends no second WM_CLOSE.
+                    // Set before the synchronous Close (in place of user32's SendMessage(WM_CLOSE)),
+                    // so any path that reaches here again during the close closes nothing twice.
                     closeMessageSent = true;
-                    SendMessage(this.Handle, 0x10, 0, 0);
+                    Close();
                 }
             }
         }

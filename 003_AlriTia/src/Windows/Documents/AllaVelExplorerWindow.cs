@@ -9,6 +9,7 @@ using AlriTia.Auxilliary;
 using AlriTia.Controls.Complex.Documents;
 using static AlriTia.Controls.Complex.Documents.NavigationTree;
 using AlriTia.Data.Menus.Abstracts;
+using static AlriTia.Controls.General.QuickActionsStrip;
 using AlriTia.Extra;
 using AlriTia.Proxies;
 using AlriTia.Properties;

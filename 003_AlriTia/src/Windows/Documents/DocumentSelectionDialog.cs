@@ -12,6 +12,7 @@ using AlriTia.Auxilliary;
 using AlriTia.Controls.Complex.Documents;
 using static AlriTia.Controls.Complex.Documents.NavigationTree;
 using AlriTia.Data.Menus.Abstracts;
+using static AlriTia.Controls.General.QuickActionsStrip;
 using static AlriTia.Extra.More.Generics;
 using static AlriTia.Extra.MoreQuameLia;
 using AlriTia.Properties;

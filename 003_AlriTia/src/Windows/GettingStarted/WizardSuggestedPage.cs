@@ -124,7 +124,7 @@ namespace AlriTia.Windows.GettingStarted
         private void exTextButtonAccept_Click(object sender, EventArgs e)
         {
             ApplyAllChanges();
-            LoadStrategy(Strategies.TagSuggestionsStrategyEmpty.Instance);
+            LoadStrategy(QuariVia.Assistants.Suggestion.Strategies.TagSuggestionsStrategyEmpty.Instance);
         }
         private NiceItem SelectedNode { get; set; }
 

@@ -1984,12 +1984,12 @@ namespace AlriTia.Windows.Manage
                 {
                     Dictionary<ManageFacade.CategoryBuffer, List<ManageFacade.TagProxy>> catsAndTags = AlriTia.Extra.MoreQuameLia.Data.GetDictionaryOfCategoriesAndTags
                         (includeTags: IncludeTags,
-                        includePersonal: true,
+                        includeHiddenTags: true,
                         includeWorkspaces: IncludeWorkspaces,
-                        includeBusiness: false,
-                        includeContactCategories: false,
-                        convertCategory: inputCategory => new ManageFacade.CategoryBuffer(inputCategory),
-                        convertTag: inputTag => new ManageFacade.TagProxy(inputTag as QuariVia.Data.TagClass));
+                        withTodoRequest: false,
+                        withFolders: false,
+                        categoryConverter: inputCategory => new ManageFacade.CategoryBuffer(inputCategory),
+                        tagConverter: inputTag => new ManageFacade.TagProxy(inputTag as QuariVia.Data.TagClass));
 
                     // Categories are bucketed by OrderIndex in ascending order. Categories with
                     // equal indexes keep the order in which catsAndTags enumerated them.
@@ -2659,7 +2659,7 @@ namespace AlriTia.Windows.Manage
 
                 #region Name Colision Handling
 
-                Tagging taggingProxy = QuariVia.Assistants.Tagging.Instance;
+                QuariVia.Assistants.Tagging taggingProxy = QuariVia.Assistants.Tagging.Instance;
                 bool nameCollision = false;
                 // Collision handling applies only to new categories whose caption changed. Names
                 // are compared lower-cased against stored categories and against those created in

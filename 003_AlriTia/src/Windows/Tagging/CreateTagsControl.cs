@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using AlriTia.Controls.Tagging;
+using AlriTia.Controls.Tagging.Manage;
 using AlriTia.Extra;
 using static AlriTia.Extra.MoreQuameLia;
 using QuariVia.Data;
@@ -107,7 +108,7 @@ namespace AlriTia.Windows.Tagging {
                     CallbackMethod(this, new CreateDataItemsEventArgs<ITag>
                     {
                         DialogResult = DialogResult.OK,
-                        CreatedItems = results.ConvertAll(tag => tag.Instantiate()),
+                        CreatedItems = results.ConvertAll<ITag>(tag => tag.Instantiate()),
                     });
                 // ConvertAll built a separate list for the event, so clearing here leaves the
                 // handed-out items intact.

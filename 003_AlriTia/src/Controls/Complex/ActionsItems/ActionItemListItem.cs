@@ -683,7 +683,7 @@ namespace AlriTia.Controls.Complex.ActionsItems
             get
             {
                 // A requestor id of 0 means the current user, as with the owner.
-                if (requestor == null) requestor = item.Requestor == 0 ? UIConfigurationProxy.Me : General.Instance.GetRequestor(item.Requestor);
+                if (requestor == null) requestor = item.Requestor == 0 ? UIConfigurationProxy.Me : QuariVia.Assistants.General.Instance.GetRequestor(item.Requestor);
                 return requestor;
             }
         }

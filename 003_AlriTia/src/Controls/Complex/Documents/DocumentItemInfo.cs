@@ -275,7 +275,7 @@ namespace AlriTia.Controls.Complex.Documents
             }
             else
             {
-                ContentItemClass con = ElementsFactory.Instance.GenerateContentItem(documentClass.EmailID);
+                BaseContentClass con = ElementsFactory.Instance.GenerateContentItem(documentClass.EmailID);
                 // Clears the previous element's link so a stale email cannot be opened.
                 labelRelatedEmail.Links.Clear();
                 if (con != null)

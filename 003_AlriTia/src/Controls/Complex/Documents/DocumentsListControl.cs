@@ -646,7 +646,7 @@ namespace AlriTia.Controls.Complex.Documents
                     .ConvertAll(item => item as ThinDocumentClass)
                     .FindAll(item => item != null);
 
-                General.Instance.SaveAs(documents, dlg.SelectedPath);
+                QuariVia.Assistants.General.Instance.SaveAs(documents, dlg.SelectedPath);
 
 
             }
@@ -735,7 +735,7 @@ namespace AlriTia.Controls.Complex.Documents
                     }
                     else
                     {
-                        General.Instance.Open(doc);
+                        QuariVia.Assistants.General.Instance.Open(doc);
                     }
                 }
                 else if (Uri.IsWellFormedUriString(doc.Location, UriKind.Absolute))
@@ -744,7 +744,7 @@ namespace AlriTia.Controls.Complex.Documents
                 }
                 else
                 {
-                    General.Instance.Open(doc);
+                    QuariVia.Assistants.General.Instance.Open(doc);
                 }
                 Cursor.Current = Cursors.Default;
             }
@@ -771,7 +771,7 @@ namespace AlriTia.Controls.Complex.Documents
                     }
                     else
                     {
-                        General.Instance.Open(doc);
+                        QuariVia.Assistants.General.Instance.Open(doc);
                     }
                 }
                 else ProcessAssistant.Instance.Start(doc.Location);
@@ -947,7 +947,7 @@ namespace AlriTia.Controls.Complex.Documents
                         DialogResult result = saveDialog.ShowDialog();
 
                         if (result != DialogResult.OK) return;
-                        General.Instance.SaveAs(documents, saveDialog.FileName);
+                        QuariVia.Assistants.General.Instance.SaveAs(documents, saveDialog.FileName);
                        
 
                         return;
@@ -968,7 +968,7 @@ namespace AlriTia.Controls.Complex.Documents
 
                         if (result != DialogResult.OK) return;
 
-                        General.Instance.SaveAs(documents, dlg.SelectedPath);
+                        QuariVia.Assistants.General.Instance.SaveAs(documents, dlg.SelectedPath);
                     }
                 }
                 catch (Exception ex)
@@ -989,7 +989,7 @@ namespace AlriTia.Controls.Complex.Documents
             private void Open()
             {
                 Cursor.Current = Cursors.WaitCursor;
-                General.Instance.Open(doc);
+                QuariVia.Assistants.General.Instance.Open(doc);
                 Cursor.Current = Cursors.Default;
             }
 
@@ -1014,7 +1014,7 @@ namespace AlriTia.Controls.Complex.Documents
             private void OpenWeb()
             {
                 Cursor.Current = Cursors.WaitCursor;
-                General.Instance.OpenWeb(doc);
+                QuariVia.Assistants.General.Instance.OpenWeb(doc);
                 Cursor.Current = Cursors.Default;
             }
 
@@ -1032,7 +1032,7 @@ namespace AlriTia.Controls.Complex.Documents
             private void OpenContainingFolder()
             {
                 Cursor.Current = Cursors.WaitCursor;
-                General.Instance.OpenContainingFolder(doc);
+                QuariVia.Assistants.General.Instance.OpenContainingFolder(doc);
                 Cursor.Current = Cursors.Default;
             }
 

@@ -114,7 +114,7 @@ namespace AlriTia.Controls.Complex.Documents
 			// The wait cursor covers only the synchronous OpenDocument call and is reset right
 			// after.
 			Cursor.Current = Cursors.WaitCursor;
-			General.Instance.OpenDocument(document);
+			QuariVia.Assistants.General.Instance.OpenDocument(document);
 			Cursor.Current = Cursors.Default;
 		}
 

@@ -258,7 +258,7 @@ namespace AlriTia.Controls.Complex.Documents {
             var doc = item.Tag as ThinDocumentClass;
             if (doc == null) return;
             Cursor.Current = Cursors.WaitCursor;
-            General.Instance.OpenDocument(doc);
+            QuariVia.Assistants.General.Instance.OpenDocument(doc);
             Cursor.Current = Cursors.Default;
         }
 
@@ -292,7 +292,7 @@ namespace AlriTia.Controls.Complex.Documents {
                 // If the workspace is not an ITag, nothing is tagged.
                 if (wspace != null) {
                     foreach (var doc in docs) {
-                        Tagging.Instance.Tag(doc.ID, wspace);
+                        QuariVia.Assistants.Tagging.Instance.Tag(doc.ID, wspace);
                     }
                 }
             } else if (item is NavigationTree.DirectoryNode) {

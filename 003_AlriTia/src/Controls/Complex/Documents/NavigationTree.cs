@@ -426,8 +426,8 @@ namespace AlriTia.Controls.Complex.Documents
 
                 // Favorites are read once at construction. Later changes show only after a new
                 // FavoritesNode is built.
-                favoriteItems = Tagging.Instance.GetStarredTags();
-                favoriteContacts = Tagging.Instance.GetFavoriteContactsIDs();
+                favoriteItems = QuariVia.Assistants.Tagging.Instance.GetStarredTags();
+                favoriteContacts = QuariVia.Assistants.Tagging.Instance.GetFavoriteContactsIDs();
                 // Only a non-empty favorites set gets an expand arrow.
                 if (favoriteItems.Count > 0 || favoriteContacts.Count>0)
                 {
@@ -549,7 +549,7 @@ namespace AlriTia.Controls.Complex.Documents
 
                 // Items are fetched once here. LoadFolder reuses this list, and only ReloadFolder
                 // fetches again.
-                categoryItems = Tagging.Instance.GetCategoryItems(category.ID);
+                categoryItems = QuariVia.Assistants.Tagging.Instance.GetCategoryItems(category.ID);
                 ImageKeyClosed = ImageKey = SelectedImageKey = @"imperaFolderClosed";
                 ImageKeyOpened = @"imperaFolderOpen";
                 // A category with no items gets no expand arrow.
@@ -571,7 +571,7 @@ namespace AlriTia.Controls.Complex.Documents
 
             public override void ReloadFolder()
             {
-                categoryItems = Tagging.Instance.GetCategoryItems(category.ID);
+                categoryItems = QuariVia.Assistants.Tagging.Instance.GetCategoryItems(category.ID);
                 LoadFolder();
             }
 
@@ -757,7 +757,7 @@ namespace AlriTia.Controls.Complex.Documents
                 // connected-folder icons.
                 if (workspaceID > 0)
                 {
-                    Workspace = Tagging.Instance.GetTag(workspaceID);
+                    Workspace = QuariVia.Assistants.Tagging.Instance.GetTag(workspaceID);
                     ImageKeyOpened = "folderConnectedOpened";
                     ImageKeyClosed = @"folderConnectedClosed";
                     SelectedImageKey = ImageKey = @"folderConnectedClosed";
@@ -1494,7 +1494,7 @@ namespace AlriTia.Controls.Complex.Documents
             System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
             // Cursor.Current is restored below to this control's Cursor.
             Cursor.Current = Cursors.WaitCursor;
-            List<IThinContact> nodes = Tagging.Instance.GetAllContactsForExplorer();
+            List<IThinContact> nodes = QuariVia.Assistants.Tagging.Instance.GetAllContactsForExplorer();
             // The filter is lowered once outside the loop. Matching is a case-insensitive
             // substring test on the contact caption.
             var filterLower = contactsCateogry.TreeFilter == null ? null : contactsCateogry.TreeFilter.ToLower();
@@ -2122,7 +2122,7 @@ namespace AlriTia.Controls.Complex.Documents
                     
                 }
                 Nodes.Clear();
-                List<CategoryClass> categories = Tagging.Instance.GetAllCategories(false);
+                List<CategoryClass> categories = QuariVia.Assistants.Tagging.Instance.GetAllCategories(false);
                
                 System.Diagnostics.Stopwatch swc = System.Diagnostics.Stopwatch.StartNew();
                 CategoryNode node = null;

@@ -168,9 +168,8 @@ public partial class ExTextBoxFloat : Control, IDialogPaneProxy
                         var s = Win32API.WindowFromPoint(p.X, p.Y);
                         var pl = Win32API.SetForegroundWindow(s);
                         Debug.WriteLine($"outside. Inside: {(pl ? s.ToString() : "unknown")}");
-                        // With no move flag and zero offsets, the press lands at the current
-                        // cursor position.
-                        mouse_event(MOUSEEVENTF_LEFTDOWN, 0, 0, 0, 0);
+                        // The hook (a WinForms message filter) lets the press through to its
+                        // target, so it is not replayed with user32's mouse_event.
                         UnReg();
                     }
                     else

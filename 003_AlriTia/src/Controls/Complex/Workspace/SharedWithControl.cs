@@ -101,7 +101,7 @@ namespace AlriTia.Controls.Complex.Workspace
 
         private void linkLabelSharedWith_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            List<IShareWith> currentMembers = Tagging.Instance.GetContactsAndTeamsOf(Element.ID);
+            List<IShareWith> currentMembers = QuariVia.Assistants.Tagging.Instance.GetContactsAndTeamsOf(Element.ID);
             DialogsAssistant.ManageMembersDialog(
                 IntPtr.Zero,
                 currentMembers,
@@ -119,7 +119,7 @@ namespace AlriTia.Controls.Complex.Workspace
             // Tag=>Member mode.
             if (me != null)
             {
-                Tagging.Instance.ModifyMembers(e.Item, me);
+                QuariVia.Assistants.Tagging.Instance.ModifyMembers(e.Item, me);
                 // Members are saved first, so reloading shows the new count.
                 LoadElement(me);
             }

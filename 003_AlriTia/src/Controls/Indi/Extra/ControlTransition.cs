@@ -29,8 +29,38 @@ namespace AlriTia.Controls.Indi.Extra
 
 
         #region Transitioned properties info
-        public abstract class TransitionedPropertyInfo
+        public class TransitionedPropertyInfo
         {
+            /// <summary>
+            /// Reflection form: sets Target's integer property PropertyName from InitialValue to
+            /// EndValue.
+            /// </summary>
+            public TransitionedPropertyInfo()
+            {
+            }
+
+            private object target;
+
+            public object Target
+            {
+                get { return target; }
+                set { target = value; Control = value as Control; }
+            }
+
+            public string PropertyName { get; set; }
+
+            public object InitialValue
+            {
+                get { return startValue; }
+                set { startValue = Convert.ToInt32(value); }
+            }
+
+            public object EndValue
+            {
+                get { return Destination; }
+                set { Destination = Convert.ToInt32(value); }
+            }
+
             public TransitionedPropertyInfo(Control control, int destination, int startValue)
             {
                 this.Control = control;
@@ -49,7 +79,11 @@ namespace AlriTia.Controls.Indi.Extra
             public int Destination { get; set; }
 
             private int startValue; 
-            protected abstract void _setValue(int value);      
+            protected virtual void _setValue(int value)
+            {
+                var property = Target.GetType().GetProperty(PropertyName);
+                property.SetValue(Target, Convert.ChangeType(value, property.PropertyType), null);
+            }      
             
             /// <summary>
             /// Sets property value
@@ -181,6 +215,20 @@ namespace AlriTia.Controls.Indi.Extra
         {
             this.ListTransitionedProperties.AddRange(propertyInfos);
             run();
+        }
+
+        /// <summary>
+        /// The properties Start animates.
+        /// </summary>
+        public List<TransitionedPropertyInfo> PropertiesChanges { get; set; }
+
+        /// <summary>
+        /// Runs PropertiesChanges, easing in and out over 250 ms unless a TransitionType was set.
+        /// </summary>
+        public void Start()
+        {
+            if (TransitionType == null) TransitionType = new TransitionType_EaseInEaseOut(250);
+            Run(PropertiesChanges == null ? new TransitionedPropertyInfo[0] : PropertiesChanges.ToArray());
         }
 
         Transitions.ITransitionType transitionType;

@@ -13,6 +13,7 @@ using AlriTia.Windows.Tagging;
 using QuariVia.Data;
 using QuariVia.Assistants;
 using AlriTia.Proxies;
+using AlriTia.Controls.General.NiceTreeFormats;
 
 namespace AlriTia.Controls.Search.HyperSearch
 {
@@ -196,7 +197,7 @@ namespace AlriTia.Controls.Search.HyperSearch
                     if (!TextTransformer.IsInputValidEmail(email))
                         continue;
 
-                    var contact = General.Instance.CreatePerson(email);       
+                    var contact = QuariVia.Assistants.General.Instance.CreatePerson(email);       
 
                     var a = new CreateDataItemsEventArgs<IThinContact> { CreatedItems = new List<IThinContact> { contact } };
                     sc.NewTagItemCreated(null, CreateDataItemEventArgs<IThinContact>.Create(a));

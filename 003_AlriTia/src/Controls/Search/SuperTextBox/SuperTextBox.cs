@@ -115,8 +115,17 @@ namespace SuperTextBox
         /// </summary>
         public void AddControl(string text)
         {
+            AddControl(text, true);
+        }
+
+        /// <summary>
+        /// As AddControl(text), returning the new item (null for an empty text); ItemAdded is
+        /// raised only when raiseItemAdded is set.
+        /// </summary>
+        public TItem AddControl(string text, bool raiseItemAdded)
+        {
             if (string.IsNullOrEmpty(text))
-                return;
+                return null;
             var item = new TItem { Text = text };
             item.Margin = new Padding(1);
             item.Click += (sender, e) => SelectItem(item);
@@ -126,8 +135,9 @@ namespace SuperTextBox
             LastEntry = text;
             if (doAutoComplete && !textBox.AutoCompleteCustomSource.Contains(text))
                 textBox.AutoCompleteCustomSource.Add(text);
-            if (ItemAdded != null)
+            if (raiseItemAdded && ItemAdded != null)
                 ItemAdded(this, new More.Generics.EventArgs<TItem>(item));
+            return item;
         }
 
         /// <summary>

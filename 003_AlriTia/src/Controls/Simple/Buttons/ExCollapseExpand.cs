@@ -17,9 +17,9 @@ namespace AlriTia.Controls.Simple.Buttons
         private readonly ExVisualState Over2;
         private readonly ExVisualState Down2;
 
-        private readonly ExVisualState Normal1;
-        private readonly ExVisualState Over1;
-        private readonly ExVisualState Down1;
+        private readonly IExVisualState Normal1;
+        private readonly IExVisualState Over1;
+        private readonly IExVisualState Down1;
 
         private bool stateNormal;
 

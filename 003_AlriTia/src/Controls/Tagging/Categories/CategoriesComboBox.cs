@@ -192,7 +192,7 @@ namespace AlriTia.Controls.Tagging.Categories
                 var categories = _categoriesToDisplay == CategoriesType.Custom
                                      ? CategoriesRetrieveMethodCustom(
                                          CategoriesToDisplay)
-                                     : Data.GetCategories(CategoriesToDisplay);
+                                     : MoreQuameLia.Data.GetCategories(CategoriesToDisplay);
 
 				this.LoadList<CategoryClass, CategoryComboItem>(categories);
 

@@ -672,7 +672,7 @@ namespace AlriTia.Controls.Wall.Items
 			// The old value is kept so the stored flag ends as the inverse of the state before the
 			// click, whatever DoStar does to item.Starred.
 			Boolean originalStarValue = item.Starred;
-			Tagging.Instance.DoStar(item, !item.Starred);
+			QuariVia.Assistants.Tagging.Instance.DoStar(item, !item.Starred);
 			item.Starred = !originalStarValue;
 			// The spot is added again because leaving hover removes the star from unstarred items.
 			// Re-adding keeps the toggled indicator on screen.

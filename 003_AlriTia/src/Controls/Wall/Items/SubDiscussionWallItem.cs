@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using QuariVia.Assistants;
 using QuariVia.Data;
 
+using AlriTia.Controls.Complex;
 using AlriTia.Controls.Wall.Controls;
 using AlriTia.Controls.Wall.Tech2;
 using AlriTia.Proxies;

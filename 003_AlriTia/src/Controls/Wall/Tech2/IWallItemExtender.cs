@@ -24,7 +24,7 @@ namespace AlriTia.Controls.Wall.Tech2
         UIFacade UIFacade { get; }
 
         void RefreshExtender();
-        NiceVirtualItem InsertIntoWall(AlriTia.Controls.Complex.NiceItem item, IContent comment, int i);
+        NiceVirtualItem InsertIntoWall(AlriTia.Controls.Complex.NiceItem item, IContent comment, int i = 0);
         NiceItem FindItemByElementID(long id);
     }
 }

@@ -315,8 +315,13 @@ namespace AlriTia.Controls.Wall.Tech2 {
 			niceTree21.Clear();
 		}
 
-		internal class HotSpotsManagerGroupBuilder<T, K> : NiceTree4.NiceItemExternalBuilder<T, K> where K : WallDrawableGroup2<T>, new() {
+		internal class HotSpotsManagerGroupBuilder<T, K> : NiceTree4.NiceItemExternalBuilder<T, K>, IDisposable where K : WallDrawableGroup2<T>, new() {
 			private HotSpotsManager manager;
+			public delegate void AfterBuildHandler( T item, K toBuild );
+			/// <summary>
+			/// Raised after each group is built and initialised from its item.
+			/// </summary>
+			public event AfterBuildHandler AfterBuild;
 			public HotSpotsManagerGroupBuilder( NiceTree4.INiceTreeItemFormat<T> format, HotSpotsManager hotSpotsManager )
 				: base( format ) {
 				this.HotSpotsManager = hotSpotsManager;
@@ -327,6 +332,15 @@ namespace AlriTia.Controls.Wall.Tech2 {
 				// ReInitRequired rebuilds the group from the same source item.
 				toBuild.ReInitRequired = ( delegate() { toBuild.Init( item ); } );
 				toBuild.Init( item );
+				var h = AfterBuild;
+				if ( h != null ) h( item, toBuild );
+			}
+			/// <summary>
+			/// Drops the subscribers and the manager, so the builder keeps no feed alive.
+			/// </summary>
+			public void Dispose() {
+				AfterBuild = null;
+				manager = null;
 			}
 			public HotSpotsManager HotSpotsManager {
 				get { return manager; }

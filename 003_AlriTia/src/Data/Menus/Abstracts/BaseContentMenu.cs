@@ -11,6 +11,7 @@ using AlriTia.Auxilliary;
 using AlriTia.Data.Menus;
 using static AlriTia.Extra.More;
 using static AlriTia.Extra.MoreQuameLia;
+using AlriTia.Extra;
 
 namespace AlriTia.Data.Menus.Abstracts
 {

@@ -83,7 +83,7 @@ namespace AlriTia.Data.Menus.Abstracts
             Enabled = true;
         }
 
-        public MenuAction(string name, Image icon, Action handler) : this(name, icon, handler, null, null)
+        public MenuAction(string name, Image icon, Action handler) : this(name, icon, handler, (ConditionD)null, null)
         {
         }
 
@@ -91,7 +91,15 @@ namespace AlriTia.Data.Menus.Abstracts
         {
         }
 
-        public MenuAction(string name, Image icon, Action handler, MenuActions subMenu) : this(name, icon, handler, null, subMenu)
+        /// <summary>
+        /// Takes a condition that ignores the target strings.
+        /// </summary>
+        public MenuAction(string name, Image icon, Action handler, ConditionDD condition, MenuActions subMenu = null)
+            : this(name, icon, handler, condition == null ? null : (ConditionD)(strings => condition()), subMenu)
+        {
+        }
+
+        public MenuAction(string name, Image icon, Action handler, MenuActions subMenu) : this(name, icon, handler, (ConditionD)null, subMenu)
         {
         }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using QuariVia.Extentions;
 using QuariVia.Assistants;
 using QuariVia.Data;
 using Diagnostic;

@@ -1,4 +1,5 @@
 using System.Data;
+using QuariVia.Extentions;
 using Diagnostic;
 
 namespace AlriTia.SideBar.ContentSidebar.FeedStrategies

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using QuariVia.Extentions;
 using QuariVia.Assistants;
 using static AlriTia.Extra.More;
 using Diagnostic;

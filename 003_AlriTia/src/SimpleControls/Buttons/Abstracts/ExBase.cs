@@ -18,6 +18,12 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
         private IExVisualState disabled;
         private IExVisualState current;
 
+        /// <summary>
+        /// When false, a replaced state is not disposed: subclasses that swap between state sets
+        /// they keep themselves (dual-mode buttons) clear it.
+        /// </summary>
+        protected bool disposePropertyOnVisualChange = true;
+
         public ExBase()
         {
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw
@@ -79,7 +85,7 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
                 return;
             if (ReferenceEquals(current, old))
                 current = value;
-            if (!IsHeld(old))
+            if (disposePropertyOnVisualChange && !IsHeld(old))
                 old.Dispose();
             Invalidate();
         }

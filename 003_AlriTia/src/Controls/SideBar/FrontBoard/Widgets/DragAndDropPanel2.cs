@@ -107,7 +107,7 @@ namespace AlriTia.Controls.SideBar.FrontBoard.Widgets
 			// The tag is matched by ID, so content that already carries it is not tagged again.
 			if (!taglist.Exists(item => item.ID == currentTag.ID))
 			{
-				Tagging.Instance.Tag(element.ObjectID, element.ID, currentTag);
+				QuariVia.Assistants.Tagging.Instance.Tag(element.ObjectID, element.ID, currentTag);
 			}
 		}
 
