@@ -391,7 +391,7 @@ namespace veltatra
             /// for each row.
             /// </summary>
             [MethodImpl(MethodImplOptions.PreserveSig)]
-            uint SetColumns([In, MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_UI4)] uint[] tags, [In, MarshalAs(UnmanagedType.I4)]int flgs);
+            uint SetColumns([In, MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_UI4)] uint[] tags, [In, MarshalAs(UnmanagedType.I4)]int flgs = 0);
 
             [MethodImpl(MethodImplOptions.PreserveSig)]
             uint QueryColumns([In,MarshalAs(UnmanagedType.I4)]int flgs, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_UI4)] out uint[] tags);

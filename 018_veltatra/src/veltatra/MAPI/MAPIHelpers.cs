@@ -51,9 +51,14 @@ namespace veltatra.MAPI
         readonly bool owned;
         public MAPIOBJECT(IMAPIOBJECT obj) : this(obj, true) { }
         public MAPIOBJECT(IMAPIOBJECT obj, bool release) { INTERFACE = obj; owned = release; }
-        /// <summary>The values of the tags (one row), or null when the call fails.</summary>
-        public object[] GetProps(uint[] tags)
-            => INTERFACE != null && CCOM.SUCCEEDED(INTERFACE.GetProps(tags, out object[] v)) ? v?.Length > 0 && v[0] is object[] row ? row : v : null;
+        /// <summary>The values of the tags (one row), empty when the call fails.</summary>
+        public List<object> GetProps(uint[] tags)
+            => new List<object>(INTERFACE != null && CCOM.SUCCEEDED(INTERFACE.GetProps(tags, out object[] v)) && v != null ? v.Length > 0 && v[0] is object[] row ? row : v : new object[0]);
+        public bool SetProps(uint[] tags, object[] values) => INTERFACE != null && CCOM.SUCCEEDED(INTERFACE.SetProps(tags, values));
+        /// <summary>Named properties: property set, id (or name) and type of each value, at the same index.</summary>
+        public bool SetProps(object[] sets, object[] ids, PT[] types, object[] values)
+            => INTERFACE != null && CCOM.SUCCEEDED(INTERFACE.SetPropsEx(ids.Length, new object[] { sets, ids, Array.ConvertAll(types, t => (int)t) }, values));
+        public bool SaveChanges(MAPI_SAVE_FLAGS flags) => INTERFACE != null && CCOM.SUCCEEDED(INTERFACE.SaveChanges(flags));
         public void Release() { if (owned) CCOM.ReleaseComObj(INTERFACE); INTERFACE = null; }
         public void Dispose() => Release();
     }
@@ -84,7 +89,16 @@ namespace veltatra.MAPI
             return CCOM.SUCCEEDED(Support.GetObject(arg, out IMAPIOBJECT o)) ? new MAPIOBJECT(o, true) : null;
         }
         public string BinToHex(object bin) => Support != null && bin is byte[] b && CCOM.SUCCEEDED(Support.BinToHex(b, out object h)) ? Convert.ToString(h) : null;
-        public IMAPITABLE GetMsgStores() => Support != null && CCOM.SUCCEEDED(Support.GetMsgStoresTable(out IMAPITABLE t)) ? t : null;
+        /// <summary>The message stores of the session, opened one by one from the stores table.</summary>
+        public IEnumerable<IMAPIOBJECT> GetMsgStores()
+        {
+            if (Support == null || !CCOM.SUCCEEDED(Support.GetMsgStoresTable(out IMAPITABLE t))) yield break;
+            t.SetColumns(new[] { PSETID.PR_ENTRYID });
+            while (CCOM.SUCCEEDED(t.QueryRows(1, 0, out object[] rows)) && rows != null && rows.Length > 0)
+                if (rows[0] is object[] r && r.Length > 0 && CCOM.SUCCEEDED(Support.GetObject(r[0], out IMAPIOBJECT store)))
+                    yield return store;
+            CCOM.ReleaseComObj(t);
+        }
         /// <summary>The attachments of a message, opened one by one from its attachment table.</summary>
         public IEnumerable<MAPIOBJECT> GetAttachments(IMAPIOBJECT msg)
         {
@@ -101,8 +115,8 @@ namespace veltatra.MAPI
         {
             path = null;
             if (Support == null || att?.INTERFACE == null) return false;
-            object[] v = att.GetProps(new[] { PSETID.PROP_TAG(PT.PT_UNICODE, PIDTAG.PidTagAttachLongFilename) });
-            string name = v != null && v[0] is string s ? s : Guid.NewGuid().ToString("N");
+            var v = att.GetProps(new[] { PSETID.PROP_TAG(PT.PT_UNICODE, PIDTAG.PidTagAttachLongFilename) });
+            string name = v.Count > 0 && v[0] is string s ? s : Guid.NewGuid().ToString("N");
             if (!CCOM.SUCCEEDED(att.INTERFACE.OpenProperty(PSETID.PROP_TAG(PT.PT_BINARY, PIDTAG.PidTagAttachDataBinary), IIDLIB.IID_IStream.ToByteArray(), 0, 0, out object st))) return false;
             bool ok = CCOM.SUCCEEDED(Support.HrStreamToFile((System.Runtime.InteropServices.ComTypes.IStream)st, fUseTemp ? Path.Combine(Path.GetTempPath(), name) : name, true, out object p));
             CCOM.ReleaseComObj(st);
@@ -147,7 +161,16 @@ namespace veltatra.MAPI
         public MAPI_fnev ulEventType;
         public MAPI_OBJTYPE ulObjectType;
         public uint[] ulTags;
+        /// <summary>The ids the object was known by before the event: the old ones of a move, else the current ones.</summary>
+        public string ParentIdEx => string.IsNullOrEmpty(OldParentId) ? PEntryId : OldParentId;
+        public string EntryIdEx => string.IsNullOrEmpty(OldEntryId) ? EntryId : OldEntryId;
         public void Dispose() { }
+    }
+
+    /// <summary>Named-property ids of the task property set (PSETID_Task).</summary>
+    public static class PSETID_Task
+    {
+        public const int dtdue = 0x8105, owner = 0x811F;
     }
 
     public sealed class CSProp { public uint Tag; public object NativeValue; }
@@ -158,6 +181,8 @@ namespace veltatra.MAPI
         readonly object[] values; readonly uint[] tags;
         public CSRow(object[] values, uint[] tags) { this.values = values ?? new object[0]; this.tags = tags; }
         public int Count => values.Length;
+        /// <summary>A row that carries values, none of them missing.</summary>
+        public bool Valid => values.Length > 0 && Array.TrueForAll(values, v => v != null);
         public CSProp this[int i] => new CSProp { Tag = tags != null && i < tags.Length ? tags[i] : 0, NativeValue = values[i] };
         public void Dispose() { }
     }
@@ -185,7 +210,8 @@ namespace veltatra.MAPI
     [ComImport, Guid("00020404-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IEnumVariant
     {
-        [PreserveSig] int Next(int celt, [Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] object[] rgVar, IntPtr pceltFetched);
+        /// <summary>Fetches one VARIANT (celt 1) into rgVar.</summary>
+        [PreserveSig] int Next(int celt, [MarshalAs(UnmanagedType.Struct)] out object rgVar, out uint pceltFetched);
         [PreserveSig] int Skip(int celt);
         [PreserveSig] int Reset();
         IEnumVariant Clone();

@@ -7,6 +7,8 @@ namespace veltatra.OLE32
     public delegate void InterProcessNotification(object[] va);
 
     [Flags] public enum STGM : uint { READ = 0, WRITE = 1, READWRITE = 2, SHARE_DENY_NONE = 0x40, SHARE_DENY_WRITE = 0x20, SHARE_EXCLUSIVE = 0x10, CREATE = 0x1000, DIRECT = 0 }
+    /// <summary>Storage options as passed to IMAPIProp::OpenProperty's ulInterfaceOptions.</summary>
+    [Flags] public enum VOPTS : uint { STGM_SHARE_DENY_WRITE = 0x20 }
 
     /// <summary>
     /// The event bus between the product's modules with its shared property store. The product's native
@@ -16,7 +18,7 @@ namespace veltatra.OLE32
     public sealed class wnchrnESource32 : IDisposable
     {
         static readonly List<wnchrnESource32> sources = new List<wnchrnESource32>();
-        static readonly Dictionary<string, object> props = new Dictionary<string, object>();
+        static readonly Dictionary<int, object> props = new Dictionary<int, object>();
         public event InterProcessNotification E_NextCall;
         public bool Connected { get; private set; }
         public wnchrnESource32(bool advise) { if (advise) Advise(); }
@@ -32,9 +34,11 @@ namespace veltatra.OLE32
             lock (sources) all = sources.ToArray();
             foreach (var s in all) s.E_NextCall?.Invoke(va);
         }
-        static string Key(Enum id) => id.GetType().FullName + "." + id;
-        public object getProp(Enum id) { lock (props) return props.TryGetValue(Key(id), out var v) ? v : null; }
-        public void setProp(Enum id, object value) { lock (props) props[Key(id)] = value; }
+        /// <summary>Properties are kept by slot number, so every module naming a slot (by enum or number) shares it.</summary>
+        public object getProp(Enum id) => getProp(Convert.ToInt32(id));
+        public void setProp(Enum id, object value) => setProp(Convert.ToInt32(id), value);
+        public object getProp(int id) { lock (props) return props.TryGetValue(id, out var v) ? v : null; }
+        public void setProp(int id, object value) { lock (props) props[id] = value; }
     }
 
     /// <summary>OLE property sets of documents: StgOpenStorageEx is Windows' own, so nothing is read or written here.</summary>

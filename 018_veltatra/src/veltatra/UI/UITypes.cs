@@ -14,10 +14,16 @@ namespace veltatra.UI
 
 namespace veltatra.UI.MAPI
 {
+    /// <summary>The kind of colour a category is drawn with; callers use the values 2 (a folder) and 3 (a workspace tag).</summary>
+    public enum TCategoryColor { }
+
     /// <summary>One Outlook category as drawn in the category pane.</summary>
     public class TCategory
     {
         Rectangle rect;
+        public long ID { get; set; }
+        public TCategoryColor ColorType { get; set; }
+        public Image Icon { get; set; }
         public string Text;
         public Color Color = SystemColors.Highlight;
         public bool Checked;

@@ -64,5 +64,5 @@ namespace veltatra.Interop.Office.Documents.Word
 
 namespace veltatra.Interop.Office.Documents.PPT
 {
-    public class PPTPresentation : veltatra.Interop.Documents.TDocument { public PPTPresentation(IntPtr p) : base(p) { } }
+    public class PPTPresentation : veltatra.Interop.Documents.TDocument { public PPTPresentation() { } public PPTPresentation(IntPtr p) : base(p) { } }
 }

@@ -23,11 +23,35 @@ namespace veltatra.Interop.Office
         public int Width;
     }
 
-    /// <summary>Turns an image into an OLE picture for a button face (through WinForms' AxHost helper).</summary>
+    /// <summary>
+    /// Turns an image into an OLE picture for a button face (through WinForms' AxHost helper); where the runtime
+    /// has no OLE pictures (Mono), into a managed picture holding a copy of the image.
+    /// </summary>
     public sealed class picdsp : AxHost
     {
         picdsp() : base("00000000-0000-0000-0000-000000000000") { }
-        public static object ImageToPictureDisp(Image img) => GetIPictureDispFromPicture(img);
+        public static object ImageToPictureDisp(Image img)
+        {
+            try { return GetIPictureDispFromPicture(img); }
+            catch (NotImplementedException) { return new Picture(img); }
+        }
+
+        /// <summary>A bitmap picture (PICTYPE_BITMAP) standing in for an OLE picture; sizes in HIMETRIC (screen pixels at 96 dpi).</summary>
+        public sealed class Picture : IPictureDisp
+        {
+            public readonly Image Image;
+            int handle;
+            internal Picture(Image img) { Image = (Image)img.Clone(); }
+            public int Handle => handle != 0 ? handle : handle = (Image as Bitmap)?.GetHbitmap().ToInt32() ?? 0;
+            public int hPal { get; set; }
+            public short Type => 1;
+            public int Width => Image.Width * 2540 / 96;
+            public int Height => Image.Height * 2540 / 96;
+            public void Render(int hdc, int x, int y, int cx, int cy, int xSrc, int ySrc, int cxSrc, int cySrc, IntPtr prc)
+            {
+                using (var g = Graphics.FromHdc(new IntPtr(hdc))) g.DrawImage(Image, x, y, cx, cy);
+            }
+        }
     }
 
     /// <summary>The IDispatch side of a bound command-bar object.</summary>
@@ -211,6 +235,8 @@ namespace veltatra.Interop.Office
             bar.SinkHelper.Visible = visible;
             return bar;
         }
+        /// <summary>Wraps the controls the held bars already have, so they can be found by caption.</summary>
+        public void Load() { foreach (var b in this) b.Controls.Load(); }
         public void Release() { foreach (var b in this) b.Dispose(); Clear(); SinkHelper.Release(); }
         public void Dispose() => Release();
     }

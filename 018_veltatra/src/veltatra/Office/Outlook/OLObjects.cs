@@ -30,6 +30,15 @@ namespace veltatra.Office.Outlook
         [DispId(64144)] void MAPILogonComplete();
     }
 
+    /// <summary>Outlook's object classes (the Class property of its objects); only the values the code names.</summary>
+    public enum OlObjectClass
+    {
+        olFolder = 2, olRecipient = 4, olAppointment = 26, olContact = 40, olDocument = 41, olJournal = 42, olMail = 43, olNote = 44,
+        olPost = 45, olReport = 46, olRemote = 47, olTask = 48, olTaskRequest = 49, olTaskRequestUpdate = 50, olTaskRequestAccept = 51,
+        olTaskRequestDecline = 52, olMeetingRequest = 53, olMeetingCancellation = 54, olMeetingResponseNegative = 55,
+        olMeetingResponsePositive = 56, olMeetingResponseTentative = 57, olDistributionList = 69
+    }
+
     /// <summary>Sink for an Outlook item's events; the item delegates name it as their sender.</summary>
     [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
     public sealed class ItemEvents_10_SinkHelper { }
@@ -124,21 +133,25 @@ namespace veltatra.Office.Outlook
             }
         }
         /// <summary>The first selected item of an explorer.</summary>
-        public OLItem GetSelectedItem(OLExplorer e)
+        public OLItemSinkHelper GetSelectedItem(OLExplorer e)
         {
             if (e == null) return null;
             using (var s = new OLSelection())
-                if (s.BindToPtr(e.SinkHelper.LPSelection) && s.Count > 0) { var it = new OLItem(); if (it.SinkHelper.BindToPtr(s.GetItem(1))) return it; }
+                if (s.BindToPtr(e.SinkHelper.LPSelection) && s.Count > 0) { var it = new OLItemSinkHelper(e); if (it.BindToPtr(s.GetItem(1))) return it; }
             return null;
         }
-        /// <summary>The item with the entry id in the store with the given key, opened through the session.</summary>
-        public OLItem GetSelectedItem(string eid, string key, long msoId)
+        /// <summary>
+        /// A stored item (key: its search key, msoId: its row in the local hub) opened through the session by its
+        /// entry id; null where it has none or the session cannot open it (the caller then goes to the MAPI server).
+        /// </summary>
+        public OLItemSinkHelper GetSelectedItem(string eid, string key, string msoId)
         {
             using (var ns = new OLNamespace())
             {
-                if (!ns.BindToPtr(SinkHelper.LPSession)) return null;
-                var it = new OLItem();
-                return it.SinkHelper.BindToObject(ns.Call("GetItemFromID", eid, key)) ? it : null;
+                if (string.IsNullOrEmpty(eid) || !ns.BindToPtr(SinkHelper.LPSession)) return null;
+                var it = new OLItemSinkHelper();
+                try { return it.BindToObject(ns.Call("GetItemFromID", eid)) ? it : null; }
+                catch (TargetInvocationException ex) { CCOM.TraceDebugInfo("GetItemFromID", ex); return null; }
             }
         }
         public void Release()
@@ -256,6 +269,7 @@ namespace veltatra.Office.Outlook
         public OLItemSinkHelper(object parent) { Parent = parent; }
         public OLItemSinkHelper() { }
         public bool IsInspector => Parent is OLInspector;
+        public OlObjectClass ObjectClass => (OlObjectClass)Convert.ToInt32(Get("Class"));
         public IntPtr LPAttachments => GetPtr("Attachments");
         public string EntryID => Convert.ToString(Get("EntryID"));
         /// <summary>The item's MAPI object (IUnknown of its message).</summary>
@@ -288,7 +302,16 @@ namespace veltatra.Office.Outlook
         public string EntryID => Convert.ToString(Get("EntryID"));
         public string StoreID => Convert.ToString(Get("StoreID"));
         public object LPMAPIOBJECT => Get("MAPIOBJECT");
-        public int MAPI_TYPE => Convert.ToInt32(Get("DefaultItemType"));
+        /// <summary>The folder's PR_FOLDER_TYPE, read through its property accessor (generic where it has none).</summary>
+        public MAPI.MAPI_FOLDER_TYPE MAPI_TYPE
+        {
+            get
+            {
+                object pa = Get("PropertyAccessor");
+                try { return (MAPI.MAPI_FOLDER_TYPE)Convert.ToInt32(pa == null ? (int)MAPI.MAPI_FOLDER_TYPE.FOLDER_GENERIC : pa.GetType().InvokeMember("GetProperty", BindingFlags.InvokeMethod, null, pa, new object[] { "http://schemas.microsoft.com/mapi/proptag/0x36010003" })); }
+                finally { CCOM.ReleaseComObj(pa); }
+            }
+        }
         public bool WebViewOn => Convert.ToBoolean(Get("WebViewOn") ?? false);
     }
 

@@ -117,7 +117,7 @@ namespace veltatra.Windows.Remote
                 Methods.DataChanged(this, va);
         }
 
-        public void OnDataChangedAsync(object[] va)
+        public void OnDataChangedAsync(params object[] va)
         {
             if (va == null) { return; }
             ORGs = va;

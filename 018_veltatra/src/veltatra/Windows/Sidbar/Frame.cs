@@ -110,7 +110,7 @@ namespace veltatra.Windows.Sidbar
         {
             get
             {
-                return Properties.Caption;
+                return Properties.Caption ?? string.Empty;
             }
             set
             {
