@@ -332,13 +332,14 @@ namespace QuariVia.Assistants
         }
 
         /// <summary>
-        /// Makes the Outlook folder (syncobj row outlookID) a workspace: when create is set, or it has
-        /// none yet, a workspace named after the folder is created and syncobj.stateid points at it.
+        /// Makes the Outlook folder (syncobj row outlookID) a workspace when create is set: a workspace
+        /// named after the folder is created and syncobj.stateid points at it. Without create the folder
+        /// is made discrete again (unlinked from its workspace).
         /// </summary>
         public void SetWorkspaceTemplate(long outlookID, int h1, int h2, bool create)
         {
             long current = DataEngine.Instance.ExecuteScalar<long>("SELECT stateid FROM syncobj WHERE id = " + outlookID + " LIMIT 1");
-            if (current > 0 && !create) return;
+            if (!create) { if (current > 0) RemoveConnectedWorkspace(outlookID, h1, h2, current); return; }
             string name = DataEngine.Instance.ExecuteScalar<string>("SELECT caption FROM syncobj WHERE id = " + outlookID + " LIMIT 1");
             if (string.IsNullOrEmpty(name)) name = DataEngine.Instance.ExecuteScalar<string>("SELECT name FROM syncobj WHERE id = " + outlookID + " LIMIT 1");
             var ws = Tagging.Instance.CreateWorkspaceObject(string.IsNullOrEmpty(name) ? "Workspace" : name, (long)SystemObjects.DocumentsWorkspaces, "", null, false);

@@ -92,27 +92,33 @@ namespace QuariVia.Assistants
         {
             private readonly TextBox mail = new TextBox { Left = 90, Top = 12, Width = 200 };
             private readonly TextBox password = new TextBox { Left = 90, Top = 40, Width = 200, UseSystemPasswordChar = true };
-            private readonly Label status = new Label { Left = 12, Top = 70, Width = 280, Height = 30, ForeColor = Color.DarkRed };
+            private readonly TextBox firstName = new TextBox { Left = 90, Top = 68, Width = 97 };
+            private readonly TextBox lastName = new TextBox { Left = 193, Top = 68, Width = 97 };
+            private readonly Label status = new Label { Left = 12, Top = 98, Width = 280, Height = 30, ForeColor = Color.DarkRed };
 
             public SignInForm(string email, bool signupMode)
             {
                 Text = "Sign in";
                 FormBorderStyle = FormBorderStyle.FixedDialog;
                 StartPosition = FormStartPosition.CenterScreen;
-                ClientSize = new Size(304, 140);
+                ClientSize = new Size(304, 168);
                 mail.Text = email ?? "";
-                var signIn = new Button { Text = "Sign in", Left = 134, Top = 104, Width = 75 };
-                var signUp = new Button { Text = "Sign up", Left = 215, Top = 104, Width = 75 };
+                var signIn = new Button { Text = "Sign in", Left = 134, Top = 132, Width = 75 };
+                var signUp = new Button { Text = "Sign up", Left = 215, Top = 132, Width = 75 };
                 signIn.Click += (s, e) => Run(false);
                 signUp.Click += (s, e) => Run(true);
-                Controls.AddRange(new Control[] { new Label { Text = "E-mail", Left = 12, Top = 15, Width = 70 }, mail, new Label { Text = "Password", Left = 12, Top = 43, Width = 70 }, password, status, signIn, signUp });
+                Controls.AddRange(new Control[] { new Label { Text = "E-mail", Left = 12, Top = 15, Width = 70 }, mail, new Label { Text = "Password", Left = 12, Top = 43, Width = 70 }, password,
+                    new Label { Text = "Name (sign up)", Left = 12, Top = 71, Width = 78 }, firstName, lastName, status, signIn, signUp });
                 AcceptButton = signupMode ? signUp : signIn;
             }
 
             private void Run(bool signup)
             {
                 string message;
-                bool ok = signup ? Instance.Signup("", "", mail.Text.Trim(), password.Text, out message) : Instance.Login(mail.Text.Trim(), password.Text, out message);
+                bool ok;
+                // The server client rejects an empty field with ArgumentNullException (its ParamName says which).
+                try { ok = signup ? Instance.Signup(firstName.Text.Trim(), lastName.Text.Trim(), mail.Text.Trim(), password.Text, out message) : Instance.Login(mail.Text.Trim(), password.Text, out message); }
+                catch (ArgumentNullException ex) { ok = false; message = ex.ParamName + " is required."; }
                 if (ok) { DialogResult = DialogResult.OK; Close(); }
                 else status.Text = string.IsNullOrEmpty(message) ? "Sign in failed." : message;
             }

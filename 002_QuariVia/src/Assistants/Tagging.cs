@@ -63,7 +63,7 @@ namespace QuariVia.Assistants
 
         public CategoryClass GetCategory(long categoryID)
         {
-            using (var dt = DataEngine.Instance.GenerateDataTable("SELECT * FROM tagstypes WHERE id = " + categoryID + " LIMIT 1"))
+            using (var dt = DataEngine.Instance.GenerateDataTable("SELECT * FROM tagstypes WHERE id = " + categoryID + " AND " + LiveTags + " LIMIT 1"))
                 if (dt.Rows.Count > 0)
                     return new CategoryClass(dt.Rows[0]);
             string name;
@@ -74,7 +74,7 @@ namespace QuariVia.Assistants
 
         public CategoryClass GetCategory(string name)
         {
-            long id = DataEngine.Instance.ExecuteScalar<long>("SELECT id FROM tagstypes WHERE name = @n LIMIT 1", new Dictionary<string, object> { { "@n", name ?? "" } });
+            long id = DataEngine.Instance.ExecuteScalar<long>("SELECT id FROM tagstypes WHERE name = @n AND " + LiveTags + " LIMIT 1", new Dictionary<string, object> { { "@n", name ?? "" } });
             if (id > 0) return GetCategory(id);
             var sys = SystemCategoryNames.FirstOrDefault(p => string.Equals(p.Value, name, StringComparison.OrdinalIgnoreCase));
             return sys.Value == null ? null : GetCategory(sys.Key);
@@ -94,7 +94,7 @@ namespace QuariVia.Assistants
         public List<CategoryClass> GetAllCategories()
         {
             var list = new List<CategoryClass>();
-            using (var dt = DataEngine.Instance.GenerateDataTable("SELECT * FROM tagstypes ORDER BY name"))
+            using (var dt = DataEngine.Instance.GenerateDataTable("SELECT * FROM tagstypes WHERE " + LiveTags + " ORDER BY name"))
                 foreach (DataRow r in dt.Rows)
                     list.Add(new CategoryClass(r));
             foreach (var id in SystemCategoryNames.Keys)
@@ -132,14 +132,15 @@ namespace QuariVia.Assistants
         public bool RemoveCategory(long categoryID)
         {
             bool ok = DataEngine.Instance.ExecuteSQL("UPDATE tags SET deleted = 1, synched = 0 WHERE objectid = " + categoryID)
-                && DataEngine.Instance.ExecuteSQL("DELETE FROM tagstypes WHERE id = " + categoryID);
+                && DataEngine.Instance.ExecuteSQL("UPDATE tagstypes SET deleted = 1, synched = 0 WHERE id = " + categoryID);
             OnCategoryChanged(null);
             return ok;
         }
 
-        /// <summary>Brings back the tags of a removed category.</summary>
+        /// <summary>Brings back a removed category with its tags.</summary>
         public void RecoverCategory(long categoryID)
         {
+            DataEngine.Instance.ExecuteSQL("UPDATE tagstypes SET deleted = 0, synched = 0 WHERE id = " + categoryID);
             DataEngine.Instance.ExecuteSQL("UPDATE tags SET deleted = 0, synched = 0 WHERE objectid = " + categoryID);
             OnCategoryChanged(null);
         }

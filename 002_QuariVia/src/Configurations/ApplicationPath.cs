@@ -16,7 +16,7 @@ namespace QuariVia.Configurations
             {
                 string p = Registry.GetValue(Registry.LocalMachineRegistryKeyFullName, "ApplicationPath");
                 if (string.IsNullOrEmpty(p))
-                    p = Path.GetDirectoryName(typeof(ApplicationPath).Assembly.Location);
+                    p = AssemblyFolder;
                 return p.EndsWith(Path.DirectorySeparatorChar.ToString()) ? p : p + Path.DirectorySeparatorChar;
             }
         }
@@ -43,7 +43,11 @@ namespace QuariVia.Configurations
             }
         }
 
-        public static string SetupDbAppPath { get { return Application + "TalnenorInstallerExecute.exe"; } }
+        /// <summary>Folder this assembly was loaded from (CodeBase: Location names a shadow copy when shadow copying is on).</summary>
+        private static string AssemblyFolder { get { return Path.GetDirectoryName(new Uri(typeof(ApplicationPath).Assembly.CodeBase).LocalPath); } }
+
+        /// <summary>The database setup program, shipped next to this assembly.</summary>
+        public static string SetupDbAppPath { get { return Path.Combine(AssemblyFolder, "TalnenorInstallerExecute.exe"); } }
         public static string LiveDoxIconTrayAppPath { get { return Application + "lbxtray.exe"; } }
         public static string LiveDoxServiceAppPath { get { return Application + "lbxworker.exe"; } }
     }

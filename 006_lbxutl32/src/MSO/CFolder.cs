@@ -18,7 +18,7 @@ namespace lbxutl32.MSO
         public CFolderInfo Info => m_Info ?? (m_Info = new CFolderInfo(this));
         public bool IsUserDefined => Info.Flag((IMAPIFOLDERDESCRIPTOR d, out object o) => d.IsUserDefined(out o));
         public int PR_ContentCount => Int(GetProp(PT.I4, PIDTAG.CONTENT_COUNT));
-        public int PR_FolderType => Int(GetProp(PT.I4, PIDTAG.FOLDER_TYPE));
+        public MAPI_FOLDER_TYPE PR_FolderType => (MAPI_FOLDER_TYPE)Int(GetProp(PT.I4, PIDTAG.FOLDER_TYPE));
     }
 
     /// <summary>A folder with its msoHub row and its descriptor flags.</summary>

@@ -58,9 +58,13 @@ namespace lbxutl32.MSO
             if (null == msg || null == sup || !CCOM.SUCCEEDED(sup.GetRecipientsTable(msg, out IMAPITABLE t)) || null == t) return c;
             t.SetColumns(new[] { PSETID.PROP_TAG(PT.UNICODE, PIDTAG.DISPLAY_NAME_W), PSETID.PROP_TAG(PT.UNICODE, PIDTAG.SMTP_ADDRESS_W),
                 PSETID.PROP_TAG(PT.UNICODE, PIDTAG.EMAIL_ADDRESS), PSETID.PROP_TAG(PT.I4, PIDTAG.PidTagRecipientType) }, 0);
-            while (CCOM.SUCCEEDED(t.QueryRows(1, 0, out object[] rows)) && null != rows && rows.Length > 0)
-                if (rows[0] is object[] r && r.Length >= 4)
-                    c.Add(new CRecipient(r[0] as string, (r[1] as string) ?? r[2] as string, (MAPI_RECIPIENT_TYPE)CMpiObj.Int(r[3])));
+            // A row set is {rows}, a row {props}, a prop {value} (as frmSync reads them).
+            while (CCOM.SUCCEEDED(t.QueryRows(1, 0, out object[] rows)) && null != rows && rows.Length > 0 && rows[0] is object[] set && set.Length > 0)
+                if (set[0] is object[] r && r.Length >= 4)
+                {
+                    object V(int i) => r[i] is object[] p && p.Length > 0 ? p[0] : null;
+                    c.Add(new CRecipient(V(0) as string, (V(1) as string) ?? V(2) as string, (MAPI_RECIPIENT_TYPE)CMpiObj.Int(V(3))));
+                }
             CCOM.ReleaseComObj(t);
             return c;
         }

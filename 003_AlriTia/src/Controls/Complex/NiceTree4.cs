@@ -250,7 +250,8 @@ namespace AlriTia.Controls.Complex
             int desired = ReferenceEquals(sender, vScrollBar1) ? vScrollBar1.Value : lastFirstVisibleIndex;
             if (niceTree.FirstItem == null)
                 return;
-            if (niceTree.FirstVisibleItem == null)
+            // A first row that was removed from the tree can no longer start the walk.
+            if (niceTree.FirstVisibleItem == null || niceTree.FirstVisibleItem.IsRemoved())
             {
                 niceTree.FirstVisibleItem = niceTree.FirstItem;
                 lastFirstVisibleIndex = 0;

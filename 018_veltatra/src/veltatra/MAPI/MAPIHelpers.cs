@@ -94,8 +94,9 @@ namespace veltatra.MAPI
         {
             if (Support == null || !CCOM.SUCCEEDED(Support.GetMsgStoresTable(out IMAPITABLE t))) yield break;
             t.SetColumns(new[] { PSETID.PR_ENTRYID });
-            while (CCOM.SUCCEEDED(t.QueryRows(1, 0, out object[] rows)) && rows != null && rows.Length > 0)
-                if (rows[0] is object[] r && r.Length > 0 && CCOM.SUCCEEDED(Support.GetObject(r[0], out IMAPIOBJECT store)))
+            // A row set is {rows}, a row {props}, a prop {value} (as frmSync and OXAPPUTIL read them).
+            while (CCOM.SUCCEEDED(t.QueryRows(1, 0, out object[] rows)) && rows?.Length > 0 && rows[0] is object[] set && set.Length > 0)
+                if (set[0] is object[] r && r.Length > 0 && r[0] is object[] p && CCOM.SUCCEEDED(Support.GetObject(p[0], out IMAPIOBJECT store)))
                     yield return store;
             CCOM.ReleaseComObj(t);
         }
@@ -105,8 +106,8 @@ namespace veltatra.MAPI
             if (Support == null || !CCOM.SUCCEEDED(Support.GetAttachmentsTable(msg, out IMAPITABLE t))) yield break;
             uint num = PSETID.PROP_TAG(PT.PT_LONG, PIDTAG.PidTagAttachNumber);
             t.SetColumns(new[] { num }, 0);
-            while (CCOM.SUCCEEDED(t.QueryRows(1, 0, out object[] rows)) && rows != null && rows.Length > 0)
-                if (rows[0] is object[] r && r.Length > 0 && CCOM.SUCCEEDED(Support.OpenAttach(msg, Convert.ToInt32(r[0]), out IMAPIOBJECT a)))
+            while (CCOM.SUCCEEDED(t.QueryRows(1, 0, out object[] rows)) && rows?.Length > 0 && rows[0] is object[] set && set.Length > 0)
+                if (set[0] is object[] r && r.Length > 0 && r[0] is object[] p && CCOM.SUCCEEDED(Support.OpenAttach(msg, Convert.ToInt32(p[0]), out IMAPIOBJECT a)))
                     yield return new MAPIOBJECT(a, true);
             CCOM.ReleaseComObj(t);
         }
