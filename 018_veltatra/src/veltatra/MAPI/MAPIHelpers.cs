@@ -81,6 +81,8 @@ namespace veltatra.MAPI
             catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException || ex is InvalidCastException) { CCOM.TraceDebugInfo("BindLocalServer", ex); }
             return Support != null;
         }
+        /// <summary>Binds a MAPI server this process already holds (a host's own, or a managed stand-in) when none is bound.</summary>
+        public bool BindLocalServer(IMAPISupport sup) { if (Support == null) Support = sup; return Support != null; }
         public void Release() { CCOM.ReleaseComObj(Support); Support = null; }
         public MAPIOBJECT GetObject(params object[] ids)
         {

@@ -13,16 +13,21 @@ namespace veltatra.OLE32
     /// <summary>
     /// The event bus between the product's modules with its shared property store. The product's native
     /// event source is not in the tree: here every source of this process receives what any of them notifies,
-    /// and the properties are shared by all of them.
+    /// and the properties are shared by all of them. When HKCU\Software\GardaRia\Impera, value EventHub, names
+    /// the address of the hub that stands in for the native server (stubs/EventHub), messages also go to and
+    /// come from the other processes, and the properties are kept by the hub.
     /// </summary>
     public sealed class wnchrnESource32 : IDisposable
     {
         static readonly List<wnchrnESource32> sources = new List<wnchrnESource32>();
         static readonly Dictionary<int, object> props = new Dictionary<int, object>();
+        static readonly HubLink hub = HubLink.Open();
         public event InterProcessNotification E_NextCall;
         public bool Connected { get; private set; }
+        // Messages from other processes are raised on the thread that advised (as a COM STA source would), else at once.
+        System.Threading.SynchronizationContext context;
         public wnchrnESource32(bool advise) { if (advise) Advise(); }
-        public bool Advise() { lock (sources) if (!sources.Contains(this)) sources.Add(this); return Connected = true; }
+        public bool Advise() { context = System.Threading.SynchronizationContext.Current; lock (sources) if (!sources.Contains(this)) sources.Add(this); return Connected = true; }
         public bool Revoke() { lock (sources) sources.Remove(this); Connected = false; return true; }
         public void Release() => Revoke();
         public void Dispose() => Revoke();
@@ -30,15 +35,103 @@ namespace veltatra.OLE32
         public void Notify(params object[] va)
         {
             if (va != null && va.Length == 1 && va[0] is object[] inner) va = inner;
+            if (hub != null) hub.Send(va);
+            Deliver(va, false);
+        }
+        static void Deliver(object[] va, bool remote)
+        {
             wnchrnESource32[] all;
             lock (sources) all = sources.ToArray();
-            foreach (var s in all) s.E_NextCall?.Invoke(va);
+            foreach (var s in all)
+                if (remote && s.context != null) s.context.Post(_ => s.E_NextCall?.Invoke(va), null);
+                else s.E_NextCall?.Invoke(va);
         }
         /// <summary>Properties are kept by slot number, so every module naming a slot (by enum or number) shares it.</summary>
         public object getProp(Enum id) => getProp(Convert.ToInt32(id));
         public void setProp(Enum id, object value) => setProp(Convert.ToInt32(id), value);
-        public object getProp(int id) { lock (props) return props.TryGetValue(id, out var v) ? v : null; }
-        public void setProp(int id, object value) { lock (props) props[id] = value; }
+        public object getProp(int id) { if (hub != null) return hub.Get(id); lock (props) return props.TryGetValue(id, out var v) ? v : null; }
+        public void setProp(int id, object value) { if (hub != null) hub.Set(id, value); else lock (props) props[id] = value; }
+
+        /// <summary>
+        /// This process's two loopback connections to the hub: one subscribed (messages both ways, read on a background
+        /// thread), one for property calls. Frames: byte op, int slot, int length (-1 = null), BinaryFormatter bytes.
+        /// </summary>
+        sealed class HubLink
+        {
+            readonly System.IO.Stream events, requests;
+            HubLink(System.IO.Stream e, System.IO.Stream r) { events = e; requests = r; }
+
+            internal static HubLink Open()
+            {
+                string address;
+                using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\GardaRia\Impera"))
+                    address = key?.GetValue("EventHub") as string;
+                if (string.IsNullOrEmpty(address)) return null;
+                try
+                {
+                    int colon = address.LastIndexOf(':');
+                    string host = address.Substring(0, colon);
+                    int port = int.Parse(address.Substring(colon + 1));
+                    var link = new HubLink(new System.Net.Sockets.TcpClient(host, port).GetStream(), new System.Net.Sockets.TcpClient(host, port).GetStream());
+                    Write(link.events, (byte)'A', 0, null);
+                    new System.Threading.Thread(link.Listen) { IsBackground = true, Name = "wnchrnESource32" }.Start();
+                    return link;
+                }
+                catch (Exception ex) { System.Diagnostics.Debug.WriteLine("EventHub " + address + ": " + ex.Message); return null; }
+            }
+
+            internal void Send(object[] va) => Write(events, (byte)'N', 0, Serialize(va));
+            internal void Set(int id, object value) => Write(requests, (byte)'S', id, Serialize(value));
+            internal object Get(int id)
+            {
+                lock (requests)
+                {
+                    Write(requests, (byte)'G', id, null);
+                    return Read(requests, out _, out _, out byte[] data) ? Deserialize(data) : null;
+                }
+            }
+
+            void Listen()
+            {
+                try { while (Read(events, out byte op, out _, out byte[] data)) if (op == 'N') Deliver((object[])Deserialize(data), true); }
+                catch (Exception ex) { System.Diagnostics.Debug.WriteLine("EventHub: " + ex.Message); }
+            }
+
+            static byte[] Serialize(object o)
+            {
+                if (o == null) return null;
+                using (var m = new System.IO.MemoryStream()) { new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(m, o); return m.ToArray(); }
+            }
+            static object Deserialize(byte[] b)
+            {
+                if (b == null) return null;
+                using (var m = new System.IO.MemoryStream(b)) return new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(m);
+            }
+            static void Write(System.IO.Stream s, byte op, int slot, byte[] data)
+            {
+                var b = new byte[9 + (data?.Length ?? 0)];
+                b[0] = op;
+                BitConverter.GetBytes(slot).CopyTo(b, 1);
+                BitConverter.GetBytes(data == null ? -1 : data.Length).CopyTo(b, 5);
+                data?.CopyTo(b, 9);
+                lock (s) { s.Write(b, 0, b.Length); s.Flush(); }
+            }
+            static bool Read(System.IO.Stream s, out byte op, out int slot, out byte[] data)
+            {
+                op = 0; slot = 0; data = null;
+                var head = new byte[9];
+                if (!Fill(s, head)) return false;
+                op = head[0]; slot = BitConverter.ToInt32(head, 1);
+                int n = BitConverter.ToInt32(head, 5);
+                return n < 0 || Fill(s, data = new byte[n]);
+            }
+            static bool Fill(System.IO.Stream s, byte[] b)
+            {
+                for (int i = 0, r; i < b.Length; i += r)
+                    if ((r = s.Read(b, i, b.Length - i)) <= 0) return false;
+                return true;
+            }
+        }
     }
 
     /// <summary>OLE property sets of documents: StgOpenStorageEx is Windows' own, so nothing is read or written here.</summary>

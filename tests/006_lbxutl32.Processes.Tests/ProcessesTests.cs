@@ -1,0 +1,105 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using QuariVia.Assistants;
+using Xunit;
+
+namespace lbxutl32.Processes.Tests
+{
+    [Collection("processes")]
+    public class ProcessesTests
+    {
+        readonly ProcessesFixture fixture;
+        public ProcessesTests(ProcessesFixture fixture) { this.fixture = fixture; }
+
+        // Unregistered, lbxex shows the sign-in form and starts the tray but not the worker; once the station is
+        // registered by the product's sign-up (SignupAssistant, 011's SignupService, the server stand-in) and its store
+        // set up, lbxex started again starts the worker.
+        [Fact]
+        public void TheWorkerStartsOnlyForARegisteredStation()
+        {
+            SignupAssistant.Instance.Logout();
+            ProcessesFixture.Flush();
+            fixture.StartAppServer();
+            Assert.True(ProcessesFixture.WaitFor(() => fixture.Windows().Contains("Sign in"), 30), "no sign-in form");
+            Thread.Sleep(3000);
+            Assert.Empty(fixture.Running("lbxworker.exe"));
+
+            fixture.SignUp();
+            fixture.StartAppServer();
+            Assert.True(ProcessesFixture.WaitFor(() => fixture.Running("lbxworker.exe").Length > 0, 90), "no worker");
+            Assert.DoesNotContain("Sign in", fixture.Windows());
+        }
+
+        // The tray program (its own Main, here on a thread of this process) rebuilds its menu from the session flags
+        // the app server keeps in the event source's shared store, and sends "Sign out" over the event source; the app
+        // server process carries it out through AlriTia.Tray.OnClick, which asks for confirmation.
+        [Fact]
+        public void ATrayMenuItemIsCarriedOutByTheAppServer()
+        {
+            fixture.Registered();
+            Assert.DoesNotContain("LiveDox", fixture.Windows());
+            var tray = new Thread(() => typeof(LiveBox.ApplicationForm).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] }));
+            tray.SetApartmentState(ApartmentState.STA);
+            tray.Start();
+            try
+            {
+                LiveBox.ApplicationForm form = null;
+                Assert.True(ProcessesFixture.WaitFor(() => (form = Application.OpenForms.OfType<LiveBox.ApplicationForm>().FirstOrDefault()) != null
+                    && form.IsHandleCreated, 30), "the tray form did not open");
+                var menu = (ContextMenuStrip)typeof(LiveBox.ApplicationForm).GetField("PopupMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                string text = null;
+                form.Invoke((MethodInvoker)(() =>
+                {
+                    menu.Show(0, 0);
+                    text = menu.Items["mnuRegister"].Text;
+                    menu.Items["mnuRegister"].PerformClick();
+                    menu.Close();
+                }));
+                Assert.StartsWith("Sign out", text);
+                Assert.True(ProcessesFixture.WaitFor(() => fixture.Windows().Contains("LiveDox"), 30), "the app server did not ask to sign out");
+                form.Invoke((MethodInvoker)form.Close);
+            }
+            finally { tray.Join(10000); }
+        }
+
+        // The worker's sync loop (statistics upload and a sync pass every 10 s) runs against the web-service stand-in:
+        // a tag another station writes on the server reaches the local store.
+        [Fact]
+        public void TheWorkersSyncLoopBringsServerChangesToTheLocalStore()
+        {
+            fixture.Registered();
+            long remote = 9000000000L + new Random().Next(1, int.MaxValue);
+            var row = new Talnenor.Server.API.DataValueCollection(remote);
+            row[Talnenor.Server.API.Tables.Tags.Fields.Name] = "Remote tag";
+            row[Talnenor.Server.API.Tables.Tags.Fields.Category] = Talnenor.Server.API.SystemCategories.General;
+            row[Talnenor.Server.API.Tables.Tags.Fields.CreateDate] = DateTime.UtcNow;
+            fixture.InsertAsOtherStation("IMP_Tags", row.ToString());
+            Assert.True(ProcessesFixture.WaitFor(() => Convert.ToInt64(fixture.Local("SELECT COUNT(*) FROM tags WHERE synchid = @p0", remote)) == 1, 60),
+                "the server's tag did not reach the local store");
+        }
+
+        // A shell "add" command for a file of the user's spaces, as the Explorer extension raises it in the worker
+        // (ServiceCommunication.ShellCommand), is taken by the worker's ProgramAssistant: the file becomes a document of
+        // the local store and its space points at it.
+        [Fact]
+        public void AShellAddCommandIsRecordedInTheLocalStore()
+        {
+            fixture.Registered();
+            string file = System.IO.Path.Combine(fixture.Folder, "report " + Guid.NewGuid().ToString("N").Substring(0, 6) + ".txt");
+            System.IO.File.WriteAllText(file, "quarterly report");
+            long space = 5000000000L + new Random().Next(1, int.MaxValue);
+            Assert.Equal(1, fixture.Local("INSERT INTO CollaborationSpaces (id, location, crdate) VALUES (@p0, @p1, @p2)", space, file, DateTime.Now));
+
+            Assert.NotNull(LiveBox.ProgramAssistant.Instance);
+            Assert.True(ServiceCommunication.RaiseShellCommand(QuariVia.Assistants.Application.ShellEventType.AddFile, space, true, IntPtr.Zero));
+
+            long document = 0;
+            Assert.True(ProcessesFixture.WaitFor(() => (document = Convert.ToInt64(fixture.Local("SELECT IFNULL(ImperaID, 0) FROM CollaborationSpaces WHERE id = @p0", space))) > 0, 30),
+                "the space was not given a document");
+            Assert.Equal(1L, Convert.ToInt64(fixture.Local("SELECT COUNT(*) FROM documents WHERE id = @p0", document)));
+        }
+    }
+}

@@ -1,0 +1,137 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace olkchrn32.Tests
+{
+    /// <summary>
+    /// Runs the add-in in the Outlook stand-in (OUTLOOK.exe, so the add-in is in Outlook mode) as a child process with a
+    /// home folder of its own: Mono's per-user registry is then the child's alone (the SQLite stand-in registered there,
+    /// and, for a registered station, its registration and finished index). The folder is deleted afterwards.
+    /// </summary>
+    public class AddInTests
+    {
+        static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
+
+        static string Run(bool registered, params string[] args)
+        {
+            string home = Path.Combine(Path.GetTempPath(), "olkchrn32.Tests." + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(home);
+            try
+            {
+                if (registered)
+                {
+                    // signed in, index done, database set up (the setup program is not run again while its file is there)
+                    File.WriteAllText(Path.Combine(home, "main.db"), "");
+                    Values(home, "software/gardaria/impera/client", "Registration", "7;dan@example.com");
+                    Values(home, "software/gardaria/impera", "IndexingCompleted", "1", "ImperaDataSource", Path.Combine(home, "main.db"));
+                }
+                Mono(home, Path.Combine(Root, "stubs/SqliteServer/bin/Debug/SqliteServer.exe"));
+                return Mono(home, Path.Combine(Root, "stubs/OutlookHost/bin/Debug/OUTLOOK.exe"), args);
+            }
+            finally { Directory.Delete(home, true); }
+        }
+
+        /// <summary>String values (name, value, ...) of a key in the child's registry (Mono's per-user store: one values.xml a key).</summary>
+        static void Values(string home, string key, params string[] values)
+        {
+            string dir = Path.Combine(home, ".mono/registry/CurrentUser", key);
+            Directory.CreateDirectory(dir);
+            var xml = new System.Text.StringBuilder("<values>\n");
+            for (int i = 0; i < values.Length; i += 2)
+                xml.Append($"<value name=\"{values[i]}\" type=\"string\">{System.Security.SecurityElement.Escape(values[i + 1])}</value>\n");
+            File.WriteAllText(Path.Combine(dir, "values.xml"), xml.Append("</values>\n").ToString());
+        }
+
+        static string Mono(string home, string exe, params string[] args)
+        {
+            var psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + string.Join(" ", args))
+            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = Path.GetDirectoryName(exe) };
+            psi.EnvironmentVariables["HOME"] = home;
+            using (var p = Process.Start(psi))
+            {
+                var output = p.StandardOutput.ReadToEndAsync();
+                var err = p.StandardError.ReadToEndAsync();
+                bool exited = p.WaitForExit(90000);
+                if (!exited) p.Kill();
+                p.WaitForExit();
+                // a process the child started may still hold its output: what came so far is enough
+                Task.WaitAll(new Task[] { output, err }, 5000);
+                string text = (output.IsCompleted ? output.Result : "") + (err.IsCompleted ? err.Result : "");
+                Assert.True(exited && p.ExitCode == 0, text);
+                return output.IsCompleted ? output.Result : "";
+            }
+        }
+
+        static string Line(string output, string job) => output.Split('\n').FirstOrDefault(l => l.StartsWith(job + ":")) ?? "";
+
+        // Outlook makes the connect class by its ProgId and connects it; the add-in serves its ribbon XML for the
+        // explorer and the mail inspector, and every callback the XML names is a public method of the connect class.
+        [Fact]
+        public void ConnectClassIsMadeByItsProgIdAndServesTheRibbon()
+        {
+            string output = Run(false);
+            Assert.Equal("connect: olkchrn32.Connect", Line(output, "connect").Trim());
+            var ribbons = output.Split('\n').Where(l => l.StartsWith("ribbon:")).ToList();
+            Assert.Equal(2, ribbons.Count);
+            Assert.All(ribbons, l => { Assert.Matches(" [1-9][0-9]* callbacks", l); Assert.DoesNotContain("missing", l); });
+        }
+
+        // At MAPI logon the add-in asks the app server to log on (E_LOGONEX on the bus); its answer activates the add-in,
+        // which binds the explorers: the open explorer gets the side bar and the "&Allavel" menu on its menu bar.
+        [Fact]
+        public void LogonActivatesTheAddInAndTheExplorerGetsItsMenuAndSideBar()
+        {
+            string output = Run(false, "--answer-logon");
+            Assert.Contains("bus: lbxui 5", output);
+            Assert.Equal("logon: no notice", Line(output, "logon").Trim());
+            Assert.Contains("Frame", Line(output, "explorer"));
+            Assert.Contains("&Allavel(Manage|Run Indexing|Online Allavel|Terminate|Help|Product Video|About)", Line(output, "explorer"));
+        }
+
+        // An IMAP account disables the add-in: the notice names the account, no logon is requested, the explorer gets nothing.
+        [Fact]
+        public void ImapAccountDisablesTheAddInWithItsNotice()
+        {
+            string output = Run(false, "--answer-logon", "--imap");
+            Assert.Contains("imap.example.com", Line(output, "logon"));
+            Assert.DoesNotContain("bus: lbxui 5", output);
+            Assert.DoesNotContain("&Allavel", Line(output, "explorer"));
+        }
+
+        // On a registered station the explorer also gets the add-in's toolbar: Make Private, the tag and filter drop-downs, Clear.
+        [Fact]
+        public void RegisteredStationsExplorerGetsTheToolbar()
+        {
+            Assert.Contains("olkchrnbar[Make Private()|()|()|Clear()]", Line(Run(true, "--answer-logon"), "explorer"));
+        }
+
+        // With the side bar shown (the ribbon's "Allavel Bar", Outlook 2013), a selection change reaches the module: the
+        // selected item is opened through the MAPI server for the side bar.
+        [Fact]
+        public void SelectionChangeReachesTheModuleThroughTheSideBar()
+        {
+            string output = Run(true, "--answer-logon", "--version", "15", "--click", "MELDEVO_BAR");
+            Assert.Equal("click: MELDEVO_BAR (ribbon)", Line(output, "click").Trim());
+            Assert.Equal("selection: Offer, MAPI calls 1", Line(output, "selection").Trim());
+        }
+
+        // A folder switch reaches the module: the new folder is read through the MAPI server (whether it is one the
+        // add-in works in, and whether it is hands-off, like Drafts).
+        [Fact]
+        public void FolderSwitchReachesTheModule()
+        {
+            Assert.Equal("folder: Drafts, MAPI calls 2", Line(Run(true, "--answer-logon"), "folder").Trim());
+        }
+
+        // Outlook quitting: the add-in lets go of the application's and the explorer's events.
+        [Fact]
+        public void QuitReleasesTheHostsEvents()
+        {
+            Assert.Equal("shutdown: application/explorer sinks 1/1 -> 0/0", Line(Run(false, "--answer-logon"), "shutdown").Trim());
+        }
+    }
+}
