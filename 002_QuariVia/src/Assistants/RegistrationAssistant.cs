@@ -14,7 +14,26 @@ namespace QuariVia.Assistants
     {
         public static readonly RegistrationAssistant Instance = new RegistrationAssistant();
 
+        static RegistrationAssistant()
+        {
+            Services.Initialize += InitializeServerClient;
+        }
+
         private RegistrationAssistant() { }
+
+        /// <summary>
+        /// The server client asks, before its requests, which station and user it speaks for: the
+        /// registered ones; unregistered, it stays uninitialized.
+        /// </summary>
+        private static bool InitializeServerClient()
+        {
+            if (!Instance.IsRegistered) return false;
+            Talnenor.Server.API.DataRequestArgs.Default.Client = LocalClient.Instance.ClientUID;
+            Talnenor.Server.API.DataRequestArgs.Default.User = Instance.RegisterUserID;
+            Talnenor.Server.Client.General.LocalUser = Instance.RegisterUserID;
+            Talnenor.Server.Client.General.LocalUserID = Instance.MyUserID;
+            return true;
+        }
 
         public bool IsRegistered { get { return Registration.Client.Assistant.Instance.IsRegistered; } }
 
@@ -38,7 +57,8 @@ namespace QuariVia.Assistants
 
         static SignupAssistant()
         {
-            LocalRegistration.RegistrationChanged += (s, e) => OnRegistrationChanged();
+            // Another user (or none) from now on: the server client asks again (RegistrationAssistant).
+            LocalRegistration.RegistrationChanged += (s, e) => { Services.Uninitialize(); OnRegistrationChanged(); };
         }
 
         private SignupAssistant() { }
@@ -58,7 +78,10 @@ namespace QuariVia.Assistants
             message = null;
             var signup = Services.Instance.Signup;
             if (signup == null) { message = "The server is not available."; return false; }
-            return signup.Login(email, password, null, out userID, out message) && userID.HasValue;
+            if (!signup.Login(email, password, null, out userID, out message) || !userID.HasValue) return false;
+            // The database setup (016, started by ImperaDatabaseOperator) sets up the store for this user.
+            Talnenor.Installer.Database.Settings.UserIdentity = userID.Value.ToString();
+            return true;
         }
 
         /// <summary>Creates the account, then logs in with it.</summary>

@@ -15,10 +15,10 @@ namespace QuariVia.Presentations
 
         private TextsResources() { }
 
-        /// <summary>The resource string of the key; the key itself when there is none.</summary>
+        /// <summary>The resource string of the key; null when there is none (callers fall back to their own text).</summary>
         public string GetText(string key)
         {
-            return Resources.ResourceManager.GetString(key, Resources.Culture) ?? key;
+            return Resources.ResourceManager.GetString(key, Resources.Culture);
         }
 
         public string GetTitleText(TitlesENUM title) { return GetText("GetTitleText_" + title); }

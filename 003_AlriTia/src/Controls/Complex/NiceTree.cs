@@ -1037,7 +1037,7 @@ namespace AlriTia.Controls.Complex
         {
             // Hot tracking and selection are cleared before root.Clear, while items still have
             // parents, so the deselection callbacks reach them.
-            System.IO.File.AppendAllText("/tmp/alri_dbg.txt", "CLEAR " + Environment.StackTrace + "\n"); /*DBG*/ this.lastItemHotTracked = null;
+            this.lastItemHotTracked = null;
             root.BeginUpdate();
             multiSelectContainer.ClearSelection();
             root.Clear();
@@ -1664,7 +1664,7 @@ namespace AlriTia.Controls.Complex
             [Updated("Dana", "17/1/2013")]
             protected internal override void ItemRemoved(NiceVirtualItem item)
             {
-                var collection = Tree.niceTree.itemCollection; System.IO.File.AppendAllText("/tmp/alri_dbg.txt", "REMOVED " + collection.Count + " " + item._internalIndex + Environment.StackTrace + "\n"); /*DBG*/
+                var collection = Tree.niceTree.itemCollection;
                 // Descendants are removed while item._internalIndex is still valid, then the item.
                 // Renumbering starts one position before it.
                 RemoveChildren(collection, item.FirstChild);

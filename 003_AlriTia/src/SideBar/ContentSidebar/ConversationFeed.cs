@@ -119,6 +119,8 @@ namespace AlriTia.SideBar.ContentSidebar {
 
         public void SetDataSource(CustomDataSources sources) {
             ListDataSource = sources;
+            // The feed then reads this source (ReloadData and AddToWall go through the current strategy).
+            LoadConversationStrategy(new DataSourceFeedStrategy((CustomDataSources<ConversationItemBase>)sources, HotSpotsManager));
         }
 
         #endregion

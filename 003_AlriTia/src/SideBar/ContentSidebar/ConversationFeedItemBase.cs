@@ -188,7 +188,8 @@ namespace AlriTia.SideBar.ContentSidebar
                 {
                     // Loaded once and kept. cachedPicture comes back from the provider, and
                     // Dispose frees the image only when it is false.
-                    picImage = DataProvider.GetContactPicture(item.SenderID, out cachedPicture);
+                    // A feed without a data provider (Testing1's feed) has no contact pictures: the default is shown.
+                    if (DataProvider != null) picImage = DataProvider.GetContactPicture(item.SenderID, out cachedPicture);
                     if (picImage == null)
                     {
                         picImage = PicDefault;

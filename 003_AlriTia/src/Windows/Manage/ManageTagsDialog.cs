@@ -1006,6 +1006,8 @@ namespace AlriTia.Windows.Manage
                 #endregion
 
                 newTag.IsNew = true;
+                // "Add Workspace": this mode lists only workspaces (TaggingScope.Workspaces), so the new item is one.
+                newTag.IsWorkspace = true;
 
                 host.TagsCreated.Add(newTag);
 
@@ -2676,6 +2678,7 @@ namespace AlriTia.Windows.Manage
                         categoriesCreated.Remove(category);
                         category = result;
                         categoriesRemoved.Remove(result);
+                        result.DeleteRequested = false;
                     }
 
                     #endregion

@@ -23,7 +23,7 @@ namespace AlriTia.Controls.Complex.Tags
                 Dock = DockStyle.Fill,
                 GripStyle = ToolStripGripStyle.Hidden,
                 BackColor = Color.Transparent,
-                RenderMode = ToolStripRenderMode.System,
+                Renderer = new MoreQuameLia.Theme.Renderers.TransparentRenderer(),
                 CanOverflow = true,
                 Padding = new Padding(0)
             };

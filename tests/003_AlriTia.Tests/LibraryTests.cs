@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using AlriTia.Extra;
+using AlriTia.SideBar.Header;
+using AlriTia.SimpleControls.Buttons.Abstracts;
+using QuariVia.Assistants;
+using QuariVia.Data;
+using Xunit;
+
+namespace AlriTia.Tests
+{
+    /// <summary>Jobs of 003 that its compile reaches without the program (issue 7).</summary>
+    [Collection("database")]
+    public class LibraryTests
+    {
+        static readonly string Run = Guid.NewGuid().ToString("N").Substring(0, 6);
+
+        [Fact]
+        public void TextTransformerWritesListsSizesDatesAndChecksAddresses()
+        {
+            var names = new List<string> { "Ann", null, "Bob", "Cy" };
+            Assert.Equal("Shared with Ann, Bob and Cy.", TextTransformer.BuildListString(names, n => n, "Shared with", "nobody"));
+            Assert.Equal(3, names.Count);
+            Assert.Equal("Shared with Ann.", TextTransformer.BuildListString(new List<string> { "Ann" }, n => n, "Shared with", "nobody"));
+            Assert.Equal("nobody", TextTransformer.BuildListString(new List<string>(), n => n, "Shared with", "nobody"));
+
+            Assert.Equal("~ 1024 bytes", TextTransformer.GetFileSize(1024));
+            Assert.Equal("~ 1.5 kb", TextTransformer.GetFileSize(1536));
+            Assert.Equal("~ 2 mb", TextTransformer.GetFileSize(2 * 1024 * 1024));
+
+            Assert.Equal("Not yet.", TextTransformer.DateToFriendlyDateString(DateTime.Now.AddMinutes(5)));
+            Assert.Equal("about 2 hours ago", TextTransformer.DateToFriendlyDateString(DateTime.Now.AddHours(-2)));
+            Assert.Equal(DateTime.Now.AddDays(-3).DayOfWeek.ToString().Substring(0, 3), TextTransformer.DateToFriendlyDateStringDays(DateTime.Now.AddDays(-3), true));
+
+            Assert.True(TextTransformer.IsInputValidEmail("ann.lee@example.com"));
+            Assert.False(TextTransformer.IsInputValidEmail("ann.lee@example"));
+            Assert.True(TextTransformer.IsTextRTL("\u05e9\u05dc\u05d5\u05dd"));
+            Assert.False(TextTransformer.IsTextRTL(" \u05e9"));
+        }
+
+        [Fact]
+        public void ItemsCacheKeepsTheFirstItemPerObjectAndItem()
+        {
+            using (var cache = new MoreQuameLia.Wrappers.ItemsCache<string>())
+            {
+                Assert.True(cache.CacheItem(3000, 7, "first"));
+                Assert.False(cache.CacheItem(3000, 7, "second"));
+                Assert.True(cache.CacheItem(3001, 7, "other object"));
+                Assert.Equal("first", cache.GetCachedItem(3000, 7));
+                Assert.Equal("other object", cache.GetCachedItem(3001, 7));
+                Assert.Null(cache.GetCachedItem(3000, 8));
+            }
+        }
+
+        [Fact]
+        public void CategoriesAndTagsDictionaryFiltersTheStoredTagsByKindAndHiddenState()
+        {
+            long category = Tagging.Instance.CreateTagCategory("Library " + Run, false);
+            Tagging.Instance.CreateTagObject("Plain " + Run, category, false, "", "", null);
+            TagClass hidden = Tagging.Instance.CreateTagObject("Hidden " + Run, category, false, "", "", null);
+            Tagging.Instance.HideTag(hidden.ID);
+            Tagging.Instance.CreateWorkspace("Space " + Run, category);
+            Tagging.Instance.CreateTagObject("Folder " + Run, 3699, false, "", "", null);
+
+            Func<bool, bool, bool, bool, List<string>> captions = (tags, hiddenTags, workspaces, folders) =>
+            {
+                var all = MoreQuameLia.Data.GetDictionaryOfCategoriesAndTags(tags, hiddenTags, workspaces, false, folders, c => c, t => t);
+                Assert.Equal(folders, all.Keys.Any(c => c.ID == 3699));
+                return all.Single(e => e.Key.ID == category).Value.Select(t => t.Caption).OrderBy(c => c).ToList();
+            };
+
+            Assert.Equal(new[] { "Plain " + Run, "Space " + Run }, captions(true, false, true, false));
+            Assert.Equal(new[] { "Hidden " + Run, "Plain " + Run }, captions(true, true, false, true));
+            Assert.Equal(new[] { "Space " + Run }, captions(false, true, true, false));
+        }
+
+        [Fact]
+        public void HeaderPaintsItsPlaceholderImagesFromItsResources()
+        {
+            using (var header = new SidebarSimpleHeader())
+            using (var bitmap = new Bitmap(header.Width, header.Height))
+            {
+                Image icon = Ui.Field<ExImageButton>(header, "pictureBoxIcon").Image;
+                Assert.NotNull(icon);
+                header.DrawToBitmap(bitmap, new Rectangle(Point.Empty, header.Size));
+                Assert.Equal(icon.Size, ExImageButton.MaskImage(icon, ContentAlignment.MiddleCenter, icon.Size, Pens.Black, true, 4).Size);
+            }
+        }
+    }
+}
