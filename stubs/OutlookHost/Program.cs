@@ -4,7 +4,7 @@
 // Where the app server lbxex is not running (it answers the add-in's logon request over the bus), --answer-logon makes
 // the host give that answer with lbxex's own call (LocalClient32.E_NOTIFY_ClientLogonComplete).
 //
-//   mono OUTLOOK.exe [--imap] [--answer-logon] [--version 12|15] [--click <control id>]... [--keep] [--trace]
+//   mono OUTLOOK.exe [--imap] [--answer-logon] [--version 12|15] [--select] [--click <control id>]... [--keep] [--trace]
 using System;
 using System.IO;
 using System.Linq;
@@ -95,6 +95,7 @@ namespace OutlookHost
             Console.WriteLine("explorer: controls " + string.Join(",", explorer.Controls.Cast<Control>().Select(c => c.GetType().Name))
                 + "; bars " + string.Join(",", explorer.CommandBars.Bars.Select(b => b.Name + "[" + string.Join("|", b.Controls.Items.Select(c => c.Caption + "(" + string.Join("|", c.Controls.Items.Select(x => x.Caption)) + ")")) + "]")));
 
+            if (args.Contains("--select")) explorer.Select(offer);
             // the user clicks a command: on the ribbon (Outlook 2010/2013) its onAction callback, else the command-bar button
             for (int i = Array.IndexOf(args, "--click"); i >= 0 && i + 1 < args.Length; i = Array.IndexOf(args, "--click", i + 1))
             {
@@ -108,6 +109,7 @@ namespace OutlookHost
                 Console.WriteLine("click: " + id + (version != "12" && onAction.Length > 0 ? " (ribbon)" : control != null ? " (command bar)" : " (not found)"));
             }
 
+            Console.WriteLine("sensitivity: " + offer.Subject + " " + (offer.Mapi.Props.TryGetValue(0x00360003u, out var sens) ? sens : "none"));
             int calls = server.Calls;
             explorer.Select(offer);
             Pump(() => false, 500);

@@ -127,6 +127,21 @@ namespace olkchrn32.Tests
             Assert.Equal("folder: Drafts, MAPI calls 2", Line(Run(true, "--answer-logon"), "folder").Trim());
         }
 
+        // The ribbon's Make Private (Outlook 2013) on the selected item: the add-in sets the item's sensitivity to private
+        // through the MAPI server.
+        [Fact]
+        public void MakePrivateMakesTheSelectedItemPrivate()
+        {
+            Assert.Equal("sensitivity: Offer 2", Line(Run(true, "--answer-logon", "--version", "15", "--select", "--click", "MELDEVO_LOCK"), "sensitivity").Trim());
+        }
+
+        // The ribbon's Synchronize Collaboration: the command goes to the app server as its E_SYNCLB request on the bus.
+        [Fact]
+        public void SynchronizeCommandAsksTheAppServer()
+        {
+            Assert.Contains("bus: lbxui 24", Run(true, "--answer-logon", "--version", "15", "--click", "MELDEVO_SNKCLB"));
+        }
+
         // Outlook quitting: the add-in lets go of the application's and the explorer's events.
         [Fact]
         public void QuitReleasesTheHostsEvents()

@@ -292,8 +292,11 @@ namespace veltatra.Office.Outlook
         public OLItem(object parent = null) { SinkHelper = new OLItemSinkHelper(parent); }
         public object Parent => SinkHelper.Parent;
         public bool Submitted => Convert.ToBoolean(SinkHelper.Get("Submitted") ?? false);
-        /// <summary>Raises the module's pre-send notice for this item.</summary>
-        public void wnchtn32Preprocess() => E_ModuleControl.RaiseOLItemSendEvent(this);
+        /// <summary>
+        /// The item's own step before the module synchronises it on send (called from the module's send handler,
+        /// so it must not raise the send notice again); the item needs nothing more here.
+        /// </summary>
+        public void wnchtn32Preprocess() { }
         public void Dispose() => SinkHelper.Release();
     }
 
