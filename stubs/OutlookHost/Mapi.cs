@@ -33,7 +33,7 @@ namespace OutlookHost
     }
 
     /// <summary>The MAPI side of a host item or folder: its properties by tag, named properties by name.</summary>
-    public sealed class MapiProps
+    public sealed partial class MapiProps
     {
         public readonly Dictionary<uint, object> Props = new Dictionary<uint, object>();
         public readonly IMAPIOBJECT Object;
@@ -53,7 +53,7 @@ namespace OutlookHost
     }
 
     /// <summary>The MAPI session: objects by entry id or by their MAPI object, the named-property ids, the accounts.</summary>
-    public sealed class MapiServer
+    public sealed partial class MapiServer
     {
         readonly Dictionary<string, uint> names = new Dictionary<string, uint>();
         public readonly Dictionary<string, MapiProps> Objects = new Dictionary<string, MapiProps>();

@@ -11,7 +11,7 @@ using veltatra.Interop.Office;
 
 namespace OutlookHost
 {
-    public sealed class CommandBarControl : Source
+    public sealed partial class CommandBarControl : Source
     {
         [CCOM.Slot(70)] public int Type { get; set; }
         [CCOM.Slot(49)] public int Id { get; set; }
@@ -72,7 +72,7 @@ namespace OutlookHost
         }
     }
 
-    public sealed class CommandBar : Source
+    public sealed partial class CommandBar : Source
     {
         public string Name { get; set; }
         public bool Visible { get; set; }
@@ -82,7 +82,7 @@ namespace OutlookHost
     }
 
     /// <summary>An explorer's or inspector's bars: the menu bar ("Menu Bar") and those added by name.</summary>
-    public sealed class CommandBars : Source
+    public sealed partial class CommandBars : Source
     {
         internal readonly List<CommandBar> Bars = new List<CommandBar>();
         public CommandBars() { Bars.Add(new CommandBar { Name = "Menu Bar", Visible = true }); }
@@ -97,7 +97,7 @@ namespace OutlookHost
     }
 
     /// <summary>The ribbon Office hands the add-in's onLoad callback; counts what the add-in invalidates.</summary>
-    public sealed class Ribbon : IRibbonUI
+    public sealed partial class Ribbon : IRibbonUI
     {
         public readonly List<string> Invalidated = new List<string>();
         public void Invalidate() { Invalidated.Add("*"); }

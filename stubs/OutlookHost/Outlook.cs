@@ -91,7 +91,7 @@ namespace OutlookHost
         public PropertyAccessor PropertyAccessor => new PropertyAccessor(Mapi);
     }
 
-    public sealed class Folder : Stored
+    public sealed partial class Folder : Stored
     {
         /// <summary>The folder's kind as its descriptor tells it (IsUserDefined, FLAG_DRAFT, FLAG_JUNK, FLAG_OUTBOX, FLAG_WASTEBASKET ...).</summary>
         internal readonly HashSet<string> Flags = new HashSet<string>();
@@ -114,7 +114,7 @@ namespace OutlookHost
         }
     }
 
-    public sealed class MailItem : Stored
+    public sealed partial class MailItem : Stored
     {
         public MailItem(MapiServer server, string subject, Folder parent) : base(server, MAPI_OBJTYPE.MAPI_MESSAGE, subject, parent)
         {
@@ -128,9 +128,9 @@ namespace OutlookHost
         public bool Submitted { get; set; }
     }
 
-    public sealed class Selection : Items<object> { }
+    public sealed partial class Selection : Items<object> { }
 
-    public sealed class Explorer : SourceForm
+    public sealed partial class Explorer : SourceForm
     {
         internal Explorer(Folder folder) { current = folder; Text = "Inbox - Outlook"; Width = 900; Height = 600; CommandBars = new CommandBars(); }
         Folder current;
@@ -151,7 +151,7 @@ namespace OutlookHost
         }
     }
 
-    public sealed class Inspector : SourceForm
+    public sealed partial class Inspector : SourceForm
     {
         internal Inspector(MailItem item) { CurrentItem = item; Text = item.Subject + " - Message"; CommandBars = new CommandBars(); }
         public object CurrentItem { get; }
@@ -162,7 +162,7 @@ namespace OutlookHost
 
     public sealed class Account { public string UserName { get; set; } public string SmtpAddress { get; set; } }
 
-    public sealed class NameSpace
+    public sealed partial class NameSpace
     {
         public Items<Account> Accounts { get; } = new Items<Account>();
         public object GetItemFromID(string entryId, object storeId = null) => Find(entryId);
@@ -174,7 +174,7 @@ namespace OutlookHost
         }
     }
 
-    public sealed class Application : Source
+    public sealed partial class Application : Source
     {
         public Application(string version) { Version = version; Session = new NameSpace(); }
         public string Version { get; }

@@ -4,7 +4,7 @@
 // Where the app server lbxex is not running (it answers the add-in's logon request over the bus), --answer-logon makes
 // the host give that answer with lbxex's own call (LocalClient32.E_NOTIFY_ClientLogonComplete).
 //
-//   mono OUTLOOK.exe [--imap] [--answer-logon] [--version 12|15] [--select] [--click <control id>]... [--keep] [--trace]
+//   mono OUTLOOK.exe [--imap] [--answer-logon] [--version 12|15] [--select] [--click <control id>]... [--job <name>]... [--keep] [--trace]
 using System;
 using System.IO;
 using System.Linq;
@@ -20,8 +20,20 @@ using WinApp = System.Windows.Forms.Application;
 
 namespace OutlookHost
 {
-    static class Program
+    static partial class Program
     {
+        // the session, for the jobs (Jobs/*.cs) that --job <name> runs after the clicks
+        internal static string[] Args;
+        internal static string Version;
+        internal static MapiServer Server;
+        internal static Folder Inbox, Projects, Drafts;
+        internal static MailItem Offer;
+        internal static Application App;
+        internal static Explorer Explorer;
+        internal static object AddIn;
+        internal static Ribbon Ribbon;
+        internal static string RibbonXml = "";
+
         static void Pump(Func<bool> done, int ms = 5000)
         {
             var end = DateTime.Now.AddMilliseconds(ms);
@@ -39,18 +51,19 @@ namespace OutlookHost
         static int Main(string[] args)
         {
             if (args.Contains("--trace")) System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.ConsoleTraceListener(true));
-            string version = args.SkipWhile(a => a != "--version").Skip(1).FirstOrDefault() ?? "12";
-            var server = new MapiServer();
+            Args = args;
+            string version = Version = args.SkipWhile(a => a != "--version").Skip(1).FirstOrDefault() ?? "12";
+            var server = Server = new MapiServer();
             if (args.Contains("--imap")) server.ImapAccounts.Add("imap.example.com");
-            var inbox = new Folder(server, "Inbox", FOLDERTYPE.FOLDER_GENERIC, "IsUserDefined", "FLAG_INBOX");
-            var projects = new Folder(server, "Projects", FOLDERTYPE.FOLDER_GENERIC, "IsUserDefined");
-            var drafts = new Folder(server, "Drafts", FOLDERTYPE.FOLDER_GENERIC, "FLAG_DRAFT");
-            var offer = inbox.Add(server, "Offer"); inbox.Add(server, "Minutes"); projects.Add(server, "Plan");
+            var inbox = Inbox = new Folder(server, "Inbox", FOLDERTYPE.FOLDER_GENERIC, "IsUserDefined", "FLAG_INBOX");
+            var projects = Projects = new Folder(server, "Projects", FOLDERTYPE.FOLDER_GENERIC, "IsUserDefined");
+            var drafts = Drafts = new Folder(server, "Drafts", FOLDERTYPE.FOLDER_GENERIC, "FLAG_DRAFT");
+            var offer = Offer = inbox.Add(server, "Offer"); inbox.Add(server, "Minutes"); projects.Add(server, "Plan");
             MAPISUPPORT.Session.BindLocalServer(server.Support);
 
-            var app = new Application(version + ".0.0.0");
+            var app = App = new Application(version + ".0.0.0");
             app.Session.Accounts.List.Add(new Account { UserName = "Dan", SmtpAddress = "dan@example.com" });
-            var explorer = new Explorer(inbox);
+            var explorer = Explorer = new Explorer(inbox);
             app.Explorers.List.Add(explorer);
             explorer.Show();
 
@@ -63,18 +76,18 @@ namespace OutlookHost
                     LocalClient32.E_NOTIFY_ClientLogonComplete();
             };
 
-            object addin = LoadAddIn("olkchrn32.Connect");
+            object addin = AddIn = LoadAddIn("olkchrn32.Connect");
             Array custom = new object[0];
             ((IDTExtensibility2)addin).OnConnection(app, 1 /* ext_cm_Startup */, addin, ref custom);
             Console.WriteLine("connect: " + addin.GetType().FullName);
             ((IPaneConsumer)addin).CTPFactoryAvailable(new CTPFactory());
 
-            var ribbon = new Ribbon();
+            var ribbon = Ribbon = new Ribbon();
             string ribbonXml = "";
             foreach (string id in new[] { "Microsoft.Outlook.Explorer", "Microsoft.Outlook.Mail.Read" })
             {
                 ((IRibbonExtensibility)addin).GetCustomUI(id, out string xml);
-                if (ribbonXml.Length == 0) ribbonXml = xml ?? "";
+                if (ribbonXml.Length == 0) RibbonXml = ribbonXml = xml ?? "";
                 var callbacks = Regex.Matches(xml ?? "", "(on[A-Z]\\w*|get[A-Z]\\w*)=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[2].Value).Distinct().ToList();
                 var missing = callbacks.Where(c => addin.GetType().GetMethod(c) == null).ToList();
                 Console.WriteLine("ribbon: " + id + " " + (xml ?? "").Length + " chars, " + callbacks.Count + " callbacks" + (missing.Count > 0 ? ", missing " + string.Join(",", missing) : ""));
@@ -108,6 +121,10 @@ namespace OutlookHost
                 Pump(() => false, 300);
                 Console.WriteLine("click: " + id + (version != "12" && onAction.Length > 0 ? " (ribbon)" : control != null ? " (command bar)" : " (not found)"));
             }
+
+            // the jobs asked for (Jobs/*.cs: a static method of Program by that name)
+            for (int i = Array.IndexOf(args, "--job"); i >= 0 && i + 1 < args.Length; i = Array.IndexOf(args, "--job", i + 1))
+                typeof(Program).GetMethod(args[i + 1], BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, null);
 
             Console.WriteLine("sensitivity: " + offer.Subject + " " + (offer.Mapi.Props.TryGetValue(0x00360003u, out var sens) ? sens : "none"));
             int calls = server.Calls;

@@ -12,11 +12,11 @@ namespace olkchrn32.Tests
     /// home folder of its own: Mono's per-user registry is then the child's alone (the SQLite stand-in registered there,
     /// and, for a registered station, its registration and finished index). The folder is deleted afterwards.
     /// </summary>
-    public class AddInTests
+    public partial class AddInTests
     {
         static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
 
-        static string Run(bool registered, params string[] args)
+        internal static string Run(bool registered, params string[] args)
         {
             string home = Path.Combine(Path.GetTempPath(), "olkchrn32.Tests." + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(home);
@@ -66,7 +66,7 @@ namespace olkchrn32.Tests
             }
         }
 
-        static string Line(string output, string job) => output.Split('\n').FirstOrDefault(l => l.StartsWith(job + ":")) ?? "";
+        internal static string Line(string output, string job) => output.Split('\n').FirstOrDefault(l => l.StartsWith(job + ":")) ?? "";
 
         // Outlook makes the connect class by its ProgId and connects it; the add-in serves its ribbon XML for the
         // explorer and the mail inspector, and every callback the XML names is a public method of the connect class.
