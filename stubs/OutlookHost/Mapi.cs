@@ -77,7 +77,16 @@ namespace OutlookHost
             { "OpenEntry", a => Open(a[1], out a[2]) },
             { "BinToHex", a => { a[1] = MAPIDataUtils.EntryIdToString(a[0] as byte[]); return 0; } },
             { "GetAccMgrEx", a => { a[0] = AccountManager; return 0; } },
-        });
+        }, More);
+
+        /// <summary>Calls answered in other files (Jobs/*.cs): a method Support_&lt;call&gt;(object[] args) of this class.</summary>
+        uint More(string name, object[] a)
+        {
+            var m = GetType().GetMethod("Support_" + name, BindingFlags.Instance | BindingFlags.NonPublic);
+            if (m != null) return (uint)m.Invoke(this, new object[] { a });
+            Console.WriteLine("mapi ? " + name);
+            return 0x80004005u;
+        }
 
         /// <summary>Outlook's account manager: EnumerateAccounts gives the IMAP accounts (by display name, PROP 0x0002001F).</summary>
         IOlkAccountMgrEx AccountManager => Fake<IOlkAccountMgrEx>.Of(new Dictionary<string, Func<object[], uint>>

@@ -138,7 +138,7 @@ namespace OutlookHost
         public object CurrentFolder
         {
             get => current;
-            set { var f = (Folder)value; bool cancel = false; var args = new object[] { f, cancel }; Source.Events(veltatra.IIDLIB.IID_IExplorerEvents_10).Raise("BeforeFolderSwitch", args); if ((bool)args[1]) return; current = f; Source.Events(veltatra.IIDLIB.IID_IExplorerEvents_10).Raise("FolderSwitch"); }
+            set { var f = (Folder)value; if (f == current) return; bool cancel = false; var args = new object[] { f, cancel }; Source.Events(veltatra.IIDLIB.IID_IExplorerEvents_10).Raise("BeforeFolderSwitch", args); if ((bool)args[1]) return; current = f; Source.Events(veltatra.IIDLIB.IID_IExplorerEvents_10).Raise("FolderSwitch"); }
         }
         public object CurrentView => null;
         public CommandBars CommandBars { get; }
