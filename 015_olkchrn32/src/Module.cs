@@ -286,6 +286,8 @@ namespace olkchrn32
 			// the notice form is shown at most once, guarded by RPC_E_FLAGHADNOTIFY.
 			bool fDisabled = lbxutl32.MSO.Exchange.OXAPPUTIL.OnConnection();
 			FLAG_DISABLE_ACTIVATION = fDisabled;
+			// the user's name and mail (from the Outlook accounts) go with the logon and registration requests
+			LoadAccountSettings(OlApplication.SinkHelper);
 			if (!fDisabled)
 				LModule.E_LogonComplete(USER32.GetActiveWindow(), LSENVIRONMENT.OUTLOOK);
 			else if (!LModule.RPC_E_FLAGHADNOTIFY)
@@ -567,6 +569,9 @@ namespace olkchrn32
 
 		private static void E_Explorer_Handle_SelectionChange14(OLExplorer e, CMessage msg)
 		{
+			// the ribbon's lock caption and image (E_Toolbar14.GET_TEXT_LOCK/GET_ICO_LOCK) follow the selected item
+			FLAG_EXPLORER_LOCK_STATE = null != msg && msg.PR_Sensitivity != SENSITIVITY.SENSITIVITY_NONE;
+			if (null != pRibbon) pRibbon.InvalidateControl("MELDEVO_LOCK");
 		}
 
 		private static void E_Explorer_Handle_DisableUIv11(OLExplorer e)
@@ -1398,9 +1403,10 @@ namespace olkchrn32
 		{
 			string[] z = new string[] { "wnchrnex32", "wnchrnex64" };
 			IntPtr hwnd = IntPtr.Zero;
-			foreach (string z1 in z)
+			// without user32 (Mono) there are no such windows: the lookup throws and nothing is closed
+			try { foreach (string z1 in z)
 				while (IntPtr.Zero != (hwnd = FindWindow("T" + z1, IntPtr.Zero)))
-					SendMessage(hwnd, 0x0010, 0, 0);
+					SendMessage(hwnd, 0x0010, 0, 0); } catch (Exception x) when (x is DllNotFoundException || x is EntryPointNotFoundException) { }
 		}
 
 		/// <summary>
@@ -1409,9 +1415,9 @@ namespace olkchrn32
 		private static void _wLocalShutdown()
 		{
 			IntPtr hwnd = IntPtr.Zero;
-			foreach (string z in new string[] { "lbxtray", "lbxworker", "lbxex" })
+			try { foreach (string z in new string[] { "lbxtray", "lbxworker", "lbxex" })
 				while (IntPtr.Zero != (hwnd = FindWindow(IntPtr.Zero, z)))
-					SendMessage(hwnd, 0x0010, 0, 0);
+					SendMessage(hwnd, 0x0010, 0, 0); } catch (Exception x) when (x is DllNotFoundException || x is EntryPointNotFoundException) { }
 		}
 
 		#region [ _wRefresh ]
