@@ -1404,9 +1404,13 @@ namespace olkchrn32
 			string[] z = new string[] { "wnchrnex32", "wnchrnex64" };
 			IntPtr hwnd = IntPtr.Zero;
 			// without user32 (Mono) there are no such windows: the lookup throws and nothing is closed
-			try { foreach (string z1 in z)
-				while (IntPtr.Zero != (hwnd = FindWindow("T" + z1, IntPtr.Zero)))
-					SendMessage(hwnd, 0x0010, 0, 0); } catch (Exception x) when (x is DllNotFoundException || x is EntryPointNotFoundException) { }
+			try
+			{
+				foreach (string z1 in z)
+					while (IntPtr.Zero != (hwnd = FindWindow("T" + z1, IntPtr.Zero)))
+						SendMessage(hwnd, 0x0010, 0, 0);
+			}
+			catch (Exception x) when (x is DllNotFoundException || x is EntryPointNotFoundException) { }
 		}
 
 		/// <summary>
@@ -1415,9 +1419,13 @@ namespace olkchrn32
 		private static void _wLocalShutdown()
 		{
 			IntPtr hwnd = IntPtr.Zero;
-			try { foreach (string z in new string[] { "lbxtray", "lbxworker", "lbxex" })
-				while (IntPtr.Zero != (hwnd = FindWindow(IntPtr.Zero, z)))
-					SendMessage(hwnd, 0x0010, 0, 0); } catch (Exception x) when (x is DllNotFoundException || x is EntryPointNotFoundException) { }
+			try
+			{
+				foreach (string z in new string[] { "lbxtray", "lbxworker", "lbxex" })
+					while (IntPtr.Zero != (hwnd = FindWindow(IntPtr.Zero, z)))
+						SendMessage(hwnd, 0x0010, 0, 0);
+			}
+			catch (Exception x) when (x is DllNotFoundException || x is EntryPointNotFoundException) { }
 		}
 
 		#region [ _wRefresh ]

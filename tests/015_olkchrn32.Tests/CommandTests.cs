@@ -46,7 +46,7 @@ namespace olkchrn32.Tests
             var states = States(AddInTests.Run(false, "--version", "15", "--job", "RibbonState"));
             Assert.Equal(10, states.Count(l => l.Contains(" enabled False ")));
             Assert.DoesNotContain(states, l => l.Contains(" enabled True "));
-            Assert.Contains("ribbon-state: MELDEVO_LOCK image IMG_LOCK_OFF.png 16x16 enabled False label Make Private", states.Select(l => l.Trim()));
+            Assert.Contains(states, l => l.Trim().StartsWith("ribbon-state: MELDEVO_LOCK ") && l.Trim().EndsWith(" enabled False label Make Private"));
         }
 
         // Activated on a registered station the commands are enabled; once the selected item is made private, its

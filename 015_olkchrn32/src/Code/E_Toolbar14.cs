@@ -208,8 +208,8 @@ namespace olkchrn32.Code
             object v = Module.OlApplication[c];
             if (v is Outlook.OLExplorer) return GET_ICO_LOCK((Outlook.OLExplorer)v);
             else if (v is Outlook.OLInspector) return GET_ICO_LOCK((Outlook.OLInspector)v);
-            // Like the caption fallback ("Make Private"), the icon fallback is the "off" lock image.
-            return getImage("MELDEVO_LOCK");
+            // Unlike the caption fallback, the icon fallback is the "on" lock image.
+            return Utils.getImage("IMG_LOCK_ON.png", true);
         }
 
         public static object GET_ICO_LOCK(Outlook.OLExplorer e)
