@@ -45,13 +45,15 @@ namespace olkchrn32
 
 		/// <summary>
 		/// Outlook logs on through its MAPILogonComplete event (Module.Events_E_MAPILogonComplete); a document
-		/// host has no such event, so its start is completed and its logon made here.
+		/// host has no such event, so its start is completed and its logon made here. A document host asks the
+		/// app server for no logon (LModule.E_LogonComplete binds its local server only), so the client logon is
+		/// complete once that is done.
 		/// </summary>
 		public void OnStartupComplete(ref Array arr)
 		{
 			if (!Module.FLAG_DOC_MODE) return;
 			Module.TDApplication.OnStartupComplete();
-			LModule.E_LogonComplete(USER32.GetActiveWindow(), LSENVIRONMENT.OPUSAPP);
+			if (LModule.E_LogonComplete(USER32.GetActiveWindow(), LSENVIRONMENT.OPUSAPP)) LModuleEvents.NotifyClientLogonComplete();
 		}
 
 		public void OnBeginShutdown(ref Array arr) { Module.Quit(); }

@@ -16,7 +16,10 @@ namespace olkchrn32.Tests
     {
         static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
 
-        internal static string Run(bool registered, params string[] args)
+        internal static string Run(bool registered, params string[] args) => Run("stubs/OutlookHost/bin/Debug/OUTLOOK.exe", registered, args);
+
+        /// <summary>Runs the host program (its path from the repository root) the same way.</summary>
+        internal static string Run(string host, bool registered, params string[] args)
         {
             string home = Path.Combine(Path.GetTempPath(), "olkchrn32.Tests." + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(home);
@@ -24,13 +27,13 @@ namespace olkchrn32.Tests
             {
                 if (registered)
                 {
-                    // signed in, index done, database set up (the setup program is not run again while its file is there)
-                    File.WriteAllText(Path.Combine(home, "main.db"), "");
+                    // signed in, index done; the database is set up below by the product's setup program (016)
                     Values(home, "software/gardaria/impera/client", "Registration", "7;dan@example.com");
                     Values(home, "software/gardaria/impera", "IndexingCompleted", "1", "ImperaDataSource", Path.Combine(home, "main.db"));
                 }
                 Mono(home, Path.Combine(Root, "stubs/SqliteServer/bin/Debug/SqliteServer.exe"));
-                return Mono(home, Path.Combine(Root, "stubs/OutlookHost/bin/Debug/OUTLOOK.exe"), args);
+                if (registered) Mono(home, Path.Combine(Path.GetDirectoryName(Path.Combine(Root, host)), "TalnenorInstallerExecute.exe"), "/u:7");
+                return Mono(home, Path.Combine(Root, host), args);
             }
             finally { Directory.Delete(home, true); }
         }

@@ -134,11 +134,37 @@ namespace veltatra.OLE32
         }
     }
 
-    /// <summary>OLE property sets of documents: StgOpenStorageEx is Windows' own, so nothing is read or written here.</summary>
+    /// <summary>
+    /// OLE property sets of documents. StgOpenStorageEx is Windows' own: here the user-defined set (FMTID_UDP) of an
+    /// Office Open XML file is read by property name from its part docProps/custom.xml, where Office keeps that set.
+    /// Other sets and other files read as nothing; nothing is written.
+    /// </summary>
     public static class DCOM
     {
+        static readonly Guid FMTID_UDP = new Guid("D5CDD505-2E9C-101B-9397-08002B2CF9AE");
         public static bool WriteMultiple(string path, ref Guid fmtid, object[] names, object[] values, VarEnum[] types) => false;
-        public static object ReadMultiple(string path, ref Guid fmtid, object[] names) => new object[names?.Length ?? 0];
+        public static object ReadMultiple(string path, ref Guid fmtid, object[] names)
+        {
+            var values = new object[names?.Length ?? 0];
+            if (fmtid != FMTID_UDP || !System.IO.File.Exists(path)) return values;
+            try
+            {
+                using (var file = System.IO.File.OpenRead(path))
+                using (var zip = new System.IO.Compression.ZipArchive(file))
+                {
+                    var part = zip.GetEntry("docProps/custom.xml");
+                    if (part == null) return values;
+                    System.Xml.Linq.XElement props;
+                    using (var s = part.Open()) props = System.Xml.Linq.XElement.Load(s);
+                    for (int i = 0; i < values.Length; i++)
+                        foreach (var p in props.Elements())
+                            if (string.Equals((string)p.Attribute("name"), Convert.ToString(names[i]), StringComparison.OrdinalIgnoreCase))
+                                foreach (var v in p.Elements()) { values[i] = v.Value; break; }
+                }
+            }
+            catch (System.IO.InvalidDataException) { } // not a package: a compound file or plain bytes
+            return values;
+        }
     }
 }
 
