@@ -4,7 +4,7 @@
 // Where the app server lbxex is not running (it answers the add-in's logon request over the bus), --answer-logon makes
 // the host give that answer with lbxex's own call (LocalClient32.E_NOTIFY_ClientLogonComplete).
 //
-//   mono OUTLOOK.exe [--imap] [--answer-logon] [--version 12|15] [--select] [--click <control id>]... [--job <name>]... [--keep] [--trace]
+//   mono OUTLOOK.exe [--imap] [--answer-logon] [--version 12|15] [--select] [--click <control id>]... [--job <name>]... [--untag] [--inspector-click <control id>]... [--keep] [--trace]
 using System;
 using System.IO;
 using System.Linq;
@@ -137,19 +137,29 @@ namespace OutlookHost
             Pump(() => false, 300);
             Console.WriteLine("folder: " + ((Folder)explorer.CurrentFolder).Name + ", MAPI calls " + (server.Calls - calls));
 
-            // an item opened in its own window
-            var inspector = new Inspector(offer);
-            app.Inspectors.List.Add(inspector);
-            inspector.Show();
+            // an item opened in its own window, with the add-in's category pane
             calls = server.Calls;
-            app.Inspectors.Events(typeof(veltatra.Office.Outlook.InspectorsEvents)).Raise("NewInspector", inspector);
-            Pump(() => false, 500);
-            Console.WriteLine("inspector: " + offer.Subject + ", controls " + string.Join(",", inspector.Controls.Cast<Control>().Select(c => c.GetType().Name)) + ", MAPI calls " + (server.Calls - calls));
+            var inspector = OpenInspector(offer);
+            var pane = CategoryPane(inspector);
+            Console.WriteLine("inspector: " + offer.Subject + ", controls " + string.Join(",", inspector.Controls.Cast<Control>().Select(c => c.GetType().Name)) + ", MAPI calls " + (server.Calls - calls)
+                + ", categories " + (pane == null ? "no pane" : pane.Visible ? string.Join("|", pane.Categories.Select(c => c.Text)) : "hidden"));
+            // a click on a category in the pane removes it from the item
+            if (args.Contains("--untag") && pane != null && pane.Categories.Count > 0)
+            {
+                ClickCategory(pane, pane.Categories[0]);
+                Console.WriteLine("untag: " + offer.Subject + ", local DB categories " + LocalCategories(offer));
+            }
+            // the user clicks commands on the window's ribbon
+            for (int i = Array.IndexOf(args, "--inspector-click"); i >= 0 && i + 1 < args.Length; i = Array.IndexOf(args, "--inspector-click", i + 1))
+            {
+                ClickOnInspector(inspector, args[i + 1]);
+                Console.WriteLine("inspector click: " + args[i + 1] + ", sensitivity " + (offer.Mapi.Props.TryGetValue(0x00360003u, out var s) ? s : "none"));
+            }
 
             // the item is sent from its window
-            var send = new object[] { offer, false };
-            app.AppEvents.Raise("ItemSend", send);
-            Console.WriteLine("send: " + offer.Subject + ", cancelled " + send[1]);
+            long held = LocalId(offer);
+            bool cancelled = SendItem(offer);
+            Console.WriteLine("send: " + offer.Subject + ", cancelled " + cancelled + ", local DB " + (held > 0 ? "had it" : "had not") + ", has " + (LocalId(offer) > 0 ? "it" : "not"));
 
             if (!args.Contains("--keep"))
             {

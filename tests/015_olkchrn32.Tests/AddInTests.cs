@@ -24,12 +24,12 @@ namespace olkchrn32.Tests
             {
                 if (registered)
                 {
-                    // signed in, index done, database set up (the setup program is not run again while its file is there)
-                    File.WriteAllText(Path.Combine(home, "main.db"), "");
+                    // signed in, index done; the database is set up below by the product's setup program (016)
                     Values(home, "software/gardaria/impera/client", "Registration", "7;dan@example.com");
                     Values(home, "software/gardaria/impera", "IndexingCompleted", "1", "ImperaDataSource", Path.Combine(home, "main.db"));
                 }
                 Mono(home, Path.Combine(Root, "stubs/SqliteServer/bin/Debug/SqliteServer.exe"));
+                if (registered) Mono(home, Path.Combine(Root, "stubs/OutlookHost/bin/Debug/TalnenorInstallerExecute.exe"), "/u:7");
                 return Mono(home, Path.Combine(Root, "stubs/OutlookHost/bin/Debug/OUTLOOK.exe"), args);
             }
             finally { Directory.Delete(home, true); }

@@ -39,9 +39,10 @@ namespace veltatra.UI.MAPI
     public class TCtgCtrl : Control
     {
         public readonly List<TCategory> Categories;
-        public TPane Pane { get; set; }
+        /// <summary>The window pane the control fills.</summary>
+        public TPane Pane => (Parent as TPaneCtrl)?.Pane;
         public TCtgCtrl() : this(new List<TCategory>()) { }
-        public TCtgCtrl(List<TCategory> categories) { Categories = categories; DoubleBuffered = true; }
+        public TCtgCtrl(List<TCategory> categories) { Categories = categories; DoubleBuffered = true; Dock = DockStyle.Fill; }
         protected override void OnPaint(PaintEventArgs e)
         {
             KWKGraphics.CalculateCategoryRects(Categories, Width, Height);

@@ -36,8 +36,8 @@ namespace veltatra.WinAPI
 
     /// <summary>
     /// user32 stand-in: user32 is not present here, so each call works on the WinForms control that owns
-    /// the handle (bounds, parent, visibility, painting); work only Windows itself can do (window classes,
-    /// subclassing, foreign windows) does nothing.
+    /// the handle (bounds, parent, visibility, painting); a window's class is the control's Name; work only Windows
+    /// itself can do (registering classes, subclassing, foreign windows) does nothing.
     /// </summary>
     public static class USER32
     {
@@ -54,7 +54,16 @@ namespace veltatra.WinAPI
             var c = C(child); if (c == null) return IntPtr.Zero;
             IntPtr old = c.Parent?.Handle ?? IntPtr.Zero; c.Parent = C(parent); return old;
         }
-        public static IntPtr FindWindowEx(IntPtr parent, IntPtr after, string className, IntPtr windowName) => IntPtr.Zero;
+        /// <summary>A child window of a class after the one given: the child control named by the class name.</summary>
+        public static IntPtr FindWindowEx(IntPtr parent, IntPtr after, string className, IntPtr windowName)
+        {
+            bool past = after == IntPtr.Zero;
+            var c = C(parent);
+            if (c != null)
+                foreach (Control x in c.Controls)
+                    if (past && x.Name == className) return x.Handle; else past |= x.IsHandleCreated && x.Handle == after;
+            return IntPtr.Zero;
+        }
         public static bool SetWindowPos(IntPtr h, IntPtr after, int x, int y, int cx, int cy, SWP flags)
         {
             var c = C(h); if (c == null) return false;

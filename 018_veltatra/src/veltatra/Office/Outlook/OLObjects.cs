@@ -39,9 +39,31 @@ namespace veltatra.Office.Outlook
         olMeetingResponsePositive = 56, olMeetingResponseTentative = 57, olDistributionList = 69
     }
 
-    /// <summary>Sink for an Outlook item's events; the item delegates name it as their sender.</summary>
-    [ComVisible(true), ClassInterface(ClassInterfaceType.None)]
-    public sealed class ItemEvents_10_SinkHelper { }
+    /// <summary>
+    /// Sink for an Outlook item's events; the item delegates name it as their sender. Send raises the module's
+    /// send notice for the item (its Parent); the item's other events are not handled.
+    /// </summary>
+    [ComVisible(true), ComDefaultInterface(typeof(ItemEvents_10)), ClassInterface(ClassInterfaceType.None)]
+    public sealed class ItemEvents_10_SinkHelper : ItemEvents_10
+    {
+        [ComVisible(false)] public OLItem Parent { get; set; }
+        [DispId(0xF005)] public uint Send(ref bool fCancel) { E_ModuleControl.RaiseOLItemSendEvent(Parent); return 0; }
+        public uint Open(ref bool fOpen) => 0;
+        public uint CustomAction(object Action, object Responce, ref bool fCancel) => 0;
+        public uint CustomPropertyChange(string Name) => 0;
+        public uint Forward(object Forward, ref bool fCancel) => 0;
+        public uint Close(ref bool fCancel) => 0;
+        public uint PropertyChange(string Name) => 0;
+        public uint Read() => 0;
+        public uint Reply(object Reply, ref bool fCancel) => 0;
+        public uint ReplyAll(object Reply, ref bool fCancel) => 0;
+        public uint Write(ref bool fCancel) => 0;
+        public uint BeforeCheckNames(ref bool fCancel) => 0;
+        public uint AttachmentAdd(object Attachment) => 0;
+        public uint AttachmentRead(object Attachment) => 0;
+        public uint BeforeAttachmentSave(object Attachment, ref bool fCancel) => 0;
+        public uint BeforeDelete(object Item, ref bool fCancel) => 0;
+    }
 
     /// <summary>
     /// One bound host object (Outlook object model) reached by late binding: the same calls serve a COM
@@ -115,7 +137,16 @@ namespace veltatra.Office.Outlook
             if (explorers.BindToObject(this)) ExplorersAdviseSink.BindToObject(explorers);
             if (inspectors.BindToObject(this)) InspectorsAdviseSink.BindToObject(inspectors);
         }
-        public OLExplorer ActiveExplorerEx { get { foreach (var e in ExplorersAdviseSink) if (e.Active) return e; return null; } }
+        /// <summary>The topmost explorer (Outlook's ActiveExplorer), also while an inspector is the active window.</summary>
+        public OLExplorer ActiveExplorerEx
+        {
+            get
+            {
+                object x = SinkHelper.Call("ActiveExplorer");
+                try { foreach (var e in ExplorersAdviseSink) if (e.SinkHelper.Object != null && e.SinkHelper.Object.Equals(x)) return e; return null; }
+                finally { CCOM.ReleaseComObj(x); }
+            }
+        }
         public OLInspector ActiveInspectorEx { get { foreach (var i in InspectorsAdviseSink) if (IsActive(i)) return i; return null; } }
         public bool IsActive(OLInspector i) => i != null && i.Handle != IntPtr.Zero && i.Handle == WinAPI.USER32.GetActiveWindow();
         public object this[IRibbonControl ctl]
@@ -246,7 +277,9 @@ namespace veltatra.Office.Outlook
         public string Parameter;
         public OLInspector() { Events.Parent = this; }
         public IntPtr Handle => SinkHelper.Handle;
-        public OLItem CurrentItem { get { var it = new OLItem(); return it.SinkHelper.BindToObject(SinkHelper.Get("CurrentItem")) ? it : null; } }
+        public OLItem CurrentItem { get { var it = new OLItem(this); return it.SinkHelper.BindToObject(SinkHelper.Get("CurrentItem")) ? it : null; } }
+        /// <summary>The item shown, bound while the inspector is: its Send event reaches the module.</summary>
+        public OLItem Item { get; private set; }
         public dynamic Document => SinkHelper.Get("WordEditor");
         public bool BindToPtr(IntPtr p) => Bind(SinkHelper.BindToPtr(p));
         public bool BindToObject(object o) => Bind(SinkHelper.BindToObject(o));
@@ -257,9 +290,10 @@ namespace veltatra.Office.Outlook
             SinkHelper.m_COMSINK.Advise(Events, ref iid);
             CommandBars.BindToObject(SinkHelper.Get("CommandBars"));
             CommandBars.Parent = this;
+            if (null != (Item = CurrentItem)) { iid = typeof(ItemEvents_10).GUID; Item.SinkHelper.m_COMSINK.Advise(Item.Events, ref iid); }
             return true;
         }
-        public void Release() { CommandBars.Release(); SinkHelper.Release(); }
+        public void Release() { Item?.Dispose(); CommandBars.Release(); SinkHelper.Release(); }
         public void Dispose() { Window.Dispose(); Events.Dispose(); CommandBars.Dispose(); }
     }
 
@@ -289,12 +323,13 @@ namespace veltatra.Office.Outlook
     public class OLItem : IDisposable
     {
         public readonly OLItemSinkHelper SinkHelper;
-        public OLItem(object parent = null) { SinkHelper = new OLItemSinkHelper(parent); }
+        public readonly ItemEvents_10_SinkHelper Events = new ItemEvents_10_SinkHelper();
+        public OLItem(object parent = null) { SinkHelper = new OLItemSinkHelper(parent); Events.Parent = this; }
         public object Parent => SinkHelper.Parent;
         public bool Submitted => Convert.ToBoolean(SinkHelper.Get("Submitted") ?? false);
         /// <summary>
         /// The item's own step before the module synchronises it on send (called from the module's send handler,
-        /// so it must not raise the send notice again); the item needs nothing more here.
+        /// which the item's Send event raised, so it must not raise the send notice again); none is needed.
         /// </summary>
         public void wnchtn32Preprocess() { }
         public void Dispose() => SinkHelper.Release();
