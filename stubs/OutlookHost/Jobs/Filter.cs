@@ -152,25 +152,6 @@ namespace OutlookHost
             Pump(() => false, 500);
         }
 
-        [DllImport("libX11")] static extern IntPtr XOpenDisplay(IntPtr name);
-        [DllImport("libX11")] static extern int XCloseDisplay(IntPtr d);
-        [DllImport("libX11")] static extern IntPtr XDefaultRootWindow(IntPtr d);
-        [DllImport("libX11")] static extern IntPtr XInternAtom(IntPtr d, string name, bool onlyIfExists);
-        [DllImport("libX11")] static extern int XChangeProperty(IntPtr d, IntPtr w, IntPtr prop, IntPtr type, int format, int mode, IntPtr[] data, int n);
-
-        /// <summary>
-        /// The window manager (none under Xvfb) makes the window the user clicks in the active one: it names it in the root
-        /// window's _NET_ACTIVE_WINDOW, which Mono's Form.ActiveForm (018's USER32.GetActiveWindow) follows.
-        /// </summary>
-        static void Activate(Form f)
-        {
-            IntPtr d = XOpenDisplay(IntPtr.Zero);
-            if (d == IntPtr.Zero) return;
-            XChangeProperty(d, XDefaultRootWindow(d), XInternAtom(d, "_NET_ACTIVE_WINDOW", false), (IntPtr)33 /* XA_WINDOW */, 32, 0 /* PropModeReplace */, new[] { f.Handle }, 1);
-            XCloseDisplay(d);
-            Pump(() => Form.ActiveForm == f, 1000);
-        }
-
         static bool IsSearch(Folder f) => Convert.ToInt32(f.Mapi.Props[PSETID.PR_FOLDER_TYPE]) == (int)FOLDERTYPE.FOLDER_SEARCH;
 
         /// <summary>The folder the explorer shows (a search folder by its parent) and its items.</summary>
@@ -197,7 +178,6 @@ namespace OutlookHost
                     LBoxReq.ClientRequest_ExternalFilter(new Dictionary<long, List<long>> { { 1, new List<long> { 101 } } }, false);
             };
             bus.E_NextCall += answer;
-            Activate(Explorer);
             Press("MELDEVO_FILTER");
             bus.E_NextCall -= answer;
             Console.WriteLine("filter: " + Shown());
