@@ -124,13 +124,22 @@ internal sealed class bx : IDisposable
     public void Dispose() => xu();
 }
 
-/// <summary>Side-bar layout: the frame docked at the right of the explorer window.</summary>
+/// <summary>Side-bar layout: in Outlook 2010/2013 the frame fills the window of the explorer's task pane (its
+/// content control); otherwise the frame is docked at the right of the explorer window.</summary>
 internal sealed class be : IDisposable
 {
     readonly OLSidebar bar;
     internal be(OLSidebar bar) { this.bar = bar; }
     internal bool ot()
     {
+        if (bar._frame != null && bar._taskPane != null && bar.LoadTaskPane())
+            using (var content = new veltatra.UCOMSINK())
+            {
+                if (!content.BindToPtr(bar._taskPane.SinkHelper.LPContentControl, ref veltatra.IIDLIB.IID_IOleWindow) || content.Info.hFrame == IntPtr.Zero) return false;
+                bar._frame.Dock = DockStyle.Fill;
+                USER32.SetParent(bar._frame.Handle, content.Info.hFrame);
+                return true;
+            }
         var host = Control.FromHandle(bar.HParent);
         if (host == null || bar._frame == null) return false;
         bar._frame.Parent = host; bar._frame.Dock = DockStyle.Right;

@@ -132,8 +132,16 @@ namespace OutlookHost
         [CCOM.Slot(21)] public void Delete() { Panel.Parent?.Controls.Remove(Panel); }
     }
 
-    public sealed class CTPFactory : ICTPFactory
+    public sealed partial class CTPFactory : ICTPFactory
     {
-        public object CreateCTP(string AxID, string zTitle, object Window) => new CustomTaskPane(zTitle, (Window as Form) ?? Form.ActiveForm);
+        /// <summary>The host application's active window when no form has the focus (under Xvfb without a window manager none has).</summary>
+        partial void ActiveWindow(ref Form window);
+        /// <summary>Without a window the pane goes to the host application's active window.</summary>
+        public object CreateCTP(string AxID, string zTitle, object Window)
+        {
+            Form window = (Window as Form) ?? Form.ActiveForm;
+            if (window == null) ActiveWindow(ref window);
+            return new CustomTaskPane(zTitle, window);
+        }
     }
 }

@@ -26,7 +26,7 @@ namespace olkchrn32.Tests
         [Fact]
         public void RunIndexingShowsTheIndexView()
         {
-            Assert.Contains("-> Frame(CBar(CIndex))", Command(AddInTests.Run(true, "--answer-logon", "--version", "15", "--job", "Commands", "--command", "IDM_INDEX"), "IDM_INDEX"));
+            Assert.Contains("-> Panel(Frame(CBar(CIndex)))", Command(AddInTests.Run(true, "--answer-logon", "--version", "15", "--job", "Commands", "--command", "IDM_INDEX"), "IDM_INDEX"));
         }
 
         // Terminate tells the app server and the helpers to shut down, then reloads the module, which binds Outlook's

@@ -18,8 +18,8 @@ namespace OutlookHost
         /// <summary>The explorer ribbon's control elements (buttons, menus) that have an id.</summary>
         static IEnumerable<string> RibbonControls() => Regex.Matches(RibbonXml, "<(button|menu) id=\"\\w+\"[^>]*>").Cast<Match>().Select(m => m.Value);
 
-        /// <summary>The explorer's visible controls, three levels down: its panes and what shows in them.</summary>
-        static string Shown(Control c, int depth = 3) => string.Join(",", c.Controls.Cast<Control>().Where(x => x.Visible).Select(x => x.GetType().Name + (depth > 1 && x.Controls.Count > 0 ? "(" + Shown(x, depth - 1) + ")" : "")));
+        /// <summary>The explorer's visible controls, four levels down: its panes (the side bar's task pane holding its frame) and what shows in them.</summary>
+        static string Shown(Control c, int depth = 4) => string.Join(",", c.Controls.Cast<Control>().Where(x => x.Visible).Select(x => x.GetType().Name + (depth > 1 && x.Controls.Count > 0 ? "(" + Shown(x, depth - 1) + ")" : "")));
 
         /// <summary>
         /// For each "--command <id>": the ribbon's onAction with a control on the explorer, then one line "command: id"

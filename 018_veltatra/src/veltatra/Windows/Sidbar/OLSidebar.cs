@@ -17,7 +17,7 @@ namespace veltatra.Windows.Sidbar {
 		internal Frame _frame;
 		internal be _layout;
 		private av _hook;
-		private global::veltatra.Interop.Office.CustomTaskPane _taskPane;
+		internal global::veltatra.Interop.Office.CustomTaskPane _taskPane;
 		private bool _disposed;
 		private object _tag;
 		private global::System.IntPtr _handle = global::System.IntPtr.Zero;
