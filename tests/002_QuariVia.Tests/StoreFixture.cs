@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using GardaRia.Talnenor.Installer.Execute;
 using Microsoft.Win32;
+using Tests.Shared;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -20,29 +19,21 @@ namespace QuariVia.Tests
     public sealed class StoreFixture : IDisposable
     {
         const string Company = @"Software\GardaRia", Product = Company + @"\Impera", Client = Product + @"\Client",
-            Clsid = Product + @"\CLSID\{B0175150-0991-49C4-A9A0-B6993756FE20}", SettingsKey = Product + @"\Settings";
+            Clsid = SavedRegistry.Clsid, SettingsKey = Product + @"\Settings";
         static readonly string[] Values = { "CU|" + Company + "|ServicesHost", "CU|" + Product + "|ImperaDataSource", "CU|" + Product + "|ProductUpdate",
             "CU|" + Clsid + "|CodeBase", "CU|" + Clsid + "|Class", "CU|" + Client + "|ClientUID", "CU|" + Client + "|PrimaryIdentity",
-            "CU|" + Client + "|LowerBound", "CU|" + Client + "|UpperBound", "CU|" + Client + "|Registration", "CU|" + Client + "|UserIdentity", "LM|" + Client + "|MachineID" };
-        readonly List<Tuple<string, object>> saved = new List<Tuple<string, object>>();
-        readonly Dictionary<string, object> savedSettings = new Dictionary<string, object>();
+            "CU|" + Client + "|LowerBound", "CU|" + Client + "|UpperBound", "CU|" + Client + "|Registration", "CU|" + Client + "|UserIdentity",
+            "LM|" + Client + "|MachineID", "CU|" + SettingsKey + "|*" };
+        readonly SavedRegistry saved;
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "QuariVia.Tests." + Guid.NewGuid().ToString("N"));
         public readonly ServicesServer.ServicesServer Server = new ServicesServer.ServicesServer();
 
         public StoreFixture()
         {
-            foreach (string v in Values)
-                using (var key = Hive(v).OpenSubKey(v.Split('|')[1]))
-                    saved.Add(Tuple.Create(v, key == null ? null : key.GetValue(v.Split('|')[2])));
-            using (var key = Registry.CurrentUser.OpenSubKey(SettingsKey))
-                if (key != null) foreach (string n in key.GetValueNames()) savedSettings[n] = key.GetValue(n);
+            saved = new SavedRegistry(Values);
             Directory.CreateDirectory(Folder);
 
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Server.Start("http://127.0.0.1:" + port + "/", Path.Combine(Folder, "server"));
+            Server.Start("http://127.0.0.1:" + SavedRegistry.FreeLoopbackPort() + "/", Path.Combine(Folder, "server"));
             Registry.SetValue(@"HKEY_CURRENT_USER\" + Company, "ServicesHost", Server.Prefix);
             Type factory = Type.GetType("GardaRia.Web.Services.Client.ServiceFactory, GardaRiaWebServicesClient", true);
             Assert.Equal(new Uri(Server.Prefix), factory.GetProperty("ServicesHost").GetValue(factory.GetProperty("Instance").GetValue(null)));
@@ -58,8 +49,6 @@ namespace QuariVia.Tests
         // A method of its own: Mono runs ImperaDb's type initializer when the calling method is compiled.
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static void OpenLocalStore() { Assert.True(pelvevio.Impera.ImperaDb.Instance.Svr32.Connected); }
-
-        static RegistryKey Hive(string v) { return v.StartsWith("LM") ? Registry.LocalMachine : Registry.CurrentUser; }
 
         /// <summary>A row written the way the synchronizer or the shell extension writes it; returns its id.</summary>
         public long Insert(string table, params object[] columnsAndValues)
@@ -81,20 +70,7 @@ namespace QuariVia.Tests
         public void Dispose()
         {
             Server.Stop();
-            foreach (var v in saved)
-            {
-                string[] p = v.Item1.Split('|');
-                using (var key = Hive(v.Item1).OpenSubKey(p[1], true))
-                    if (key != null && v.Item2 == null) key.DeleteValue(p[2], false);
-                    else if (v.Item2 != null) using (var k = Hive(v.Item1).CreateSubKey(p[1])) k.SetValue(p[2], v.Item2);
-            }
-            using (var key = Registry.CurrentUser.CreateSubKey(SettingsKey))
-            {
-                foreach (string n in key.GetValueNames()) if (!savedSettings.ContainsKey(n)) key.DeleteValue(n, false);
-                foreach (var s in savedSettings) key.SetValue(s.Key, s.Value);
-            }
-            using (var key = Registry.CurrentUser.OpenSubKey(Clsid))
-                if (key != null && key.ValueCount == 0) Registry.CurrentUser.DeleteSubKeyTree(Product + @"\CLSID");
+            saved.Restore();
             Talnenor.Installer.Database.Settings.Reset();
             GC.Collect();
             GC.WaitForPendingFinalizers();

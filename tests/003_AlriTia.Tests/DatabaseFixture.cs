@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using GardaRia.Talnenor.Installer.Execute;
 using Microsoft.Win32;
+using Tests.Shared;
 using Xunit;
 
 // WinForms under Mono keeps one UI thread: the window tests run one after another.
@@ -23,25 +22,19 @@ namespace AlriTia.Tests
     public sealed class DatabaseFixture : IDisposable
     {
         const string Company = @"Software\GardaRia", Product = Company + @"\Impera", Client = Product + @"\Client",
-            Clsid = Product + @"\CLSID\{B0175150-0991-49C4-A9A0-B6993756FE20}";
-        static readonly string[] Values = { Company + "|ServicesHost", Product + "|ImperaDataSource", Product + "|ProductUpdate",
-            Product + "|UserIdentity", Product + "|NotificationsCheckPoint", Clsid + "|CodeBase", Clsid + "|Class",
-            Client + "|ClientUID", Client + "|PrimaryIdentity", Client + "|LowerBound", Client + "|UpperBound",
-            Client + "|Registration", Client + "|NotificationsCheckPoint", Client + "|UserIdentity" };
-        readonly List<Tuple<string, object>> saved = new List<Tuple<string, object>>();
+            Clsid = SavedRegistry.Clsid;
+        static readonly string[] Values = { "CU|" + Company + "|ServicesHost", "CU|" + Product + "|ImperaDataSource", "CU|" + Product + "|ProductUpdate",
+            "CU|" + Product + "|UserIdentity", "CU|" + Product + "|NotificationsCheckPoint", "CU|" + Clsid + "|CodeBase", "CU|" + Clsid + "|Class",
+            "CU|" + Client + "|ClientUID", "CU|" + Client + "|PrimaryIdentity", "CU|" + Client + "|LowerBound", "CU|" + Client + "|UpperBound",
+            "CU|" + Client + "|Registration", "CU|" + Client + "|NotificationsCheckPoint", "CU|" + Client + "|UserIdentity" };
+        readonly SavedRegistry saved;
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "AlriTia.Tests." + Guid.NewGuid().ToString("N"));
         readonly ServicesServer.ServicesServer server = new ServicesServer.ServicesServer();
 
         public DatabaseFixture()
         {
-            foreach (string v in Values)
-                using (var key = Registry.CurrentUser.OpenSubKey(v.Split('|')[0]))
-                    saved.Add(Tuple.Create(v, key == null ? null : key.GetValue(v.Split('|')[1])));
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            server.Start("http://127.0.0.1:" + port + "/", Path.Combine(Folder, "server"));
+            saved = new SavedRegistry(Values);
+            server.Start("http://127.0.0.1:" + SavedRegistry.FreeLoopbackPort() + "/", Path.Combine(Folder, "server"));
             Registry.SetValue(@"HKEY_CURRENT_USER\" + Company, "ServicesHost", server.Prefix);
 
             SqliteServer.RemoteSQliteServer.Register(Clsid);
@@ -64,14 +57,7 @@ namespace AlriTia.Tests
             }
             finally
             {
-                foreach (var v in saved)
-                {
-                    string[] p = v.Item1.Split('|');
-                    using (var key = Registry.CurrentUser.CreateSubKey(p[0]))
-                        if (v.Item2 == null) key.DeleteValue(p[1], false); else key.SetValue(p[1], v.Item2);
-                }
-                using (var key = Registry.CurrentUser.OpenSubKey(Clsid))
-                    if (key != null && key.ValueCount == 0) Registry.CurrentUser.DeleteSubKeyTree(Product + @"\CLSID");
+                saved.Restore();
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
                 try { Directory.Delete(Folder, true); } catch (IOException) { }

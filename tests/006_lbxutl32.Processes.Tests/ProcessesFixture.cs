@@ -4,10 +4,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Microsoft.Win32;
+using Tests.Shared;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,14 +24,14 @@ namespace lbxutl32.Processes.Tests
     public sealed class ProcessesFixture : IDisposable
     {
         public const string Company = @"Software\GardaRia", Product = Company + @"\Impera", Client = Product + @"\Client",
-            Clsid = Product + @"\CLSID\{B0175150-0991-49C4-A9A0-B6993756FE20}";
+            Clsid = SavedRegistry.Clsid;
         static readonly string[] Values = { "CU|" + Company + "|ServicesHost", "CU|" + Product + "|ImperaDataSource", "CU|" + Product + "|ProductUpdate",
             "CU|" + Product + "|EventHub", "CU|" + Product + "|NotificationsCheckPoint", "CU|" + Clsid + "|CodeBase", "CU|" + Clsid + "|Class",
             "CU|" + Client + "|ClientUID", "CU|" + Client + "|PrimaryIdentity", "CU|" + Client + "|LowerBound", "CU|" + Client + "|UpperBound",
             "CU|" + Client + "|Registration", "CU|" + Client + "|NotificationsCheckPoint", "CU|" + Client + "|UserIdentity", "LM|" + Client + "|MachineID",
             "CU|" + Product + "|TerminateWorker01", "CU|" + Product + "|TerminateWorker02", "CU|" + Product + "|TerminateWorker03" };
         public static readonly string[] Programs = { "lbxex.exe", "lbxtray.exe", "lbxworker.exe", "TalnenorInstallerExecute.exe" };
-        readonly List<Tuple<string, object>> saved = new List<Tuple<string, object>>();
+        readonly SavedRegistry saved;
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "lbxutl32.Processes.Tests." + Guid.NewGuid().ToString("N"));
         public readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
         public readonly ServicesServer.ServicesServer Server = new ServicesServer.ServicesServer();
@@ -40,16 +40,10 @@ namespace lbxutl32.Processes.Tests
 
         public ProcessesFixture()
         {
-            foreach (string v in Values)
-                using (var key = Hive(v).OpenSubKey(v.Split('|')[1]))
-                    saved.Add(Tuple.Create(v, key == null ? null : key.GetValue(v.Split('|')[2])));
+            saved = new SavedRegistry(Values);
             Directory.CreateDirectory(Folder);
 
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Server.Start("http://127.0.0.1:" + port + "/", Path.Combine(Folder, "server"));
+            Server.Start("http://127.0.0.1:" + SavedRegistry.FreeLoopbackPort() + "/", Path.Combine(Folder, "server"));
             SqliteServer.RemoteSQliteServer.Register(Clsid);
             // The programs load the server from this folder (the test assembly's own location may be a shadow copy).
             using (var key = Registry.CurrentUser.CreateSubKey(Clsid)) key.SetValue("CodeBase", Path.Combine(Bin, "SqliteServer.exe"));
@@ -63,8 +57,6 @@ namespace lbxutl32.Processes.Tests
             }
             using (var key = Registry.CurrentUser.OpenSubKey(Clsid)) key.Flush();
         }
-
-        static RegistryKey Hive(string v) { return v.StartsWith("LM") ? Registry.LocalMachine : Registry.CurrentUser; }
 
         /// <summary>Starts a program of this folder under Mono as the README does.</summary>
         public Process Start(string program)
@@ -214,15 +206,7 @@ namespace lbxutl32.Processes.Tests
             StopPrograms();
             Hub.Dispose();
             Server.Stop();
-            foreach (var v in saved)
-            {
-                string[] p = v.Item1.Split('|');
-                using (var key = Hive(v.Item1).OpenSubKey(p[1], true))
-                    if (key != null && v.Item2 == null) key.DeleteValue(p[2], false);
-                    else if (v.Item2 != null) using (var k = Hive(v.Item1).CreateSubKey(p[1])) k.SetValue(p[2], v.Item2);
-            }
-            using (var key = Registry.CurrentUser.OpenSubKey(Clsid))
-                if (key != null && key.ValueCount == 0) Registry.CurrentUser.DeleteSubKeyTree(Product + @"\CLSID");
+            saved.Restore();
             GC.Collect();
             GC.WaitForPendingFinalizers();
             try { Directory.Delete(Folder, true); } catch (IOException) { }

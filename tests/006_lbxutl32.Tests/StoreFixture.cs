@@ -1,10 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using GardaRia.Talnenor.Installer.Execute;
 using lbxutl32.Remote;
-using Microsoft.Win32;
+using Tests.Shared;
 using veltatra.MAPI;
 using veltatra.Windows.Remote;
 using Xunit;
@@ -23,20 +22,15 @@ namespace lbxutl32.Tests
     /// </summary>
     public sealed class StoreFixture : IDisposable
     {
-        const string ClsidKey = @"Software\GardaRia\Impera\CLSID\{B0175150-0991-49C4-A9A0-B6993756FE20}";
-        readonly List<Tuple<string, string, object>> saved = new List<Tuple<string, string, object>>();
+        const string ClsidKey = SavedRegistry.Clsid;
+        readonly SavedRegistry saved;
         readonly string folder = Path.Combine(Path.GetTempPath(), "lbxutl32.Tests." + Guid.NewGuid().ToString("N"));
         internal readonly FakeStore Store = new FakeStore();
 
         public StoreFixture()
         {
-            foreach (var v in new[] { ClsidKey + "|CodeBase", ClsidKey + "|Class", @"Software\GardaRia\Impera|ImperaDataSource",
-                @"Software\GardaRia\Impera|ProductUpdate", @"Software\GardaRia\Impera\Client|PrimaryIdentity" })
-            {
-                string[] p = v.Split('|');
-                using (var key = Registry.CurrentUser.OpenSubKey(p[0]))
-                    saved.Add(Tuple.Create(p[0], p[1], key == null ? null : key.GetValue(p[1])));
-            }
+            saved = new SavedRegistry("CU|" + ClsidKey + "|CodeBase", "CU|" + ClsidKey + "|Class", @"CU|Software\GardaRia\Impera|ImperaDataSource",
+                @"CU|Software\GardaRia\Impera|ProductUpdate", @"CU|Software\GardaRia\Impera\Client|PrimaryIdentity");
             Directory.CreateDirectory(folder);
             SqliteServer.RemoteSQliteServer.Register(ClsidKey);
             Talnenor.Installer.Database.Settings.ImperaDataSource = Path.Combine(folder, "main.db");
@@ -57,11 +51,7 @@ namespace lbxutl32.Tests
         public void Dispose()
         {
             typeof(MAPISUPPORT).GetProperty("Support").SetValue(MAPISUPPORT.Session, null);
-            foreach (var v in saved)
-                using (var key = Registry.CurrentUser.CreateSubKey(v.Item1))
-                    if (v.Item3 == null) key.DeleteValue(v.Item2, false); else key.SetValue(v.Item2, v.Item3);
-            using (var key = Registry.CurrentUser.OpenSubKey(ClsidKey))
-                if (key.ValueCount == 0) Registry.CurrentUser.DeleteSubKeyTree(@"Software\GardaRia\Impera\CLSID");
+            saved.Restore();
             Talnenor.Installer.Database.Settings.Reset();
             GC.Collect();
             GC.WaitForPendingFinalizers();

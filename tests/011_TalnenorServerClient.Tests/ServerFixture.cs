@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using GardaRia.Talnenor.Installer.Execute;
 using Microsoft.Win32;
 using Mono.Data.Sqlite;
 using Talnenor.Server.API;
+using Tests.Shared;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -22,28 +22,22 @@ namespace TalnenorServerClient.Tests
     public sealed class ServerFixture : IDisposable
     {
         const string Company = @"Software\GardaRia", Product = Company + @"\Impera", Client = Product + @"\Client",
-            Clsid = Product + @"\CLSID\{B0175150-0991-49C4-A9A0-B6993756FE20}";
+            Clsid = SavedRegistry.Clsid;
         static readonly string[] Values = { "CU|" + Company + "|ServicesHost", "CU|" + Product + "|ImperaDataSource", "CU|" + Product + "|ProductUpdate",
             "CU|" + Product + "|NotificationsCheckPoint", "CU|" + Clsid + "|CodeBase", "CU|" + Clsid + "|Class", "CU|" + Client + "|ClientUID",
             "CU|" + Client + "|PrimaryIdentity", "CU|" + Client + "|LowerBound", "CU|" + Client + "|UpperBound", "CU|" + Client + "|Registration",
             "CU|" + Client + "|NotificationsCheckPoint", "CU|" + Client + "|UserIdentity", "LM|" + Client + "|MachineID" };
-        readonly List<Tuple<string, object>> saved = new List<Tuple<string, object>>();
+        readonly SavedRegistry saved;
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "TalnenorServerClient.Tests." + Guid.NewGuid().ToString("N"));
         public readonly ServicesServer.ServicesServer Server = new ServicesServer.ServicesServer();
         public readonly string User = "member." + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
 
         public ServerFixture()
         {
-            foreach (string v in Values)
-                using (var key = Hive(v).OpenSubKey(v.Split('|')[1]))
-                    saved.Add(Tuple.Create(v, key == null ? null : key.GetValue(v.Split('|')[2])));
+            saved = new SavedRegistry(Values);
             Directory.CreateDirectory(Folder);
 
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Server.Start("http://127.0.0.1:" + port + "/", Path.Combine(Folder, "server"));
+            Server.Start("http://127.0.0.1:" + SavedRegistry.FreeLoopbackPort() + "/", Path.Combine(Folder, "server"));
             try
             {
                 Registry.SetValue(@"HKEY_CURRENT_USER\" + Company, "ServicesHost", Server.Prefix);
@@ -56,7 +50,7 @@ namespace TalnenorServerClient.Tests
                 using (var form = new SetupForm(null)) form.CreateDatabases();
                 OpenLocalStore();
             }
-            finally { Restore(); }
+            finally { saved.Restore(); Talnenor.Installer.Database.Settings.Reset(); }
 
             // The station's client UID, as the program's start-up gives it to every request.
             Registry.SetValue(@"HKEY_CURRENT_USER\" + Client, "ClientUID", Guid.NewGuid().ToString("d"));
@@ -67,22 +61,6 @@ namespace TalnenorServerClient.Tests
         // A method of its own: Mono runs ImperaDb's type initializer when the calling method is compiled.
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static void OpenLocalStore() { Assert.True(pelvevio.Impera.ImperaDb.Instance.Svr32.Connected); }
-
-        static RegistryKey Hive(string v) { return v.StartsWith("LM") ? Registry.LocalMachine : Registry.CurrentUser; }
-
-        void Restore()
-        {
-            foreach (var v in saved)
-            {
-                string[] p = v.Item1.Split('|');
-                using (var key = Hive(v.Item1).OpenSubKey(p[1], true))
-                    if (key != null && v.Item2 == null) key.DeleteValue(p[2], false);
-                    else if (v.Item2 != null) using (var k = Hive(v.Item1).CreateSubKey(p[1])) k.SetValue(p[2], v.Item2);
-            }
-            using (var key = Registry.CurrentUser.OpenSubKey(Clsid))
-                if (key != null && key.ValueCount == 0) Registry.CurrentUser.DeleteSubKeyTree(Product + @"\CLSID");
-            Talnenor.Installer.Database.Settings.Reset();
-        }
 
         /// <summary>
         /// Stands for 002's validation bridge (ExchangeEvents.ValidateItem; 002 is not in the build): it raises no
@@ -147,7 +125,8 @@ namespace TalnenorServerClient.Tests
         public void Dispose()
         {
             Server.Stop();
-            Restore();
+            saved.Restore();
+            Talnenor.Installer.Database.Settings.Reset();
             GC.Collect();
             GC.WaitForPendingFinalizers();
             try { Directory.Delete(Folder, true); } catch (IOException) { }

@@ -1,7 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Microsoft.Win32;
+using Tests.Shared;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -14,19 +14,14 @@ namespace pelvevio.Tests
     /// </summary>
     public sealed class ServerFixture : IDisposable
     {
-        public const string ClsidKey = @"Software\GardaRia\Impera\CLSID\{B0175150-0991-49C4-A9A0-B6993756FE20}";
-        readonly List<Tuple<string, string, object>> saved = new List<Tuple<string, string, object>>();
+        public const string ClsidKey = SavedRegistry.Clsid;
+        readonly SavedRegistry saved;
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "pelvevio.Tests." + Guid.NewGuid().ToString("N"));
 
         public ServerFixture()
         {
-            foreach (var v in new[] { ClsidKey + "|CodeBase", ClsidKey + "|Class", @"Software\GardaRia\Impera|ImperaDataSource",
-                @"Software\GardaRia\Impera|ProductUpdate", @"Software\GardaRia\Impera\Client|PrimaryIdentity" })
-            {
-                string[] p = v.Split('|');
-                using (var key = Registry.CurrentUser.OpenSubKey(p[0]))
-                    saved.Add(Tuple.Create(p[0], p[1], key == null ? null : key.GetValue(p[1])));
-            }
+            saved = new SavedRegistry("CU|" + ClsidKey + "|CodeBase", "CU|" + ClsidKey + "|Class", @"CU|Software\GardaRia\Impera|ImperaDataSource",
+                @"CU|Software\GardaRia\Impera|ProductUpdate", @"CU|Software\GardaRia\Impera\Client|PrimaryIdentity");
             Directory.CreateDirectory(Folder);
             SqliteServer.RemoteSQliteServer.Register(ClsidKey);
             using (var key = Registry.CurrentUser.CreateSubKey(@"Software\GardaRia\Impera"))
@@ -36,11 +31,7 @@ namespace pelvevio.Tests
 
         public void Dispose()
         {
-            foreach (var v in saved)
-                using (var key = Registry.CurrentUser.CreateSubKey(v.Item1))
-                    if (v.Item3 == null) key.DeleteValue(v.Item2, false); else key.SetValue(v.Item2, v.Item3);
-            using (var key = Registry.CurrentUser.OpenSubKey(ClsidKey))
-                if (key.ValueCount == 0) Registry.CurrentUser.DeleteSubKeyTree(@"Software\GardaRia\Impera\CLSID");
+            saved.Restore();
             Talnenor.Installer.Database.Settings.Reset();
             GC.Collect();
             GC.WaitForPendingFinalizers();
