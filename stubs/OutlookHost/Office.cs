@@ -1,9 +1,10 @@
 // Stands in for Office's shared UI objects that Outlook hands the add-in: the command bars of an explorer or
 // inspector (CommandBars, CommandBar, CommandBarControls and their controls: late-bound members, and the v-table
-// slots 018 calls marked [CCOM.Slot]), the ribbon (IRibbonUI, IRibbonControl) and the custom-task-pane factory
-// (ICTPFactory and its CustomTaskPane, by slots).
+// slots 018 calls marked [CCOM.Slot]; an explorer's added bar has its own window in the explorer's dock), the ribbon
+// (IRibbonUI, IRibbonControl) and the custom-task-pane factory (ICTPFactory and its CustomTaskPane, by slots).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using veltatra;
@@ -22,10 +23,14 @@ namespace OutlookHost
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
         public bool BeginGroup { get; set; }
-        public int Width { get; set; }
+        int width = 24;
+        /// <summary>At least 24 pixels, as Office keeps a control.</summary>
+        public int Width { get => width; set => width = Math.Max(value, 24); }
         public int Height => 22;
-        public int Left => 0;
-        public int Top => 0;
+        /// <summary>On screen: on its bar's window, after the visible controls before it.</summary>
+        public int Left => Owner?.Window?.PointToScreen(new System.Drawing.Point(Owner.Items.TakeWhile(x => x != this).Where(x => x.Visible).Sum(x => x.Width), 0)).X ?? 0;
+        public int Top => Owner?.Window?.PointToScreen(System.Drawing.Point.Empty).Y ?? 0;
+        internal CommandBarControls Owner;
         public int Index { get; set; }
         public object Style { get; set; }
         public object State { get; set; }
@@ -41,11 +46,13 @@ namespace OutlookHost
     {
         static int instances;
         public readonly List<CommandBarControl> Items = new List<CommandBarControl>();
+        /// <summary>The bar's window (a toolbar's: class MsoCommandBar), none for a pop-up's controls.</summary>
+        internal Control Window;
         [CCOM.Slot(10)] public int Count => Items.Count;
         [CCOM.Slot(9)]
         public uint Add(IntPtr self, object type, object id, object parameter, object before, object temporary, out IntPtr p)
         {
-            var c = new CommandBarControl { Type = Convert.ToInt32(type), Id = id is int i ? i : 1, InstanceId = ++instances, Parameter = parameter as string };
+            var c = new CommandBarControl { Type = Convert.ToInt32(type), Id = id is int i ? i : 1, InstanceId = ++instances, Parameter = parameter as string, Owner = this };
             int at = before is int b && b > 0 && b <= Items.Count ? b - 1 : Items.Count;
             Items.Insert(at, c);
             for (int n = 0; n < Items.Count; n++) Items[n].Index = n + 1;
@@ -85,12 +92,17 @@ namespace OutlookHost
     public sealed partial class CommandBars : Source
     {
         internal readonly List<CommandBar> Bars = new List<CommandBar>();
+        /// <summary>The explorer's window: an added bar gets its own window (class MsoCommandBar, titled with its name) in its top dock (MsoCommandBarDock).</summary>
+        internal Control Window;
         public CommandBars() { Bars.Add(new CommandBar { Name = "Menu Bar", Visible = true }); }
         public object ActiveMenuBar => Bars[0];
         public object Item(object name) => Bars.Find(b => string.Equals(b.Name, Convert.ToString(name), StringComparison.OrdinalIgnoreCase));
         public object Add(object name = null, object position = null, object menuBar = null, object temporary = null)
         {
             var bar = new CommandBar { Name = Convert.ToString(name) };
+            if (Window != null)
+                bar.Controls.Window = new Panel { Name = "MsoCommandBar", Text = bar.Name, Dock = DockStyle.Left, Width = 400, Parent = Window.Controls["MsoCommandBarDock"]
+                    ?? new Panel { Name = "MsoCommandBarDock", Text = "MsoDockTop", Dock = DockStyle.Top, Height = 26, Parent = Window } };
             Bars.Add(bar);
             return bar;
         }

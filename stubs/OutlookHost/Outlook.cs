@@ -103,7 +103,7 @@ namespace OutlookHost
 
     public sealed partial class Explorer : SourceForm
     {
-        internal Explorer(Folder folder) { current = folder; Text = "Inbox - Outlook"; Width = 900; Height = 600; CommandBars = new CommandBars(); }
+        internal Explorer(Folder folder) { current = folder; Text = "Inbox - Outlook"; Width = 900; Height = 600; CommandBars = new CommandBars { Window = this }; }
         Folder current;
         public Selection Selection { get; } = new Selection();
         public object CurrentFolder

@@ -35,6 +35,16 @@ namespace olkchrn32.Tests
             Assert.Equal("close-window: local DB caption Offer -> Offer (signed)", Line(output, "close-window").Trim());
         }
 
+        // The toolbar's tag and filter drop-downs stand as panes on the bar's window; a click on the tag drop-down opens it
+        // and asks the app server for its tag drop-down control (UIActivate 0x7FFFFFFE of type MsoSearch_TagDropDown 6).
+        [Fact]
+        public void TagDropDownClickAsksTheAppServerForItsControl()
+        {
+            string line = Line(Run(true, "--answer-logon", "--select", "--job", "Dropdown"), "dropdown").Trim();
+            Assert.StartsWith("dropdown: panes 2 (2 visible); bus TODO 2147483646 6,", line);
+            Assert.EndsWith("; open True", line);
+        }
+
         // The explorer ribbon's Add to Workspace (Outlook 2013) asks the app server for its tagging window
         // (E_OPENTAGGINGDIALOG 9) for the selected item: the explorer's window, the mail object id and the item's record id.
         [Fact]

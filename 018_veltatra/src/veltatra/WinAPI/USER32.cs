@@ -64,6 +64,13 @@ namespace veltatra.WinAPI
                     if (past && x.Name == className) return x.Handle; else past |= x.IsHandleCreated && x.Handle == after;
             return IntPtr.Zero;
         }
+        /// <summary>A child window of a class titled windowName (any title when null): the named child control with that Text.</summary>
+        public static IntPtr FindWindowEx(IntPtr parent, IntPtr after, string className, string windowName)
+        {
+            for (IntPtr h = FindWindowEx(parent, after, className, IntPtr.Zero); h != IntPtr.Zero; h = FindWindowEx(parent, h, className, IntPtr.Zero))
+                if (windowName == null || C(h).Text == windowName) return h;
+            return IntPtr.Zero;
+        }
         public static bool SetWindowPos(IntPtr h, IntPtr after, int x, int y, int cx, int cy, SWP flags)
         {
             var c = C(h); if (c == null) return false;

@@ -160,7 +160,7 @@ namespace veltatra.Interop.Office
     {
         public readonly MSOCommandBar SinkHelper = new MSOCommandBar();
         public readonly MSOCommandBarControlsSinkHelper Controls;
-        /// <summary>The bar's own window; found only where Windows can name it (stays zero elsewhere).</summary>
+        /// <summary>The bar's own window (class MsoCommandBar, titled with the bar's name), found by Load.</summary>
         public readonly Csbcls HostWindow = new Csbcls();
         public MSOCommandBarsSinkHelper Parent { get; internal set; }
         public MSOCommandBarSinkHelper() { Controls = new MSOCommandBarControlsSinkHelper(this); }
@@ -233,6 +233,9 @@ namespace veltatra.Interop.Office
             bar.Controls.Load();
             bar.Controls.Load(asm, T);
             bar.SinkHelper.Visible = visible;
+            // the user controls' panes go on the bar's window, in the frame's dock
+            bar.HostWindow.Hwnd = USER32.FindWindowEx(USER32.FindWindowEx((Parent as IWin32Window)?.Handle ?? IntPtr.Zero, IntPtr.Zero, "MsoCommandBarDock", null), IntPtr.Zero, "MsoCommandBar", name);
+            bar.Controls.OnUIActivate();
             return bar;
         }
         /// <summary>Wraps the controls the held bars already have, so they can be found by caption.</summary>
