@@ -5,6 +5,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xunit;
 
+// The hosts share one X display, its input focus and pointer: one runs at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace olkchrn32.Tests
 {
     /// <summary>
