@@ -4,7 +4,7 @@
 // Where the app server lbxex is not running (it answers the add-in's logon request over the bus), --answer-logon makes
 // the host give that answer with lbxex's own call (LocalClient32.E_NOTIFY_ClientLogonComplete).
 //
-//   mono OUTLOOK.exe [--imap] [--answer-logon] [--version 12|15] [--select] [--click <control id>]... [--job <name>]... [--untag] [--inspector-click <control id>]... [--keep] [--trace]
+//   mono OUTLOOK.exe [--signup] [--imap] [--answer-logon] [--version 12|15] [--select] [--click <control id>]... [--job <name>]... [--untag] [--inspector-click <control id>]... [--keep] [--trace]
 using System;
 using System.IO;
 using System.Linq;
@@ -51,6 +51,7 @@ namespace OutlookHost
         static int Main(string[] args)
         {
             if (args.Contains("--trace")) System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.ConsoleTraceListener(true));
+            Station.SignUp(args);
             Args = args;
             string version = Version = args.SkipWhile(a => a != "--version").Skip(1).FirstOrDefault() ?? "12";
             var server = Server = new MapiServer();

@@ -6,7 +6,7 @@
 // Where the app server lbxex is not running, --connect plays the user's connect of the open document in lbxex's side bar
 // with the side bar's own request (LBoxReq.ClientRequest_ExportItem, E_DOCCONNECT to the document host).
 //
-//   mono WINWORD.exe [--connect] [--version 12|15] [--keep] [--trace]
+//   mono WINWORD.exe [--signup] [--connect] [--version 12|15] [--keep] [--trace]
 using System;
 using System.IO;
 using System.Linq;
@@ -59,6 +59,7 @@ namespace WordHost
         static int Main(string[] args)
         {
             if (args.Contains("--trace")) System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.ConsoleTraceListener(true));
+            OutlookHost.Station.SignUp(args);
             string version = args.SkipWhile(a => a != "--version").Skip(1).FirstOrDefault() ?? "12";
             var app = new Application(version + ".0.0.0");
 

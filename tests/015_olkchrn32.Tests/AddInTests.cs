@@ -13,7 +13,8 @@ namespace olkchrn32.Tests
     /// <summary>
     /// Runs the add-in in the Outlook stand-in (OUTLOOK.exe, so the add-in is in Outlook mode) as a child process with a
     /// home folder of its own: Mono's per-user registry is then the child's alone (the SQLite stand-in registered there,
-    /// and, for a registered station, its registration and finished index). The folder is deleted afterwards.
+    /// and, for a registered station, the finished index and the registration the user's sign-up in the host stores).
+    /// The folder is deleted afterwards.
     /// </summary>
     public partial class AddInTests
     {
@@ -26,19 +27,22 @@ namespace olkchrn32.Tests
         {
             string home = Path.Combine(Path.GetTempPath(), "olkchrn32.Tests." + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(home);
+            var server = new ServicesServer.ServicesServer();
             try
             {
                 if (registered)
                 {
-                    // signed in, index done; the database is set up below by the product's setup program (016)
-                    Values(home, "software/gardaria/impera/client", "Registration", "7;dan@example.com");
+                    // the product's web services on this machine (ServicesHost) for the user's sign-up in the host (--signup),
+                    // the index done, the database where the setup program is to make it
+                    server.Start("http://127.0.0.1:" + global::Tests.Shared.SavedRegistry.FreeLoopbackPort() + "/", Path.Combine(home, "server"));
+                    Values(home, "software/gardaria", "ServicesHost", server.Prefix);
                     Values(home, "software/gardaria/impera", "IndexingCompleted", "1", "ImperaDataSource", Path.Combine(home, "main.db"));
+                    args = new[] { "--signup" }.Concat(args).ToArray();
                 }
                 Mono(home, Path.Combine(Root, "stubs/SqliteServer/bin/Debug/SqliteServer.exe"));
-                if (registered) Mono(home, Path.Combine(Path.GetDirectoryName(Path.Combine(Root, host)), "TalnenorInstallerExecute.exe"), "/u:7");
                 return Mono(home, Path.Combine(Root, host), args);
             }
-            finally { Directory.Delete(home, true); }
+            finally { if (registered) server.Stop(); Directory.Delete(home, true); }
         }
 
         /// <summary>String values (name, value, ...) of a key in the child's registry (Mono's per-user store: one values.xml a key).</summary>
