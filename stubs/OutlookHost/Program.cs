@@ -40,6 +40,29 @@ namespace OutlookHost
             do { WinApp.DoEvents(); System.Threading.Thread.Sleep(10); } while (!done() && DateTime.Now < end);
         }
 
+        /// <summary>A ribbon control's onAction (named in the ribbon XML given) called with the control on the window; false when it has none.</summary>
+        internal static bool OnAction(string xml, string id, object window)
+        {
+            var button = Regex.Match(xml, "<\\w+ id=\"" + id + "\"[^>]*>").Value;
+            string onAction = Regex.Match(button, "onAction=\"(\\w+)\"").Groups[1].Value, tag = Regex.Match(button, "tag=\"(\\w+)\"").Groups[1].Value;
+            if (onAction.Length == 0) return false;
+            AddIn.GetType().GetMethod(onAction).Invoke(AddIn, new object[] { new RibbonControl(id, tag.Length > 0 ? tag : null, window) });
+            return true;
+        }
+
+        /// <summary>
+        /// The user clicks a command: on the ribbon (Outlook 2010/2013) its onAction callback, else the command-bar button.
+        /// Says which: " (ribbon)", " (command bar)" or " (not found)".
+        /// </summary>
+        internal static string Press(string id)
+        {
+            var control = Explorer.CommandBars.Bars.Select(b => b.Controls.Find(null, id)).FirstOrDefault(c => c != null);
+            bool ribbon = Version != "12" && OnAction(RibbonXml, id, Explorer);
+            if (!ribbon) control?.Click();
+            Pump(() => false, 500);
+            return ribbon ? " (ribbon)" : control != null ? " (command bar)" : " (not found)";
+        }
+
         static object LoadAddIn(string progId)
         {
             var asm = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "olkchrn32.dll"));
@@ -84,11 +107,10 @@ namespace OutlookHost
             ((IPaneConsumer)addin).CTPFactoryAvailable(new CTPFactory());
 
             var ribbon = Ribbon = new Ribbon();
-            string ribbonXml = "";
             foreach (string id in new[] { "Microsoft.Outlook.Explorer", "Microsoft.Outlook.Mail.Read" })
             {
                 ((IRibbonExtensibility)addin).GetCustomUI(id, out string xml);
-                if (ribbonXml.Length == 0) RibbonXml = ribbonXml = xml ?? "";
+                if (RibbonXml.Length == 0) RibbonXml = xml ?? "";
                 var callbacks = Regex.Matches(xml ?? "", "(on[A-Z]\\w*|get[A-Z]\\w*)=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[2].Value).Distinct().ToList();
                 var missing = callbacks.Where(c => addin.GetType().GetMethod(c) == null).ToList();
                 Console.WriteLine("ribbon: " + id + " " + (xml ?? "").Length + " chars, " + callbacks.Count + " callbacks" + (missing.Count > 0 ? ", missing " + string.Join(",", missing) : ""));
@@ -110,18 +132,8 @@ namespace OutlookHost
                 + "; bars " + string.Join(",", explorer.CommandBars.Bars.Select(b => b.Name + "[" + string.Join("|", b.Controls.Items.Select(c => c.Caption + "(" + string.Join("|", c.Controls.Items.Select(x => x.Caption)) + ")")) + "]")));
 
             if (args.Contains("--select")) explorer.Select(offer);
-            // the user clicks a command: on the ribbon (Outlook 2010/2013) its onAction callback, else the command-bar button
             for (int i = Array.IndexOf(args, "--click"); i >= 0 && i + 1 < args.Length; i = Array.IndexOf(args, "--click", i + 1))
-            {
-                string id = args[i + 1];
-                var button = Regex.Match(ribbonXml, "<\\w+ id=\"" + id + "\"[^>]*>").Value;
-                string onAction = Regex.Match(button, "onAction=\"(\\w+)\"").Groups[1].Value, tag = Regex.Match(button, "tag=\"(\\w+)\"").Groups[1].Value;
-                var control = explorer.CommandBars.Bars.Select(b => b.Controls.Find(null, id)).FirstOrDefault(c => c != null);
-                if (version != "12" && onAction.Length > 0) addin.GetType().GetMethod(onAction).Invoke(addin, new object[] { new RibbonControl(id, tag.Length > 0 ? tag : null, explorer) });
-                else control?.Click();
-                Pump(() => false, 300);
-                Console.WriteLine("click: " + id + (version != "12" && onAction.Length > 0 ? " (ribbon)" : control != null ? " (command bar)" : " (not found)"));
-            }
+                Console.WriteLine("click: " + args[i + 1] + Press(args[i + 1]));
 
             // the jobs asked for (Jobs/*.cs: a static method of Program by that name)
             for (int i = Array.IndexOf(args, "--job"); i >= 0 && i + 1 < args.Length; i = Array.IndexOf(args, "--job", i + 1))

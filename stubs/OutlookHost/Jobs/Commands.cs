@@ -36,12 +36,12 @@ namespace OutlookHost
             {
                 for (int i = Array.IndexOf(Args, "--command"); i >= 0 && i + 1 < Args.Length; i = Array.IndexOf(Args, "--command", i + 1))
                 {
-                    string id = Args[i + 1], control = RibbonControls().FirstOrDefault(c => Attribute(c, "id") == id) ?? "", tag = Attribute(control, "tag");
+                    string id = Args[i + 1];
                     var forms = WinApp.OpenForms.Cast<Form>().ToList();
                     string panes = Shown(Explorer), error = "";
                     requests.Clear();
                     int invalidated = Ribbon.Invalidated.Count, sinks = App.AppEvents.Count;
-                    try { AddIn.GetType().GetMethod(Attribute(control, "onAction")).Invoke(AddIn, new object[] { new RibbonControl(id, tag.Length > 0 ? tag : null, Explorer) }); }
+                    try { OnAction(RibbonXml, id, Explorer); }
                     catch (System.Reflection.TargetInvocationException x) { var e = x.InnerException; error = e.GetType().Name + " \"" + e.Message + "\" in " + e.TargetSite?.Name + " from " + Regex.Match(e.StackTrace ?? "", "at (?:lbxutl32|olkchrn32)\\.([\\w.]+)").Groups[1].Value; }
                     Pump(() => false, 300);
                     // the add-in let go of Outlook's events: wait for it to bind again (Terminate reloads the module)

@@ -143,15 +143,6 @@ namespace OutlookHost
         static void TagItem(MailItem m, params long[] ids)
             => m.Mapi.Props[PSETID.CHANGE_PROP_TYPE(Server.NamedId(PRPSPCMSG.PidNameIdWorks), PT.PT_MV_UNICODE)] = ids.Select(i => i.ToString()).ToArray();
 
-        /// <summary>The user clicks a command: on the ribbon (Outlook 2010/2013) its onAction callback, else the command-bar button.</summary>
-        static void Press(string id)
-        {
-            string onAction = System.Text.RegularExpressions.Regex.Match(RibbonXml, "<\\w+ id=\"" + id + "\"[^>]*onAction=\"(\\w+)\"").Groups[1].Value;
-            if (Version != "12" && onAction.Length > 0) AddIn.GetType().GetMethod(onAction).Invoke(AddIn, new object[] { new RibbonControl(id, null, Explorer) });
-            else Explorer.CommandBars.Bars.Select(b => b.Controls.Find(null, id)).FirstOrDefault(c => c != null)?.Click();
-            Pump(() => false, 500);
-        }
-
         static bool IsSearch(Folder f) => Convert.ToInt32(f.Mapi.Props[PSETID.PR_FOLDER_TYPE]) == (int)FOLDERTYPE.FOLDER_SEARCH;
 
         /// <summary>The folder the explorer shows (a search folder by its parent) and its items.</summary>

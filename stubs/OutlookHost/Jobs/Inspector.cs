@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices.ComTypes;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using lbxutl32.Db;
 using lbxutl32.MSO;
@@ -63,9 +62,7 @@ namespace OutlookHost
         static void ClickOnInspector(Inspector inspector, string id)
         {
             ((veltatra.Interop.Office.IRibbonExtensibility)AddIn).GetCustomUI("Microsoft.Outlook.Mail.Read", out string xml);
-            var button = Regex.Match(xml ?? "", "<\\w+ id=\"" + id + "\"[^>]*>").Value;
-            string onAction = Regex.Match(button, "onAction=\"(\\w+)\"").Groups[1].Value, tag = Regex.Match(button, "tag=\"(\\w+)\"").Groups[1].Value;
-            if (onAction.Length > 0) AddIn.GetType().GetMethod(onAction).Invoke(AddIn, new object[] { new RibbonControl(id, tag.Length > 0 ? tag : null, inspector) });
+            OnAction(xml ?? "", id, inspector);
             Pump(() => false, 300);
         }
 
