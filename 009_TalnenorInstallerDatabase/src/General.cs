@@ -10,7 +10,8 @@ namespace Talnenor.Installer.Database
 
         /// <summary>
         /// Runs the setup program (016) for the stored user and waits for it, unless the database exists and was set
-        /// up for the installed product version. True when the setup ended with exit code 0.
+        /// up for the installed product version. True when the setup ended with exit code 0; the caller then has the
+        /// database path the setup used.
         /// </summary>
         public static bool SetupDatabases(string setupDbExePath, bool isInLiveDox)
         {
@@ -26,7 +27,10 @@ namespace Talnenor.Installer.Database
             {
                 process.WaitForExit();
                 Settings.Reset();
-                return 0 == process.ExitCode;
+                if (0 != process.ExitCode) return false;
+                // A process that read the value before the setup wrote it may still see it empty: keep the setup's path.
+                if (string.IsNullOrEmpty(Settings.ImperaDataSource)) Settings.ImperaDataSource = Settings.TalnenorDataSource;
+                return true;
             }
         }
 
