@@ -218,6 +218,13 @@ namespace AlriTia.Tests
 
                 Assert.Equal(10, feed.Tree.FindTreeItems(item => true).Count);
                 Assert.NotNull(feed.FindItemByElementID(9));
+                Assert.False(Ui.Field<Control>(feed, "panelNoItems").Visible);
+                // The sender's link is drawn into the item (its picture differs from the background somewhere).
+                var sender = Ui.Field<AlriTia.Controls.Wall.Tech.HotSpot2>(feed.FindItemByElementID(9), "ownerSpot").InactiveBuffer;
+                Assert.Contains(Enumerable.Range(0, sender.Width * sender.Height), i => sender.GetPixel(i % sender.Width, i / sender.Width) != sender.GetPixel(0, 0));
+                Ui.Click(Ui.Field<Button>(window, "button24"));
+                Assert.Equal(10, feed.Tree.FindTreeItems(item => true).Count);
+                Assert.False(Ui.Field<Control>(feed, "panelNoItems").Visible);
             }
             finally { Close(window, dialog); }
         }

@@ -606,9 +606,10 @@ namespace AlriTia.SideBar.ContentSidebar
             get
             {
                 // SenderID 0 is shown as the current user. A contact is cached once found. If
-                // GenerateContact returns null, the lookup is tried again on the next access.
+                // GenerateContact returns null, the lookup is tried again on the next access. A feed without a data
+                // provider (Testing1's feed) looks the contact up in the factory.
                 if (owner == null)
-                    owner = item.SenderID != 0 ? DataProvider.GenerateContact(item.SenderID) : UIConfigurationProxy.Me;
+                    owner = item.SenderID == 0 ? UIConfigurationProxy.Me : DataProvider != null ? DataProvider.GenerateContact(item.SenderID) : QuariVia.Assistants.ElementsFactory.Instance.GenerateContact(item.SenderID);
                 return owner;
             }
         }

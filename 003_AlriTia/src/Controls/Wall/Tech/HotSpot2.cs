@@ -233,6 +233,8 @@ namespace AlriTia.Controls.Wall.Tech
             try
             {
                 Rectangle clip = new Rectangle(0, 0, Bounds.Width, Bounds.Height);
+                // A link label lays out its text only once it has a window handle, which Mono's DrawToBitmap does not create.
+                if (!control.IsHandleCreated) { IntPtr handle = control.Handle; }
                 control.Update();
                 c.DrawToBitmap(InactiveBuffer, clip);
             } catch (Exception e)
