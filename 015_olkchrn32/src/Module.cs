@@ -1852,8 +1852,10 @@ namespace olkchrn32
 		/// <param name="e"></param>
 		public static void SetSpecsOLMenuBar(MSOCommandBarsSinkHelper e)
 		{
-			if (OlApplication.Version == OLVersion.v2010 ||
-				OlApplication.Version == OLVersion.v2015 || !e.Connected) return;
+			// In document mode the host is Word (or another document application): its own version decides.
+			OLVersion version = FLAG_DOC_MODE ? TDApplication.Version : OlApplication.Version;
+			if (version == OLVersion.v2010 ||
+				version == OLVersion.v2015 || !e.Connected) return;
 
 			MSOCommandBarSinkHelper activebar = e.Add(e.SinkHelper.LPActiveMenuBar);
 

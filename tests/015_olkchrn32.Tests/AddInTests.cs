@@ -13,7 +13,8 @@ namespace olkchrn32.Tests
     /// <summary>
     /// Runs the add-in in the Outlook stand-in (OUTLOOK.exe, so the add-in is in Outlook mode) as a child process with a
     /// home folder of its own: Mono's per-user registry is then the child's alone (the SQLite stand-in registered there,
-    /// and, for a registered station, the finished index and the registration the user's sign-up in the host stores).
+    /// and, for a registered station, what the user's sign-up in the host stores: the registration, the database the
+    /// setup program makes, the index stopped).
     /// The folder is deleted afterwards.
     /// </summary>
     public partial class AddInTests
@@ -32,11 +33,9 @@ namespace olkchrn32.Tests
             {
                 if (registered)
                 {
-                    // the product's web services on this machine (ServicesHost) for the user's sign-up in the host (--signup),
-                    // the index done, the database where the setup program is to make it
+                    // the product's web services on this machine (ServicesHost) for the user's sign-up in the host (--signup)
                     server.Start("http://127.0.0.1:" + global::Tests.Shared.SavedRegistry.FreeLoopbackPort() + "/", Path.Combine(home, "server"));
                     Values(home, "software/gardaria", "ServicesHost", server.Prefix);
-                    Values(home, "software/gardaria/impera", "IndexingCompleted", "1", "ImperaDataSource", Path.Combine(home, "main.db"));
                     args = new[] { "--signup" }.Concat(args).ToArray();
                 }
                 Mono(home, Path.Combine(Root, "stubs/SqliteServer/bin/Debug/SqliteServer.exe"));
@@ -112,11 +111,15 @@ namespace olkchrn32.Tests
             Assert.DoesNotContain("&Allavel", Line(output, "explorer"));
         }
 
-        // On a registered station the explorer also gets the add-in's toolbar: Make Private, the tag and filter drop-downs, Clear.
+        // The user signs up in the host: the setup program the host starts makes the database, which the host (that read
+        // the empty setting before) then has; with the index stopped the explorer also gets the add-in's toolbar: Make
+        // Private, the tag and filter drop-downs, Clear.
         [Fact]
-        public void RegisteredStationsExplorerGetsTheToolbar()
+        public void SignedUpStationHasItsDatabaseAndTheExplorerGetsTheToolbar()
         {
-            Assert.Contains("olkchrnbar[Make Private()|()|()|Clear()]", Line(Run(true, "--answer-logon"), "explorer"));
+            string output = Run(true, "--answer-logon");
+            Assert.Equal("signup: registered, database set up, indexing stopped", Line(output, "signup").Trim());
+            Assert.Contains("olkchrnbar[Make Private()|()|()|Clear()]", Line(output, "explorer"));
         }
 
         // With the side bar shown (the ribbon's "Allavel Bar", Outlook 2013), a selection change reaches the module: the

@@ -93,14 +93,16 @@ namespace OutlookHost
                 return string.Join("|", SyncUtil.getSysCategories(info.AppID).Select(c => c.Text));
         }
 
+        /// <summary>The user adds a workspace in the app server's Manage dialog (its commit: 002's Tagging); its id.</summary>
+        static long Workspace(string caption) => QuariVia.Assistants.Tagging.Instance.CreateWorkspace(caption, (long)QuariVia.Assistants.SystemObjects.MyTags).ID;
+
         /// <summary>Job: the app server has indexed the offer and the user has put it in the workspace "Finance".</summary>
         internal static void Tagged()
         {
             long id;
             using (var msg = Message(Offer)) id = Synchronizer.Synchronize(msg);
-            long tag = Synchronizer.NextId(true);
-            bool made = Synchronizer.CAPP.SQlCreate("Tags", new Dictionary<string, object> { { "id", tag }, { "objectid", 3000L }, { "caption", "Finance" }, { "deleted", 0 } });
-            Console.WriteLine("tagged: " + Offer.Subject + " " + (id > 0 && made && LinkDb.Link(id, new List<long> { tag }, 1L, false) ? LocalCategories(Offer) : "failed"));
+            long tag = Workspace("Finance");
+            Console.WriteLine("tagged: " + Offer.Subject + " " + (id > 0 && tag > 0 && LinkDb.Link(id, new List<long> { tag }, 1L, false) ? LocalCategories(Offer) : "failed"));
         }
     }
 }

@@ -63,8 +63,7 @@ namespace OutlookHost
         /// </summary>
         static void TagPick()
         {
-            long tag = Synchronizer.NextId(true);
-            Synchronizer.CAPP.SQlCreate("Tags", new Dictionary<string, object> { { "id", tag }, { "objectid", 3000L }, { "caption", "Legal" }, { "deleted", 0 } });
+            long tag = Workspace("Legal");
             var (objectId, appId) = Ids(Offer);
             LBoxReq.ClientRequest_DoTag(objectId, appId, new List<long> { tag }, 1, true);
             Pump(() => false, 1000);
