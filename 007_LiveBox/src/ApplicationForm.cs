@@ -196,7 +196,8 @@ namespace LiveBox
         {
             this.InitializeComponent();
             // The empty size, along with the designer's zero opacity and hidden border, keeps the
-            // host form invisible, so only the tray icon is visible.
+            // host form small and see-through; it is never shown (CreateParams, OnCreateControl), so
+            // only the tray icon is visible.
             Size = System.Drawing.Size.Empty;
             this.mnuOpenPortal.ToolTipText = "Share and access workspaces online";
             this.TrayIcon.Icon = Resources.Allavel;
@@ -434,13 +435,22 @@ namespace LiveBox
             get
             {
                 CreateParams pCreator = base.CreateParams;
-                // WS_MINIMIZE makes the window get created minimized, so that together with zero
-                // opacity and no taskbar button the form never flashes on screen before Hide runs
-                // in OnFormLoad.
+                // WS_MINIMIZE makes the window get created minimized and without WS_VISIBLE it is
+                // created hidden, so that together with zero opacity and no taskbar button the form
+                // never flashes on screen before it is hidden in OnCreateControl.
                 pCreator.Style |= 0x20000000;// WS_MINIMIZE
+                pCreator.Style &= ~0x10000000;// WS_VISIBLE
                 return pCreator;
 
             }
+        }
+
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            // Load has run: the form is hidden before it is shown (Mono shows it again after the
+            // Hide in OnFormLoad, as a window over the whole screen that takes every click).
+            Hide();
         }
 
 

@@ -101,5 +101,19 @@ namespace lbxutl32.Processes.Tests
                 "the space was not given a document");
             Assert.Equal(1L, Convert.ToInt64(fixture.Local("SELECT COUNT(*) FROM documents WHERE id = @p0", document)));
         }
+
+        // The tray's host form, shown as its Main runs it, stays hidden: nothing of it covers the screen or takes clicks,
+        // only its tray icon shows.
+        [Fact]
+        public void TheTrayHostFormIsNeverShown()
+        {
+            using (var form = new LiveBox.ApplicationForm())
+            {
+                form.Show();
+                Application.DoEvents();
+                Assert.True(form.IsHandleCreated);
+                Assert.False(form.Visible);
+            }
+        }
     }
 }
