@@ -270,4 +270,27 @@ namespace AlriTia.Tests
             finally { Close(window, dialog); }
         }
     }
+
+    /// <summary>The tray's menu items as the app server carries them out (AlriTia.Tray.OnClick).</summary>
+    [Collection("database")]
+    public class TrayTests
+    {
+        // "Documents Explorer" opens the explorer window (modal), its document list built with its resources.
+        [Fact]
+        public void DocumentsExplorerOpensTheExplorerWindow()
+        {
+            string shown = null;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f is AlriTia.Windows.Documents.AllaVelExplorerWindow && f.Visible) { shown = f.Text; f.Close(); break; }
+                };
+                timer.Start();
+                Tray.OnClick(IcotrayCId.mnuExplorer);
+            }
+            Assert.Equal("AllaVel Documents Explorer", shown);
+        }
+    }
 }

@@ -64,11 +64,12 @@ namespace AlriTia.Controls.Complex.Documents
             listView1.Columns.Add("recieved", "Date").Width=105;
             listView1.Columns.Add("sharedWith","Modified By").Width=80;
 
+            // InitializeComponent turns virtual mode on. It is switched off here, before the sorter
+            // is set, because Items.Add, Items.Clear and Sort (which the sorter's setter runs) cannot
+            // be used on a ListView in virtual mode.
+            listView1.VirtualMode = false;
             // Field initializers run before the constructor body, so Comparer is already set here.
             listView1.ListViewItemSorter = Comparer;
-            // InitializeComponent turns virtual mode on. It is switched off here because
-            // Items.Add, Items.Clear and Sort cannot be used on a ListView in virtual mode.
-            listView1.VirtualMode = false;
 
             listView1.View = Configuration.Instance.DocumentViewState;
 
