@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using lbxutl32.Db;
@@ -88,5 +89,70 @@ namespace lbxutl32.Tests
             long sysId = Convert.ToInt64(Synchronizer.CAPP.SQlReadField("ContentItems", "id", "[extid]=" + hid));
             Assert.Equal(1, Synchronizer.CAPP.Eval("SELECT COUNT(*) FROM Links WHERE " + Synchronizer.SQL_LINK(sysId, ws) + " AND deleted = 0"));
         }
+
+        // About and the sync progress window asked for by another process (the app server's E_ABOUT and E_SYNCLB handlers
+        // with that process's window, no window of this one) open in the centre of the screen.
+        [Fact]
+        public void AboutAndSyncProgressForAnotherProcessOpenInTheCentreOfTheScreen()
+        {
+            object[] foreign = { 0x7A5A5A };
+            Point about = Point.Empty;
+            Func<Form, Point> middle = f => new Point(f.Left + f.Width / 2, f.Top + f.Height / 2);
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var dlg = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "frmAbout");
+                    if (dlg != null) { about = middle(dlg); dlg.Close(); }
+                };
+                timer.Start();
+                Handler("E_HANDLE_MELDEVO_ABOUT").Invoke(null, foreign);
+            }
+            Handler("E_HANDLE_MELDEVO_SNCLB").Invoke(null, foreign);
+            var progress = Application.OpenForms.OfType<Form>().Single(f => f.Text == "Synchronizing");
+            Point sync = middle(progress);
+            // it closes itself when the synchronization ends
+            Assert.True(StoreFixture.Pump(() => progress.IsDisposed || !progress.Visible));
+
+            Rectangle screen = Screen.PrimaryScreen.WorkingArea;
+            Assert.InRange(about.X - screen.Width / 2, 0, 16);
+            Assert.InRange(about.Y - screen.Height / 2, 0, 16);
+            Assert.InRange(sync.X - screen.Width / 2, -1, 1);
+            Assert.InRange(sync.Y - screen.Height / 2, -1, 1);
+        }
+
+        static System.Reflection.MethodInfo Handler(string name) => typeof(LocalServer32).GetMethod(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+
+        // Manage Workspaces (opened, modal, by the app server's E_MANAGEWORKSPACES): a category added with "Add category"
+        // and renamed by typing in the name box has its new name in the local store.
+        [Fact]
+        public void ACategoryRenamedInManageWorkspacesIsRenamedInTheLocalStore()
+        {
+            string name = "Clients " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            TreeNode before = null, added = null;
+            int step = 0;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var dlg = Application.OpenForms.OfType<frmSpace>().FirstOrDefault(f => f.Visible);
+                    if (dlg == null) return;
+                    var tree = (TreeView)Field(dlg, "cwTree1");
+                    var box = (TextBox)Field(dlg, "txtNode");
+                    if (step == 0) { before = tree.SelectedNode; ((ToolStripButton)Field(dlg, "btnCategory")).PerformClick(); step = 1; }
+                    else if (step == 1 && tree.SelectedNode != null && tree.SelectedNode != before) { added = tree.SelectedNode; box.Focus(); step = 2; }
+                    else if (step == 2 && box.Focused) { box.Text = name; dlg.Close(); step = 3; }
+                };
+                timer.Start();
+                LocalClient32.E_NOTIFY_OpenMngDlg(0);
+            }
+            Assert.Equal(3, step);
+            Assert.Equal(name, added.Text);
+            object id = added.Tag.GetType().GetProperty("ID").GetValue(added.Tag);
+            Assert.Equal(name, Synchronizer.CAPP.SQlReadField("tagstypes", "name", "[id]=" + id));
+            Assert.Equal(name, Synchronizer.CAPP.SQlReadField("tagstypes", "caption", "[id]=" + id));
+        }
+
+        static object Field(object owner, string name) => owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
     }
 }

@@ -21,6 +21,13 @@ namespace lbxutl32.UI.Forms
             m_Worker.RunWorkerCompleted += (s, e) => Close();
         }
         protected override void OnShown(EventArgs e) { base.OnShown(e); m_Worker.RunWorkerAsync(); }
-        public static void Show(IntPtr H) => new ExchangeSynchronizeProgressForm().Show(new CWindow(H));
+        /// <summary>Shown over its owner when H is a window of this process, else unowned in the centre of the screen.</summary>
+        public static void Show(IntPtr H)
+        {
+            var form = new ExchangeSynchronizeProgressForm();
+            Control owner = Control.FromHandle(H);
+            if (owner == null) form.StartPosition = FormStartPosition.CenterScreen;
+            form.Show(owner);
+        }
     }
 }

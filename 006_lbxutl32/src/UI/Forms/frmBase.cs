@@ -379,10 +379,10 @@ namespace lbxutl32.UI.Forms
             rc = new Rectangle();
 
             // The owner's client size: a window of this process through WinForms, another one
-            // through user32 where it exists.
+            // through user32 where it has GetClientRect, else the screen's working area.
             Control owner = Control.FromHandle(H);
             if (null != owner) rc = owner.ClientRectangle;
-            else try { GetClientRect(H, ref rc); } catch (DllNotFoundException) { rc = Screen.PrimaryScreen.WorkingArea; }
+            else try { GetClientRect(H, ref rc); } catch (TypeLoadException) { rc = Screen.PrimaryScreen.WorkingArea; }
 
             // GetClientRect fills a RECT of left, top, right, bottom; with left and top at 0 the
             // Rectangle's Width and Height equal the client size. A client of 800x600 and a form
