@@ -76,8 +76,8 @@ namespace Talnenor.Server.Client
         {
             get
             {
-                // The value is cached after the first read. A missing value, one that does not
-                // parse, or one at or below 1000000 is stored as 0, and it is not read again.
+                // The value is cached after the first read (Update reads it afresh). A missing
+                // value, one that does not parse, or one at or below 1000000 is stored as 0.
                 if (!m_identity.HasValue)
                     try
                     {
@@ -365,6 +365,8 @@ namespace Talnenor.Server.Client
 
 
             WebSignupService sc = Service;
+            // The server answers from the identity reported here: the station's current one.
+            m_identity = null;
             UpdateClientArgs args =
                 new UpdateClientArgs()
                 {

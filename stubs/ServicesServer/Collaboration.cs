@@ -19,6 +19,9 @@ namespace ServicesServer
         static readonly Dictionary<string, string[]> IdentifierFields = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase) {
             { "IMP_Users", new[] { "Email" } }, { "IMP_Tags", new[] { "UID", "Name", "CategoryID:Category", "ParentID:Parent", "IsPublic" } },
             { "IMP_ContentItems", new[] { "UID" } }, { "IMP_Documents", new[] { "UID" } }, { "IMP_TagsTypes", new[] { "Name" } } };
+        // The links pass names the local tables (011 ClientExchange.LocateTable) of the mappings it sends.
+        static readonly Dictionary<string, string> LocalTables = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) {
+            { "people", "IMP_Users" }, { "tags", "IMP_Tags" }, { "tagstypes", "IMP_TagsTypes" }, { "contentitems", "IMP_ContentItems" }, { "documents", "IMP_Documents" } };
 
         object Collaboration(string op, XElement e)
         {
@@ -26,6 +29,7 @@ namespace ServicesServer
             string client = Get<string>(args, "Client") ?? "", user = Get<string>(args, "User") ?? "";
             if (op != "UpdateBusinessActivitiesCube" && string.IsNullOrEmpty(client)) throw new ArgumentException("UNDEFINED CLIENT");
             string table = Get<string>(e, "Table");
+            if (table != null && LocalTables.ContainsKey(table)) table = LocalTables[table];
             if (table != null && !Tables.Contains(table, StringComparer.OrdinalIgnoreCase)) throw new ArgumentException("unknown table " + table);
             if (table != null) table = Tables.First(t => string.Equals(t, table, StringComparison.OrdinalIgnoreCase));
             switch (op)
@@ -35,7 +39,7 @@ namespace ServicesServer
                         return Result(op, G, Array(G, "Items", "long", Fill(table, Get<string>(e, "Filter"), Get<string>(e, "Sort")).Cast<object>()), new XElement(G + "Suceed", true));
                     return Result(op, G, Array(G, "Values", "string", Select(client, table, Longs(e, "Items"))), new XElement(G + "Suceed", true));
                 case "ExecuteWriteCommand":
-                    return Result(op, G, new XElement(G + "AffectedRows", Write(client, table, Get<int>(e, "Function"), Strings(e, "Values"))));
+                    return Result(op, G, new XElement(G + "AffectedRows", Write(client, user, table, Get<int>(e, "Function"), Strings(e, "Values"))));
                 case "GetChanges": return GetChanges(client, table, Child(e, "Items"));
                 case "GetNewItems": return GetNewItems(client, table);
                 case "UpdateLinks": return UpdateLinks(Child(e, "Links"), Get<bool>(e, "Last"), Get<long>(e, "Workspace"));
@@ -178,13 +182,17 @@ namespace ServicesServer
                 var row = Row(table, id);
                 if (row == null || row.Item2) continue;
                 values.Add(row.Item3);
-                See(client, table, id, row.Item4);
+                // a row the client already maps is now known at this version; a new row is the client's once it maps it
+                Exec("UPDATE seen SET ver = @p3 WHERE client = @p0 AND tbl = @p1 AND id = @p2", client, table, id, row.Item4);
             }
             return values;
         }
 
-        /// <summary>Function 16 inserts, 4 updates (merging the fields sent), 8 deletes; answers the rows applied.</summary>
-        int Write(string client, string table, int function, string[] values)
+        /// <summary>
+        /// Function 16 inserts, 4 updates (merging the fields sent), 8 deletes; answers the rows applied. A tag written
+        /// raises its real-time notification, as the Tags service does.
+        /// </summary>
+        int Write(string client, string user, string table, int function, string[] values)
         {
             int affected = 0;
             foreach (string text in values)
@@ -209,6 +217,9 @@ namespace ServicesServer
                 }
                 else throw new ArgumentException("unknown write function " + function);
                 affected++;
+                if (table == "IMP_Tags")
+                    Notify(client, user, function == 8 ? RealTimeNotificationActionType.TagRemoved : row == null || row.Item2 ? RealTimeNotificationActionType.NewTag : RealTimeNotificationActionType.WorkspaceModified,
+                        sent.ID, sent.ID, Convert.ToInt64(Value(DataValueCollection.FromString(Row(table, sent.ID).Item3, General.TimeZone), "Category") ?? 0L));
             }
             return affected;
         }

@@ -59,6 +59,7 @@ namespace ServicesServer
                     long docId = Scalar<long>("SELECT id FROM documents WHERE uid = @p0", row.UID);
                     if (docId <= 0) Exec("INSERT INTO documents(uid, id, published) VALUES (@p0, @p1, 0)", row.UID, docId = row.ID > MinimumIdentity ? row.ID.Value : NewServerID());
                     Exec("UPDATE documents SET rootuid = @p1, name = @p2, row = @p3 WHERE uid = @p0", row.UID, row.RootUID, row.Name, Get<string>(call, "Row"));
+                    SyncedDocument(client, docId, row);
                     return R(op, docId);
                 case "IsDocumentExist": return R(op, Scalar<long>("SELECT COUNT(*) FROM documents WHERE uid = @p0", uid) > 0);
                 case "IsDocumentUploaded": return R(op, Scalar<long>("SELECT COUNT(*) FROM documents WHERE uid = @p0 AND data IS NOT NULL", uid) > 0);
@@ -68,6 +69,20 @@ namespace ServicesServer
                 case "Delete": return R(op, Exec("DELETE FROM documents WHERE uid = @p0", uid) > 0);
             }
             throw new NotSupportedException("Documents/" + op);
+        }
+
+        /// <summary>The document as the synced IMP_Documents row other stations receive; a new one is the sender's row (row.ID).</summary>
+        void SyncedDocument(string client, long id, DocumentRowReader row)
+        {
+            var stored = Row("IMP_Documents", id);
+            var document = stored == null ? new DataValueCollection(id) : DataValueCollection.FromString(stored.Item3, General.TimeZone);
+            document["UID"] = row.UID;
+            document["ObjectID"] = row.Object ?? 0;
+            document["CreatorID"] = row.Creator == null ? 0 : row.Creator.ID ?? 0;
+            document["ParentID"] = row.Parent == null ? 0 : row.Parent.ID ?? 0;
+            document["ShadowWorkspace"] = row.ShadowOf == null ? 0 : row.ShadowOf.ID ?? 0;
+            document["IsConfidential"] = row.IsConfidential ?? false;
+            See(client ?? "", "IMP_Documents", id, SaveRow("IMP_Documents", id, document.ToString(), false), stored == null ? row.ID : null);
         }
 
         object ReportActivity(string op, XElement call)
@@ -165,29 +180,28 @@ namespace ServicesServer
                     tag = new DataValueCollection(id);
                     tag["UID"] = uid ?? Guid.NewGuid().ToString();
                     tag["Name"] = Get<string>(e, "Name") ?? "";
-                    tag["CategoryID"] = Get<long>(e, "CategoryID");
-                    tag["Category"] = Get<string>(e, "CategoryName") ?? "";
-                    tag["ParentID"] = Get<long>(e, "ParentID");
-                    tag["Creator"] = user ?? "";
+                    tag["Category"] = string.IsNullOrEmpty(Get<string>(e, "CategoryName")) ? Get<long>(e, "CategoryID") : Category(Get<string>(e, "CategoryName"));
+                    tag["Parent"] = Get<long>(e, "ParentID");
+                    tag["CreatorID"] = Scalar<long>("SELECT userid FROM members WHERE email = @p0", user ?? "");
                     tag["CreateDate"] = DateTime.UtcNow;
                     See(client ?? "", "IMP_Tags", id, SaveRow("IMP_Tags", id, tag.ToString(), false), Get<long>(e, "ID"));
-                    Notify(client, user, RealTimeNotificationActionType.NewTag, id, id, Get<long>(e, "CategoryID"));
+                    Notify(client, user, RealTimeNotificationActionType.NewTag, id, id, Convert.ToInt64(tag["Category"]));
                     return R(op, id);
                 case "UpdateTag":
                     if (tag == null || row.Item2) return R(op, false);
                     foreach (string field in new[] { "Name", "Relations", "Members", "RootShadowUID" })
                         if (Child(e, field) != null && Child(e, field).Attribute(XI + "nil") == null) tag[field] = Get<string>(e, field);
-                    if (Child(e, "ParentID") != null) tag["ParentID"] = Get<long>(e, "ParentID");
+                    if (Child(e, "ParentID") != null) tag["Parent"] = Get<long>(e, "ParentID");
                     if (Child(e, "IsPublic") != null && Child(e, "IsPublic").Attribute(XI + "nil") == null) tag["IsPublic"] = Get<int>(e, "IsPublic");
                     if (Child(e, "Followed") != null && Child(e, "Followed").Attribute(XI + "nil") == null) tag["Followed"] = Get<bool>(e, "Followed");
                     if (Child(e, "Stages") != null) tag["Stages"] = string.Join(";", Strings(e, "Stages"));
                     See(client ?? "", "IMP_Tags", id, SaveRow("IMP_Tags", id, tag.ToString(), false));
-                    Notify(client, user, RealTimeNotificationActionType.WorkspaceModified, id, id, Convert.ToInt64(Value(tag, "CategoryID") ?? 0L));
+                    Notify(client, user, RealTimeNotificationActionType.WorkspaceModified, id, id, Convert.ToInt64(Value(tag, "Category") ?? 0L));
                     return R(op, true);
                 case "DeleteTag":
                     if (tag == null || row.Item2) return R(op, false);
                     See(client ?? "", "IMP_Tags", id, SaveRow("IMP_Tags", id, row.Item3, true));
-                    Notify(client, user, RealTimeNotificationActionType.TagRemoved, id, id, Convert.ToInt64(Value(tag, "CategoryID") ?? 0L));
+                    Notify(client, user, RealTimeNotificationActionType.TagRemoved, id, id, Convert.ToInt64(Value(tag, "Category") ?? 0L));
                     return R(op, true);
                 case "HasTagChanged":
                     if (row == null) return R(op, false);
@@ -197,6 +211,17 @@ namespace ServicesServer
                     return R(op, Notifications(user, client, Get<long>(e, "CheckPoint"), Get<bool>(e, "NewStation")));
             }
             throw new NotSupportedException("Tags/" + op);
+        }
+
+        /// <summary>The category a tag is added to by name (a user category the client has not synced), made when missing.</summary>
+        long Category(string name)
+        {
+            var same = LiveRows("IMP_TagsTypes").FirstOrDefault(r => string.Equals(Convert.ToString(Value(r.Item2, "Name")), name, StringComparison.OrdinalIgnoreCase));
+            if (same != null) return same.Item1;
+            var category = new DataValueCollection(NewServerID());
+            category["Name"] = name ?? "";
+            SaveRow("IMP_TagsTypes", category.ID, category.ToString(), false);
+            return category.ID;
         }
 
         void Notify(string client, string user, RealTimeNotificationActionType action, long workspace, long item, long category)
@@ -226,6 +251,11 @@ namespace ServicesServer
                 info.ContentItemTable = info.ActionType == RealTimeNotificationActionType.DocumentNewVersion ? "IMP_Documents" : "IMP_Tags";
                 info.ModifiedUtc = DateTime.UtcNow;
                 items.Add(info);
+                // the changed row as the server holds it, for the client's NerveCenter
+                var changed = Row(info.ContentItemTable, info.ContentItemID);
+                if (changed != null)
+                    foreach (var field in DataValueCollection.FromString(changed.Item3, General.TimeZone).Where(f => !(f.Value is DBNullEx)))
+                        collection.Rows.GetRow(info.ContentItemTable, info.ContentItemID)[field.Key] = field.Value;
                 collection.CheckPoint = info.CheckPoint;
             }
             return Convert.ToBase64String(Zip(collection.Serialize()));

@@ -81,6 +81,35 @@ namespace QuariVia.Tests
             Assert.Equal("Customers", Tagging.Instance.GetCategoryName(category));
         }
 
+        // The worker's sync step with the product's own handlers: after sign-up the station's ids come from the range the
+        // server gave it; a category, a workspace and a document tagged into it reach the server under those ids, the
+        // link comes back from the server as synchronised, and the rows the engine wrote back read as tags again.
+        [Fact]
+        public void WorkerSyncSendsTheStationsItemsUnderItsOwnIds()
+        {
+            string email = "sync." + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com", message, file = Path.Combine(f.Folder, "offer.docx");
+            File.WriteAllText(file, "offer");
+            Assert.True(SignupAssistant.Instance.Signup("Ann", "Lee", email, "secret", out message), message);
+            try
+            {
+                General.Instance.ValidateMyUser();
+                long category = Tagging.Instance.CreateTagCategory("Partners", false);
+                var ws = Tagging.Instance.CreateWorkspaceObject("Initech", category, "", null, false);
+                long doc = FilesManager.Instance.AddLocalFile(file, ws.ID);
+                Assert.InRange(category, Registration.Client.LocalIdentity.Instance.LowerBound.Value, Registration.Client.LocalIdentity.Instance.UpperBound.Value);
+
+                bool wait;
+                GardaRiaWorker.Instance.DoSynchronizeOnce(out wait);
+                Assert.False(wait);
+                Assert.Equal(category, DataEngine.Instance.ExecuteScalar<long>("SELECT synchid FROM tagstypes WHERE id = " + category));
+                Assert.Equal(ws.ID, DataEngine.Instance.ExecuteScalar<long>("SELECT synchid FROM tags WHERE id = " + ws.ID));
+                Assert.Equal(doc, DataEngine.Instance.ExecuteScalar<long>("SELECT synchid FROM documents WHERE id = " + doc));
+                Assert.Equal(1, DataEngine.Instance.ExecuteScalar<int>("SELECT synched FROM links WHERE from_item_id = " + doc + " AND to_item_id = " + ws.ID));
+                Assert.Contains(Tagging.Instance.GetTags(), t => t.ID == ws.ID && t.Caption == "Initech");
+            }
+            finally { Registration.Client.Assistant.Instance.ClearRegistration(); }
+        }
+
         [Fact]
         public void ConfigurationSettingsAreKeptAcrossInstances()
         {

@@ -53,6 +53,24 @@ namespace QuariVia.Tests
             finally { Registration.Client.Assistant.Instance.ClearRegistration(); }
         }
 
+        // Each login takes the station's identity range from the server; logging in again goes on counting from the
+        // station's last id instead of handing out its ids a second time.
+        [Fact]
+        public void LoginAgainGoesOnCountingFromTheStationsLastID()
+        {
+            string email = "ids." + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com", message;
+            Assert.True(SignupAssistant.Instance.Signup("Ann", "Lee", email, "secret", out message), message);
+            try
+            {
+                long first = DataEngine.Instance.GenerateID();
+                Assert.InRange(first, Registration.Client.LocalIdentity.Instance.LowerBound.Value, Registration.Client.LocalIdentity.Instance.UpperBound.Value);
+                SignupAssistant.Instance.Logout();
+                Assert.True(SignupAssistant.Instance.Login(email, "secret", out message), message);
+                Assert.True(DataEngine.Instance.GenerateID() > first);
+            }
+            finally { Registration.Client.Assistant.Instance.ClearRegistration(); }
+        }
+
         [Fact]
         public void ElementsFactoryGivesNullForWhatNoRowOrKindDescribes()
         {

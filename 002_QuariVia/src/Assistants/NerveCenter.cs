@@ -64,6 +64,8 @@ namespace QuariVia.Assistants
                     Application.CrossAppCommunication.DoCallRefreshNotification(received.Rows.Count);
                     FireElementUpdated(0, 0, DataUpdateType.DataChanged);
                 }
+                // The next request asks only for what came after these.
+                if (received != null) service.SetCheckPoint(received.CheckPoint);
                 return true;
             }
             catch (Exception ex)

@@ -17,6 +17,7 @@ namespace QuariVia.Assistants
         static RegistrationAssistant()
         {
             Services.Initialize += InitializeServerClient;
+            Exchange.Attach();
         }
 
         private RegistrationAssistant() { }
@@ -32,6 +33,10 @@ namespace QuariVia.Assistants
             Talnenor.Server.API.DataRequestArgs.Default.User = Instance.RegisterUserID;
             Talnenor.Server.Client.General.LocalUser = Instance.RegisterUserID;
             Talnenor.Server.Client.General.LocalUserID = Instance.MyUserID;
+            // Issues reported from here on name the station, the user and the product version.
+            Diagnostic.SupportService.Client = LocalClient.Instance.ClientUID;
+            Diagnostic.SupportService.User = Instance.RegisterUserID;
+            Diagnostic.SupportService.ProductVersion = Talnenor.Installer.Database.Settings.ProductVersion;
             return true;
         }
 
@@ -81,6 +86,11 @@ namespace QuariVia.Assistants
             if (!signup.Login(email, password, null, out userID, out message) || !userID.HasValue) return false;
             // The database setup (016, started by ImperaDatabaseOperator) sets up the store for this user.
             Talnenor.Installer.Database.Settings.UserIdentity = userID.Value.ToString();
+            // New local ids come from the identity range the server gives this station.
+            string update;
+            long? lower, upper, current;
+            if (signup.Update(out update, out lower, out upper, out current) && lower.HasValue && upper.HasValue && current.HasValue)
+                LocalIdentity.Instance.UpdateBounds(lower.Value, upper.Value, current.Value);
             return true;
         }
 

@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using QuariVia.Data;
+using QuariVia.Drivers;
 using QuariVia.Outlook;
+using Talnenor.Server.Client.Exchange;
+using Talnenor.Server.Client.Helpers;
 
 namespace QuariVia.Assistants
 {
@@ -50,6 +53,28 @@ namespace QuariVia.Assistants
         private Exchange() { }
 
         public ExchangeStatus Status { get; } = new ExchangeStatus();
+
+        /// <summary>
+        /// The product's side of the server client's synchronisation (011 ExchangeEvents), on the local store: which
+        /// items may be sent (live rows), tagging and untagging by the links that come down, the file of a document,
+        /// new collaboration items; and the ids of the rows the engine creates.
+        /// </summary>
+        internal static void Attach()
+        {
+            ExchangeEvents.ValidateItem += (s, e) => e.Invalid = DataEngine.Instance.TableCount(FieldMapping.Instance(e.Table).Table, "id = " + e.ID + " AND (deleted IS NULL OR deleted = 0)") == 0;
+            ExchangeEvents.TagContentItem += (s, e) => e.Handled = Tagging.Instance.Tag(e.ObjectID, e.ItemID, e.TagID) && FromServer(e);
+            ExchangeEvents.UntagContentItem += (s, e) => e.Handled = Tagging.Instance.UnTag(e.ObjectID, e.ItemID, Tagging.Instance.GetTag(e.TagID)) && FromServer(e);
+            ExchangeEvents.LocationQuery += (s, e) => { var document = ElementsFactory.Instance.GenerateDocument(e.ID); if (document != null) e.Location = document.Path; };
+            ExchangeEvents.InsertCollaborationItem += (s, e) => LocalDriversEngine.Instance.CreateCollaborationSpace(e.Url, e.ID, e.Type);
+            Talnenor.Server.Client.General.NewID = DataEngine.Instance.GenerateID;
+        }
+
+        /// <summary>The link came from the server, so it is not sent back (Tagging marks it as a local change).</summary>
+        private static bool FromServer(TagEventArgs e)
+        {
+            return DataEngine.Instance.ExecuteSQL("UPDATE links SET synched = 1 WHERE from_item_id = @item AND to_item_id = @tag",
+                new Dictionary<string, object> { { "@item", e.ItemID }, { "@tag", e.TagID } });
+        }
 
         public sealed class ExchangeStatus
         {

@@ -251,7 +251,7 @@ namespace QuariVia.Drivers
             DataEngine.Instance.CreateRow("documents", new Dictionary<string, object>
             {
                 { "id", id }, { "objectid", (long)SystemObjects.Documents }, { "uid", uid }, { "rootuid", uid }, { "name", Path.GetFileName(path) },
-                { "extension", Path.GetExtension(path).TrimStart('.') }, { "LocalNetworkLocation", path }, { "deleted", 0 }, { "synched", 0 }
+                { "extension", Path.GetExtension(path).TrimStart('.') }, { "LocalNetworkLocation", path }, { "creator", General.Instance.MyUserID }, { "crdate", DateTime.Now }, { "deleted", 0 }, { "synched", 0 }
             });
             if (workspaceID > 0)
                 Tagging.Instance.Tag((long)SystemObjects.Documents, id, Tagging.Instance.GetTag(workspaceID));
