@@ -80,5 +80,13 @@ namespace lbxutl32
         public static void NotifySysitemchange(Int64 Id) { if (null != e_NotifySysitemchange) e_NotifySysitemchange(Id); }
         public static void NotifyServerload() { if (null != e_Onserverload) e_Onserverload(); }
         public static void NotifyFinal(bool final) { if (null != e_Notifyfinal) e_Notifyfinal(final); }
+        /// <summary>
+        /// A helper process (tray, worker) closes its main form, as on WM_CLOSE, on the shutdown notice "E_ModuleShutdown"
+        /// that the app server sends as it ends and the add-in sends before it closes the helpers' windows.
+        /// </summary>
+        public static void CloseOnModuleShutdown(System.Windows.Forms.Form form)
+        {
+            ESource32.E_NextCall += va => { if (va != null && va.Length > 0 && Convert.ToString(va[0]) == "E_ModuleShutdown" && form.IsHandleCreated) form.BeginInvoke(new System.Windows.Forms.MethodInvoker(form.Close)); };
+        }
     }
 }

@@ -19,7 +19,10 @@ namespace LiveBox
                     // The tray's messages go out on the inter-process event source to the app server.
                     QuariVia.Assistants.Application.GlobalEventHandler.Source.NextCall += m => lbxutl32.LModuleEvents.ESource32.Notify(m);
                     QuariVia.Assistants.Application.GlobalEventHandler.Source.Open();
-                    System.Windows.Forms.Application.Run(new ApplicationForm());
+                    var form = new ApplicationForm();
+                    // The tray ends with the app server that started it.
+                    lbxutl32.LModuleEvents.CloseOnModuleShutdown(form);
+                    System.Windows.Forms.Application.Run(form);
                     QuariVia.Assistants.Application.GlobalEventHandler.Source.Close();
                 }
             }

@@ -264,6 +264,9 @@ namespace Talnenor.Server.Client
                 if (res.Succeed)
                 {
                     UserID = res.UserID;
+                    // Stored before the registration is announced: the database setup (016) its handlers start
+                    // sets up the store for this user.
+                    Database.Settings.UserIdentity = res.UserID.ToString();
                     Registration.Client.LocalRegistration.Instance.Register(res.UserID, User);
                 }
                 return res.Succeed;

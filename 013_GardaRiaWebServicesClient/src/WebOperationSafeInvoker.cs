@@ -1,5 +1,6 @@
 using System;
 using System.ServiceModel;
+using System.Threading;
 
 namespace GardaRia.Web.Services.Client {
     /// <summary>
@@ -18,6 +19,11 @@ namespace GardaRia.Web.Services.Client {
         public TResp Invoke<TReq, TResp>(MethodInvoker<TReq, TResp> method, TReq request, bool rethrow = false) {
             if (method == null)
                 throw new ArgumentNullException("method");
+            // Mono's HttpWebRequest resumes its awaits on the calling thread's synchronization context while the
+            // channel blocks that thread for the reply: called from a UI thread, the call would wait out its time-out.
+            // The call runs without the context, so the request completes on pool threads.
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
             try {
                 return method(request);
             } catch (Exception ex) when (ex is CommunicationException || ex is TimeoutException) {
@@ -28,6 +34,8 @@ namespace GardaRia.Web.Services.Client {
                 if (rethrow)
                     throw;
                 return default(TResp);
+            } finally {
+                SynchronizationContext.SetSynchronizationContext(context);
             }
         }
     }

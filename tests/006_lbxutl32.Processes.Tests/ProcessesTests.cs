@@ -33,6 +33,62 @@ namespace lbxutl32.Processes.Tests
             Assert.DoesNotContain("Sign in", fixture.Windows());
         }
 
+        // The sign-in form's server calls run on its UI thread (as in lbxex): each wrong-password attempt ends with the
+        // server's answer in the form instead of waiting out the call's time-out, and the sign-up closes the form.
+        [Fact]
+        public void TheSignInFormsCallsFromItsUIThreadEndWithTheServersAnswer()
+        {
+            string mail = "member." + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+            bool signedUp = false;
+            var ui = new Thread(() => signedUp = SignupAssistant.Instance.OpenSignupForm(null, mail, true)) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Form form = null;
+            Assert.True(ProcessesFixture.WaitFor(() => (form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Sign in")) != null && form.IsHandleCreated, 30), "no sign-in form");
+            var boxes = form.Controls.OfType<TextBox>().ToArray();
+            var status = form.Controls.OfType<Label>().Last();
+            Func<string, Button> button = text => form.Controls.OfType<Button>().First(b => b.Text == text);
+            for (int i = 0; i < 40; i++)
+            {
+                form.Invoke((MethodInvoker)(() => { boxes[1].Text = "wrong"; status.Text = ""; }));
+                form.BeginInvoke((MethodInvoker)button("Sign in").PerformClick);
+                Assert.True(ProcessesFixture.WaitFor(() => status.Text != "", 30), "sign-in attempt " + i + " did not end");
+                Assert.Equal("Wrong user name or password", status.Text);
+            }
+            form.Invoke((MethodInvoker)(() => { boxes[1].Text = "secret"; boxes[2].Text = "Ann"; boxes[3].Text = "Lee"; }));
+            form.BeginInvoke((MethodInvoker)button("Sign up").PerformClick);
+            Assert.True(ui.Join(30000), "the sign-up did not end");
+            Assert.True(signedUp, status.Text);
+            fixture.StopPrograms();
+        }
+
+        // lbxex sets up the store on the registration event (E_Handle_AfterRegisterProcedure, database setup 016 for
+        // Settings.UserIdentity): when a sign-up announces the registration, the user's identity is already stored.
+        [Fact]
+        public void TheRegistrationIsAnnouncedWithTheUsersIdentityStored()
+        {
+            string identity = null;
+            EventHandler changed = (s, e) => identity = Talnenor.Installer.Database.Settings.UserIdentity;
+            SignupAssistant.RegistrationChanged += changed;
+            try { fixture.SignUp(); }
+            finally { SignupAssistant.RegistrationChanged -= changed; }
+            Assert.Equal(RegistrationAssistant.Instance.MyUserID.ToString(), identity);
+            fixture.StopPrograms();
+        }
+
+        // The add-in's E_RELEASE ends the app server; the tray and the worker it started end with it.
+        [Fact]
+        public void TheTrayAndTheWorkerEndWithTheAppServer()
+        {
+            fixture.StopPrograms();
+            fixture.Registered();
+            Assert.True(ProcessesFixture.WaitFor(() => new[] { "lbxtray", "lbxworker" }.All(fixture.Windows().Contains), 60), "the tray and the worker did not open: " + string.Join(",", fixture.Windows()));
+            Assert.Single(fixture.Running("lbxworker.exe"));
+            lbxutl32.LModuleEvents.ESource32.Notify("lbxui", new object[] { (int)lbxutl32.Remote.LSEVENT.E_RELEASE });
+            Assert.True(ProcessesFixture.WaitFor(() => ProcessesFixture.Programs.All(p => fixture.Running(p).Length == 0), 30),
+                "still running: " + string.Join(", ", ProcessesFixture.Programs.Where(p => fixture.Running(p).Length > 0)));
+        }
+
         // The tray program (its own Main, here on a thread of this process) rebuilds its menu from the session flags
         // the app server keeps in the event source's shared store, and sends "Sign out" over the event source; the app
         // server process carries it out through AlriTia.Tray.OnClick, which asks for confirmation.

@@ -84,8 +84,6 @@ namespace QuariVia.Assistants
             var signup = Services.Instance.Signup;
             if (signup == null) { message = "The server is not available."; return false; }
             if (!signup.Login(email, password, null, out userID, out message) || !userID.HasValue) return false;
-            // The database setup (016, started by ImperaDatabaseOperator) sets up the store for this user.
-            Talnenor.Installer.Database.Settings.UserIdentity = userID.Value.ToString();
             // New local ids come from the identity range the server gives this station.
             string update;
             long? lower, upper, current;
@@ -152,6 +150,8 @@ namespace QuariVia.Assistants
                 // The server client rejects an empty field with ArgumentNullException (its ParamName says which).
                 try { ok = signup ? Instance.Signup(firstName.Text.Trim(), lastName.Text.Trim(), mail.Text.Trim(), password.Text, out message) : Instance.Login(mail.Text.Trim(), password.Text, out message); }
                 catch (ArgumentNullException ex) { ok = false; message = ex.ParamName + " is required."; }
+                // The Signup service passes a failed or timed-out call on to its caller.
+                catch (Exception ex) when (ex is System.ServiceModel.CommunicationException || ex is TimeoutException) { ok = false; message = ex.Message; }
                 if (ok) { DialogResult = DialogResult.OK; Close(); }
                 else status.Text = string.IsNullOrEmpty(message) ? "Sign in failed." : message;
             }

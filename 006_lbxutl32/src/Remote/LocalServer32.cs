@@ -1137,15 +1137,15 @@ namespace lbxutl32.Remote
         }
 
         /// <summary>
-        /// The service helper starts only for a registered user; each call starts the file again,
-        /// with no check for one already running.
+        /// The service helper starts only for a registered user whose database is usable, and only
+        /// while the one this process started is not running.
         /// </summary>
         public static void E_InitializeWorker ()
         {
             try
             {
-                if (LModule.RPC_E_FLAG_REGSTATE)
-                    E_InitializeWorker_Ex(ApplicationPath.LiveDoxServiceAppPath);
+                if (LModule.RPC_E_FLAG_REGSTATE && LModule.RPC_E_FLAG_DBSTATE && (Worker == null || Worker.HasExited))
+                    Worker = E_InitializeWorker_Ex(ApplicationPath.LiveDoxServiceAppPath);
 
             }
             catch(Exception ex)
@@ -1156,23 +1156,24 @@ namespace lbxutl32.Remote
 
         /// <summary>
         /// Does nothing for an empty path or a file that does not exist; start failures are only
-        /// written to debug output.
+        /// written to debug output. Gives the started process, or null.
         /// </summary>
-        public static void E_InitializeWorker_Ex (string appPath )
+        public static Process E_InitializeWorker_Ex (string appPath )
         {
             if (string.IsNullOrEmpty ( appPath ) )
-                return;
+                return null;
 
             try
             {
                 if ( File.Exists( appPath ) )
-                    System.Diagnostics.Process.Start(appPath);
+                    return System.Diagnostics.Process.Start(appPath);
                     
             }
             catch (Exception ex)
             {
                 Debug.WriteLine(ex.Message);
             }
+            return null;
         }
 
         /// <summary>
@@ -1226,7 +1227,19 @@ namespace lbxutl32.Remote
             FLAG_RELEASED_SATE = true;
 
             if (fRestart)
+            {
+                E_NotifyShutdown();
                 Application.Restart();
+            }
+        }
+
+        /// <summary>
+        /// The helper processes this server started (tray, worker) close with it on the shutdown
+        /// notice (see LModuleEvents.CloseOnModuleShutdown).
+        /// </summary>
+        private static void E_NotifyShutdown()
+        {
+            LModuleEvents.ESource32.Notify("E_ModuleShutdown");
         }
 
         /// <summary>
@@ -1247,6 +1260,8 @@ namespace lbxutl32.Remote
         public static void E_HANDLE_RELEASE()
         {
             Release(false);
+
+            E_NotifyShutdown();
 
             Application.Exit();
         }
@@ -1270,6 +1285,15 @@ namespace lbxutl32.Remote
         #region Privates
 
         private static bool FLAG_RELEASED_SATE
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// The worker process started by E_InitializeWorker.
+        /// </summary>
+        private static Process Worker
         {
             get;
             set;

@@ -20,6 +20,7 @@ namespace LiveDoxService
                     QuariVia.Assistants.Application.GlobalEventHandler.Source.Open();
                     using(fLiveboxWorker form = new fLiveboxWorker())
                     {
+                        lbxutl32.LModuleEvents.CloseOnModuleShutdown(form);
                         System.Windows.Forms.Application.Run((System.Windows.Forms.Form)form);
                     }
                     // Runs only after the form closes normally; an exception skips this teardown.
