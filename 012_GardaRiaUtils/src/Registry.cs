@@ -33,10 +33,19 @@ namespace GardaRia.Utils
 			return value == null ? "" : value.ToString();
 		}
 
-		/// <summary>Writes the value as text, creating the key when it is missing.</summary>
+		/// <summary>
+		/// Writes the value as text, creating the key when it is missing, and flushes it, so that a process started
+		/// next reads it (Mono writes a changed key some seconds later otherwise).
+		/// </summary>
 		public static void SetValue(string keyFullName, string name, string value)
 		{
-			Microsoft.Win32.Registry.SetValue(keyFullName, name, value ?? "");
+			int slash = keyFullName.IndexOf('\\');
+			Microsoft.Win32.RegistryKey hive = keyFullName.StartsWith("HKEY_LOCAL_MACHINE") ? Microsoft.Win32.Registry.LocalMachine : Microsoft.Win32.Registry.CurrentUser;
+			using (Microsoft.Win32.RegistryKey key = hive.CreateSubKey(keyFullName.Substring(slash + 1)))
+			{
+				key.SetValue(name, value ?? "");
+				key.Flush();
+			}
 		}
 	}
 }
