@@ -61,7 +61,8 @@ namespace QuariVia.Assistants
         /// </summary>
         internal static void Attach()
         {
-            ExchangeEvents.ValidateItem += (s, e) => e.Invalid = DataEngine.Instance.TableCount(FieldMapping.Instance(e.Table).Table, "id = " + e.ID + " AND (deleted IS NULL OR deleted = 0)") == 0;
+            ExchangeEvents.ValidateItem += (s, e) => e.Invalid = DataEngine.Instance.ExecuteScalar<long>("SELECT COUNT(*) FROM " + FieldMapping.Instance(e.Table).Table +
+                " WHERE id = @id AND (deleted IS NULL OR deleted = 0)", new Dictionary<string, object> { { "@id", e.ID } }) == 0;
             ExchangeEvents.TagContentItem += (s, e) => e.Handled = Tagging.Instance.Tag(e.ObjectID, e.ItemID, e.TagID) && FromServer(e);
             ExchangeEvents.UntagContentItem += (s, e) => e.Handled = Tagging.Instance.UnTag(e.ObjectID, e.ItemID, Tagging.Instance.GetTag(e.TagID)) && FromServer(e);
             ExchangeEvents.LocationQuery += (s, e) => { var document = ElementsFactory.Instance.GenerateDocument(e.ID); if (document != null) e.Location = document.Path; };
