@@ -83,7 +83,8 @@ namespace QuariVia.Tests
 
         // The worker's sync step with the product's own handlers: after sign-up the station's ids come from the range the
         // server gave it; a category, a workspace and a document tagged into it reach the server under those ids, the
-        // link comes back from the server as synchronised, and the rows the engine wrote back read as tags again.
+        // link comes back from the server as synchronised, and the rows the engine wrote back read as tags again. An
+        // Outlook item in the store (sent as the add-in's item sync writes it, a 0/1 flag) does not stop the pass.
         [Fact]
         public void WorkerSyncSendsTheStationsItemsUnderItsOwnIds()
         {
@@ -96,6 +97,7 @@ namespace QuariVia.Tests
                 long category = Tagging.Instance.CreateTagCategory("Partners", false);
                 var ws = Tagging.Instance.CreateWorkspaceObject("Initech", category, "", null, false);
                 long doc = FilesManager.Instance.AddLocalFile(file, ws.ID);
+                f.Insert("contentitems", "objectid", 3312L, "caption", "Offer", "sent", 1, "scanned", 0, "synchid", 0, "deleted", 0, "IsEmail", true, "threadid", 0L);
                 Assert.InRange(category, Registration.Client.LocalIdentity.Instance.LowerBound.Value, Registration.Client.LocalIdentity.Instance.UpperBound.Value);
 
                 bool wait;
