@@ -298,7 +298,7 @@ namespace ServicesServer
                     string[] pair = line.Split(',');
                     long cid = Convert.ToInt64(pair[server ? 1 : 0], 16), sid = Convert.ToInt64(pair[server ? 0 : 1], 16);
                     var row = Row(table, sid);
-                    if (row == null || row.Item2) { undefined.Add(sid); continue; }
+                    if (row == null) { undefined.Add(sid); continue; }
                     long seen = Scalar<long>("SELECT ver FROM seen WHERE client = @p0 AND tbl = @p1 AND id = @p2", client, table, sid);
                     See(client, table, sid, seen > 0 ? seen : row.Item4, cid);
                 }

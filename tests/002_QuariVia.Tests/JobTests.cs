@@ -110,6 +110,41 @@ namespace QuariVia.Tests
             finally { Registration.Client.Assistant.Instance.ClearRegistration(); }
         }
 
+        // The manage dialog (006 CWTree) writes its category and workspace as CWTreeUtl.Create does, renames and deletes
+        // them in place (CWTTag) and reports each changed row to WorkspaceChangedByManage: the worker's next pass sends it.
+        [Fact]
+        public void WorkerSyncSendsTheManageDialogsChanges()
+        {
+            string email = "manage." + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com", message;
+            Assert.True(SignupAssistant.Instance.Signup("Ann", "Lee", email, "secret", out message), message);
+            try
+            {
+                General.Instance.ValidateMyUser();
+                long category = f.Insert("tagstypes", "name", "New category 1", "creator", General.Instance.MyUserID, "crdate", DateTime.Now, "deleted", false);
+                long ws = f.Insert("tags", "caption", "New tag 1", "creator", General.Instance.MyUserID, "crdate", DateTime.Now, "deleted", false, "objectid", category);
+                bool wait;
+                GardaRiaWorker.Instance.DoSynchronizeOnce(out wait);
+
+                foreach (var row in new[] { Tuple.Create("tagstypes", category, false, "Clients"), Tuple.Create("tags", ws, true, "Acme") })
+                {
+                    DataEngine.Instance.ModifyRow(row.Item1, new System.Collections.Generic.Dictionary<string, object> { { "name", row.Item4 }, { "caption", row.Item4 } }, "[id]=" + row.Item2);
+                    LocalDriversEngine.Instance.WorkspaceChangedByManage(row.Item2, row.Item3);
+                }
+                GardaRiaWorker.Instance.DoSynchronizeOnce(out wait);
+                Assert.Contains("Clients", f.ServerRow("IMP_TagsTypes", category));
+                Assert.Contains("Acme", f.ServerRow("IMP_Tags", ws));
+
+                DataEngine.Instance.ExecuteSQL("UPDATE Tags SET [deleted] = 1 WHERE [objectid] = " + category);
+                DataEngine.Instance.ExecuteSQL("UPDATE tagstypes SET [deleted] = 1 WHERE [id] = " + category);
+                LocalDriversEngine.Instance.WorkspaceChangedByManage(category, false);
+                GardaRiaWorker.Instance.DoSynchronizeOnce(out wait);
+                Assert.Null(f.ServerRow("IMP_TagsTypes", category));
+                Assert.Null(f.ServerRow("IMP_Tags", ws));
+                Assert.False(wait);
+            }
+            finally { Registration.Client.Assistant.Instance.ClearRegistration(); }
+        }
+
         [Fact]
         public void ConfigurationSettingsAreKeptAcrossInstances()
         {

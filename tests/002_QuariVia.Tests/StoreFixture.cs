@@ -60,6 +60,20 @@ namespace QuariVia.Tests
             return id;
         }
 
+        /// <summary>The stand-in's live row of the table (its stored text; null when it has none or it is deleted).</summary>
+        public string ServerRow(string table, long id)
+        {
+            using (var db = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + Path.Combine(Folder, "server", "services.db")))
+            using (var cmd = db.CreateCommand())
+            {
+                db.Open();
+                cmd.CommandText = "SELECT data FROM rows WHERE tbl = @t AND id = @i AND deleted = 0";
+                cmd.Parameters.AddWithValue("@t", table);
+                cmd.Parameters.AddWithValue("@i", id);
+                return cmd.ExecuteScalar() as string;
+            }
+        }
+
         /// <summary>A raw value of the product's settings key (null when missing).</summary>
         public static string Setting(string name)
         {

@@ -56,13 +56,14 @@ namespace QuariVia.Assistants
 
         /// <summary>
         /// The product's side of the server client's synchronisation (011 ExchangeEvents), on the local store: which
-        /// items may be sent (live rows), tagging and untagging by the links that come down, the file of a document,
-        /// new collaboration items; and the ids of the rows the engine creates.
+        /// items may be sent (live rows; a deleted row is still listed, so its deletion goes), tagging and untagging by
+        /// the links that come down, the file of a document, new collaboration items; and the ids of the rows the engine
+        /// creates.
         /// </summary>
         internal static void Attach()
         {
             ExchangeEvents.ValidateItem += (s, e) => e.Invalid = DataEngine.Instance.ExecuteScalar<long>("SELECT COUNT(*) FROM " + FieldMapping.Instance(e.Table).Table +
-                " WHERE id = @id AND (deleted IS NULL OR deleted = 0)", new Dictionary<string, object> { { "@id", e.ID } }) == 0;
+                " WHERE id = @id AND (@listed = 1 OR deleted IS NULL OR deleted = 0)", new Dictionary<string, object> { { "@id", e.ID }, { "@listed", e.Prepare } }) == 0;
             ExchangeEvents.TagContentItem += (s, e) => e.Handled = Tagging.Instance.Tag(e.ObjectID, e.ItemID, e.TagID) && FromServer(e);
             ExchangeEvents.UntagContentItem += (s, e) => e.Handled = Tagging.Instance.UnTag(e.ObjectID, e.ItemID, Tagging.Instance.GetTag(e.TagID)) && FromServer(e);
             ExchangeEvents.LocationQuery += (s, e) => { var document = ElementsFactory.Instance.GenerateDocument(e.ID); if (document != null) e.Location = document.Path; };

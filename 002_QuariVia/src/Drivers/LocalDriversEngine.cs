@@ -184,7 +184,16 @@ namespace QuariVia.Drivers
 
         public void ModifyWorkspace_Call(long workspaceID) { NerveCenter.Instance.FireElementUpdated(Tagging.Instance.GetTagObjectID(workspaceID), workspaceID, DataUpdateType.DataChanged); }
         public void ModifyWorkspaceMembers_Call(long workspaceID) { ModifyWorkspace_Call(workspaceID); }
-        public void WorkspaceChangedByManage(long workspaceID, bool isWorkspace) { ModifyWorkspace_Call(workspaceID); }
+        /// <summary>A workspace (tag) or category the manage dialog renamed, moved or deleted goes with the next sync; a
+        /// deleted category takes its deleted tags along.</summary>
+        public void WorkspaceChangedByManage(long workspaceID, bool isWorkspace)
+        {
+            var id = new Dictionary<string, object> { { "@id", workspaceID } };
+            if (isWorkspace) DataEngine.Instance.ExecuteSQL("UPDATE tags SET synched = 0 WHERE id = @id", id);
+            else if (DataEngine.Instance.ExecuteSQL("UPDATE tagstypes SET synched = 0 WHERE id = @id", id))
+                DataEngine.Instance.ExecuteSQL("UPDATE tags SET synched = 0 WHERE objectid = @id AND deleted = 1 AND (SELECT deleted FROM tagstypes WHERE id = @id) = 1", id);
+            ModifyWorkspace_Call(workspaceID);
+        }
         public void OnManageClosed() { Tagging.Instance.OnTagChanged(null); }
 
         public string GetWorkspaceURL(long workspaceID) { return workspaceID <= 0 ? "" : Tagging.Instance.GetWorkspaceDocumentsUrl(workspaceID); }

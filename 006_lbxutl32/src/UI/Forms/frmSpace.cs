@@ -71,10 +71,12 @@ namespace lbxutl32.UI.Forms
 		private void DoRemove()
 		{
 			if (null == node) return;
-			// The node leaves the tree only after Delete succeeds. The panels are then reloaded
-			// from the tree's current selection.
+			// The node leaves the tree only after Delete succeeds, so the change is reported now
+			// (the tree's Close walks only the nodes left). The panels are then reloaded from the
+			// tree's current selection.
 			if (tag != null && ( tag.Delete()))
 			{
+				UI.Workspaces.CWTreeUtl.Report(tag);
 				node.Remove();
 				node = null;
 				txtNode.Text = string.Empty;
