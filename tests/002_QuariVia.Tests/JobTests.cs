@@ -136,8 +136,9 @@ namespace QuariVia.Tests
                 Assert.Contains("Clients", f.ServerRow("IMP_TagsTypes", category));
                 Assert.Contains("Acme", f.ServerRow("IMP_Tags", ws));
 
-                DataEngine.Instance.ExecuteSQL("UPDATE Tags SET [deleted] = 1 WHERE [objectid] = " + category);
-                DataEngine.Instance.ExecuteSQL("UPDATE tagstypes SET [deleted] = 1 WHERE [id] = " + category);
+                var id = new System.Collections.Generic.Dictionary<string, object> { { "@id", category } };
+                DataEngine.Instance.ExecuteSQL("UPDATE Tags SET [deleted] = 1 WHERE [objectid] = @id", id);
+                DataEngine.Instance.ExecuteSQL("UPDATE tagstypes SET [deleted] = 1 WHERE [id] = @id", id);
                 LocalDriversEngine.Instance.WorkspaceChangedByManage(category, false);
                 GardaRiaWorker.Instance.DoSynchronizeOnce(out wait);
                 Assert.Null(f.ServerRow("IMP_TagsTypes", category));
