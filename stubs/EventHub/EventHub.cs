@@ -42,7 +42,7 @@ namespace EventHub
             using (var hub = new EventHub(args.Length > 0 && int.TryParse(args[0], out port) ? port : 0))
             {
                 if (args.Contains("--register"))
-                    using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Key)) key.SetValue(Value, hub.Address);
+                    using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Key)) { key.SetValue(Value, hub.Address); key.Flush(); }
                 Console.WriteLine("Event hub on " + hub.Address + "; Enter stops.");
                 Console.ReadLine();
             }

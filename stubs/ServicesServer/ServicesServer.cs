@@ -42,7 +42,7 @@ namespace ServicesServer
             server.Start(args.FirstOrDefault(a => a.StartsWith("http")) ?? "http://127.0.0.1:8741/",
                 args.FirstOrDefault(a => !a.StartsWith("http") && !a.StartsWith("--")));
             if (args.Contains("--register"))
-                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\GardaRia", "ServicesHost", server.Prefix);
+                using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\GardaRia")) { key.SetValue("ServicesHost", server.Prefix); key.Flush(); }
             Console.WriteLine("Serving " + server.Prefix + " from " + server.DataFolder + "; Enter stops.");
             Console.ReadLine();
             server.Stop();
