@@ -89,6 +89,19 @@ namespace lbxutl32.Processes.Tests
                 "still running: " + string.Join(", ", ProcessesFixture.Programs.Where(p => fixture.Running(p).Length > 0)));
         }
 
+        // E_RELEASE ends the app server also while one of its dialogs runs modally (the sign-in form of an unregistered
+        // station): under Mono, Application.Exit there ends only the dialog's loop.
+        [Fact]
+        public void TheAppServerEndsOnReleaseWithItsSignInFormOpen()
+        {
+            SignupAssistant.Instance.Logout();
+            ProcessesFixture.Flush();
+            fixture.StartAppServer();
+            Assert.True(ProcessesFixture.WaitFor(() => fixture.Windows().Contains("Sign in"), 30), "no sign-in form");
+            lbxutl32.LModuleEvents.ESource32.Notify("lbxui", new object[] { (int)lbxutl32.Remote.LSEVENT.E_RELEASE });
+            Assert.True(ProcessesFixture.WaitFor(() => fixture.Running("lbxex.exe").Length == 0, 30), "lbxex still running");
+        }
+
         // The tray program (its own Main, here on a thread of this process) rebuilds its menu from the session flags
         // the app server keeps in the event source's shared store, and sends "Sign out" over the event source; the app
         // server process carries it out through AlriTia.Tray.OnClick, which asks for confirmation.

@@ -227,6 +227,8 @@ namespace lbxutl32.Remote
                     // application.
                     Release(false);
                     Application.Exit();
+                    // Under Mono, Exit inside a dialog's loop ends only that loop; the process ends here.
+                    Environment.Exit(0);
                 }
 
         }
@@ -1228,8 +1230,10 @@ namespace lbxutl32.Remote
 
             if (fRestart)
             {
-                E_NotifyShutdown();
+                // The notice reaches this process too and ends it (ESource_E_NextCall), so the new one starts first.
                 Application.Restart();
+                E_NotifyShutdown();
+                Environment.Exit(0);
             }
         }
 
@@ -1264,6 +1268,8 @@ namespace lbxutl32.Remote
             E_NotifyShutdown();
 
             Application.Exit();
+
+            Environment.Exit(0);
         }
 
         public static bool Logonex()
