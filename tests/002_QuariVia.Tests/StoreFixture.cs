@@ -63,7 +63,7 @@ namespace QuariVia.Tests
         /// <summary>The stand-in's live row of the table (its stored text; null when it has none or it is deleted).</summary>
         public string ServerRow(string table, long id)
         {
-            using (var db = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + Path.Combine(Folder, "server", "services.db")))
+            using (var db = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + Path.Combine(Server.DataFolder, "services.db")))
             using (var cmd = db.CreateCommand())
             {
                 db.Open();
