@@ -150,25 +150,28 @@ namespace lbxutl32.Processes.Tests
                 "the server's tag did not reach the local store");
         }
 
-        // A shell "add" command for a file of the user's spaces, as the Explorer extension raises it in the worker
-        // (ServiceCommunication.ShellCommand), is taken by the worker's ProgramAssistant: the file becomes a document of
-        // the local store and its space points at it.
+        // A shell "add" command for a file of the user's spaces, as the Explorer extension drops it in the Communication
+        // folder (one line: ShellEventType number, space id, 1 for a file), is taken by the running worker: the file
+        // becomes a document of the local store, its space points at it, and the command file is gone.
         [Fact]
-        public void AShellAddCommandIsRecordedInTheLocalStore()
+        public void AShellAddCommandFileIsTakenByTheWorker()
         {
             fixture.Registered();
+            // The worker has loaded (cleared old command files, then written its user's row).
+            Assert.True(ProcessesFixture.WaitFor(() => Convert.ToInt64(fixture.Local("SELECT COUNT(*) FROM people WHERE id = @p0", RegistrationAssistant.Instance.MyUserID)) > 0, 60), "the worker did not load");
             string file = System.IO.Path.Combine(fixture.Folder, "report " + Guid.NewGuid().ToString("N").Substring(0, 6) + ".txt");
             System.IO.File.WriteAllText(file, "quarterly report");
             long space = 5000000000L + new Random().Next(1, int.MaxValue);
             Assert.Equal(1, fixture.Local("INSERT INTO CollaborationSpaces (id, location, crdate) VALUES (@p0, @p1, @p2)", space, file, DateTime.Now));
 
-            Assert.NotNull(LiveBox.ProgramAssistant.Instance);
-            Assert.True(ServiceCommunication.RaiseShellCommand(QuariVia.Assistants.Application.ShellEventType.AddFile, space, true, IntPtr.Zero));
+            string command = System.IO.Path.Combine(QuariVia.Configurations.ApplicationPath.Communication, Guid.NewGuid().ToString("N") + ".dat");
+            System.IO.File.WriteAllText(command, (int)QuariVia.Assistants.Application.ShellEventType.AddFile + " " + space + " 1");
 
             long document = 0;
-            Assert.True(ProcessesFixture.WaitFor(() => (document = Convert.ToInt64(fixture.Local("SELECT IFNULL(ImperaID, 0) FROM CollaborationSpaces WHERE id = @p0", space))) > 0, 30),
+            Assert.True(ProcessesFixture.WaitFor(() => (document = Convert.ToInt64(fixture.Local("SELECT IFNULL(ImperaID, 0) FROM CollaborationSpaces WHERE id = @p0", space))) > 0, 40),
                 "the space was not given a document");
             Assert.Equal(1L, Convert.ToInt64(fixture.Local("SELECT COUNT(*) FROM documents WHERE id = @p0", document)));
+            Assert.False(System.IO.File.Exists(command));
         }
 
         // The tray's host form, shown as its Main runs it, stays hidden: nothing of it covers the screen or takes clicks,

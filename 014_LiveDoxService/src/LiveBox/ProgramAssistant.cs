@@ -212,6 +212,28 @@ namespace LiveBox
 		}
 
 		/// <summary>
+		/// Takes each *.dat command file of the Communication folder (one line: the ShellEventType
+		/// number, the collaboration space id, 1 file / 0 folder, optionally the parent window
+		/// handle), deletes it and raises it as ServiceCommunication.ShellCommand.
+		/// </summary>
+		internal void ReadCommunicationFiles()
+		{
+			try
+			{
+				foreach(string file in System.IO.Directory.GetFiles(ApplicationPath.Communication, "*.dat"))
+				{
+					string[] v = System.IO.File.ReadAllText(file).Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+					System.IO.File.Delete(file);
+					ServiceCommunication.RaiseShellCommand((ShellEventType)int.Parse(v[0]), long.Parse(v[1]), v[2] == "1", new IntPtr(v.Length > 3 ? long.Parse(v[3]) : 0));
+				}
+			}
+			catch(System.Exception e)
+			{
+				Errors.OnError(this, e);
+			}
+		}
+
+		/// <summary>
 		/// Applies the members to the Workspace field, which each _OpenShareWith call overwrites.
 		/// </summary>
 		private void _SysOnShareFolder(object sender, EventArgs<List<IShareWith>> e)

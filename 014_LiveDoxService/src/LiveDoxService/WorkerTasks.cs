@@ -47,11 +47,14 @@ namespace LiveDoxService
         //-----------------------
         public static void DoWork1(BackgroundWorker bw_loop)
         {
-            // Worker 1 ignores the result of each pass and keeps polling until cancellation.
+            // Worker 1 ignores the result of each pass and keeps polling until cancellation; each pass
+            // also takes the shell's command files and the connected folders' queued events.
             if (Terminate(1)) return;
             while(!bw_loop.CancellationPending) 
             {
                 Run_W1();
+                LiveBox.ProgramAssistant.Instance.ReadCommunicationFiles();
+                LiveBox.ProgramAssistant.Instance.HandleFolderEvent();
                 System.Threading.Thread.Sleep(10000);
             }
         }
