@@ -112,6 +112,33 @@ namespace QuariVia.Tests
             finally { Registration.Client.Assistant.Instance.ClearRegistration(); }
         }
 
+        // Make final (the side bar's Explore.PublishDocument) hands the file to 011's pending uploads; after the worker's sync
+        // the worker's first loop (ExecuteTasks) sends it and sets the server's final flag, and the side bar still reads
+        // the document as final. UnPublishDocument clears the server's flag.
+        [Fact]
+        public void MakeFinalSendsTheDocumentAndItsFlagToTheServer()
+        {
+            string file = Path.Combine(f.Folder, "terms.docx");
+            File.WriteAllText(file, "terms");
+            f.AsNewUser("final", () =>
+            {
+                var ws = Tagging.Instance.CreateWorkspaceObject("Globex", Tagging.Instance.CreateTagCategory("Suppliers", false), "", null, false);
+                long doc = FilesManager.Instance.AddLocalFile(file, ws.ID);
+                string uid = ElementsFactory.Instance.GenerateThinDocument(doc).UID;
+                Explore.Instance.PublishDocument(doc);
+
+                bool wait;
+                GardaRiaWorker.Instance.DoSynchronizeOnce(out wait);
+                Assert.True(GardaRiaWorker.Instance.ExecuteTasks());
+                Assert.Equal(1L, f.ServerValue("SELECT published FROM documents WHERE uid = @p0 AND data IS NOT NULL", uid));
+                Assert.Equal(1, DataEngine.Instance.ExecuteScalar<int>("SELECT uploaded FROM documents WHERE id = " + doc));
+                Assert.True(Assert.IsType<DocumentClass>(ElementsFactory.Instance.GenerateElement(3105, doc)).IsPublished);
+
+                Explore.Instance.UnPublishDocument(doc);
+                Assert.Equal(0L, f.ServerValue("SELECT published FROM documents WHERE uid = @p0", uid));
+            });
+        }
+
         // The manage dialog (006 CWTree) writes its category and workspace as CWTreeUtl.Create does, renames and deletes
         // them in place (CWTTag) and reports each changed row to WorkspaceChangedByManage: the worker's next pass sends it.
         [Fact]

@@ -63,15 +63,29 @@ namespace QuariVia.Tests
         /// <summary>The stand-in's live row of the table (its stored text; null when it has none or it is deleted).</summary>
         public string ServerRow(string table, long id)
         {
+            return ServerValue("SELECT data FROM rows WHERE tbl = @p0 AND id = @p1 AND deleted = 0", table, id) as string;
+        }
+
+        /// <summary>A value of the stand-in's own tables (parameters @p0, @p1 ...).</summary>
+        public object ServerValue(string sql, params object[] values)
+        {
             using (var db = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + Path.Combine(Server.DataFolder, "services.db")))
             using (var cmd = db.CreateCommand())
             {
                 db.Open();
-                cmd.CommandText = "SELECT data FROM rows WHERE tbl = @t AND id = @i AND deleted = 0";
-                cmd.Parameters.AddWithValue("@t", table);
-                cmd.Parameters.AddWithValue("@i", id);
-                return cmd.ExecuteScalar() as string;
+                cmd.CommandText = sql;
+                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                return cmd.ExecuteScalar();
             }
+        }
+
+        /// <summary>Runs the job as a new user the product's own sign-up registered (the worker's user row), then signs out.</summary>
+        public void AsNewUser(string name, Action job)
+        {
+            string message;
+            Assert.True(Assistants.SignupAssistant.Instance.Signup("Ann", "Lee", name + "." + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com", "secret", out message), message);
+            try { Assistants.General.Instance.ValidateMyUser(); job(); }
+            finally { Registration.Client.Assistant.Instance.ClearRegistration(); }
         }
 
         /// <summary>A raw value of the product's settings key (null when missing).</summary>

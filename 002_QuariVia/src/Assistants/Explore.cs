@@ -264,12 +264,14 @@ namespace QuariVia.Assistants
         public void PublishDocument(long documentID)
         {
             string path = DataEngine.Instance.ExecuteScalar<string>("SELECT LocalNetworkLocation FROM documents WHERE id = " + documentID + " LIMIT 1");
-            DataEngine.Instance.ModifyRow("documents", new Dictionary<string, object> { { "UploadFileLocation", path ?? "" }, { "synched", 0 } }, "[id]=" + documentID);
+            DataEngine.Instance.ModifyRow("documents", new Dictionary<string, object> { { "UploadFileLocation", path ?? "" }, { "published", 1 }, { "synched", 0 } }, "[id]=" + documentID);
+            ServiceCommunication.Instance.Upload(documentID, path, true);
         }
 
         public void UnPublishDocument(long documentID)
         {
-            DataEngine.Instance.ModifyRow("documents", new Dictionary<string, object> { { "UploadFileLocation", "" }, { "synched", 0 } }, "[id]=" + documentID);
+            DataEngine.Instance.ModifyRow("documents", new Dictionary<string, object> { { "UploadFileLocation", "" }, { "published", 0 }, { "synched", 0 } }, "[id]=" + documentID);
+            ServiceCommunication.Instance.Publish(documentID, false);
         }
 
         public void ProtectDocument(long documentID, string path)

@@ -56,10 +56,11 @@ namespace QuariVia.Assistants
 
         internal static bool ServerAllowed { get { return RegistrationAssistant.Instance.IsRegistered && !Configuration.Instance.DisableServer; } }
 
-        /// <summary>Runs the queued tasks; null when there was nothing to do or the server is off.</summary>
+        /// <summary>Runs the queued tasks, the documents' uploads among them; null when the server is off.</summary>
         public bool? ExecuteTasks()
         {
             if (!ServerAllowed) return null;
+            lock (sync) if (!tasks.Contains(SendDocuments)) tasks.Enqueue(SendDocuments);
             bool? result = null;
             while (true)
             {
@@ -82,6 +83,24 @@ namespace QuariVia.Assistants
                 }
             }
             return result;
+        }
+
+        /// <summary>Sends the server client's pending uploads (rows it has a server id for); each final document sent
+        /// gets its final flag on the server, queued again until the server takes it.</summary>
+        private bool SendDocuments()
+        {
+            var documents = Talnenor.Server.Client.Services.Instance.Documents;
+            var queued = Uids("SELECT uid FROM documents WHERE published = 1 AND pending = 1");
+            documents.ExecutePendingUploads();
+            foreach (string uid in Uids("SELECT uid FROM documents WHERE published = 1 AND uploaded = 1").Intersect(queued))
+                Enqueue(() => documents.PublishDocument(uid, true));
+            return true;
+        }
+
+        private static List<string> Uids(string sql)
+        {
+            using (var dt = DataEngine.Instance.GenerateDataTable(sql))
+                return dt.Rows.Cast<DataRow>().Select(r => DataEngine.ConvertValue<string>(r["uid"])).ToList();
         }
 
         /// <summary>One synchronisation of the local tables with the server; hasToWait when it could not run or failed.</summary>
@@ -124,13 +143,42 @@ namespace QuariVia.Assistants
             GardaRiaWorker.Instance.DoSynchronizeOnce(out wait);
         }
 
-        /// <summary>The space's file is to be uploaded: it becomes a stored document marked for sync.</summary>
+        /// <summary>The space's file is to be uploaded: it becomes a stored document marked for sync and queued for upload.</summary>
         public void OnAddToLiveBoxUpload(long collaborationSpaceID, string location)
         {
             FilesManager.Instance.AddFileToLiveBox_Call(collaborationSpaceID);
             long doc = LocalDriversEngine.Instance.GetSpaceID(collaborationSpaceID);
             if (doc > 0)
+            {
                 DataEngine.Instance.ModifyRow("documents", new Dictionary<string, object> { { "UploadFileLocation", location ?? "" }, { "synched", 0 } }, "[id]=" + doc);
+                Upload(doc, location, false);
+            }
+        }
+
+        /// <summary>
+        /// Hands the document's file to the server client (011) as a pending upload, with the size and hash its pending
+        /// uploads need; the worker sends it (GardaRiaWorker.ExecuteTasks). A final one the server has already gets its flag now.
+        /// </summary>
+        public void Upload(long documentID, string location, bool final)
+        {
+            int size = 0;
+            string hash = File.Exists(location) ? StgEx.FileStgEx.ComputeHash(File.ReadAllBytes(location), out size) : "";
+            DataEngine.Instance.ModifyRow("documents", new Dictionary<string, object> { { "size", size }, { "hash", hash } }, "[id]=" + documentID);
+            string uid = Uid(documentID);
+            if (!string.IsNullOrEmpty(uid) && Talnenor.Server.Client.Services.Instance.Documents.UploadDocument(uid, location ?? "", false, null, true) && final)
+                Publish(documentID, true);
+        }
+
+        /// <summary>Sets the document's final flag on the server (false when it could not).</summary>
+        public bool Publish(long documentID, bool final)
+        {
+            string uid = Uid(documentID);
+            return !string.IsNullOrEmpty(uid) && GardaRiaWorker.ServerAllowed && Talnenor.Server.Client.Services.Instance.Documents.PublishDocument(uid, final);
+        }
+
+        private static string Uid(long documentID)
+        {
+            return DataEngine.Instance.ExecuteScalar<string>("SELECT uid FROM documents WHERE id = @id LIMIT 1", new Dictionary<string, object> { { "@id", documentID } });
         }
     }
 

@@ -13,6 +13,7 @@ namespace QuariVia.Data
     {
         private string name, extension, location, uploadLocation;
         private long parentID;
+        private bool published;
 
         protected override string TableName { get { return "documents"; } }
 
@@ -27,6 +28,7 @@ namespace QuariVia.Data
             extension = Get<string>(r, "extension");
             location = Get<string>(r, "LocalNetworkLocation");
             uploadLocation = Get<string>(r, "UploadFileLocation");
+            published = Get<long>(r, "published") != 0;
             parentID = Get<long>(r, "parentid");
             if (string.IsNullOrEmpty(extension) && !string.IsNullOrEmpty(name))
                 extension = System.IO.Path.GetExtension(name).TrimStart('.');
@@ -44,7 +46,7 @@ namespace QuariVia.Data
         public long EmailID { get { return parentID; } }
         public bool ProtectedDocument { get { return Confidential; } set { Confidential = value; } }
         private bool? isPublished;
-        public bool IsPublished { get { return isPublished ?? !string.IsNullOrEmpty(uploadLocation); } set { isPublished = value; } }
+        public bool IsPublished { get { return isPublished ?? published; } set { isPublished = value; } }
         public bool CanBeAddedToWorkspace { get { return CanAddToWorkspace(); } }
         public override int IconID { get { return Icons.Instance.GetContentIconID(this); } set { } }
         public long FileSize { get { try { return File.Exists(Path) ? new FileInfo(Path).Length : 0; } catch { return 0; } } }

@@ -41,7 +41,7 @@ namespace QuariVia.Data
         public List<ThinDocumentClass> Related { get; set; }
         public string StoredIn { get; set; }
         public string SharedWithText { get; set; }
-        public bool IsPublished { get { return ID > 0 && DataEngine.Instance.ExecuteScalar<string>("SELECT UploadFileLocation FROM documents WHERE id = " + ID + " LIMIT 1") is string s && s.Length > 0; } }
+        public bool IsPublished { get { return ID > 0 && DataEngine.Instance.ExecuteScalar<long>("SELECT published FROM documents WHERE id = @id LIMIT 1", new Dictionary<string, object> { { "@id", ID } }) != 0; } }
         /// <summary>True when no later version of the same root exists.</summary>
         public bool IsLatest { get { return Versions == null || Versions.All(v => v.RecievedDate <= RecievedDate); } }
         public bool Followed { get { return following.Contains(General.Instance.MyUserID); } set { if (value) following.Add(General.Instance.MyUserID); else following.Subtract(General.Instance.MyUserID); } }
