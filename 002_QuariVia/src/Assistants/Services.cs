@@ -13,7 +13,7 @@ using Errors = Diagnostic.Errors;
 
 namespace QuariVia.Assistants
 {
-    /// <summary>Starts documents and web addresses with the system's handler.</summary>
+    /// <summary>Starts documents and web addresses with the system's handler (xdg-open on Unix, where Mono's shell start finds none).</summary>
     public sealed class ProcessAssistant
     {
         public static readonly ProcessAssistant Instance = new ProcessAssistant();
@@ -25,7 +25,8 @@ namespace QuariVia.Assistants
             if (string.IsNullOrEmpty(target)) return false;
             try
             {
-                Process.Start(target);
+                if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "\"" + target + "\"");
+                else Process.Start(target);
                 return true;
             }
             catch (Exception ex)

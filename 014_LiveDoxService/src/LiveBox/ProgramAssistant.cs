@@ -90,8 +90,11 @@ namespace LiveBox
 			if( e.Cancel )
 				return;
 
-			this.FolderEvents.Enqueue( e );
-			e.Cancel	= true;
+			lock( this.FolderEvents )
+			{
+				this.FolderEvents.Enqueue( e );
+				e.Cancel	= true;
+			}
 		}
 
         private delegate void _ExecuteCommand(ShellEventType meldevo, long id, bool bfile, IntPtr H);
@@ -547,7 +550,9 @@ namespace LiveBox
 			{
 				try
 				{									
-					FolderContentWatcherEventArgs e					= this.FolderEvents.Dequeue() as FolderContentWatcherEventArgs;
+					FolderContentWatcherEventArgs e;
+					lock( this.FolderEvents )
+						e										= this.FolderEvents.Dequeue() as FolderContentWatcherEventArgs;
 					e.Cancel										= false;
 
 					LocalDriversEngine.Instance.OnWatcherCatch(e);								
