@@ -67,13 +67,9 @@ namespace lbxutl32
         public static void NotifyClientHyperlink(string URL, string Text) { if (null != e_AddHyperlink) e_AddHyperlink(URL, Text); }
         public static void NotifyClientAttach(string URL) { if (null != e_AddAttach) e_AddAttach(URL); }
         public static void NotifyClientDocConnect(bool fConnect, int H1, int H2) { if (null != e_putDocState) e_putDocState(fConnect, H1, H2); }
-        /// <summary>
-        /// These three bookmark notifications have empty bodies and raise nothing, even though
-        /// bookmark events are declared.
-        /// </summary>
-        public static void NotifyAddbookmark(string z) { }
-        public static void NotifyGotobookmark(string z) { }
-        public static void NotifyGetbookmarks() { }
+        public static void NotifyAddbookmark(string z) { if (null != e_Addbookmark) e_Addbookmark(z); }
+        public static void NotifyGotobookmark(string z) { if (null != e_Gotobookmark) e_Gotobookmark(z); }
+        public static void NotifyGetbookmarks() { if (null != e_Writebkinfo) e_Writebkinfo(); }
         public static void NotifyConnectdocument(string z) { if (null != e_Connectuid) e_Connectuid(z); }
         public static void NotifyCompare(string z) { if (null != e_Compare) e_Compare(z); }
         public static void NotifyInspector(IntPtr H, Int64 Id) { if (null != e_NotifyInspector) e_NotifyInspector(H, Id); }

@@ -1017,7 +1017,7 @@ namespace olkchrn32
 			{
 				ITDocInfo lpw = new ITDocInfo(e);
 				// The ImperaId is captured before AllowSink and the sync run, so that a non-sync
-				// call (fSync false) can reset the info back to this value.
+				// call (fSync false) drops the document's connection to that item.
 				long undo_impera = lpw.ImperaId;
 				if (lpw.AllowSink(fSync))
 				{

@@ -3,9 +3,12 @@
 // getProp/setProp), which is not in the tree. A loopback TCP hub: every process's wnchrnESource32 opens two connections
 // to it when HKCU\Software\GardaRia\Impera, value EventHub, names its address ("127.0.0.1:<port>"); without that value
 // the bus stays inside each process. The hub does not read the messages: it passes each Notify frame to every other
-// subscribed connection and keeps the property values (the serialized bytes) by slot number.
-// Frame: byte op, int slot, int length (-1 = null), bytes. Ops: 'A' subscribe this connection, 'N' message,
-// 'S' set property, 'G' get property (answered with 'R' on the same connection).
+// subscribed connection and keeps the property values (the serialized bytes) by slot number. As the native server's
+// Notify returns after it has called every sink, the sender is told when every other process has handled the message.
+// Frame: byte op, int slot, int length (-1 = null), bytes. Ops: 'A' subscribe this connection, 'N' message (slot: the
+// sender's call number; passed on with the hub's), 'K' a process has handled the hub's call (slot), 'D' to the sender
+// when all have (or have gone), slot its call number; 'S' set property, 'G' get property (both answered with 'R' on
+// the same connection).
 // Run: mono EventHub.exe [port] [--register]   (port 0 or none = a free one; --register writes the EventHub value).
 using System;
 using System.Collections.Generic;
@@ -24,6 +27,9 @@ namespace EventHub
         readonly List<Stream> subscribers = new List<Stream>();
         readonly List<TcpClient> clients = new List<TcpClient>();
         readonly Dictionary<int, byte[]> props = new Dictionary<int, byte[]>();
+        /// <summary>Calls being handled, by the hub's call number: the sender, its call number, the connections yet to answer.</summary>
+        readonly Dictionary<int, Tuple<Stream, int, HashSet<Stream>>> calls = new Dictionary<int, Tuple<Stream, int, HashSet<Stream>>>();
+        int lastCall;
 
         /// <summary>"127.0.0.1:port", the value the processes read.</summary>
         public string Address { get; private set; }
@@ -75,9 +81,16 @@ namespace EventHub
                         case 'N':
                             Stream[] all;
                             lock (subscribers) all = subscribers.Where(x => x != s).ToArray();
-                            foreach (var t in all) try { Write(t, op, slot, data); } catch (IOException) { }
+                            int call;
+                            lock (calls) calls[call = ++lastCall] = Tuple.Create(s, slot, new HashSet<Stream>(all));
+                            foreach (var t in all) try { Write(t, op, call, data); } catch (IOException) { Handled(call, t); }
+                            Handled(call, null);
                             break;
-                        case 'S': lock (props) props[slot] = data; break;
+                        case 'K': Handled(slot, s); break;
+                        case 'S':
+                            lock (props) props[slot] = data;
+                            Write(s, (byte)'R', slot, null);
+                            break;
                         case 'G':
                             byte[] v;
                             lock (props) props.TryGetValue(slot, out v);
@@ -90,8 +103,25 @@ namespace EventHub
             finally
             {
                 lock (subscribers) subscribers.Remove(s);
+                int[] open;
+                lock (calls) open = calls.Keys.ToArray();
+                foreach (int call in open) Handled(call, s);
                 c.Close();
             }
+        }
+
+        /// <summary>Connection t has handled the call (or is gone); the sender gets 'D' when no connection is left to answer.</summary>
+        void Handled(int call, Stream t)
+        {
+            Tuple<Stream, int, HashSet<Stream>> c;
+            lock (calls)
+            {
+                if (!calls.TryGetValue(call, out c)) return;
+                if (t != null) c.Item3.Remove(t);
+                if (c.Item3.Count > 0) return;
+                calls.Remove(call);
+            }
+            try { Write(c.Item1, (byte)'D', c.Item2, null); } catch (IOException) { } catch (ObjectDisposedException) { }
         }
 
         /// <summary>Writes one frame (the stream is locked so frames from several threads don't interleave).</summary>

@@ -6,7 +6,10 @@
 // Where the app server lbxex is not running, --connect plays the user's connect of the open document in lbxex's side bar
 // with the side bar's own request (LBoxReq.ClientRequest_ExportItem, E_DOCCONNECT to the document host).
 //
-//   mono WINWORD.exe [--signup] [--connect] [--version 12|15] [--keep] [--trace]
+// --keep opens the document again and keeps it open (the host's message loop runs until its window is closed), with the
+// text given by --select selected in it, as the user selects it.
+//
+//   mono WINWORD.exe [--signup] [--connect] [--version 12|15] [--keep [--select <text>]] [--trace]
 using System;
 using System.IO;
 using System.Linq;
@@ -91,7 +94,7 @@ namespace WordHost
             try
             {
                 string file = Path.Combine(dir, "Offer.docx");
-                File.WriteAllText(file, "Offer for the spring fair");
+                File.WriteAllText(file, "Offer for the spring fair. Payment terms: 30 days net.");
 
                 var doc = app.Documents.Open(file);
                 Pump(() => false, 1000);
@@ -114,7 +117,14 @@ namespace WordHost
                 Pump(() => false, 1000);
                 Console.WriteLine("close: " + doc.Name + ", documents " + app.Documents.Count + ", app server notices: " + (notices.Count > 0 ? string.Join("; ", notices) : "none"));
 
-                if (args.Contains("--keep")) WinApp.Run(app.Documents.Open(file).Windows.Items[0]);
+                if (args.Contains("--keep"))
+                {
+                    var kept = app.Documents.Open(file);
+                    string select = args.SkipWhile(a => a != "--select").Skip(1).FirstOrDefault() ?? "";
+                    kept.Window.Box.Select(Math.Max(0, kept.Window.Box.Text.IndexOf(select)), select.Length);
+                    Console.WriteLine("keep: " + kept.Name + " open, selected \"" + kept.Window.Selection.Text + "\"");
+                    WinApp.Run(kept.Window);
+                }
                 ((IDTExtensibility2)addin).OnBeginShutdown(ref custom);
                 ((IDTExtensibility2)addin).OnDisconnection(0, ref custom);
                 Pump(() => false, 200);

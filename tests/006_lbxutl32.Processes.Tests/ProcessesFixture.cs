@@ -59,9 +59,9 @@ namespace lbxutl32.Processes.Tests
         }
 
         /// <summary>Starts a program of this folder under Mono as the README does.</summary>
-        public Process Start(string program)
+        public Process Start(string program, string args = "")
         {
-            var info = new ProcessStartInfo("mono", "'" + Path.Combine(Bin, program) + "'") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            var info = new ProcessStartInfo("mono", "'" + Path.Combine(Bin, program) + "' " + args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
             info.EnvironmentVariables["MONO_TRACE_LISTENER"] = "Console.Out";
             var p = Process.Start(info);

@@ -171,6 +171,43 @@ namespace lbxutl32.Processes.Tests
             Assert.Equal(1L, Convert.ToInt64(fixture.Local("SELECT COUNT(*) FROM documents WHERE id = @p0", document)));
         }
 
+        // The Word document's side bar reaches Word (the Word stand-in on the hub, its document connected and "Payment
+        // terms" selected; this process makes the side bar's calls through the app server's wiring, LBoxReq): the task
+        // creator's text to bookmark is Word's selection, a task sent with its bookmark leaves a bookmark at that text
+        // in the saved document, and Make final marks the document final.
+        [Fact]
+        public void TheWordSideBarsBookmarkAndMakeFinalReachTheDocument()
+        {
+            fixture.Registered();
+            var word = fixture.Start("WINWORD.exe", "--signup --connect --keep --select 'Payment terms'");
+            var environment = Remote.LocalServer32.SERVER_ENVORONMENT_TYPE;
+            Remote.LocalServer32.SERVER_ENVORONMENT_TYPE = Remote.LSENVIRONMENT.APPLICATION_SERVER;
+            LBoxReq.Connect(true);
+            string file = null;
+            Func<string, string> part = name => { try { using (var z = System.IO.Compression.ZipFile.OpenRead(file)) using (var r = new System.IO.StreamReader(z.GetEntry(name).Open())) return r.ReadToEnd(); } catch (Exception) { return ""; } };
+            try
+            {
+                Assert.True(ProcessesFixture.WaitFor(() => System.IO.File.Exists(System.IO.Path.Combine(fixture.Folder, "WINWORD.exe.log"))
+                    && System.IO.File.ReadAllText(System.IO.Path.Combine(fixture.Folder, "WINWORD.exe.log")).Contains("keep: Offer.docx open"), 90), "Word did not open the document");
+                long id = Convert.ToInt64(fixture.Local("SELECT id FROM documents WHERE name = 'Offer.docx' ORDER BY id DESC"));
+                file = Convert.ToString(fixture.Local("SELECT location FROM documents WHERE id = @p0", id));
+                var document = ElementsFactory.Instance.GenerateDocument(id);
+
+                Assert.Equal("Payment terms", document.GetDataToBookmark());
+                Discussions.Instance.SendTask(document, "Check the payment terms", 0, false, false, DateTime.Today, null, true, "Payment terms");
+                Assert.Contains("<w:bookmarkStart w:id=\"0\" w:name=\"Payment terms\"/><w:r><w:t xml:space=\"preserve\">Payment terms</w:t></w:r><w:bookmarkEnd", part("word/document.xml"));
+                Explore.Instance.PublishDocument(id);
+                Assert.True(ProcessesFixture.WaitFor(() => part("docProps/custom.xml").Contains("name=\"_MarkAsFinal\"><vt:bool>true</vt:bool>"), 30), "the document was not marked final");
+            }
+            finally
+            {
+                LBoxReq.Connect(false);
+                Remote.LocalServer32.SERVER_ENVORONMENT_TYPE = environment;
+                word.Kill();
+                if (file != null) System.IO.Directory.Delete(System.IO.Path.GetDirectoryName(file), true);
+            }
+        }
+
         // The tray's host form, shown as its Main runs it, stays hidden: nothing of it covers the screen or takes clicks,
         // only its tray icon shows.
         [Fact]

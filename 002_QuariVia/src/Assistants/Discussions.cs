@@ -75,6 +75,7 @@ namespace QuariVia.Assistants
             long owner = ownerID > 0 ? ownerID : General.Instance.MyUserID;
             long id = Insert((long)SystemObjects.Tasks, RootOf(item), text, bookmark ? bookmarkData : "", owner.ToString(), "",
                 v => { v["creator"] = owner; v["requestor"] = General.Instance.MyUserID; v["duedate"] = dueDate; v["confidential"] = isPrivate ? 1 : 0; });
+            if (bookmark && !string.IsNullOrEmpty(bookmarkData)) OutlookRequestsGateway.Instance.FireSetBookmark(bookmarkData);
             if (sendEmail)
                 OutlookRequestsGateway.Instance.FireCreateOlkTaskEx(owner, text, bookmark ? bookmarkData : "", dueDate.ToUniversalTime(), new List<long> { owner }, null, Guid.NewGuid(), owner != General.Instance.MyUserID, null);
             NerveCenter.Instance.FireElementUpdated(item.ObjectID, item.ID, DataUpdateType.ConntectedDataChanged);

@@ -265,6 +265,7 @@ namespace QuariVia.Assistants
         {
             string path = DataEngine.Instance.ExecuteScalar<string>("SELECT LocalNetworkLocation FROM documents WHERE id = " + documentID + " LIMIT 1");
             DataEngine.Instance.ModifyRow("documents", new Dictionary<string, object> { { "UploadFileLocation", path ?? "" }, { "synched", 0 } }, "[id]=" + documentID);
+            Outlook.OutlookRequestsGateway.Instance.FireMakeItFinal(true);
         }
 
         public void UnPublishDocument(long documentID)

@@ -57,8 +57,8 @@ namespace lbxutl32.MSO
 
         /// <summary>Synchronizing needs a saved, writable file; resetting needs an existing space.</summary>
         public bool AllowSink(bool fSync) => fSync ? (File.Exists(FullName) && !m_Doc.Readonly) : ConnectionId > 0;
-        /// <summary>Points the document's space back at the item Id.</summary>
-        public bool Reset(long Id) => ConnectionId > 0 && Synchronizer.CAPP.SQlUpdate("CollaborationSpaces", "ImperaID", Synchronizer.SQL_FIELD_LONG("id", ConnectionId), Id);
+        /// <summary>Drops the document's connection to the item Id (its space), so it shows as not connected until connected again.</summary>
+        public bool Reset(long Id) => ConnectionId > 0 && TalnenorId == Id && Synchronizer.CAPP.SQlDelete("CollaborationSpaces", Synchronizer.SQL_FIELD_LONG("id", ConnectionId));
         /// <summary>A synchronized document keeps the hash of its content.</summary>
         public bool IsHashRequired => ID > 0;
         public string ComputeHashContent()

@@ -62,16 +62,21 @@ namespace QuariVia.Data
         /// <summary>Text of the newest comment ("" when there is none).</summary>
         public string LastComment { get { var c = LastCommentItem; return c == null ? "" : c.Details; } }
 
-        /// <summary>Text that identifies the document for a bookmark: its UID, else its path.</summary>
+        /// <summary>The text to bookmark: the selection in the document's window, as its host (Word) gives it.</summary>
         public string GetDataToBookmark()
         {
-            return string.IsNullOrEmpty(UID) ? Path : UID;
+            return Outlook.OutlookRequestsGateway.Instance.FireGetSelectData(null);
         }
 
-        /// <summary>Re-reads the document's row, dropping unsaved changes.</summary>
+        /// <summary>
+        /// Makes the document a version of its own (a root no other version shares), has its host drop the document's
+        /// connection, and re-reads the row, dropping unsaved changes.
+        /// </summary>
         public void ResetDocument()
         {
             if (ID <= 0) return;
+            DataEngine.Instance.ModifyRow("documents", new Dictionary<string, object> { { "rootuid", General.Instance.GenerateRootUID() }, { "synched", 0 } }, "[id]=" + ID);
+            Outlook.OutlookRequestsGateway.Instance.FireResetDocument();
             using (var dt = DataEngine.Instance.GenerateDataTable("SELECT * FROM documents WHERE id = " + ID + " LIMIT 1"))
                 if (dt.Rows.Count > 0)
                     Load(dt.Rows[0]);

@@ -15,7 +15,8 @@ namespace veltatra.OLE32
     /// event source is not in the tree: here every source of this process receives what any of them notifies,
     /// and the properties are shared by all of them. When HKCU\Software\GardaRia\Impera, value EventHub, names
     /// the address of the hub that stands in for the native server (stubs/EventHub), messages also go to and
-    /// come from the other processes, and the properties are kept by the hub.
+    /// come from the other processes, and the properties are kept by the hub. As the native server calls each sink,
+    /// Notify returns once the other processes have run their handlers (the caller reads what they stored).
     /// </summary>
     public sealed class wnchrnESource32 : IDisposable
     {
@@ -38,13 +39,17 @@ namespace veltatra.OLE32
             if (hub != null) hub.Send(va);
             Deliver(va, false);
         }
-        static void Deliver(object[] va, bool remote)
+        /// <summary>Raises the message on every source of this process; done runs once all of them have handled it.</summary>
+        static void Deliver(object[] va, bool remote, Action done = null)
         {
             wnchrnESource32[] all;
             lock (sources) all = sources.ToArray();
+            int left = all.Length + 1;
+            Action one = () => { if (System.Threading.Interlocked.Decrement(ref left) == 0) done?.Invoke(); };
             foreach (var s in all)
-                if (remote && s.context != null) s.context.Post(_ => s.E_NextCall?.Invoke(va), null);
-                else s.E_NextCall?.Invoke(va);
+                if (remote && s.context != null) s.context.Post(_ => { try { s.E_NextCall?.Invoke(va); } finally { one(); } }, null);
+                else try { s.E_NextCall?.Invoke(va); } finally { one(); }
+            one();
         }
         /// <summary>Properties are kept by slot number, so every module naming a slot (by enum or number) shares it.</summary>
         public object getProp(Enum id) => getProp(Convert.ToInt32(id));
@@ -55,10 +60,15 @@ namespace veltatra.OLE32
         /// <summary>
         /// This process's two loopback connections to the hub: one subscribed (messages both ways, read on a background
         /// thread), one for property calls. Frames: byte op, int slot, int length (-1 = null), BinaryFormatter bytes.
+        /// A message goes out with its call number in the slot; each process that gets it answers 'K' once its sources
+        /// have handled it, and the hub answers the sender 'D' with the call number when all have.
         /// </summary>
         sealed class HubLink
         {
             readonly System.IO.Stream events, requests;
+            readonly Dictionary<int, System.Threading.ManualResetEventSlim> calls = new Dictionary<int, System.Threading.ManualResetEventSlim>();
+            int lastCall;
+            System.Threading.Thread listener;
             HubLink(System.IO.Stream e, System.IO.Stream r) { events = e; requests = r; }
 
             internal static HubLink Open()
@@ -74,14 +84,32 @@ namespace veltatra.OLE32
                     int port = int.Parse(address.Substring(colon + 1));
                     var link = new HubLink(new System.Net.Sockets.TcpClient(host, port).GetStream(), new System.Net.Sockets.TcpClient(host, port).GetStream());
                     Write(link.events, (byte)'A', 0, null);
-                    new System.Threading.Thread(link.Listen) { IsBackground = true, Name = "wnchrnESource32" }.Start();
+                    (link.listener = new System.Threading.Thread(link.Listen) { IsBackground = true, Name = "wnchrnESource32" }).Start();
                     return link;
                 }
                 catch (Exception ex) { System.Diagnostics.Debug.WriteLine("EventHub " + address + ": " + ex.Message); return null; }
             }
 
-            internal void Send(object[] va) => Write(events, (byte)'N', 0, Serialize(va));
-            internal void Set(int id, object value) => Write(requests, (byte)'S', id, Serialize(value));
+            /// <summary>
+            /// Sends the message and waits (at most 30 s) until the other processes have handled it; meanwhile a UI
+            /// thread goes on pumping, so a handler that calls back into this process is served, as during a COM call.
+            /// </summary>
+            internal void Send(object[] va)
+            {
+                var done = new System.Threading.ManualResetEventSlim();
+                int id = System.Threading.Interlocked.Increment(ref lastCall);
+                lock (calls) calls[id] = done;
+                Write(events, (byte)'N', id, Serialize(va));
+                bool ui = System.Threading.SynchronizationContext.Current is System.Windows.Forms.WindowsFormsSynchronizationContext;
+                for (var end = DateTime.Now.AddSeconds(30); System.Threading.Thread.CurrentThread != listener && !done.Wait(10) && DateTime.Now < end;)
+                    if (ui) System.Windows.Forms.Application.DoEvents();
+                lock (calls) calls.Remove(id);
+            }
+            /// <summary>Returns once the hub holds the value.</summary>
+            internal void Set(int id, object value)
+            {
+                lock (requests) { Write(requests, (byte)'S', id, Serialize(value)); Read(requests, out _, out _, out _); }
+            }
             internal object Get(int id)
             {
                 lock (requests)
@@ -93,7 +121,15 @@ namespace veltatra.OLE32
 
             void Listen()
             {
-                try { while (Read(events, out byte op, out _, out byte[] data)) if (op == 'N') Deliver((object[])Deserialize(data), true); }
+                try
+                {
+                    while (Read(events, out byte op, out int slot, out byte[] data))
+                    {
+                        int call = slot;
+                        if (op == 'N') Deliver((object[])Deserialize(data), true, () => Write(events, (byte)'K', call, null));
+                        else if (op == 'D') lock (calls) if (calls.TryGetValue(call, out var done)) done.Set();
+                    }
+                }
                 catch (Exception ex) { System.Diagnostics.Debug.WriteLine("EventHub: " + ex.Message); }
             }
 
