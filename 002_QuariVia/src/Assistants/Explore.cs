@@ -266,12 +266,14 @@ namespace QuariVia.Assistants
             string path = DataEngine.Instance.ExecuteScalar<string>("SELECT LocalNetworkLocation FROM documents WHERE id = " + documentID + " LIMIT 1");
             DataEngine.Instance.ModifyRow("documents", new Dictionary<string, object> { { "UploadFileLocation", path ?? "" }, { "published", 1 }, { "synched", 0 } }, "[id]=" + documentID);
             ServiceCommunication.Instance.Upload(documentID, path, true);
+            Outlook.OutlookRequestsGateway.Instance.FireMakeItFinal(true);
         }
 
         public void UnPublishDocument(long documentID)
         {
             DataEngine.Instance.ModifyRow("documents", new Dictionary<string, object> { { "UploadFileLocation", "" }, { "published", 0 }, { "synched", 0 } }, "[id]=" + documentID);
             ServiceCommunication.Instance.Publish(documentID, false);
+            Outlook.OutlookRequestsGateway.Instance.FireMakeItFinal(false);
         }
 
         public void ProtectDocument(long documentID, string path)
