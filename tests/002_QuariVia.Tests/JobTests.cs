@@ -88,12 +88,10 @@ namespace QuariVia.Tests
         [Fact]
         public void WorkerSyncSendsTheStationsItemsUnderItsOwnIds()
         {
-            string email = "sync." + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com", message, file = Path.Combine(f.Folder, "offer.docx");
+            string file = Path.Combine(f.Folder, "offer.docx");
             File.WriteAllText(file, "offer");
-            Assert.True(SignupAssistant.Instance.Signup("Ann", "Lee", email, "secret", out message), message);
-            try
+            f.AsNewUser("sync", () =>
             {
-                General.Instance.ValidateMyUser();
                 long category = Tagging.Instance.CreateTagCategory("Partners", false);
                 var ws = Tagging.Instance.CreateWorkspaceObject("Initech", category, "", null, false);
                 long doc = FilesManager.Instance.AddLocalFile(file, ws.ID);
@@ -108,8 +106,7 @@ namespace QuariVia.Tests
                 Assert.Equal(doc, DataEngine.Instance.ExecuteScalar<long>("SELECT synchid FROM documents WHERE id = " + doc));
                 Assert.Equal(1, DataEngine.Instance.ExecuteScalar<int>("SELECT synched FROM links WHERE from_item_id = " + doc + " AND to_item_id = " + ws.ID));
                 Assert.Contains(Tagging.Instance.GetTags(), t => t.ID == ws.ID && t.Caption == "Initech");
-            }
-            finally { Registration.Client.Assistant.Instance.ClearRegistration(); }
+            });
         }
 
         // Make final (the side bar's Explore.PublishDocument) hands the file to 011's pending uploads; after the worker's sync
@@ -144,11 +141,8 @@ namespace QuariVia.Tests
         [Fact]
         public void WorkerSyncSendsTheManageDialogsChanges()
         {
-            string email = "manage." + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com", message;
-            Assert.True(SignupAssistant.Instance.Signup("Ann", "Lee", email, "secret", out message), message);
-            try
+            f.AsNewUser("manage", () =>
             {
-                General.Instance.ValidateMyUser();
                 long category = f.Insert("tagstypes", "name", "New category 1", "creator", General.Instance.MyUserID, "crdate", DateTime.Now, "deleted", false);
                 long ws = f.Insert("tags", "caption", "New tag 1", "creator", General.Instance.MyUserID, "crdate", DateTime.Now, "deleted", false, "objectid", category);
                 bool wait;
@@ -171,8 +165,7 @@ namespace QuariVia.Tests
                 Assert.Null(f.ServerRow("IMP_TagsTypes", category));
                 Assert.Null(f.ServerRow("IMP_Tags", ws));
                 Assert.False(wait);
-            }
-            finally { Registration.Client.Assistant.Instance.ClearRegistration(); }
+            });
         }
 
         [Fact]
