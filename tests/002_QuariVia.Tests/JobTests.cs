@@ -136,6 +136,28 @@ namespace QuariVia.Tests
             });
         }
 
+        // Share to a workspace from the shell: after OK in "Select Workspace to Connect", 014 hands OnAddToLiveBoxUpload the
+        // space's TalnenorID (its document) and location; the worker's first loop sends the file.
+        [Fact]
+        public void AFileSharedToAWorkspaceFromTheShellIsSent()
+        {
+            string file = Path.Combine(f.Folder, "mooring.txt");
+            File.WriteAllText(file, "berth 4");
+            f.AsNewUser("share", () =>
+            {
+                long space = LocalDriversEngine.Instance.CreateCollaborationSpace(file, 0, 3);
+                Assert.True(ShellFilesManager.Instance.ExecuteCommand(ShellEventType.Share1, space, true));
+                long talnenorID = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from collaborationspaces where id = " + space + " LIMIT 1");
+                ServiceCommunication.Instance.OnAddToLiveBoxUpload(talnenorID, file);
+
+                bool wait;
+                GardaRiaWorker.Instance.DoSynchronizeOnce(out wait);
+                Assert.True(GardaRiaWorker.Instance.ExecuteTasks());
+                Assert.Equal(1L, f.ServerValue("SELECT COUNT(*) FROM documents WHERE uid = @p0 AND data IS NOT NULL", ElementsFactory.Instance.GenerateThinDocument(talnenorID).UID));
+                Assert.Equal(1, DataEngine.Instance.ExecuteScalar<int>("SELECT uploaded FROM documents WHERE id = " + talnenorID));
+            });
+        }
+
         // The manage dialog (006 CWTree) writes its category and workspace as CWTreeUtl.Create does, renames and deletes
         // them in place (CWTTag) and reports each changed row to WorkspaceChangedByManage: the worker's next pass sends it.
         [Fact]

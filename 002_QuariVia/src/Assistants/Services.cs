@@ -144,15 +144,13 @@ namespace QuariVia.Assistants
             GardaRiaWorker.Instance.DoSynchronizeOnce(out wait);
         }
 
-        /// <summary>The space's file is to be uploaded: it becomes a stored document marked for sync and queued for upload.</summary>
-        public void OnAddToLiveBoxUpload(long collaborationSpaceID, string location)
+        /// <summary>The stored document's file (its space's TalnenorID) is to be uploaded: marked for sync and queued for upload.</summary>
+        public void OnAddToLiveBoxUpload(long documentID, string location)
         {
-            FilesManager.Instance.AddFileToLiveBox_Call(collaborationSpaceID);
-            long doc = LocalDriversEngine.Instance.GetSpaceID(collaborationSpaceID);
-            if (doc > 0)
+            if (documentID > 0)
             {
-                DataEngine.Instance.ModifyRow("documents", new Dictionary<string, object> { { "UploadFileLocation", location ?? "" }, { "synched", 0 } }, "[id]=" + doc);
-                Upload(doc, location, false);
+                DataEngine.Instance.ModifyRow("documents", new Dictionary<string, object> { { "UploadFileLocation", location ?? "" }, { "synched", 0 } }, "[id]=" + documentID);
+                Upload(documentID, location, false);
             }
         }
 
