@@ -96,7 +96,7 @@ namespace GardaRia.Web.Services.XmlReaders
             Xml.XmlResolver = null;
             Xml.LoadXml(Row);
 
-            XmlNode ProcessingNode = Xml.FirstChild;
+            XmlNode ProcessingNode = Xml.DocumentElement;
             ConversationRowReader Output = new ConversationRowReader();
 
             DateTime TP;
