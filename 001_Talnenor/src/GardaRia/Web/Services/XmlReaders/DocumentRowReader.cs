@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 namespace GardaRia.Web.Services.XmlReaders
@@ -145,10 +146,9 @@ namespace GardaRia.Web.Services.XmlReaders
             // Malformed XML throws here, before any instance exists, so Read never returns a
             // partially filled reader.
             Doc.LoadXml(Row);
-            // The row element has to be the document's first node. If an XML declaration or a
-            // comment comes first, Node stays on that node, which has no attributes, so the
-            // attribute block below is skipped.
-            XmlNode Node = Doc.FirstChild;
+            // The row element is the document element, so an XML declaration or a comment
+            // before it is passed over.
+            XmlNode Node = Doc.DocumentElement;
             DocumentRowReader Result = new DocumentRowReader();
             XmlAttribute Attribute;
             string Value;
@@ -170,9 +170,8 @@ namespace GardaRia.Web.Services.XmlReaders
                 Attribute = Node.Attributes["CreateDate"];
                 Value = (Attribute == null) ? null : Attribute.Value;
                 DateTime CreateDateUtc;
-                // The text is parsed with the current culture's rules. Nothing here converts the
-                // result to UTC or checks its Kind.
-                Result.CreateDateUtc = string.IsNullOrEmpty(Value) || !DateTime.TryParse(Value, out CreateDateUtc)
+                // The text is parsed with invariant culture rules and the result is kept in UTC.
+                Result.CreateDateUtc = string.IsNullOrEmpty(Value) || !DateTime.TryParse(Value, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out CreateDateUtc)
                             ? (DateTime?)null
                             : CreateDateUtc;
                 #endregion
@@ -181,7 +180,7 @@ namespace GardaRia.Web.Services.XmlReaders
                 Value = (Attribute == null) ? null : Attribute.Value;
                 // The CreateDateUtc local serves only as the out target here; TryParse overwrites
                 // it before it is read.
-                Result.ModifyDateUtc = string.IsNullOrEmpty(Value) || !DateTime.TryParse(Value, out CreateDateUtc)
+                Result.ModifyDateUtc = string.IsNullOrEmpty(Value) || !DateTime.TryParse(Value, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out CreateDateUtc)
                             ? (DateTime?)null
                             : CreateDateUtc;
                 #endregion
