@@ -29,6 +29,24 @@ namespace Talnenor.Tests
       Assert.Equal(new string('x', 20000), back["Details"].ToString());
     }
 
+    // Zero numbers travel as the bare "F0" and a zero-padded "U" state; a row with no
+    // fields as the "<Empty>" names line. All must read back.
+    [Fact]
+    public void RowTextRoundTripsZerosAndEmptyRows()
+    {
+      var row = new DataValueCollection(43);
+      row["Amount"] = 0m;
+      row["Count"] = 7L;
+      row["Size"] = 0UL;
+
+      var back = DataValueCollection.FromString(row.ToString());
+      Assert.Equal(0m, back["Amount"].ToDecimal(null));
+      Assert.Equal(7L, back["Count"].ToInt64(null));
+      Assert.Equal(0UL, back["Size"].ToUInt64(null));
+
+      Assert.Equal(44, DataValueCollection.FromString(new DataValueCollection(44).ToString()).ID);
+    }
+
     // SignupService.Invite filters addresses with Validations.IsEmail; station ids are GUIDs,
     // document ids UIDs.
     [Fact]

@@ -588,6 +588,7 @@ namespace Talnenor.Server.API {
 					throw new ArgumentException("TimeZone value is not defined (0x04A2FD27DD5).", "S");
 			int Start = X + 1;
 			if (Start < S.Length) X = S.IndexOf('\n', Start); else X = -1;
+			if (X < 0 && Start < S.Length) X = S.Length;
 			if (X < 0 || X - Start < 2)
 				throw new ArgumentException("Fields value is not defined (0x04A2FD594D8).", "S");
 			string FStr = S.Substring(Start, X - Start).Trim();
@@ -658,7 +659,7 @@ namespace Talnenor.Server.API {
 							Length1 = 21;
 							if (V + Length1 - 1 >= Vals.Length)
 								throw new ArgumentException("missing information (0x04A2FFB6B20).", "S");
-							Str = Vals.Substring(V, Length1).Trim().TrimStart(new char[] { '0' });
+							Str = Vals.Substring(V, Length1).Trim();
 							if (Str.Length < 1)
 								throw new ArgumentException("invalid number format (0x04A2FFB5F48).", "S");
 							ulong Temp = 0;
@@ -705,8 +706,7 @@ namespace Talnenor.Server.API {
 								}
 
 							case '0': {
-									V++;
-									Result[Name] = 0;
+									Result[Name] = 0m;
 									break;
 								}
 
