@@ -15,7 +15,7 @@ namespace Talnenor.Server.API {
         /// Часова зона
         /// </summary>
         public static int TimeZone {
-            get { return (timeZone ?? (timeZone = (int)(DateTime.Now - DateTime.UtcNow).TotalHours)).GetValueOrDefault(0); }
+            get { return (timeZone ?? (timeZone = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalHours)).GetValueOrDefault(0); }
         }
 
         /// <summary>
