@@ -344,11 +344,10 @@ namespace Talnenor.Server.API
         }
         public bool Contains(T Option)
         {
-            // BinarySearch uses T's default comparison, not OptionsComparer, so for strings it is
-            // case-sensitive while the stored order is case-insensitive.
+            // BinarySearch uses OptionsComparer, matching the stored order.
             return (this._OptionsArray != null
                 && (this.optionsArray.Length > 0)
-                && (Array.BinarySearch<T>(this.optionsArray, Option) >= 0));
+                && (Array.BinarySearch<T>(this.optionsArray, Option, this.OptionsComparer) >= 0));
         }
 
         /// <summary>
@@ -493,7 +492,7 @@ namespace Talnenor.Server.API
         /// </summary>
         public static explicit operator string(OptionsSet<T> A)
         {
-            if (A == (OptionsSet<T>)null) return (null);
+            if (ReferenceEquals(A, null)) return (null);
             else return (A.OptionsText);
         }
         /// <summary>
@@ -501,7 +500,7 @@ namespace Talnenor.Server.API
         /// </summary>
         public static explicit operator T[](OptionsSet<T> A)
         {
-            if (A == (OptionsSet<T>)null) return (null);
+            if (ReferenceEquals(A, null)) return (null);
             return (A.OptionsArray);
         }
         public static implicit operator OptionsSet<T>(string A)
@@ -528,7 +527,7 @@ namespace Talnenor.Server.API
         {
             // The clone shares the same array instance. Add, Subtract and the setters only ever
             // replace the array, never write into it.
-            return (new OptionsSet<T>() { optionsArray = this.OptionsArray, optionsText = this.OptionsText });
+            return (new OptionsSet<T>() { optionsComparer = this.optionsComparer, optionsArray = this.OptionsArray, optionsText = this.OptionsText });
         }
         public void Add(params T[] Options)
         {
@@ -573,11 +572,16 @@ namespace Talnenor.Server.API
                     tlOptnsIndex++;
                 }
             }
-            // Leftovers are appended without Spy, so duplicates at the tail of Options survive.
-            // For example, adding {7,7} to {1} gives [1,7,7].
+            // Leftovers are checked against Spy, so repeated values at the tail of Options are
+            // skipped. For example, adding {7,7} to {1} gives [1,7].
             while (optnsIndex <= optnsUpper)
             {
-                list.Insert(list.Count, Options[optnsIndex]);
+                if (!hasSpy || CompareT(Spy, Options[optnsIndex]) != 0)
+                {
+                    list.Insert(list.Count, Options[optnsIndex]);
+                    Spy = Options[optnsIndex];
+                    hasSpy = true;
+                }
                 optnsIndex++;
             }
             while (tlOptnsIndex <= tlOptnsUpper)
@@ -610,7 +614,7 @@ namespace Talnenor.Server.API
                     // The search starts at the last match position, since both sequences are
                     // sorted. A match removes the item in place, so optnsIndex is not advanced.
                     int R = Array.BinarySearch<T>(Options, tlOptnsIndex,
-                       Options.Length - tlOptnsIndex, tlOptnsItem);
+                       Options.Length - tlOptnsIndex, tlOptnsItem, this.OptionsComparer);
                     if (R >= 0)
                     {
                         list.RemoveAt(optnsIndex);
