@@ -469,7 +469,7 @@ namespace Talnenor.Server.API {
                 return new RealTimeNotificationInfo() {
                     notificationUID = this.NotificationUID, clientUID = this.ClientUID, contentItemTable = this.ContentItemTable,
                     userID = this.UserID, workspace = this.Workspace, contentObjectID = this.ContentObjectID, contentItemID = this.ContentItemID,
-                    category = this.Category, checkPoint = this.CheckPoint, modifiedUtc = this.ModifiedUtc, actionType = this.ActionType, 
+                    category = this.Category, checkPoint = this.checkPoint, modifiedUtc = this.ModifiedUtc, actionType = this.ActionType, 
                     workspaceRow = this.WorkspaceRow, contentItemRow = this.ContentItemRow, categoryRow = this.CategoryRow,
                     workspaceContentItems = this.WorkspaceContentItems, workspaceDocuments = this.WorkspaceDocuments, workspaceMembers = this.WorkspaceMembers,
                     folderParents = this.FolderParents
