@@ -310,7 +310,11 @@ namespace Talnenor.Server.API
               continue;
           }
           this.innerRows = this.Rows.Current.Value.GetEnumerator();
-          return this.innerRows.MoveNext();
+          if (this.innerRows.MoveNext())
+            return true;
+          this.innerRows.Dispose();
+          this.innerRows = null;
+          return this.MoveNext();
         }
         else if (this.innerRows.MoveNext())
           return true;
