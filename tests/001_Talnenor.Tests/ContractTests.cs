@@ -87,6 +87,21 @@ namespace Talnenor.Tests
       Assert.Null(read.Find(Action: RealTimeNotificationActionType.NewTag));
     }
 
+    // ConfigurationsService.GetCompanyInfo reads the server's CompanyConfig with
+    // CompanyConfig.Deserialize; the logo and a user's profile travel as System.Uri.
+    [Fact]
+    public void CompanyConfigWithLogoSurvivesSerialization()
+    {
+      var sent = new CompanyConfig { ID = 77, Name = "Acme", Domain = "acme.example", Logo = new Uri("http://acme.example/logo.png"),
+        Users = new[] { new UserConfig { ID = 5, Email = "ann@acme.example", Profile = new Uri("http://acme.example/ann") } } };
+
+      var read = CompanyConfig.Deserialize(sent.Serialize());
+
+      Assert.Equal(77, read.ID);
+      Assert.Equal(new Uri("http://acme.example/logo.png"), read.Logo);
+      Assert.Equal(new Uri("http://acme.example/ann"), read.Users[0].Profile);
+    }
+
     // The server builds the collection; the test reaches the protected Items list the same way.
     private static void AddItem(RealTimeNotificationCollection collection, RealTimeNotificationInfo item)
     {

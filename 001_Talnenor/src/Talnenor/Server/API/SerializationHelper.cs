@@ -60,10 +60,50 @@ namespace Talnenor.Server.API
                 using (System.IO.MemoryStream stream = new System.IO.MemoryStream(data, false))
                 {
                     System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    bf.Binder = new RestrictedBinder(typeof(T).Assembly);
                     return bf.Deserialize(stream) as T;
                 }
             }
             else return default(T);
+        }
+
+        /// <summary>
+        /// Binder that only resolves types from the expected assemblies and basic framework types.
+        /// </summary>
+        private sealed class RestrictedBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            private readonly System.Reflection.Assembly allowed;
+
+            public RestrictedBinder(System.Reflection.Assembly allowed)
+            {
+                this.allowed = allowed;
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || !IsAllowed(type))
+                    throw new System.Runtime.Serialization.SerializationException("Type not allowed: " + typeName);
+                return type;
+            }
+
+            private bool IsAllowed(Type type)
+            {
+                if (type.IsArray) return IsAllowed(type.GetElementType());
+                if (type.IsGenericType)
+                {
+                    foreach (Type arg in type.GetGenericArguments())
+                        if (!IsAllowed(arg)) return false;
+                    type = type.GetGenericTypeDefinition();
+                }
+                if (type.Assembly == allowed || type.Assembly == typeof(SerializationHelper).Assembly) return true;
+                if (type == typeof(Uri)) return true;
+                if (type.Assembly != typeof(object).Assembly) return false;
+                return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
+                    || type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid)
+                    || type == typeof(DateTimeOffset) || type == typeof(Nullable<>)
+                    || type.Namespace == "System.Collections.Generic";
+            }
         }
     }
 }
