@@ -289,9 +289,8 @@ namespace Talnenor.Server.API
 
             var response = new SupportExceptionIssue(false);
 
-            // Attributes are read only when the root also has child nodes. A report with
-            // attributes but no Message, Description or Data comes back empty.
-            if (node.Attributes.Count > 0 && node.HasChildNodes)
+            // Attributes and child nodes are read when the root has either of them.
+            if (node.Attributes.Count > 0 || node.HasChildNodes)
             {
                 foreach (var att in node.Attributes)
                 {
