@@ -183,6 +183,7 @@ namespace Talnenor.Server.API
                 else if (ID == Comments) Name = "Comments";
                 else if (ID == Emails) Name = "Emails";
                 else if (ID == MeetingWorkspaces) Name = "Meeting Workspaces";
+                else if (ID == SharedCompanies) Name = "Shared Companies Workspaces";
                 else if (ID == Folders) Name = "Folders";
             }
             return Name;
