@@ -80,11 +80,11 @@ namespace QuariVia.Assistants
       if (subActive == 0)
         return false;
 
-      if (subActive == ActiveDocumentID || DocumentID == ActiveDocumentID)
+      if (subActive == ActiveDocumentID || DocumentID == subActive)
         return true;
 
       // Example: with active 5 whose sub is 8, a DocumentID of 8 is found one step down, through
-      // the check in the recursive call.
+      // the check above.
       return IsCycledSubActiveDocument(DocumentID, subActive, ActiveDocumentID);
     }
     /// <summary>
@@ -93,6 +93,10 @@ namespace QuariVia.Assistants
     /// </summary>
     private bool IsCycledSubActiveDocument(long DocumentID, long SubActiveID, long ActiveDocumentID)
     {
+      return IsCycledSubActiveDocument(DocumentID, SubActiveID, ActiveDocumentID, new HashSet<long>());
+    }
+    private bool IsCycledSubActiveDocument(long DocumentID, long SubActiveID, long ActiveDocumentID, HashSet<long> visited)
+    {
       long subActive = DataEngine.Instance.ExecuteScalar<long>("Select ActiveSubVersionID from Documents where ID =  " + SubActiveID);
       if (subActive == 0)
         return false;
@@ -100,7 +104,10 @@ namespace QuariVia.Assistants
       if (subActive == ActiveDocumentID || DocumentID == subActive || SubActiveID == subActive)
         return true;
 
-      return IsCycledSubActiveDocument(DocumentID, subActive, ActiveDocumentID);
+      if (!visited.Add(subActive))
+        return true;
+
+      return IsCycledSubActiveDocument(DocumentID, subActive, ActiveDocumentID, visited);
     }
     public BaseDocumentClass GenerateDocument(DataRow DocumentRow)
     {
