@@ -217,6 +217,13 @@ namespace QuariVia.Tests
         }
 
         [Fact]
+        public void OpeningAContactWithNoPeopleRowDoesNothing()
+        {
+            // "Open" on a contact known only by id, whose People row is gone.
+            ExternalOpenVisitorManager.ExternalOpen(new ThinContactClass(987654321L, "gone@example.com", "Gone"));
+        }
+
+        [Fact]
         public void ShellCommandsOnACollaborationSpace()
         {
             string file = Path.Combine(f.Folder, "report.txt");

@@ -60,7 +60,9 @@ namespace QuariVia.Assistants
     {
       // A thin contact is expanded to a full contact first. The expanded contact may be null if no
       // People row matches.
-      Visit(ElementsFactory.Instance.GenerateContact(element.ID));
+      var contact = ElementsFactory.Instance.GenerateContact(element.ID);
+      if (contact != null)
+        Visit(contact);
     }
 
     public void Visit(CommentClass element)
