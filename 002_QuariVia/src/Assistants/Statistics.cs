@@ -180,9 +180,10 @@ namespace QuariVia.Assistants
         }
         public int CommandCount(long CommandID)
         {
-            // Filters by command only. The number of Statistics rows per command depends on how
-            // many sessions recorded it.
-            return DataEngine.Instance.ExecuteScalar<int>("SELECT [Q] from Statistics WHERE [Q]>0 AND [command] = " + CommandID);
+            // Filters by command only. Each session that recorded the command has its own row, so
+            // the rows are summed.
+            using (DataTable dt = DataEngine.Instance.GenerateDataTable("SELECT [Q] from Statistics WHERE [Q]>0 AND [command] = " + CommandID))
+                return dt.Rows.Cast<DataRow>().Sum(row => Convert.ToInt32(row["Q"]));
         }
 
         public bool Enabled
