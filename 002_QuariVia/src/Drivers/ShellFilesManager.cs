@@ -163,8 +163,10 @@ namespace QuariVia.Drivers
                 String[] files = System.IO.Directory.GetFiles(Path);
                 foreach (String file in files)
                 {
-                    // Called once per file in Path, each time with the same FolderID.
-                    FilesManager.Instance.OnRemoveDocument(FolderID);
+                    // Called once per file in Path, with the space whose location is that file.
+                    Int64 FileSpaceID = DataEngine.Instance.ExecuteScalar<Int64>("Select id from CollaborationSpaces where location = @location LIMIT 1", new System.Collections.Generic.Dictionary<string, object> { { "@location", file } });
+                    if (FileSpaceID > 0)
+                        FilesManager.Instance.OnRemoveDocument(FileSpaceID);
                 }
             }
             catch (Exception ex)
