@@ -464,8 +464,8 @@ namespace QuariVia.Presentations
 				{
 					initSmallIconImage = true;
 					ExtensionInfo Mirror = this.Mirror();
-					if (Mirror != null)
-						smallIconImage = Mirror.SmallIconImage();
+					if (Mirror != null && Mirror.SmallIconImage() != null)
+						smallIconImage = (Bitmap)Mirror.SmallIconImage().Clone();
 					if (smallIconImage == null)
 						if (largeIconImage.Width > 16 || largeIconImage.Height > 16)
 						{
@@ -525,8 +525,8 @@ namespace QuariVia.Presentations
 				{
 					initLargeIconImage = true;
 					ExtensionInfo Mirror = this.Mirror();
-					if (Mirror != null)
-						largeIconImage = Mirror.LargeIconImage();
+					if (Mirror != null && Mirror.LargeIconImage() != null)
+						largeIconImage = (Bitmap)Mirror.LargeIconImage().Clone();
 					if (largeIconImage == null)
 					{
 						Bitmap _largeIconImage = icon.ToBitmap();
@@ -571,8 +571,8 @@ namespace QuariVia.Presentations
 				initIcon = true;
 				ExtensionInfo Mirror = this.Mirror();
 				//	try Mirror
-				if (Mirror != null)
-					icon = Mirror.Icon();
+				if (Mirror != null && Mirror.Icon() != null)
+					icon = (System.Drawing.Icon)Mirror.Icon().Clone();
 				// try this instance
 				if (icon == null)
 				{
@@ -583,10 +583,10 @@ namespace QuariVia.Presentations
 						if (File.Exists(defaultIconFile))
 						{
 							IntPtr Source = ExtractIcon(IntPtr.Zero, defaultIconFile, DefaultIconIndex);
-							if (Source != IntPtr.Zero)
+							if (Source != IntPtr.Zero && Source != (IntPtr)1)
 								icon = System.Drawing.Icon.FromHandle(Source);
-							// ExtractAssociatedIcon is used only when ExtractIcon returned a zero
-							// handle.
+							// ExtractAssociatedIcon is used only when ExtractIcon returned no
+							// usable handle.
 							if (icon == null)
 								icon = System.Drawing.Icon.ExtractAssociatedIcon(defaultIconFile);
 						}
@@ -604,8 +604,8 @@ namespace QuariVia.Presentations
 				if (icon == null)
 				{
 					ExtensionInfo Similar = this.Similar();
-					if (Similar != null)
-						icon = Similar.Icon();
+					if (Similar != null && Similar.Icon() != null)
+						icon = (System.Drawing.Icon)Similar.Icon().Clone();
 				}
 			}
 
