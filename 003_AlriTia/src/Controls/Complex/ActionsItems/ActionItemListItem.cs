@@ -395,6 +395,7 @@ namespace AlriTia.Controls.Complex.ActionsItems
         }
         public void OnExternalDoneUpdated()
         {
+            Checked = item.Done;
             ReInitSpot(checkboxSpot);
             Invalidate();
         }
@@ -648,7 +649,7 @@ namespace AlriTia.Controls.Complex.ActionsItems
             ILink ep = obj as ILink;
             if (ep == null) return;
             ep.BackColor = BackgroundBrushColor;
-            ep.SetTextAndToolTip(owner.Caption, string.Format("Assigned To: {0}", Owner.Caption), false);
+            ep.SetTextAndToolTip(Owner.Caption, string.Format("Assigned To: {0}", Owner.Caption), false);
             ep.ActiveLinkColor = Color.Black;
             ep.LinkColor = Theme.Colors.Wall.Sender;
             ep.LinkBehavior = LinkBehavior.HoverUnderline;
@@ -1272,7 +1273,7 @@ namespace AlriTia.Controls.Complex.ActionsItems
                 editHotSpot = null;
                 needInvalidate = true;
             }
-            if (followSpot != null)
+            if (followSpot != null && !item.Starred)
             {
                 RemoveHotSpot(followSpot);
                 needInvalidate = true;
