@@ -592,9 +592,6 @@ namespace AlriTia.Controls.Complex.ActionsItems
 
             private void Todo()
             {
-                panel.TodoChecked = true;
-                panel.RequestsChecked = false;
-                panel.BothChecked = false;
                 panel.InvokeTodoItemChanged(null);
                 panel.labelActionType.Text = "All";
             }
