@@ -88,5 +88,37 @@ namespace AlriTia.Tests
                 Assert.Equal(icon.Size, ExImageButton.MaskImage(icon, ContentAlignment.MiddleCenter, icon.Size, Pens.Black, true, 4).Size);
             }
         }
+
+        // ---- issue 38 (hC1): Controls/Complex ----
+
+        class RowsCollection : AlriTia.Controls.Complex.ActionsItems.DataContentItemsCollection<AlriTia.SideBar.ContentSidebar.FeedStrategies.ConversationItemBase>
+        {
+            protected override AlriTia.Controls.Complex.ActionsItems.DataContentItem<AlriTia.SideBar.ContentSidebar.FeedStrategies.ConversationItemBase> GenerateItem(long ID, System.Data.DataRow row)
+            {
+                return new AlriTia.Controls.Complex.ActionsItems.DataContentItem<AlriTia.SideBar.ContentSidebar.FeedStrategies.ConversationItemBase>(
+                    new AlriTia.SideBar.ContentSidebar.FeedStrategies.ConversationItemBase(ID, 1, "row " + ID, 42, 7, DateTime.Now));
+            }
+        }
+
+        [Fact]
+        public void DataCollectionKeepsItsFilteredRowsOnRefreshAndCachesItemsById()
+        {
+            var table = new System.Data.DataTable();
+            table.Columns.Add("ID", typeof(long));
+            foreach (long id in new long[] { 1, 2, 3 }) table.Rows.Add(id);
+
+            var rows = new RowsCollection();
+            rows.Filter = "ID > 1";
+            rows.Table = table;
+            Assert.Equal(2, rows.Count);
+
+            Assert.True(rows.Refresh());
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(2L, rows[0].DataItem.ID);
+
+            var item = rows.GetItem(3);
+            Assert.NotNull(item);
+            Assert.Same(item, rows.GetItem(3));
+        }
     }
 }

@@ -183,7 +183,7 @@ namespace AlriTia.Controls.Complex.ActionsItems
                 return false;
 
             this.Items.Clear();
-            this.dataCollection = this.Table.Select(GetQuery(this.m_Filter));
+            this.dataCollection = this.Table.Select(this.m_Filter);
 
             return true;
         }
@@ -212,9 +212,10 @@ namespace AlriTia.Controls.Complex.ActionsItems
                 if (this.m_Filter != value)
                 {
                     this.m_Filter = value;
-                    // Needs a table. The item cache is kept because it is keyed by ID, not by
-                    // position.
-                    this.dataCollection = this.Table.Select(this.m_Filter);
+                    // Reselects only when a table is set. The item cache is kept because it is
+                    // keyed by ID, not by position.
+                    if (this.table != null)
+                        this.dataCollection = this.Table.Select(this.m_Filter);
                 }
             }
         }
@@ -244,7 +245,7 @@ namespace AlriTia.Controls.Complex.ActionsItems
             try
             {
                 // если элемент уже добавлен к коллекции
-                if (Items.TryGetValue(ID, out ditem))
+                if (!Items.TryGetValue(ID, out ditem))
                 {
                     // The unboxing cast needs the ID column to be Int64. Any other type throws,
                     // and the catch below reports it.
