@@ -397,7 +397,7 @@ namespace AlriTia.Controls.Complex.ActionsItems
 				{
 					if (index >= 2)
 					{
-						current.Visible = current is SubDiscussionWallItem;
+						current.Visible = current.Inst is SubDiscussionWallItem;
 					}
 
 					current = current.NextSibling;
