@@ -154,10 +154,10 @@ namespace AlriTia.Controls.Complex.ActionsItems
                             case (int)Win32API.WindowMessages.WM_RBUTTONDOWN:
                                 mb = MouseButtons.Right;
                                 break;
-                            // Other notifications still raise both events, with MouseButtons.None.
+                            // Other notifications raise neither event.
                             default:
-                                mb = MouseButtons.None;
-                                break;
+                                base.WndProc(ref m);
+                                return;
                         }
                         InvokeMouseClicked(new EventArgs<ControlContainer, MouseButtons>(this, mb));
                         // X and Y come from Control.MousePosition, so they are screen coordinates,
@@ -319,6 +319,7 @@ namespace AlriTia.Controls.Complex.ActionsItems
             }
 
             InnerControls.Insert(index, ctrl);
+            if (InnerControls.Count > 1 && index <= selectedIndex) selectedIndex++;
             panel1.Controls.Add(ctrl);
             // Keeps z-order in step with list order.
             panel1.Controls.SetChildIndex(ctrl, index);
