@@ -197,7 +197,7 @@ namespace AlriTia.Controls.Complex.Documents
                 // Adds the link indicator whenever Location is a well-formed relative or absolute
                 // URI.
                 if (!string.IsNullOrEmpty(item.Location) && Uri.IsWellFormedUriString(item.Location, UriKind.RelativeOrAbsolute))
-                    image = image.WeldImageToImage(Resources.DocumentLinkIndicator, 0,
+                    image = (image ?? emptyImage).WeldImageToImage(Resources.DocumentLinkIndicator, 0,
                            ContentAlignment.TopRight);
                 return image;
             }
