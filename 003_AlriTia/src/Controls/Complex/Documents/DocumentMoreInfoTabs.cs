@@ -105,12 +105,13 @@ namespace AlriTia.Controls.Complex.Documents
         public void AddTab(TabsAreaControl.ExTabControl tab)
         {
             tabsArea.AddTab(tab);
+            int tabIndex = tabsArea.controls.Count - 1;
             tab.SelectedEvent += (a, b) =>
                                      {
-                                         // The index is worked out when the tab is selected, not
-                                         // when it is added. It is the last slot in
+                                         // The index is worked out when the tab is added, not
+                                         // when it is selected. It is the last slot in
                                          // tabsArea.controls at that moment.
-                                         CurrentTabIndex = tabsArea.controls.Count - 1;
+                                         CurrentTabIndex = tabIndex;
                                          CurrentTab = tab;
                                      };
         }
