@@ -176,9 +176,15 @@ namespace AlriTia.Controls.Complex.Documents
 		/// </summary>
 		public void SetCustomFileIconsCache(Dictionary<string, Icon> customCache)
 		{
+			if (!isCustomFileIconsCache && this.fileIconsCache != null && !object.ReferenceEquals(this.fileIconsCache, customCache))
+			{
+				foreach (Icon icon in fileIconsCache.Values) if (icon != null) icon.Dispose();
+				this.fileIconsCache.Clear();
+			}
 			this.fileIconsCache = customCache ?? new Dictionary<string, Icon>();
 			this.isCustomFileIconsCache = customCache != null ? true : false;
 
+			this.documentsListControl1.SetCustomFileIconsCache(this.fileIconsCache);
 			this.documentItemInfo1.SetCustomFileIconsCache(customCache ?? this.fileIconsCache);
 		}
 
@@ -662,6 +668,7 @@ namespace AlriTia.Controls.Complex.Documents
 		public void LoadItems(List<ThinDocumentClass> documents, ITag tag)
 		{
 			this.lastSelectedItem = null;
+			this.lastElementSelected = tag;
 			documentsListControl1.LoadItems(documents);
 
 			this.labelNoItems.Visible =
@@ -703,6 +710,7 @@ namespace AlriTia.Controls.Complex.Documents
 		/// </summary>
 		private void LoadElement(ThinDocumentClass item)
 		{
+			this.element = item;
 			splitter1.Enabled = this.element != null && this.element.ID > 0;
 			documentItemInfo1.LoadElement(item);
 		}
