@@ -159,6 +159,7 @@ namespace AlriTia.Controls.Complex.Documents {
 
                 if (lastSelectedFolder is NavigationTree.SelectedItemsNode) {
                     var list = new List<ThinDocumentClass>(documentsListEx1.CheckedItems.Values);
+                    list.AddRange(documentsListEx1.CheckedItemsRelated.Values);
 
                     if (!string.IsNullOrEmpty(lastTextFilter)) {
                         string lowerLastTextFilter = lastTextFilter.ToLower();
@@ -228,7 +229,8 @@ namespace AlriTia.Controls.Complex.Documents {
 
         private void documentsListEx1_CheckedChanged(object sender, EventArgs e) {
             if (navigationTree1.SelectedNode == null) return;
-            // Renames whichever node is selected, e.g. 3 main plus 2 related checked gives
+            // SelectedNode is always the selected-items node, not the highlighted one, so only
+            // that node is renamed, e.g. 3 main plus 2 related checked gives
             // "Selected(5)".
             navigationTree1.SelectedNode.Text = $"Selected({(documentsListEx1.CheckedItems.Count + documentsListEx1.CheckedItemsRelated.Count)})";
         }
