@@ -884,9 +884,9 @@ namespace AlriTia.Controls.Complex.Documents
                 {
                     try
                     {
-                        // Here the arrow depends on files in the drive root, not on
-                        // subdirectories.
-                        if (Directory.GetFiles(drive.Name).Length > 0)
+                        // Here the arrow depends on subdirectories in the drive root, not on
+                        // files.
+                        if (Directory.GetDirectories(drive.Name, "*", SearchOption.TopDirectoryOnly).Length > 0)
                         {
                             Loaded = false;
                             Nodes.Add(new FakeChildNode());
