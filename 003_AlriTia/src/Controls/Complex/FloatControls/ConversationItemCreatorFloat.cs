@@ -61,7 +61,7 @@ namespace AlriTia.Controls.Complex.FloatControls
             System.Drawing.Point point = PointToScreen(System.Drawing.Point.Empty);
             FlatWindow d = DialogsAssistant.GetWindow<FlatWindow>(conversationItemCreator1, point, size);
             d.AutoSize = false;
-            d.Size = this.size;
+            d.Size = size;
             d.Proxy = this;
             d.ShadowVisible = false;
             d.Closing += new System.ComponentModel.CancelEventHandler(d_Closing);
