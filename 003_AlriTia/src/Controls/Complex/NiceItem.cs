@@ -632,7 +632,7 @@ namespace AlriTia.Controls.Complex
 
         protected virtual void _UnSelect(NiceItem item)
         {
-			Parent._UnSelect(this);
+			Parent._UnSelect(item);
         }
 
 		/// <summary>
