@@ -265,13 +265,11 @@ namespace AlriTia.Controls.Complex
         protected internal override void ItemRemoved(NiceVirtualItem item)
         {
             base.ItemRemoved(item);
-            // Only check items were filed in the buckets, so only they are unhooked and removed.
-            if (item.IsCheckItem)
-            {
-                item.CheckChangedEvent -= OnItemCheckChange;
-                item.SystemCheckChangedEvent -= OnItemCheckChange;
-                statesLists[item.CheckState].Remove(item);
-            }
+            // Every added child was filed in the buckets, so every removed child is unhooked and removed.
+            item.CheckChangedEvent -= OnItemCheckChange;
+            item.SystemCheckChangedEvent -= OnItemCheckChange;
+            statesLists[item.CheckState].Remove(item);
+            CheckGroups.Remove(item as NiceItemCheckGroup);
         }
 
         /// <summary>
@@ -279,6 +277,7 @@ namespace AlriTia.Controls.Complex
         /// </summary>
         public virtual void Clear()
         {
+            CheckGroups.Clear();
             if (statesLists != null)
             {
                 foreach (KeyValuePair<CheckState, List<NiceVirtualItem>> pair in statesLists)
