@@ -120,5 +120,22 @@ namespace AlriTia.Tests
             Assert.NotNull(item);
             Assert.Same(item, rows.GetItem(3));
         }
+
+        [Fact]
+        public void TreeRowsStayInStepWhenTwoItemsAreRemovedInOneUpdate()
+        {
+            using (var tree = new AlriTia.Controls.Complex.NiceTree4())
+            {
+                var items = Enumerable.Range(1, 5).Select(i => new AlriTia.Controls.Complex.NiceItem(i) { Text = "row " + i }).ToList();
+                items.ForEach(tree.AddItem);
+
+                tree.BeginUpdate();
+                items[1].Remove();
+                items[3].Remove();
+                tree.EndUpdate();
+
+                Assert.Equal(new long[] { 1, 3, 5 }, tree.niceTree.ItemCollection.Select(i => i.UniqueID).ToArray());
+            }
+        }
     }
 }

@@ -465,7 +465,15 @@ namespace AlriTia.Controls.Complex
                         // We need to report that the hottracked item is now null.
                         FireItemHotTracked(null, lastItemHotTracked);
                     }
-                    else lastItemHotTracked = null;
+                    else
+                    {
+                        if (lastItemHotTracked != null)
+                        {
+                            lastItemHotTracked.UnFocus();
+                            Invalidate();
+                        }
+                        lastItemHotTracked = null;
+                    }
 
                     return;
                 }
@@ -487,9 +495,9 @@ namespace AlriTia.Controls.Complex
                 {
                     if (lastItemHotTracked != null)
                     {
-                        lastItemHotTracked.UnFocus();
                         if (lastItemHotTracked.UniqueID == newItemHotTracked.UniqueID)
                             return;
+                        lastItemHotTracked.UnFocus();
                     }
 
                     newItemHotTracked.Focus();
@@ -1665,6 +1673,8 @@ namespace AlriTia.Controls.Complex
             protected internal override void ItemRemoved(NiceVirtualItem item)
             {
                 var collection = Tree.niceTree.itemCollection;
+                if (updateIndexRequested)
+                    UpdateIndex();
                 // Descendants are removed while item._internalIndex is still valid, then the item.
                 // Renumbering starts one position before it.
                 RemoveChildren(collection, item.FirstChild);
