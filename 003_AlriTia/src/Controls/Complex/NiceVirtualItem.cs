@@ -179,19 +179,20 @@ namespace AlriTia.Controls.Complex
 				if (ExcludedByFilter != newExcludedByFilter)
 				{
 					ExcludedByFilter = !ExcludedByFilter;
-					if (VisibleWithoutFilter)
-						if (ExcludedByFilter)
-						{
+					if (ExcludedByFilter)
+					{
+						if (VisibleWithoutFilter)
 							Parent.UpdateBranchVisibleItemsNumber(-TotalVisibleBranchItemsNumber - 1);
-							Parent.ExcludedByFilterNumber += 1;
-							Parent.NotExcludedByFilterNumber -= 1;
-						}
-						else
-						{
+						Parent.ExcludedByFilterNumber += 1;
+						Parent.NotExcludedByFilterNumber -= 1;
+					}
+					else
+					{
+						if (VisibleWithoutFilter)
 							Parent.UpdateBranchVisibleItemsNumber(+TotalVisibleBranchItemsNumber + 1);
-							Parent.ExcludedByFilterNumber -= 1;
-							Parent.NotExcludedByFilterNumber += 1;
-						}
+						Parent.ExcludedByFilterNumber -= 1;
+						Parent.NotExcludedByFilterNumber += 1;
+					}
 				}
 			}
 
@@ -317,7 +318,7 @@ namespace AlriTia.Controls.Complex
 				{
 					Inst.Opened = value;
 				}
-				else
+				else if (this.opened != value)
 				{
 					this.opened = value;
 					// Uses the raw count rather than the property, because the property reports 0
