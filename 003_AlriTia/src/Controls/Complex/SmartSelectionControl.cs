@@ -534,21 +534,27 @@ namespace AlriTia.Controls.Complex
             {
                 if (!itemIdToItems.TryGetValue(tag.ObjectID, out var items))
                 {
-                    itemIdToItems[tag.ObjectID] = items = new List<T>();
                     if (tag.ObjectID > 0)
-                        categoryToItems[QuariVia.Assistants.Tagging.Instance.GetCategory(tag.ObjectID) ?? preCategory0] = items;
+                        items = GetOrAddBucket(categoryToItems, QuariVia.Assistants.Tagging.Instance.GetCategory(tag.ObjectID) ?? preCategory0);
                     else
                     {
                         if (tag.ObjectID == 0)
                         {
-                            categoryToItems[preCategory0] = items;
+                            items = GetOrAddBucket(categoryToItems, preCategory0);
                         }
-                        else categoryToItems[preCategoryNoCategory] = items;
+                        else items = GetOrAddBucket(categoryToItems, preCategoryNoCategory);
                     }
+                    itemIdToItems[tag.ObjectID] = items;
                 }
                 items.Add(tag);
             }
             return categoryToItems;
+        }
+
+        private static List<T> GetOrAddBucket<T>(Dictionary<CategoryClass, List<T>> map, CategoryClass key)
+        {
+            if (!map.TryGetValue(key, out var list)) map[key] = list = new List<T>();
+            return list;
         }
 
         public NiceItem FindItem<T>(T itemValueToFind, NiceTree4.INiceTreeItemFormat<T> format)
@@ -653,7 +659,10 @@ namespace AlriTia.Controls.Complex
                     if (lastCharClicked == e.KeyValue) 
                         numberOfTimesClicked++;
                     else 
+                    {
                         lastCharClicked = (char)e.KeyValue;
+                        numberOfTimesClicked = 1;
+                    }
                     int tempNumberOfTimesCounter = 0;
                     var item = niceTree.FindTreeItem(obj =>
                     {
