@@ -126,6 +126,8 @@ namespace AlriTia.Controls.Complex.Tabs
             public void BubbleMouseDown(object sender, EventArgs e)
             {
                 parent.SetAllDown();
+                var index = parent.tabs.IndexOf(caller);
+                tab = index > 0 ? parent.tabs[index - 1] : caller;
                 tab.SetUnder();
                 caller.SetSelected();
                 parent.ArrangeControls();
@@ -212,6 +214,7 @@ namespace AlriTia.Controls.Complex.Tabs
                 }
                 set
                 {
+                    if (region != null) region.Translate(value.X - bounds.X, value.Y - bounds.Y);
                     bounds.Location = value;
                 }
             }
