@@ -80,7 +80,7 @@ namespace AlriTia.Controls.Complex.Workspace
             }
 
             // An ID of 0 means no entry is excluded.
-            if (excludeID != 0)
+            if (excludeID != 0 && element.ShareWith != null)
                 this.ReloadText(element.ShareWith.FindAll(item => item.ID != excludeID));
             else
                 this.ReloadText(element.ShareWith);
@@ -124,6 +124,9 @@ namespace AlriTia.Controls.Complex.Workspace
         #region UI action
         private void linkLabelSharedWith_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
+            if (Element == null)
+                return;
+
             List<IShareWith> existingMembers = QuariVia.Assistants.Tagging.Instance.GetContactsAndTeamsOf(Element.ID);
 
             AlriTia.Windows.DialogsAssistant.ManageMembersDialog(IntPtr.Zero, existingMembers , OnSelectedMembers);
