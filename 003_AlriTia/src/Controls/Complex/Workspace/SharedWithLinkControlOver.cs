@@ -54,7 +54,7 @@ namespace AlriTia.Controls.Complex.Workspace
                         StringBuilder sb = new StringBuilder();
 
                         // Same exclusion rule as the link text: 0 excludes nothing.
-                        var data = excludedID != 0 ? Element.ShareWith.FindAll(item => item.ID != excludedID) : Element.ShareWith;
+                        var data = excludedID != 0 && Element.ShareWith != null ? Element.ShareWith.FindAll(item => item.ID != excludedID) : Element.ShareWith;
 
                         if (Element.ShareWith != null && data.Count > 0)
                         {
