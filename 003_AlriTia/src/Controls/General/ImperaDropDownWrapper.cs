@@ -130,7 +130,7 @@ namespace AlriTia.Controls.General
         private void ShowDropDown()
         {
             if (CustomLocation == null)
-                dropDown.Location = textBox.PointToScreen(new Point(textBox.Left, textBox.Bottom));
+                dropDown.Location = textBox.PointToScreen(new Point(0, textBox.Height));
             else
             {
                 dropDown.Location = CustomLocation();
@@ -221,6 +221,7 @@ namespace AlriTia.Controls.General
                 userInput = false;
                 textBox.Text = value;
                 userInput = true;
+                IsStandBy = false;
             }
         }
 
