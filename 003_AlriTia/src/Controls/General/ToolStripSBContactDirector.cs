@@ -35,7 +35,7 @@ namespace AlriTia.Controls.General
             }
             protected set
             {
-                base.Image = value;
+                base.Image = image = value;
             }
         }
 
