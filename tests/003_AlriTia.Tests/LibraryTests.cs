@@ -137,5 +137,31 @@ namespace AlriTia.Tests
                 Assert.Equal(new long[] { 1, 3, 5 }, tree.niceTree.ItemCollection.Select(i => i.UniqueID).ToArray());
             }
         }
+
+        [Fact]
+        public void TransitionResetMidwayThenRunAgainMovesTheControlAndCallsBack()
+        {
+            using (var panel = new System.Windows.Forms.Panel())
+            {
+                panel.CreateControl();
+                var transition = new AlriTia.Controls.Indi.Extra.ControlTransition { TransitionType = new AlriTia.Controls.Indi.Extra.Transitions.TransitionType_EaseInEaseOut(60) };
+                bool done = false;
+                transition.Callback += (s, e) => done = true;
+
+                transition.Run(new AlriTia.Controls.Indi.Extra.ControlTransition.TransitionedPropertyInfoLeft(panel, 100));
+                transition.Reset();
+                transition.Run(new AlriTia.Controls.Indi.Extra.ControlTransition.TransitionedPropertyInfoLeft(panel, 200));
+
+                var until = DateTime.Now.AddSeconds(3);
+                while (!done && DateTime.Now < until)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(5);
+                }
+                System.Windows.Forms.Application.DoEvents();
+                Assert.True(done);
+                Assert.Equal(200, panel.Left);
+            }
+        }
     }
 }

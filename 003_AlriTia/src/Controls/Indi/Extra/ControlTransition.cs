@@ -182,9 +182,11 @@ namespace AlriTia.Controls.Indi.Extra
 
         public void Reset()
         {
-            if (timer != null && timer.Enabled)
+            if (timer != null)
             {
                 timer.Enabled = false;
+                timer.Dispose();
+                timer = null;
             }            
             lock (m_lock)
             {
@@ -213,7 +215,10 @@ namespace AlriTia.Controls.Indi.Extra
         /// </summary>
         public void Run(params TransitionedPropertyInfo[] propertyInfos)
         {
-            this.ListTransitionedProperties.AddRange(propertyInfos);
+            lock (m_lock)
+            {
+                this.ListTransitionedProperties.AddRange(propertyInfos);
+            }
             run();
         }
 
