@@ -22,7 +22,7 @@ namespace AlriTia.Controls.Indi
       }
 
       private AlriTia.SimpleControls.BackgroundPanel grip;
-      [DefaultValue(GripStyle.Right)]
+      [DefaultValue(GripStyle.Top)]
       public GripStyle GripLocation
       {
          get
