@@ -422,8 +422,13 @@ namespace AlriTia.Controls.Search.HyperSearch
                 InsideText = ((char)e.KeyCode).ToString();
                 if (!e.Shift) InsideText = InsideText.ToLower();
                 OpenFloat();
-                InsideText = string.Empty;
-                superSearchBox1.TryStandBy();
+                // Queued after the float, so the picker reads the typed character before it is
+                // cleared.
+                BeginInvoke((MethodInvoker)delegate
+                {
+                    InsideText = string.Empty;
+                    superSearchBox1.TryStandBy();
+                });
             }
         }
 
@@ -521,7 +526,7 @@ namespace AlriTia.Controls.Search.HyperSearch
             Ops.ListNewTags.Remove(item.Text);
             // Mirror of ItemAdded: removing a chip added this session cancels its pending tag
             // instead of recording an untag.
-            if (!Ops.ListToTag.Remove(item.TagData)) Ops.ListToUnTag.Add(item.TagData);
+            if (item.TagData != null && !Ops.ListToTag.Remove(item.TagData)) Ops.ListToUnTag.Add(item.TagData);
             Ops.CurrentItems.Remove(item.TagData);
             ItemsNumberChanged();
         }
@@ -968,8 +973,8 @@ namespace AlriTia.Controls.Search.HyperSearch
             public bool IsDefaultState()
             {
                 return listOfItems != null && listOfItems.Length == 0
-                       && Text.Equals(string.Empty)
-                       && TextBoxStandByText.Equals(string.Empty);
+                       && Text == string.Empty
+                       && TextBoxStandByText == string.Empty;
             }
 
             public static SnapShot TakeSnapShot(HyperSearchBoxStrip searchBox)
@@ -1021,8 +1026,9 @@ namespace AlriTia.Controls.Search.HyperSearch
                         copy.TagData = temp;
                         // Restored chips update the Ops lists the same way ItemAdded does, without
                         // depending on search results.
-                        searchBox.Ops.CurrentItems.Add(temp);
-                        if (!searchBox.Ops.ListToUnTag.Remove(temp)) searchBox.Ops.ListToTag.Add(temp);
+                        if (temp == null) searchBox.ItemIsNewSpace(copy);
+                        else searchBox.Ops.CurrentItems.Add(temp);
+                        if (temp != null && !searchBox.Ops.ListToUnTag.Remove(temp)) searchBox.Ops.ListToTag.Add(temp);
                         copy.Icon = item.Icon;
                         copy.Invalidate();
                     }
