@@ -100,7 +100,10 @@ namespace AlriTia.Controls.Search.HyperSearch
 #pragma warning restore 618,612
 
             if (ExcludeUser)
+            {
+                itemsToLoad = new List<IThinContact>(itemsToLoad);
                 itemsToLoad.RemoveAll(UIConfigurationProxy.IsItMe);
+            }
             
             // LockAllItems overrides LockCondition. On Done, the checked list becomes the
             // selection and the strip text is rebuilt from it before the closed event is raised.
@@ -307,7 +310,7 @@ namespace AlriTia.Controls.Search.HyperSearch
             that.firstLoadedItems = bu;
 
             var aux2 = Element;
-            HyperSearchBoxStrip.SnapShot.CreateSnapShot(aux2.Contacts, NoItemsLabel).Restore(strip);
+            HyperSearchBoxStrip.SnapShot.CreateSnapShot(aux2.ContactsThin, NoItemsLabel).Restore(strip);
         }
         #endregion
 
