@@ -88,8 +88,8 @@ namespace AlriTia.Controls.Search
 
 
         /// <summary>
-        /// An unfocused box shows the placeholder. A focused one is emptied instead but is still
-        /// flagged as standby.
+        /// An unfocused box shows the placeholder. A focused one is emptied instead and left
+        /// ready for typing.
         /// </summary>
         public void Clear()
         {
@@ -98,6 +98,9 @@ namespace AlriTia.Controls.Search
             else 
             {
                 TextBox.Clear();
+                TextBox.ForeColor = Color.Black;
+                standbyTextDisplayed = false;
+                return;
             }
             
 
