@@ -38,15 +38,15 @@ namespace AlriTia.Controls.SideBar.FrontBoard.Widgets
 			// here.
 			if (pe.Graphics.IsClipEmpty) return;
 
-			using (var bmp = new Bitmap(pe.ClipRectangle.Width, pe.ClipRectangle.Height))
+			using (var bmp = new Bitmap(ClientRectangle.Width, ClientRectangle.Height))
 			{
 				using (var g = Graphics.FromImage(bmp))
 				{
 					g.Clear(this.BackColor);
 					// The frame is inset 10 px at top and left and leaves 40 px below it. A
-					// 200x100 clip gives a frame at (10,10), 180 wide and 50 high.
-					g.DrawRectangle(Pen, new Rectangle(10,10, pe.ClipRectangle.Width - 20, pe.ClipRectangle.Height - 50));
-					g.DrawString(Explanation, Font, Brushes.DimGray, new RectangleF(14, 14, pe.ClipRectangle.Width - 28, pe.ClipRectangle.Height - 50));
+					// 200x100 client area gives a frame at (10,10), 180 wide and 50 high.
+					g.DrawRectangle(Pen, new Rectangle(10,10, ClientRectangle.Width - 20, ClientRectangle.Height - 50));
+					g.DrawString(Explanation, Font, Brushes.DimGray, new RectangleF(14, 14, ClientRectangle.Width - 28, ClientRectangle.Height - 50));
 				}
 				pe.Graphics.DrawImage(bmp, 0,0);
 			}
