@@ -276,6 +276,7 @@ namespace AlriTia.Controls.SideBar
 
                workspacesFeedControl.VisibleChanged += workspacesFeedControl_VisibleChanged;
                workspacesFeedControl.CloseClick += new EventHandler(workspacesFeedControl_CloseClick);
+               Controls.Add(workspacesFeedControl);
 
             }
             return workspacesFeedControl;
@@ -343,7 +344,7 @@ namespace AlriTia.Controls.SideBar
          var transitionsList = new List<ControlTransition.TransitionedPropertyInfo>(2);
          if(_workspacesFeedControlOpened)
          {
-            transitionsList.Add(new ControlTransition.TransitionedPropertyInfo() {Target = WorkspacesFeedControl, PropertyName = "DesiredHeight", InitialValue = WorkspacesFeedControl.Height, EndValue = footerControl1.Top - Convert.ToInt32(WorkspacesFeedControl.DesiredHeight)});
+            transitionsList.Add(new ControlTransition.TransitionedPropertyInfo() {Target = WorkspacesFeedControl, PropertyName = "DesiredHeight", InitialValue = WorkspacesFeedControl.DesiredHeight, EndValue = WorkspacesFeedControl.DesiredHeight});
             transitionsList.Add(new ControlTransition.TransitionedPropertyInfo() {Target = WorkspacesFeedControl, PropertyName = "Height", InitialValue = WorkspacesFeedControl.Height, EndValue = 0});
          }
          else
@@ -780,8 +781,8 @@ namespace AlriTia.Controls.SideBar
       #region Background worker
 
       /// <summary>
-      /// FLAG_UPDATING blocks further update events until worker_RunWorkerCompleted clears it after
-      /// applying a result.
+      /// FLAG_UPDATING blocks further update events until the update ends: it is cleared at once
+      /// when no load runs, otherwise in worker_RunWorkerCompleted.
       /// </summary>
       [Updated("Alex", "24/10/2012")]
       public void ProcessDataProviderBaseUpdatedWorker(DataUpdateEventsArgs data)
@@ -793,6 +794,8 @@ namespace AlriTia.Controls.SideBar
          }
          FLAG_UPDATING = true;
          ProcessDataProviderBaseWorker(data.ObjectID, data.ItemID);
+         if (!worker.IsBusy)
+            FLAG_UPDATING = false;
 
       }
 
@@ -908,7 +911,10 @@ namespace AlriTia.Controls.SideBar
 
          IntPtr ptr = IntPtr.Zero;
          if (e.Cancelled == true)
+         {
+            FLAG_UPDATING = false;
             return;
+         }
          if (IsDisposed || Disposing)
          return;
          // Reading Handle creates the window handle, so the BeginInvoke in LoadDataproviderUi is
