@@ -61,7 +61,14 @@ namespace AlriTia.Controls.Tagging
         {
             this.Categories = new SubCache<CategoryClass>(categories);
             this.Workspaces = new SubCache<ITag>(workspaces);
-            this.Folders = new SubCache<ITag>(folders);
+            this.Folders = new SubCache<ITag>(folders)
+            {
+               LoadItem = delegate(long itemId)
+               {
+                   TagClass tmpTag = QuariVia.Assistants.Tagging.Instance.GetTag(itemId);
+                   return tmpTag;
+               }
+            };
             // The new caches only show up in the tree after the structure is rebuilt, so the
             // rebuild comes last.
             this.ReloadStructure();
@@ -434,7 +441,8 @@ namespace AlriTia.Controls.Tagging
             {
              
                 NiceItemCheckGroup topGroupCtrl = new NiceItemCheckGroup();
-                TryBuildGroup(topGrp, topGroupCtrl);
+                if (!TryBuildGroup(topGrp, topGroupCtrl))
+                    continue;
                 
                 // Top groups are never check items, whatever the builder set.
                 topGroupCtrl.IsCheckItem = false;
@@ -473,7 +481,8 @@ namespace AlriTia.Controls.Tagging
                 {
                     NiceItem item = new NiceItem();
                     item.IsCheckItem = true;
-                    TryBuildLeaf(node, item);
+                    if (!TryBuildLeaf(node, item))
+                        continue;
                     groupItem.AddItem(item);
                     
                 }
