@@ -125,7 +125,7 @@ namespace AlriTia.Controls.Tagging
                 // the setter. The parameterless constructor leaves it null.
                 if (this.Items.TryGetValue(itemId, out item))
                 {
-                    return true;
+                    return item != null;
                 }
                 else if (this.UseOnlyCachedItems || this.LoadItem == null)
                 { 
