@@ -94,7 +94,8 @@ namespace AlriTia.Controls.Tagging
                 // A workspace proxy's ObjectID is used as the ID of the category it sits under.
                 long categoryID = tagProxy.ObjectID;
                 long workspaceID = tagProxy.ID;
-                Node catChild = nodesDict[categoryID];
+                Node catChild;
+                if (!nodesDict.TryGetValue(categoryID, out catChild)) continue;
                 var wkChild = new Node { ID = workspaceID, NodeTypeId = NodeTypeId.Group };
 
                 CategoryBuffer cat;
