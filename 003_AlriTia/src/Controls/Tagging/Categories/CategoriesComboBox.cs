@@ -98,7 +98,7 @@ namespace AlriTia.Controls.Tagging.Categories
 									: QuariVia.Assistants.Tagging.Instance.SuggestedCategories.Find(cat => cat.ObjectID == objectID1);
 
 
-				return new SnapShot {SelectedCategory = category, CategoriesToDisplay = type};
+				return new SnapShot {SelectedIndex = -1, SelectedCategory = category, CategoriesToDisplay = type};
 			}
         }
 
