@@ -82,7 +82,8 @@ namespace AlriTia.Controls.Tagging.Manage
 
 			/// <summary>
 			/// Default means one share-with entry, no description, and default privacy and category
-			/// states. This throws if either nested snapshot is null.
+			/// states. This throws if the privacy snapshot is null; a missing category snapshot
+			/// counts as default.
 			/// </summary>
 			public bool IsDefaultState()
 			{
@@ -90,7 +91,7 @@ namespace AlriTia.Controls.Tagging.Manage
 						workspaceContactsField != null &&
 						workspaceContactsField.Count == 1 &&
 						string.IsNullOrEmpty(Description) &&
-						categoryField.IsDefaultState();
+						(categoryField == null || categoryField.IsDefaultState());
 			}
 
 			public void Restore(TagCustomPropertiesControl target)
@@ -219,6 +220,7 @@ namespace AlriTia.Controls.Tagging.Manage
 				{
 					Tag = values,
 					TagPrivacySnapShot = TagPrivacyControl.SnapShot.CreateSnapShot(values),
+					Redirect = values.ReDirect,
 					workspaceContactsField = values.ShareWith,
 					Description = values.Details,
 					Locked = values.Locked,
@@ -400,6 +402,8 @@ namespace AlriTia.Controls.Tagging.Manage
 
 				// A negative result falls back to index 0, the blank entry.
 				comboBoxRedirect.SelectedIndex = Math.Max(0, comboBoxRedirect.IndexOf(tag, (comboItem, value) => value.ReDirect == comboItem.ID));
+
+				panelRedirect.Visible = true;
 			}
 
 			TagCustomPropertiesControl.SnapShot.CreateSnapShot(tag).Restore(this);
