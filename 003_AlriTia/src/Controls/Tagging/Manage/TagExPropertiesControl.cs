@@ -45,6 +45,7 @@ namespace AlriTia.Controls.Tagging.Manage
         /// copy.
         /// </summary>
         private List<ContactClass> selectedAdmins;
+        private bool isAdmin = true;
 
 
         /// <summary>
@@ -184,6 +185,7 @@ namespace AlriTia.Controls.Tagging.Manage
                 // Set before anything else, so the admins dialog sees this tag even if a later
                 // step throws.
                 target.currentLoadedTag = Tag;
+                target.selectedAdmins = Admins;
                 bool partObj = true;
                 try
                 {
@@ -236,6 +238,7 @@ namespace AlriTia.Controls.Tagging.Manage
                     // && binds tighter than ||, so this reads as (creator is me) or (me is among
                     // Admins). partObj is always true here.
                     bool adminCheck = partObj && UIConfigurationProxy.IsItMe(CreatorID) || Admins != null && Admins.Exists(UIConfigurationProxy.IsItMe);
+                    target.isAdmin = adminCheck;
                     target.checkboxShareContent.Checked = IsSharingContent;
                     target.checkboxShareContent.Enabled = !Locked;
 
@@ -315,14 +318,15 @@ namespace AlriTia.Controls.Tagging.Manage
             }
 
             /// <summary>
-            /// Redirect and IsSharingContent are not read from the tag and keep their defaults, 0
-            /// and false. Keywords are blanked for workspaces.
+            /// IsSharingContent is not read from the tag and keeps its default, false. Keywords
+            /// are blanked for workspaces.
             /// </summary>
             public static SnapShot CreateSnapShot(ITag values, bool isSuggested)
             {
                 return new SnapShot
                 {
                     Tag = values,
+                    Redirect = values.ReDirect,
                     TagPropertiesSnapShot = TagPropertiesControl.SnapShot.CreateSnapShot(values, isSuggested),
                     workspaceContactsField = values.ShareWith,
                     Description = values.Details,
@@ -392,7 +396,7 @@ namespace AlriTia.Controls.Tagging.Manage
                 return TagPropertiesSnapShot.IsDefaultState()
                     && workspaceContactsField != null && workspaceContactsField.Count == 1
                     && string.IsNullOrEmpty(Description)
-                    && categoryField.IsDefaultState();
+                    && (categoryField == null || categoryField.IsDefaultState());
             }
             #endregion
         }
@@ -478,6 +482,8 @@ namespace AlriTia.Controls.Tagging.Manage
                     0,
                     comboBoxRedirect.IndexOf(tag, (comboItem, value) => value.ReDirect == comboItem.ID)
                 );
+
+                panelRedirect.Visible = true;
             }
             descriptionFieldControl1.Enabled = !tag.Locked;
 
@@ -489,8 +495,8 @@ namespace AlriTia.Controls.Tagging.Manage
         }
 
         /// <summary>
-        /// Unlike LoadTag, this restores the snapshot before rebuilding the redirect list, does not
-        /// check IsPublic, and shows the redirect panel again when redirect is allowed.
+        /// Unlike LoadTag, this restores the snapshot before rebuilding the redirect list and does
+        /// not check IsPublic.
         /// </summary>
         public void LoadSuggestedTag(ITag tag)
         {
@@ -605,7 +611,7 @@ namespace AlriTia.Controls.Tagging.Manage
         void linkLabelRestricted_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             TagAdminsSelection restrictedControl = new TagAdminsSelection();
-            if (currentLoadedTag != null)
+            if (currentLoadedTag != null && selectedAdmins == null)
                 selectedAdmins = currentLoadedTag.Owners;
 
             // With no admins known, the current user is the only admin.
@@ -699,9 +705,9 @@ namespace AlriTia.Controls.Tagging.Manage
             if (checkboxShareContent.Checked)
             {
                 contactsListBox1.Enabled = true;
-                linkLabelRestricted.Enabled = true;
-                linkLabelEditMembers.Visible = true;
-                checkBoxRestricted.Enabled = true;
+                linkLabelRestricted.Enabled = isAdmin;
+                linkLabelEditMembers.Visible = isAdmin;
+                checkBoxRestricted.Enabled = isAdmin;
             }
             else
             {
