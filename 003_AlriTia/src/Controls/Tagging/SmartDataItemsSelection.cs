@@ -889,12 +889,12 @@ namespace AlriTia.Controls.Tagging
 
                     // The callback runs synchronously when the form is modal or the side bar has
                     // no handle. Otherwise it is posted to the side bar's thread, and the posted
-                    // call receives the raw checked list, duplicates included, in a plain
-                    // EventArgs rather than args.
+                    // call receives the same deduplicated list in a plain EventArgs rather than
+                    // args.
                     if (ParentForm.Modal || !UIFacade.SideBarCreated || !UIFacade.SideBar.IsHandleCreated)
                         CallbackMethod(null, args);
                     else
-                        UIFacade.SideBar.BeginInvoke(CallbackMethod, new object[] { null, new EventArgs<List<T>>(checkedItems) });
+                        UIFacade.SideBar.BeginInvoke(CallbackMethod, new object[] { null, new EventArgs<List<T>>(listItms) });
                     Cursor.Current = Cursors.Default;
                 }
                 Win32API.SendMessage(ParentForm.Handle, 0x10, 0, 0);
