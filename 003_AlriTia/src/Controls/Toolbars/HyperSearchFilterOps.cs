@@ -87,11 +87,11 @@ namespace AlriTia.Controls.Toolbars
             // handle.
             UIFacade.Dialogs.SelectFilterFloat(strip.IsHandleCreated ? strip.Handle : IntPtr.Zero, point, strip.Width - 1, items, (sender, e) =>
                                                                        {
-                                                                           DebugT.WriteLine(e.Item.Count + " items to filter by.");
+                                                                           DebugT.WriteLine((e.Item == null ? 0 : e.Item.Count) + " items to filter by.");
                                                                            // A null result is stored as an empty list, so the
                                                                            // next open and LoadElement's Clear never see null.
                                                                            lastTags = e.Item ?? new List<IData>();
-                                                                           HyperSearchBoxStrip.SnapShot.CreateSnapShot(e.Item).Restore(strip);
+                                                                           HyperSearchBoxStrip.SnapShot.CreateSnapShot(lastTags).Restore(strip);
 
                                                                             // EffectWall is true from the constructor; when
                                                                             // false, the choice only updates the strip and
@@ -112,9 +112,9 @@ namespace AlriTia.Controls.Toolbars
             // together.
             EventHandler<EventArgs<List<IData>>> modifiedHandler = (sender, e) =>
                                                      {
-                                                         DebugT.WriteLine(e.Item.Count + " items to filter by.");
+                                                         DebugT.WriteLine((e.Item == null ? 0 : e.Item.Count) + " items to filter by.");
                                                          lastTags = e.Item ?? new List<IData>();
-                                                         HyperSearchBoxStrip.SnapShot.CreateSnapShot(e.Item).Restore(strip);
+                                                         HyperSearchBoxStrip.SnapShot.CreateSnapShot(lastTags).Restore(strip);
 
                                                          if (EffectWall)
                                                          {
