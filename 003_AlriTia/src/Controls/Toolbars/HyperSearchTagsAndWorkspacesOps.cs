@@ -60,7 +60,7 @@ namespace AlriTia.Controls.Toolbars
             {
                 currentElements = MoreQuameLia.Data.BuildDictionaryFromElements(this.Element);
                 currentTagsIDs = new List<ITag>();
-                currentTagsIDs.AddRange(Element.Tags);
+                if (Element.Tags != null) currentTagsIDs.AddRange(Element.Tags);
             }
             else
             {
