@@ -70,7 +70,8 @@ namespace AlriTia.Controls.Toolbars
             {
                 currentElements = MoreQuameLia.Data.BuildDictionaryFromElements(new IContent[] { Element });
                 currentTags = new List<ITag>();
-                currentTags.AddRange(Element.Tags);
+                if (Element.Tags != null)
+                    currentTags.AddRange(Element.Tags);
             }
             else
             {
@@ -196,7 +197,7 @@ namespace AlriTia.Controls.Toolbars
                 (
                     strip.Width - 1,
                     currentTags,
-                    Element ?.HasAttachments == true,
+                    (element as IContent)?.HasAttachments == true,
                     true, null,
                     onCloseCallbackMethod
                 );
