@@ -386,9 +386,10 @@ namespace AlriTia.Controls.Wall.Controls
 			// Copy the paths before raising _Close. Reset is subscribed to Close, so it would
 			// clear attachmentsFileNames first.
 			var attachments = new List<string>(this.attachmentsFileNames);
+			string body = Body;
 			if (this._Close != null)
 				_Close(sender, EventArgs.Empty);
-			this.UIFacade.Dialogs.OpenWriteCommentWindow(discussedItem, ReplayTo, Body, attachments);
+			this.UIFacade.Dialogs.OpenWriteCommentWindow(discussedItem, ReplayTo, body, attachments);
 		}
 
 		void WriteCommentControl_KeyUp(object sender, KeyEventArgs e)
