@@ -415,8 +415,9 @@ namespace AlriTia.Controls.Wall.Controls
 			// Copied before _Close is raised, because the Reset handler clears
 			// attachmentsFileNames.
 			List<string> attachments = new List<string>(attachmentsFileNames);
+			string body = Body;
 			if (_Close != null) _Close(sender, System.EventArgs.Empty);
-			this.UIFacade.Dialogs.OpenWriteCommentWindow(discussedItem, ReplayTo, Body, attachments);
+			this.UIFacade.Dialogs.OpenWriteCommentWindow(discussedItem, ReplayTo, body, attachments);
 		}
 
 		private void WriteCommentControl_KeyUp(object sender, KeyEventArgs e)
