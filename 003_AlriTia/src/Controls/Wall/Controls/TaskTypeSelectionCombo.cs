@@ -89,6 +89,8 @@ namespace AlriTia.Controls.Wall.Controls
                 return tag.TaskType.ID == tagID;
             });
 
+            if (index < 0)
+                return;
             if (viewDropDown.DropDownItems.Count > index)
                 viewDropDown.DropDownItems[index].Select();
             // The value and caption are set directly, so SelectionChanged is not raised here,
@@ -213,7 +215,9 @@ namespace AlriTia.Controls.Wall.Controls
                         ToolStripItem[] objects = new ToolStripItem[target.viewDropDown.DropDownItems.Count];
                         target.viewDropDown.DropDownItems.CopyTo(objects, 0);
                         List<ToolStripItem> toolStripItems = new List<ToolStripItem>(objects);
-                        toolStripItems.Find(delegate(ToolStripItem item) { return ((ToolStripTaskItemType)item).TaskType.ID == TaskType.ID; }).PerformClick();
+                        ToolStripItem match = toolStripItems.Find(delegate(ToolStripItem item) { return ((ToolStripTaskItemType)item).TaskType.ID == TaskType.ID; });
+                        if (match != null)
+                            match.PerformClick();
                     }
             }
 
