@@ -291,11 +291,15 @@ namespace AlriTia.Controls.Wall.Controls
                             IsFromPST = true
                         };
                         this.attachmentsFileNames.Add(item);
-                        AttachmentControl control = new AttachmentControl();
+                        AttachmentControl control = new AttachmentControl {
+                            Caption = enumerator.Current.Caption,
+                            Value = item
+                        };
                         control.Remove += new EventHandler<AttachmentControl.AttachmentControlEventArgs>(this.OnRemovedAttachmentControl);
                         this.flowLayoutAttachments.Controls.Add(control);
                     }
                 }
+                this.FixAttachmentsLayout();
             }
         }
 
@@ -442,6 +446,7 @@ namespace AlriTia.Controls.Wall.Controls
             // Ctrl+Enter sends from the subject line.
             if ((e.KeyCode == Keys.Enter) && e.Control)
             {
+                e.SuppressKeyPress = true;
                 this.Send();
             }
         }
@@ -461,7 +466,10 @@ namespace AlriTia.Controls.Wall.Controls
 
         private void subjectField_TextChanged(object sender, EventArgs e)
         {
-            this.tempTagsHolder.Caption = this.subjectField.Text;
+            if (this.tempTagsHolder != null)
+            {
+                this.tempTagsHolder.Caption = this.subjectField.Text;
+            }
         }
 
         private void TaggingToolStripControl_ItemCollectionChanged(object sender, EventArgs e)
