@@ -105,7 +105,8 @@ namespace AlriTia.Controls.Wall.Items
                      (tag => new Complex.Tags.ToolStripShareWithControl(tag, true, Extender.UIFacade)
                      {
                          LinkBehavior = LinkBehavior.HoverUnderline,
-                         Margin = new Padding(1, 0, 1, 0)
+                         Margin = new Padding(1, 0, 1, 0),
+                         MenuManager = Extender.WallMenuProxy
                      }).ToArray();
                      int left = DiscussionWithLineLeftPosition;
                      if (groupsAndContactsCollection.Length > 0) {
@@ -722,6 +723,7 @@ namespace AlriTia.Controls.Wall.Items
                 // growth in OpenWriteComment.
                 Height -= WriteCommentMoreHeightNeeded;
             }
+            if (linksLineSpot != null) AddHotSpot(linksLineSpot);
             Invalidate();
            
             Manager.UnlockWall();
