@@ -150,15 +150,15 @@ namespace AlriTia.Controls.Wall.Tech
             StringBuilder st = new StringBuilder();
             var properties = typeof(T).GetProperties();
             
-            var values = new Dictionary<System.Reflection.PropertyInfo, string>();
+            var values = new Dictionary<string, string>();
 
             // Reads every public property of the control's runtime type, not of T.
             new List<System.Reflection.PropertyInfo>(control.GetType().GetProperties()).ForEach(prop =>
-                values.Add(prop, prop.GetValue(control, null).ToString()));
+                values[prop.Name] = (prop.GetValue(control, null) ?? "null").ToString());
 
             foreach (var prop in properties)
             {
-                st.AppendLine("control." + prop.ToString() + " = " + values [prop] + ";");
+                st.AppendLine("control." + prop.Name + " = " + values [prop.Name] + ";");
             }
             return st.ToString();
         }
