@@ -91,9 +91,9 @@ namespace AlriTia.Controls.Wall.Tech
 
         private void InvokeOnResetEvent()
         {
-            // Listeners are not told about a reset on a disposed control or one without a window
-            // handle, although the reset itself has already happened.
-            if (Disposing || IsDisposed || !IsHandleCreated)
+            // Listeners are not told about a reset on a disposed control, although the reset itself
+            // has already happened.
+            if (Disposing || IsDisposed)
                 return;
 
             // Copy to a local so an unsubscribe between the null check and the call cannot cause a
