@@ -187,7 +187,7 @@ namespace AlriTia.Controls.Wall.Tech
         public bool RegisterQuickViewForLink(HotSpotsManager hotSpotsManager)
         {
             if (!factory.IsLoaded(typeof(LinkOver))) return false;
-            hotSpotsManager.QuickViewManager.Register(hotSpotsManager.GetControl(typeof(LinkLabel)).control);
+            hotSpotsManager.QuickViewManager.Register(hotSpotsManager.GetControl(typeof(LinkOver)).control);
             return true;
         }
 
@@ -197,8 +197,8 @@ namespace AlriTia.Controls.Wall.Tech
         /// <param name="hotSpotsManager">The hot spots manager.</param>
         public bool RegisterQuickViewForLabel(HotSpotsManager hotSpotsManager)
         {
-            if (!factory.IsLoaded(typeof(Label))) return false;
-            hotSpotsManager.QuickViewManager.Register(hotSpotsManager.GetControl(typeof(Label)).control);
+            if (!factory.IsLoaded(typeof(LabelOver))) return false;
+            hotSpotsManager.QuickViewManager.Register(hotSpotsManager.GetControl(typeof(LabelOver)).control);
             return true;
         }
 
