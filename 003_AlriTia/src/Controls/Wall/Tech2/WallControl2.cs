@@ -203,7 +203,7 @@ namespace AlriTia.Controls.Wall.Tech2 {
 				Tree.GrayOnLock = e.Gray;
 				Tree.ReleaseLockOnClick = e.ReleaseOnClick;
 				Tree.ScrollEnabled = false;
-				Tree.TreeLocked = false;
+				Tree.TreeLocked = true;
 				// When the requestor supplies no release handler, an empty delegate is stored so
 				// that adding and removing it later stays symmetric.
 				ReleaseEventForLastWallLockRequestor = (e.ReleaseEvent != null ? e.ReleaseEvent : delegate( object s, EventArgs a ) { } );
