@@ -46,7 +46,7 @@ namespace AlriTia.Data.Menus.Abstracts
 			this.Actions = new Dictionary<string, MenuAction>();
 			foreach (KeyValuePair<string, MenuAction> helper in menuActions.Actions)
 			{
-				this.Actions.Add(helper.Value.Label, helper.Value);
+				this.Actions.Add(helper.Value.Label ?? helper.Key, helper.Value);
 			}
 		}
 
@@ -96,6 +96,11 @@ namespace AlriTia.Data.Menus.Abstracts
 				}
 
 				if (index < 0) index = 0;
+				if (this.Actions.ContainsKey(action.Name))
+				{
+					Diagnostic.Errors.OnError(this, new ArgumentException("An item with the same key has already been added.", nameof(action)));
+					return;
+				}
 
 				int i = 0;
 				string[] keys = new string[this.Actions.Keys.Count];
