@@ -39,7 +39,7 @@ namespace AlriTia.Data.Menus
             // The getter returns null without a facade, and this guard keeps a null entry out of
             // the menu.
             if (uiFacade != null) AddMenuAction(ShowInSidebarAction);
-            AddMenuAction(ShowWorkspaceInSidebarAction);
+            if (uiFacade != null) AddMenuAction(ShowWorkspaceInSidebarAction);
 
             AddMenuAction(ModifyAction);
             AddMenuAction(CommentAction);
