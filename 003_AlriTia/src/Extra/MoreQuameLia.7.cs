@@ -185,9 +185,8 @@ namespace AlriTia.Extra
                     {
                         category = Tagging.Instance.GetCategory(element.CarrierObjectID) ?? myCategory;                        
                         categories[element.CarrierObjectID] = category;
-                        items[category] = list = new List<T>();
                     }
-                    else list = items[category];
+                    if (!items.TryGetValue(category, out list)) items[category] = list = new List<T>();
                     list.Add(element);
                 }
         
@@ -294,7 +293,8 @@ namespace AlriTia.Extra
                     long objectID = pair.Key;
                     foreach (long id in pair.Value)
                     {
-                        List<ITag> tags = Explore.Instance.GenerateHeader(objectID, id).Tags;
+                        IData header = Explore.Instance.GenerateHeader(objectID, id);
+                        List<ITag> tags = header != null ? header.Tags : null;
                         // Duplicates are kept, so a tag on two elements appears twice.
                         if (tags != null) list.AddRange(tags);
                     }
@@ -351,7 +351,8 @@ namespace AlriTia.Extra
                     foreach (KeyValuePair<long, List<long>> pair in elements) {
                         long objectID = pair.Key;
                         foreach (long id in pair.Value) {
-                            List<IShareWith> shareWithItems = Explore.Instance.GenerateHeader(objectID, id).ShareWith;
+                            IData header = Explore.Instance.GenerateHeader(objectID, id);
+                            List<IShareWith> shareWithItems = header != null ? header.ShareWith : null;
                             if (shareWithItems != null) shareWithItems.ForEach(delegate(IShareWith group) {
                                 // Removes duplicates by ID, keeping the first entry for each.
                                 if (!list.Exists(delegate(IShareWith item) { return item.ID == group.ID; }))
