@@ -72,7 +72,7 @@ namespace AlriTia.Extra
             if (!CultureInfo.CurrentUICulture.Equals(CultureInfo.CurrentCulture) && Array.Exists(culturesNeedFix, str => str.Equals(CultureInfo.CurrentCulture.Name)))
             {
                 p.Format = DateTimePickerFormat.Custom;
-                p.CustomFormat = "mm:HH";
+                p.CustomFormat = "HH:mm";
             }
         }
 
@@ -126,12 +126,12 @@ namespace AlriTia.Extra
 
             if (str.Length == 0) return emptyString;
 
-            return count > 1 && !string.IsNullOrEmpty(lastMember) ? string.Format("{0} {1}and {2}.", prefix, str.Remove(str.Length - 4 - lastMember.Length, 3 + lastMember.Length), lastMember) : string.Format("{0} {1}.", prefix, str.Remove(str.Length - 2, 2));
+            return count > 1 && !string.IsNullOrEmpty(lastMember) && str.Length > lastMember.Length + 2 ? string.Format("{0} {1}and {2}.", prefix, str.Remove(str.Length - 4 - lastMember.Length, 3 + lastMember.Length), lastMember) : string.Format("{0} {1}.", prefix, str.Remove(str.Length - 2, 2));
         }
 
         /// <summary>
-        /// Same day gives the time, or with abbreviate the short date cut before its last '/'
-        /// (M/d/yyyy becomes M/d). Within a week gives the weekday, abbreviated to three letters
+        /// Same day gives the time, or with abbreviate the short date cut before its last date
+        /// separator (M/d/yyyy becomes M/d). Within a week gives the weekday, abbreviated to three letters
         /// ("Mon"). Older times give the short date, cut the same way when abbreviated.
         /// </summary>
         public static string DateToFriendlyDateStringDays(DateTime time, bool abbreviate)
@@ -144,7 +144,8 @@ namespace AlriTia.Extra
                 if (!abbreviate)
                     return string.Format("{0}", time.ToShortTimeString());
                 var st = time.ToShortDateString();
-                return string.Format("{0}", st).Substring(0, st.LastIndexOf('/'));
+                var si = st.LastIndexOf(CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator, StringComparison.Ordinal);
+                return si < 0 ? st : string.Format("{0}", st).Substring(0, si);
             }
             if (ts.Days < 7)
             {
@@ -155,7 +156,8 @@ namespace AlriTia.Extra
             if (!abbreviate)
                 return string.Format("{0}", time.ToShortDateString());
             var s= time.ToShortDateString();
-            return string.Format("{0}", s).Substring(0, s.LastIndexOf('/'));
+            var i = s.LastIndexOf(CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator, StringComparison.Ordinal);
+            return i < 0 ? s : string.Format("{0}", s).Substring(0, i);
         }
 
         public static bool IsTextRTL(string bodyPlainText)
