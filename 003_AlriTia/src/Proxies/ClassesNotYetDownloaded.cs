@@ -95,7 +95,7 @@ namespace AlriTia.Controls.Indi.SizingContainer
         protected void RemoveItem(int i)
         {
             BoardItemContainer c = boardItems[i];
-            System.Windows.Forms.Control f = i > 0 ? boardItems[i - 1].ControlAbove : null;
+            System.Windows.Forms.Control f = i > 0 ? boardItems[i - 1] : null;
             if (i + 1 < boardItems.Count) {
                 boardItems[i + 1].ControlAbove = f;
             }
