@@ -74,6 +74,7 @@ namespace AlriTia.Proxies
                 UseFading = true,
                 UseAnimation = true
             };
+            toolTip.Draw += toolTip_Draw;
 
             // Enabled then stopped at once, so the countdown only runs after StartTimer. The
             // Windows Forms timer ticks on the UI thread, so the handler may touch controls.
@@ -86,6 +87,16 @@ namespace AlriTia.Proxies
             timer.Tick += new EventHandler(timer_Tick);
         }
         
+        /// <summary>
+        /// Draws the owner-drawn tooltip with its background, border and text
+        /// </summary>
+        private void toolTip_Draw(object sender, DrawToolTipEventArgs e)
+        {
+            e.DrawBackground();
+            e.DrawBorder();
+            e.DrawText();
+        }
+
         /// <summary>
         /// The timer has decided to POP the tooltip
         /// </summary>
