@@ -355,12 +355,12 @@ namespace AlriTia.SideBar.ContentControls
                 try
                 {
                     Debug.WriteLineIf(SideBarDebugging, "Test Side Bar Document CollaborationPanel LoadElement 2/5");
-                    // The element counts as collaborative unless its ObjectID is 3312 and ShadowOf
-                    // is zero or less. In that case the title reads "Recipients" and the Choose
+                    // The element counts as collaborative unless there is no current element, or its
+                    // ObjectID is 3312 and ShadowOf is zero or less. In that case the title reads "Recipients" and the Choose
                     // link is hidden.
-                    bool isCollaborative = DataProvider.CurrentElement.ObjectID != 3312L || DataProvider.CurrentElement.ShadowOf > 0L;
+                    bool isCollaborative = DataProvider.CurrentElement != null && (DataProvider.CurrentElement.ObjectID != 3312L || DataProvider.CurrentElement.ShadowOf > 0L);
                     // The slide gets true only for ObjectID 3105.
-                    contactsSlide1.LoadContacts_UI(DataProvider.CurrentElement.ObjectID == 3105L);
+                    contactsSlide1.LoadContacts_UI(DataProvider.CurrentElement != null && DataProvider.CurrentElement.ObjectID == 3105L);
                     Debug.WriteLineIf(SideBarDebugging, "Test Side Bar Document CollaborationPanel LoadElement 3/5");
                     if (isCollaborative)
                     {
