@@ -29,6 +29,7 @@ namespace AlriTia.SideBar.ContentSidebar
         private IContainer components = null;
 
         private int index = 0;
+        private bool _sliding;
 
         private List<ContactItem> contactsControls = new List<ContactItem>();
         private ControlTransition _controlTransition;
@@ -214,23 +215,24 @@ namespace AlriTia.SideBar.ContentSidebar
                 item.Cursor = Cursors.Hand;
                 loadedControls.Add(item);
             }
-            // Sorting reorders only the list, not the Location values set above. The list order
+            // Sorting reorders the list, so the Location values are set again to follow it. The list order
             // becomes panelInner's control order, and the arrow buttons step by tile index in that
             // order.
             loadedControls.Sort(new SortHighlightedFirst());
-            // The previous tiles are disposed only once the replacement list is complete.
-            foreach (ContactItem item in contactsControls)
+            left = 0;
+            foreach (ContactItem control in loadedControls)
             {
-                item.Dispose();
+                control.Location = new Point(left, 0);
+                left += control.Width;
             }
-            contactsControls.Clear();
+            // The previous tiles stay untouched here; LoadContacts_UI disposes them on the UI thread.
             contactsControls = loadedControls;
         }
 
         /// <summary>
         /// Resets Left and index together so the slide position matches the freshly added tiles.
-        /// Controls.Clear only detaches the old tiles; LoadContacts_Background has already disposed
-        /// them.
+        /// Controls.Clear only detaches the old tiles; they are disposed here once the new tiles
+        /// are added.
         /// </summary>
         public void LoadContacts_UI(bool isDocument)
         {
@@ -238,11 +240,16 @@ namespace AlriTia.SideBar.ContentSidebar
             panelInner.SuspendLayout();
 
             panelInner.Left = 0;
+            var oldControls = panelInner.Controls.OfType<ContactItem>().ToArray();
             panelInner.Controls.Clear();
             var taxArray = contactsControls.ToArray();
             foreach (var control in taxArray)
             {
                 panelInner.Controls.Add(control);
+            }
+            foreach (var oldControl in oldControls)
+            {
+                if (!taxArray.Contains(oldControl)) oldControl.Dispose();
             }
             index = 0;
             panelInner.ResumeLayout();
@@ -320,6 +327,7 @@ namespace AlriTia.SideBar.ContentSidebar
             if (Disposing || IsDisposed) return;
             exHistoryNext1.Enabled = false;
             exHistoryPrev1.Enabled = false;
+            _sliding = true;
             var toPerform = new List<ControlTransition.TransitionedPropertyInfo>
                                 {
                                     new ControlTransition.TransitionedPropertyInfoLeft(panelInner, newLeft)
@@ -338,7 +346,10 @@ namespace AlriTia.SideBar.ContentSidebar
                 EventHandler d =transition_Callback;
                 Invoke(d, new[]{sender, e});
             }else
-            UpdateSlideControls();
+            {
+                _sliding = false;
+                UpdateSlideControls();
+            }
         }
 
         private void collaborator_MouseClick(object sender, MouseEventArgs e)
@@ -448,8 +459,8 @@ namespace AlriTia.SideBar.ContentSidebar
             if (index == panelInner.Controls.Count) return;
             Slide(panelInner.Left - panelInner.Controls[index].Width);
             index++;
-            // Slide has just disabled both arrows. Left has not moved yet, so this check uses the
-            // position before the animation.
+            // Slide has just disabled both arrows. Left has not moved yet, so this call leaves them
+            // disabled until the animation finishes.
             UpdateSlideControls();
         }
 
@@ -465,7 +476,7 @@ namespace AlriTia.SideBar.ContentSidebar
 
         private void UpdateSlideControls()
         {
-            if (Disposing || IsDisposed) return;
+            if (Disposing || IsDisposed || _sliding) return;
             // Next stays enabled while the row's right edge (Width + Left) still reaches panel1's
             // width. For example, a 240-wide row at Left -120 gives 120 against 90, so Next stays
             // enabled.
