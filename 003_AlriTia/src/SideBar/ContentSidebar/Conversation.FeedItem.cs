@@ -63,7 +63,7 @@ namespace AlriTia.SideBar.ContentSidebar
 
 		private static Image Size1StartRTL = ImperaImages.GetImage("Size1StartRTL.png");
 
-		private static Image Size1EndRTL = ImperaImages.GetImage("Size2EndRTL.png");
+		private static Image Size1EndRTL = ImperaImages.GetImage("Size1EndRTL.png");
 
 
 		private static Image Size2Middle = ImperaImages.GetImage("Size2Middle.png");
@@ -389,8 +389,16 @@ namespace AlriTia.SideBar.ContentSidebar
 
 		protected void InitBookmarkButton()
 		{
-			// Items without a bookmark never get a bookmark spot.
-			if (!item.HasBookmark) return;
+			// Items without a bookmark get no bookmark spot, and one left by an earlier Init is removed.
+			if (!item.HasBookmark)
+			{
+				if (bookmarkSpot != null)
+				{
+					RemoveHotSpot(bookmarkSpot);
+					bookmarkSpot = null;
+				}
+				return;
+			}
 			if (bookmarkSpot == null)
 			{
 				bookmarkSpot = new Controls.Wall.Tech.HotSpot2(this)
@@ -1002,7 +1010,7 @@ namespace AlriTia.SideBar.ContentSidebar
 			Height = (int)HeightsPreset.HasMore;
 			
 			InitBookmarkButton();
-			TryLoadAttachments();
+			InitAttachmentIndicator();
 
 			HideConverationCollapseItemButton();
 		}
@@ -1079,7 +1087,7 @@ namespace AlriTia.SideBar.ContentSidebar
 			}
 			else
 			{
-				More = MoreStatus.HasMore;
+				More = MoreStatus.NoMore;
 			}
 
 			Invalidate();
