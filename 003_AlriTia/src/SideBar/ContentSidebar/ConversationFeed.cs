@@ -193,6 +193,7 @@ namespace AlriTia.SideBar.ContentSidebar {
                 return;
             }
 
+            bool suspended = false;
             try {
 
                 if (reloadFromDB)
@@ -201,6 +202,7 @@ namespace AlriTia.SideBar.ContentSidebar {
                 LastHoveredItem = null;
 
                 this.SuspendLayout();
+                suspended = true;
 
                 BeginUpdate();
 
@@ -233,11 +235,16 @@ namespace AlriTia.SideBar.ContentSidebar {
                 }
                 EndUpdate(true);
                 this.ResumeLayout(true);
+                suspended = false;
                 this.refreshing = true;
                 Refresh();
                 this.refreshing = false;
 
             } catch (Exception ex) {
+                if (suspended) {
+                    EndUpdate(true);
+                    this.ResumeLayout(true);
+                }
                 Errors.OnError(this, ex);
             }
         }
