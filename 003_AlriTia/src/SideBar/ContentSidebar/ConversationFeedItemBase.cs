@@ -270,7 +270,7 @@ namespace AlriTia.SideBar.ContentSidebar
                 ownerSpot.ControlType = typeof(QuameLiaWallControlFactory.LinkSmallOver);
                 // Sits just under the picture. With PicDim 38 it is at y 42 and 14 px high, so it
                 // ends at 56.
-                ownerSpot.Bounds = new Rectangle(2, PicDim + 4, OwnerNameWidth, 14);
+                ownerSpot.Bounds = new Rectangle(OwnerNameLeftPosition, PicDim + 4, OwnerNameWidth, 14);
                 ownerSpot.InstantiateStrategy = senderLinkInst;
 
                 AddHotSpot(ownerSpot);
@@ -670,9 +670,13 @@ namespace AlriTia.SideBar.ContentSidebar
             get
             {
                 int w = Width - PicRightPosition - paddingLeft - RightMarginWidth;
+                int x = PicRightPosition + paddingLeft;
                 if (RTL)
-                    w = PicRightPosition - paddingLeft - RightMarginWidth;
-                return new Rectangle(PicRightPosition + paddingLeft, 1, w, 14);
+                {
+                    w = PicLeftPosition - paddingLeft - RightMarginWidth;
+                    x = RightMarginWidth;
+                }
+                return new Rectangle(x, 1, w, 14);
             }
         }
 
