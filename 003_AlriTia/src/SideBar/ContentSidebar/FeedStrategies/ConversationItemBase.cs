@@ -26,7 +26,16 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
         public long SenderID { get; private set; }
         public long ThreadID { get; set; }
         public System.DateTime DateTime { get; protected set; }
-        public string BodyPlainText { get; set; }
+        private string bodyPlainText;
+        public string BodyPlainText
+        {
+            get { return this.bodyPlainText; }
+            set
+            {
+                this.bodyPlainText = value;
+                this.RTL = Extra.TextTransformer.IsTextRTL(value);
+            }
+        }
         public bool RTL { get; set; }
 
         #endregion
