@@ -182,6 +182,8 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
                             DataProvider.GetElementCommunicatedWith.FindAll(UIConfigurationProxy.IsItNotMe).ConvertAll(
                                 Converters.ContactToThinContact
                                 );
+                    else
+                        recipients = new List<IThinContact>();
                     Debug.WriteLineIf(SideBarDebugging,
                                       "Test Side Bar ConversationItemCreator 4.1/6 "
                         );
@@ -219,11 +221,11 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
                         TextTransformer.BuildListString<ContactClass>(
                             DataProvider.GetElementCollaborators, Converters.ContactToNameString, null, null
                             );
+                    // Unlocked so the user can turn email on.
+                    exDualModeSendEmail.Lock = false;
                     // Elements other than ObjectID 3312 start in share-only mode.
                     exDualModeSendEmail.Set(false);
                     DualModeSendEmailClick(false);
-                    // Unlocked so the user can turn email on.
-                    exDualModeSendEmail.Lock = false;
                 }
                 Debug.WriteLineIf(SideBarDebugging,
                                   "Test Side Bar ConversationItemCreator 5/6 "
