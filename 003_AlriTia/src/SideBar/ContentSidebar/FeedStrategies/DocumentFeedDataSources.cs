@@ -62,7 +62,7 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
             set
             {
                 // A changed mode makes the next LoadData query again, even for the same element.
-                documentsViewModeChanged = !_documentsViewMode.Equals(value);
+                documentsViewModeChanged |= !_documentsViewMode.Equals(value);
                 _documentsViewMode = value;
             }
         }
