@@ -42,19 +42,19 @@ namespace AlriTia.SideBar.ContentSidebar
                 return;
 
             // Otherwise the cached bitmap is copied as is.
-            if (invalidated || !currentSize.Equals(pe.ClipRectangle.Size))
+            if (invalidated || !currentSize.Equals(ClientSize))
             {
 		        if (pe.ClipRectangle.IsEmpty)
 		        {
 			        return;
 		        }
 
-                currentSize = pe.ClipRectangle.Size;
+                currentSize = ClientSize;
 
                 // The old bitmap is released before a new one is made at the new size.
                 buffer.Dispose();
-                var width = pe.ClipRectangle.Width;
-                var height = pe.ClipRectangle.Height;
+                var width = ClientSize.Width;
+                var height = ClientSize.Height;
                 buffer = new Bitmap(width, height, pe.Graphics);
 
                 Image mainTabImage = AlriTia.Extra.More.GetImage("tabs_bkg.png");
@@ -166,7 +166,7 @@ namespace AlriTia.SideBar.ContentSidebar
                         g.DrawImage(tabImage, (x - 35), 3, tabImage.Width, tabImage.Height);
                     }
 
-                    // The rest of the strip, up to the clip width, gets the plain background.
+                    // The rest of the strip, up to the client width, gets the plain background.
                     while (x < width)
                     {
                         g.DrawImage(mainTabImage, x, 0, mainTabImage.Width, height);
