@@ -60,6 +60,7 @@ namespace AlriTia.SideBar.ContentSidebar
             base.Init(item);
             InitBookmarkButton();
             InitDueDateSpot();
+            assignedToStrSet = false;
             InitAssignedToSpot();
         }
         protected override bool ShowRecipientsIndicator
@@ -144,9 +145,16 @@ namespace AlriTia.SideBar.ContentSidebar
 
         protected void InitBookmarkButton()
         {
-            // Without a bookmark no spot is created or moved.
+            // Without a bookmark no spot is created, and one left by an earlier Init is removed.
             if (!item.HasBookmark)
+            {
+                if (bookmarkSpot != null)
+                {
+                    RemoveHotSpot(bookmarkSpot);
+                    bookmarkSpot = null;
+                }
                 return;
+            }
             if (bookmarkSpot == null)
             {
                 bookmarkSpot = new HotSpot2(this)
@@ -268,7 +276,7 @@ namespace AlriTia.SideBar.ContentSidebar
         {
             get
             {
-                // Computed once per instance, so the contact lookup runs only on the first read;
+                // Computed once per Init, so the contact lookup runs only on the first read after it;
                 // later changes to the assignee are not picked up.
                 if (assignedToStrSet)
                     return assignedToStr;
