@@ -359,7 +359,7 @@ namespace AlriTia.SideBar.FrontBoard
 			this.Paint += new System.Windows.Forms.PaintEventHandler(this.DragAndDropPanel_Paint);
 			this.DragOver += new System.Windows.Forms.DragEventHandler(this.DragAndDropPanel_DragOver);
 			this.DragDrop += new System.Windows.Forms.DragEventHandler(this.DragAndDropPanel_DragDrop);
-			this.MouseClick += new System.Windows.Forms.MouseEventHandler(this.listView1_MouseClick);
+			this.listView1.MouseClick += new System.Windows.Forms.MouseEventHandler(this.listView1_MouseClick);
 			this.ResumeLayout(false);
 		}
 
