@@ -243,6 +243,7 @@ namespace AlriTia.SideBar.Header
                 {
                     // Keeps only share entries whose ObjectID equals 3309. ContactHeader keeps the
                     // complement of the same test. The result is cached on first get.
+                    if (((BaseContentClass)element).ShareWith == null) return null;
                     return sharedWithLine ??
                            (sharedWithLine =
                             FactoryToolStripItemDirector.FromDrillables(UIFacade.SideBar,
@@ -1043,6 +1044,7 @@ namespace AlriTia.SideBar.Header
                 {
                     // Keeps the entries whose ObjectID is not 3309, the opposite of the email
                     // filter. The result is cached on first get, and ShareWithLabel reads it too.
+                    if (((BaseContentClass)element).ShareWith == null) return null;
                     return sharedWithLine ??
                            (sharedWithLine =
                             FactoryToolStripItemDirector.FromDrillables(UIFacade.SideBar,
