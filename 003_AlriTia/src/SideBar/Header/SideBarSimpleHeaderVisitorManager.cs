@@ -803,7 +803,7 @@ namespace AlriTia.SideBar.Header
                     // it.
                     return _documentLatestVersionLoaded
                         ? !_documentIsLatestVersion
-                        :  !string.IsNullOrEmpty(this.DocumentLatestVersion) && _documentIsLatestVersion;
+                        :  !string.IsNullOrEmpty(this.DocumentLatestVersion) && !_documentIsLatestVersion;
                 }
             }
 
@@ -816,7 +816,7 @@ namespace AlriTia.SideBar.Header
                 {
                     return _documentLatestVersionLoaded
                         ? !_documentIsLatestVersion
-                        : !string.IsNullOrEmpty(this.DocumentLatestVersion) && _documentIsLatestVersion;
+                        : !string.IsNullOrEmpty(this.DocumentLatestVersion) && !_documentIsLatestVersion;
                 }
             }
 
@@ -874,11 +874,13 @@ namespace AlriTia.SideBar.Header
 
                 // The AfterDocumentOpened subscription above is made before the open request, so
                 // an event raised during the open is not missed. When the IDs match, nothing is
-                // opened. The label is then restored only if an AfterDocumentOpened event for this
-                // ID arrives.
+                // opened. The handler is then removed and the label is restored at once.
                 if (lastVersionId == this.element.ID)
                 {
                     System.Diagnostics.Debug.WriteLine("The latest version is the same as current version");
+                    CrossAppCommunication.AfterDocumentOpened
+                        -= new CrossAppCommunication.AfterDocumentOpenedDelegate(this.CrossAppCommunication_AfterDocumentOpened);
+                    this.OnDocumentOpened(asyncDownloadObj);
                 }
                 else
                 {
