@@ -682,11 +682,18 @@ namespace AlriTia.SideBar.Header
             var asyncMethod = new System.Threading.ThreadStart(
                 delegate()
                 {
-                    string result = runMethod();
-                    if (this.threadNumber == currentThreadNumber)
+                    try
                     {
-                        this.UpdateFirstLine(result);
-                        this.threadNumber = 0;
+                        string result = runMethod();
+                        if (this.threadNumber == currentThreadNumber)
+                        {
+                            this.UpdateFirstLine(result);
+                            this.threadNumber = 0;
+                        }
+                    }
+                    catch (Exception err)
+                    {
+                        Errors.OnError(this, err);
                     }
                 });
 
