@@ -381,7 +381,8 @@ namespace AlriTia.SideBar {
 				labelStandBy.Visible = isDisconnected;
 				linkLabelTopLink.Visible = !isDisconnected;
 
-				StandByText = StandByTextBuffer;
+				if (StandByTextBuffer != null)
+					StandByText = StandByTextBuffer;
 			ResumeLayout();
 		}
 		[QuariVia.Extentions.Updated("Robin", "23/8/2012")]
