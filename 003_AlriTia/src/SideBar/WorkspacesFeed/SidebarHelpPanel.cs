@@ -227,6 +227,8 @@ namespace AlriTia.SideBar.WorkspacesFeed
 
             // list and the list box items are filled from the same list in the same order, so the
             // indexes match.
+            if (list == null)
+                return;
             HowToClass hc = list[stringsListBox1.SelectedIndex];
             if (hc == null)
                 return;
@@ -304,7 +306,7 @@ namespace AlriTia.SideBar.WorkspacesFeed
             var dcQuestions = GetStartedAssisant.Instance.GetMyQuestions();
             // Dictionary enumerates Keys and Values in the same order, so the ID at each index
             // here matches the question text at the same index in the list box.
-            currentQuestionsIDsList = new List<long>(dcQuestions.Keys);
+            currentQuestionsIDsList = dcQuestions != null ? new List<long>(dcQuestions.Keys) : new List<long>();
 
             if (dcQuestions != null)
             {
@@ -312,6 +314,8 @@ namespace AlriTia.SideBar.WorkspacesFeed
                 if (dcQuestions.Count > 0)
                     stringsListBox1.SelectedIndex = 0;
             }
+            else
+                stringsListBox1.Clear();
         }
 
         private void exTextButtonAsk_Click(object sender, EventArgs e)
