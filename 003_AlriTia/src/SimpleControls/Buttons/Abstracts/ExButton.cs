@@ -183,7 +183,6 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
 
                 Current = Over;
                 Invalidate();
-                Focus();
             }
         }
 
