@@ -66,6 +66,7 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
         public ExDualModeButton()
         {
             disposePropertyOnVisualChange = false;
+            AutoChangeMode = true;
             InitializeComponent();
         }
 
@@ -283,9 +284,8 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
             set
             {
                 if (imageDisabled1 !=null) imageDisabled1.Dispose();
-                // Assigning null stores a 1x1 blank bitmap, so Init's grayed fallback from
-                // imageNormal1 applies only while this was never assigned.
-                imageDisabled1 = value ?? new Bitmap(1,1);
+                // Null is kept here, which makes Init derive a grayed copy of imageNormal1.
+                imageDisabled1 = value;
                 ReInit();
             }
         }
@@ -381,8 +381,8 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
         }
 
         /// <summary>
-        /// The attribute only tells the designer which value to omit; the property itself starts
-        /// false, so auto-toggling is off until assigned.
+        /// The attribute tells the designer which value to omit; the constructor sets the
+        /// property to true to match it.
         /// </summary>
         [DefaultValue(true)]
         public bool AutoChangeMode { get; set; }
