@@ -29,7 +29,7 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
             get { return _imageResName; }
             set
             {
-                if (string.IsNullOrEmpty(value)) Image = null;
+                if (string.IsNullOrEmpty(value)) { Image = null; _imageResName = value; }
                 else
                 {
                     Image = AlriTia.Extra.More.GetImage(value);
@@ -52,7 +52,7 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
             get { return _imageOverResName; }
             set
             {
-                if (string.IsNullOrEmpty(value)) ImageOver = null;
+                if (string.IsNullOrEmpty(value)) { ImageOver = null; _imageOverResName = value; }
                 else
                 {
                     ImageOver = AlriTia.Extra.More.GetImage(value);
@@ -74,7 +74,7 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
             get { return _imageDownResName; }
             set
             {
-                if (string.IsNullOrEmpty(value)) ImageDown = null;
+                if (string.IsNullOrEmpty(value)) { ImageDown = null; _imageDownResName = value; }
                 else
                 {
                     ImageDown = AlriTia.Extra.More.GetImage(value);
@@ -227,7 +227,8 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
         void Init()
         {
             // Nothing is built while disposing, at zero size, or before EndInit.
-            if (Disposing || IsDisposed || Size.IsEmpty || suspendedUI) return;
+            if (Disposing || IsDisposed || Width <= 0 || Height <= 0 || suspendedUI) return;
+            if (image == null) image = new Bitmap(1, 1);
 
             // Each pen is disposed in finally right after its state is built, even if MaskImage
             // throws.
@@ -360,16 +361,13 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
 
         public void NotifyDefault(bool value)
         {
-            // Only true has an effect. It shows the hover look and takes focus when the control is
-            // enabled.
+            // Only true has an effect. It shows the hover look when the control is enabled.
             if (value)
             {
                 if (!Enabled) return;
 
                 Current = Over;
                 Invalidate();
-
-                Focus();
 
             }
         }
