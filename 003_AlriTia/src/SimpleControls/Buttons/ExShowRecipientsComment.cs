@@ -31,10 +31,10 @@ namespace AlriTia.SimpleControls.Buttons
         #region IRegisterClicked Members
 
         /// <summary>
-        /// This compiles against the base Click event, so in the Over subclass it adds a handler
-        /// alongside the single-slot proxy rather than replacing it.
+        /// This compiles against the base Click event; the Over subclass overrides it so the handler
+        /// goes through its single-slot proxy.
         /// </summary>
-        public void RegisterToClick(EventHandler handler)
+        public virtual void RegisterToClick(EventHandler handler)
         {
             Click += handler;
         }
@@ -101,6 +101,11 @@ namespace AlriTia.SimpleControls.Buttons
                 base.Click -= ClickProxy;
                 ClickProxy = null;
             }
+        }
+
+        public override void RegisterToClick(EventHandler handler)
+        {
+            Click += handler;
         }
 
         private MouseEventHandler MouseClickProxy;
