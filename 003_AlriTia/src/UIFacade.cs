@@ -259,7 +259,11 @@ namespace AlriTia
 
         private void TaggingToolStrip_Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (closing || closed) return;
+            if (closing || closed)
+            {
+                TaggingToolBarAvailable = true;
+                return;
+            }
             // A null or non-array result skips the update but still restores the flag at the end.
             if (null != e.Result)
              if( e.Result is object[] )
@@ -275,6 +279,12 @@ namespace AlriTia
                 }
 
                 bool isMultiSelect = (bool)((object[])e.Result)[1];
+
+                if (null == this.taggingToolStrip)
+                {
+                    TaggingToolBarAvailable = true;
+                    return;
+                }
 
                 // Invoke waits until the standby text is set. Only then is the element load queued
                 // with BeginInvoke, so the text is in place before loading starts.
