@@ -96,8 +96,9 @@ namespace AlriTia.Windows.Abstracts
             }
             else if (m.Msg == 0x6 && ((ushort)m.WParam.ToInt32()) == 0)
             {
+                bool wasNotified = deactivationNotify;
                 _CloseFrame();
-                closeMessageSent = !deactivationNotify;
+                if (!(wasNotified && !deactivationNotify)) closeMessageSent = !deactivationNotify;
             }
             else if (m.Msg==0x8)
             {
