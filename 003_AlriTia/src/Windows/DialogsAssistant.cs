@@ -1263,7 +1263,7 @@ namespace AlriTia.Windows {
 						true,
 						new AlriTia.Controls.General.NiceTreeFormats.ShareWithBuilder(
 							AlriTia.Controls.General.NiceTreeFormats.ShareWithDefaultFormat.Instance,
-							itemsToCheck) {
+							dialog.GetCheckedItems()) {
 							LockItemsCondition = LockItemsCheckedCondition
 						});
 				};
