@@ -22,6 +22,7 @@ namespace AlriTia.Windows.Documents
         public FolderMenu(FolderNode folder, UIFacade uiFacade)
         {
             this.folder = folder;
+            this.UIFacade = uiFacade;
 
             // The actions are added in this order: New, Share, then the options submenu.
             AddMenuAction(NewAction);
@@ -138,14 +139,14 @@ namespace AlriTia.Windows.Documents
                 System.Windows.Forms.TreeNode[] treeNodes =
                     folder.TreeView.Nodes.Find(e.CreatedItem.ObjectID.ToString(), true);
 
-                CategoryNode node = treeNodes[0] as CategoryNode;
+                CategoryNode node = treeNodes.Length > 0 ? treeNodes[0] as CategoryNode : null;
                 if (node != null)
                 {
                     // The folder is reloaded first so the new item's node exists before it is
                     // searched for.
                     node.ReloadFolder();
                     treeNodes = node.Nodes.Find(e.CreatedItem.ID.ToString(), true);
-                    System.Windows.Forms.TreeNode itemNode = treeNodes[0];
+                    System.Windows.Forms.TreeNode itemNode = treeNodes.Length > 0 ? treeNodes[0] : null;
                     if (itemNode != null)
                     {
                         // Selecting the node alone may leave it off screen, so it is also scrolled
