@@ -138,14 +138,18 @@ namespace AlriTia.Windows.GettingStarted
         }
         /// <summary>
         /// Shows page i and makes it current. An index at or past the end keeps the current page
-        /// and only sends it WizardNextPage with LastPage set. A page with Skip set is passed over
+        /// and only sends it WizardNextPage with LastPage set, unless the current page is skipped,
+        /// in which case the last page that is not skipped is shown. A page with Skip set is passed over
         /// by recursing in the same direction, so each skipped page adds one level of recursion.
         /// </summary>
         private void LoadPage(int i, bool forward)
         {
             if (pages.Count <= i)
             {
-                if (CurrentPage != null)
+                int lastShown = pages.FindLastIndex(p => !p.Skip);
+                if (CurrentPage != null && CurrentPage.Skip && lastShown >= 0)
+                    LoadPage(lastShown, false);
+                else if (CurrentPage != null)
                     CurrentPage.WizardNextPage(new WizardHandledEventArgs
                     {
                         LastPage = true
@@ -160,7 +164,9 @@ namespace AlriTia.Windows.GettingStarted
                 {
                     if (forward)
                         LoadNextPage();
-                    else LoadPrevPage();
+                    else if (i > 0)
+                        LoadPrevPage();
+                    else LoadPage(pages.FindIndex(p => !p.Skip), true);
                 }
                 else
                 {
@@ -173,11 +179,11 @@ namespace AlriTia.Windows.GettingStarted
                     PrevPage = CurrentPage.WizardPrevPage;
                     panelPages.Controls.Add(CurrentPage.Control);
                     // Next stays disabled on the last page even when the page can continue, and
-                    // Finish is enabled only there. With 3 pages, index 2 disables Next and
-                    // enables Finish.
+                    // Finish is enabled only on the last page that is not skipped. With 3 pages,
+                    // index 2 disables Next and enables Finish.
                     NextEnabled = CurrentPage.CanContinue && currentPageIndex < (pages.Count - 1);
                     PrevEnabled = (currentPageIndex > 0);
-                    FinishEnabled = (currentPageIndex == (pages.Count - 1));
+                    FinishEnabled = (currentPageIndex >= pages.FindLastIndex(p => !p.Skip));
                     // Resetting the caption here stops a caption set by one page from carrying
                     // over to the next.
                     NextCaption = NextDefaultCaption;
