@@ -46,6 +46,7 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts {
 		private void radio_CheckedChanged(object sender, EventArgs e) {
 			linkLocationLocal.Enabled = radioLocal.Checked;
 			linkLocationServer.Enabled = radioServer.Checked;
+			habits = null;
 			Valid = (radioLocal.Checked && !String.IsNullOrEmpty(localLocation)) ||
 				radioWeb.Checked || (radioServer.Checked && !String.IsNullOrEmpty(serverLocation));
 		}
@@ -74,6 +75,7 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts {
 			// localLocation keeps its old value.
 			if (res == DialogResult.OK) {
 				localLocation = fbd.SelectedPath;
+				habits = null;
 				string text = AlriTia.Extra.More.Win32API.TruncatePath(fbd.SelectedPath, 40);
 				// The length is taken before padding so the first link covers only the path. For
 				// example, "C:\Docs" gives a link of 0..7, then the text is padded to exactly 40
@@ -108,6 +110,7 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts {
 			System.Windows.Forms.DialogResult res = fbd.ShowDialog();
 			if (res == DialogResult.OK) {
 				serverLocation = fbd.SelectedPath;
+				habits = null;
 				string text = AlriTia.Extra.More.Win32API.TruncatePath(fbd.SelectedPath, 40);
 				int leng = text.Length;
 				text += @"                                        ";
@@ -139,7 +142,7 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts {
 		public Doc Habits {
 			get {
 				// The snapshot is rebuilt on every read while the page is invalid. While Valid
-				// stays true, the first snapshot built is returned unchanged.
+				// stays true, the snapshot is reused until the choice or a folder changes.
 				if (habits == null || !valid)
 					habits = new Doc() {
 						LocationLocal = radioLocal.Checked,
