@@ -63,6 +63,7 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts
           // The path link holds the folder, so clicking it opens that folder.
           linkLocationLocal.Links.Add(0, nLinkLen, localLocation);
           linkLocationLocal.Links.Add(47, 4, null);
+          checkboxes_CheckedChanged(this, EventArgs.Empty);
         }
       }
 
