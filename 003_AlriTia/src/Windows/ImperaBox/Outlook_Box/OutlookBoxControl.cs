@@ -24,6 +24,8 @@ namespace AlriTia.Windows.ImperaBox.Outlook_Box
             : base()
         {
             InitializeComponent();
+            // The followed-only option also follows ticks of the each-workspace option.
+            chkCreateFolderForEachWorkspaceCreated.CheckedChanged += chkCreateWorkspaceForFolderCreated_CheckedChanged;
         }
         #endregion
 
@@ -47,10 +49,9 @@ namespace AlriTia.Windows.ImperaBox.Outlook_Box
             this.chkCreateFolderForStartedWorkspaces.Enabled = !chkCreateFolderForEachWorkspaceCreated.Checked;
             chkMyMailIsPrivate.Checked = QuariVia.Assistants.Configuration.Instance.MyEmailsArePrivate;
 
-            // While the box is disabled, its stored value is not loaded. It keeps its current
-            // state, and SaveSetting writes that state back.
-            if (chkCreateFolderForStartedWorkspaces.Enabled)
-                this.chkCreateFolderForStartedWorkspaces.Checked = QuariVia.Assistants.Configuration.Instance.CreateOutlookFoldersForStarredWorkspaces;
+            // The stored value is loaded even while the box is disabled, so SaveSetting writes
+            // that value back.
+            this.chkCreateFolderForStartedWorkspaces.Checked = QuariVia.Assistants.Configuration.Instance.CreateOutlookFoldersForStarredWorkspaces;
 
             _loaded = true;
         }
@@ -83,8 +84,8 @@ namespace AlriTia.Windows.ImperaBox.Outlook_Box
 
         private void chkCreateWorkspaceForFolderCreated_CheckedChanged(object sender, EventArgs e)
         {
-            // Toggles the current Enabled state rather than deriving it from a Checked value.
-            this.chkCreateFolderForStartedWorkspaces.Enabled = !chkCreateFolderForStartedWorkspaces.Enabled;
+            // Derives the Enabled state from the each-workspace option's Checked value.
+            this.chkCreateFolderForStartedWorkspaces.Enabled = !chkCreateFolderForEachWorkspaceCreated.Checked;
         }
 
         #endregion
