@@ -526,6 +526,7 @@ namespace AlriTia.Windows
                 originalCaption = category.Caption;
                 DeleteRequested = false;
                 IsWorkflowCategory = category.IsWorkflowCategory;
+                IsSingleChoice = category.IsSingleChoice;
                 ChildrenCategoriesIDsST = category.ChildrenCategoriesIDsST;
                 IconID = category.IconID;
             }
@@ -563,6 +564,7 @@ namespace AlriTia.Windows
                 originalCaption = Caption = OriginalCategory.Caption;
                 description = OriginalCategory.Description;
                 IsWorkflowCategory = OriginalCategory.IsWorkflowCategory;
+                IsSingleChoice = OriginalCategory.IsSingleChoice;
                 // Writes the restored values into OriginalCategory and commits them, not only into
                 // the buffer. With DeleteRequested set, this call removes the category instead.
                 CommitChanges();
@@ -622,13 +624,13 @@ namespace AlriTia.Windows
 
             public void UndoChanges()
             {
-                // Reset runs first, so a category flagged for deletion goes through CommitChanges
-                // before RecoverCategory is called.
-                Reset();
+                // A category flagged for deletion is recovered and unflagged before Reset commits.
                 if (DeleteRequested)
                 {
-                    QuariVia.Assistants.Tagging.Instance.RecoverCategory(ObjectID);
+                    QuariVia.Assistants.Tagging.Instance.RecoverCategory(ID);
+                    DeleteRequested = false;
                 }
+                Reset();
             }
 
             public void Delete()
@@ -767,6 +769,7 @@ namespace AlriTia.Windows
                 {
                     OriginalContact = General.Instance.CreatePerson(string.Empty);
                     PendingChange = true;
+                    IsNew = false;
                 }
 
                 // An existing contact with no pending change is not touched.
@@ -1197,6 +1200,8 @@ namespace AlriTia.Windows
                 if (IsNew || OriginalTag == null)
                 {
                     OriginalTag = DataProxy.CreateWorkspace(Caption, ObjectID);
+                    ID = OriginalTag.ID;
+                    IsNew = false;
                     PendingChange = true;
                 }
 
