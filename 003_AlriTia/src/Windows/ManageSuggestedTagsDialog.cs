@@ -365,7 +365,7 @@ namespace AlriTia.Windows {
         private ITagManageMode mode;
         private TagSuggestionsFacade tagSuggestions;
         /// <summary>
-        /// SaveMode is never assigned in this file except by CategorySelected, so it starts as
+        /// SaveMode is assigned only by CategorySelected and ItemSelected, and it starts as
         /// ApplyTagItemChanges, the first enum member. That means an auto-save normally goes
         /// through mode.ApplyItemChanges.
         /// </summary>
@@ -518,6 +518,7 @@ namespace AlriTia.Windows {
 			}
 			else
 			{
+				SaveMode = PropertiesSaveMode.ApplyTagItemChanges;
 				mode.TreeItemSelected(t);
 				mode.FocusInputStart();
 			}
@@ -1015,9 +1016,9 @@ namespace AlriTia.Windows {
                     if (!elementCategory.TryGetValue(element.ObjectID, out category)) {
                         category = QuariVia.Assistants.Tagging.Instance.SuggestedCategories.Find((cat) => cat.ObjectID == element.ObjectID) ?? unknownCategory;
                         elementCategory[element.ObjectID] = category;
+                    }
+                    if (!elementCategoryDictionary.TryGetValue(category, out elementList)) {
                         elementCategoryDictionary[category] = elementList = new List<T>();
-                    } else {
-                        elementList = elementCategoryDictionary[category];
                     }
                     elementList.Add(element);
                 }
