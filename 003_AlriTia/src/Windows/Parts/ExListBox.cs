@@ -223,11 +223,10 @@ namespace AlriTia.Windows.Parts
         {
             if (itemSelectedEvent != null)
             {
-                // The reported item is the row under the mouse pointer, not
-                // listBox1.SelectedIndex. Handlers get null when the pointer is over no row or
-                // over a row past ShowingItems.
-                int index = listBox1.IndexFromPoint(listBox1.PointToClient(MousePosition));
-                var item = index != -1 && index < ShowingItems.Count ? ShowingItems[Math.Min(ShowingItems.Count, index)].Element : default(K);
+                // The reported item is the row at listBox1.SelectedIndex. Handlers get null when
+                // no row is selected or the selected row is past ShowingItems.
+                int index = listBox1.SelectedIndex;
+                var item = index != -1 && index < ShowingItems.Count ? ShowingItems[index].Element : default(K);
                 itemSelectedEvent.Invoke(this, new AlriTia.Extra.More.Generics.EventArgs<K>(item));
             }
         }
@@ -264,20 +263,29 @@ namespace AlriTia.Windows.Parts
         {
             AllItems.Remove(item);
             // Any row can go because rows hold no data. Taking one keeps the count equal to
-            // AllItems.
-            listBox1.Items.RemoveAt(0);
+            // ShowingItems.
+            if (ShowingItems == AllItems || ShowingItems.Remove(item))
+                listBox1.Items.RemoveAt(0);
             listBox1.ClearSelected();
         }
 
         public void RemoveAll(Predicate<K> predicate)
         {
-            AllItems.RemoveAll(item => predicate(item.Element));
+            int removed = AllItems.RemoveAll(item => predicate(item.Element));
+            if (ShowingItems != AllItems)
+                removed = ShowingItems.RemoveAll(item => predicate(item.Element));
+            for (int i = 0; i < removed; i++)
+                listBox1.Items.RemoveAt(0);
+            if (removed > 0)
+                listBox1.ClearSelected();
         }
 
         public void RemoveItemAt(int index)
         {
+            ListBoxElementItemWrapper<K> item = AllItems[index];
             AllItems.RemoveAt(index);
-            listBox1.Items.RemoveAt(0);
+            if (ShowingItems == AllItems || ShowingItems.Remove(item))
+                listBox1.Items.RemoveAt(0);
             listBox1.ClearSelected();
         }
 
