@@ -44,7 +44,6 @@ namespace AlriTia.Windows.Parts
 
             PopulateAllItemsList(shareWithList, contactTempListBoxFormat);
             SortAtoZ();
-            AddItemFirst(contactTempListBoxFormat.CreateInstance(UIConfigurationProxy.Me));
             ResumeLayout();
         }
         public class FormatTemplate : ListBoxElementItemWrapper<IShareWith>
