@@ -48,6 +48,8 @@ namespace Registration.API
                 }
             }
 
+            if (Result.Length == 0) throw new ArgumentNullException("Client");
+
             // The 63-character limit applies to the result after whitespace has been stripped.
             if (Result.Length > 63) throw new ArgumentOutOfRangeException("Client", "VALUE EXCEED 63 CHARACTERS LIMIT (0x04DAE4B4827)");
 
