@@ -420,7 +420,7 @@ namespace UIInfrastructure.Abstracts.Controls
             mouseNormalEventBubble = null;
             mouseHoverEventBubble = null;
             MouseDisabledState = null;
-            if (myRegion != null) myRegion.Dispose();
+            if (myRegion != null) { myRegion.Dispose(); myRegion = null; }
 
             IsDisposed = true;
         }
@@ -480,7 +480,7 @@ namespace UIInfrastructure.Abstracts.Controls
 
         public void EndInit()
         {
-            suspandUI = true;
+            suspandUI = false;
         }
 
         #endregion
