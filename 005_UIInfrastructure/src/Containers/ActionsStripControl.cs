@@ -81,8 +81,10 @@ namespace UIInfrastructure.Containers
             {
                 foreach(LinkControl c in controls)
                 {
-                    // Location is a struct property, so Offset acts on a returned copy.
-                    c.Location.Offset(bounds.Location);
+                    // Location is a struct property, so the offset copy is assigned back.
+                    var location = c.Location;
+                    location.Offset(bounds.Location);
+                    c.Location = location;
                 }
             }
         }
