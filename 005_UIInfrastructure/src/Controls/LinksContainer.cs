@@ -111,6 +111,7 @@ namespace UIInfrastructure.Controls
         /// </summary>
         public virtual void OnMouseClick(object sender, MouseEventArgs e)
         {
+            if (!Enabled) return;
             foreach (LinkControl control in controls)
             {
                 if (control.MyRegion.IsVisible(e.X, e.Y))
