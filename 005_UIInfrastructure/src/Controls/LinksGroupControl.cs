@@ -159,13 +159,13 @@ namespace UIInfrastructure.Controls
         }
 
         /// <summary>
-        /// This also requires Enabled, so a disabled group never reaches this point; the members
-        /// only become disabled if this runs while the group is still enabled.
+        /// This does not require Enabled, so the members become disabled even when the group
+        /// is already disabled.
         /// </summary>
         public override void SetStateDisabled(MouseEventArgs e)
         {
             base.SetStateDisabled(e);
-            if (!(Enabled && !Disposing && !IsDisposed)) return;
+            if (Disposing || IsDisposed) return;
             State = MouseDisabledState;
             ((LinksGroupControlStates.LinksGroupControlState) State).StateChange(e);
         }
