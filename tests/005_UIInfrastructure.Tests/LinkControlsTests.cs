@@ -45,6 +45,18 @@ namespace UIInfrastructure.Tests
             }
         }
 
+        // A stretched link that is widened answers clicks over its whole new width.
+        [Fact]
+        public void StretchedLinkHitTestFollowsANewSize()
+        {
+            var link = new StratchedImageLinkControl(new Rectangle(0, 0, 20, 20), new Bitmap(10, 20), new Bitmap(10, 20), new Bitmap(10, 20), new Bitmap(10, 20), false);
+            Assert.False(link.MyRegion.IsVisible(50, 10));
+
+            link.SetNewSize(60, 20);
+
+            Assert.True(link.MyRegion.IsVisible(50, 10));
+        }
+
         // Skins replace a link's image through the base state type (as 003's WindowControlsStrip does); the link's region follows.
         [Fact]
         public void ImageSetThroughTheBaseStateReachesTheImageState()

@@ -28,6 +28,7 @@ namespace UIInfrastructure.Controls
             ((StrachedImageLinkState)MouseDownState).SetNewSize(width, height);
             ((StrachedImageLinkState)MouseDisabledState).SetNewSize(width, height);
             ((StrachedImageLinkState)MouseHoverState).SetNewSize(width, height);
+            InvalidateRegion();
         }
 
         public void SkinUpdate(IStrechedImageLinkControlSkin skin) {
@@ -91,9 +92,11 @@ namespace UIInfrastructure.Controls
 
             public void SetNewSize(int width, int height) {
                 size = new Size(width, height);
-                // The previous backgroundImage is replaced without being disposed. The cached
-                // region is not reset here either, so it can keep the old size.
+                // The previous backgroundImage is disposed and the cached region is reset so it
+                // follows the new size.
+                backgroundImage?.Dispose();
                 backgroundImage = GraphicAssistant.StretchImage(templateImage, width, height);
+                InvalidateRegion();
 
                 if (isTransparent) {
                     ((Bitmap) backgroundImage).MakeTransparent();
