@@ -132,10 +132,9 @@ namespace UIInfrastructure.Strategies
             switch (BorderStyle)
             {
                 case BorderStyles.Right:
-                    // Right and Bottom are drawn at X+Width and Y+Height, one pixel outside the
-                    // bounds, so they may be clipped when a control paints only its own client
-                    // area.
-                    g.DrawLine(Pen, bounds.X + bounds.Width, bounds.Y, bounds.X + bounds.Width, bounds.Y + bounds.Height);
+                    // Right and Bottom are drawn at X+Width-1 and Y+Height-1, the last pixel
+                    // inside the bounds.
+                    g.DrawLine(Pen, bounds.X + bounds.Width - 1, bounds.Y, bounds.X + bounds.Width - 1, bounds.Y + bounds.Height);
                     break;
                 case BorderStyles.Left:
                     g.DrawLine(Pen, bounds.X, bounds.Y, bounds.X, bounds.Y + bounds.Height);
@@ -143,7 +142,7 @@ namespace UIInfrastructure.Strategies
                 case BorderStyles.Bottom:
                     // The end X is Width-1 with no X offset, so it is only correct when bounds
                     // start at X = 0.
-                    g.DrawLine(Pen, bounds.X, bounds.Y + bounds.Height, bounds.Width - 1, bounds.Y + bounds.Height);
+                    g.DrawLine(Pen, bounds.X, bounds.Y + bounds.Height - 1, bounds.Width - 1, bounds.Y + bounds.Height - 1);
                     break;
                 case BorderStyles.Solid:
                 case BorderStyles.Solid_1:
