@@ -18,7 +18,11 @@ namespace lbxutl32.Components
 			Assembly A = Assembly.GetExecutingAssembly();
 			using (System.IO.Stream zStream = A.GetManifestResourceStream(string.Format("{0}.{1}.{2}", A.GetName().Name, zPath, zIndex)))
 				if (null != zStream)
-					I = Image.FromStream(zStream);
+				{
+					System.IO.MemoryStream zCopy = new System.IO.MemoryStream();
+					zStream.CopyTo(zCopy);
+					I = Image.FromStream(zCopy);
+				}
 			return I;
 		}
 
@@ -85,15 +89,15 @@ namespace lbxutl32.Components
 		}
 
 		/// <summary>
-		/// ToInt32 throws on a 64-bit pointer whose value does not fit in 32 bits.
+		/// Only the low 32 bits of the pointer are used, so a 64-bit value does not throw.
 		/// </summary>
 		public static int LOWORD(IntPtr a)
 		{
-			return LOWORD(a.ToInt32());
+			return LOWORD(unchecked((int) a.ToInt64()));
 		}
 		public static int HIWORD(IntPtr a)
 		{
-			return HIWORD(a.ToInt32());
+			return HIWORD(unchecked((int) a.ToInt64()));
 		}
 	}
 }
