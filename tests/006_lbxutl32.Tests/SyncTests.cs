@@ -89,5 +89,22 @@ namespace lbxutl32.Tests
             }
             finally { CCHRNClient.ESource32.E_NextCall -= seen; }
         }
+
+        // "Set as private" on a public workspace that shares its content (tag state) leaves it neither shared nor public.
+        [Fact]
+        public void SetAsPrivateMakesASharedPublicWorkspaceNoLongerPublic()
+        {
+            var partners = store.Folder("Partners");
+            long msoId;
+            using (var f = new CFolder(new MAPIOBJECT(partners.Object, false), false)) msoId = Synchronizer.Synchronize(f);
+            LBoxReq.ClientRequest_DoAction(0, 0, (int)syncMeldevoType.meldevoCreateDiscrete, msoId, 0);
+            LBoxReq.ClientRequest_DoAction(0, 0, (int)syncMeldevoType.meldevoSetAsSotial, msoId, 0);
+            long ws = Convert.ToInt64(Field("syncobj", "stateid", "[extid]=" + msoId));
+            Assert.Equal(1L, Convert.ToInt64(Field("Tags", "ispublic", "[id]=" + ws)));
+            Assert.True(Synchronizer.CAPP.SQlUpdate("Tags", "IsSharingContent", "[id]=" + ws, 1));
+
+            LBoxReq.ClientRequest_DoAction(0, 0, (int)syncMeldevoType.meldevoSetAsDiscrete, msoId, 0);
+            Assert.Equal(0L, Convert.ToInt64(Field("Tags", "ispublic", "[id]=" + ws)));
+        }
     }
 }

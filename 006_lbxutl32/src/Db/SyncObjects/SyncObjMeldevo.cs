@@ -73,6 +73,7 @@ namespace lbxutl32.Db.SyncObjects
                     if ((sncobj.FIsShared) && (sncobj.State == syncstate.tag))
                     {
                         NeedRevission.NotifyShareWorkspace(sncobj.ObjectId, sncobj.StateId, false);
+                        sncobj.UpdateState("ispublic", 0);
                         // After unsharing, a private workspace must be neither shared nor public.
                         isOK = (!sncobj.FIsShared) && (!sncobj.FIsPublic);
                     }
