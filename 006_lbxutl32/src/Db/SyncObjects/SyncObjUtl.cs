@@ -54,7 +54,7 @@ namespace lbxutl32.Db.SyncObjects
     /// This filters on stateid, type and state together, so one state id can map to different mso
     /// ids per type.
     /// </summary>
-    public static long GetMsoIdFromSysId(long StateId, syncstate S, sncobjtype T) { return System.Convert.ToInt64(AppDb.SQlReadField(GetTable(S), "extid", string.Format(FORMAT_N4, "stateid", StateId, "type_id", (int)T, "state", (int)S))); }
+    public static long GetMsoIdFromSysId(long StateId, syncstate S, sncobjtype T) { return System.Convert.ToInt64(AppDb.SQlReadField(GetTable(syncstate.syncobj), "extid", string.Format(FORMAT_N4, "stateid", StateId, "type_id", (int)T, "state", (int)S))); }
     public static long GetSyncMsoId(sncobjtype T, long StateId) { return System.Convert.ToInt64(AppDb.SQlReadField(GetTable(syncstate.syncobj), "extid", SQL_ID(T, StateId))); }
     public static long GetSyncStateID(sncobjtype T, long msoId) { return System.Convert.ToInt64(GetSyncField(T, msoId, "stateid")); }
     public static long GetActiveObjectId(sncobjtype T) { return T == sncobjtype.folder ? FOLDER_OBJECT_ID : DEFAULT_OBJECT_ID; }
