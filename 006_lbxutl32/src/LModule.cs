@@ -348,9 +348,8 @@ namespace lbxutl32
         {
             get
             {
-                    // Requires more than one process with this name, while Startup treats a single
-                    // process as already running.
-                    return (Process.GetProcessesByName(lbxutl32.Properties.Resources.EX_PROCESS_NAME).Length > 1);
+                    // Requires at least one process with this name, as Startup does.
+                    return (Process.GetProcessesByName(lbxutl32.Properties.Resources.EX_PROCESS_NAME).Length > 0);
             }
         }
         public static System.Windows.Forms.Control CreateControlDebug()
