@@ -73,12 +73,17 @@ namespace lbxutl32.MSO.Exchange
             CCOM.ReleaseComObj(pAttach);
             CCOM.ReleaseComObj(pMsg);
             CCOM.ReleaseComObj(pOutbox);
+            if (!CCOM.SUCCEEDED(hr))
+            {
+                CCOM.ReleaseComObj(pUnk);
+                return null;
+            }
             var h = OXMAIL.PrepareSubmit(pUnk, fDeleteAfterSubmit);
             hr = (uint)h;
             if (!CCOM.SUCCEEDED((uint)h))
                 CCOM.ReleaseComObj(pUnk);
-            // Only the PrepareSubmit result decides what is returned; failures in the earlier
-            // steps are not reflected here.
+            // Failures in the earlier steps return null above; otherwise the PrepareSubmit
+            // result decides what is returned.
             return (hr == 0) ? pUnk : null;
         }
         /// <summary>
