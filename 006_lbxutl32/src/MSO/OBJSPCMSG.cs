@@ -153,11 +153,11 @@ namespace lbxutl32.MSO
             PT.MV_UNICODE, PT.UNICODE, PT.UNICODE, PT.MV_UNICODE, PT.UNICODE};
         /// <summary>
         /// Parallel to LIDS by index; each default's boxed type should match the LIDT entry, e.g.
-        /// SYSTIME gets NULLD, MV_UNICODE gets NULLZVA. Index 12 is PT.DOUBLE but the default is
-        /// 0f, which boxes as a float, not a double.
+        /// SYSTIME gets NULLD, MV_UNICODE gets NULLZVA. Index 12 is PT.DOUBLE and the default is
+        /// 0d, which boxes as a double.
         /// </summary>
         public static readonly object[] DEFVALUE = new object[] {
-            NULLD, NULLD,  0,   false, NULLZ,  0,  0,    NULLD, NULLD,  NULLD, NULLD,  0,     0f,
+            NULLD, NULLD,  0,   false, NULLZ,  0,  0,    NULLD, NULLD,  NULLD, NULLD,  0,     0d,
             NULLZ, 0,      0,   false, NULLD,  false,    NULLD,  NULLBT, NULLBT,   NULLZ,   NULLZ,   NULLZ, NULLZ, NULLZ, NULLZ, NULLZ, NULLZ,
             NULLBT, NULLZ, NULLZVA, NULLZ, NULLZ,   NULLZVA, NULLZ};
         #endregion
