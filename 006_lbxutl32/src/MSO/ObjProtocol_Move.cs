@@ -20,7 +20,7 @@ namespace lbxutl32.MSO
                 long num;
                 CFolder folder = new CFolder(MAPISUPPORT.Session.GetObject(e.SEntryId, e.PEntryId), true);
                 // Moves into the outbox or sent items are skipped entirely.
-                if (!(folder.Info.FLAG_OUTBOX || folder.Info.IsSentItems))
+                if ((folder.Info != null) && !(folder.Info.FLAG_OUTBOX || folder.Info.IsSentItems))
                 {
                     CFolder folder2 = new CFolder(MAPISUPPORT.Session.GetObject(e.SEntryId, e.OldParentId), true);
                     // Both parents must sync to a positive id; num, the new parent's id, becomes
