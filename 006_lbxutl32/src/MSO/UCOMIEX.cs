@@ -219,7 +219,7 @@ namespace lbxutl32.MSO
 
       if (null == obj || null == obj.INTERFACE)
         return false;
-      if (veltatra.CCOM.SUCCEEDED(obj.INTERFACE.GetIDsFromNames(1, new object[] { new object[] { PRPSPCMSG.LPS_PUBLIC_STRINGS }, new object[] { iid } }, true, out pid))) {
+      if (veltatra.CCOM.SUCCEEDED(obj.INTERFACE.GetIDsFromNames(1, new object[] { new object[] { clsid }, new object[] { iid } }, true, out pid))) {
         if (pid != null && pid.Length == 1) {
           // The named property id is returned without a type, so the requested type is merged in
           // before the value is written.
