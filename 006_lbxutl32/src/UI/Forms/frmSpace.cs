@@ -49,8 +49,11 @@ namespace lbxutl32.UI.Forms
 			txtNode.Tag = e;
 			// Delete stays disabled when the node carries no CWTTag.
 			btnDelete.Enabled = tag != null && (tag.FLAG_TAG_OBJECT || tag.FLAG_HAS_CATEGORY);
-			tSubobject1.Loaddata(tag.ID,tag.FLAG_TAG_OBJECT);
-			Links.Loadid(tag);
+			if (tag != null)
+			{
+				tSubobject1.Loaddata(tag.ID,tag.FLAG_TAG_OBJECT);
+				Links.Loadid(tag);
+			}
 		}
 
 		private void txtNode_TextChanged(object sender, EventArgs e)
