@@ -261,7 +261,7 @@ namespace lbxutl32.UI.Forms
                         {
                             DoWork(iobj);
 
-                            Progress.Value++;
+                            Progress.BeginInvoke((MethodInvoker)delegate { Progress.Value++; });
                         }
                 }
             }
