@@ -103,6 +103,7 @@ namespace lbxutl32.UI.Workspaces
             // drop acts only on a drag started in this tree.
             DragNode = (TreeNode)e.Item;
             DoDragDrop(DragNode.Text, DragDropEffects.All);
+            DragNode = null;
         }
 
         private void CWTree_DragDrop(object? sender, DragEventArgs e)
