@@ -137,7 +137,10 @@ namespace LiveBoxSharePointDriver
                 // The path is "Shadows/<shadowUID>", relative to the site collection root.
                 Web shadowWeb = base.Site.OpenWeb("Shadows" + "/" + shadowUID);
 
-                list = shadowWeb.Lists.GetByTitle("ShadowsList");
+                List candidate = shadowWeb.Lists.GetByTitle("ShadowsList");
+                this.Load(candidate);
+                this.ExecuteQuery();
+                list = candidate;
             }
             catch (Exception exc)
             {
