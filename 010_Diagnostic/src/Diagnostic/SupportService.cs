@@ -182,8 +182,8 @@ namespace Diagnostic
 
 		/// <summary>
 		/// The duplicate fingerprint is the gzip of the kind, assembly, type, owner and description
-		/// lines. Message, Data, dates, machine, user and client are left out, so reports that
-		/// differ only there count as the same issue.
+		/// lines, plus the Data line for diagnostics. Message, error Data, dates, machine, user and
+		/// client are left out, so reports that differ only there count as the same issue.
 		/// </summary>
 		private static byte[] IssueToBin(GardaRia.Web.Services.Client.SupportWebService.IssueEx Issue)
 		{
@@ -198,6 +198,8 @@ namespace Diagnostic
 			sb.AppendLine(Issue.Owner ?? "");
 			sb.AppendLine(Issue.Type ?? "");
 			sb.AppendLine(Issue.Description ?? "");
+			if(Issue.Kind == IssueKind.Diagnostic)
+				sb.AppendLine(Issue.Data ?? "");
 
 			var bytes = Encoding.UTF8.GetBytes(sb.ToString());
 
