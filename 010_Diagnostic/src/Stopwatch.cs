@@ -205,9 +205,9 @@ public sealed class Stopwatch : IDisposable
         }
         finally
         {
-            // Runs on every dispose or finalization of any one instance and drops the shared
-            // registry for all names, so the next Get starts from an empty dictionary.
-            Performances = null;
+            // Runs on every dispose or finalization and ends any run in progress of this instance;
+            // the shared registry and the statistics of every name are kept.
+            Stop();
         }
     }
 }
