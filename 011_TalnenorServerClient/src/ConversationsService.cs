@@ -173,7 +173,7 @@ namespace Talnenor.Server.Client
 				{
 					// Without Force, an existing sync record short-circuits the upload and is
 					// reused as the result.
-					long synchInfoID = DataHelper.GetSynchInfo("documents", ID, null, false);
+					long synchInfoID = DataHelper.GetSynchInfo("contentitems", ID, null, false);
 					if (synchInfoID > 0)
 					{
 						DataHelper.SetSynchInfo("contentitems", ID, synchInfoID, false);
@@ -215,10 +215,8 @@ namespace Talnenor.Server.Client
 									// and without workspaces, so this does not recurse into the
 									// thread again.
 									commentSynchInfoID = Instance.UpdateContentItem(commentID, false, updateAttachments, false, false, CommandKey);
-									if (commentSynchInfoID <= 0L)
-										commentSynchInfoID = commentID;
 									if (commentSynchInfoID > 0L)
-										DataHelper.SetSynchInfo("contentitems", ID, commentSynchInfoID, false);
+										DataHelper.SetSynchInfo("contentitems", commentID, commentSynchInfoID, false);
 								}
 							}
 						}
@@ -241,7 +239,7 @@ namespace Talnenor.Server.Client
 								{
 									documentItemID = Talnenor.Server.Client.Documents.Instance.UpdateDocument(documentRow, true, CommandKey);
 									if (documentItemID > 0L)
-										DataHelper.SetSynchInfo("documents", ID, documentItemID, false);
+										DataHelper.SetSynchInfo("documents", attachmentID, documentItemID, false);
 								}
 							}
 						}
@@ -365,7 +363,8 @@ namespace Talnenor.Server.Client
 			// date.
 			if (recieved.Year < 2000)
 				recieved = utcCreationDate;
-			recieved = ConvertToUtc(recieved) ?? utcCreationDate;
+			else
+				recieved = ConvertToUtc(recieved) ?? utcCreationDate;
 
 			if (threadID < 0)
 				threadID = 0;
@@ -394,8 +393,8 @@ namespace Talnenor.Server.Client
 			}
 
 			// Dates are swapped so that StartDate is never later than EndDate; an unset end
-			// (MinValue) therefore moves the start into the end slot.
-			if (endDate < startDate)
+			// (MinValue) leaves the start in place.
+			if (endDate.Year >= 2000 && endDate < startDate)
 			{
 				DateTime swap = endDate;
 				endDate = startDate;
