@@ -434,8 +434,6 @@ namespace Talnenor.Server.Client {
                     values.Add("uploadfilelocation", FullPath);
                 }
                 pData.SQlUpdate(TABLE_NAME, "[uid]='" + EscapeSql(UID) + "'", values);
-
-                R = true;
             }
 			return R;
 		}

@@ -34,7 +34,7 @@ namespace TalnenorServerClient.Tests
 
             IDocumentsService documents = Services.Instance.Documents;
             ExchangeEvents.ValidateItem += ServerFixture.Accept;
-            try { documents.UploadDocument(uid, path, false, "upload", false); } // true also when it only queued the upload
+            try { documents.UploadDocument(uid, path, false, "upload", false); }
             finally { ExchangeEvents.ValidateItem -= ServerFixture.Accept; }
             Assert.True(documents.IsDocumentUploaded(uid));
             Assert.True(SqlHelper.ExecuteScalar<long>("SELECT synchid FROM documents WHERE id = " + id) > 0);
@@ -53,6 +53,24 @@ namespace TalnenorServerClient.Tests
             zipped.Position = 0;
             using (var unzip = new GZipStream(zipped, CompressionMode.Decompress)) unzip.CopyTo(back);
             Assert.Equal(content, back.ToArray());
+        }
+
+        // An upload that fails (here nothing is sent: no validation handler) reports false and leaves the row pending,
+        // with its file location kept for the retry.
+        [Fact]
+        public void FailedUploadReportsFalseAndStaysPending()
+        {
+            string uid = Guid.NewGuid().ToString("d"), path = Path.Combine(fixture.Folder, "pending.bin");
+            File.WriteAllBytes(path, new byte[] { 1, 2, 3 });
+            long id = 6000000000L + new Random().Next(1, int.MaxValue);
+            fixture.LocalUser();
+            Assert.True(SqlHelper.InsertRow("documents", new Dictionary<string, object> { { "id", id }, { "uid", uid }, { "rootuid", Guid.NewGuid().ToString("d") },
+                { "name", "pending" }, { "extension", ".bin" }, { "size", 3 }, { "objectid", SystemCategories.Documents },
+                { "creator", Talnenor.Server.Client.General.LocalUserID }, { "crdate", DateTime.Now }, { "deleted", 0 } }));
+
+            Assert.False(Services.Instance.Documents.UploadDocument(uid, path, false, "upload", false));
+            Assert.Equal(1L, SqlHelper.ExecuteScalar<long>("SELECT pending FROM documents WHERE id = " + id));
+            Assert.Equal(path, SqlHelper.ExecuteScalar<string>("SELECT uploadfilelocation FROM documents WHERE id = " + id));
         }
     }
 }
