@@ -48,5 +48,30 @@ namespace TalnenorServerClient.Tests
             Assert.Equal(uid, fixture.ServerRow("IMP_ContentItems", itemID)[Talnenor.Server.API.Tables.ContentItems.Fields.UID].ToString());
             Assert.Equal("Remote tag", SqlHelper.ExecuteScalar<string>("SELECT caption FROM tags WHERE synchid = " + remote));
         }
+
+        // A top-level content item in no workspace (no thread, no shadow, never requested) is sent too.
+        [Fact]
+        public void SyncPassSendsAPlainTopLevelContentItem()
+        {
+            fixture.LocalUser();
+            long item = 8000000000L + new Random().Next(1, int.MaxValue);
+            string uid = Guid.NewGuid().ToString("d");
+            Assert.True(SqlHelper.InsertRow("contentitems", new Dictionary<string, object> { { "id", item }, { "uid", uid }, { "caption", "Plain item" },
+                { "objectid", SystemCategories.Tasks }, { "scanned", 1 }, { "creator", Talnenor.Server.Client.General.LocalUserID },
+                { "crdate", DateTime.Now }, { "deleted", 0 }, { "synched", 0 } }));
+
+            IClientExchange exchange = Services.ClientExchange;
+            ExchangeEvents.ValidateItem += ServerFixture.Accept;
+            try
+            {
+                Assert.True(exchange.BeginSynchronize(false, 0));
+                exchange.EndSynchronize();
+            }
+            finally { ExchangeEvents.ValidateItem -= ServerFixture.Accept; }
+
+            long itemID = SqlHelper.ExecuteScalar<long>("SELECT synchid FROM contentitems WHERE id = " + item);
+            Assert.True(itemID > 0, "item not sent");
+            Assert.Equal(uid, fixture.ServerRow("IMP_ContentItems", itemID)[Talnenor.Server.API.Tables.ContentItems.Fields.UID].ToString());
+        }
     }
 }

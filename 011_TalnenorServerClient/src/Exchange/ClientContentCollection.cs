@@ -70,7 +70,7 @@ namespace Talnenor.Server.Client.Exchange
 			try
 			{
 				Command = SqlHelper.CreateCommand("SELECT Tags.ID, Tags.UID, Tags.caption, Tags.creator, Tags.IsPublic, Tags.company, Tags.objectid, People.email AS creatoremail, TagsTypes.Name AS categoryname, Tags_1.synchid AS parent" +
-						" FROM Tags INNER JOIN Tags Tags_1 ON Tags.selfparent = Tags_1.ID LEFT OUTER JOIN People ON Tags.creator = People.id LEFT OUTER JOIN TagsTypes ON Tags.objectid = TagsTypes.id WHERE Tags.ID = @ID LIMIT 1");
+						" FROM Tags LEFT OUTER JOIN Tags Tags_1 ON Tags.selfparent = Tags_1.ID LEFT OUTER JOIN People ON Tags.creator = People.id LEFT OUTER JOIN TagsTypes ON Tags.objectid = TagsTypes.id WHERE Tags.ID = @ID LIMIT 1");
 
 				DbParameter Parameter = Command.CreateParameter();
 				Parameter.ParameterName = "@ID";
@@ -97,7 +97,7 @@ namespace Talnenor.Server.Client.Exchange
 				{
 					// The NOT [ispublic] condition makes the update a no-op when the stored value
 					// already matches.
-					using (DbCommand Command = SqlHelper.CreateCommand(@"UPDATE [tags] SET [ispublic] = " + TagPublicity + ", [synched] = 0 WHERE NOT [ispublic] = " + TagPublicity + " AND [id] = " + ID))
+					using (DbCommand Command = SqlHelper.CreateCommand(@"UPDATE [tags] SET [ispublic] = " + TagPublicity + ", [synched] = 0 WHERE ([ispublic] IS NULL OR NOT [ispublic] = " + TagPublicity + ") AND [id] = " + ID))
 					{
 						SqlHelper.ExecuteNonQuery(Command);
 					}
@@ -493,10 +493,10 @@ namespace Talnenor.Server.Client.Exchange
 				long ThreadID = SqlHelper.ExecuteScalar<long>("SELECT [threadid] FROM [contentitems] WHERE ([id] = " + ID + ") AND NOT ([threadid] IS NULL OR [threadid] = 0 OR [threadid] = [id]) LIMIT 1", true);
 				if (ThreadID > 0)
 					return ValidateItem(ThreadID);
+				return true;
 			}
 
-			// An item with no thread root that passes the readiness check still ends here and
-			// returns false.
+			// An item that fails the base validation ends here and returns false.
 			return false;
 		}
 
