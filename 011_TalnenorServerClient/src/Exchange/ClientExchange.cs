@@ -1923,13 +1923,13 @@ namespace Talnenor.Server.Client.Exchange
 					System.Data.Common.DbParameter ParamContactID;
 					System.Data.Common.DbParameter ParamObjectID;
 					System.Data.Common.DbParameter ParamKey;
+					System.Data.Common.DbParameter ParamMfDate;
 
 					if (this.AddEventRelationRecordsCommand == null)
 					{
-						// The timestamp is built into the SQL text when the command is first
-						// created. Every later insert that reuses the cached command writes that
-						// same date.
-						this.AddEventRelationRecordsCommand = SqlHelper.CreateCommand("INSERT INTO [Relations] ([type],[contact_id],[item_id],[objectid],[Q],[mfdate],[threadid], [key]) VALUES (7, @ContantID, @ID, @ObjectID, 1, '" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "', 0, @Key)");
+						// The timestamp is passed as a parameter, so every insert that reuses the
+						// cached command writes the current date.
+						this.AddEventRelationRecordsCommand = SqlHelper.CreateCommand("INSERT INTO [Relations] ([type],[contact_id],[item_id],[objectid],[Q],[mfdate],[threadid], [key]) VALUES (7, @ContantID, @ID, @ObjectID, 1, @MfDate, 0, @Key)");
 
 						ParamID = this.AddEventRelationRecordsCommand.CreateParameter();
 						ParamID.ParameterName = "@ID";
@@ -1950,6 +1950,11 @@ namespace Talnenor.Server.Client.Exchange
 						ParamKey.ParameterName = "@Key";
 						ParamKey.DbType = System.Data.DbType.AnsiString;
 						this.AddEventRelationRecordsCommand.Parameters.Add(ParamKey);
+
+						ParamMfDate = this.AddEventRelationRecordsCommand.CreateParameter();
+						ParamMfDate.ParameterName = "@MfDate";
+						ParamMfDate.DbType = System.Data.DbType.AnsiString;
+						this.AddEventRelationRecordsCommand.Parameters.Add(ParamMfDate);
 					}
 					else
 					{
@@ -1957,6 +1962,7 @@ namespace Talnenor.Server.Client.Exchange
 						ParamContactID = this.AddEventRelationRecordsCommand.Parameters["@ContantID"];
 						ParamObjectID = this.AddEventRelationRecordsCommand.Parameters["@ObjectID"];
 						ParamKey = this.AddEventRelationRecordsCommand.Parameters["@Key"];
+						ParamMfDate = this.AddEventRelationRecordsCommand.Parameters["@MfDate"];
 					}
 
 					// Contacts that already have a relation to the item are skipped, so running
@@ -1973,6 +1979,7 @@ namespace Talnenor.Server.Client.Exchange
 							ParamObjectID.Value = ObjectID;
 							ParamContactID.Value = ContactID;
 							ParamKey.Value = key;
+							ParamMfDate.Value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 							SqlHelper.ExecuteNonQuery(this.AddEventRelationRecordsCommand);
 							Cnt++;
 						}
@@ -3243,11 +3250,13 @@ namespace Talnenor.Server.Client.Exchange
 						if (ObjectID > 0)
 						{
 							long LocalItemID = Row.GetValue<long>("ID", 0);
+							ID = 0;
 							if (LocalItemID > 0)
 								if (Row.IsServer)
 									ID = ConvertID((ServerID)LocalItemID, ClientContentTables[0], 0);
-							// When the row is client-side or has no id, ID still holds the value
-							// left by the foreign-key loop above.
+								else
+									ID = LocalItemID;
+							// When the row has no id, ID stays 0 and no relation is added.
 							AddEventRelationRecords((ClientID)ID, ObjectID, recipients.OptionsArray);
 						}
 						serverRecipients = null;
@@ -3440,7 +3449,7 @@ namespace Talnenor.Server.Client.Exchange
 				foreach (KeyValuePair<long, long> Item in Conversion)
 				{
 					ClientID ClientID = (ClientID)Item.Key;
-					ServerID ServerID = (ServerID)Item.Key;
+					ServerID ServerID = (ServerID)Item.Value;
 
 					ServerID Dummy1;
 					if (!this.ClientToServer.TryGetValue(ClientID, out Dummy1))
