@@ -101,7 +101,7 @@ namespace Talnenor.Server.Client.Exchange
         /// <summary>
         /// Returns false instead of throwing on invalid input. Matches the pair in either
         /// direction. A query with Type 0 also matches rows stored with type 1: Type 0 finds rows
-        /// of type 0 or 1, while Type 1 finds only type 1.
+        /// of type 0 or 1, and Type 1 also finds rows of type 0 or 1.
         /// </summary>
         private bool Exists(ClientID Item1, ClientID Item2, int Type)
         {
@@ -122,7 +122,8 @@ namespace Talnenor.Server.Client.Exchange
                         "[from_item_id] = @Item2 AND " +
                         "[to_item_id] = @Item1) " +
                         "AND ([linktype_id] = @Type OR " +
-                        "(@Type = 0 AND [linktype_id] = 1)) " +
+                        "(@Type = 0 AND [linktype_id] = 1) OR " +
+                        "(@Type = 1 AND [linktype_id] = 0)) " +
                         "LIMIT 1");
                     var p = meldevo.CreateParameter();
                     p.ParameterName = "@Item1";
