@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Globalization;
 using System.Text;
 using Talnenor.Server.Client.Sql;
 using Diagnostic;
@@ -590,12 +591,12 @@ namespace Talnenor.Server.Client.Helpers
                         case DbType.Decimal:
                         case DbType.Double:
                         case DbType.Single:
-                            // Formatted with three decimals and then trimmed of '0' and '.' at
-                            // both ends. Example: 2.5 -> "2.500" -> "2.5". Null becomes 0.
+                            // Formatted with three decimals and then trailing '0' and '.' are
+                            // trimmed. Example: 2.5 -> "2.500" -> "2.5". Null becomes 0.
                             if (ReferenceEquals(param.Value, null) || param.Value is DBNull)
                                 value = "0";
                             else
-                                value = string.Format("{0:0.000}", param.Value).Trim(new char[] { '0', '.' });
+                                value = string.Format(CultureInfo.InvariantCulture, "{0:0.000}", param.Value).TrimEnd('0').TrimEnd('.');
                             break;
                         case DbType.Byte:
                         case DbType.Int16:
@@ -605,12 +606,12 @@ namespace Talnenor.Server.Client.Helpers
                         case DbType.UInt16:
                         case DbType.UInt32:
                         case DbType.UInt64:
-                            // Integers are written with their default ToString form, for example
-                            // 42 -> "42". Null becomes 0.
+                            // Integers are converted to a number and written in invariant form, for
+                            // example 42 -> "42". Null becomes 0.
                             if (ReferenceEquals(param.Value, null) || param.Value is DBNull)
                                 value = "0";
                             else
-                                value = string.Format("{0}", param.Value);
+                                value = Convert.ToDecimal(param.Value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                             break;
                         // Booleans become 1 or 0, and null becomes 0.
                         case DbType.Boolean:
@@ -772,7 +773,7 @@ namespace Talnenor.Server.Client.Helpers
                 {
                     string name = item;
                     DbParameter param = Command.Parameters[name];
-                    object value = row[param.SourceColumn];
+                    object value = param.SourceVersion == DataRowVersion.Original && row.HasVersion(DataRowVersion.Original) ? row[param.SourceColumn, DataRowVersion.Original] : row[param.SourceColumn];
                     if (ReferenceEquals(value, null))
                         value = DBNull.Value;
                     param.Value = value;
@@ -796,9 +797,10 @@ namespace Talnenor.Server.Client.Helpers
                 throw new ArgumentNullException("Table");
             if (Adapter == null)
                 throw new ArgumentNullException("Adapter");
+            bool updated = false;
             try
             {
-                UpdateDataTable(Adapter, Table);
+                updated = UpdateDataTable(Adapter, Table);
             }
             catch (DBConcurrencyException)
             {
@@ -806,7 +808,8 @@ namespace Talnenor.Server.Client.Helpers
             finally
             {
                 // update table.
-                Table.AcceptChanges();
+                if (updated)
+                    Table.AcceptChanges();
             }
         }
         /// <summary>
@@ -897,6 +900,7 @@ namespace Talnenor.Server.Client.Helpers
                 {
                     return typeof(DateTime);
                 }
+                case DbType.Currency:
                 case DbType.Decimal:
                 case DbType.VarNumeric:
                 {
@@ -931,7 +935,6 @@ namespace Talnenor.Server.Client.Helpers
                 {
                     return typeof(SByte);
                 }
-                case DbType.Currency:
                 case DbType.Single:
                 {
                     return typeof(Single);
@@ -950,7 +953,7 @@ namespace Talnenor.Server.Client.Helpers
                 }
                 case DbType.DateTimeOffset:
                 {
-                    return typeof(TimeSpan);
+                    return typeof(DateTimeOffset);
                 }
                 default:
                 {
