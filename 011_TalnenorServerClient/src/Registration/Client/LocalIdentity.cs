@@ -196,7 +196,7 @@ namespace Registration.Client
 
 					// Passing false stops the repair from recursing; if the provider did not
 					// restore the parity, the check throws instead.
-					this.Validate(false);
+					this.AssertDefined(false);
 				}
 				else
 					throw new IdentityViolationException("INVALID IDENTITY VALUE (0x04DD6832165)");
