@@ -181,11 +181,12 @@ namespace Talnenor.Server.Client.Sql
 
         /// <summary>
         /// The value is removed before it is renamed, because its key in the list is its old name.
-        /// If the new name is empty or already used, Add rejects it and the parameter is left out
-        /// of the collection.
+        /// Any parameter already stored under the new name is removed first. If the new name is
+        /// empty, Add rejects it and the parameter is left out of the collection.
         /// </summary>
         protected override void SetParameter(string parameterName, DbParameter value)
         {
+            RemoveAt(parameterName);
             Remove(value);
             value.ParameterName = parameterName;
             Add(value);
@@ -200,6 +201,7 @@ namespace Talnenor.Server.Client.Sql
                 index >= Count ||
                 value == null)
                 return;
+            RemoveAt(index);
             SetParameter(value.ParameterName, value);
         }
 
