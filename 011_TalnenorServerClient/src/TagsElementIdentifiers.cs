@@ -106,7 +106,7 @@ namespace Talnenor.Server.Client
 				// passes Match wins.
 				foreach( long ID in Results )
 				{
-					if( Match( General.LocalUserID, T, ID ) )
+					if( Match( General.LocalUserID, T, ID, _parent ) )
 						return ID;
 				}
 			}
@@ -114,7 +114,7 @@ namespace Talnenor.Server.Client
 			return null;
 		}
 
-		private bool Match( long User, TagsElementIdentifier item, long ID )
+		private bool Match( long User, TagsElementIdentifier item, long ID, long Parent )
 		{
 			if( null == item )
 				throw new ArgumentNullException( "item" );
@@ -130,7 +130,7 @@ namespace Talnenor.Server.Client
 			if( null == ID_other )
 				return false;
 
-			if( item.CategoryID != ID_other.CategoryID )
+			if( CategoriesElementIdentifiers.Instance.Locate( new CategoriesElementIdentifier( item.CategoryID ) { Name = item.Category, CompanyID = item.CompanyID } ) != ID_other.CategoryID )
 				return false;
 
 			if( SystemCategories.IsShadow( item.CategoryID ) )
@@ -138,8 +138,15 @@ namespace Talnenor.Server.Client
 
 			// now we know the 2 items are in the same category, it must have the same parent
 
+			// Parent is the incoming parent resolved to its local ID; it is compared with the
+			// candidate's own parent.
 			if( item.ParentID > 0 && item.ParentID != item.ID && item.ParentID != ID_other.ParentID )
-				return false;
+				using( DbCommand _parentMeldevo = SqlHelper.CreateCommand( "SELECT [selfparent] FROM [tags] WHERE [id] = @ID LIMIT 1" ) )
+				{
+					SqlHelper.AddParameter( _parentMeldevo, "@ID", DbType.Int64 ).Value = ID;
+					if( SqlHelper.ExecuteScalar<long>( _parentMeldevo, true ) != Parent )
+						return false;
+				}
 
 			// as 3rd input source we can try matching with the name
 			if( string.Compare( item.Name, ID_other.Name, true ) != 0 )
@@ -200,9 +207,9 @@ namespace Talnenor.Server.Client
 		internal static readonly TagsElementIdentifiers Instance = new TagsElementIdentifiers();
 
 		/// <summary>
-		/// The INNER JOIN on selfparent drops tags with no matching parent row, so Generate returns
-		/// null for them. The parent column holds the parent's sync ID, not its ID.
+		/// The LEFT OUTER JOIN on selfparent keeps tags with no matching parent row; their parent
+		/// column is empty. The parent column holds the parent's sync ID, not its ID.
 		/// </summary>
-		public const string GenerateCommandText = "SELECT Tags.ID, Tags.UID, Tags.caption, Tags.creator, Tags.IsPublic, Tags.company, Tags.objectid, People.email AS creatoremail, TagsTypes.Name AS categoryname, Tags_1.synchid AS parent FROM Tags INNER JOIN Tags Tags_1 ON Tags.selfparent = Tags_1.ID LEFT OUTER JOIN People ON Tags.creator = People.id LEFT OUTER JOIN TagsTypes ON Tags.objectid = TagsTypes.id WHERE Tags.ID = @ID LIMIT 1";
+		public const string GenerateCommandText = "SELECT Tags.ID, Tags.UID, Tags.caption, Tags.creator, Tags.IsPublic, Tags.company, Tags.objectid, People.email AS creatoremail, TagsTypes.Name AS categoryname, Tags_1.synchid AS parent FROM Tags LEFT OUTER JOIN Tags Tags_1 ON Tags.selfparent = Tags_1.ID LEFT OUTER JOIN People ON Tags.creator = People.id LEFT OUTER JOIN TagsTypes ON Tags.objectid = TagsTypes.id WHERE Tags.ID = @ID LIMIT 1";
 	}
 }
