@@ -282,7 +282,7 @@ namespace Talnenor.Server.Client
         if (UpdateTag(SynchID.Value, Name, IsPublic, Members, deletedMembers, Followed_, Stages_, Parents, deletedParents, Children, deletedChildren,
           CommandKey, Parent, ShadowRoodUID))
         {
-          Helpers.DataHelper.SetSynchInfo("tags", ID, SynchID.Value);
+          if (SynchID.Value != ID) Helpers.DataHelper.SetSynchInfo("tags", ID, SynchID.Value);
           r = true;
         }
       }
@@ -337,8 +337,7 @@ namespace Talnenor.Server.Client
 
       bool r = GetResponse(e);
 
-      // Clears the stored server id after a successful update, while the private overload above
-      // stores one again.
+      // Marks the row synched after a successful update; null keeps the stored server id.
       if (r) SetSynched(ID, null);
 
       return r;
@@ -444,13 +443,13 @@ namespace Talnenor.Server.Client
         }
         items = items_.ToArray();
 
-        if (deletedItems_.Count > 1)
+        if (deletedItems_.Count > 0)
         {
           deletedItems_.Sort();
           // The deleted list is sorted, then each entry is dropped if it is also a live member
           // (binary search needs the live list sorted, which holds only when it has more than one
-          // entry) or repeats the previous deleted entry. With one deleted entry this block is
-          // skipped, so that entry is kept even if it is also live.
+          // entry) or repeats the previous deleted entry. A single deleted entry is checked the
+          // same way.
           for (int i = 0; i < deletedItems_.Count; )
             if (items_.BinarySearch(deletedItems_[i]) >= 0) deletedItems_.RemoveAt(i);
             else
@@ -662,7 +661,7 @@ namespace Talnenor.Server.Client
           Helpers.SqlHelper.Close(dr);
         }
       }
-      if (Enough) return null; if (ret.HasValue && !ret.Value) return false;
+      if (ret.HasValue && !ret.Value) return false; if (Enough) return null;
 
       // Any content item tied to this tag as workspace or shadow, not yet synched, means the tag
       // is out of step.
@@ -814,7 +813,7 @@ namespace Talnenor.Server.Client
       if (SynchID <= 0 || doc_ == null) return;
       string e_mail = Helpers.SqlHelper.ExecuteScalar<string>(
         @"SELECT [email] FROM [people] WHERE ([deleted] IS NULL OR [deleted] = 0) AND ([id] = " +
-        SynchID + @" OR [synchid] = " + SynchID + @") LIMIT 1", true);
+        ID + @" OR [synchid] = " + SynchID + @") LIMIT 1", true);
       if (string.IsNullOrEmpty(e_mail)) return;
 
       var XnN = (XmlElement)Root.AppendChild(doc_.CreateElement(Name));
