@@ -151,7 +151,8 @@ namespace GardaRia.Utils
 				return;
 			}
 
-			Items.Enqueue(method);
+			lock (Items)
+				Items.Enqueue(method);
 
 			if (Running)
 				return;
@@ -182,8 +183,14 @@ namespace GardaRia.Utils
 					// someone calls Wait.
 					if (!Waiting && (DateTime.Now - Created).TotalSeconds < 5) //первые 5 секунд он живет без сна
 						LastTime = DateTime.Now;
-					else if (Items.Count > 0)
-						method = Items.Dequeue();
+					else
+					{
+						lock (Items)
+						{
+							if (Items.Count > 0)
+								method = Items.Dequeue();
+						}
+					}
 					if (method == null)
 					{
 						// When a caller is waiting and the queue is empty, leave the loop so
