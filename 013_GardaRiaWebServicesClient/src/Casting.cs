@@ -122,6 +122,7 @@ namespace GardaRia.Web.Services.Client
                     object V;
 
                     if (!GetPropertiesMethod(Name, out From, out To)) continue;
+                    if (!From.CanRead || !To.CanWrite || From.GetIndexParameters().Length > 0 || To.GetIndexParameters().Length > 0) continue;
 
                     V = From.GetValue(value, null);
 
@@ -183,6 +184,8 @@ namespace GardaRia.Web.Services.Client
 
             // Caches operators by source type, then by target type. Lookups that find nothing are
             // not cached and are searched again on each call.
+            lock (CastingOperators)
+            {
             if (!CastingOperators.TryGetValue(A, out Sources))
             {
                 lock (CastingOperators)
@@ -206,6 +209,7 @@ namespace GardaRia.Web.Services.Client
                     }
                     if (M != null) Sources.Add(B, M);
                 }
+            }
             }
 
             return M;
