@@ -136,6 +136,7 @@ namespace GardaRia.Web.Services.Client {
             var elapsed = TimeSpan.Zero;
             var start = DateTime.Now;
             int attempts = 0;
+            IWebService service = null;
 
             try {
                 if (Contructor == null)
@@ -147,7 +148,7 @@ namespace GardaRia.Web.Services.Client {
                 if (!IsNetworkAvailable())
                     throw new Exception("Network is unavailable");
 
-                var service = Contructor() as IWebService;
+                service = Contructor() as IWebService;
 
                 if (service == null)
                     throw new Exception("Cannot create service");
@@ -195,6 +196,15 @@ namespace GardaRia.Web.Services.Client {
                 }
 
                 Result = new TestResult(name, message, elapsed, pass, attempts);
+
+                var disposable = service as IDisposable;
+                if (disposable != null) {
+                    try {
+                        disposable.Dispose();
+                    } catch {
+                        //No error handling is provided
+                    }
+                }
             }
 
             return Result.Pass;
