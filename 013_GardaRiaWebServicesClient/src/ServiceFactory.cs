@@ -64,7 +64,7 @@ namespace GardaRia.Web.Services.Client {
                 if (servicesHost == null) {
                     var custom = CustomServicesHost;
                     if (string.IsNullOrEmpty(custom) ||
-                        !Uri.TryCreate(custom, UriKind.RelativeOrAbsolute, out servicesHost)) {
+                        !Uri.TryCreate(custom, UriKind.Absolute, out servicesHost)) {
                         servicesHost =
                         IsStaging ? KnownServicesHost.Staging : KnownServicesHost.Production;
                     }
