@@ -145,18 +145,20 @@ namespace LiveBox
 		{            
             // A missing tag means the shadow ID is treated as invalid; it is replaced and the tag
             // is fetched again.
-            Workspace = Tagging.Instance.GetTag(WorkspaceID);
+            ITag tag = Tagging.Instance.GetTag(WorkspaceID);
 
-            if (Workspace == null)
+            if (tag == null)
             {
                 WorkspaceID = FixInValidShadow(WorkspaceID);
-                Workspace = Tagging.Instance.GetTag(WorkspaceID);
+                tag = Tagging.Instance.GetTag(WorkspaceID);
             }
+            Workspace = tag;
+            EventHandler<EventArgs<List<IShareWith>>> onShare = delegate(object sender, EventArgs<List<IShareWith>> e) { Tagging.Instance.ModifyMembers(e.Item, tag); };
 
-            ManageMembersDialog dialog  = DialogsAssistant.GetManageMembersDialog(IntPtr.Zero, this.Workspace, new EventHandler<EventArgs<List<IShareWith>>>(this._SysOnShareFolder));
+            ManageMembersDialog dialog  = DialogsAssistant.GetManageMembersDialog(IntPtr.Zero, tag, onShare);
 						
 			dialog.StartPosition	= FormStartPosition.CenterScreen;
-			DialogsAssistant.ManageMembersDialog(this.ParentWindowHandle, this.Workspace, new EventHandler<EventArgs<List<IShareWith>>>(this._SysOnShareFolder));			
+			DialogsAssistant.ManageMembersDialog(this.ParentWindowHandle, tag, onShare);
 		}
 
 		/// <summary>
@@ -256,11 +258,12 @@ namespace LiveBox
             // Cleared for each dialog. If OK is pressed with nothing selected, 0 is passed as the
             // workspace.
             selectedWorkspaceID             = 0;
+            long selected                   = 0;
 
 			this.collaborationSpaceID		= CollaborationSpaceID;
-            long ID                         = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from CollaborationSpaces where id = " + this.collaborationSpaceID + " LIMIT 1");
+            long ID                         = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from CollaborationSpaces where id = " + CollaborationSpaceID + " LIMIT 1");
             List<ITag> tags                 = Tagging.Instance.GetTagsOf(ID, 3105L);
-            SmartDataItemsSelection<ITag> control2	= uiFacade.Dialogs.SelectWorkspacesControl(280, tags, true, true, null, new EventHandler<EventArgs<List<ITag>>>(this.OnTagSelected));
+            SmartDataItemsSelection<ITag> control2	= uiFacade.Dialogs.SelectWorkspacesControl(280, tags, true, true, null, new EventHandler<EventArgs<List<ITag>>>(delegate(object s, EventArgs<List<ITag>> a) { if (a.Item.Count > 0) selected = a.Item[0].ID; }));
 
             control2.Tree.MultiSelectEnabled = false;
             control2.Dock = DockStyle.Fill;
@@ -279,12 +282,12 @@ namespace LiveBox
                 dialog.TopMost = true;
             };
 
-            // ShowDialog blocks this thread until closed; by then OnTagSelected has set
-            // selectedWorkspaceID.
+            // ShowDialog blocks this thread until closed; by then the selection handler has set
+            // selected.
             DialogResult dialogResult = dialog.ShowDialog(new DialogsAssistant.DialogParent(ParentWindowHandle));
 			if(dialogResult == DialogResult.OK)
 			{              
-                FilesManager.Instance.AddFileToWorkspace_Call(ID, CollaborationSpaceID, selectedWorkspaceID);  
+                FilesManager.Instance.AddFileToWorkspace_Call(ID, CollaborationSpaceID, selected);  
 			} 
 		}
 
@@ -415,6 +418,7 @@ namespace LiveBox
             {                
                 // Reset so a selection from an earlier dialog cannot carry over into this one.
                 selectedWorkspaceID             = 0;
+                long selected                   = 0;
                 long TalnenorConnection           = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from CollaborationSpacesHistory where CollaborationSpaceID = " + CollaborationSpaceID + " LIMIT 1");
                 bool NewInsertion               = TalnenorConnection > 0;
 
@@ -434,8 +438,8 @@ namespace LiveBox
 		        this.collaborationSpaceID		= CollaborationSpaceID;
 
 
-                long TalnenorCollaborationSpaceID = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from collaborationspaces where id = " + this.collaborationSpaceID + " LIMIT 1");
-                long TalnenorCollaborationType    = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorType from collaborationspaces where id = " + this.collaborationSpaceID + " LIMIT 1");
+                long TalnenorCollaborationSpaceID = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from collaborationspaces where id = " + CollaborationSpaceID + " LIMIT 1");
+                long TalnenorCollaborationType    = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorType from collaborationspaces where id = " + CollaborationSpaceID + " LIMIT 1");
                 long shadowid          = 0;
                 if (TalnenorCollaborationSpaceID > 0)
                 {
@@ -446,7 +450,7 @@ namespace LiveBox
                
 
                 List<ITag> tags                 = General.Instance.GetTags(TalnenorCollaborationSpaceID, 3105L);
-                SmartDataItemsSelection<ITag> control2	= uiFacade.Dialogs.SelectWorkspacesControl(280, tags, true, true, null, new EventHandler<EventArgs<List<ITag>>>(this.OnTagSelected));                
+                SmartDataItemsSelection<ITag> control2	= uiFacade.Dialogs.SelectWorkspacesControl(280, tags, true, true, null, new EventHandler<EventArgs<List<ITag>>>(delegate(object s, EventArgs<List<ITag>> a) { if (a.Item.Count > 0) selected = a.Item[0].ID; }));
 
                 control2.Tree.MultiSelectEnabled = false;
                 control2.Dock = DockStyle.Fill;
@@ -470,9 +474,9 @@ namespace LiveBox
 				{
                     string url = ShellFilesManager.Instance.GetURL(this.collaborationSpaceID);
                     // OK with nothing selected tags and uploads nothing.
-                    if (this.selectedWorkspaceID > 0)
+                    if (selected > 0)
                     {
-                        Tagging.Instance.Tag(3708L, shadowid, this.selectedWorkspaceID, null);
+                        Tagging.Instance.Tag(3708L, shadowid, selected, null);
                         string location2 = QuariVia.DataEngine.Instance.ExecuteScalar<string>("Select location from collaborationspaces where id = " + CollaborationSpaceID + " LIMIT 1");
                         QuariVia.Assistants.ServiceCommunication.Instance.OnAddToLiveBoxUpload(TalnenorCollaborationSpaceID, location2);                        
                     }
@@ -481,7 +485,7 @@ namespace LiveBox
 				{
                     if (!NewInsertion)
                     {
-                        ShellFilesManager.RemoveFromLiveboxEx(this.collaborationSpaceID);
+                        ShellFilesManager.RemoveFromLiveboxEx(CollaborationSpaceID);
                     }
 				}
             }
