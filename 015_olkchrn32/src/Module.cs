@@ -1255,12 +1255,15 @@ namespace olkchrn32
 			// before-save event, and Events_E_DocumentBeforeSave returns early while the flag is
 			// set, so the add-in's own save does not start another sync.
 			FLAG_COMMIT = true;
-			// Saved is cleared first so Save() writes the document even when the host thinks
-			// nothing changed, for example after only custom properties were set.
-			e.Saved = false;
-			e.Save();
-			TDApplication.Save();
-			FLAG_COMMIT = false;
+			try
+			{
+				// Saved is cleared first so Save() writes the document even when the host thinks
+				// nothing changed, for example after only custom properties were set.
+				e.Saved = false;
+				e.Save();
+				TDApplication.Save();
+			}
+			finally { FLAG_COMMIT = false; }
 		}
 
 		private static bool SetPropEx(ITDoc e, string iid, string value)
