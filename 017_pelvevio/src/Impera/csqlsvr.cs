@@ -45,18 +45,18 @@ namespace pelvevio.Impera
             // @Note: CloseLocalImpera:
             string[] zTray = new string[] { "wnchrnex32", "wnchrnex64" };
             IntPtr Htray = IntPtr.Zero;
-            // The loop keeps looking up the same class name until no window matches. Closing is
-            // posted, not sent, so a window that ignores WM_CLOSE (0x0010) or closes slowly keeps
-            // this loop spinning.
-            foreach (string z in zTray) while (IntPtr.Zero != (Htray = FindWindow("T" + z, IntPtr.Zero))) _wCloseEx(Htray, z);
+            // The loop keeps looking up the same class name until no window matches or the same
+            // window is found again. Closing is posted, not sent, so a window that ignores WM_CLOSE
+            // (0x0010) or closes slowly ends the lookup for that class name.
+            foreach (string z in zTray) { IntPtr Hlast = IntPtr.Zero; while (IntPtr.Zero != (Htray = FindWindow("T" + z, IntPtr.Zero)) && Htray != Hlast) { _wCloseEx(Htray, z); Hlast = Htray; } }
         }
 
         private static void CloseLocalProcesses()
         {
             IntPtr Hx = IntPtr.Zero; string[] zRx = new[] { "lbxtray", "lbxworker", "lbxex" };
             // These names are matched as window titles, with a null class, unlike the class-name
-            // lookup in CloseLocalServices; the same repeat-until-gone rule applies.
-            foreach (string z in zRx) while (IntPtr.Zero != (Hx = FindWindow(IntPtr.Zero, z))) _wCloseEx(Hx, z);
+            // lookup in CloseLocalServices; the same rule applies, ending when the same window is found again.
+            foreach (string z in zRx) { IntPtr Hlast = IntPtr.Zero; while (IntPtr.Zero != (Hx = FindWindow(IntPtr.Zero, z)) && Hx != Hlast) { _wCloseEx(Hx, z); Hlast = Hx; } }
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace pelvevio.Impera
                 psvt.Add(_GetSqliteType(p.DbType));
             }
             // #: Execute Module;
-            return Server.SQlExecute(meldevo.CommandText, psz.ToArray(), psvt.ToArray(), psv.ToArray());
+            return Svr32.SQlExecute(meldevo.CommandText, psz.ToArray(), psvt.ToArray(), psv.ToArray());
         }
         public DataTable ExecuteReader(System.Data.Common.DbCommand meldevo)
         {
@@ -144,7 +144,7 @@ namespace pelvevio.Impera
                 psvt.Add(_GetSqliteType(p.DbType));
             }
             // #: Execute Module;
-            return Server.SQlSelectTable(meldevo.CommandText, psz.ToArray(), psvt.ToArray(), psv.ToArray());
+            return Svr32.SQlSelectTable(meldevo.CommandText, psz.ToArray(), psvt.ToArray(), psv.ToArray());
         }
         public object[] ExecuteReaderInfo(System.Data.Common.DbCommand meldevo)
         {
@@ -161,7 +161,7 @@ namespace pelvevio.Impera
                 psvt.Add(_GetSqliteType(p.DbType));
             }
             // #: Execute Module;
-            return Server.SQlSelectTableInfo(meldevo.CommandText, psz.ToArray(), psvt.ToArray(), psv.ToArray());
+            return Svr32.SQlSelectTableInfo(meldevo.CommandText, psz.ToArray(), psvt.ToArray(), psv.ToArray());
         }
 
         /// <summary>
