@@ -24,9 +24,9 @@
                 // The range is inclusive at both ends, so StartIndex 10 and EndIndex 14 ask for 5
                 // rows.
                 int count = e.EndIndex - e.StartIndex + 1;
-                // If the last index of the range is already cached, the whole range is taken as
-                // read, even when earlier rows in it are missing.
-                if (this.m_Collection.ContainsKey(e.EndIndex))
+                // If every index of the range is already cached, the whole range is taken as
+                // read.
+                if (System.Linq.Enumerable.All(System.Linq.Enumerable.Range(e.StartIndex, count), i => this.m_Collection.ContainsKey(i)))
                 {
                     return;
                 }
@@ -49,9 +49,10 @@
                 if (this.GetMapiTable() != null)
                 {
                     System.Collections.Generic.IEnumerable<KWKIcon> selected = this.GetSelected();
-                    if (selected != null)
+                    KWKWBoard.KWKWEvent handler = this.m_Event;
+                    if (selected != null && handler != null)
                     {
-                        this.m_Event(selected);
+                        handler(selected);
                     }
                 }
             });
