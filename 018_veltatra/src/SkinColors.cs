@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using veltatra.UI;
@@ -74,20 +75,20 @@ internal static class SkinColors {
   };
 
     public static ColorBlend GetBackgroundBlend() {
-        // The positions and colours arrays are assigned as shared static arrays. Changing them
+        // The positions array is assigned as a shared static array. Changing it
         // through a returned blend affects every later caller.
         ColorBlend colorBlend = new ColorBlend(8);
         colorBlend.Positions = SkinColors.BlendPositions;
         switch (RendererRegistrator.SkinType) {
             case SkinType.Black:
-                colorBlend.Colors = SkinColors.BlackBlend;
+                Array.Copy(SkinColors.BlackBlend, colorBlend.Colors, 8);
                 break;
             case SkinType.Silver:
-                colorBlend.Colors = SkinColors.SilverBlend;
+                Array.Copy(SkinColors.SilverBlend, colorBlend.Colors, 8);
                 break;
             // Blue and any skin not listed use the blue gradient.
             default:
-                colorBlend.Colors = SkinColors.BlueBlend;
+                Array.Copy(SkinColors.BlueBlend, colorBlend.Colors, 8);
                 break;
         }
         return colorBlend;
