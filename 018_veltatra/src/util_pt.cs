@@ -11,9 +11,9 @@ internal static partial class util_pt {
     }
 
     public static bool IsMultiValue(uint ulTag) {
-        // A high half from 0x8000 to 0xFFFE counts as multi-valued, so for tag 0x8001001F HIWORD
-        // is 0x8001 and the result is true.
-        if (HIWORD(ulTag) >= 0x8000 && HIWORD(ulTag) <= 0xFFFE) {
+        // A type in the low half with the multi-value flag 0x1000 set counts as multi-valued, so
+        // for tag 0x8001101F the result is true.
+        if (((uint)LOWORD(ulTag) & 0x1000) != 0) {
             return true;
         } else {
             return false;
@@ -251,10 +251,10 @@ internal static partial class util_pt {
             // otherwise nothing is added and the result stays empty.
             if (value_count == a_il_cbSize.Count) {
                 for (int i = 0; i < max_count; i ++) {
-                    // Arguments are passed as (value, type, cbSize), so the item type lands in
-                    // propTag, which is ignored, and the size lands in type, which picks the
+                    // Arguments are passed as (value, cbSize, type), so the size lands in
+                    // propTag, which is ignored, and the item type lands in type, which picks the
                     // conversion.
-                    a_cnl_data.Add(util_pt.GetRealPropertyValue(a_il_value[i], a_il_Type[i], a_il_cbSize[i]));
+                    a_cnl_data.Add(util_pt.GetRealPropertyValue(a_il_value[i], a_il_cbSize[i], a_il_Type[i]));
                 }
             }
         }

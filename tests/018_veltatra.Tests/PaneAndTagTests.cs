@@ -23,7 +23,8 @@ public class PropertyTagTests
         var common = new Guid("00062008-0000-0000-C000-000000000046");
         Assert.Equal("{00062008-0000-0000-C000-000000000046}", util_pt.GetRealPropertyValue(common.ToByteArray(), util_pt.RELATIVEPROPTAG(PT.PT_CLSID, 0x6800)));
         Assert.Equal(unchecked((int)0x8004010F), util_pt.GetRealPropertyValue(unchecked((int)0x8004010F), util_pt.RELATIVEPROPTAG(PT.PT_ERROR, 0x0037)));
-        Assert.True(util_pt.IsMultiValue(0x8001001F));
+        Assert.False(util_pt.IsMultiValue(0x8001001F));
+        Assert.True(util_pt.IsMultiValue(0x8001101F));
         Assert.False(util_pt.IsMultiValue(0x0037001F));
     }
 }
