@@ -122,6 +122,8 @@ TYMED_NULL = 0u,
 public interface IPersistFile
 {
 [MethodImpl(MethodImplOptions.PreserveSig)]
+uint GetClassID(out Guid pClassID);
+[MethodImpl(MethodImplOptions.PreserveSig)]
 uint IsDirty();
 [MethodImpl(MethodImplOptions.PreserveSig)]
 uint Load([In, MarshalAs(UnmanagedType.LPWStr)] string pszFileName, [In, MarshalAs(UnmanagedType.U4)] veltatra.OLE32.STGM mode);
