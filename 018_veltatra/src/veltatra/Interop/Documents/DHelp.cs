@@ -308,6 +308,7 @@ namespace veltatra.Interop.Documents
                 // The pointer read above is released whether or not GetWindow ran, so this method
                 // never hands it back to the caller.
                 CCOM.Release(i);
+                CCOM.Release(v);
             }
             // h is released after the view query, whether or not the query succeeded.
             if (fRelease)
@@ -327,6 +328,7 @@ namespace veltatra.Interop.Documents
         {
             IntPtr r = IntPtr.Zero, v;
             CCOM.QueryInterface(h, ref IIDLIB.IID_IOleDocumentView, out v);
+            CCOM.Release(v);
             if (fRelease)
             {
                 CCOM.Release(h);
