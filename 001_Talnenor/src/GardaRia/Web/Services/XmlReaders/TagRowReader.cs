@@ -21,8 +21,8 @@ namespace GardaRia.Web.Services.XmlReaders
             Xml.XmlResolver = null;
             Xml.LoadXml(Row);
 
-            XmlNode Node = Xml.FirstChild;
-            // Returns null when the document has no first node.
+            XmlNode Node = Xml.DocumentElement;
+            // Returns null when the document has no element.
             return Node == null ? null : new Tag(Node);
         }
     }
