@@ -73,6 +73,7 @@ namespace UIInfrastructure.Abstracts.Controls
         /// </summary>
         public override void OnMouseClick(object sender, MouseEventArgs e)
         {
+            if (!Enabled) return;
             foreach (LinkControl control in controls)
             {
                 if (control.Visible && control.MyRegion.IsVisible(e.X, e.Y))
