@@ -163,5 +163,34 @@ namespace AlriTia.Tests
                 Assert.Equal(200, panel.Left);
             }
         }
+
+        // ---- hC2 (issue 38): TextTransformer and MenuActions mends ----
+
+        [Fact]
+        public void TextTransformerListsANameAfterAnEmptyOneAndCutsDottedShortDates()
+        {
+            Assert.Equal("Shared with Bob.", TextTransformer.BuildListString(new List<string> { "", "Bob" }, n => n, "Shared with", "nobody"));
+
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                var old = new DateTime(2020, 3, 15, 10, 0, 0);
+                Assert.Equal(old.ToShortDateString().Substring(0, old.ToShortDateString().LastIndexOf('.')), TextTransformer.DateToFriendlyDateStringDays(old, true));
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+        }
+
+        [Fact]
+        public void MenuCopyKeepsItsSeparator()
+        {
+            var menu = new AlriTia.Data.Menus.Abstracts.MenuActions.MenuActionsDefault();
+            menu.AddMenuAction(new AlriTia.Data.Menus.Abstracts.MenuAction("Open", null, () => { }));
+            menu.AddSeparator();
+            menu.AddMenuAction(new AlriTia.Data.Menus.Abstracts.MenuAction("Delete", null, () => { }));
+
+            var copy = new AlriTia.Data.Menus.Abstracts.MenuActions.MenuActionsDefault(menu);
+            Assert.Equal(new[] { false, true, false }, copy.Actions.Values.Select(a => a.IsSeparator).ToArray());
+        }
     }
 }
