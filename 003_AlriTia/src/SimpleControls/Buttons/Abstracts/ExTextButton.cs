@@ -248,7 +248,7 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
         #region IButtonControl Members
 
         /// <summary>
-        /// Only true has an effect: an enabled button takes the hover look and focus. False changes
+        /// Only true has an effect: an enabled button takes the hover look. False changes
         /// nothing.
         /// </summary>
         public void NotifyDefault(bool value)
@@ -258,7 +258,6 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
                 if (!Enabled) return;
                 Current = Over;
                 Invalidate();
-                Focus();
             }
         }
 
