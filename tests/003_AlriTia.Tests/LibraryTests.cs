@@ -192,5 +192,62 @@ namespace AlriTia.Tests
             var copy = new AlriTia.Data.Menus.Abstracts.MenuActions.MenuActionsDefault(menu);
             Assert.Equal(new[] { false, true, false }, copy.Actions.Values.Select(a => a.IsSeparator).ToArray());
         }
+
+        // ---- Issue 38 (hC3): SimpleControls, Windows/Parts, Windows/ImperaBox ----
+
+        [Fact]
+        public void DefaultButtonsLeaveTheFocusInTheTextBoxTheUserIsTypingIn()
+        {
+            var buttons = new System.Windows.Forms.IButtonControl[] { new ExTextButton(), new ExImageButton(), new AlriTia.SimpleControls.Buttons.ExOKButton() };
+            foreach (var button in buttons)
+                using (var form = new System.Windows.Forms.Form())
+                {
+                    var box = new System.Windows.Forms.TextBox();
+                    form.Controls.Add((System.Windows.Forms.Control)button);
+                    form.Controls.Add(box);
+                    form.AcceptButton = button;
+                    form.Show();
+                    box.Focus();
+                    // What the form tells its accept button when the focus goes to a control that is no button.
+                    button.NotifyDefault(true);
+                    System.Windows.Forms.Application.DoEvents();
+                    Assert.True(box.Focused, button.GetType().Name);
+                }
+        }
+
+        [Fact]
+        public void RemoveAllTakesTheRemovedRowsOffTheListBox()
+        {
+            using (var list = new AlriTia.Windows.Parts.StringsListBox())
+            {
+                list.PopulateAllItemsList(new List<string> { "Ann", "Bob", "Cy" });
+                list.RemoveAll(e => e.Caption == "Bob");
+                Assert.Equal(2, list.ItemsCollection.Count);
+                Assert.Equal(new[] { "Ann", "Cy" }, list.Items.Select(e => e.Caption));
+            }
+        }
+
+        [Fact]
+        public void OutlookPreferencesKeepTheStoredFollowedOnlyChoiceWhenSaved()
+        {
+            var config = Configuration.Instance;
+            bool each = config.CreateOutlookFolderForEachWorkspaceCreated, followed = config.CreateOutlookFoldersForStarredWorkspaces;
+            try
+            {
+                config.CreateOutlookFolderForEachWorkspaceCreated = true;
+                config.CreateOutlookFoldersForStarredWorkspaces = true;
+                using (var box = new AlriTia.Windows.ImperaBox.Outlook_Box.OutlookBoxControl())
+                {
+                    box.LoadSetting();
+                    box.SaveSetting();
+                }
+                Assert.True(config.CreateOutlookFoldersForStarredWorkspaces);
+            }
+            finally
+            {
+                config.CreateOutlookFolderForEachWorkspaceCreated = each;
+                config.CreateOutlookFoldersForStarredWorkspaces = followed;
+            }
+        }
     }
 }
