@@ -331,6 +331,7 @@ namespace AlriTia.Windows
             // With no workspace given, a new unsaved tag is built so the save path always has an
             // element to fill.
             currentElement = workspace ?? new QuariVia.Data.TagClass(0L, 3000L, string.Empty, false, false, true, 0, string.Empty) { Locked = false };
+            selectedAdmins = null;
             // Seeding from the loaded tag means UpdateNofity re-checks names only once the user
             // picks another category.
             lastCategorySelectedID = currentElement.ObjectID;
@@ -452,7 +453,7 @@ namespace AlriTia.Windows
         private void linkLabelRestricted_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             Controls.Tagging.Manage.TagAdminsSelection adminsSelection = new Controls.Tagging.Manage.TagAdminsSelection();
-            if (currentElement != null) selectedAdmins = currentElement.Owners;
+            if (currentElement != null && selectedAdmins == null) selectedAdmins = currentElement.Owners;
             // With no owners known, the current user is the only starting admin.
             List<ContactClass> listAdmins = selectedAdmins ?? new List<ContactClass> { Proxies.UIConfigurationProxy.Me };
             List<IShareWith> currentListContactsAdmins = listAdmins.ConvertAll(contact => (IShareWith)contact);
