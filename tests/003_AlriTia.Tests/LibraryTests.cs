@@ -249,5 +249,22 @@ namespace AlriTia.Tests
                 config.CreateOutlookFoldersForStarredWorkspaces = followed;
             }
         }
+
+        [Fact]
+        public void NewWorkspaceAndContactBuffersCommittedTwiceAreStoredOnceWithTheirSettings()
+        {
+            long category = Tagging.Instance.CreateTagCategory("Buffers " + Run, false);
+            var workspace = new AlriTia.Windows.ManageFacade.TagProxy(-1, category) { IsNew = true, Caption = "Hidden space " + Run, Hidden = true };
+            workspace.CommitChanges();
+            workspace.CommitChanges();
+            var stored = Tagging.Instance.GetTags(TaggingScope.All).Where(t => t.Caption == "Hidden space " + Run).ToList();
+            Assert.Single(stored);
+            Assert.True(stored[0].Hidden);
+
+            var contact = new AlriTia.Windows.ManageFacade.ContactBuffer("Dana " + Run);
+            contact.CommitChanges();
+            contact.CommitChanges();
+            Assert.Single(Tagging.Instance.GetAllContacts(), c => c.Caption == "Dana " + Run);
+        }
     }
 }
