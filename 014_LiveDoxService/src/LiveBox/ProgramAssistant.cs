@@ -62,15 +62,6 @@ namespace LiveBox
 			get { return this.lastParentWindowHandle; }
 		}
 
-        private long collaborationSpaceID               = 0;
-        private long selectedWorkspaceID                = 0;
-        private ITag workspace;
-        private ITag Workspace
-        {
-            get { return this.workspace; }
-            set { this.workspace = value; }
-        }
-
         private UIFacade uiFacade;
         public UIFacade UIFacade
         {
@@ -152,7 +143,6 @@ namespace LiveBox
                 WorkspaceID = FixInValidShadow(WorkspaceID);
                 tag = Tagging.Instance.GetTag(WorkspaceID);
             }
-            Workspace = tag;
             EventHandler<EventArgs<List<IShareWith>>> onShare = delegate(object sender, EventArgs<List<IShareWith>> e) { Tagging.Instance.ModifyMembers(e.Item, tag); };
 
             ManageMembersDialog dialog  = DialogsAssistant.GetManageMembersDialog(IntPtr.Zero, tag, onShare);
@@ -238,14 +228,6 @@ namespace LiveBox
 			}
 		}
 
-		/// <summary>
-		/// Applies the members to the Workspace field, which each _OpenShareWith call overwrites.
-		/// </summary>
-		private void _SysOnShareFolder(object sender, EventArgs<List<IShareWith>> e)
-		{			
-			Tagging.Instance.ModifyMembers(e.Item, this.Workspace);
-		}
-
         public void AddFileToWorkspace(long CollaborationSpaceID, UIFacade uiFacade)
 		{
 			this.AddFileToWorkspace_Thread(CollaborationSpaceID, uiFacade);
@@ -257,10 +239,8 @@ namespace LiveBox
 			Point location					= Cursor.Position;
             // Cleared for each dialog. If OK is pressed with nothing selected, 0 is passed as the
             // workspace.
-            selectedWorkspaceID             = 0;
             long selected                   = 0;
 
-			this.collaborationSpaceID		= CollaborationSpaceID;
             long ID                         = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from CollaborationSpaces where id = " + CollaborationSpaceID + " LIMIT 1");
             List<ITag> tags                 = Tagging.Instance.GetTagsOf(ID, 3105L);
             SmartDataItemsSelection<ITag> control2	= uiFacade.Dialogs.SelectWorkspacesControl(280, tags, true, true, null, new EventHandler<EventArgs<List<ITag>>>(delegate(object s, EventArgs<List<ITag>> a) { if (a.Item.Count > 0) selected = a.Item[0].ID; }));
@@ -361,24 +341,6 @@ namespace LiveBox
         }
 
         /// <summary>
-        /// Only the first selected tag counts, since multi-select is disabled. An empty selection
-        /// leaves selectedWorkspaceID unchanged.
-        /// </summary>
-        private void OnTagSelected(object sender, EventArgs<List<ITag>> e)
-        {            
-            if (e.Item.Count == 0)
-                return;
-
-            long newTagParent       = e.Item[0].ID;
-			selectedWorkspaceID     = newTagParent; 
-			if( newTagParent > 0 )
-			{
-                string url = ShellFilesManager.Instance.GetURL(this.collaborationSpaceID);
-                ITag tag = ElementsFactory.Instance.GenerateTag(newTagParent);
-			}
-        }
-
-        /// <summary>
         /// Opens the local workspace URL if there is one. Otherwise it creates the local workspace
         /// from the tag's data and opens its documents URL; nothing opens if that is also empty.
         /// Errors are reported, not thrown.
@@ -416,8 +378,6 @@ namespace LiveBox
         {
             try
             {                
-                // Reset so a selection from an earlier dialog cannot carry over into this one.
-                selectedWorkspaceID             = 0;
                 long selected                   = 0;
                 long TalnenorConnection           = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from CollaborationSpacesHistory where CollaborationSpaceID = " + CollaborationSpaceID + " LIMIT 1");
                 bool NewInsertion               = TalnenorConnection > 0;
@@ -435,7 +395,6 @@ namespace LiveBox
                 }
 
                 Point location                  = Cursor.Position;
-		        this.collaborationSpaceID		= CollaborationSpaceID;
 
 
                 long TalnenorCollaborationSpaceID = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from collaborationspaces where id = " + CollaborationSpaceID + " LIMIT 1");
@@ -472,7 +431,7 @@ namespace LiveBox
 				DialogResult dialogResult = dialog.ShowDialog(new DialogsAssistant.DialogParent(ParentWindowHandle));
 				if(dialogResult == DialogResult.OK)
 				{
-                    string url = ShellFilesManager.Instance.GetURL(this.collaborationSpaceID);
+                    string url = ShellFilesManager.Instance.GetURL(CollaborationSpaceID);
                     // OK with nothing selected tags and uploads nothing.
                     if (selected > 0)
                     {
