@@ -15,6 +15,19 @@ namespace TalnenorServerClient.Tests
         public ExchangeTests(ServerFixture fixture) { this.fixture = fixture; }
 
 
+        // One synchronisation pass of the client exchange, every incoming item accepted.
+        static void SyncPass()
+        {
+            IClientExchange exchange = Services.ClientExchange;
+            ExchangeEvents.ValidateItem += ServerFixture.Accept;
+            try
+            {
+                Assert.True(exchange.BeginSynchronize(false, 0));
+                exchange.EndSynchronize();
+            }
+            finally { ExchangeEvents.ValidateItem -= ServerFixture.Accept; }
+        }
+
         // One sync pass: a tag and a content item (in that tag's workspace) created locally reach the server and get
         // their server IDs; a tag another station wrote on the server reaches the local store.
         [Fact]
@@ -33,14 +46,7 @@ namespace TalnenorServerClient.Tests
             row[Talnenor.Server.API.Tables.Tags.Fields.CreateDate] = DateTime.UtcNow;
             fixture.InsertAsOtherStation("IMP_Tags", row.ToString());
 
-            IClientExchange exchange = Services.ClientExchange;
-            ExchangeEvents.ValidateItem += ServerFixture.Accept;
-            try
-            {
-                Assert.True(exchange.BeginSynchronize(false, 0));
-                exchange.EndSynchronize();
-            }
-            finally { ExchangeEvents.ValidateItem -= ServerFixture.Accept; }
+            SyncPass();
 
             long tagID = SqlHelper.ExecuteScalar<long>("SELECT synchid FROM tags WHERE id = " + tag), itemID = SqlHelper.ExecuteScalar<long>("SELECT synchid FROM contentitems WHERE id = " + item);
             Assert.True(tagID > 0 && itemID > 0, "local items not sent (tag " + tagID + ", item " + itemID + ")");
@@ -60,14 +66,7 @@ namespace TalnenorServerClient.Tests
                 { "objectid", SystemCategories.Tasks }, { "scanned", 1 }, { "creator", Talnenor.Server.Client.General.LocalUserID },
                 { "crdate", DateTime.Now }, { "deleted", 0 }, { "synched", 0 } }));
 
-            IClientExchange exchange = Services.ClientExchange;
-            ExchangeEvents.ValidateItem += ServerFixture.Accept;
-            try
-            {
-                Assert.True(exchange.BeginSynchronize(false, 0));
-                exchange.EndSynchronize();
-            }
-            finally { ExchangeEvents.ValidateItem -= ServerFixture.Accept; }
+            SyncPass();
 
             long itemID = SqlHelper.ExecuteScalar<long>("SELECT synchid FROM contentitems WHERE id = " + item);
             Assert.True(itemID > 0, "item not sent");
