@@ -256,7 +256,8 @@ namespace veltatra.Interop.Office
         {
             // Type.Missing is marshalled as an optional, not-supplied VARIANT for the child
             // argument.
-            return _accSelect(pUnk, 0, Type.Missing);
+            // Flags are SELFLAG_TAKEFOCUS (0x1) and SELFLAG_TAKESELECTION (0x2).
+            return _accSelect(pUnk, 0x1 | 0x2, Type.Missing);
         }
          
 
