@@ -352,6 +352,8 @@ namespace veltatra.Interop.Office
             MsoControlType controlType = spc.UserControl ? MsoControlType.msoControlPopup : spc.T;
 
             ICommandBarControlEx control = Add(spc.Caption1, (object)(int)controlType, (object)spc.ID);
+            if ( null == control )
+                return;
 
             control.Control.BeginGroup = spc.BeginGroup;
             // Tag and Parameter are both set to the ID, so the string indexer finds the control by
