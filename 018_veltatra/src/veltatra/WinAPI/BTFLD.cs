@@ -80,7 +80,7 @@ namespace veltatra.WinAPI
                     return size;
             }
             // 2~7 양수
-            for (var i = (BIT_SIZE_BYTE - 1); i > 1; i--)
+            for (var i = BIT_SIZE_BYTE; i > 1; i--)
             {
                 // 추정 비트값.
                 var bits = 1 << (i - 1);
@@ -184,14 +184,14 @@ namespace veltatra.WinAPI
             // 큰값 0일경우 크기는 0으로 32비트의 크기가 변경된 값을 뿌려준다.
             if (pValueHigh == 0)
             {
-                return pValueLow;
+                return (UInt32)pValueLow;
             }
             // 설정값의 비트 크기
             var size = SizeOf(pValueHigh);            
             // 설정할 앞의 두자리수만큼 왼쪽으로 밀어버린다.
-            var hidword = (Int64)(pValueHigh << (BIT_SIZE_LONG - ((Int32)size + 1)));
+            var hidword = (Int64)pValueHigh << BIT_SIZE_INT;
             // 뒤의 값을 붙여준다.
-            return (Int64)(hidword | pValueLow);
+            return (Int64)(hidword | (UInt32)pValueLow);
         }
 
         /// <summary>
@@ -204,14 +204,14 @@ namespace veltatra.WinAPI
             // 큰값 0일경우 크기는 0으로 32비트의 크기가 변경된 값을 뿌려준다.
             if (pValueHigh == 0)
             {
-                return (Int32)pValueLow;
+                return (UInt16)pValueLow;
             }
             // 설정값의 비트 크기
             var size = SizeOf(pValueHigh);
             // 설정할 앞의 두자리수만큼 왼쪽으로 밀어버린다.
-            var hidword = pValueHigh << (BIT_SIZE_INT - (size + 1));
+            var hidword = pValueHigh << BIT_SIZE_SHORT;
             // 뒤의 값을 붙여준다.
-            return (Int32)(hidword | pValueLow);
+            return (Int32)(hidword | (UInt16)pValueLow);
         }
 
         /// <summary>
@@ -229,7 +229,7 @@ namespace veltatra.WinAPI
             // 설정값의 비트 크기
             var size = SizeOf(pValueHigh);
             // 설정할 앞의 두자리수만큼 왼쪽으로 밀어버린다.
-            var hidword = pValueHigh << (BIT_SIZE_SHORT - (size + 1));
+            var hidword = pValueHigh << BIT_SIZE_BYTE;
             // 뒤의 값을 붙여준다.
             return (Int16)(pValueLow | hidword);
         }
