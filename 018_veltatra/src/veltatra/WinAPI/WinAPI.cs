@@ -13,7 +13,7 @@ namespace veltatra.WinAPI
         ST_KEEPUNDO = 1U,
         ST_SELECTION = 2U,
         ST_NEWCHARS = 4U,
-        ST_UNICODE = 5U
+        ST_UNICODE = 8U
     }
 
     [ComVisible(false)]
