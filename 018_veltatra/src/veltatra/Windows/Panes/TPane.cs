@@ -269,11 +269,11 @@ namespace veltatra.Windows.Panes
             {
                 v2 = Component.Controls[0].Handle;
             }
-            // When size and location already match, no native call is made, which avoids repaint
+            // When size, location and visibility already match, no native call is made, which avoids repaint
             // and layout churn on every update.
             if (Component.Size.Equals(ctlsize))
             {
-                if (Component.Location.Equals(ctlpoint))
+                if (Component.Location.Equals(ctlpoint) && USER32.IsWindowVisible(this.Handle) == Control_Bar.Visible)
                 {
                     return;
                 }
