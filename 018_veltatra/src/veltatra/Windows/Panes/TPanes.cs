@@ -415,9 +415,9 @@ namespace veltatra.Windows.Panes
 			TPane[] tList = TList;
 			foreach (TPane TPane in tList)
 			{
-				// Only panes that are on screen and meant to be visible are touched, so a hidden
-				// pane is never shown here.
-				if (TPane.Component.IsHandleCreated && USER32.IsWindowVisible(TPane.Handle) && TPane.Properties.Visible)
+				// Only panes with a created handle that are meant to be visible are touched, so
+				// they are shown or hidden as the current view allows.
+				if (TPane.Component.IsHandleCreated && TPane.Properties.Visible)
 				{
 					USER32.ShowWindow(TPane.Handle, flag ? SW.SW_SHOW : SW.SW_HIDE);
 					if (flag)
