@@ -111,6 +111,11 @@ namespace veltatra.Windows.Remote
         public void OnDataChanged(params object[] va)
         {
             if (va == null) { return; }
+            if (this.InvokeRequired == true && this.IsHandleCreated == true)
+            {
+                this.Invoke(new Action<object[]>(OnDataChanged), new object[] { va });
+                return;
+            }
             // The payload is kept so it can be replayed after the handle is created.
             ORGs = va;
             if (FLAG_HANDLE_CREATED() == true)
@@ -120,6 +125,11 @@ namespace veltatra.Windows.Remote
         public void OnDataChangedAsync(params object[] va)
         {
             if (va == null) { return; }
+            if (this.InvokeRequired == true && this.IsHandleCreated == true)
+            {
+                this.BeginInvoke(new Action<object[]>(OnDataChangedAsync), new object[] { va });
+                return;
+            }
             ORGs = va;
             if (FLAG_HANDLE_CREATED() == true)
                 Methods.DataChangedAsync(this, va);
