@@ -126,6 +126,7 @@ namespace veltatra.WinAPI
         public static IntPtr CreateCompatibleDC(IntPtr hdc) => IntPtr.Zero;
         public static IntPtr SelectObject(IntPtr hdc, IntPtr obj) => IntPtr.Zero;
         public static bool DeleteObject(IntPtr obj) => obj != IntPtr.Zero;
+        public static bool DeleteDC(IntPtr hdc) => hdc != IntPtr.Zero;
         public static IntPtr GetStockObject(int i) => IntPtr.Zero;
         /// <summary>Fills the control with a vertical gradient: lighter when hot, darker when pressed.</summary>
         public static void PaintInterpolationBrush(Control c, Graphics g, bool hot, bool down)

@@ -605,13 +605,14 @@ namespace veltatra.Windows.Splt
 
             // Copies from the preserved canvas at offset PX,PY, so the drag window shows the part
             // of the image under its current position.
-            WinAPI.GDI32.SelectObject( memDC, PreservedImage );
+            IntPtr hOldObj = WinAPI.GDI32.SelectObject( memDC, PreservedImage );
 
             // GDI-Function The BitBlt() Function Will Paint To Target DC.
             WinAPI.GDI32.BitBlt( hDC, 0, 0, DX, DY, memDC, PX, PY, SRCCOPY );
 
             // Free Resources
-            WinAPI.GDI32.DeleteObject( memDC );
+            WinAPI.GDI32.SelectObject( memDC, hOldObj );
+            WinAPI.GDI32.DeleteDC( memDC );
 
             WinAPI.USER32.EndPaint( hWnd, ref ps );
             // Zero tells Windows the paint message was handled.
