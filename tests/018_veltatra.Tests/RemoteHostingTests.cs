@@ -34,6 +34,12 @@ public class RemoteHostingTests
                     Assert.Equal(new Size(120, 60), hosted.Size);
                     Assert.Equal(new object[] { "subject", 7 }, data);
 
+                    // A change reported from a worker thread reaches the server on the control's thread.
+                    var worker = new System.Threading.Thread(() => placeholder.OnDataChanged("later", 8));
+                    worker.Start();
+                    while (worker.IsAlive) Application.DoEvents();
+                    Assert.Equal(new object[] { "later", 8 }, data);
+
                     placeholder.Dispose();
                     Assert.True(hosted.IsDisposed);
                 }
