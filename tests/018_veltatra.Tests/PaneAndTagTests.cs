@@ -50,6 +50,12 @@ public class PaneLayoutTests
             Assert.Same(form, left.Component.Parent);
             Assert.Equal(new Rectangle(0, 0, 80, 300), left.Component.Bounds);
 
+            // A view without icons hid the pane; back on an icon view it is shown again.
+            form.Show();
+            veltatra.WinAPI.USER32.ShowWindow(left.Handle, veltatra.WinAPI.SW.SW_HIDE);
+            panes.UpdateVisibility();
+            Assert.True(left.Component.Visible);
+
             left.Properties.Visible = false;
             panes.UpdateLayout(false);
 
