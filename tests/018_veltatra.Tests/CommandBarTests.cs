@@ -30,6 +30,8 @@ public class CommandBarTests
         [CCOM.Slot(9)]
         public uint Add(IntPtr self, object type, object id, object parameter, object before, object temporary, out IntPtr p)
         {
+            // This host cannot make drop-downs, as a host may refuse a control.
+            if (Convert.ToInt32(type) == (int)MsoControlType.msoControlDropdown) { p = IntPtr.Zero; return 0x80004005; }
             var c = new HostControl { Type = Convert.ToInt32(type), InstanceId = Items.Count + 1 };
             Items.Add(c);
             p = CCOM.Register(c);
@@ -53,6 +55,7 @@ public class CommandBarTests
     enum Toolbar
     {
         [cspc(ID = "ID_OPEN", Caption1 = "Open", BeginGroup = true, Width = 99)] Open,
+        [cspc(ID = "ID_LIST", Caption1 = "List", T = MsoControlType.msoControlDropdown)] List,
         [cspc(ID = "ID_FIND", Caption1 = "Find", T = MsoControlType.msoControlComboBox, Width = 120, Enabled = false)] Find,
     }
 
