@@ -186,17 +186,12 @@ namespace GardaRia.Web.Services.Client
             // not cached and are searched again on each call.
             lock (CastingOperators)
             {
-            if (!CastingOperators.TryGetValue(A, out Sources))
-            {
-                lock (CastingOperators)
+                if (!CastingOperators.TryGetValue(A, out Sources))
                 {
                     Sources = new Dictionary<Type, MethodInfo>();
                     CastingOperators.Add(A, Sources);
                 }
-            }
-            if (!Sources.TryGetValue(B, out M))
-            {
-                lock (Sources)
+                if (!Sources.TryGetValue(B, out M))
                 {
                     MemberInfo[] Members = A.GetMembers(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
 
@@ -209,7 +204,6 @@ namespace GardaRia.Web.Services.Client
                     }
                     if (M != null) Sources.Add(B, M);
                 }
-            }
             }
 
             return M;
