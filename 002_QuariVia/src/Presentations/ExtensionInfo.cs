@@ -464,8 +464,8 @@ namespace QuariVia.Presentations
 				{
 					initSmallIconImage = true;
 					ExtensionInfo Mirror = this.Mirror();
-					if (Mirror != null && Mirror.SmallIconImage() != null)
-						smallIconImage = (Bitmap)Mirror.SmallIconImage().Clone();
+					if (Mirror != null)
+						smallIconImage = (Bitmap)Mirror.SmallIconImage()?.Clone();
 					if (smallIconImage == null)
 						if (largeIconImage.Width > 16 || largeIconImage.Height > 16)
 						{
@@ -525,8 +525,8 @@ namespace QuariVia.Presentations
 				{
 					initLargeIconImage = true;
 					ExtensionInfo Mirror = this.Mirror();
-					if (Mirror != null && Mirror.LargeIconImage() != null)
-						largeIconImage = (Bitmap)Mirror.LargeIconImage().Clone();
+					if (Mirror != null)
+						largeIconImage = (Bitmap)Mirror.LargeIconImage()?.Clone();
 					if (largeIconImage == null)
 					{
 						Bitmap _largeIconImage = icon.ToBitmap();
@@ -571,8 +571,8 @@ namespace QuariVia.Presentations
 				initIcon = true;
 				ExtensionInfo Mirror = this.Mirror();
 				//	try Mirror
-				if (Mirror != null && Mirror.Icon() != null)
-					icon = (System.Drawing.Icon)Mirror.Icon().Clone();
+				if (Mirror != null)
+					icon = (System.Drawing.Icon)Mirror.Icon()?.Clone();
 				// try this instance
 				if (icon == null)
 				{
@@ -604,8 +604,8 @@ namespace QuariVia.Presentations
 				if (icon == null)
 				{
 					ExtensionInfo Similar = this.Similar();
-					if (Similar != null && Similar.Icon() != null)
-						icon = (System.Drawing.Icon)Similar.Icon().Clone();
+					if (Similar != null)
+						icon = (System.Drawing.Icon)Similar.Icon()?.Clone();
 				}
 			}
 

@@ -293,8 +293,7 @@ namespace AlriTia.Extra
                     long objectID = pair.Key;
                     foreach (long id in pair.Value)
                     {
-                        IData header = Explore.Instance.GenerateHeader(objectID, id);
-                        List<ITag> tags = header != null ? header.Tags : null;
+                        List<ITag> tags = Explore.Instance.GenerateHeader(objectID, id)?.Tags;
                         // Duplicates are kept, so a tag on two elements appears twice.
                         if (tags != null) list.AddRange(tags);
                     }
@@ -351,8 +350,7 @@ namespace AlriTia.Extra
                     foreach (KeyValuePair<long, List<long>> pair in elements) {
                         long objectID = pair.Key;
                         foreach (long id in pair.Value) {
-                            IData header = Explore.Instance.GenerateHeader(objectID, id);
-                            List<IShareWith> shareWithItems = header != null ? header.ShareWith : null;
+                            List<IShareWith> shareWithItems = Explore.Instance.GenerateHeader(objectID, id)?.ShareWith;
                             if (shareWithItems != null) shareWithItems.ForEach(delegate(IShareWith group) {
                                 // Removes duplicates by ID, keeping the first entry for each.
                                 if (!list.Exists(delegate(IShareWith item) { return item.ID == group.ID; }))
