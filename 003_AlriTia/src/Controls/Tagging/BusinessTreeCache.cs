@@ -47,28 +47,20 @@ namespace AlriTia.Controls.Tagging
             this.Categories = new SubCache<CategoryClass>(categories);
             this.Workspaces = new SubCache<ITag> (workspaces);
             // Gives the folder cache a loader that fetches a single tag by id from Tagging.
-            this.Folders = new SubCache<ITag>(folders)
-            {
-               LoadItem = delegate(long itemId)
-               {
-                   TagClass tmpTag = QuariVia.Assistants.Tagging.Instance.GetTag(itemId);
-                   return tmpTag;
-               }
-            };    
+            this.Folders = new SubCache<ITag>(folders) { LoadItem = LoadFolder };
+        }
+
+        private static ITag LoadFolder(long itemId)
+        {
+            TagClass tmpTag = QuariVia.Assistants.Tagging.Instance.GetTag(itemId);
+            return tmpTag;
         }
 
         public void Reload(IEnumerable<CategoryClass> categories, IEnumerable<ITag> workspaces, IEnumerable<ITag> folders)
         {
             this.Categories = new SubCache<CategoryClass>(categories);
             this.Workspaces = new SubCache<ITag>(workspaces);
-            this.Folders = new SubCache<ITag>(folders)
-            {
-               LoadItem = delegate(long itemId)
-               {
-                   TagClass tmpTag = QuariVia.Assistants.Tagging.Instance.GetTag(itemId);
-                   return tmpTag;
-               }
-            };
+            this.Folders = new SubCache<ITag>(folders) { LoadItem = LoadFolder };
             // The new caches only show up in the tree after the structure is rebuilt, so the
             // rebuild comes last.
             this.ReloadStructure();
