@@ -89,8 +89,6 @@ namespace AlriTia.Tests
             }
         }
 
-        // ---- issue 38 (hC1): Controls/Complex ----
-
         class RowsCollection : AlriTia.Controls.Complex.ActionsItems.DataContentItemsCollection<AlriTia.SideBar.ContentSidebar.FeedStrategies.ConversationItemBase>
         {
             protected override AlriTia.Controls.Complex.ActionsItems.DataContentItem<AlriTia.SideBar.ContentSidebar.FeedStrategies.ConversationItemBase> GenerateItem(long ID, System.Data.DataRow row)
@@ -164,8 +162,6 @@ namespace AlriTia.Tests
             }
         }
 
-        // ---- hC2 (issue 38): TextTransformer and MenuActions mends ----
-
         [Fact]
         public void TextTransformerListsANameAfterAnEmptyOneAndCutsDottedShortDates()
         {
@@ -192,8 +188,6 @@ namespace AlriTia.Tests
             var copy = new AlriTia.Data.Menus.Abstracts.MenuActions.MenuActionsDefault(menu);
             Assert.Equal(new[] { false, true, false }, copy.Actions.Values.Select(a => a.IsSeparator).ToArray());
         }
-
-        // ---- Issue 38 (hC3): SimpleControls, Windows/Parts, Windows/ImperaBox ----
 
         [Fact]
         public void DefaultButtonsLeaveTheFocusInTheTextBoxTheUserIsTypingIn()
