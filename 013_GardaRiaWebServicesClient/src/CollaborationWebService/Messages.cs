@@ -1,4 +1,4 @@
-// Collaboration message contracts not in Reference.3.cs.
+// Collaboration message contracts not in Reference.MessageContracts.cs.
 namespace GardaRia.Web.Services.Client.CollaborationWebService {
     [System.ServiceModel.MessageContractAttribute(WrapperName="IsAvailableEx", WrapperNamespace="http://www.gardaria.com/", IsWrapped=true)]
     internal class IsAvailableExRequest {
