@@ -11,7 +11,7 @@ using Xunit;
 
 namespace AlriTia.Tests
 {
-    /// <summary>Jobs of 003 that its compile reaches without the program (issue 7).</summary>
+    /// <summary>Jobs of 003 that its compile reaches without the program.</summary>
     [Collection("database")]
     public class LibraryTests
     {
