@@ -141,7 +141,7 @@ namespace AlriTia.Controls.Wall.Controls
 			all.AddRange(item.ShareWith);
 			// The sender is added unless already shared with. Nulls and the current user are then
 			// removed.
-			if (!all.Exists(item1 => item1.ID == item.SenderID))
+			if (!all.Exists(shareWith => shareWith.ID == item.SenderID))
 				all.Add(item.Sender);
 			all.RemoveAll(contact => contact == null || UIConfigurationProxy.IsItMe(contact.ID));
 			return all;
@@ -152,7 +152,7 @@ namespace AlriTia.Controls.Wall.Controls
 			var all = new List<IShareWith>();
 			all.AddRange(item.SourceItem.ShareWith);
 			// The owner is matched by ID, and a contact is generated for the owner when missing.
-			if (!all.Exists(item1 => item1.ID == item.Owner))
+			if (!all.Exists(shareWith => shareWith.ID == item.Owner))
 				all.Add(ElementsFactory.Instance.GenerateContact(item.Owner));
 			all.RemoveAll(contact => contact == null || UIConfigurationProxy.IsItMe(contact.ID));
 			return all;
@@ -221,9 +221,9 @@ namespace AlriTia.Controls.Wall.Controls
 		{
 			try
 			{
-				List<IShareWith> right = ReplayTo;
+				List<IShareWith> recipients = ReplayTo;
 				// With no recipients nothing is sent; the user gets an error instead.
-				if (right.Count == 0)
+				if (recipients.Count == 0)
 				{
 					ErrorMessages.Wall.CommentShareWithFieldIsEmpty();
 					return;
@@ -307,11 +307,11 @@ namespace AlriTia.Controls.Wall.Controls
 					continue;
 				}
 				this.attachmentsFileNames.Add(fileName);
-				var pv = new AttachmentControl();
-				pv.Caption = System.IO.Path.GetFileName(fileName);
-				pv.Value = new AttachmentControl.AddedAttachment() { FilePath = fileName };
-				pv.Remove += this.OnRemovedAttachmentControl;
-				flowLayoutAttachments.Controls.Add(pv);
+				var attachmentControl = new AttachmentControl();
+				attachmentControl.Caption = System.IO.Path.GetFileName(fileName);
+				attachmentControl.Value = new AttachmentControl.AddedAttachment() { FilePath = fileName };
+				attachmentControl.Remove += this.OnRemovedAttachmentControl;
+				flowLayoutAttachments.Controls.Add(attachmentControl);
 			}
 			
 			if (currentlyAlreadyAttached > 0)
@@ -333,11 +333,11 @@ namespace AlriTia.Controls.Wall.Controls
 					continue;
 				this.attachmentsFileNames.Add(fileName);
 
-				AttachmentControl pv = new AttachmentControl();
-				pv.Caption = System.IO.Path.GetFileName(fileName);
-				pv.Value = new AttachmentControl.AddedAttachment() { FilePath = fileName };
-				pv.Remove += this.OnRemovedAttachmentControl;
-				flowLayoutAttachments.Controls.Add(pv);
+				AttachmentControl attachmentControl = new AttachmentControl();
+				attachmentControl.Caption = System.IO.Path.GetFileName(fileName);
+				attachmentControl.Value = new AttachmentControl.AddedAttachment() { FilePath = fileName };
+				attachmentControl.Remove += this.OnRemovedAttachmentControl;
+				flowLayoutAttachments.Controls.Add(attachmentControl);
 			}
 			flowLayoutAttachments.ResumeLayout(true);
 			this.FixAttachmentsLayout();
@@ -346,7 +346,7 @@ namespace AlriTia.Controls.Wall.Controls
 		void OnRemovedAttachmentControl(object sender, AttachmentControl.AttachmentControlEventArgs e)
 		{
 			// Every entry with this path is removed, so duplicates go too.
-			attachmentsFileNames.RemoveAll(attachmentItem1 => attachmentItem1.Equals(e.AttachmentControl.Value.FilePath));
+			attachmentsFileNames.RemoveAll(filePath => filePath.Equals(e.AttachmentControl.Value.FilePath));
 			flowLayoutAttachments.Controls.Remove(e.AttachmentControl);
 			FixAttachmentsLayout();
 		}
@@ -354,9 +354,9 @@ namespace AlriTia.Controls.Wall.Controls
 		private void FixAttachmentsLayout()
 		{
 			// Index of the last attachment control, or -1 when none are left.
-			int newTop = flowLayoutAttachments.Controls.Count - 1;
+			int lastIndex = flowLayoutAttachments.Controls.Count - 1;
 			// With no attachments the panel goes back to one 18-pixel row at its fixed position.
-			if(newTop < 0)
+			if(lastIndex < 0)
 			{
 				flowLayoutAttachments.Height = 18;
 				flowLayoutAttachments.Location = new Point(linkLabelDetach.Right + 2, 74);
@@ -365,17 +365,17 @@ namespace AlriTia.Controls.Wall.Controls
             else
             {
 				// lastAttachmentsLayoutHeight holds the last row's Y plus 18. If the last control
-				// wraps from Y=0 to Y=22, then result = 22 - 18 + 18 = 22. The control and panel
+				// wraps from Y=0 to Y=22, then growth = 22 - 18 + 18 = 22. The control and panel
 				// grow by 22, the panel moves up by 22 so its bottom stays put, and the stored
 				// height becomes 40. The next call gives 22 - 40 + 18 = 0 and returns.
-				int result = flowLayoutAttachments.Controls[newTop].Location.Y - this.lastAttachmentsLayoutHeight + 18;
-				if (result == 0)
+				int growth = flowLayoutAttachments.Controls[lastIndex].Location.Y - this.lastAttachmentsLayoutHeight + 18;
+				if (growth == 0)
 					return;
 				SuspendLayout();
-				this.lastAttachmentsLayoutHeight += result;
-				this.Height += result;
-				flowLayoutAttachments.Height += result;
-				flowLayoutAttachments.Location = new Point(flowLayoutAttachments.Left, flowLayoutAttachments.Top - result);
+				this.lastAttachmentsLayoutHeight += growth;
+				this.Height += growth;
+				flowLayoutAttachments.Height += growth;
+				flowLayoutAttachments.Location = new Point(flowLayoutAttachments.Left, flowLayoutAttachments.Top - growth);
 				ResumeLayout(true);
 				backgroundPanel1.Invalidate();
 			}

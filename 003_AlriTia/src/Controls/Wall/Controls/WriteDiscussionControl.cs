@@ -145,26 +145,26 @@ namespace AlriTia.Controls.Wall.Controls
             // the delta is 36: the panel shrinks to 18, moves down 36, and the control loses 36.
             if (index < 0)
             {
-                int height = this.flowLayoutAttachments.Height - 0x12;
+                int shrink = this.flowLayoutAttachments.Height - 0x12;
                 this.flowLayoutAttachments.Height = 0x12;
-                this.flowLayoutAttachments.Location = new Point(0x62, this.flowLayoutAttachments.Top + height);
-                this.Height -= height;
+                this.flowLayoutAttachments.Location = new Point(0x62, this.flowLayoutAttachments.Top + shrink);
+                this.Height -= shrink;
                 this.lastAttachmentsLayoutHeight = 0x12;
             }
             else
             {
                 // This reads the laid-out position of the last attachment, so flow layout must
                 // already have run. For example, with the last row at Y=18 and a tracked height of
-                // 18, num3 = 18 - 18 + 18 = 18, so everything grows by one row.
-                int num3 = this.flowLayoutAttachments.Controls[index].Location.Y - this.lastAttachmentsLayoutHeight;
-                num3 += 0x12;
-                if (num3 != 0)
+                // 18, growth = 18 - 18 + 18 = 18, so everything grows by one row.
+                int growth = this.flowLayoutAttachments.Controls[index].Location.Y - this.lastAttachmentsLayoutHeight;
+                growth += 0x12;
+                if (growth != 0)
                 {
                     this.SuspendLayout();
-                    this.lastAttachmentsLayoutHeight += num3;
-                    this.Height += num3;
-                    this.flowLayoutAttachments.Height += num3;
-                    this.flowLayoutAttachments.Location = new Point(this.flowLayoutAttachments.Left, this.flowLayoutAttachments.Top - num3);
+                    this.lastAttachmentsLayoutHeight += growth;
+                    this.Height += growth;
+                    this.flowLayoutAttachments.Height += growth;
+                    this.flowLayoutAttachments.Location = new Point(this.flowLayoutAttachments.Left, this.flowLayoutAttachments.Top - growth);
                     this.ResumeLayout(true);
                     this.backgroundPanel1.Invalidate();
                 }
@@ -214,7 +214,7 @@ namespace AlriTia.Controls.Wall.Controls
         {
             // Attachments are matched by file path, so removing one drops every entry with that
             // path.
-            this.attachmentsFileNames.RemoveAll(attachmentItem1 => attachmentItem1.FilePath.Equals(e.AttachmentControl.Value.FilePath));
+            this.attachmentsFileNames.RemoveAll(attachmentItem => attachmentItem.FilePath.Equals(e.AttachmentControl.Value.FilePath));
             this.flowLayoutAttachments.Controls.Remove(e.AttachmentControl);
             this.FixAttachmentsLayout();
         }
@@ -241,7 +241,7 @@ namespace AlriTia.Controls.Wall.Controls
             this.flowLayoutAttachments.Controls.Clear();
             this.FixAttachmentsLayout();
             // Set after FixAttachmentsLayout, which changes Height by relative amounts.
-            this.Height = 236;
+            this.Height = DefaultHeight;
             this.followUpChangedByUser = false;
             this.ResumeLayout(true);
         }
@@ -277,7 +277,7 @@ namespace AlriTia.Controls.Wall.Controls
                 this.attachmentsFileNames.Clear();
                 this.flowLayoutAttachments.Controls.Clear();
                 this.FixAttachmentsLayout();
-                this.Height = 0xec;
+                this.Height = DefaultHeight;
             }
             else
             {
@@ -396,7 +396,7 @@ namespace AlriTia.Controls.Wall.Controls
             this.openFileDialog1.FileName = string.Empty;
             if (this.openFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                int length = 0;
+                int alreadyAttachedCount = 0;
                 string[] fileNames = this.openFileDialog1.FileNames;
                 for (int i = 0; i < fileNames.Length; i++)
                 {
@@ -408,7 +408,7 @@ namespace AlriTia.Controls.Wall.Controls
                         // counted and reported once after the loop.
                         if (this.attachmentsFileNames.Exists(attachmentItem => attachmentItem.FilePath.Equals(fileName)))
                         {
-                            ++length;
+                            ++alreadyAttachedCount;
                         }
                         else
                         {
@@ -424,9 +424,9 @@ namespace AlriTia.Controls.Wall.Controls
                         }
                     }
                 }
-                if (length > 0)
+                if (alreadyAttachedCount > 0)
                 {
-                    AlriTia.Extra.ErrorMessages.Wall.AttachmentsWereAlreadyAttached(length);
+                    AlriTia.Extra.ErrorMessages.Wall.AttachmentsWereAlreadyAttached(alreadyAttachedCount);
                 }
             }
             this.flowLayoutAttachments.ResumeLayout(true);
