@@ -193,7 +193,7 @@ namespace AlriTia.Controls.Wall.Controls
 			remove { this.cancelButton.Click -= value; _Close -= value; }
 		}
 
-		void button6_Click(object sender, EventArgs e)
+		void sendButton_Click(object sender, EventArgs e)
         {
 			this.Send();
 		}
@@ -600,7 +600,7 @@ namespace AlriTia.Controls.Wall.Controls
 			this.sendButton.TabStop = true;
 			this.sendButton.Text = "Send";
 			this.sendButton.TextAlign = ContentAlignment.MiddleCenter;
-			this.sendButton.Click += new EventHandler(this.button6_Click);
+			this.sendButton.Click += new EventHandler(this.sendButton_Click);
 			// 
 			// commentFieldBorder
 			// 

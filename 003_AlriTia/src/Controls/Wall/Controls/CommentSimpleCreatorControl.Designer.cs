@@ -127,7 +127,7 @@ namespace AlriTia.Controls.Wall.Controls
 			this.sendButton.TabStop = true;
 			this.sendButton.Text = "Send";
 			this.sendButton.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-			this.sendButton.Click += new System.EventHandler(this.button6_Click);
+			this.sendButton.Click += new System.EventHandler(this.sendButton_Click);
 			// 
 			// commentFieldBorder
 			// 

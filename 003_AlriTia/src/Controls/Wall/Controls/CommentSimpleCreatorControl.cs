@@ -211,7 +211,7 @@ namespace AlriTia.Controls.Wall.Controls
 
 		event EventHandler _Close;
 
-		private void button6_Click(object sender, EventArgs e)
+		private void sendButton_Click(object sender, EventArgs e)
 		{
 			Send();
 		}

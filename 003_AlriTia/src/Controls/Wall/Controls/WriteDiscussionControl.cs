@@ -90,7 +90,7 @@ namespace AlriTia.Controls.Wall.Controls
             this.tagStripPanel.Background = FactoryBackgrounds.NoBackground;
         }
 
-        private void button6_Click(object sender, EventArgs e)
+        private void sendButton_Click(object sender, EventArgs e)
         {
             this.Send();
         }
@@ -387,7 +387,7 @@ namespace AlriTia.Controls.Wall.Controls
         {
         }
 
-        private void linkLabel1_Click(object sender, EventArgs e)
+        private void linkAttach_Click(object sender, EventArgs e)
         {
             // Layout is suspended while controls are added. FixAttachmentsLayout runs only after
             // ResumeLayout(true), when row positions are final.
@@ -433,7 +433,7 @@ namespace AlriTia.Controls.Wall.Controls
             this.FixAttachmentsLayout();
         }
 
-        private void linkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkDetach_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // Hands the current state to a separate window, then closes without a draft prompt
             // because the content lives on there. tempTagsHolder must not be null at this point.
@@ -713,7 +713,7 @@ namespace AlriTia.Controls.Wall.Controls
             this.linkDetach.TabStop = true;
             this.linkDetach.Text = "Detach";
             this.linkDetach.TextAlign = ContentAlignment.TopRight;
-            this.linkDetach.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabel2_LinkClicked);
+            this.linkDetach.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkDetach_LinkClicked);
             this.linkDetach.Visible = false;
             this.labelSubject.AutoSize = true;
             this.labelSubject.Font = new Font("Tahoma", 8f);
@@ -745,7 +745,7 @@ namespace AlriTia.Controls.Wall.Controls
             this.linkAttach.TabIndex = 9;
             this.linkAttach.TabStop = true;
             this.linkAttach.Text = "Attach file";
-            this.linkAttach.Click += new EventHandler(this.linkLabel1_Click);
+            this.linkAttach.Click += new EventHandler(this.linkAttach_Click);
             this.flowLayoutAttachments.Anchor = ((AnchorStyles.Bottom | AnchorStyles.Left) | AnchorStyles.Right);
             this.flowLayoutAttachments.BackColor = Color.Transparent;
             this.flowLayoutAttachments.Location = new Point(0x62, 0xd6);
@@ -764,7 +764,7 @@ namespace AlriTia.Controls.Wall.Controls
             this.sendButton.TabStop = true;
             this.sendButton.Text = "Send";
             this.sendButton.TextAlign = ContentAlignment.MiddleCenter;
-            this.sendButton.Click += new EventHandler(this.button6_Click);
+            this.sendButton.Click += new EventHandler(this.sendButton_Click);
             this.shareFieldBorder.Anchor = ((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right);
             this.shareFieldBorder.BackColor = Color.Transparent;
             this.shareFieldBorder.Controls.Add(this.shareWithField);
