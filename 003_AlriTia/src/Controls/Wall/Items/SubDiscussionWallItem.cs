@@ -102,7 +102,7 @@ namespace AlriTia.Controls.Wall.Items
             {
                 if (InnerWidth > groupsMinItemWidthRequired) {
                     groupsAndContactsCollection = shareWiths.ConvertAll
-                     (tag => new Complex.Tags.ToolStripShareWithControl(tag, true, Extender.UIFacade)
+                     (shareWith => new Complex.Tags.ToolStripShareWithControl(shareWith, true, Extender.UIFacade)
                      {
                          LinkBehavior = LinkBehavior.HoverUnderline,
                          Margin = new Padding(1, 0, 1, 0),
@@ -128,7 +128,7 @@ namespace AlriTia.Controls.Wall.Items
                         AddHotSpot(sharedWithSpot);
 
                         groupsAndContactsCollection = shareWiths.ConvertAll
-                        (tag => new Complex.Tags.ToolStripShareWithControl(tag, true, Extender.UIFacade)
+                        (shareWith => new Complex.Tags.ToolStripShareWithControl(shareWith, true, Extender.UIFacade)
                         {
                             LinkBehavior = LinkBehavior.HoverUnderline,
                             Margin = new Padding(1, 0, 1, 0),
@@ -189,20 +189,20 @@ namespace AlriTia.Controls.Wall.Items
         private void linksLineInst(Tech.IComeToLife control, Tech.HotSpot2 controlPlaceHolder, bool fixPosition)
         {
             if (fixPosition) FixLocation(control, controlPlaceHolder);
-            if (!(control is IWallLinksStripOver e)) return;
+            if (!(control is IWallLinksStripOver linksStrip)) return;
 
-            e.LoadItems(ActionsLine.ToArray());
+            linksStrip.LoadItems(ActionsLine.ToArray());
             // The placeholder starts 1 pixel wide. It is widened to the real link line so
             // hit-testing matches what is drawn.
-            if (e.LineWidth != controlPlaceHolder.Bounds.Width)
+            if (linksStrip.LineWidth != controlPlaceHolder.Bounds.Width)
             {
-                e.control.Width = e.LineWidth;
-                controlPlaceHolder.Bounds = new Rectangle(controlPlaceHolder.Bounds.Left, controlPlaceHolder.Bounds.Top, e.LineWidth,
+                linksStrip.control.Width = linksStrip.LineWidth;
+                controlPlaceHolder.Bounds = new Rectangle(controlPlaceHolder.Bounds.Left, controlPlaceHolder.Bounds.Top, linksStrip.LineWidth,
                   controlPlaceHolder.Bounds.Height);
             }
 
 
-            e.BackColor = BackgroundBrushColor;
+            linksStrip.BackColor = BackgroundBrushColor;
         }
 
         public List<WallLinksStrip.IWallLinkItem> ActionsLine
@@ -380,22 +380,22 @@ namespace AlriTia.Controls.Wall.Items
         #region groupsAndContactsStrip
         private void groupsAndContactsStripInst(Tech.IComeToLife obj, Tech.HotSpot2 controlPlaceHolder, bool fixPosition) {
             if (fixPosition) FixLocation(obj, controlPlaceHolder);
-            if (!(obj is Tech.IToolStripWithCount stripStrip)) return;
+            if (!(obj is Tech.IToolStripWithCount shareWithStrip)) return;
 
-            stripStrip.SuspendLayout();
+            shareWithStrip.SuspendLayout();
 
             // The strip text carries the item ID.
-            stripStrip.Text = item.ID.ToString();
+            shareWithStrip.Text = item.ID.ToString();
             // The wall is locked while the overflow drop-down is open, and it is unlocked when the
             // drop-down closes.
-            stripStrip.OverflowButtonDropDownOpened += LockWallForToolStrip;
-            stripStrip.OverflowButtonDropDownClosed += Manager.UnlockWall;
-            stripStrip.BackColor = BackgroundBrushColor;
+            shareWithStrip.OverflowButtonDropDownOpened += LockWallForToolStrip;
+            shareWithStrip.OverflowButtonDropDownClosed += Manager.UnlockWall;
+            shareWithStrip.BackColor = BackgroundBrushColor;
 
-            stripStrip.Items.Clear();
+            shareWithStrip.Items.Clear();
 
-            stripStrip.Items.AddRange(groupsAndContactsCollection);
-            stripStrip.ResumeLayout(true);
+            shareWithStrip.Items.AddRange(groupsAndContactsCollection);
+            shareWithStrip.ResumeLayout(true);
         }
         #endregion
 
@@ -405,7 +405,7 @@ namespace AlriTia.Controls.Wall.Items
             var button = (ToolStripOverflowButton) sender;
             // The drop-down is passed as the close callback, the same slot OpenWriteComment fills
             // with CloseWriteComment, so ending the lock also closes it.
-            Manager.LockWall(false, true, null, (mender, ars) => { button.DropDown.Close(); });
+            Manager.LockWall(false, true, null, (lockSender, lockArgs) => { button.DropDown.Close(); });
         }
 
         #endregion
@@ -504,19 +504,19 @@ namespace AlriTia.Controls.Wall.Items
         private void actionsButtonInst(Tech.IComeToLife control, Tech.HotSpot2 controlPlaceHolder, bool fixPosition)
         {
             if (fixPosition) FixLocation(control, controlPlaceHolder);
-            if (!(control is ImperaWallInnerControls.ActionsButtonWallOver e)) return;
+            if (!(control is ImperaWallInnerControls.ActionsButtonWallOver actionsButton)) return;
 
-            e.BackColor = BackgroundBrushColor;
-            e.Click += actionsButton_Click;
-            e.Invalidate();
+            actionsButton.BackColor = BackgroundBrushColor;
+            actionsButton.Click += actionsButton_Click;
+            actionsButton.Invalidate();
         }
 
         private void actionsButton_Click(object sender, EventArgs e) {
-            var p = Control.MousePosition;
+            var clickPosition = Control.MousePosition;
             // The menu is converted on the first click and reused afterwards.
             if(actionsMenu ==null )
                 actionsMenu = WallItemMenusVisitorManager.Convert(item, Extender.UIFacade);
-            ContextMenusManager.OpenMenu(p, actionsMenu, "WallItem");
+            ContextMenusManager.OpenMenu(clickPosition, actionsMenu, "WallItem");
         }
         #endregion
 
@@ -556,21 +556,21 @@ namespace AlriTia.Controls.Wall.Items
 
         private void commentCreatorInst(Tech.IComeToLife control, Tech.HotSpot2 placeHolder, bool fixPosition) {
             if (fixPosition) FixLocation(control, placeHolder);
-            if (!(control is ImperaWallInnerControls.CommentCreatorOver e)) return;
+            if (!(control is ImperaWallInnerControls.CommentCreatorOver commentCreator)) return;
             // The item is selected before the editor loads it, so the editor works on the current
             // item.
             if (!Selected) Select();
 
             Extender.UIFacade.DrillDown(item);
 
-            e.SetUIFacade(Extender.UIFacade);
-            e.BackColor = BackgroundBrushColor;
-            e.LoadDiscussedItem(item);
+            commentCreator.SetUIFacade(Extender.UIFacade);
+            commentCreator.BackColor = BackgroundBrushColor;
+            commentCreator.LoadDiscussedItem(item);
 
-            e.Close += CloseWriteComment;
+            commentCreator.Close += CloseWriteComment;
             // The item is repainted whenever the editor resizes.
-            e.SizeChanged += Invalidate;
-            e.CommentCreated += OnCommentCreated;
+            commentCreator.SizeChanged += Invalidate;
+            commentCreator.CommentCreated += OnCommentCreated;
         }
 
         private void Invalidate(object sender, EventArgs e) {
@@ -695,13 +695,13 @@ namespace AlriTia.Controls.Wall.Items
         private void BeforeCloseWriteComment(object sender, System.ComponentModel.CancelEventArgs e)
         {
             if (!WriteCommentOpen) return;
-            var wc = WriteComment.Control as ImperaWallInnerControls.CommentCreatorOver;
-            if (wc != null)
+            var commentCreator = WriteComment.Control as ImperaWallInnerControls.CommentCreatorOver;
+            if (commentCreator != null)
             {
                 // Only Cancel keeps the editor open; any other answer lets the close go ahead. If
                 // the control is not instantiated or is of another type, the close is never
                 // vetoed.
-                if(wc.AskToSave() == DialogResult.Cancel)
+                if(commentCreator.AskToSave() == DialogResult.Cancel)
                 {
                     e.Cancel = true;
                 }
@@ -768,12 +768,12 @@ namespace AlriTia.Controls.Wall.Items
         {
             if (fixPosition) FixLocation(control, controlPlaceHolder);
             
-            if (!(control is ImperaWallInnerControls.CommentButtonWallOver e)) return;
+            if (!(control is ImperaWallInnerControls.CommentButtonWallOver commentButton)) return;
 
-            e.BackColor = BackgroundBrushColor;
-            e.Click += commentButton_Click;
+            commentButton.BackColor = BackgroundBrushColor;
+            commentButton.Click += commentButton_Click;
 
-            e.Invalidate();
+            commentButton.Invalidate();
         }
 
 
