@@ -15,12 +15,6 @@ namespace AlriTia.Controls.Wall.Tech
     public class FactoryControlAnalyzer : IDisposable
     {
         /// <summary>
-        /// This nested delegate hides System.Func inside this class, so every Func below means this
-        /// type. Lambdas convert to it, but a System.Func variable does not.
-        /// </summary>
-        public delegate TResult Func<TResult>();
-        
-        /// <summary>
         /// Хранение базового типа и типа при инстанцировании.
         /// </summary>
         private Dictionary<Type, Func<Control>> dict;
@@ -73,8 +67,7 @@ namespace AlriTia.Controls.Wall.Tech
         {
             // Keyed by the direct base type of T, so T must derive straight from the standard
             // control it replaces; for example, ButtonOver is keyed as Button. Any existing entry
-            // is overwritten. The wrapper lambda is needed because this delegate is not covariant,
-            // so a Func<T> cannot be stored as a Func<Control>.
+            // is overwritten. The wrapper lambda stores the factory as a Func<Control>.
             dict[typeof (T).BaseType] = () => control();
         }
 
