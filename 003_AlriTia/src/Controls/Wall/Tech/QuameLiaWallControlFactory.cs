@@ -457,7 +457,7 @@ namespace AlriTia.Controls.Wall.Tech
 
         #endregion
 
-        #region Implementation of IProvider<Control>
+        #region Implementation of IComeToLife
 
         System.Drawing.Point IComeToLife.Location
         {
@@ -488,7 +488,7 @@ namespace AlriTia.Controls.Wall.Tech
         void IComeToLife.DrawToBitmap(System.Drawing.Bitmap bitmap, System.Drawing.Rectangle targetBounds) => this.DrawToBitmap(bitmap, targetBounds);
 
         #endregion
-        #region Implementation of IFilterone
+        #region Implementation of IComeToLife
 
         public bool IsTemp { get; set; }
         public HotSpot2 CurrentOwner { get; set; }
