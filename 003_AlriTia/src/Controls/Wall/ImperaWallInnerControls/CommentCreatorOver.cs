@@ -40,29 +40,29 @@ namespace AlriTia.Controls.Wall.ImperaWallInnerControls
         {
             add
             {
-                EventHandler temp = OnResetEventEventProxy;
+                EventHandler handler = OnResetEventEventProxy;
                 EventHandler comparand;
                 // Lock-free combine: retry when another thread replaced the field between the read
                 // and the exchange, so no concurrent subscription is lost.
                 do
                 {
-                    comparand = temp;
-                    EventHandler value2 = (EventHandler)Delegate.Combine(comparand, value);
-                    temp = global::System.Threading.Interlocked.CompareExchange(ref OnResetEventEventProxy, value2, comparand);
+                    comparand = handler;
+                    EventHandler newHandler = (EventHandler)Delegate.Combine(comparand, value);
+                    handler = global::System.Threading.Interlocked.CompareExchange(ref OnResetEventEventProxy, newHandler, comparand);
                 }
-                while (temp != comparand);
+                while (handler != comparand);
             }
             remove
             {
-                EventHandler temp = OnResetEventEventProxy;
+                EventHandler handler = OnResetEventEventProxy;
                 EventHandler comparand;
                 do
                 {
-                    comparand = temp;
-                    EventHandler value2 = (EventHandler)Delegate.Remove(comparand, value);
-                    temp = global::System.Threading.Interlocked.CompareExchange(ref OnResetEventEventProxy, value2, comparand);
+                    comparand = handler;
+                    EventHandler newHandler = (EventHandler)Delegate.Remove(comparand, value);
+                    handler = global::System.Threading.Interlocked.CompareExchange(ref OnResetEventEventProxy, newHandler, comparand);
                 }
-                while (temp != comparand);
+                while (handler != comparand);
             }
         }
 

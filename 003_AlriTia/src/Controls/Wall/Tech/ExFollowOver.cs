@@ -49,34 +49,34 @@ namespace AlriTia.Controls.Wall.Tech
         {
             add
             {
-                EventHandler a = onResetEvent;
-                EventHandler b;
+                EventHandler handler = onResetEvent;
+                EventHandler comparand;
                 do
                 {
-                    b = a;
-                    EventHandler c = (EventHandler)Delegate.Combine(b, value);
-                    a = System.Threading.Interlocked.CompareExchange(ref onResetEvent, c, b);
+                    comparand = handler;
+                    EventHandler newHandler = (EventHandler)Delegate.Combine(comparand, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onResetEvent, newHandler, comparand);
                 }
-                while (a != b);
+                while (handler != comparand);
             }
             remove
             {
-                EventHandler a = onResetEvent;
-                EventHandler b;
+                EventHandler handler = onResetEvent;
+                EventHandler comparand;
                 do
                 {
-                    b = a;
-                    EventHandler c = (EventHandler)Delegate.Remove(b, value);
-                    a = System.Threading.Interlocked.CompareExchange(ref onResetEvent, c, b);
+                    comparand = handler;
+                    EventHandler newHandler = (EventHandler)Delegate.Remove(comparand, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref onResetEvent, newHandler, comparand);
                 }
-                while (a != b);
+                while (handler != comparand);
             }
         }
         void InvokeOnResetEvent()
         {
             // The field is read once into a local so a concurrent removal cannot null it between
             // the check and the call.
-            EventHandler a = onResetEvent; if (a != null) a(this, System.EventArgs.Empty);
+            EventHandler handler = onResetEvent; if (handler != null) handler(this, System.EventArgs.Empty);
         }
 
         System.EventHandler ClickProxy;

@@ -21,7 +21,7 @@ namespace AlriTia.Controls.Wall.Tech
         public HotSpot2 CurrentOwner { get; set; }
 
 
-        private EventHandler sa;
+        private EventHandler onResetEvent;
         private EventHandler ClickEventProxy;
         private string customToolTip;
         private EventHandler DoubleClickEventProxy;
@@ -57,7 +57,7 @@ namespace AlriTia.Controls.Wall.Tech
         }
 
         /// <summary>
-        /// The delegate is rebuilt from a snapshot and swapped in only if sa still holds that
+        /// The delegate is rebuilt from a snapshot and swapped in only if onResetEvent still holds that
         /// snapshot. Otherwise the loop retries with the newer value, so concurrent subscribers are
         /// not lost.
         /// </summary>
@@ -65,27 +65,27 @@ namespace AlriTia.Controls.Wall.Tech
         {
             add
             {
-                EventHandler a = sa;
-                EventHandler b;
+                EventHandler handler = onResetEvent;
+                EventHandler comparand;
                 do
                 {
-                    b = a;
-                    EventHandler c = (EventHandler)Delegate.Combine(b, value);
-                    a = Interlocked.CompareExchange(ref sa, c, b);
+                    comparand = handler;
+                    EventHandler newHandler = (EventHandler)Delegate.Combine(comparand, value);
+                    handler = Interlocked.CompareExchange(ref onResetEvent, newHandler, comparand);
                 }
-                while (a != b);
+                while (handler != comparand);
             }
             remove
             {
-                EventHandler a = sa;
-                EventHandler b;
+                EventHandler handler = onResetEvent;
+                EventHandler comparand;
                 do
                 {
-                    b = a;
-                    EventHandler c = (EventHandler)Delegate.Remove(b, value);
-                    a = Interlocked.CompareExchange(ref sa, c, b);
+                    comparand = handler;
+                    EventHandler newHandler = (EventHandler)Delegate.Remove(comparand, value);
+                    handler = Interlocked.CompareExchange(ref onResetEvent, newHandler, comparand);
                 }
-                while (a != b);
+                while (handler != comparand);
             }
         }
 
@@ -98,9 +98,9 @@ namespace AlriTia.Controls.Wall.Tech
 
             // Copy to a local so an unsubscribe between the null check and the call cannot cause a
             // null invocation.
-            var eh = sa;
-            if (eh != null)
-                eh(this, EventArgs.Empty);
+            var handler = onResetEvent;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
         }
 
         public string CustomToolTip
