@@ -33,26 +33,26 @@ namespace AlriTia.Controls.Wall.Controls {
             lineWidth += this.flowLayoutPanel1.Padding.Horizontal;
             if (items == null) return;
             this.flowLayoutPanel1.SuspendLayout();
-            int length = this.flowLayoutPanel1.Controls.Count;
-            int newLenth = items.Length;
+            int existingCount = this.flowLayoutPanel1.Controls.Count;
+            int newCount = items.Length;
             int i = 0;
-            while (i < length && i < newLenth) {
-                var control = this.flowLayoutPanel1.Controls[i] as LinkLabel;
-                if (control != null) {
-                    this.OverrideLink(control, items[i]);
+            while (i < existingCount && i < newCount) {
+                var link = this.flowLayoutPanel1.Controls[i] as LinkLabel;
+                if (link != null) {
+                    this.OverrideLink(link, items[i]);
                 }
 
                 i++;
             }
 
-            if (newLenth < length) {
+            if (newCount < existingCount) {
                 while (i < this.flowLayoutPanel1.Controls.Count) {
                     this.actions.Remove(this.flowLayoutPanel1.Controls[i]);
                     this.flowLayoutPanel1.Controls.RemoveAt(i);
                 }
             }
             else {
-                for (; i < newLenth; i++) {
+                for (; i < newCount; i++) {
                     this.AddLink(items[i]);
                 }
             }

@@ -334,10 +334,10 @@ namespace AlriTia.Controls.Wall.Items
                 using (Font small_font = new Font(font.FontFamily, 7))
                 {
                     g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
-                    string num = item.CommentsCount.ToString();
+                    string countText = item.CommentsCount.ToString();
                     // The count is centered in a 14-pixel box at (4, 5) inside the 23 by 22
                     // bitmap.
-                    g.DrawString(num, small_font, Brushes.Black, new RectangleF(4, 5, 14, 14), new StringFormat { Alignment = StringAlignment.Center });
+                    g.DrawString(countText, small_font, Brushes.Black, new RectangleF(4, 5, 14, 14), new StringFormat { Alignment = StringAlignment.Center });
                 }
             }
             return comments;
@@ -753,10 +753,10 @@ namespace AlriTia.Controls.Wall.Items
 			g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
 			// The margin prints time above date, and outside upcoming mode it uses the last thread
 			// date rather than the received date.
-			string draw = Extender.UpcomingMode ? string.Format("{0}\n{1}", item.UpcomingDate.ToString("HH:mm"), item.UpcomingDate.ToString("dd-MMM"))
+			string marginText = Extender.UpcomingMode ? string.Format("{0}\n{1}", item.UpcomingDate.ToString("HH:mm"), item.UpcomingDate.ToString("dd-MMM"))
 				: string.Format("{0}\n{1}", item.LastThreadDate.ToString("HH:mm"), item.LastThreadDate.ToString("dd-MMM"));
 
-			Extender.WallLeftMargin.Draw(g, marginBounds, draw);
+			Extender.WallLeftMargin.Draw(g, marginBounds, marginText);
         }
 		#endregion Drawing
 
@@ -994,9 +994,9 @@ namespace AlriTia.Controls.Wall.Items
 					{
 						choicesLine = new IWallLinkItem[item.Decisions.Count];
 						Int32 i = 0;
-						foreach (String str in item.Decisions)
+						foreach (String choice in item.Decisions)
 						{
-							choicesLine[i++] = new OpenItem(this, item, str) {Caption = str};
+							choicesLine[i++] = new OpenItem(this, item, choice) {Caption = choice};
 						}
 					}
 				}
@@ -1177,7 +1177,7 @@ namespace AlriTia.Controls.Wall.Items
 			{
                 // The controls are built once and cached. Later changes to item.Attachments are
                 // not reflected.
-                return attachmentsLine ?? (attachmentsLine = item.Attachments.ConvertAll(tag => new ToolStripAttachmentControl(new WallAttachmentControlItem(tag, item, Extender.UIFacade), Extender.UIFacade)).ToArray());
+                return attachmentsLine ?? (attachmentsLine = item.Attachments.ConvertAll(attachment => new ToolStripAttachmentControl(new WallAttachmentControlItem(attachment, item, Extender.UIFacade), Extender.UIFacade)).ToArray());
 			}
 		}
 
