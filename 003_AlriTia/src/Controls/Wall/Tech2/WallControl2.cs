@@ -167,7 +167,7 @@ namespace AlriTia.Controls.Wall.Tech2 {
 				List<IBaseData> list = niceTree21.SelectedItems.ConvertAll<IBaseData>( delegate( NiceItem item ) {
 					return item.Tag as IBaseData;
 				} );
-				this.DoDragDrop( (Object) list, DragDropEffects.All );
+				this.DoDragDrop( list, DragDropEffects.All );
 			}
 		}
 
@@ -283,17 +283,17 @@ namespace AlriTia.Controls.Wall.Tech2 {
 					// start at (10,100) is tested as (40,20).
 					Point newPoint = Point.Add( e.Location, new Size( -ibounds.Bounds.Left, -ibounds.Bounds.Top ) );
 					List<HotSpot2> hotSpots = wallItem.HotSpots;
-					foreach( HotSpot2 item in hotSpots ) {
-						Region currentRegion = item.Region;
+					foreach( HotSpot2 spot in hotSpots ) {
+						Region spotRegion = spot.Region;
 
-						if( currentRegion.IsVisible( newPoint ) ) {
+						if( spotRegion.IsVisible( newPoint ) ) {
 							// The clone is translated, leaving the item's own region in item
 							// space. The previous field region is disposed before it is replaced.
-							currentRegion = currentRegion.Clone();
-							currentRegion.Translate( ibounds.Bounds.Left, ibounds.Bounds.Top );
+							spotRegion = spotRegion.Clone();
+							spotRegion.Translate( ibounds.Bounds.Left, ibounds.Bounds.Top );
 							this.currentRegion.Dispose();
-							this.currentRegion = currentRegion;
-							item.Activate();
+							this.currentRegion = spotRegion;
+							spot.Activate();
 							cleaned = false;
 							// Only the first hot spot hit in visible order is activated.
 							return;
@@ -332,8 +332,8 @@ namespace AlriTia.Controls.Wall.Tech2 {
 				// ReInitRequired rebuilds the group from the same source item.
 				toBuild.ReInitRequired = ( delegate() { toBuild.Init( item ); } );
 				toBuild.Init( item );
-				var h = AfterBuild;
-				if ( h != null ) h( item, toBuild );
+				var handler = AfterBuild;
+				if ( handler != null ) handler( item, toBuild );
 			}
 			/// <summary>
 			/// Drops the subscribers and the manager, so the builder keeps no feed alive.
