@@ -139,18 +139,18 @@ namespace AlriTia.Controls.Wall.Controls
 		{
 			discussedItem = null;
 			discussedActionItem = item;
-			List<IShareWith> sw = new List<IShareWith>();
+			List<IShareWith> recipients = new List<IShareWith>();
 			// An owner of 0 stands for the current user. The requestor is added only when they
 			// differ from the owner.
 			if (item.Owner == 0)
 			{
-				sw.Add(UIConfigurationProxy.Me);
+				recipients.Add(UIConfigurationProxy.Me);
 			}
 			else
-				sw.Add(ElementsFactory.Instance.GenerateContact(item.Owner));
+				recipients.Add(ElementsFactory.Instance.GenerateContact(item.Owner));
 			if (item.Requestor != item.Owner)
-				sw.Add(ElementsFactory.Instance.GenerateContact(item.Requestor));
-			SetRecipients(sw.ToArray());
+				recipients.Add(ElementsFactory.Instance.GenerateContact(item.Requestor));
+			SetRecipients(recipients.ToArray());
 		}
 
 		private void SetToolTipMessage(ContactClass sender, List<IShareWith> recipients)
@@ -169,16 +169,16 @@ namespace AlriTia.Controls.Wall.Controls
 		{
 			// Works on a copy, so adding the sender affects only the tooltip text. With captions A
 			// and B the text is "'A', 'B'".
-			List<IShareWith> recs = new List<IShareWith>();
+			List<IShareWith> recipientsAndSender = new List<IShareWith>();
 			if (recipients != null)
-				recs.AddRange(recipients);
+				recipientsAndSender.AddRange(recipients);
 			if (sender != null && !UIConfigurationProxy.IsItMe(sender.ID))
-				if (!recs.Exists(delegate(IShareWith contact)
+				if (!recipientsAndSender.Exists(delegate(IShareWith contact)
 								{ return contact.ID == sender.ID; })
 				)
-					recs.Add(sender);
+					recipientsAndSender.Add(sender);
 
-			return _RecipientsToString(recs);
+			return _RecipientsToString(recipientsAndSender);
 		}
 
 		private static string _RecipientsToString(List<IShareWith> recipients)
@@ -244,11 +244,11 @@ namespace AlriTia.Controls.Wall.Controls
 		{
 			try
 			{
-				List<IShareWith> rt = ReplayTo;
+				List<IShareWith> recipients = ReplayTo;
 
 				// An empty recipient list blocks sending. An empty body only asks for
 				// confirmation.
-				if (rt.Count == 0)
+				if (recipients.Count == 0)
 				{
 					ErrorMessages.Wall.CommentShareWithFieldIsEmpty();
 
@@ -318,12 +318,12 @@ namespace AlriTia.Controls.Wall.Controls
 				else
 				{
 					attachmentsFileNames.Add(filePath);
-					AttachmentControl ac = new AttachmentControl();
-					ac.Caption = Path.GetFileName(filePath);
-					ac.Value = new AttachmentControl.AddedAttachment() { FilePath = filePath };
-					ac.Remove += OnRemovedAttachmentControl;
+					AttachmentControl attachmentControl = new AttachmentControl();
+					attachmentControl.Caption = Path.GetFileName(filePath);
+					attachmentControl.Value = new AttachmentControl.AddedAttachment() { FilePath = filePath };
+					attachmentControl.Remove += OnRemovedAttachmentControl;
 
-					flowLayoutAttachments.Controls.Add(ac);
+					flowLayoutAttachments.Controls.Add(attachmentControl);
 				}
 
 			}
@@ -351,12 +351,12 @@ namespace AlriTia.Controls.Wall.Controls
 				else
 				{
 					this.attachmentsFileNames.Add(filePath);
-					AttachmentControl ac = new AttachmentControl();
-					ac.Caption = Path.GetFileName(filePath);
-					ac.Value = new AttachmentControl.AddedAttachment() { FilePath = filePath };
-					ac.Remove += OnRemovedAttachmentControl;
+					AttachmentControl attachmentControl = new AttachmentControl();
+					attachmentControl.Caption = Path.GetFileName(filePath);
+					attachmentControl.Value = new AttachmentControl.AddedAttachment() { FilePath = filePath };
+					attachmentControl.Remove += OnRemovedAttachmentControl;
 
-					flowLayoutAttachments.Controls.Add(ac);
+					flowLayoutAttachments.Controls.Add(attachmentControl);
 				}
 
 			}
@@ -368,7 +368,7 @@ namespace AlriTia.Controls.Wall.Controls
 		void OnRemovedAttachmentControl(object sender, AttachmentControl.AttachmentControlEventArgs e)
 		{
 			// Removes every entry with this path.
-			attachmentsFileNames.RemoveAll(attachmentItem1 => attachmentItem1.Equals(e.AttachmentControl.Value.FilePath));
+			attachmentsFileNames.RemoveAll(filePath => filePath.Equals(e.AttachmentControl.Value.FilePath));
 
 			flowLayoutAttachments.Controls.Remove(e.AttachmentControl);
 			FixAttachmentsLayout();
@@ -376,10 +376,10 @@ namespace AlriTia.Controls.Wall.Controls
 
 		private void FixAttachmentsLayout()
 		{
-			int count = flowLayoutAttachments.Controls.Count - 1;
+			int lastIndex = flowLayoutAttachments.Controls.Count - 1;
 			// With no attachments the panel goes back to one row, beside the detach link or at the
 			// bottom in detach mode.
-			if (count < 0)
+			if (lastIndex < 0)
 			{
 				flowLayoutAttachments.Height = 18;
 				flowLayoutAttachments.Location = !detachMode ? new Point(linkLabelDetach.Right + 2, 74)
@@ -392,7 +392,7 @@ namespace AlriTia.Controls.Wall.Controls
 				// lastAttachmentsLayoutHeight is 18, diff = 20 - 18 + 18 = 20. The control grows
 				// by 20 and the panel moves up 20. A second call with the same layout gives 0 and
 				// returns.
-				int diff = flowLayoutAttachments.Controls[count].Location.Y - lastAttachmentsLayoutHeight + 18;
+				int diff = flowLayoutAttachments.Controls[lastIndex].Location.Y - lastAttachmentsLayoutHeight + 18;
 				if (diff == 0)
 					return;
 				this.SuspendLayout();
