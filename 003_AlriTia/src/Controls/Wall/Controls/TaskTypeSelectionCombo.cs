@@ -78,15 +78,15 @@ namespace AlriTia.Controls.Wall.Controls
 
         public void SelectByTagID(long tagID)
         {
-            ToolStripItem[] objects = new ToolStripItem[viewDropDown.DropDownItems.Count];
-            viewDropDown.DropDownItems.CopyTo(objects, 0);
-            List<ToolStripItem> toolStripItems = new List<ToolStripItem>(objects);
+            ToolStripItem[] dropDownItems = new ToolStripItem[viewDropDown.DropDownItems.Count];
+            viewDropDown.DropDownItems.CopyTo(dropDownItems, 0);
+            List<ToolStripItem> toolStripItems = new List<ToolStripItem>(dropDownItems);
             // Every drop-down item is expected to be a ToolStripTaskItemType with a TaskType. The
-            // tags list keeps the same indexes as DropDownItems.
-            List<ToolStripTaskItemType> tags = toolStripItems.ConvertAll(delegate(ToolStripItem item) { return item as ToolStripTaskItemType; });
-            int index = tags.FindIndex(delegate(ToolStripTaskItemType tag)
+            // taskItems list keeps the same indexes as DropDownItems.
+            List<ToolStripTaskItemType> taskItems = toolStripItems.ConvertAll(delegate(ToolStripItem item) { return item as ToolStripTaskItemType; });
+            int index = taskItems.FindIndex(delegate(ToolStripTaskItemType taskItem)
             {
-                return tag.TaskType.ID == tagID;
+                return taskItem.TaskType.ID == tagID;
             });
 
             if (index < 0)
@@ -95,7 +95,7 @@ namespace AlriTia.Controls.Wall.Controls
                 viewDropDown.DropDownItems[index].Select();
             // The value and caption are set directly, so SelectionChanged is not raised here,
             // unlike LoadSelectedValue.
-            SelectedValue = tags[index].TaskType;
+            SelectedValue = taskItems[index].TaskType;
             viewDropDown.Text = SelectedValue.Caption;
         }
 
@@ -212,9 +212,9 @@ namespace AlriTia.Controls.Wall.Controls
                 if (TaskType != null)
                     if (target.viewDropDown.DropDownItems.Count > 0)
                     {
-                        ToolStripItem[] objects = new ToolStripItem[target.viewDropDown.DropDownItems.Count];
-                        target.viewDropDown.DropDownItems.CopyTo(objects, 0);
-                        List<ToolStripItem> toolStripItems = new List<ToolStripItem>(objects);
+                        ToolStripItem[] dropDownItems = new ToolStripItem[target.viewDropDown.DropDownItems.Count];
+                        target.viewDropDown.DropDownItems.CopyTo(dropDownItems, 0);
+                        List<ToolStripItem> toolStripItems = new List<ToolStripItem>(dropDownItems);
                         ToolStripItem match = toolStripItems.Find(delegate(ToolStripItem item) { return ((ToolStripTaskItemType)item).TaskType.ID == TaskType.ID; });
                         if (match != null)
                             match.PerformClick();
@@ -289,9 +289,9 @@ namespace AlriTia.Controls.Wall.Controls
         {
             if (viewDropDown.DropDownItems.Count > 0)
             {
-                ToolStripItem[] objects = new ToolStripItem[viewDropDown.DropDownItems.Count];
-                viewDropDown.DropDownItems.CopyTo(objects, 0);
-                List<ToolStripItem> toolStripItems = new List<ToolStripItem>(objects);
+                ToolStripItem[] dropDownItems = new ToolStripItem[viewDropDown.DropDownItems.Count];
+                viewDropDown.DropDownItems.CopyTo(dropDownItems, 0);
+                List<ToolStripItem> toolStripItems = new List<ToolStripItem>(dropDownItems);
                 // PerformClick goes through the item's OnClick, which sets the button text and
                 // raises SelectionChanged. An item with this ID is expected to exist. An empty
                 // list leaves the selection unchanged.
