@@ -70,8 +70,8 @@ namespace AlriTia.Controls.Wall.Filters
             if (InvokeRequired)
             {
                 DebugT.WriteLine("Invoke Required for WallGroupsControl.ReloadGroups");
-                EventHandler x = ReloadGroups;
-                this.Invoke(x, new object[] {sender, e});
+                EventHandler reload = ReloadGroups;
+                this.Invoke(reload, new object[] {sender, e});
             }
             else
             {
@@ -137,7 +137,7 @@ namespace AlriTia.Controls.Wall.Filters
             FireSelectedFilterValueChanged(value);
         }
 
-        void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        void linkClear_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             ClearSelection();
         }

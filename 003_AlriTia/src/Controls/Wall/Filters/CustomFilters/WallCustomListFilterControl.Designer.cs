@@ -79,7 +79,7 @@ namespace AlriTia.Controls.Wall.Filters.CustomFilters {
             this.linkClear.TabStop = true;
             this.linkClear.Text = "Clear";
             this.linkClear.Visible = false;
-            this.linkClear.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
+            this.linkClear.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkClear_LinkClicked);
             // 
             // WallTagsFilterControl
             // 

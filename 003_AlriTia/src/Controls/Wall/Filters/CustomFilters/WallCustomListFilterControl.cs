@@ -76,7 +76,7 @@ namespace AlriTia.Controls.Wall.Filters.CustomFilters {
             FireSelectedFilterValueChanged(tag);
         }
 
-        private void linkLabel1_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
+        private void linkClear_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
             ClearSelection();
         }
 
