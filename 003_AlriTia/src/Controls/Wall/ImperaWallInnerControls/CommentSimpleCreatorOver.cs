@@ -93,9 +93,9 @@ namespace AlriTia.Controls.Wall.ImperaWallInnerControls
 		#endregion
 
 		#region Methods Implementions
-		void IComeToLife.DrawToBitmap(Bitmap bitmap, Rectangle tl)
+		void IComeToLife.DrawToBitmap(Bitmap bitmap, Rectangle targetBounds)
 		{
-			base.DrawToBitmap(bitmap, tl);
+			base.DrawToBitmap(bitmap, targetBounds);
 		}
 
 		public void ResetEvents()
@@ -116,9 +116,9 @@ namespace AlriTia.Controls.Wall.ImperaWallInnerControls
 		{
 			// Copying to a local means a remove between the null check and the call cannot leave a
 			// null delegate to invoke.
-			var eh = OnResetEventProxy;
-			if (eh != null)
-				eh(this, EventArgs.Empty);
+			var handler = OnResetEventProxy;
+			if (handler != null)
+				handler(this, EventArgs.Empty);
 		}
 
 		#region ControlEvents Proxies

@@ -201,6 +201,6 @@ namespace AlriTia.Controls.Wall.Tech2
         Size IComeToLife.Size { get => Size; set => Size = value; }
         bool IComeToLife.Visible { get => Visible; set => Visible = value; }
 
-        void IComeToLife.DrawToBitmap(Bitmap b, Rectangle targetBounds) => DrawToBitmap(b, targetBounds);
+        void IComeToLife.DrawToBitmap(Bitmap bitmap, Rectangle targetBounds) => DrawToBitmap(bitmap, targetBounds);
     }
 }
