@@ -41,7 +41,7 @@ namespace AlriTia.Controls.Wall.Items
                 return "You";
               else
               {
-                ContactClass contact = ElementsFactory.Instance.GenerateContact((long) id);
+                ContactClass contact = ElementsFactory.Instance.GenerateContact(id);
                 return contact == null ? null : contact.Caption;
               }
             });
