@@ -22,11 +22,11 @@ internal class ToolSTripWithCountPlaceHolder:HotSpot2
         if(spot == null || spot.IsDisposed || spot.Control == null|| spot.Control.control == null|| spot.Control.control.IsDisposed || spot.Control.control.Disposing)
             return;
 
-        IToolStripWithCount c = spot.Control as IToolStripWithCount;
-        if(c == null) return;
+        IToolStripWithCount strip = spot.Control as IToolStripWithCount;
+        if(strip == null) return;
         // The overflow drop-down is closed so it does not stay open once the strip is shown only
         // as a painted image.
-        c.OverflowButton.DropDown.Close();
+        strip.OverflowButton.DropDown.Close();
     }
 }
 }
