@@ -110,68 +110,68 @@ namespace pelvevio.Impera
         #endregion
 
         #region QuerySvr
-        public bool ExecuteNonQuery(System.Data.Common.DbCommand meldevo)
+        public bool ExecuteNonQuery(System.Data.Common.DbCommand command)
         {
             // Names, values and type strings are filled in one loop in parameter order, so index i
             // of each array describes the same parameter.
             List<string> psz = new List<string>(); List<object> psv = new List<object>(); List<string> psvt = new List<string>();
-            if (null == meldevo)
+            if (null == command)
                 return false;
-            if (meldevo.Parameters.Count <= 0)
-                return Svr32.SQlExecute(meldevo.CommandText);
+            if (command.Parameters.Count <= 0)
+                return Svr32.SQlExecute(command.CommandText);
 
-            foreach (System.Data.IDataParameter p in meldevo.Parameters)
+            foreach (System.Data.IDataParameter p in command.Parameters)
             {
                 psz.Add(p.ParameterName);
                 psv.Add(p.Value);
                 psvt.Add(_GetSqliteType(p.DbType));
             }
             // #: Execute Module;
-            return Svr32.SQlExecute(meldevo.CommandText, psz.ToArray(), psvt.ToArray(), psv.ToArray());
+            return Svr32.SQlExecute(command.CommandText, psz.ToArray(), psvt.ToArray(), psv.ToArray());
         }
-        public DataTable ExecuteReader(System.Data.Common.DbCommand meldevo)
+        public DataTable ExecuteReader(System.Data.Common.DbCommand command)
         {
             List<string> psz = new List<string>(); List<object> psv = new List<object>(); List<string> psvt = new List<string>();
-            if (null == meldevo)
+            if (null == command)
                 return null;
-            if (meldevo.Parameters.Count <= 0)
-                return Svr32.SQlSelectTable(meldevo.CommandText);
+            if (command.Parameters.Count <= 0)
+                return Svr32.SQlSelectTable(command.CommandText);
 
-            foreach (System.Data.IDataParameter p in meldevo.Parameters)
+            foreach (System.Data.IDataParameter p in command.Parameters)
             {
                 psz.Add(p.ParameterName);
                 psv.Add(p.Value);
                 psvt.Add(_GetSqliteType(p.DbType));
             }
             // #: Execute Module;
-            return Svr32.SQlSelectTable(meldevo.CommandText, psz.ToArray(), psvt.ToArray(), psv.ToArray());
+            return Svr32.SQlSelectTable(command.CommandText, psz.ToArray(), psvt.ToArray(), psv.ToArray());
         }
-        public object[] ExecuteReaderInfo(System.Data.Common.DbCommand meldevo)
+        public object[] ExecuteReaderInfo(System.Data.Common.DbCommand command)
         {
             List<string> psz = new List<string>(); List<object> psv = new List<object>(); List<string> psvt = new List<string>();
-            if (null == meldevo)
+            if (null == command)
                 return null;
-            if (meldevo.Parameters.Count <= 0)
-                return Svr32.SQlSelectTableInfo(meldevo.CommandText);
+            if (command.Parameters.Count <= 0)
+                return Svr32.SQlSelectTableInfo(command.CommandText);
 
-            foreach (System.Data.IDataParameter p in meldevo.Parameters)
+            foreach (System.Data.IDataParameter p in command.Parameters)
             {
                 psz.Add(p.ParameterName);
                 psv.Add(p.Value);
                 psvt.Add(_GetSqliteType(p.DbType));
             }
             // #: Execute Module;
-            return Svr32.SQlSelectTableInfo(meldevo.CommandText, psz.ToArray(), psvt.ToArray(), psv.ToArray());
+            return Svr32.SQlSelectTableInfo(command.CommandText, psz.ToArray(), psvt.ToArray(), psv.ToArray());
         }
 
         /// <summary>
         /// Returns the first column of the first row, or null when the command is null or the
         /// result is empty.
         /// </summary>
-        public object ExecuteScalar(System.Data.Common.DbCommand meldevo)
+        public object ExecuteScalar(System.Data.Common.DbCommand command)
         {
             object z = null;
-            using (System.Data.DataTable t = this.ExecuteReader(meldevo))
+            using (System.Data.DataTable t = this.ExecuteReader(command))
             {
                 if (null != t && t.Rows.Count > 0 && t.Columns.Count > 0)
                     z = t.Rows[0][0];
