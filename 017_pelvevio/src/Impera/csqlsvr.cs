@@ -393,17 +393,17 @@ namespace pelvevio.sqlite32
         #region CSQLiteSvr32 Method by Lookup : SQlite: Query
         public List<object> SQlReadFields(string zTable, string zFields, string zSql)
         {
-            var Junctio = new List<object>();
+            var fields = new List<object>();
             if (Connected)
             {
                 object[] vaArgs;
                 // A row limit of 1 is passed, and only the first row at vaArgs[1][0] is flattened
                 // into the list; fields from any further rows are not returned.
-                uint Query = SupportObj.ReadTable(Cookie, zTable, string.IsNullOrEmpty(zFields) ? "*" : zFields, zSql, 1, out vaArgs);
-                if (0 == Query && ValidVavals(vaArgs))
-                    Junctio.AddRange((object[])((object[])vaArgs[1])[0]);
+                uint rc = SupportObj.ReadTable(Cookie, zTable, string.IsNullOrEmpty(zFields) ? "*" : zFields, zSql, 1, out vaArgs);
+                if (0 == rc && ValidVavals(vaArgs))
+                    fields.AddRange((object[])((object[])vaArgs[1])[0]);
             }
-            return Junctio;
+            return fields;
         }
         public object SQlReadField(string zTable, string zFields, string zSql)
         {
@@ -426,8 +426,8 @@ namespace pelvevio.sqlite32
             if (Connected)
             {
                 object[] vaArgs;
-                uint Query = SupportObj.ReadTable(Cookie, zTable, string.IsNullOrEmpty(zFields) ? "*" : zFields, zSql, nOptMaxRows, out vaArgs);
-                if (0 == Query)
+                uint rc = SupportObj.ReadTable(Cookie, zTable, string.IsNullOrEmpty(zFields) ? "*" : zFields, zSql, nOptMaxRows, out vaArgs);
+                if (0 == rc)
                     vaArgs2Table(ref t, vaArgs);
             }
             return t;
@@ -477,9 +477,9 @@ namespace pelvevio.sqlite32
         {
             if (Connected)
             {
-                DataTable z1 = SQlSelectTable(zSql);
-                if (null != z1 && z1.Rows.Count > 0)
-                    return z1.Rows[0];
+                DataTable table = SQlSelectTable(zSql);
+                if (null != table && table.Rows.Count > 0)
+                    return table.Rows[0];
             }
             return null;
         }
@@ -487,8 +487,8 @@ namespace pelvevio.sqlite32
         {
             if (Connected)
             {
-                DataTable z1 = SQlSelectTable(zStmt, zColumns, zSqlType, Vals);
-                if (null != z1 && z1.Rows.Count > 0)  return z1.Rows[0];
+                DataTable table = SQlSelectTable(zStmt, zColumns, zSqlType, Vals);
+                if (null != table && table.Rows.Count > 0)  return table.Rows[0];
             }
             return null;
         }
@@ -496,9 +496,9 @@ namespace pelvevio.sqlite32
         {
             if (Connected)
             {
-                DataTable z1 = SQlSelectTable(zTable, zFields, zSql, 1);
-                if (null != z1 && z1.Rows.Count > 0)
-                    return z1.Rows[0];
+                DataTable table = SQlSelectTable(zTable, zFields, zSql, 1);
+                if (null != table && table.Rows.Count > 0)
+                    return table.Rows[0];
             }
             return null;
         }
@@ -563,14 +563,14 @@ namespace pelvevio.sqlite32
         }
         public bool SQlExecute(string zStmt, string[] zColumns, string[] zSqlType, object[] Vals)
         {
-            uint Query = (uint)RCResult.RC_ERROR;
+            uint rc = (uint)RCResult.RC_ERROR;
             #region QuerySvr32
             NormalizeDataArray(ref Vals);
             if (Connected)
-                Query = SupportObj.ExecuteStmt(Cookie, zStmt, new object[] { zColumns, zSqlType, Vals });
+                rc = SupportObj.ExecuteStmt(Cookie, zStmt, new object[] { zColumns, zSqlType, Vals });
             #endregion
             // Starts at RC_ERROR, so being disconnected reports failure.
-            return 0 == Query || (uint)RCResult.RC_DONE == Query;
+            return 0 == rc || (uint)RCResult.RC_DONE == rc;
         }
         public int Eval(string z)
         {
