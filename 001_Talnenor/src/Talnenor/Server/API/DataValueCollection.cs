@@ -26,7 +26,7 @@ namespace Talnenor.Server.API {
 		private Nullable<int> timeZone;
 		SortedList<string, IConvertible> Items;
 		private string toString;
-		private long kh;
+		private long id;
 
 		#endregion
 
@@ -115,8 +115,8 @@ namespace Talnenor.Server.API {
 		/// Gets an instance current ID number
 		/// </summary>
 		public long ID {
-			get { return kh; }
-			private set { kh = value; }
+			get { return id; }
+			private set { id = value; }
 		}
 
 		/// <summary>
@@ -358,11 +358,11 @@ namespace Talnenor.Server.API {
 			case '-':
 				X++;
 				bool Negative = Ch == '-';
-				char Ln = S[X];
+				char LengthLetter = S[X];
 				X++;
 				// Letters maps a digit count to one letter: 'A' means 1 digit and 'C' means 3. So
 				// "+C123" reads as 123 and "-B45" as -45.
-				int Length = Letters.IndexOf(Ln) + 1;
+				int Length = Letters.IndexOf(LengthLetter) + 1;
 				if (X + Length - 1 >= S.Length)
 					throw new ArgumentException("missing information (0x04A2FFD6A6A).", "S");
 				string S1 = S.Substring(X, Length).Trim().TrimStart(new char[] { '0' });
@@ -577,29 +577,29 @@ namespace Talnenor.Server.API {
 			// Taking X - 1 characters drops both the '.' and the newline before it.
 			S = S.Substring(0, X - 1);
 			X = S.IndexOf('\n');
-			string HdrLine = S.Substring(0, X).Trim();
-			string[] HdrL = HdrLine.Split(',');
+			string HeaderLine = S.Substring(0, X).Trim();
+			string[] HeaderFields = HeaderLine.Split(',');
 			long ID = 0;
-			if (!long.TryParse(HdrL[0], NumberStyles.Integer, DefaultFormatProvider, out ID) || ID <= 0)
+			if (!long.TryParse(HeaderFields[0], NumberStyles.Integer, DefaultFormatProvider, out ID) || ID <= 0)
 				throw new ArgumentException("ID value is not defined (0x04A2FD27DD4).", "S");
-			int TimeZone1 = 0;
-			if (HdrL.Length > 1)
-				if (!int.TryParse(HdrL[1], NumberStyles.Integer, DefaultFormatProvider, out TimeZone1))
+			int HeaderTimeZone = 0;
+			if (HeaderFields.Length > 1)
+				if (!int.TryParse(HeaderFields[1], NumberStyles.Integer, DefaultFormatProvider, out HeaderTimeZone))
 					throw new ArgumentException("TimeZone value is not defined (0x04A2FD27DD5).", "S");
 			int Start = X + 1;
 			if (Start < S.Length) X = S.IndexOf('\n', Start); else X = -1;
 			if (X < 0 && Start < S.Length) X = S.Length;
 			if (X < 0 || X - Start < 2)
 				throw new ArgumentException("Fields value is not defined (0x04A2FD594D8).", "S");
-			string FStr = S.Substring(Start, X - Start).Trim();
-			if (FStr.Length < 2)
+			string FieldsLine = S.Substring(Start, X - Start).Trim();
+			if (FieldsLine.Length < 2)
 				throw new ArgumentException("Fields value is not defined (0x04A2FD6D97E).", "S");
 			Result = new DataValueCollection(ID);
 			// The offset read from the header becomes the instance's TimeZone, while dates are
 			// still shifted by the TimeZone argument, not by this header value.
-			Result.timeZone = TimeZone1;
-			if (FStr != EmptyTagName) {
-				string[] Flds = FStr.Split(',');
+			Result.timeZone = HeaderTimeZone;
+			if (FieldsLine != EmptyTagName) {
+				string[] FieldNames = FieldsLine.Split(',');
 				// TrimStart removes the newline that X points at, so Vals starts on the first
 				// state character.
 				string Vals = S.Substring(X).TrimStart();
@@ -612,11 +612,11 @@ namespace Talnenor.Server.API {
 				// Each case leaves V on the last character of its state, and the V++ at the bottom
 				// of the loop moves to the next state. Parsing stops when either the names or the
 				// states run out.
-				while (F < Flds.Length && V < Vals.Length) {
-					string Name = Flds[F];
+				while (F < FieldNames.Length && V < Vals.Length) {
+					string Name = FieldNames[F];
 					if (string.IsNullOrEmpty(Name))
 						throw new ArgumentException("contains empty field name (0x04A2FDE6188).", "S");
-					bool Negative1 = false;
+					bool Negative = false;
 					switch (Vals[V]) {
 					case '?': {
 							// Assignments here go through the indexer, which turns DBNull into
@@ -683,7 +683,7 @@ namespace Talnenor.Server.API {
 							case '+':
 							case '-': {
 									V++;
-									Negative1 = N == '-';
+									Negative = N == '-';
 									if (V + 2 >= Vals.Length)
 										throw new ArgumentException("missing information (0x04A300099C9).", "S");
 									Str = Vals.Substring(V, 2).Trim().TrimStart(new char[] { '0' });
@@ -700,7 +700,7 @@ namespace Talnenor.Server.API {
 									decimal Temp = 0;
 									if (!decimal.TryParse(Str, NumberStyles.Float, DefaultFormatProvider, out Temp))
 										throw new ArgumentException("unrecognized number format (0x04A300454FC).", "S");
-									Result[Name] = Negative1 ? -1 * Temp : Temp;
+									Result[Name] = Negative ? -1 * Temp : Temp;
 									V += Length1 - 1;
 									break;
 								}
@@ -822,19 +822,19 @@ namespace Talnenor.Server.API {
 			if (value != null && value.Length > 0) {
 				using (MemoryStream Mem = new MemoryStream(value, false)) {
 					using (GZipStream Zp = new GZipStream(Mem, CompressionMode.Decompress, true)) {
-						using (MemoryStream Mem1 = new MemoryStream()) {
+						using (MemoryStream Output = new MemoryStream()) {
 							byte[] Block = (byte[])Array.CreateInstance(typeof(byte), 4096);
 							int Offset = Block.GetLowerBound(0);
 							// Reading goes in 4096-byte blocks until Read returns 0, because a
 							// single Read may return fewer bytes than remain.
 							int Count = Zp.Read(Block, Offset, Block.Length);
 							while (Count > 0) {
-								Mem1.Write(Block, Offset, Count);
+								Output.Write(Block, Offset, Count);
 								Count = Zp.Read(Block, Offset, Block.Length);
 							}
 							Block = null;
-							Result = Mem1.ToArray();
-							Mem1.Close();
+							Result = Output.ToArray();
+							Output.Close();
 						}
 					}
 				}
