@@ -45,13 +45,13 @@ namespace Talnenor.Server.API
             if (null == Users || Users.Length <= 0)
                 return;
 
-            XmlNode n1 = node.AppendChild(doc.CreateElement(string.Empty, "Users", string.Empty));
-            foreach (User n2 in Users)
+            XmlNode usersNode = node.AppendChild(doc.CreateElement(string.Empty, "Users", string.Empty));
+            foreach (User user in Users)
             {
-                XmlNode n3 = n1.AppendChild(doc.CreateElement(string.Empty, "User", string.Empty));
+                XmlNode userNode = usersNode.AppendChild(doc.CreateElement(string.Empty, "User", string.Empty));
                 // Each User throws if its Source is missing or not positive, which can leave a
                 // partly built Users element behind.
-                n2.Write(n3);
+                user.Write(userNode);
             }
         }
 
@@ -77,20 +77,20 @@ namespace Talnenor.Server.API
                 return false;
 
             List<User> users = (new List<User>());
-            XmlNode n1 = root.FirstChild;
-            while (null != n1)
+            XmlNode child = root.FirstChild;
+            while (null != child)
             {
                 // Matching ignores case, and siblings of any other name are skipped.
-                if (0 == string.Compare(n1.Name, "User", true))
+                if (0 == string.Compare(child.Name, "User", true))
                 {
-                    User n2 = new User();
+                    User user = new User();
                     // One bad User rejects the whole list instead of dropping that entry.
-                    if (!n2.Read(n1))
+                    if (!user.Read(child))
                         return false;
 
-                    users.Add(n2);
+                    users.Add(user);
                 }
-                n1 = n1.NextSibling;
+                child = child.NextSibling;
             }
             this.Users = users.ToArray();
             users.Clear();

@@ -481,8 +481,8 @@ namespace Talnenor.Server.API
             {
                 // Symmetric difference computed as (A ∪ B) − (A ∩ B).
                 OptionsSet<T> AB = (A | B);
-                OptionsSet<T> oas = (A & B);
-                result = AB - oas;
+                OptionsSet<T> intersection = (A & B);
+                result = AB - intersection;
             }
             return result;
         }

@@ -61,17 +61,17 @@ namespace Talnenor.Server.API
     void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
     {
       Dictionary<string, byte[]> traversableItems = new Dictionary<string, byte[]>();
-      string ky;
+      string key;
       byte[] innerData;
       foreach (var item in this.Rows)
-        foreach (var iitem in item.Value)
+        foreach (var row in item.Value)
         {
-          if (!(iitem.Value.Count > 0))
+          if (!(row.Value.Count > 0))
             continue;
 
-          ky = string.Format("{0}_{1:x}", item.Key, iitem.Key);
-          innerData = SerializationHelper.Serialize<Dictionary<string, object>>(iitem.Value);
-          traversableItems.Add(ky, innerData);
+          key = string.Format("{0}_{1:x}", item.Key, row.Key);
+          innerData = SerializationHelper.Serialize<Dictionary<string, object>>(row.Value);
+          traversableItems.Add(key, innerData);
         }
 
       byte[] collectionData = SerializationHelper.Serialize<Dictionary<string, byte[]>>(traversableItems);

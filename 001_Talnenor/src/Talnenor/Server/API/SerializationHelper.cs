@@ -23,9 +23,9 @@ namespace Talnenor.Server.API
             {
                 return (T)info.GetValue(name, typeof(T));
             }
-            catch (System.Runtime.Serialization.SerializationException seE)
+            catch (System.Runtime.Serialization.SerializationException ex)
             {
-                Debug.WriteLine(seE.Message, seE.GetType().FullName);
+                Debug.WriteLine(ex.Message, ex.GetType().FullName);
                 return default(T);
             }
         }
