@@ -375,27 +375,27 @@ namespace QuariVia.Assistants
         {
           if (dt.Rows.Count > 0)
           {
-            var r1 = dt.Rows[0];
+            var row = dt.Rows[0];
             switch (ObjectID)
             {
               case (long)SystemObjects.Emails:
               case (long)SystemObjects.OutlookEmails:
-                r = new EmailClass(r1);
+                r = new EmailClass(row);
                 break;
               case (long)SystemObjects.Tasks:
-                r = new TaskClass(r1);
+                r = new TaskClass(row);
                 break;
               case (long)SystemObjects.Meetings:
-                r = new MeetingClass(r1);
+                r = new MeetingClass(row);
                 break;
               case (long)SystemObjects.BusinessEvents:
-                r = new EmailClass(r1);
+                r = new EmailClass(row);
                 break;
               case (long)SystemObjects.Contacts:
-                r = new ContactClass(r1);
+                r = new ContactClass(row);
                 break;
               case (long)SystemObjects.Tags:
-                r = new TagClass(r1);
+                r = new TagClass(row);
                 break;
             }
           }

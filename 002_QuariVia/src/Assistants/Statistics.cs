@@ -210,12 +210,12 @@ namespace QuariVia.Assistants
             {
                 DateTime? result = null;
 
-                string lst = Configuration.GetLocalSettings(_conSendStatisticsTime, string.Empty);
-                if (!String.IsNullOrEmpty(lst))
+                string storedText = Configuration.GetLocalSettings(_conSendStatisticsTime, string.Empty);
+                if (!String.IsNullOrEmpty(storedText))
                 {
-                    DateTime dtLst;
-                    if (DateTime.TryParse(lst, out dtLst))
-                        result = dtLst;
+                    DateTime storedTime;
+                    if (DateTime.TryParse(storedText, out storedTime))
+                        result = storedTime;
                 }
                 return result;
 
@@ -329,9 +329,7 @@ namespace QuariVia.Assistants
         public string ConvertCommandToText(long CommandID)
         {
             // Casting never fails. A value with no member, such as 34, converts to its digits.
-            RecordedActionENUM cm = (RecordedActionENUM)CommandID;
-
-            return cm.ToString();
+            return ((RecordedActionENUM)CommandID).ToString();
         }
         //--------------------------------------------------OLD STATISTICS-----------------------------------------
         private void HandleCommandAggregationOLD(RecordedActionENUM command)
