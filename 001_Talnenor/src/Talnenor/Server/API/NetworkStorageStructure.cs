@@ -60,38 +60,38 @@ namespace Talnenor.Server.API
 
             if (!string.IsNullOrEmpty(xml))
             {
-                XmlDocument x = new XmlDocument();
+                XmlDocument document = new XmlDocument();
                 // With no resolver, external entities and DTDs are not fetched while the stored
                 // XML is parsed.
-                x.XmlResolver = null;
-                x.LoadXml(xml);
+                document.XmlResolver = null;
+                document.LoadXml(xml);
 
                 // A missing Storage root, or a null or empty string, gives an empty structure
                 // instead of an error.
-                XmlNode n = x["Storage"];
-                if (n != null)
+                XmlNode node = document["Storage"];
+                if (node != null)
                 {
-                    n = n.FirstChild;
-                    while (n != null)
+                    node = node.FirstChild;
+                    while (node != null)
                     {
                         // Unknown child names are skipped, and if a name repeats, the last
                         // occurrence wins.
-                        switch (n.Name)
+                        switch (node.Name)
                         {
                             case "Users":
                                 // Read gets a null parent because these three nodes are the
                                 // top-level roots.
-                                storage.users = NetworkStorageStructureElement.Read(storage, null, n);
+                                storage.users = NetworkStorageStructureElement.Read(storage, null, node);
                                 break;
                             case "Folders":
-                                storage.folders = NetworkStorageStructureElement.Read(storage, null, n);
+                                storage.folders = NetworkStorageStructureElement.Read(storage, null, node);
                                 break;
                             case "Workspaces":
-                                storage.workspaces = NetworkStorageStructureElement.Read(storage, null, n);
+                                storage.workspaces = NetworkStorageStructureElement.Read(storage, null, node);
                                 break;
                         }
 
-                        n = n.NextSibling;
+                        node = node.NextSibling;
                     }
                 }
             }
@@ -110,25 +110,25 @@ namespace Talnenor.Server.API
         /// </summary>
         public string ToXml()
         {
-            XmlDocument x = new XmlDocument();
+            XmlDocument document = new XmlDocument();
 
             // The three sections are always written, even when empty, because the getters create
             // them on demand.
-            XmlNode s = x.AppendChild(x.CreateElement("Storage"));
+            XmlNode root = document.AppendChild(document.CreateElement("Storage"));
             {
-                XmlNode n = s.AppendChild(x.CreateElement("Users"));
-                Users.Write(n);
+                XmlNode node = root.AppendChild(document.CreateElement("Users"));
+                Users.Write(node);
             }
             {
-                XmlNode n = s.AppendChild(x.CreateElement("Folders"));
-                Folders.Write(n);
+                XmlNode node = root.AppendChild(document.CreateElement("Folders"));
+                Folders.Write(node);
             }
             {
-                XmlNode n = s.AppendChild(x.CreateElement("Workspaces"));
-                Workspaces.Write(n);
+                XmlNode node = root.AppendChild(document.CreateElement("Workspaces"));
+                Workspaces.Write(node);
             }
 
-            return x.OuterXml;
+            return document.OuterXml;
         }
 
 
@@ -140,7 +140,7 @@ namespace Talnenor.Server.API
             // References below 10000 are never looked up and always give null.
             if (Reference < 10000L) return null;
 
-            NetworkStorageStructureElement e = null;
+            NetworkStorageStructureElement element = null;
 
             switch (ReferenceType)
             {
@@ -150,13 +150,13 @@ namespace Talnenor.Server.API
                 case NetworkStorageStructureReferenceType.Folder:
                     // The search order is Folders, then Users, then Workspaces; if the same
                     // reference appears in more than one root, the first match wins.
-                    e = Folders.Find(ReferenceType, Reference) ?? Users.Find(ReferenceType, Reference) ?? Workspaces.Find(ReferenceType, Reference);
+                    element = Folders.Find(ReferenceType, Reference) ?? Users.Find(ReferenceType, Reference) ?? Workspaces.Find(ReferenceType, Reference);
                     break;
             }
 
             // When the match has a shortcut, the shortcut is returned in place of the element
             // itself.
-            return e == null ? null : e.Shortcut == null ? e : e.Shortcut;
+            return element == null ? null : element.Shortcut == null ? element : element.Shortcut;
         }
     }
 }

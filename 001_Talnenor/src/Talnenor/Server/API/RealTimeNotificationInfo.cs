@@ -448,11 +448,11 @@ namespace Talnenor.Server.API {
             if (items == null || Collection == null || Workspace <= 0)
                 return null;
             List<IDictionary<string, object>> result = new List<IDictionary<string, object>>();
-            IDictionary<string, object> temp; foreach (long x in items)
-                if (x > 0) {
-                    temp = Collection.Rows.GetRow(Table, x);
-                    if (temp != null)
-                        result.Add(temp);
+            IDictionary<string, object> row; foreach (long id in items)
+                if (id > 0) {
+                    row = Collection.Rows.GetRow(Table, id);
+                    if (row != null)
+                        result.Add(row);
                 }
             return result.ToArray();
         }
