@@ -201,7 +201,7 @@ namespace QuariVia.Assistants
         }
 
         /// <summary>
-        /// Stored as text in local settings using _conStatisticTock. A missing or unparseable value
+        /// Stored as text in local settings using _conStatisticTimeFormat. A missing or unparseable value
         /// reads as null.
         /// </summary>
         DateTime? LastSendStatisticsTime
@@ -226,7 +226,7 @@ namespace QuariVia.Assistants
                 // setter.
                 if (value != null)
                 {
-                    string newTime = value.Value.ToString(_conStatisticTock);
+                    string newTime = value.Value.ToString(_conStatisticTimeFormat);
                     Configuration.SetLocalSettings(_conSendStatisticsTime, newTime);
                 }
             }
@@ -569,7 +569,7 @@ namespace QuariVia.Assistants
             return DataEngine.Instance.TableCount("links", "(synched IS null OR synched = 0)");
         }
         const string _conSendStatisticsTime = @"LastSendStatisticsTime";
-        const string _conStatisticTock = @"yyyy-MM-dd HH:mm:ss";
+        const string _conStatisticTimeFormat = @"yyyy-MM-dd HH:mm:ss";
         bool StatisticsSent = false;
     }
 }

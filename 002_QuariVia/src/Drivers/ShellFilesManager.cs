@@ -77,10 +77,10 @@ namespace QuariVia.Drivers
                 if (Command == ShellEventType.Browse && fIsFile == false)
                 {
                     Debug.WriteLine("SHELL: Browse folder");
-                    Int64 wID = DataEngine.Instance.ExecuteScalar<Int64>("Select ImperaID from CollaborationSpaces where id = " + CollaborationSpaceID + " LIMIT 1");
-                    if (wID > 0)
+                    Int64 WorkspaceID = DataEngine.Instance.ExecuteScalar<Int64>("Select ImperaID from CollaborationSpaces where id = " + CollaborationSpaceID + " LIMIT 1");
+                    if (WorkspaceID > 0)
                     {
-                        LocalDriversEngine.Instance.OpenWorkspacePageByWorkspaceID(wID);
+                        LocalDriversEngine.Instance.OpenWorkspacePageByWorkspaceID(WorkspaceID);
                         return false;
                     }
                     else
@@ -129,11 +129,11 @@ namespace QuariVia.Drivers
                 else if (Command == ShellEventType.CopyPublicLink)
                 {
                     Debug.WriteLine("SHELL: Copy public link");
-                    Int64 iUID = DataEngine.Instance.ExecuteScalar<Int64>("Select ImperaID from CollaborationSpaces where id = " + CollaborationSpaceID + " LIMIT 1");
-                    Int64 SpaceID = ActionItems.Instance.VerifyDocumentShadow(iUID);
-                    // The UID lookup uses iUID, not the SpaceID returned by VerifyDocumentShadow.
-                    String A_UID = DataEngine.Instance.ExecuteScalar<String>("Select UID from Documents where id = " + iUID + " LIMIT 1");
-                    String URL = LocalDriversEngine.Instance.GetDocumentURL(A_UID);
+                    Int64 DocumentID = DataEngine.Instance.ExecuteScalar<Int64>("Select ImperaID from CollaborationSpaces where id = " + CollaborationSpaceID + " LIMIT 1");
+                    Int64 SpaceID = ActionItems.Instance.VerifyDocumentShadow(DocumentID);
+                    // The UID lookup uses DocumentID, not the SpaceID returned by VerifyDocumentShadow.
+                    String DocumentUID = DataEngine.Instance.ExecuteScalar<String>("Select UID from Documents where id = " + DocumentID + " LIMIT 1");
+                    String URL = LocalDriversEngine.Instance.GetDocumentURL(DocumentUID);
                     General.Instance.CopyToClipboard(URL);
                     return false;
                 }
