@@ -99,7 +99,7 @@ namespace Talnenor.Server.API
 				// -----------------------------------------------------------------
 				// The current Category is 3699 (for now)
 				// -----------------------------------------------------------------
-				if (category == 3699 || SystemCategories.IsHidden(category, false)) return 0;
+				if (category == SystemCategories.Folders || SystemCategories.IsHidden(category, false)) return 0;
 
 				long[] items = FindSame(Connection, ID, User, category, name, uid);
 				if (items != null && items.Length > 0)
@@ -130,9 +130,9 @@ namespace Talnenor.Server.API
 					{
 						switch (category)
 						{
-							case 3703:
-							case 3706:
-							case 3707:
+							case SystemCategories.Topics:
+							case SystemCategories.MeetingWorkspaces:
+							case SystemCategories.TaskWorkspaces:
 								// -----------------------------------------------------------------
 								// If the parent is shared in a Shadow
 								// lets see if one of its Items is shared
@@ -141,7 +141,7 @@ namespace Talnenor.Server.API
 								if (items != null && items.Length > 0)
 									result = Array.Find(items, delegate(long item) { return !(ID == item); });
 								break;
-							case 3708:
+							case SystemCategories.DocumentWorkspaces:
 								// -----------------------------------------------------------------
 								// If the parent is shared, lets see if one of its Attachments is shared
 								// -----------------------------------------------------------------
@@ -361,7 +361,7 @@ namespace Talnenor.Server.API
 												// -----------------------------------------------------------------
 												// It cannot be a System Category (for now)
 												// -----------------------------------------------------------------
-												|| subCategory == 3699
+												|| subCategory == SystemCategories.Folders
 												)
 											{
 												subCategory = 0;
