@@ -42,13 +42,13 @@ namespace QuariVia.Assistants
 
             switch (ObjectID)
             {
-                case 3312: index = 0; break;
-                case 3105: index = 1; break;
-                case 3108: index = 2; break;
-                case 3106: index = 3; break;
-                case 3107: index = 4; break;
+                case (long)SystemObjects.Emails: index = 0; break;
+                case (long)SystemObjects.Documents: index = 1; break;
+                case (long)SystemObjects.Picture: index = 2; break;
+                case (long)SystemObjects.Links: index = 3; break;
+                case (long)SystemObjects.Videos: index = 4; break;
                 case (long)SystemObjects.Tasks: index = 5; break;
-                case 3314: index = 6; break;
+                case (long)SystemObjects.Meetings: index = 6; break;
                 case (long)SystemObjects.Notifications: index = 7; break;
             }
 
@@ -261,25 +261,25 @@ namespace QuariVia.Assistants
 
             // This is a direct unboxing cast. It throws if the column holds DBNull or any type
             // other than Int64.
-            long obj = (long)ContentRow["objectid"];
+            long objectID = (long)ContentRow["objectid"];
             // Object IDs not listed here, and 2999, give 0.
-            switch (obj)
+            switch (objectID)
             {
-                case 2999: res = 0; break;
+                case (long)SystemObjects.Notifications: res = 0; break;
                 // The file name's extension still includes its leading dot. GetDocumentIconID
                 // strips that dot only for extensions of 3 or 4 letters.
-                case 3105: res = GetDocumentIconID(Path.GetExtension(ContentRow.ExtractString("name"))); break;
-                case 3106: res = GetDocumentIconID(Path.GetExtension(ContentRow.ExtractString("name"))); break;
-                case 3107: res = GetDocumentIconID(Path.GetExtension(ContentRow.ExtractString("name"))); break;
-                case 3108: res = GetDocumentIconID(Path.GetExtension(ContentRow.ExtractString("name"))); break;
-                case 3312:
+                case (long)SystemObjects.Documents: res = GetDocumentIconID(Path.GetExtension(ContentRow.ExtractString("name"))); break;
+                case (long)SystemObjects.Links: res = GetDocumentIconID(Path.GetExtension(ContentRow.ExtractString("name"))); break;
+                case (long)SystemObjects.Videos: res = GetDocumentIconID(Path.GetExtension(ContentRow.ExtractString("name"))); break;
+                case (long)SystemObjects.Picture: res = GetDocumentIconID(Path.GetExtension(ContentRow.ExtractString("name"))); break;
+                case (long)SystemObjects.Emails:
                     res = GetEmailIconID(ContentRow.ExtractBoolean("hasattachments"), ContentRow.ExtractInt64("sender")); break;
-                case 3303:
+                case (long)SystemObjects.Tasks:
                     long sender = ContentRow.ExtractInt64("sender");
                     res = GetTaskIconID(sender);
                     break;
-                case 3309: res = 43200; break;// Contact
-                case 3314:
+                case (long)SystemObjects.Contacts: res = 43200; break;// Contact
+                case (long)SystemObjects.Meetings:
                     res = this.IconMeetingsID; break;
             }
 
