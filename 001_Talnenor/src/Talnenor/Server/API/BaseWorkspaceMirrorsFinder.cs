@@ -555,7 +555,7 @@ namespace Talnenor.Server.API
 				items = GetShadowContentItems(command, ID);
 			}
 			// -----------------------------------------------------------------
-			return FindInContentItems(Connection, User, items, new long[3] { 3703, 3706, 3707 }, Recursive);
+			return FindInContentItems(Connection, User, items, new long[3] { SystemCategories.Topics, SystemCategories.MeetingWorkspaces, SystemCategories.TaskWorkspaces }, Recursive);
 			// -----------------------------------------------------------------
 		}
 		private long[] FindInContentItems (DbConnection Connection, long User, long[] Items, long[] Categories, bool Recursive)
