@@ -11,7 +11,7 @@ namespace QuariVia.Assistants
 		public void OnAddingContentToWorkspace(long WorkspaceID, long CategoryID, long InteractedObjectID)  
 		{
 			// Category 3700 and category 0 never record a relation.
-			if (CategoryID == 3700L || CategoryID == 0)
+			if (CategoryID == SystemCategories.Teams || CategoryID == 0)
 			{
 				return;	
 			}
@@ -42,7 +42,7 @@ namespace QuariVia.Assistants
                 {
 					// Contact interactions are always filed under category 3751, with the account
 					// standing in for the workspace.
-					AddRelation(AccountID, 3751L, InteractedObjectID);
+					AddRelation(AccountID, SystemCategories.Accounts, InteractedObjectID);
                 }
 			}
 			catch (System.Exception Ex)
@@ -69,7 +69,7 @@ namespace QuariVia.Assistants
 				// Contacts without an account (zero or negative id) record nothing.
 				if (AccountID > 0)
                 {
-					AddRelation(AccountID, 3751L, InteractedObjectID);
+					AddRelation(AccountID, SystemCategories.Accounts, InteractedObjectID);
                 }
 			}
 			catch (System.Exception Ex)

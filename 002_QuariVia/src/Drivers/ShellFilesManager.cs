@@ -229,9 +229,9 @@ namespace QuariVia.Drivers
                     String docName = DataEngine.Instance.ExecuteScalar<String>("Select Name from documents where id = " + ImperaID + " LIMIT 1");
                     String docUID = DataEngine.Instance.ExecuteScalar<String>("Select UID from documents where id = " + ImperaID + " LIMIT 1");
 
-                    // Passes the document id, its name and UID together with the fixed values 3105
-                    // and 3708.
-                    ActionItems.Instance.CreateShadowWorkspace(_docExists, 3105, docName, 3708, null, docUID);
+                    // Passes the document id, its name and UID together with the Documents object type
+                    // and the DocumentsWorkspaces category.
+                    ActionItems.Instance.CreateShadowWorkspace(_docExists, (long)SystemObjects.Documents, docName, (long)SystemObjects.DocumentsWorkspaces, null, docUID);
                 }
 
                 FilesManager.Instance.AddFileToLiveBox_Call(CollaborationSpaceID);
