@@ -99,7 +99,7 @@ namespace GardaRia.Web.Services.XmlReaders
             XmlNode ProcessingNode = Xml.DocumentElement;
             ConversationRowReader Output = new ConversationRowReader();
 
-            DateTime TP;
+            DateTime ParsedDate;
             bool b;
             long l;
 
@@ -114,10 +114,10 @@ namespace GardaRia.Web.Services.XmlReaders
                 // Any date in the year 2000 or earlier counts as absent: "2000-12-31" gives null,
                 // "2001-01-01" is kept. The value is stored as parsed, with no time zone
                 // conversion.
-                Output.CreateDateUtc = string.IsNullOrEmpty(s) || !DateTime.TryParse(s, out TP) || TP.Year <= 2000 ? (DateTime?)null : TP;
+                Output.CreateDateUtc = string.IsNullOrEmpty(s) || !DateTime.TryParse(s, out ParsedDate) || ParsedDate.Year <= 2000 ? (DateTime?)null : ParsedDate;
 
                 s = ProcessingNode.Attributes["DueDate"]?.Value;
-                Output.DueDateUtc = string.IsNullOrEmpty(s) || !DateTime.TryParse(s, out TP) || TP.Year <= 2000 ? (DateTime?)null : TP;
+                Output.DueDateUtc = string.IsNullOrEmpty(s) || !DateTime.TryParse(s, out ParsedDate) || ParsedDate.Year <= 2000 ? (DateTime?)null : ParsedDate;
 
                 s = ProcessingNode.Attributes["RootUID"]?.Value;
                 // An empty attribute is treated the same as a missing one.
@@ -139,7 +139,7 @@ namespace GardaRia.Web.Services.XmlReaders
                 Output.Object = string.IsNullOrEmpty(s) || !long.TryParse(s, out l) ? (long?)null : l;
 
                 s = ProcessingNode.Attributes["Recieved"]?.Value;
-                Output.RecievedUtc = string.IsNullOrEmpty(s) || !DateTime.TryParse(s, out TP) || TP.Year <= 2000 ? (DateTime?)null : TP;
+                Output.RecievedUtc = string.IsNullOrEmpty(s) || !DateTime.TryParse(s, out ParsedDate) || ParsedDate.Year <= 2000 ? (DateTime?)null : ParsedDate;
 
                 s = ProcessingNode.Attributes["Completed"]?.Value;
                 // bool.TryParse accepts only "true" or "false", in any case, so "1" or "yes" gives
@@ -164,10 +164,10 @@ namespace GardaRia.Web.Services.XmlReaders
                 Output.Discuss = string.IsNullOrEmpty(s) || !bool.TryParse(s, out b) ? (bool?)null : b;
 
                 s = ProcessingNode.Attributes["StartDate"]?.Value;
-                Output.StartDateUtc = string.IsNullOrEmpty(s) || !DateTime.TryParse(s, out TP) || TP.Year <= 2000 ? (DateTime?)null : TP;
+                Output.StartDateUtc = string.IsNullOrEmpty(s) || !DateTime.TryParse(s, out ParsedDate) || ParsedDate.Year <= 2000 ? (DateTime?)null : ParsedDate;
 
                 s = ProcessingNode.Attributes["EndDate"]?.Value;
-                Output.EndDateUtc = string.IsNullOrEmpty(s) || !DateTime.TryParse(s, out TP) || TP.Year <= 2000 ? (DateTime?)null : TP;
+                Output.EndDateUtc = string.IsNullOrEmpty(s) || !DateTime.TryParse(s, out ParsedDate) || ParsedDate.Year <= 2000 ? (DateTime?)null : ParsedDate;
 
                 ProcessingNode = ProcessingNode.FirstChild;
             }

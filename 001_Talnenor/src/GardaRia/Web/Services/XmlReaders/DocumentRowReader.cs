@@ -286,7 +286,7 @@ namespace GardaRia.Web.Services.XmlReaders
             }
             #endregion
             List<Workspace> Tags = new List<Workspace>();
-            XmlNode TnM;
+            XmlNode TagNode;
             // Names are trimmed and lower-cased before matching, so "Tags" and "TAGS" both match.
             // Text nodes, comments and unknown elements fall through to the default case.
             for (; Node != null; Node = Node.NextSibling)
@@ -297,11 +297,11 @@ namespace GardaRia.Web.Services.XmlReaders
                         // Each child of tags becomes a Workspace, and a comment child yields an
                         // entry whose properties are all NULL. Several tags elements add to the
                         // same list.
-                        TnM = Node.FirstChild;
-                        while (TnM != null)
+                        TagNode = Node.FirstChild;
+                        while (TagNode != null)
                         {
-                            Tags.Add(new Workspace(TnM));
-                            TnM = TnM.NextSibling;
+                            Tags.Add(new Workspace(TagNode));
+                            TagNode = TagNode.NextSibling;
                         }
                         continue;
                     #region Sender/Creator
