@@ -252,13 +252,13 @@ namespace Talnenor.Server.API
                             continue;
 
                         var value = item.Value.ToString();
-                        var another = data.AppendChild(dc.CreateElement("Item"));
+                        var itemNode = data.AppendChild(dc.CreateElement("Item"));
 
-                        if (another == null || another.Attributes == null)
+                        if (itemNode == null || itemNode.Attributes == null)
                             continue;
 
-                        another.Attributes.Append(dc.CreateAttribute("Name")).Value = item.Key;
-                        another.InnerText = value;
+                        itemNode.Attributes.Append(dc.CreateAttribute("Name")).Value = item.Key;
+                        itemNode.InnerText = value;
                     }
             }
 
