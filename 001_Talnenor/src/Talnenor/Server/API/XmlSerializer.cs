@@ -81,7 +81,7 @@ namespace Talnenor.Server.API
                 // without the rewind Load would start at the end.
                 using (Stream stream = new MemoryStream())
                 {
-                    serializer.Serialize(stream, (object)value);
+                    serializer.Serialize(stream, value);
                     stream.Position = 0;
                     doc = new XmlDocument();
                     doc.Load(stream);
