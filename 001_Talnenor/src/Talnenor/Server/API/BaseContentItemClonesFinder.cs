@@ -373,12 +373,12 @@ namespace Talnenor.Server.API {
                                 if (ItemID <= 0L) continue;
                                 OnReceived = OnReceived ?? OnCreated ?? DateTime.Now;
                                 if (OnReceived.Value < dLeft || OnReceived.Value > dRight) continue;
-                                long[] items2 = GetRecipients(sTo, sCc, User);
+                                long[] CandidateTo = GetRecipients(sTo, sCc, User);
                                 // Recipient arrays are compared positionally, which assumes
                                 // OptionsArray returns them in a stable order.
-                                if (items2 == null || To.Length != items2.Length) continue;
+                                if (CandidateTo == null || To.Length != CandidateTo.Length) continue;
                                 bool IsEqual = true;
-                                for (int I = 0; I < To.Length; I++) if (!(IsEqual = (To[I] == items2[I]))) break;
+                                for (int I = 0; I < To.Length; I++) if (!(IsEqual = (To[I] == CandidateTo[I]))) break;
                                 if (IsEqual) items.Add(ItemID);
                             }
                             try {
@@ -396,10 +396,10 @@ namespace Talnenor.Server.API {
                                 items.RemoveAt(I);
                                 continue;
                             }
-                            string[] items2 = GetAttachments(Connection, items[I]);
+                            string[] CandidateAttachments = GetAttachments(Connection, items[I]);
                             // A candidate without attachments matches only when the new item also
                             // has none.
-                            if (items2 == null || items2.Length <= 0) {
+                            if (CandidateAttachments == null || CandidateAttachments.Length <= 0) {
                                 if (Attachments != null && Attachments.Length > 0) {
                                     items.RemoveAt(I);
                                     continue;
@@ -407,14 +407,14 @@ namespace Talnenor.Server.API {
                                 I++;
                                 continue;
                             }
-                            if (Attachments == null || Attachments.Length != items2.Length) {
+                            if (Attachments == null || Attachments.Length != CandidateAttachments.Length) {
                                 items.RemoveAt(I);
                                 continue;
                             }
                             bool IsEqual = true;
                             // Both attachment lists are sorted and de-duplicated by
                             // GetAttachments, so an element-wise comparison is enough.
-                            for (int J = 0; J < Attachments.Length; J++) if (!(IsEqual = (Attachments[J] == items2[J]))) break;
+                            for (int J = 0; J < Attachments.Length; J++) if (!(IsEqual = (Attachments[J] == CandidateAttachments[J]))) break;
                             if (!IsEqual) items.RemoveAt(I);
                             else I++;
                         }
@@ -456,16 +456,16 @@ namespace Talnenor.Server.API {
             if (Func == null) throw new ArgumentNullException("Func");
             // Candidates are passed in chunks of ten; the buffer shrinks only for the last,
             // shorter chunk, for example 23 items give chunks of 10, 10 and 3.
-            long[] items2 = new long[10];
+            long[] Chunk = new long[10];
             int I = 0;
             // Chunks stop at the first positive result, so later chunks are never queried.
             while ((Result <= 0L) && (I < items.Length)) {
                 int J = items.Length - I;
-                if (J > items2.Length) J = items2.Length;
-                if (J < items2.Length) Array.Resize<long>(ref items2, J);
-                Array.Copy(items, I, items2, 0, J);
+                if (J > Chunk.Length) J = Chunk.Length;
+                if (J < Chunk.Length) Array.Resize<long>(ref Chunk, J);
+                Array.Copy(items, I, Chunk, 0, J);
                 I += J;
-                Result = Func(items2);
+                Result = Func(Chunk);
             }
             return Result;
         }
@@ -478,8 +478,8 @@ namespace Talnenor.Server.API {
             // More than ten IDs are split into chunks so each ID list formatted into the command
             // stays short.
             if (items.Length > 10) return PartialFindSame(items, subItems => FindSameEmail(Connection, subItems, Body));
-            string items2 = string.Join(",", Array.ConvertAll<long, string>(items, x => x.ToString()));
-            using (DbCommand Command = Configuration.CreateCommand(Connection, string.Format(Configuration.FindSameEmailCommandText, items2))) {
+            string ItemList = string.Join(",", Array.ConvertAll<long, string>(items, x => x.ToString()));
+            using (DbCommand Command = Configuration.CreateCommand(Connection, string.Format(Configuration.FindSameEmailCommandText, ItemList))) {
                 using (DbDataReader Reader = Configuration.ExecuteReader(Command)) {
                     if (Reader != null) {
                         while ((Result <= 0L) && Reader.Read()) {
@@ -518,8 +518,8 @@ namespace Talnenor.Server.API {
         private long FindSameTask(DbConnection Connection, long[] items, DateTime? DueDate) {
             long Result = 0L;
             if (items.Length > 10) return PartialFindSame(items, subItems => FindSameTask(Connection, subItems, DueDate));
-            string items2 = string.Join(",", Array.ConvertAll<long, string>(items, x => x.ToString()));
-            using (DbCommand Command = Configuration.CreateCommand(Connection, string.Format(Configuration.FindSameTaskCommandText, items2))) {
+            string ItemList = string.Join(",", Array.ConvertAll<long, string>(items, x => x.ToString()));
+            using (DbCommand Command = Configuration.CreateCommand(Connection, string.Format(Configuration.FindSameTaskCommandText, ItemList))) {
                 using (DbDataReader Reader = Configuration.ExecuteReader(Command)) {
                     if (Reader != null) {
                         while ((Result <= 0L) && Reader.Read()) {
@@ -555,8 +555,8 @@ namespace Talnenor.Server.API {
         private long FindSameMeeting(DbConnection Connection, long[] items, DateTime? StartDate, DateTime? EndDate) {
             long Result = 0L;
             if (items.Length > 10) return PartialFindSame(items, subItems => FindSameMeeting(Connection, subItems, StartDate, EndDate));
-            string items2 = string.Join(",", Array.ConvertAll<long, string>(items, x => x.ToString()));
-            using (DbCommand Command = Configuration.CreateCommand(Connection, string.Format(Configuration.FindSameMeetingCommandText, items2))) {
+            string ItemList = string.Join(",", Array.ConvertAll<long, string>(items, x => x.ToString()));
+            using (DbCommand Command = Configuration.CreateCommand(Connection, string.Format(Configuration.FindSameMeetingCommandText, ItemList))) {
                 using (DbDataReader Reader = Configuration.ExecuteReader(Command)) {
                     if (Reader != null) {
                         while ((Result <= 0L) && Reader.Read()) {
