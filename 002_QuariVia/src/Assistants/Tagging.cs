@@ -517,10 +517,10 @@ namespace QuariVia.Assistants
 
         private static long ObjectIDOf(long itemID)
         {
-            long o = DataEngine.Instance.ExecuteScalar<long>("SELECT objectid FROM contentitems WHERE id = " + itemID + " LIMIT 1");
-            if (o == 0) o = DataEngine.Instance.ExecuteScalar<long>("SELECT objectid FROM documents WHERE id = " + itemID + " LIMIT 1");
-            if (o == 0) o = DataEngine.Instance.ExecuteScalar<long>("SELECT objectid FROM tags WHERE id = " + itemID + " LIMIT 1");
-            return o;
+            long objectID = DataEngine.Instance.ExecuteScalar<long>("SELECT objectid FROM contentitems WHERE id = " + itemID + " LIMIT 1");
+            if (objectID == 0) objectID = DataEngine.Instance.ExecuteScalar<long>("SELECT objectid FROM documents WHERE id = " + itemID + " LIMIT 1");
+            if (objectID == 0) objectID = DataEngine.Instance.ExecuteScalar<long>("SELECT objectid FROM tags WHERE id = " + itemID + " LIMIT 1");
+            return objectID;
         }
 
         public bool UnTag(long objectID, long itemID, ITag tag)
