@@ -117,28 +117,28 @@ namespace Talnenor.Server.API.Exchange
                 if (this.Disposed || (this.primary == null) || (index <= 0))
                     return;
                 //--------------------------------------------------
-                long value2 = this[index];
+                long existing = this[index];
                 // Assigning the current value does nothing, so Modified is not touched.
-                if (value2 == value) return;
+                if (existing == value) return;
                 this.Modified = DateTime.Now;
                 //--------------------------------------------------
-                if (value2 > 0)
+                if (existing > 0)
                 {
                     // The old pair is dropped from both maps, so secondary never points to a stale
                     // index.
                     this.primary.Remove(index);
-                    this.secondary.Remove(value2);
+                    this.secondary.Remove(existing);
                 }
                 // A non-positive value only removes the mapping.
                 if (value <= 0)
                     return;
                 // The new value may already belong to another index. That pair is unlinked so the
                 // value maps back to exactly one index.
-                if (this.secondary.TryGetValue(value, out value2))
+                if (this.secondary.TryGetValue(value, out existing))
                 {
                     this.secondary.Remove(value);
-                    if (value2 != index)
-                        this.primary.Remove(value2);
+                    if (existing != index)
+                        this.primary.Remove(existing);
                 }
                 this.primary.Add(index, value);
                 this.secondary.Add(value, index);
