@@ -111,9 +111,7 @@ namespace LiveBoxSharePointDriver
 
             Web shadows = this.GetWebByTitle("Shadows");
 
-            Web shadowWorkspace = GetWeb(shadows, shadowUID);
-
-            return shadowWorkspace;       
+            return GetWeb(shadows, shadowUID);
         }
 
      
@@ -186,11 +184,11 @@ namespace LiveBoxSharePointDriver
             }
 
 
-            string transformation = this.GetWorkspaceTemplate(LBSPProtocol.LBSiteTemplate.LiveBoxShadowWorkspace);
+            string webTemplate = this.GetWorkspaceTemplate(LBSPProtocol.LBSiteTemplate.LiveBoxShadowWorkspace);
 
             // Create or reuse a subweb under Shadows whose URL and title are both the root UID,
             // built from the shadow workspace template.
-            bool webCreated = TryCreateSite(GetShadowsWeb(), liveBoxRootUID, liveBoxRootUID, false, transformation, description, false, out web);
+            bool webCreated = TryCreateSite(GetShadowsWeb(), liveBoxRootUID, liveBoxRootUID, false, webTemplate, description, false, out web);
             
             // Cleared before the early return so the out value is defined when creation fails.
             liveboxUID = null;
@@ -249,10 +247,9 @@ namespace LiveBoxSharePointDriver
             this.ExecuteQuery();
 
             // build the liveboxUIDswith the counter
-            string format = string.Format("-{0:X7}", intCounter);
+            string suffix = string.Format("-{0:X7}", intCounter);
             
-            string liveboxUID = liveBoxRootUID + format;
-            return liveboxUID;
+            return liveBoxRootUID + suffix;
         }
         #endregion
 

@@ -87,8 +87,7 @@ namespace LiveBoxSharePointDriver
                                                                  select item;
             IEnumerable<Microsoft.SharePoint.Client.File> fileCollection = base.LoadQuery(query);
             this.ExecuteQuery();
-            Microsoft.SharePoint.Client.File file = fileCollection.FirstOrDefault();
-            return file;
+            return fileCollection.FirstOrDefault();
         }
 
         #endregion
@@ -258,8 +257,8 @@ namespace LiveBoxSharePointDriver
                 SetWebProperty(shadowWeb, LBSPProtocol.Fields.PendingLatestVersionLiveBoxUID, liveBoxUID, false);
                 // The stored URL is relative to the shadow web, for example "Shared
                 // Documents/report.docx", and is not escaped.
-                string highestSharePointVersion = LBSPProtocol.ListTitles.SharedDocuments + "/" + documentName;
-                SetWebProperty(shadowWeb, LBSPProtocol.Fields.PendingLatestVersionUrl, highestSharePointVersion, false);
+                string pendingVersionUrl = LBSPProtocol.ListTitles.SharedDocuments + "/" + documentName;
+                SetWebProperty(shadowWeb, LBSPProtocol.Fields.PendingLatestVersionUrl, pendingVersionUrl, false);
                 
                 shadowWeb.Update();
 
