@@ -143,14 +143,14 @@ namespace GardaRia.Web.Services.Client
                                 MethodInfo Cast = this.GetCastingOperator(From.PropertyType.GetElementType(), To.PropertyType.GetElementType());
                                 if (Cast != null)
                                 {
-                                    for (Int32 Len = 0; Len < T.Length; Len++)
+                                    for (Int32 Index = 0; Index < T.Length; Index++)
                                     {
-                                        object I = ((Array)V).GetValue(Len);
-                                        if (object.ReferenceEquals(I, null)) continue;
+                                        object Element = ((Array)V).GetValue(Index);
+                                        if (object.ReferenceEquals(Element, null)) continue;
                                         // Conversion operators are static, so the first argument
                                         // to Invoke is ignored.
-                                        object V1 = Cast.Invoke(I, new object[] { I });
-                                        T.SetValue(V1, Len);
+                                        object ConvertedElement = Cast.Invoke(Element, new object[] { Element });
+                                        T.SetValue(ConvertedElement, Index);
                                     }
                                 }
                                 To.SetValue(Target, T, null);
@@ -159,12 +159,11 @@ namespace GardaRia.Web.Services.Client
                         else
                         {
                             MethodInfo Cast = this.GetCastingOperator(From.PropertyType, To.PropertyType);
-                            object V2 = V as object;
                             // With no operator, the target property keeps the value the new
                             // instance gave it.
-                            if ((Cast == null) || object.ReferenceEquals(V2, null)) continue;
-                            object V3 = Cast.Invoke(V2, new object[] { V2 });
-                            To.SetValue(Target, V3, null);
+                            if ((Cast == null) || object.ReferenceEquals(V, null)) continue;
+                            object Converted = Cast.Invoke(V, new object[] { V });
+                            To.SetValue(Target, Converted, null);
                         }
                     }
 
