@@ -80,88 +80,68 @@ namespace GardaRia.Web.Services.Client {
         }
 
         public DocumentsMonitorService CreateDocumentsMonitorService() {
-            var servicesHost = ServicesHost;
-            return CreateDocumentsMonitorService(servicesHost);
+            return CreateDocumentsMonitorService(ServicesHost);
         }
         public TagsService CreateTagsService() {
-            var serviceHost = ServicesHost;
-            return CreateTagsService(serviceHost);
+            return CreateTagsService(ServicesHost);
         }
         public DocumentsService CreateDocumentsService() {
-            var servicesHost = ServicesHost;
-            return this.CreateDocumentsService(servicesHost);
+            return this.CreateDocumentsService(ServicesHost);
         }
         public UpdateService CreateUpdateService() {
-            var servicesHost = KnownServicesHost.Production;
-            return this.CreateUpdateService(servicesHost);
+            return this.CreateUpdateService(KnownServicesHost.Production);
         }
         public CollaborationService CreateCollaborationService() {
-            Uri servicesHost = ServicesHost;
-            return CreateCollaborationService(servicesHost);
+            return CreateCollaborationService(ServicesHost);
         }
         public ConversationsService CreateConversationsService() {
-            Uri servicesHost = ServicesHost;
-            return CreateConversationsService(servicesHost);
+            return CreateConversationsService(ServicesHost);
         }
         public SupportService CreateSupportService() {
-            Uri servicesHost = ServicesHost;
-            return CreateSupportService(servicesHost);
+            return CreateSupportService(ServicesHost);
         }
         public ReleaseService CreateReleaseService() {
-            Uri servicesHost = KnownServicesHost.Production;
-            return CreateReleaseService(servicesHost);
+            return CreateReleaseService(KnownServicesHost.Production);
         }
         public SignupService CreateSignupService() {
-            Uri servicesHost = ServicesHost;
-            return CreateSignupService(servicesHost);
+            return CreateSignupService(ServicesHost);
         }
         public ConfigurationService CreateConfigurationService() {
-            Uri servicesHost = ServicesHost;
-            return CreateConfigurationService(servicesHost);
+            return CreateConfigurationService(ServicesHost);
         }
         private DocumentsMonitorService CreateDocumentsMonitorService(Uri servicesHost) {
-            DocumentsMonitorClient svc = CreateInstance<DocumentsMonitorClient>("DocumentsMonitor", servicesHost);
-            return svc;
+            return CreateInstance<DocumentsMonitorClient>("DocumentsMonitor", servicesHost);
         }
         private SupportService CreateSupportService(Uri servicesHost) {
-            SupportClient service = CreateInstance<SupportClient>("Support", servicesHost);
-            return service;
+            return CreateInstance<SupportClient>("Support", servicesHost);
         }
         private ReleaseService CreateReleaseService(Uri servicesHost) {
-            UpdateClient service = CreateInstance<UpdateClient>("Update", servicesHost);
-            return service;
+            return CreateInstance<UpdateClient>("Update", servicesHost);
         }
 
         private UpdateService CreateUpdateService(Uri servicesHost) {
-            UpdateClient service = CreateInstance<UpdateClient>("Update", servicesHost);
-            return service;
+            return CreateInstance<UpdateClient>("Update", servicesHost);
         }
 
         private TagsService CreateTagsService(Uri servicesHost) {
-            var svc = CreateInstance<TagsClient>("Tags", servicesHost);
-            return svc;
+            return CreateInstance<TagsClient>("Tags", servicesHost);
         }
 
         private DocumentsService CreateDocumentsService(Uri servicesHost) {
-            var svc = CreateInstance<DocumentsClient>("Documents", servicesHost);
-            return svc;
+            return CreateInstance<DocumentsClient>("Documents", servicesHost);
         }
 
         private CollaborationService CreateCollaborationService(Uri servicesHost) {
-            var svc = CreateInstance<CollaborationClient>("Collaboration", servicesHost);
-            return svc;
+            return CreateInstance<CollaborationClient>("Collaboration", servicesHost);
         }
         private ConversationsService CreateConversationsService(Uri servicesHost) {
-            var svc = CreateInstance<ConversationsClient>("Conversations", servicesHost);
-            return svc;
+            return CreateInstance<ConversationsClient>("Conversations", servicesHost);
         }
         private SignupService CreateSignupService(Uri servicesHost) {
-            var svc = CreateInstance<SignupClient>("Signup", servicesHost);
-            return svc;
+            return CreateInstance<SignupClient>("Signup", servicesHost);
         }
         private ConfigurationService CreateConfigurationService(Uri servicesHost) {
-            var svc = CreateInstance<ConfigurationClient>("Configuration", servicesHost);
-            return svc;
+            return CreateInstance<ConfigurationClient>("Configuration", servicesHost);
         }
         [ReflectionPermission(SecurityAction.Demand, Unrestricted = true)]
         [WebPermission(SecurityAction.Demand, Unrestricted = true)]
@@ -172,19 +152,19 @@ namespace GardaRia.Web.Services.Client {
             lock (lockCreateInstance) {
                 T svc;
                 try {
-                    var type = typeof(T).Name;
+                    var typeName = typeof(T).Name;
                     BasicHttpBinding binding = CreateBinding(Name, servicesHost);
                     if (binding == null)
-                        throw new Exception("cannot create " + type + " service binding");
+                        throw new Exception("cannot create " + typeName + " service binding");
                     EndpointAddress address = CreateEndPoint(Name, servicesHost);
                     if (address == null)
-                        throw new Exception("cannot create " + type + " service end point");
+                        throw new Exception("cannot create " + typeName + " service end point");
                     var ctor = typeof(T).GetConstructor(new Type[] { typeof(Binding), typeof(EndpointAddress) });
                     if (ctor == null)
-                        throw new Exception("connot use " + type + " constructor");
+                        throw new Exception("connot use " + typeName + " constructor");
                     svc = (T)ctor.Invoke(new object[] { binding, address });
                     if (svc == null)
-                        throw new Exception("cannot create a new instance for " + type + " service");
+                        throw new Exception("cannot create a new instance for " + typeName + " service");
                     ServiceMonitor.AddCommunicationHandlers(svc);
                     ServiceMonitor.OnCreated(svc);
                 } catch (Exception ex) {
@@ -258,8 +238,7 @@ namespace GardaRia.Web.Services.Client {
         private EndpointAddress CreateEndPoint(string Name, Uri servicesHost) {
             if (servicesHost == null)
                 throw new ArgumentNullException("servicesHost");
-            var CustomEndPoint = new Uri(servicesHost, Name + ".svc");
-            return new EndpointAddress(CustomEndPoint, new AddressHeader[0]);
+            return new EndpointAddress(new Uri(servicesHost, Name + ".svc"), new AddressHeader[0]);
         }
 
         private static void WriteLine(string message, string category = null) {
@@ -274,14 +253,14 @@ namespace GardaRia.Web.Services.Client {
         private bool isStaging() {
             if (m_IsStaging != null)
                 return m_IsStaging.Value;
-            string key;
+            string setting;
             try {
-                key = Registry.GetValue(Registry.CurrentUserRegistryKeyFullName, "Configuration");
-                if (string.IsNullOrEmpty(key)) {
-                    key = Registry.GetValue(Registry.CurrentUserRegistryKeyFullName, "Staging");
-                    m_IsStaging = key == "1";
+                setting = Registry.GetValue(Registry.CurrentUserRegistryKeyFullName, "Configuration");
+                if (string.IsNullOrEmpty(setting)) {
+                    setting = Registry.GetValue(Registry.CurrentUserRegistryKeyFullName, "Staging");
+                    m_IsStaging = setting == "1";
                 } else
-                    m_IsStaging = string.Compare(key, "Staging", true) == 0;
+                    m_IsStaging = string.Compare(setting, "Staging", true) == 0;
             } catch {
                 m_IsStaging = null;
             }
