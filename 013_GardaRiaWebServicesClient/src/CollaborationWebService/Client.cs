@@ -51,25 +51,25 @@ namespace GardaRia.Web.Services.Client.CollaborationWebService {
         public event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
             add {
                 global::System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.ClientIDPropertyChanged;
-                global::System.ComponentModel.PropertyChangedEventHandler propertyChanged2;
+                global::System.ComponentModel.PropertyChangedEventHandler expectedHandler;
                 do
                 {
-                    propertyChanged2 = propertyChanged;
-                    global::System.ComponentModel.PropertyChangedEventHandler value2 = (global::System.ComponentModel.PropertyChangedEventHandler)global::System.Delegate.Combine(propertyChanged2, value);
-                    propertyChanged = global::System.Threading.Interlocked.CompareExchange<global::System.ComponentModel.PropertyChangedEventHandler>(ref this.ClientIDPropertyChanged, value2, propertyChanged2);
+                    expectedHandler = propertyChanged;
+                    global::System.ComponentModel.PropertyChangedEventHandler updatedHandler = (global::System.ComponentModel.PropertyChangedEventHandler)global::System.Delegate.Combine(expectedHandler, value);
+                    propertyChanged = global::System.Threading.Interlocked.CompareExchange<global::System.ComponentModel.PropertyChangedEventHandler>(ref this.ClientIDPropertyChanged, updatedHandler, expectedHandler);
                 }
-                while ((object)propertyChanged != (object)propertyChanged2);
+                while ((object)propertyChanged != (object)expectedHandler);
             }
             remove {
                 global::System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.ClientIDPropertyChanged;
-                global::System.ComponentModel.PropertyChangedEventHandler propertyChanged2;
+                global::System.ComponentModel.PropertyChangedEventHandler expectedHandler;
                 do
                 {
-                    propertyChanged2 = propertyChanged;
-                    global::System.ComponentModel.PropertyChangedEventHandler value2 = (global::System.ComponentModel.PropertyChangedEventHandler)global::System.Delegate.Remove(propertyChanged2, value);
-                    propertyChanged = global::System.Threading.Interlocked.CompareExchange<global::System.ComponentModel.PropertyChangedEventHandler>(ref this.ClientIDPropertyChanged, value2, propertyChanged2);
+                    expectedHandler = propertyChanged;
+                    global::System.ComponentModel.PropertyChangedEventHandler updatedHandler = (global::System.ComponentModel.PropertyChangedEventHandler)global::System.Delegate.Remove(expectedHandler, value);
+                    propertyChanged = global::System.Threading.Interlocked.CompareExchange<global::System.ComponentModel.PropertyChangedEventHandler>(ref this.ClientIDPropertyChanged, updatedHandler, expectedHandler);
                 }
-                while ((object)propertyChanged != (object)propertyChanged2);
+                while ((object)propertyChanged != (object)expectedHandler);
             }
         }
         
@@ -131,25 +131,25 @@ namespace GardaRia.Web.Services.Client.CollaborationWebService {
         public event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
             add {
                 global::System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.ServerIDPropertyChanged;
-                global::System.ComponentModel.PropertyChangedEventHandler propertyChanged2;
+                global::System.ComponentModel.PropertyChangedEventHandler expectedHandler;
                 do
                 {
-                    propertyChanged2 = propertyChanged;
-                    global::System.ComponentModel.PropertyChangedEventHandler value2 = (global::System.ComponentModel.PropertyChangedEventHandler)global::System.Delegate.Combine(propertyChanged2, value);
-                    propertyChanged = global::System.Threading.Interlocked.CompareExchange<global::System.ComponentModel.PropertyChangedEventHandler>(ref this.ServerIDPropertyChanged, value2, propertyChanged2);
+                    expectedHandler = propertyChanged;
+                    global::System.ComponentModel.PropertyChangedEventHandler updatedHandler = (global::System.ComponentModel.PropertyChangedEventHandler)global::System.Delegate.Combine(expectedHandler, value);
+                    propertyChanged = global::System.Threading.Interlocked.CompareExchange<global::System.ComponentModel.PropertyChangedEventHandler>(ref this.ServerIDPropertyChanged, updatedHandler, expectedHandler);
                 }
-                while ((object)propertyChanged != (object)propertyChanged2);
+                while ((object)propertyChanged != (object)expectedHandler);
             }
             remove {
                 global::System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.ServerIDPropertyChanged;
-                global::System.ComponentModel.PropertyChangedEventHandler propertyChanged2;
+                global::System.ComponentModel.PropertyChangedEventHandler expectedHandler;
                 do
                 {
-                    propertyChanged2 = propertyChanged;
-                    global::System.ComponentModel.PropertyChangedEventHandler value2 = (global::System.ComponentModel.PropertyChangedEventHandler)global::System.Delegate.Remove(propertyChanged2, value);
-                    propertyChanged = global::System.Threading.Interlocked.CompareExchange<global::System.ComponentModel.PropertyChangedEventHandler>(ref this.ServerIDPropertyChanged, value2, propertyChanged2);
+                    expectedHandler = propertyChanged;
+                    global::System.ComponentModel.PropertyChangedEventHandler updatedHandler = (global::System.ComponentModel.PropertyChangedEventHandler)global::System.Delegate.Remove(expectedHandler, value);
+                    propertyChanged = global::System.Threading.Interlocked.CompareExchange<global::System.ComponentModel.PropertyChangedEventHandler>(ref this.ServerIDPropertyChanged, updatedHandler, expectedHandler);
                 }
-                while ((object)propertyChanged != (object)propertyChanged2);
+                while ((object)propertyChanged != (object)expectedHandler);
             }
         }
         
@@ -275,25 +275,25 @@ namespace GardaRia.Web.Services.Client.CollaborationWebService {
         public event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
             add {
                 global::System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.ClientLinkPropertyChanged;
-                global::System.ComponentModel.PropertyChangedEventHandler propertyChanged2;
+                global::System.ComponentModel.PropertyChangedEventHandler expectedHandler;
                 do
                 {
-                    propertyChanged2 = propertyChanged;
-                    global::System.ComponentModel.PropertyChangedEventHandler value2 = (global::System.ComponentModel.PropertyChangedEventHandler)global::System.Delegate.Combine(propertyChanged2, value);
-                    propertyChanged = global::System.Threading.Interlocked.CompareExchange<global::System.ComponentModel.PropertyChangedEventHandler>(ref this.ClientLinkPropertyChanged, value2, propertyChanged2);
+                    expectedHandler = propertyChanged;
+                    global::System.ComponentModel.PropertyChangedEventHandler updatedHandler = (global::System.ComponentModel.PropertyChangedEventHandler)global::System.Delegate.Combine(expectedHandler, value);
+                    propertyChanged = global::System.Threading.Interlocked.CompareExchange<global::System.ComponentModel.PropertyChangedEventHandler>(ref this.ClientLinkPropertyChanged, updatedHandler, expectedHandler);
                 }
-                while ((object)propertyChanged != (object)propertyChanged2);
+                while ((object)propertyChanged != (object)expectedHandler);
             }
             remove {
                 global::System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.ClientLinkPropertyChanged;
-                global::System.ComponentModel.PropertyChangedEventHandler propertyChanged2;
+                global::System.ComponentModel.PropertyChangedEventHandler expectedHandler;
                 do
                 {
-                    propertyChanged2 = propertyChanged;
-                    global::System.ComponentModel.PropertyChangedEventHandler value2 = (global::System.ComponentModel.PropertyChangedEventHandler)global::System.Delegate.Remove(propertyChanged2, value);
-                    propertyChanged = global::System.Threading.Interlocked.CompareExchange<global::System.ComponentModel.PropertyChangedEventHandler>(ref this.ClientLinkPropertyChanged, value2, propertyChanged2);
+                    expectedHandler = propertyChanged;
+                    global::System.ComponentModel.PropertyChangedEventHandler updatedHandler = (global::System.ComponentModel.PropertyChangedEventHandler)global::System.Delegate.Remove(expectedHandler, value);
+                    propertyChanged = global::System.Threading.Interlocked.CompareExchange<global::System.ComponentModel.PropertyChangedEventHandler>(ref this.ClientLinkPropertyChanged, updatedHandler, expectedHandler);
                 }
-                while ((object)propertyChanged != (object)propertyChanged2);
+                while ((object)propertyChanged != (object)expectedHandler);
             }
         }
         
