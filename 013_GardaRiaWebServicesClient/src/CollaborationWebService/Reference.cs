@@ -152,26 +152,26 @@ namespace GardaRia.Web.Services.Client.CollaborationWebService {
         
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
             add {
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent2;
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent3;
-                PropertyChangedEvent2 = this.PropertyChangedEvent;
+                System.ComponentModel.PropertyChangedEventHandler currentHandler;
+                System.ComponentModel.PropertyChangedEventHandler expectedHandler;
+                currentHandler = this.PropertyChangedEvent;
                 do {
-                    PropertyChangedEvent3 = PropertyChangedEvent2;
-                    System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent4 = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(PropertyChangedEvent3, value)));
-                    PropertyChangedEvent2 = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, PropertyChangedEvent4, PropertyChangedEvent3);
+                    expectedHandler = currentHandler;
+                    System.ComponentModel.PropertyChangedEventHandler updatedHandler = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(expectedHandler, value)));
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, updatedHandler, expectedHandler);
                 }
-                    while (((object)PropertyChangedEvent2 != (object)PropertyChangedEvent3));
+                    while (((object)currentHandler != (object)expectedHandler));
             }
             remove {
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent2;
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent3;
-                PropertyChangedEvent2 = this.PropertyChangedEvent;
+                System.ComponentModel.PropertyChangedEventHandler currentHandler;
+                System.ComponentModel.PropertyChangedEventHandler expectedHandler;
+                currentHandler = this.PropertyChangedEvent;
                 do {
-                    PropertyChangedEvent3 = PropertyChangedEvent2;
-                    System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent4 = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(PropertyChangedEvent3, value)));
-                    PropertyChangedEvent2 = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, PropertyChangedEvent4, PropertyChangedEvent3);
+                    expectedHandler = currentHandler;
+                    System.ComponentModel.PropertyChangedEventHandler updatedHandler = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(expectedHandler, value)));
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, updatedHandler, expectedHandler);
                 }
-                    while (((object)PropertyChangedEvent2 != (object)PropertyChangedEvent3));
+                    while (((object)currentHandler != (object)expectedHandler));
             }
         }
         
@@ -246,26 +246,26 @@ namespace GardaRia.Web.Services.Client.CollaborationWebService {
         
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
             add {
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent2;
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent3;
-                PropertyChangedEvent2 = this.PropertyChangedEvent;
+                System.ComponentModel.PropertyChangedEventHandler currentHandler;
+                System.ComponentModel.PropertyChangedEventHandler expectedHandler;
+                currentHandler = this.PropertyChangedEvent;
                 do {
-                    PropertyChangedEvent3 = PropertyChangedEvent2;
-                    System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent4 = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(PropertyChangedEvent3, value)));
-                    PropertyChangedEvent2 = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, PropertyChangedEvent4, PropertyChangedEvent3);
+                    expectedHandler = currentHandler;
+                    System.ComponentModel.PropertyChangedEventHandler updatedHandler = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(expectedHandler, value)));
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, updatedHandler, expectedHandler);
                 }
-                    while (((object)PropertyChangedEvent2 != (object)PropertyChangedEvent3));
+                    while (((object)currentHandler != (object)expectedHandler));
             }
             remove {
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent2;
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent3;
-                PropertyChangedEvent2 = this.PropertyChangedEvent;
+                System.ComponentModel.PropertyChangedEventHandler currentHandler;
+                System.ComponentModel.PropertyChangedEventHandler expectedHandler;
+                currentHandler = this.PropertyChangedEvent;
                 do {
-                    PropertyChangedEvent3 = PropertyChangedEvent2;
-                    System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent4 = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(PropertyChangedEvent3, value)));
-                    PropertyChangedEvent2 = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, PropertyChangedEvent4, PropertyChangedEvent3);
+                    expectedHandler = currentHandler;
+                    System.ComponentModel.PropertyChangedEventHandler updatedHandler = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(expectedHandler, value)));
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, updatedHandler, expectedHandler);
                 }
-                    while (((object)PropertyChangedEvent2 != (object)PropertyChangedEvent3));
+                    while (((object)currentHandler != (object)expectedHandler));
             }
         }
         
@@ -356,26 +356,26 @@ namespace GardaRia.Web.Services.Client.CollaborationWebService {
         
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
             add {
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent2;
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent3;
-                PropertyChangedEvent2 = this.PropertyChangedEvent;
+                System.ComponentModel.PropertyChangedEventHandler currentHandler;
+                System.ComponentModel.PropertyChangedEventHandler expectedHandler;
+                currentHandler = this.PropertyChangedEvent;
                 do {
-                    PropertyChangedEvent3 = PropertyChangedEvent2;
-                    System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent4 = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(PropertyChangedEvent3, value)));
-                    PropertyChangedEvent2 = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, PropertyChangedEvent4, PropertyChangedEvent3);
+                    expectedHandler = currentHandler;
+                    System.ComponentModel.PropertyChangedEventHandler updatedHandler = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(expectedHandler, value)));
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, updatedHandler, expectedHandler);
                 }
-                    while (((object)PropertyChangedEvent2 != (object)PropertyChangedEvent3));
+                    while (((object)currentHandler != (object)expectedHandler));
             }
             remove {
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent2;
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent3;
-                PropertyChangedEvent2 = this.PropertyChangedEvent;
+                System.ComponentModel.PropertyChangedEventHandler currentHandler;
+                System.ComponentModel.PropertyChangedEventHandler expectedHandler;
+                currentHandler = this.PropertyChangedEvent;
                 do {
-                    PropertyChangedEvent3 = PropertyChangedEvent2;
-                    System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent4 = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(PropertyChangedEvent3, value)));
-                    PropertyChangedEvent2 = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, PropertyChangedEvent4, PropertyChangedEvent3);
+                    expectedHandler = currentHandler;
+                    System.ComponentModel.PropertyChangedEventHandler updatedHandler = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(expectedHandler, value)));
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, updatedHandler, expectedHandler);
                 }
-                    while (((object)PropertyChangedEvent2 != (object)PropertyChangedEvent3));
+                    while (((object)currentHandler != (object)expectedHandler));
             }
         }
         
@@ -482,26 +482,26 @@ namespace GardaRia.Web.Services.Client.CollaborationWebService {
         
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
             add {
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent2;
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent3;
-                PropertyChangedEvent2 = this.PropertyChangedEvent;
+                System.ComponentModel.PropertyChangedEventHandler currentHandler;
+                System.ComponentModel.PropertyChangedEventHandler expectedHandler;
+                currentHandler = this.PropertyChangedEvent;
                 do {
-                    PropertyChangedEvent3 = PropertyChangedEvent2;
-                    System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent4 = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(PropertyChangedEvent3, value)));
-                    PropertyChangedEvent2 = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, PropertyChangedEvent4, PropertyChangedEvent3);
+                    expectedHandler = currentHandler;
+                    System.ComponentModel.PropertyChangedEventHandler updatedHandler = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(expectedHandler, value)));
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, updatedHandler, expectedHandler);
                 }
-                    while (((object)PropertyChangedEvent2 != (object)PropertyChangedEvent3));
+                    while (((object)currentHandler != (object)expectedHandler));
             }
             remove {
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent2;
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent3;
-                PropertyChangedEvent2 = this.PropertyChangedEvent;
+                System.ComponentModel.PropertyChangedEventHandler currentHandler;
+                System.ComponentModel.PropertyChangedEventHandler expectedHandler;
+                currentHandler = this.PropertyChangedEvent;
                 do {
-                    PropertyChangedEvent3 = PropertyChangedEvent2;
-                    System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent4 = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(PropertyChangedEvent3, value)));
-                    PropertyChangedEvent2 = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, PropertyChangedEvent4, PropertyChangedEvent3);
+                    expectedHandler = currentHandler;
+                    System.ComponentModel.PropertyChangedEventHandler updatedHandler = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(expectedHandler, value)));
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, updatedHandler, expectedHandler);
                 }
-                    while (((object)PropertyChangedEvent2 != (object)PropertyChangedEvent3));
+                    while (((object)currentHandler != (object)expectedHandler));
             }
         }
         
@@ -608,26 +608,26 @@ namespace GardaRia.Web.Services.Client.CollaborationWebService {
         
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged {
             add {
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent2;
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent3;
-                PropertyChangedEvent2 = this.PropertyChangedEvent;
+                System.ComponentModel.PropertyChangedEventHandler currentHandler;
+                System.ComponentModel.PropertyChangedEventHandler expectedHandler;
+                currentHandler = this.PropertyChangedEvent;
                 do {
-                    PropertyChangedEvent3 = PropertyChangedEvent2;
-                    System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent4 = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(PropertyChangedEvent3, value)));
-                    PropertyChangedEvent2 = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, PropertyChangedEvent4, PropertyChangedEvent3);
+                    expectedHandler = currentHandler;
+                    System.ComponentModel.PropertyChangedEventHandler updatedHandler = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(expectedHandler, value)));
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, updatedHandler, expectedHandler);
                 }
-                    while (((object)PropertyChangedEvent2 != (object)PropertyChangedEvent3));
+                    while (((object)currentHandler != (object)expectedHandler));
             }
             remove {
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent2;
-                System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent3;
-                PropertyChangedEvent2 = this.PropertyChangedEvent;
+                System.ComponentModel.PropertyChangedEventHandler currentHandler;
+                System.ComponentModel.PropertyChangedEventHandler expectedHandler;
+                currentHandler = this.PropertyChangedEvent;
                 do {
-                    PropertyChangedEvent3 = PropertyChangedEvent2;
-                    System.ComponentModel.PropertyChangedEventHandler PropertyChangedEvent4 = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(PropertyChangedEvent3, value)));
-                    PropertyChangedEvent2 = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, PropertyChangedEvent4, PropertyChangedEvent3);
+                    expectedHandler = currentHandler;
+                    System.ComponentModel.PropertyChangedEventHandler updatedHandler = ((System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(expectedHandler, value)));
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref this.PropertyChangedEvent, updatedHandler, expectedHandler);
                 }
-                    while (((object)PropertyChangedEvent2 != (object)PropertyChangedEvent3));
+                    while (((object)currentHandler != (object)expectedHandler));
             }
         }
         
