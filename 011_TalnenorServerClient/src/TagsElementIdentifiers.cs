@@ -53,10 +53,10 @@ namespace Talnenor.Server.Client
 			long _creator = 0;
 			// The creator is resolved by email, and only the first row is taken. Without a known
 			// creator the item stays unmatched.
-			using( DbCommand _creatorMeldevo = SqlHelper.CreateCommand( "SELECT [id] FROM [people] WHERE [email] = @Email LIMIT 1" ) )
+			using( DbCommand _creatorCommand = SqlHelper.CreateCommand( "SELECT [id] FROM [people] WHERE [email] = @Email LIMIT 1" ) )
 			{
-				SqlHelper.AddParameter( _creatorMeldevo, "@Email", DbType.String, 255 ).Value = T.Creator;
-				long[] _found = SqlHelper.Read<long>( _creatorMeldevo );
+				SqlHelper.AddParameter( _creatorCommand, "@Email", DbType.String, 255 ).Value = T.Creator;
+				long[] _found = SqlHelper.Read<long>( _creatorCommand );
 				if( _found != null && _found.Length > 0 )
 					_creator = _found[0];
 			}
@@ -80,25 +80,25 @@ namespace Talnenor.Server.Client
 			// only at this point we have all the IDs we need in order to find out if the item exists as is
 			string _query = "SELECT [id] FROM [tags] WHERE ([id] = @ID) OR (NOT ([synchid] IS NULL) AND [synchid] = @ID) OR (NOT (@UID = '') AND [uid]=@UID AND [objectid] IN (" + Shadows + ")) OR (NOT [objectid] IN (" + Shadows + ") AND [objectid] = @Category AND [caption] = @Name AND [creator] = @Creator AND ([selfparent] = @Parent))";
 
-			using( DbCommand _meldevo = SqlHelper.CreateCommand( _query ) )
+			using( DbCommand _command = SqlHelper.CreateCommand( _query ) )
 			{
-				SqlHelper.AddParameter( _meldevo, "@ID", DbType.Int64 );
-				SqlHelper.AddParameter( _meldevo, "@Creator", DbType.Int64 );
-				SqlHelper.AddParameter( _meldevo, "@Parent", DbType.Int64 );
-				SqlHelper.AddParameter( _meldevo, "@Category", DbType.Int64 );
-				SqlHelper.AddParameter( _meldevo, "@Name", DbType.String, 255 );
-				SqlHelper.AddParameter( _meldevo, "@UID", DbType.String, 64 );
+				SqlHelper.AddParameter( _command, "@ID", DbType.Int64 );
+				SqlHelper.AddParameter( _command, "@Creator", DbType.Int64 );
+				SqlHelper.AddParameter( _command, "@Parent", DbType.Int64 );
+				SqlHelper.AddParameter( _command, "@Category", DbType.Int64 );
+				SqlHelper.AddParameter( _command, "@Name", DbType.String, 255 );
+				SqlHelper.AddParameter( _command, "@UID", DbType.String, 64 );
 
-				_meldevo.Parameters["@ID"].Value = T.ID;
-				_meldevo.Parameters["@Creator"].Value = _creator;
-				_meldevo.Parameters["@Parent"].Value = _parent;
-				_meldevo.Parameters["@Category"].Value = _category;
-				_meldevo.Parameters["@Name"].Value = T.Name;
+				_command.Parameters["@ID"].Value = T.ID;
+				_command.Parameters["@Creator"].Value = _creator;
+				_command.Parameters["@Parent"].Value = _parent;
+				_command.Parameters["@Category"].Value = _category;
+				_command.Parameters["@Name"].Value = T.Name;
 				// An empty UID switches off the UID branch of the query. UID is therefore only
 				// used for shadow categories, which the name, creator and parent branch excludes.
-				_meldevo.Parameters["@UID"].Value = ( !string.IsNullOrEmpty( T.UID ) && SystemCategories.IsShadow( _category ) ) ? T.UID : "";
+				_command.Parameters["@UID"].Value = ( !string.IsNullOrEmpty( T.UID ) && SystemCategories.IsShadow( _category ) ) ? T.UID : "";
 
-				long[] Results = SqlHelper.Read<long>( _meldevo );
+				long[] Results = SqlHelper.Read<long>( _command );
 				if( Results == null || Results.Length < 1 )
 					return null;
 
@@ -141,10 +141,10 @@ namespace Talnenor.Server.Client
 			// Parent is the incoming parent resolved to its local ID; it is compared with the
 			// candidate's own parent.
 			if( item.ParentID > 0 && item.ParentID != item.ID && item.ParentID != ID_other.ParentID )
-				using( DbCommand _parentMeldevo = SqlHelper.CreateCommand( "SELECT [selfparent] FROM [tags] WHERE [id] = @ID LIMIT 1" ) )
+				using( DbCommand _parentCommand = SqlHelper.CreateCommand( "SELECT [selfparent] FROM [tags] WHERE [id] = @ID LIMIT 1" ) )
 				{
-					SqlHelper.AddParameter( _parentMeldevo, "@ID", DbType.Int64 ).Value = ID;
-					if( SqlHelper.ExecuteScalar<long>( _parentMeldevo, true ) != Parent )
+					SqlHelper.AddParameter( _parentCommand, "@ID", DbType.Int64 ).Value = ID;
+					if( SqlHelper.ExecuteScalar<long>( _parentCommand, true ) != Parent )
 						return false;
 				}
 

@@ -325,8 +325,8 @@ namespace Talnenor.Server.Client
             // source.parent.links.filter(from == source) -> from = target
             {
                 string z = "SELECT linktype_id, source_object_id, target_object_id, to_item_id FROM Links WHERE (from_item_id = " + Source + ") AND (deleted IS NULL OR deleted = 0)";
-                using (var meldevo = SqlHelper.CreateCommand(z))
-                using (var r = SqlHelper.ExecuteReader(meldevo))
+                using (var command = SqlHelper.CreateCommand(z))
+                using (var r = SqlHelper.ExecuteReader(command))
                     if (r != null) while (r.Read())
                         {
                             // Each copied link gets a fresh id. A non-positive id aborts the merge
@@ -362,8 +362,8 @@ namespace Talnenor.Server.Client
             // source.parent.links.filter(to == source) -> to = target
             {
                 string z = "SELECT linktype_id, source_object_id, target_object_id, from_item_id FROM Links WHERE (to_item_id = " + Source + ") AND (deleted IS NULL OR deleted = 0)";
-                using (var meldevo = SqlHelper.CreateCommand(z))
-                using (var r = SqlHelper.ExecuteReader(meldevo))
+                using (var command = SqlHelper.CreateCommand(z))
+                using (var r = SqlHelper.ExecuteReader(command))
                     if (r != null) while (r.Read())
                         {
                             long id2 = General.NewID();
@@ -406,8 +406,8 @@ namespace Talnenor.Server.Client
                          + " WHERE (to_item_id = " + Source + " OR from_item_id = " + Source + ") "
                          + "AND (deleted IS NULL OR deleted = 0)";
 
-                using (var meldevo = SqlHelper.CreateCommand(z))
-                    SqlHelper.ExecuteNonQuery(meldevo);
+                using (var command = SqlHelper.CreateCommand(z))
+                    SqlHelper.ExecuteNonQuery(command);
             }
 
             // source.parent.contentitems.filter(shadowof == source) -> shadowof = target && !synched
@@ -417,8 +417,8 @@ namespace Talnenor.Server.Client
                 string z = "UPDATE contentitems SET [shadowof] = " + Target + ", synched = 0 "
                          + " WHERE (shadowof = " + Source + ")";
 
-                using (var meldevo = SqlHelper.CreateCommand(z))
-                    SqlHelper.ExecuteNonQuery(meldevo);
+                using (var command = SqlHelper.CreateCommand(z))
+                    SqlHelper.ExecuteNonQuery(command);
             }
 
             // source.parent.documents.filter(shadowof == source) -> shadowof = target && !synched
@@ -427,8 +427,8 @@ namespace Talnenor.Server.Client
                 string z = "UPDATE documents SET [shadowof] = " + Target + ", synched = 0 "
                          + " WHERE (shadowof = " + Source + ")";
 
-                using (var meldevo = SqlHelper.CreateCommand(z))
-                    SqlHelper.ExecuteNonQuery(meldevo);
+                using (var command = SqlHelper.CreateCommand(z))
+                    SqlHelper.ExecuteNonQuery(command);
             }
 
             {
@@ -436,8 +436,8 @@ namespace Talnenor.Server.Client
                 string z = "UPDATE tags SET [deleted] = 1, synched = 0 "
                          + " WHERE (id = " + Source + ")";
 
-                using (var meldevo = SqlHelper.CreateCommand(z))
-                    SqlHelper.ExecuteNonQuery(meldevo);
+                using (var command = SqlHelper.CreateCommand(z))
+                    SqlHelper.ExecuteNonQuery(command);
             }
 
             return true;

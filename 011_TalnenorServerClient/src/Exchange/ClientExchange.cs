@@ -3603,7 +3603,7 @@ namespace Talnenor.Server.Client.Exchange
 			if (string.IsNullOrEmpty(LocalTable))
 				return fSuccess;
 
-			using (DbCommand meldevo = SqlHelper.CreateCommand(""))
+			using (DbCommand command = SqlHelper.CreateCommand(""))
 			{
 				for (int n = 0; n < undefined.Length; n++)
 				{
@@ -3626,10 +3626,10 @@ namespace Talnenor.Server.Client.Exchange
 							// Rows whose server id the service reported as undefined lose their
 							// server mapping and are marked unsynched. The next run then treats
 							// them as new again.
-							meldevo.CommandText = "UPDATE [" + LocalTable + "] SET [synchid] = 0, [synched] = 0, [synchdate] = NULL WHERE [synchid] IN (" + responseText + ")";
+							command.CommandText = "UPDATE [" + LocalTable + "] SET [synchid] = 0, [synched] = 0, [synchdate] = NULL WHERE [synchid] IN (" + responseText + ")";
 							responseText.Remove(0, responseText.Length);
 
-							SqlHelper.ExecuteNonQuery(meldevo);
+							SqlHelper.ExecuteNonQuery(command);
 						}
 					}
 				}

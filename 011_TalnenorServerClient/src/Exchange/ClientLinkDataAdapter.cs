@@ -114,7 +114,7 @@ namespace Talnenor.Server.Client.Exchange
                 // The command is built once and reused; only its parameter values change per call.
                 if (this.ExistsCommand == null)
                 {
-                    var meldevo = Helpers.SqlHelper.CreateCommand(
+                    var command = Helpers.SqlHelper.CreateCommand(
                         "SELECT [id] " +
                         "FROM [Links] " +
                         "WHERE ([from_item_id] = @Item1 AND " +
@@ -125,20 +125,20 @@ namespace Talnenor.Server.Client.Exchange
                         "(@Type = 0 AND [linktype_id] = 1) OR " +
                         "(@Type = 1 AND [linktype_id] = 0)) " +
                         "LIMIT 1");
-                    var p = meldevo.CreateParameter();
+                    var p = command.CreateParameter();
                     p.ParameterName = "@Item1";
                     p.DbType = System.Data.DbType.Int64;
-                    meldevo.Parameters.Add(p);
-                    p = meldevo.CreateParameter();
+                    command.Parameters.Add(p);
+                    p = command.CreateParameter();
                     p.ParameterName = "@Item2";
                     p.DbType = System.Data.DbType.Int64;
-                    meldevo.Parameters.Add(p);
-                    p = meldevo.CreateParameter();
+                    command.Parameters.Add(p);
+                    p = command.CreateParameter();
                     p.ParameterName = "@Type";
                     p.DbType = System.Data.DbType.Int32;
-                    meldevo.Parameters.Add(p);
+                    command.Parameters.Add(p);
 
-                    this.ExistsCommand = meldevo;
+                    this.ExistsCommand = command;
                 }
                 this.ExistsCommand.Parameters["@Item1"].Value = Item1;
                 this.ExistsCommand.Parameters["@Item2"].Value = Item2;
@@ -169,7 +169,7 @@ namespace Talnenor.Server.Client.Exchange
                     this.GetItemTableCache = new Dictionary<long, string>();
                 if (!this.GetItemTableCache.TryGetValue(ID, out retVal))
                 {
-                    using (var meldevo = Helpers.SqlHelper.CreateCommand(""))
+                    using (var command = Helpers.SqlHelper.CreateCommand(""))
                     {
                         foreach (var table in ClientLinkDataAdapter.LocalContentTables)
                         {
@@ -178,12 +178,12 @@ namespace Talnenor.Server.Client.Exchange
                             if (!string.IsNullOrEmpty(retVal))
                                 break;
 
-                            meldevo.CommandText = string.Format(
+                            command.CommandText = string.Format(
                                 "SELECT [id] " +
                                 "FROM [{0}] " +
                                 "WHERE [id] = {1} " +
                                 "LIMIT 1", table, ID);
-                            var exists = Helpers.SqlHelper.ExecuteScalar<long>(meldevo, true);
+                            var exists = Helpers.SqlHelper.ExecuteScalar<long>(command, true);
                             if (exists == ID)
                                 retVal = table;
                         }
@@ -216,13 +216,13 @@ namespace Talnenor.Server.Client.Exchange
                 {
                     // Built per call because the table name varies; disposed in the finally block
                     // below.
-                    var meldevo = Helpers.SqlHelper.CreateCommand(string.Format(
+                    var command = Helpers.SqlHelper.CreateCommand(string.Format(
                         "SELECT [objectid] " +
                         "FROM [{0}] " +
                         "WHERE [id] = {1}", table, ID));
                     try
                     {
-                        var retVal = Helpers.SqlHelper.ExecuteScalar<long>(meldevo, false);
+                        var retVal = Helpers.SqlHelper.ExecuteScalar<long>(command, false);
                         if (retVal > 0L)
                             return retVal;
 
@@ -231,8 +231,8 @@ namespace Talnenor.Server.Client.Exchange
                     }
                     finally
                     {
-                        if (meldevo != null)
-                            meldevo.Dispose();
+                        if (command != null)
+                            command.Dispose();
                     }
                     return 0L;
                 }
@@ -290,7 +290,7 @@ namespace Talnenor.Server.Client.Exchange
                 if (this.InsertCommand == null)
                 {
                     // New rows start not deleted and already marked synched.
-                    var meldevo = Helpers.SqlHelper.CreateCommand(
+                    var command = Helpers.SqlHelper.CreateCommand(
                         "INSERT INTO [Links] " +
                         "([id], " +
                         "[source_object_id], " +
@@ -303,36 +303,36 @@ namespace Talnenor.Server.Client.Exchange
                         "[linktype_id], " +
                         "[synchext]) " +
                         "VALUES (@ID, @Object1, @Object2, @Item1, @Item2, 0, 1, @SynchDate, @Type, 1)");
-                    var p = meldevo.CreateParameter();
+                    var p = command.CreateParameter();
                     p.ParameterName = "@ID";
                     p.DbType = System.Data.DbType.Int64;
-                    meldevo.Parameters.Add(p);
-                    p = meldevo.CreateParameter();
+                    command.Parameters.Add(p);
+                    p = command.CreateParameter();
                     p.ParameterName = "@Object1";
                     p.DbType = System.Data.DbType.Int64;
-                    meldevo.Parameters.Add(p);
-                    p = meldevo.CreateParameter();
+                    command.Parameters.Add(p);
+                    p = command.CreateParameter();
                     p.ParameterName = "@Object2";
                     p.DbType = System.Data.DbType.Int64;
-                    meldevo.Parameters.Add(p);
-                    p = meldevo.CreateParameter();
+                    command.Parameters.Add(p);
+                    p = command.CreateParameter();
                     p.ParameterName = "@Item1";
                     p.DbType = System.Data.DbType.Int64;
-                    meldevo.Parameters.Add(p);
-                    p = meldevo.CreateParameter();
+                    command.Parameters.Add(p);
+                    p = command.CreateParameter();
                     p.ParameterName = "@Item2";
                     p.DbType = System.Data.DbType.Int64;
-                    meldevo.Parameters.Add(p);
-                    p = meldevo.CreateParameter();
+                    command.Parameters.Add(p);
+                    p = command.CreateParameter();
                     p.ParameterName = "@SynchDate";
                     p.DbType = System.Data.DbType.DateTime;
-                    meldevo.Parameters.Add(p);
-                    p = meldevo.CreateParameter();
+                    command.Parameters.Add(p);
+                    p = command.CreateParameter();
                     p.ParameterName = "@Type";
                     p.DbType = System.Data.DbType.Int32;
-                    meldevo.Parameters.Add(p);
+                    command.Parameters.Add(p);
 
-                    this.InsertCommand = meldevo;
+                    this.InsertCommand = command;
                 }
                 // Object IDs are resolved before a key is taken, so a skipped link uses no key.
                 var objectID1 = this.GetObjectID(Item1);
@@ -385,7 +385,7 @@ namespace Talnenor.Server.Client.Exchange
 
             if (this.DeleteCommand == null)
             {
-                var meldevo = Helpers.SqlHelper.CreateCommand(
+                var command = Helpers.SqlHelper.CreateCommand(
                     "UPDATE [Links] "+
                     "SET [deleted] = 1, " +
                     "[synched] = 1, " +
@@ -395,24 +395,24 @@ namespace Talnenor.Server.Client.Exchange
                     "OR [from_item_id] = @Item2 " +
                     "AND [to_item_id] = @Item1) " +
                     "AND ([linktype_id] = @Type)");
-                var p = meldevo.CreateParameter();
+                var p = command.CreateParameter();
                 p.ParameterName = "@Item1";
                 p.DbType = System.Data.DbType.Int64;
-                meldevo.Parameters.Add(p);
-                p = meldevo.CreateParameter();
+                command.Parameters.Add(p);
+                p = command.CreateParameter();
                 p.ParameterName = "@Item2";
                 p.DbType = System.Data.DbType.Int64;
-                meldevo.Parameters.Add(p);
-                p = meldevo.CreateParameter();
+                command.Parameters.Add(p);
+                p = command.CreateParameter();
                 p.ParameterName = "@SynchDate";
                 p.DbType = System.Data.DbType.DateTime;
-                meldevo.Parameters.Add(p);
-                p = meldevo.CreateParameter();
+                command.Parameters.Add(p);
+                p = command.CreateParameter();
                 p.ParameterName = "@Type";
                 p.DbType = System.Data.DbType.Int32;
-                meldevo.Parameters.Add(p);
+                command.Parameters.Add(p);
 
-                this.DeleteCommand = meldevo;
+                this.DeleteCommand = command;
             }
             this.DeleteCommand.Parameters["@Item1"].Value = Item1;
             this.DeleteCommand.Parameters["@Item2"].Value = Item2;
@@ -444,7 +444,7 @@ namespace Talnenor.Server.Client.Exchange
 
             if (this.UpdateCommand == null)
             {
-                var meldevo = Helpers.SqlHelper.CreateCommand(
+                var command = Helpers.SqlHelper.CreateCommand(
                     "UPDATE [Links] "+
                     "SET [deleted] = 0, " +
                     "[synched] = 1, " +
@@ -454,24 +454,24 @@ namespace Talnenor.Server.Client.Exchange
                     "OR [from_item_id] = @Item2 " +
                     "AND [to_item_id] = @Item1) " +
                     "AND ([linktype_id] = @Type)");
-                var p = meldevo.CreateParameter();
+                var p = command.CreateParameter();
                 p.ParameterName = "@Item1";
                 p.DbType = System.Data.DbType.Int64;
-                meldevo.Parameters.Add(p);
-                p = meldevo.CreateParameter();
+                command.Parameters.Add(p);
+                p = command.CreateParameter();
                 p.ParameterName = "@Item2";
                 p.DbType = System.Data.DbType.Int64;
-                meldevo.Parameters.Add(p);
-                p = meldevo.CreateParameter();
+                command.Parameters.Add(p);
+                p = command.CreateParameter();
                 p.ParameterName = "@SynchDate";
                 p.DbType = System.Data.DbType.DateTime;
-                meldevo.Parameters.Add(p);
-                p = meldevo.CreateParameter();
+                command.Parameters.Add(p);
+                p = command.CreateParameter();
                 p.ParameterName = "@Type";
                 p.DbType = System.Data.DbType.Int32;
-                meldevo.Parameters.Add(p);
+                command.Parameters.Add(p);
 
-                this.UpdateCommand = meldevo;
+                this.UpdateCommand = command;
             }
             this.UpdateCommand.Parameters["@Item1"].Value = Item1;
             this.UpdateCommand.Parameters["@Item2"].Value = Item2;

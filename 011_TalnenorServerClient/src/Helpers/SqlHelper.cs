@@ -978,18 +978,18 @@ namespace Talnenor.Server.Client.Helpers
             if (Command == null || string.IsNullOrEmpty(Command.CommandText))
                 throw new ArgumentNullException("Command");
 
-            string meldevoText = Command.CommandText;
+            string commandText = Command.CommandText;
             try
             {
                 // The command is sent as text only. Any parameter that could not be turned into a
                 // literal is lost here, because only CommandText is passed on.
                 using (DbCommand query = RemoveCommandParameters(Command, Inputs))
                 {
-                    meldevoText = query.CommandText;
+                    commandText = query.CommandText;
                     Type returnType = typeof(T);
                     if (returnType.IsArray)
                         throw new NotSupportedException("ExecuteScalar doesn't support array return value, please use ReadBinary instead.");
-                    object ret = CallExecuteScalar(meldevoText);
+                    object ret = CallExecuteScalar(commandText);
                     if (ReferenceEquals(ret, null))
                     {
                         if (!Nullable)
@@ -1000,7 +1000,7 @@ namespace Talnenor.Server.Client.Helpers
                                 case TypeCode.Object:
                                 case TypeCode.DBNull:
                                     {
-                                        string msg = "ExecuteScalar<" + returnType.Name + "> return null value\nCommandText: " + meldevoText;
+                                        string msg = "ExecuteScalar<" + returnType.Name + "> return null value\nCommandText: " + commandText;
                                         Errors.OnWarning(typeof(SqlHelper), msg);
                                         OnDataError();
                                         break;
@@ -1015,7 +1015,7 @@ namespace Talnenor.Server.Client.Helpers
             catch (Exception ex)
             {
                 ex.Data.Add("ExecuteScalar_Return", typeof(T).Name);
-                ex.Data.Add("ExecuteScalar_CommandText", meldevoText);
+                ex.Data.Add("ExecuteScalar_CommandText", commandText);
                 throw ex;
             }
         }
@@ -1035,21 +1035,21 @@ namespace Talnenor.Server.Client.Helpers
             if (Command == null || string.IsNullOrEmpty(Command.CommandText))
                 throw new ArgumentNullException("Command");
 
-            string meldevoText = Command.CommandText;
+            string commandText = Command.CommandText;
             try
             {
                 using (DbCommand query = RemoveCommandParameters(Command, Inputs))
                 {
-                    meldevoText = query.CommandText;
+                    commandText = query.CommandText;
                     // Returns true whenever no exception is thrown, including while calls are
                     // suspended.
-                    CallExecuteNonQuery(meldevoText);
+                    CallExecuteNonQuery(commandText);
                     return true;
                 }
             }
             catch (Exception ex)
             {
-                ex.Data.Add("ExecuteNonQuery_CommandText", meldevoText);
+                ex.Data.Add("ExecuteNonQuery_CommandText", commandText);
                 throw ex;
             }
         }
@@ -1074,12 +1074,12 @@ namespace Talnenor.Server.Client.Helpers
         {
             if (Command == null || string.IsNullOrEmpty(Command.CommandText))
                 throw new ArgumentNullException("Command");
-            string meldevoText = Command.CommandText;
+            string commandText = Command.CommandText;
             try
             {
                 using (DbCommand query = RemoveCommandParameters(Command, Inputs))
                 {
-                    meldevoText = query.CommandText;
+                    commandText = query.CommandText;
 
                     object[] info = CallExecuteReader(query);
                     if (info == null || info.Length <= 0)
@@ -1090,7 +1090,7 @@ namespace Talnenor.Server.Client.Helpers
                         throwError &= OnDataError();
                         if (throwError)
                             throw new DataException("cannot execute data reader");
-                        Errors.OnWarning(typeof(SqlHelper), "cannot execute data reader. command text is:\n" + meldevoText);
+                        Errors.OnWarning(typeof(SqlHelper), "cannot execute data reader. command text is:\n" + commandText);
                         return null;
                     }
 
@@ -1101,7 +1101,7 @@ namespace Talnenor.Server.Client.Helpers
             }
             catch (Exception ex)
             {
-                ex.Data.Add("ExecuteReader_CommandText", meldevoText);
+                ex.Data.Add("ExecuteReader_CommandText", commandText);
                 throw ex;
             }
         }
@@ -1139,11 +1139,11 @@ namespace Talnenor.Server.Client.Helpers
             if (Command == null || string.IsNullOrEmpty(Command.CommandText))
                 throw new ArgumentNullException("Command");
 
-            string meldevoText = Command.CommandText;
+            string commandText = Command.CommandText;
             try
             {
-                meldevoText = Command.CommandText;
-                string tableName = GetTableName(meldevoText, 0);
+                commandText = Command.CommandText;
+                string tableName = GetTableName(commandText, 0);
                 if (string.IsNullOrEmpty(tableName))
                     throw new ArgumentException("unknown table", "Command");
 
@@ -1219,7 +1219,7 @@ namespace Talnenor.Server.Client.Helpers
                 if (ret != null)
                     ret.Dispose();
                 ret = null;
-                ex.Data.Add("CreateTable_CommandText", meldevoText);
+                ex.Data.Add("CreateTable_CommandText", commandText);
                 if (throwError)
                     throw ex;
                 Errors.OnWarning(typeof(SqlHelper), ex);
