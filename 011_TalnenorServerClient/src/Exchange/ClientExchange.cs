@@ -604,17 +604,17 @@ namespace Talnenor.Server.Client.Exchange
 
 											if (this.HasChanges(Changes))
 											{
-												MappingID[] items2;
+												MappingID[] mappedItems;
 
 												// The order is client modifications, then server
 												// modifications, client deletions, server deletions
 												// and client additions. Each step reads the same
 												// clientTable and contentTable, and those tables are
 												// only written back at the end.
-												items2 = Changes.ClientModified;
-												if (items2 != null && items2.Length > 0)
+												mappedItems = Changes.ClientModified;
+												if (mappedItems != null && mappedItems.Length > 0)
 												{
-													foreach (MappingID item in items2)
+													foreach (MappingID item in mappedItems)
 													{
 														// Stopping returns true, not false. A stop request
 														// is therefore not reported as a failed table.
@@ -632,14 +632,14 @@ namespace Talnenor.Server.Client.Exchange
 																Errors.OnWarning(this, new ErrorEventArgs(new Exception("CANNOT MODIFY ITEM #" + item.ClientID + " at '" + contentTable.TableName + "' (0x04B6D33D119)")));
 														}
 													}
-													Debug.WriteLine(items2.Length + " item(s) were called for modify at server");
+													Debug.WriteLine(mappedItems.Length + " item(s) were called for modify at server");
 												}
 
 												this.OnSynchronizeProgress(Name, SynchronizeStage.Exchange);
-												items2 = Changes.ServerModified;
-												if (items2 != null && items2.Length > 0)
+												mappedItems = Changes.ServerModified;
+												if (mappedItems != null && mappedItems.Length > 0)
 												{
-													foreach (MappingID item in items2)
+													foreach (MappingID item in mappedItems)
 													{
 														if (this.IsStopping || this.Disposed)
 															return true;
@@ -647,14 +647,14 @@ namespace Talnenor.Server.Client.Exchange
 														if (!this.ModifyAtClient(item, contentTable, clientTable, contentAdapter))
 															Errors.OnWarning(this, new ErrorEventArgs(new Exception("CANNOT MODIFY ITEM #" + item.ClientID + " at '" + contentTable.TableName + "' (0x04AF11EB03C)")));
 													}
-													Debug.WriteLine(items2.Length + " item(s) were called for modify at client");
+													Debug.WriteLine(mappedItems.Length + " item(s) were called for modify at client");
 												}
 
 												this.OnSynchronizeProgress(Name, SynchronizeStage.Exchange);
-												items2 = Changes.ClientDeleted;
-												if (items2 != null && items2.Length > 0)
+												mappedItems = Changes.ClientDeleted;
+												if (mappedItems != null && mappedItems.Length > 0)
 												{
-													foreach (MappingID item in items2)
+													foreach (MappingID item in mappedItems)
 													{
 														if (this.IsStopping || this.Disposed)
 															return true;
@@ -671,14 +671,14 @@ namespace Talnenor.Server.Client.Exchange
 																this.SetSynch(clientRow, ((IDWrapper)item.ServerID).ID, true);
 														}
 													}
-													Debug.WriteLine(items2.Length + " item(s) were called for delete from server");
+													Debug.WriteLine(mappedItems.Length + " item(s) were called for delete from server");
 												}
 
 												this.OnSynchronizeProgress(Name, SynchronizeStage.Exchange);
-												items2 = Changes.ServerDeleted;
-												if (items2 != null && items2.Length > 0)
+												mappedItems = Changes.ServerDeleted;
+												if (mappedItems != null && mappedItems.Length > 0)
 												{
-													foreach (MappingID item in items2)
+													foreach (MappingID item in mappedItems)
 													{
 														if (this.IsStopping || this.Disposed)
 															return true;
@@ -695,14 +695,14 @@ namespace Talnenor.Server.Client.Exchange
 																this.SetSynch(clientRow, ((IDWrapper)item.ServerID).ID, false);
 														}
 													}
-													Debug.WriteLine(items2.Length + " item(s) were called for delete from client");
+													Debug.WriteLine(mappedItems.Length + " item(s) were called for delete from client");
 												}
 
 												this.OnSynchronizeProgress(Name, SynchronizeStage.Exchange);
-												ClientID[] items3 = Changes.ClientAdded;
-												if (items3 != null && items3.Length > 0)
+												ClientID[] addedItems = Changes.ClientAdded;
+												if (addedItems != null && addedItems.Length > 0)
 												{
-													foreach (ClientID ID in items3)
+													foreach (ClientID ID in addedItems)
 													{
 														if (this.IsStopping || this.Disposed)
 															return true;
@@ -719,7 +719,7 @@ namespace Talnenor.Server.Client.Exchange
 																this.SetSynch(clientRow, null, true);
 														}
 													}
-													Debug.WriteLine(items3.Length + " item(s) were called for add to server");
+													Debug.WriteLine(addedItems.Length + " item(s) were called for add to server");
 												}
 											}
 
@@ -2112,12 +2112,12 @@ namespace Talnenor.Server.Client.Exchange
 			{
 				// Only the tables with no pending local changes are asked about on the server;
 				// tables already dirty locally need no server check.
-				string[] tables2 = Array.FindAll<string>(Talnenor.Server.API.ContentTables.ToArray, delegate(string T) { return (!Array.Exists<string>(tables, delegate(string t) { return (string.Compare(T, t, true) == 0); })); });
-				string[] tables3 = this.GetServerChangedTables(tables2);
-				if (tables3 != null && tables3.Length > 0)
+				string[] unchangedTables = Array.FindAll<string>(Talnenor.Server.API.ContentTables.ToArray, delegate(string T) { return (!Array.Exists<string>(tables, delegate(string t) { return (string.Compare(T, t, true) == 0); })); });
+				string[] serverChangedTables = this.GetServerChangedTables(unchangedTables);
+				if (serverChangedTables != null && serverChangedTables.Length > 0)
 				{
 					List<string> all = new List<string>(tables);
-					all.AddRange(tables3);
+					all.AddRange(serverChangedTables);
 					if (all.Count > 1)
 					{
 						// Sorting makes duplicates adjacent so they can be removed in one pass.
@@ -2134,7 +2134,7 @@ namespace Talnenor.Server.Client.Exchange
 					all.Clear();
 					all = null;
 				}
-				tables3 = null;
+				serverChangedTables = null;
 			}
 			if (tables != null && tables.Length > 0)
 			{
