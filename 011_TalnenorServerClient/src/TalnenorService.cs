@@ -1598,7 +1598,7 @@ namespace Talnenor.Server.Client
 					CollaborationWebService.UserInfoEx I = R.Info;
 					// Info is read without a null check; a missing Info throws and is passed to
 					// OnError, which leaves the result null.
-					string Email0 = I.Email;
+					string UserEmail = I.Email;
 					string Name = I.Name;
 					string Image = I.Image;
 					bool IsMember = I.IsMember;
@@ -1606,7 +1606,7 @@ namespace Talnenor.Server.Client
 					DateTime? LastVisit;
 					// LastVisit is null unless the server reports a visit.
 					LastVisit = (!I.HasVisit ? (DateTime?)null : I.LastVisit);
-					result = new UserInfo(Email0, Name, Image, IsMember, IsRegistered, LastVisit);
+					result = new UserInfo(UserEmail, Name, Image, IsMember, IsRegistered, LastVisit);
 				}
 			}
 			catch (Exception E)

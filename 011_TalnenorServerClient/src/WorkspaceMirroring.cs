@@ -308,10 +308,10 @@ namespace Talnenor.Server.Client
                     return false;
                 }
 
-                long targetcategort = SqlHelper.ExecuteScalar<long>("SELECT objectid FROM Tags WHERE ID = " + Target + " LIMIT 1", false);
+                long targetCategory = SqlHelper.ExecuteScalar<long>("SELECT objectid FROM Tags WHERE ID = " + Target + " LIMIT 1", false);
                 // Only workspaces of the same category can be merged. A target whose category is
                 // missing or different is refused.
-                if (targetcategort != category)
+                if (targetCategory != category)
                 {
                     Debug.WriteLine("Wrong target category", GetType().Name + "!Merge");
                     return false;
@@ -324,16 +324,16 @@ namespace Talnenor.Server.Client
 
             // source.parent.links.filter(from == source) -> from = target
             {
-                string z = "SELECT linktype_id, source_object_id, target_object_id, to_item_id FROM Links WHERE (from_item_id = " + Source + ") AND (deleted IS NULL OR deleted = 0)";
-                using (var command = SqlHelper.CreateCommand(z))
+                string sql = "SELECT linktype_id, source_object_id, target_object_id, to_item_id FROM Links WHERE (from_item_id = " + Source + ") AND (deleted IS NULL OR deleted = 0)";
+                using (var command = SqlHelper.CreateCommand(sql))
                 using (var r = SqlHelper.ExecuteReader(command))
                     if (r != null) while (r.Read())
                         {
                             // Each copied link gets a fresh id. A non-positive id aborts the merge
                             // while nothing has been written yet, because every insert comes
                             // later.
-                            long id2 = General.NewID();
-                            if (id2 <= 0)
+                            long linkId = General.NewID();
+                            if (linkId <= 0)
                                 return false;
 
                             // Keys are compared ignoring case, so a column name returned in a
@@ -353,7 +353,7 @@ namespace Talnenor.Server.Client
                             // source_object_id, target_object_id and to_item_id, and re-points the
                             // outgoing link to Target.
                             BindList.Add("from_item_id", Target);
-                            BindList.Add("id", id2);
+                            BindList.Add("id", linkId);
 
                             items.Add(BindList);
                         }
@@ -361,13 +361,13 @@ namespace Talnenor.Server.Client
 
             // source.parent.links.filter(to == source) -> to = target
             {
-                string z = "SELECT linktype_id, source_object_id, target_object_id, from_item_id FROM Links WHERE (to_item_id = " + Source + ") AND (deleted IS NULL OR deleted = 0)";
-                using (var command = SqlHelper.CreateCommand(z))
+                string sql = "SELECT linktype_id, source_object_id, target_object_id, from_item_id FROM Links WHERE (to_item_id = " + Source + ") AND (deleted IS NULL OR deleted = 0)";
+                using (var command = SqlHelper.CreateCommand(sql))
                 using (var r = SqlHelper.ExecuteReader(command))
                     if (r != null) while (r.Read())
                         {
-                            long id2 = General.NewID();
-                            if (id2 <= 0)
+                            long linkId = General.NewID();
+                            if (linkId <= 0)
                                 return false;
 
                             var BindList = new Dictionary<string, object>(StringComparer.CurrentCultureIgnoreCase);
@@ -381,7 +381,7 @@ namespace Talnenor.Server.Client
                             // This is the mirror of the outgoing case: from_item_id is kept and
                             // the incoming link now points to Target.
                             BindList.Add("to_item_id", Target);
-                            BindList.Add("id", id2);
+                            BindList.Add("id", linkId);
 
                             items.Add(BindList);
                         }
@@ -402,11 +402,11 @@ namespace Talnenor.Server.Client
                 // This runs after the copies are inserted, so it touches only rows that still
                 // reference Source. The copies reference Target instead. Setting synched to 0
                 // flags the rows for the next sync.
-                string z = "UPDATE Links SET [deleted] = 1, synched = 0 "
+                string sql = "UPDATE Links SET [deleted] = 1, synched = 0 "
                          + " WHERE (to_item_id = " + Source + " OR from_item_id = " + Source + ") "
                          + "AND (deleted IS NULL OR deleted = 0)";
 
-                using (var command = SqlHelper.CreateCommand(z))
+                using (var command = SqlHelper.CreateCommand(sql))
                     SqlHelper.ExecuteNonQuery(command);
             }
 
@@ -414,29 +414,29 @@ namespace Talnenor.Server.Client
             {
                 // Every content item shadowing Source is moved to Target, including rows already
                 // marked deleted, because the filter does not check deleted.
-                string z = "UPDATE contentitems SET [shadowof] = " + Target + ", synched = 0 "
+                string sql = "UPDATE contentitems SET [shadowof] = " + Target + ", synched = 0 "
                          + " WHERE (shadowof = " + Source + ")";
 
-                using (var command = SqlHelper.CreateCommand(z))
+                using (var command = SqlHelper.CreateCommand(sql))
                     SqlHelper.ExecuteNonQuery(command);
             }
 
             // source.parent.documents.filter(shadowof == source) -> shadowof = target && !synched
             {
                 // Documents are re-pointed the same way, with no deleted filter.
-                string z = "UPDATE documents SET [shadowof] = " + Target + ", synched = 0 "
+                string sql = "UPDATE documents SET [shadowof] = " + Target + ", synched = 0 "
                          + " WHERE (shadowof = " + Source + ")";
 
-                using (var command = SqlHelper.CreateCommand(z))
+                using (var command = SqlHelper.CreateCommand(sql))
                     SqlHelper.ExecuteNonQuery(command);
             }
 
             {
                 // source.parent -> deleted = true && !synched
-                string z = "UPDATE tags SET [deleted] = 1, synched = 0 "
+                string sql = "UPDATE tags SET [deleted] = 1, synched = 0 "
                          + " WHERE (id = " + Source + ")";
 
-                using (var command = SqlHelper.CreateCommand(z))
+                using (var command = SqlHelper.CreateCommand(sql))
                     SqlHelper.ExecuteNonQuery(command);
             }
 
