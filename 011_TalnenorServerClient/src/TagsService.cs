@@ -260,19 +260,19 @@ namespace Talnenor.Server.Client
         string Stages;
         int? IsPublic = null;
         string Followers;
-        long? PautaID;
-        string ShadowRoodUID;
+        long? WorkspaceSynchID;
+        string ShadowRootUID;
 
-        if (!Helpers.DataHelper.LoadWorkspace(ID, out Stages, out IsPublic, out Followers, out PautaID, out ShadowRoodUID)) return false;
+        if (!Helpers.DataHelper.LoadWorkspace(ID, out Stages, out IsPublic, out Followers, out WorkspaceSynchID, out ShadowRootUID)) return false;
 
         string[] Stages_ = string.IsNullOrEmpty(Stages) ? new string[0] : Stages.Split(',');
 
         Talnenor.Server.API.OptionsSet<long> ws = (Talnenor.Server.API.OptionsSet<long>)Followers;
         bool Followed_ = ws != null && ws.Contains(General.LocalUserID);
 
-        // Server id choice: the given SynchID if positive, else the workspace PautaID if positive,
+        // Server id choice: the given SynchID if positive, else the workspace's stored SynchID if positive,
         // else the local ID itself.
-        SynchID = SynchID.HasValue && SynchID.Value > 0 ? SynchID : (PautaID.HasValue && PautaID.Value > 0 ? PautaID : ID);
+        SynchID = SynchID.HasValue && SynchID.Value > 0 ? SynchID : (WorkspaceSynchID.HasValue && WorkspaceSynchID.Value > 0 ? WorkspaceSynchID : ID);
 
         long[] Members, deletedMembers;
         GetTagMembers(ID, out Members, out deletedMembers);
@@ -280,7 +280,7 @@ namespace Talnenor.Server.Client
         // This overload looks up the server id again from the value passed, so SynchID is used
         // here as a local key.
         if (UpdateTag(SynchID.Value, Name, IsPublic, Members, deletedMembers, Followed_, Stages_, Parents, deletedParents, Children, deletedChildren,
-          CommandKey, Parent, ShadowRoodUID))
+          CommandKey, Parent, ShadowRootUID))
         {
           if (SynchID.Value != ID) Helpers.DataHelper.SetSynchInfo("tags", ID, SynchID.Value);
           r = true;

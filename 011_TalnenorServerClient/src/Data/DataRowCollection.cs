@@ -123,21 +123,21 @@ namespace Talnenor.Server.Client.Data
     private long[] GetItems(long ID)
     {
       long[] result = null;
-      List<long> Consolid = new List<long>();
+      List<long> MissingIDs = new List<long>();
       int Start = Cursors.IndexOf(ID);
       // Walks at most 128 cursor positions from the requested ID and keeps at most 64 that are not
       // yet in Items. With 200 cursors, ID at index 10 and rows 11..20 already loaded, the batch
       // stops at 64 IDs or at index 137, whichever comes first. The requested ID is always first,
       // because Contains was checked before this is called.
-      for (int I = 0; ((Start < Cursors.Count) && (Consolid.Count < 64) && (I < 128)); I++)
+      for (int I = 0; ((Start < Cursors.Count) && (MissingIDs.Count < 64) && (I < 128)); I++)
       {
         ID = Cursors[Start];
-        if (!Items.ContainsKey(ID)) Consolid.Add(ID);
+        if (!Items.ContainsKey(ID)) MissingIDs.Add(ID);
         Start++;
       }
-      result = Consolid.ToArray();
-      Consolid.Clear();
-      Consolid = null;
+      result = MissingIDs.ToArray();
+      MissingIDs.Clear();
+      MissingIDs = null;
       return result;
     }
     private TalnenorService Service 
@@ -313,7 +313,7 @@ namespace Talnenor.Server.Client.Data
           }
         }
         List<Talnenor.Server.API.DataValueCollection> Values = new List<Talnenor.Server.API.DataValueCollection>();
-        int updateds = 0;
+        int affectedRows = 0;
         if (added.Count > 0)
         {
           foreach (DataRow item in added)
@@ -322,7 +322,7 @@ namespace Talnenor.Server.Client.Data
             Values.Add(row.Items);
           }
           if (Service == null) throw new GardaRia.Web.Services.UndefinedServiceException("(0x04AA9ACAEB8)");
-          updateds += Service.Insert(Table.TableName, Values);
+          affectedRows += Service.Insert(Table.TableName, Values);
           foreach (DataRow item in added)
           {
             row = item;
@@ -342,7 +342,7 @@ namespace Talnenor.Server.Client.Data
             Values.Add(row.Items);
           }
           if (Service == null) throw new GardaRia.Web.Services.UndefinedServiceException("(0x04AA9ACAEB7)");
-          updateds += Service.Update(Table.TableName, Values);
+          affectedRows += Service.Update(Table.TableName, Values);
           foreach (DataRow item in modified)
           {
             row = item;
@@ -364,7 +364,7 @@ namespace Talnenor.Server.Client.Data
             Values.Add(row.Items);
           }
           if (Service == null) throw new GardaRia.Web.Services.UndefinedServiceException("(0x04AA9ACAEB6)");
-          updateds += Service.Delete(Table.TableName, Values);
+          affectedRows += Service.Delete(Table.TableName, Values);
           foreach (DataRow item in deleted)
           {
             row = item;

@@ -786,7 +786,7 @@ namespace Talnenor.Server.Client.Exchange
 
 											// Build uncertain items list
 											List<ServerID> uncertainItems = new List<ServerID>(newItems.Keys);
-											List<MappingID> propers = new List<MappingID>();
+											List<MappingID> claimedItems = new List<MappingID>();
 											foreach (ServerID ID in uncertainItems)
 											{
 												if (this.IsStopping || this.Disposed)
@@ -808,7 +808,7 @@ namespace Talnenor.Server.Client.Exchange
 														{
 															newItems.Remove(ID);
 															MappingID item = new MappingID(e.ID, ID);
-															propers.Add(item);
+															claimedItems.Add(item);
 														}
 												}
 											}
@@ -819,9 +819,9 @@ namespace Talnenor.Server.Client.Exchange
 												if (clientTable == null || string.IsNullOrEmpty(clientTable.TableName) || clientTable.Columns.Count <= 0)
 													throw new NullReferenceException("UNDEFINED TABLE (0x04CB7A4F249)");
 
-												# region Update Propers
+												# region Update Claimed Items
 
-												foreach (MappingID item in propers)
+												foreach (MappingID item in claimedItems)
 													if (!this.ModifyAtClient(item, contentTable, clientTable, contentAdapter))
 														Errors.OnWarning(this, new ErrorEventArgs(new Exception("CANNOT MODIFY ITEM #" + item.ClientID + " (0x04CB8695B99)")));
 
@@ -1697,7 +1697,7 @@ namespace Talnenor.Server.Client.Exchange
 
 				#endregion
 
-				#region Handle Follwers
+				#region Handle Followers
 
 				if (string.Compare(Source.TableName, "IMP_Documents", true) == 0 ||
 						string.Compare(Source.TableName, "IMP_ContentItems", true) == 0 ||
@@ -2042,9 +2042,9 @@ namespace Talnenor.Server.Client.Exchange
 						while (Reader.Read())
 							if (!Reader.IsDBNull(0))
 							{
-								long ContantID = Reader.GetInt64(0);
-								if (ContantID > 0)
-									items += ContantID;
+								long ContactID = Reader.GetInt64(0);
+								if (ContactID > 0)
+									items += ContactID;
 							}
 						SqlHelper.Close(Reader);
 					}
