@@ -27,18 +27,18 @@ namespace Talnenor.Server.Client
         protected override int InvokeIsAvailableMethod(WebConfigurationService Service, int Echo)
         {
             if (Service == null) throw new ArgumentNullException("Service");
-            return ((IWebService)Service).IsAvailable(Echo);
+            return Service.IsAvailable(Echo);
         }
 
         public override void Abort()
         {
-            try { if (service != null) ((IWebService)service).Abort(); }
+            try { if (service != null) service.Abort(); }
             catch { }
         }
 
         protected override void Dispose()
         {
-            try { if (service != null) { ((IWebService)service).Close(); ((IDisposable)service).Dispose(); } }
+            try { if (service != null) { service.Close(); service.Dispose(); } }
             catch { }
             finally { base.Dispose(); }
         }

@@ -71,7 +71,7 @@ namespace Talnenor.Server.Client
 					if (service != null)
 					{
 						service.Close();
-						((IDisposable)service).Dispose();
+						service.Dispose();
 					}
 				}
 				catch

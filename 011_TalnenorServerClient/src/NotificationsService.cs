@@ -43,7 +43,7 @@ namespace Talnenor.Server.Client
             {
                 // Close is called before Dispose; any failure here is swallowed so base.Dispose
                 // still runs.
-                if (service is not null) { ((IWebService)service).Close(); ((IDisposable)service).Dispose(); }
+                if (service is not null) { service.Close(); service.Dispose(); }
             }
             catch { }
             finally { base.Dispose(); }
@@ -64,7 +64,7 @@ namespace Talnenor.Server.Client
         {
             try
             {
-                if (Service is not null) ((IWebService)Service).Abort();
+                if (Service is not null) Service.Abort();
             }
             catch { }
         }
@@ -112,7 +112,7 @@ namespace Talnenor.Server.Client
         protected override int InvokeIsAvailableMethod(WebTagsService Service, int Echo)
         {
             if (Service is null) throw new ArgumentNullException(nameof(Service));
-            return ((IWebService)Service).IsAvailable(Echo);
+            return Service.IsAvailable(Echo);
         }
 
         protected override int Version => API.General.Version;

@@ -147,7 +147,7 @@ namespace Talnenor.Server.Client
         {
             try
             {
-                if (Service != null) ((IWebService)Service).Abort();
+                if (Service != null) Service.Abort();
             }
             catch { }
         }
@@ -184,8 +184,8 @@ namespace Talnenor.Server.Client
                 {
                     if (service != null)
                     {
-                        ((IWebService)service).Close();
-                        (service as IDisposable).Dispose();
+                        service.Close();
+                        service.Dispose();
                     }
                 }
                 catch (Exception) { }
@@ -208,7 +208,7 @@ namespace Talnenor.Server.Client
         protected override Int32 InvokeIsAvailableMethod(WebSignupService Service, Int32 Echo)
         {
             if (Service == null) throw new ArgumentNullException("Service");
-            return ((IWebService)Service).IsAvailable(Echo);
+            return Service.IsAvailable(Echo);
         }
         protected override Int32 Version
         {

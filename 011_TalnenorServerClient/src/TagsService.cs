@@ -25,7 +25,7 @@ namespace Talnenor.Server.Client
     public override void Abort()
     {
       try
-      { if (Service != null) ((GardaRia.Web.Services.Client.IWebService)Service).Abort(); }
+      { if (Service != null) Service.Abort(); }
       catch
       { }
     }
@@ -44,8 +44,8 @@ namespace Talnenor.Server.Client
       {
         if (service != null)
         {
-          ((GardaRia.Web.Services.Client.IWebService)service).Close();
-          ((IDisposable)(service)).Dispose();
+          service.Close();
+          service.Dispose();
         }
       }
       catch
@@ -59,7 +59,7 @@ namespace Talnenor.Server.Client
     {
       if (Service == null) { throw new ArgumentNullException("Service"); }
 
-      return ((GardaRia.Web.Services.Client.IWebService)Service).IsAvailable(Echo);
+      return Service.IsAvailable(Echo);
     }
 
 

@@ -29,7 +29,7 @@ namespace Talnenor.Server.Client
 			try
 			{
 				// Errors while aborting are ignored, so Abort never throws.
-				if (Service != null) ((IWebService)Service).Abort();
+				if (Service != null) Service.Abort();
 			}
 			catch
 			{
@@ -1155,7 +1155,7 @@ namespace Talnenor.Server.Client
 		protected override int InvokeIsAvailableMethod(CollaborationWebService.CollaborationService Service, int Echo)
 		{
 			if (Service == null) throw new ArgumentNullException("Service");
-			return ((IWebService)Service).IsAvailable(Echo);
+			return Service.IsAvailable(Echo);
 		}
 		public string[] GetChangedTables(string[] Tables)
 		{
@@ -1626,8 +1626,8 @@ namespace Talnenor.Server.Client
 				// Close and Dispose errors are swallowed so that the base disposal always runs.
 				if (service != null)
 				{
-					((IWebService)service).Close();
-					((IDisposable)service).Dispose();
+					service.Close();
+					service.Dispose();
 				}
 			}
 			catch

@@ -1375,7 +1375,7 @@ namespace Talnenor.Server.Client.Exchange
 						else
 							FollowersSet -= General.LocalUserID;
 
-						TargetRow[FollowersField] = ((object)FollowersSet).ToString();
+						TargetRow[FollowersField] = FollowersSet.ToString();
 					}
 
 					# endregion
@@ -1408,7 +1408,7 @@ namespace Talnenor.Server.Client.Exchange
 				OnSynchronizeProgress(Target.TableName, SynchronizeStage.ClientToServer);
 
 				if (string.Compare(Target.TableName, "IMP_Users", true) != 0)
-					if ((ClientID)item.ClientID < 10000)
+					if (item.ClientID < 10000)
 						return true;
 
 				ServerID ID = item.ServerID;
@@ -1579,7 +1579,7 @@ namespace Talnenor.Server.Client.Exchange
 					throw new ArgumentOutOfRangeException("Target");
 
 				if (string.Compare(Source.TableName, "IMP_Users", true) != 0)
-					if ((ClientID)item.ClientID < 10000)
+					if (item.ClientID < 10000)
 						return true;
 
 				DataRow Row = GetDataRow(Target, "[ID] = " + ID);
@@ -1723,7 +1723,7 @@ namespace Talnenor.Server.Client.Exchange
 					else
 						FollowersSet -= General.LocalUserID;
 
-					Row[FollowersField] = ((object)FollowersSet).ToString();
+					Row[FollowersField] = FollowersSet.ToString();
 				}
 
 				#endregion
@@ -1758,7 +1758,7 @@ namespace Talnenor.Server.Client.Exchange
 				OnSynchronizeProgress(Table.TableName, SynchronizeStage.ClientToServer);
 
 				if (string.Compare(Table.TableName, "IMP_Users", true) != 0)
-					if ((ClientID)item.ClientID < 10000)
+					if (item.ClientID < 10000)
 						return true;
 
 				ClientID ID = item.ClientID;
@@ -2272,7 +2272,7 @@ namespace Talnenor.Server.Client.Exchange
 				// This overload reads client rows, so server field names are first mapped to
 				// client columns.
 				IsConfidential = GetValue<bool>(Row, Adapter.ServerToClient(Tables.ContentItems.Fields.IsConfidential), false);
-				Recipients = (string)GetValue<string>(Row, Adapter.ServerToClient(Tables.ContentItems.Fields.Recipients), "");
+				Recipients = GetValue<string>(Row, Adapter.ServerToClient(Tables.ContentItems.Fields.Recipients), "");
 				CreatorID = GetValue<long>(Row, Adapter.ServerToClient(Tables.ContentItems.Fields.CreatorID), 0);
 				SenderID = GetValue<long>(Row, Adapter.ServerToClient(Tables.ContentItems.Fields.SenderID), 0);
 				if (SenderID <= 0)

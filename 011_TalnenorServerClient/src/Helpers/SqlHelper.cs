@@ -55,7 +55,7 @@ namespace Talnenor.Server.Client.Helpers
             if (SuspendCalls)
                 return null;
             // if the command is simple - execute it on the server without execute reader which can do an overhead.
-            object[] result = (command.Parameters.Count > 0) ? null : (object[])Service.Svr32.SQlSelectTableInfo(command.CommandText);
+            object[] result = (command.Parameters.Count > 0) ? null : Service.Svr32.SQlSelectTableInfo(command.CommandText);
             // if the server doesn't support simple commands - call ExecuteReader and return the information from the reader.
             if (result == null)
             {
