@@ -815,54 +815,54 @@ namespace Talnenor.Server.Client
 					User = A100.User,
 					Version = A100.Version
 				};
-				CollaborationWebService.ClientLinkEx[] L = Array.ConvertAll(Links, (L100) => new CollaborationWebService.ClientLinkEx
+				CollaborationWebService.ClientLinkEx[] wireLinks = Array.ConvertAll(Links, (link) => new CollaborationWebService.ClientLinkEx
 				{
-					FromId = (CollaborationWebService.ServerIDEx)(long)L100.FromId,
-					ID = (CollaborationWebService.ClientIDEx)((long)L100.ID),
-					IsDeleted = L100.IsDeleted,
-					ToId = (CollaborationWebService.ServerIDEx)((long)L100.ToId),
-					Type = L100.Type
+					FromId = (CollaborationWebService.ServerIDEx)(long)link.FromId,
+					ID = (CollaborationWebService.ClientIDEx)((long)link.ID),
+					IsDeleted = link.IsDeleted,
+					ToId = (CollaborationWebService.ServerIDEx)((long)link.ToId),
+					Type = link.Type
 				});
-				CollaborationWebService.ClientLinkEx[] T = null;
+				CollaborationWebService.ClientLinkEx[] returned = null;
 				// Fewer than 100 links go out in one call marked Last; larger sets are sent in
 				// chunks of 100, and only the final chunk is marked Last.
-				if (L.Length < 100)
+				if (wireLinks.Length < 100)
 				{
-					T = UpdateLinks(Args, L, true, Workspace);
+					returned = UpdateLinks(Args, wireLinks, true, Workspace);
 				}
 				else
 				{
-					CollaborationWebService.ClientLinkEx[] T100 = new CollaborationWebService.ClientLinkEx[100];
-					int p = 0;
-					bool b = false;
-					while (!b)
+					CollaborationWebService.ClientLinkEx[] chunk = new CollaborationWebService.ClientLinkEx[100];
+					int sent = 0;
+					bool isLast = false;
+					while (!isLast)
 					{
 						// Worked example: 250 links are sent as 100, 100 and 50. On the last pass
-						// c is 50, the buffer is shrunk to 50, p reaches 250, and b becomes true.
-						int c = L.Length - p;
-						if (c > T100.Length) c = T100.Length;
-						else b = true;
-						Array.Copy(L, p, T100, 0, c);
-						if (c < T100.Length)
-							Array.Resize(ref T100, c);
-						p += c;
-						// b is recomputed from the position here, so the value set on the line
+						// count is 50, the chunk is shrunk to 50, sent reaches 250, and isLast becomes true.
+						int count = wireLinks.Length - sent;
+						if (count > chunk.Length) count = chunk.Length;
+						else isLast = true;
+						Array.Copy(wireLinks, sent, chunk, 0, count);
+						if (count < chunk.Length)
+							Array.Resize(ref chunk, count);
+						sent += count;
+						// isLast is recomputed from the position here, so the value set on the line
 						// above never decides the loop by itself.
-						b = p >= L.Length;
-						// T keeps only the result of the last call, because UpdateLinks returns
+						isLast = sent >= wireLinks.Length;
+						// returned keeps only the result of the last call, because UpdateLinks returns
 						// links only when Last is set.
-						T = UpdateLinks(Args, T100, b, Workspace);
+						returned = UpdateLinks(Args, chunk, isLast, Workspace);
 					}
 				}
-				if (T != null)
+				if (returned != null)
 				{
-					values = Array.ConvertAll(T, (L101) => new ClientLink
+					values = Array.ConvertAll(returned, (link) => new ClientLink
 					{
-						FromId = (ServerID)((long)L101.FromId),
-						ID = (ClientID)(long)L101.ID,
-						IsDeleted = L101.IsDeleted,
-						ToId = (ServerID)((long)L101.ToId),
-						Type = ((L101.Type == 1) ? 0 : (int)L101.Type)
+						FromId = (ServerID)((long)link.FromId),
+						ID = (ClientID)(long)link.ID,
+						IsDeleted = link.IsDeleted,
+						ToId = (ServerID)((long)link.ToId),
+						Type = ((link.Type == 1) ? 0 : link.Type)
 					});
 				}
 			}
