@@ -33,8 +33,7 @@ namespace Talnenor.Server.Client
 		protected override ConversationsService_Client CreateService()
 		{
 			Services.Init();
-			var svc = ServiceFactory.Instance.CreateConversationsService();
-			return svc;
+			return ServiceFactory.Instance.CreateConversationsService();
 		}
 
 		private ConversationsService()

@@ -83,8 +83,7 @@ namespace Talnenor.Server.Client {
 
 		protected override DocumentsService CreateService() {
 			Services.Init();
-			DocumentsService NewService = ServiceFactory.Instance.CreateDocumentsService();
-			return NewService;
+			return ServiceFactory.Instance.CreateDocumentsService();
 		}
 
 		#endregion

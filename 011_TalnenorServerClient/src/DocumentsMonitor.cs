@@ -110,8 +110,7 @@ namespace Talnenor.Server.Client
 		protected override ClientService CreateService()
 		{
 			Services.Init();
-			ClientService service = ServiceFactory.Instance.CreateDocumentsMonitorService();
-			return service;
+			return ServiceFactory.Instance.CreateDocumentsMonitorService();
 		}
 
 		protected override int InvokeIsAvailableMethod(ClientService Service, int Echo)

@@ -105,8 +105,7 @@ namespace Talnenor.Server.Client
         protected override WebTagsService CreateService()
         {
             Services.Init();
-            var S = ServiceFactory.Instance.CreateTagsService();
-            return S;
+            return ServiceFactory.Instance.CreateTagsService();
         }
 
         protected override int InvokeIsAvailableMethod(WebTagsService Service, int Echo)

@@ -202,8 +202,7 @@ namespace Talnenor.Server.Client
         protected override WebSignupService CreateService()
         {
             Services.Init();
-            WebSignupService serv = ServiceFactory.Instance.CreateSignupService();
-            return serv;
+            return ServiceFactory.Instance.CreateSignupService();
         }
         protected override Int32 InvokeIsAvailableMethod(WebSignupService Service, Int32 Echo)
         {

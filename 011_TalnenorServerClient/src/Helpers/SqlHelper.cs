@@ -822,8 +822,7 @@ namespace Talnenor.Server.Client.Helpers
             if (Adapter == null)
                 throw new ArgumentNullException("Adapter");
             // call the create table and fill it with the information of the select command
-            DataTable ret = CreateTable(Adapter.SelectCommand, null, true);
-            return ret;
+            return CreateTable(Adapter.SelectCommand, null, true);
         }
         #region createTable
 
