@@ -97,9 +97,7 @@ namespace LiveBoxSharePointDriver
             }
 
             int lastIndexOfDash = liveboxUID.LastIndexOf('-');
-            string rootUID = liveboxUID.Substring(0, lastIndexOfDash);
-
-            return rootUID;
+            return liveboxUID.Substring(0, lastIndexOfDash);
         }
 
         /// <summary>
