@@ -115,9 +115,9 @@ namespace Talnenor.Server.Client.Exchange
 				long CategoryID = SqlHelper.ExecuteScalar<long>(GetCategoryIDCommand, false);
 				if (CategoryID <= 0)
 					return false;
-				// Tags of category 3333 are sent only when the local user's address ends with the
+				// Tags of the Help category are sent only when the local user's address ends with the
 				// support domain, compared ignoring case.
-				if (CategoryID == 3333 && !this.CanSendHelpWorkspaces)
+				if (CategoryID == SystemCategories.Help && !this.CanSendHelpWorkspaces)
 					return false;
 
 				bool? IsReady = this.IsFolderReady(ID);
@@ -208,7 +208,7 @@ namespace Talnenor.Server.Client.Exchange
 		}
 
 		/// <summary>
-		/// Walks up the selfparent chain of folder tags (category 3699). Returns null only when the
+		/// Walks up the selfparent chain of folder tags (the Folders category). Returns null only when the
 		/// starting tag is not a folder, so the caller treats it as ready. Inside the walk a
 		/// non-folder ancestor gives false.
 		/// </summary>
@@ -227,7 +227,7 @@ namespace Talnenor.Server.Client.Exchange
 				long CategoryID = SqlHelper.ExecuteScalar<long>("SELECT [objectid] FROM [tags] WHERE [id] = " + ID + " LIMIT 1", false);
 				if (CategoryID <= 0)
 					return false;
-				if (CategoryID != 3699)
+				if (CategoryID != SystemCategories.Folders)
 					return innerCall ? false : (bool?)null;
 
 				long ParentTag = SqlHelper.ExecuteScalar<long>("SELECT [selfparent] FROM [tags] WHERE [id] = " + ID + " LIMIT 1", true);

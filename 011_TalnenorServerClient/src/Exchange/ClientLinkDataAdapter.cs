@@ -227,7 +227,7 @@ namespace Talnenor.Server.Client.Exchange
                             return retVal;
 
                         if (string.Compare(table, "people", true) == 0)
-                            return 3309L;
+                            return Talnenor.Server.API.SystemCategories.Contacts;
                     }
                     finally
                     {
