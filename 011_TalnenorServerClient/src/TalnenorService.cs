@@ -479,7 +479,7 @@ namespace Talnenor.Server.Client
 			Stopwatch.Get(GetType(), "Fill").Start();
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.DataReadArgsEx arguments = new CollaborationWebService.DataReadArgsEx
 				{
 					Function = 1,
@@ -488,11 +488,11 @@ namespace Talnenor.Server.Client
 					Sort = Sort,
 					Args = new CollaborationWebService.DataRequestArgsEx
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					}
 				};
 				Debug.WriteLine("Fill([" + Table + "],\"" + Filter + "\",\"" + Sort + "\")");
@@ -524,7 +524,7 @@ namespace Talnenor.Server.Client
 			Stopwatch.Get(GetType(), "Select").Start();
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.DataReadArgsEx arguments = new CollaborationWebService.DataReadArgsEx
 				{
 					Function = 2,
@@ -532,11 +532,11 @@ namespace Talnenor.Server.Client
 					Items = Items,
 					Args = new CollaborationWebService.DataRequestArgsEx
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					}
 				};
 				Debug.WriteLine(string.Concat("Select([", Table, "],{", Items.Length, "})"));
@@ -576,18 +576,18 @@ namespace Talnenor.Server.Client
 				throw new ArgumentNullException("Values");
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.DataWriteArgsEx arguments = new CollaborationWebService.DataWriteArgsEx
 				{
 					Function = Function,
 					Table = Table,
 					Args = new CollaborationWebService.DataRequestArgsEx
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					}
 				};
 				Debug.WriteLine("Execute([" + Table + "])");
@@ -619,10 +619,10 @@ namespace Talnenor.Server.Client
 							// changes between requests.
 							arguments.Values = items.ToArray();
 							items.Clear();
-							CollaborationWebService.DataWriteResultEx R100 = GetResponse(arguments);
+							CollaborationWebService.DataWriteResultEx batchResult = GetResponse(arguments);
 							// A failed batch yields null and adds nothing; later batches are still
 							// sent, so the total can be lower than the number of rows passed in.
-							if (R100 != null) affectedRows += R100.AffectedRows;
+							if (batchResult != null) affectedRows += batchResult.AffectedRows;
 						}
 						else finished = true;
 					} while (!finished);
@@ -665,18 +665,18 @@ namespace Talnenor.Server.Client
 			Stopwatch.Get(GetType(), "GetChanges").Start();
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.GetChangesArgsEx arguments = new CollaborationWebService.GetChangesArgsEx
 				{
 					Table = Table,
 					Workspace = Workspace,
 					Args = new CollaborationWebService.DataRequestArgsEx
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					},
 					Items = Array.ConvertAll(Content, (C) =>
 					{
@@ -721,7 +721,7 @@ namespace Talnenor.Server.Client
 			Stopwatch.Get(GetType(), "GetNewItems").Start();
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				bool contentItems = string.Compare(Table, "IMP_ContentItems", true) == 0;
 				CollaborationWebService.GetNewItemsArgsEx arguments = new CollaborationWebService.GetNewItemsArgsEx
 				{
@@ -729,11 +729,11 @@ namespace Talnenor.Server.Client
 					Workspace = Workspace,
 					Args = new CollaborationWebService.DataRequestArgsEx
 					{
-						Client = A100.Client,
-						User = A100.User,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						Version = A100.Version
+						Client = defaults.Client,
+						User = defaults.User,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						Version = defaults.Version
 					}
 				};
 				CollaborationWebService.GetNewItemsResultEx result = GetResponse(arguments);
@@ -806,14 +806,14 @@ namespace Talnenor.Server.Client
 			Stopwatch.Get(GetType(), "UpdateLinks").Start();
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.DataRequestArgsEx Args = new CollaborationWebService.DataRequestArgsEx
 				{
-					Client = A100.Client,
-					Company = A100.Company,
-					SessionId = A100.SessionId,
-					User = A100.User,
-					Version = A100.Version
+					Client = defaults.Client,
+					Company = defaults.Company,
+					SessionId = defaults.SessionId,
+					User = defaults.User,
+					Version = defaults.Version
 				};
 				CollaborationWebService.ClientLinkEx[] wireLinks = Array.ConvertAll(Links, (link) => new CollaborationWebService.ClientLinkEx
 				{
@@ -883,16 +883,16 @@ namespace Talnenor.Server.Client
 			Stopwatch.Get(GetType(), "CleanClientHistory").Start();
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.ClearClientHistoryArgsEx arguments = new CollaborationWebService.ClearClientHistoryArgsEx()
 				{
 					Args = new CollaborationWebService.DataRequestArgsEx()
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					}
 				};
 				CollaborationWebService.ClearClientHistoryResultEx R = GetResponse(arguments);
@@ -921,16 +921,16 @@ namespace Talnenor.Server.Client
 			Stopwatch.Get(GetType(), "GetAvailableResources").Start();
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.GetAvailableResourcesArgsEx arguments = new CollaborationWebService.GetAvailableResourcesArgsEx()
 				{
 					Args = new CollaborationWebService.DataRequestArgsEx()
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					},
 					Table = Table,
 					Field = Field
@@ -960,16 +960,16 @@ namespace Talnenor.Server.Client
 			if (Items != null && Items.Length > 0)
 				try
 				{
-					DataRequestArgs A100 = DataRequestArgs.Default;
+					DataRequestArgs defaults = DataRequestArgs.Default;
 					CollaborationWebService.RemoveUndefinedClientRowsArgsEx arguments = new CollaborationWebService.RemoveUndefinedClientRowsArgsEx()
 					{
 						Args = new CollaborationWebService.DataRequestArgsEx()
 						{
-							Client = A100.Client,
-							Company = A100.Company,
-							SessionId = A100.SessionId,
-							User = A100.User,
-							Version = A100.Version
+							Client = defaults.Client,
+							Company = defaults.Company,
+							SessionId = defaults.SessionId,
+							User = defaults.User,
+							Version = defaults.Version
 						},
 						Items = Items,
 						Table = Table
@@ -997,27 +997,27 @@ namespace Talnenor.Server.Client
 			if (Items != null && Items.Length > 0)
 				try
 				{
-					DataRequestArgs A100 = DataRequestArgs.Default;
+					DataRequestArgs defaults = DataRequestArgs.Default;
 					CollaborationWebService.GetResourcesArgsEx arguments = new CollaborationWebService.GetResourcesArgsEx()
 					{
 						Args = new CollaborationWebService.DataRequestArgsEx()
 						{
-							Client = A100.Client,
-							Company = A100.Company,
-							SessionId = A100.SessionId,
-							User = A100.User,
-							Version = A100.Version
+							Client = defaults.Client,
+							Company = defaults.Company,
+							SessionId = defaults.SessionId,
+							User = defaults.User,
+							Version = defaults.Version
 						},
 						Items = Items
 					};
 					CollaborationWebService.GetResourcesResultEx R = GetResponse(arguments);
 					if (R != null)
 						if (R.Items != null && R.Items.Length > 0)
-							result = Array.ConvertAll(R.Items, (R100) => new ResourceInfo
+							result = Array.ConvertAll(R.Items, (resource) => new ResourceInfo
 							{
-								Picture = R100.Picture,
-								Reference = R100.Reference,
-								ID = R100.ID
+								Picture = resource.Picture,
+								Reference = resource.Reference,
+								ID = resource.ID
 							});
 				}
 				catch (Exception E)
@@ -1038,16 +1038,16 @@ namespace Talnenor.Server.Client
 			if (Users != null && Users.Length > 0)
 				try
 				{
-					DataRequestArgs A100 = DataRequestArgs.Default;
+					DataRequestArgs defaults = DataRequestArgs.Default;
 					CollaborationWebService.TranslateUsersArgsEx arguments = new CollaborationWebService.TranslateUsersArgsEx()
 					{
 						Args = new CollaborationWebService.DataRequestArgsEx()
 						{
-							Client = A100.Client,
-							Company = A100.Company,
-							SessionId = A100.SessionId,
-							User = A100.User,
-							Version = A100.Version
+							Client = defaults.Client,
+							Company = defaults.Company,
+							SessionId = defaults.SessionId,
+							User = defaults.User,
+							Version = defaults.Version
 						},
 						Users = Users
 					};
@@ -1074,16 +1074,16 @@ namespace Talnenor.Server.Client
 			Stopwatch.Get(GetType(), "AddResource").Start();
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.AddResourceArgsEx arguments = new CollaborationWebService.AddResourceArgsEx()
 				{
 					Args = new CollaborationWebService.DataRequestArgsEx()
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					},
 					Item = new CollaborationWebService.ResourceInfoEx()
 					{
@@ -1116,16 +1116,16 @@ namespace Talnenor.Server.Client
 			Stopwatch.Get(GetType(), "WriteStatisticRecord").Start();
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.WriteStatisticRecordArgsEx arguments = new CollaborationWebService.WriteStatisticRecordArgsEx()
 				{
 					Args = new CollaborationWebService.DataRequestArgsEx()
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					},
 					Item = new CollaborationWebService.StatisticRecordEx
 					{
@@ -1163,16 +1163,16 @@ namespace Talnenor.Server.Client
 			if (Disposed) throw new ObjectDisposedException(GetType().FullName);
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.GetChangedTablesArgsEx arguments = new CollaborationWebService.GetChangedTablesArgsEx
 				{
 					Args = new CollaborationWebService.DataRequestArgsEx
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					},
 					Tables = Tables
 				};
@@ -1203,16 +1203,16 @@ namespace Talnenor.Server.Client
 			Stopwatch.Get(GetType(), "GetExtID").Start();
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.GetExtIDArgsEx arguments = new CollaborationWebService.GetExtIDArgsEx
 				{
 					Args = new CollaborationWebService.DataRequestArgsEx
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					},
 					ExtCID = ExtCID
 				};
@@ -1423,16 +1423,16 @@ namespace Talnenor.Server.Client
 			Stopwatch.Get(GetType(), "UpdateWorkspaceContent").Start();
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.UpdateWorkspaceContentArgsEx arguments = new CollaborationWebService.UpdateWorkspaceContentArgsEx
 				{
 					Args = new CollaborationWebService.DataRequestArgsEx
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					},
 					Request = Content.OuterXml
 				};
@@ -1480,16 +1480,16 @@ namespace Talnenor.Server.Client
 				}
 				// A conversion that writes no text is treated like an empty one and is not sent.
 				if (string.IsNullOrEmpty(content)) return false;
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.UpdateClientExchangeArgsEx arguments = new CollaborationWebService.UpdateClientExchangeArgsEx
 				{
 					Args = new CollaborationWebService.DataRequestArgsEx
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					},
 					Table = Table,
 					Conversion = content,
@@ -1539,16 +1539,16 @@ namespace Talnenor.Server.Client
 				// A cached entry always holds true, so a hit returns immediately without a server
 				// call.
 				if (r.TryGetValue(ID, out result)) return result;
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.CanViewArgsEx arguments = new CollaborationWebService.CanViewArgsEx()
 				{
 					Args = new CollaborationWebService.DataRequestArgsEx()
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					},
 					Table = Table,
 					ID = ID
@@ -1579,16 +1579,16 @@ namespace Talnenor.Server.Client
 			Stopwatch.Get(GetType(), "GetUserInfo").Start();
 			try
 			{
-				DataRequestArgs A100 = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				CollaborationWebService.GetUserInfoArgsEx arguments = new CollaborationWebService.GetUserInfoArgsEx()
 				{
 					Args = new CollaborationWebService.DataRequestArgsEx()
 					{
-						Client = A100.Client,
-						Company = A100.Company,
-						SessionId = A100.SessionId,
-						User = A100.User,
-						Version = A100.Version
+						Client = defaults.Client,
+						Company = defaults.Company,
+						SessionId = defaults.SessionId,
+						User = defaults.User,
+						Version = defaults.Version
 					},
 					Email = Email
 				};
