@@ -1,4 +1,4 @@
-using _Graphics = AlriTia.Properties.Resources;
+using AlriTia.Properties;
 using QuariVia.Data;
 using AlriTia.Data.Menus.Abstracts;
 using QuariVia.Assistants;
@@ -12,7 +12,7 @@ namespace AlriTia.Data.Menus {
 		internal class TaskQuickActions : MenuActions {
 			public TaskQuickActions(TaskClass element) {
 				// Open hands the task to ExternalOpenVisitorManager, and a separator follows it.
-				AddMenuAction(new MenuAction( "Open", _Graphics.actions_menu_preview, (() => ExternalOpenVisitorManager.ExternalOpen(element)) ));
+				AddMenuAction(new MenuAction( "Open", Resources.actions_menu_preview, (() => ExternalOpenVisitorManager.ExternalOpen(element)) ));
 				AddSeparator();
 			}
 		}
