@@ -225,24 +225,24 @@ namespace AlriTia
 
         private void listBox1_ItemDrag(object sender, ItemDragEventArgs e)
         {
-            var slb = sender as ListView;
+            var listView = sender as ListView;
 
-            if (slb == null)
+            if (listView == null)
                 return;
 
             // Only items tagged with a ContactClass are carried. If none are, an empty list is
             // dragged and both drop targets ignore it.
-            var list = new List<IBaseData>(slb.SelectedItems.Count);
-            foreach (ListViewItem s in slb.SelectedItems)
+            var list = new List<IBaseData>(listView.SelectedItems.Count);
+            foreach (ListViewItem listItem in listView.SelectedItems)
             {
-                var z = s.Tag as ContactClass;
-                if (z != null)
-                    list.Add(z);
+                var contact = listItem.Tag as ContactClass;
+                if (contact != null)
+                    list.Add(contact);
             }
 
             // DragDropEffects.All lets each target pick the effect, and the targets here pick
             // Move. The call blocks until the drop or cancel.
-            slb.DoDragDrop(list, DragDropEffects.All);
+            listView.DoDragDrop(list, DragDropEffects.All);
         }
 
         private void listBox2_DragOver(object sender, DragEventArgs e)

@@ -73,11 +73,11 @@ namespace AlriTia {
 		}
 
 		private static void OpenLiveDoxDocumentsExplorer () {
-			var f = new AllaVelExplorerWindow ();
-			f.SetUIFacade (facade);
-			f.StartPosition = FormStartPosition.CenterScreen;
+			var explorerWindow = new AllaVelExplorerWindow ();
+			explorerWindow.SetUIFacade (facade);
+			explorerWindow.StartPosition = FormStartPosition.CenterScreen;
 
-			General.Instance.ShowForm (f, new DialogParent (System.IntPtr.Zero), true);
+			General.Instance.ShowForm (explorerWindow, new DialogParent (System.IntPtr.Zero), true);
 		}
 
 		private static void OnOpenWebPortalClick () {
@@ -86,8 +86,8 @@ namespace AlriTia {
 
 		private static void OnOpenManageWorkspaces () {
 			try {
-				var ch = OutlookRequestsGateway.Instance;
-				ch.FireOpenManageWorkspaceDialog (facade.ID);
+				var gateway = OutlookRequestsGateway.Instance;
+				gateway.FireOpenManageWorkspaceDialog (facade.ID);
 			} catch (System.Exception e) {
 				// Failures here only reach debug output, unlike OnRegisterClick, which reports
 				// through Errors.

@@ -15,13 +15,13 @@ namespace AlriTia.Extra {
 		/// current culture name, such as "en-US".
 		/// </summary>
 		static string lang = "en";
-		static bool blg = false;
+		static bool defaultLanguage = false;
 		public static bool DefaultLanguage {
 			get {
-				return blg;
+				return defaultLanguage;
 			}
 			set {
-				blg = value;
+				defaultLanguage = value;
 			}
 		}
 		public static String Language {

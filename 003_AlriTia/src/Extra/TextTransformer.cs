@@ -23,8 +23,8 @@ namespace AlriTia.Extra
         {
             const string pattern = @"^(([^<>()[\]\\.,;:\s@\""]+(\.[^<>()[\]\\.,;:\s@\""]+)*)|(\"".+\""))@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\])|(([a-zA-Z\-0-9]+\.)+[a-zA-Z]{2,}))$";
 
-            var validPatten = new Regex(pattern);
-            return validPatten.IsMatch(str);
+            var emailRegex = new Regex(pattern);
+            return emailRegex.IsMatch(str);
         }
 
         public static string DateToFriendlyDateString(DateTime time)
@@ -143,9 +143,9 @@ namespace AlriTia.Extra
             {
                 if (!abbreviate)
                     return string.Format("{0}", time.ToShortTimeString());
-                var st = time.ToShortDateString();
-                var si = st.LastIndexOf(CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator, StringComparison.Ordinal);
-                return si < 0 ? st : string.Format("{0}", st).Substring(0, si);
+                var todayDate = time.ToShortDateString();
+                var todaySeparatorIndex = todayDate.LastIndexOf(CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator, StringComparison.Ordinal);
+                return todaySeparatorIndex < 0 ? todayDate : string.Format("{0}", todayDate).Substring(0, todaySeparatorIndex);
             }
             if (ts.Days < 7)
             {
@@ -155,9 +155,9 @@ namespace AlriTia.Extra
             }
             if (!abbreviate)
                 return string.Format("{0}", time.ToShortDateString());
-            var s= time.ToShortDateString();
-            var i = s.LastIndexOf(CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator, StringComparison.Ordinal);
-            return i < 0 ? s : string.Format("{0}", s).Substring(0, i);
+            var shortDate= time.ToShortDateString();
+            var separatorIndex = shortDate.LastIndexOf(CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator, StringComparison.Ordinal);
+            return separatorIndex < 0 ? shortDate : string.Format("{0}", shortDate).Substring(0, separatorIndex);
         }
 
         public static bool IsTextRTL(string bodyPlainText)
@@ -167,8 +167,7 @@ namespace AlriTia.Extra
 
             // Returns true only when the first character is in the Hebrew block U+0590–U+05FF.
             // Text starting with a space or a Latin letter gives false.
-            var hasRTL = Regex.IsMatch(bodyPlainText, @"^[\u0590-\u05FF]");
-            return hasRTL;
+            return Regex.IsMatch(bodyPlainText, @"^[\u0590-\u05FF]");
         }
     }
 }

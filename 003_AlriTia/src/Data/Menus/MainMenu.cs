@@ -62,9 +62,9 @@ namespace AlriTia.Data.Menus
 
         void DevForm()
         {
-            var a = new frmDeveloperTools();
-            a.SetUIFacade(UIFacade);
-            a.Show();
+            var developerTools = new frmDeveloperTools();
+            developerTools.SetUIFacade(UIFacade);
+            developerTools.Show();
         }
 
         void OpenQuameLiaExplorer()
@@ -79,9 +79,9 @@ namespace AlriTia.Data.Menus
 
         void DebugWindow()
         {
-            var a = new Form1();
-            a.LoadData();
-            a.Show();
+            var debugForm = new Form1();
+            debugForm.LoadData();
+            debugForm.Show();
         }
 
         void ManageTagsAndWorkspaces()

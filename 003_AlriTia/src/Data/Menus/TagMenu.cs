@@ -403,17 +403,17 @@ namespace AlriTia.Data.Menus
             /// Static, so one condition is shared by all side-bar menus. It hides Drill Down when
             /// the first string equals HeaderMenu, and it needs at least one string.
             /// </summary>
-            static MenuAction.ConditionD drillDownCondition = strigns => strigns[0] != HeaderMenu;
+            static MenuAction.ConditionD drillDownCondition = strings => strings[0] != HeaderMenu;
             public SideBarMenu(ITag element,UIFacade uiFacade) : base(element,uiFacade)
             {
                 AddMenuAction(ShareWorkspaceAction);
                 AddMenuAction(StarAction);
                 AddMenuAction(UnStarAction);
-                var b = new Bitmap(1, 1);
-                b.MakeTransparent(Color.Magenta);
+                var blankIcon = new Bitmap(1, 1);
+                blankIcon.MakeTransparent(Color.Magenta);
                 // Manage casts to TagClass, so Modify only works when this menu was built for a
                 // TagClass.
-                AddMenuAction(new MenuAction("Modify", b,Manage));
+                AddMenuAction(new MenuAction("Modify", blankIcon,Manage));
                 AddSeparator();
                 var bitmap = Resources.actions_menu_drilldown;
                 bitmap.MakeTransparent(Color.Magenta);
@@ -439,11 +439,11 @@ namespace AlriTia.Data.Menus
                                                          // The same one-item list is shown in the filtering
                                                          // tool strip and then passed to the side-bar filter,
                                                          // so both reflect the same selection.
-                                                         var li = new List<IShareWith> { element };
+                                                         var shareWith = new List<IShareWith> { element };
                                                          
-                                                         UIFacade._FilteringToolStrip.LoadElement(new Controls.Complex.Groups.FakeElementContainer { ShareWith = li });
+                                                         UIFacade._FilteringToolStrip.LoadElement(new Controls.Complex.Groups.FakeElementContainer { ShareWith = shareWith });
 
-                                                         SideBarAssistant.Filter(li, UIFacade);
+                                                         SideBarAssistant.Filter(shareWith, UIFacade);
                                                      }));
 
            

@@ -88,8 +88,8 @@ namespace AlriTia.Data.Menus.Abstracts
 			{
 				// The count is taken before Clear, because the re-add loop needs the original
 				// length.
-				int z = this.Actions.Count;
-				if (index >= z)
+				int count = this.Actions.Count;
+				if (index >= count)
 				{
 					this.AddMenuAction(action);
 					return;
@@ -116,7 +116,7 @@ namespace AlriTia.Data.Menus.Abstracts
 					this.Actions.Add(keys[i], actions[i]);
 				}
 				this.Actions.Add(action.Name, action);
-				for (i = index; i < z; i++)
+				for (i = index; i < count; i++)
 				{
 					this.Actions.Add(keys[i], actions[i]);
 				}
