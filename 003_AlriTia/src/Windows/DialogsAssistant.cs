@@ -169,9 +169,7 @@ namespace AlriTia.Windows {
 				initialItems,
 				(group) => {
 					// Workspaces already shared with these elements are locked in the picker.
-					bool a = QuariVia.Assistants.Tagging.Instance.IsShared(elements, group.ID);
-
-					return a;
+					return QuariVia.Assistants.Tagging.Instance.IsShared(elements, group.ID);
 				},
 				onlyPublic,
 				(sender, checkedItemsList) => {
@@ -196,9 +194,7 @@ namespace AlriTia.Windows {
 				300,
 				initialItems,
 				(group) => {
-					bool a = QuariVia.Assistants.Tagging.Instance.IsShared(elements, group.ID);
-
-					return a;
+					return QuariVia.Assistants.Tagging.Instance.IsShared(elements, group.ID);
 				},
 				onlyPublic,
 				(sender, checkedItemsList) => AlriTia.Proxies.SideBarAssistant.SetToWorkspaces(elements, checkedItemsList.Item, 2)
@@ -880,12 +876,12 @@ namespace AlriTia.Windows {
 						// 0, other is skipped, tagB is removed at 1, leaving [other].
 						while (i < selected.Count) {
 							NiceItem currentNiceItem = selected[i];
-							var t = currentNiceItem.Inst.Tag as ITag;
-							if (t != null) {
+							var tag = currentNiceItem.Inst.Tag as ITag;
+							if (tag != null) {
 								currentNiceItem.Remove();
 								tree.Invalidate();
 								selected.RemoveAt(i);
-								QuariVia.Assistants.Tagging.Instance.HideTag(t.ID);
+								QuariVia.Assistants.Tagging.Instance.HideTag(tag.ID);
 							} else {
 								i++;
 							}
@@ -1220,13 +1216,13 @@ namespace AlriTia.Windows {
 					var emails = smartSelectionControl.UserInputText.Split(seperator);
 					// Held false while the items are created one after another, then restored
 					// after the loop.
-					var closeEquest = dialog.CloseRequested;
+					var closeRequested = dialog.CloseRequested;
 					dialog.CloseRequested = false;
 					foreach (var email in emails) {
 						if (TextTransformer.IsInputValidEmail(email)) {
 							var shareWith = QuariVia.Assistants.General.Instance.CreatePerson(email);
-							var webcaller = new CreateDataItemsEventArgs<IShareWith> { CreatedItems = new List<IShareWith> { shareWith } };
-							dialog.NewTagItemCreated(null, CreateDataItemEventArgs<IShareWith>.Create(webcaller));
+							var createdArgs = new CreateDataItemsEventArgs<IShareWith> { CreatedItems = new List<IShareWith> { shareWith } };
+							dialog.NewTagItemCreated(null, CreateDataItemEventArgs<IShareWith>.Create(createdArgs));
 						} else {
 							var withSelected = smartSelectionControl.GetCheckedItems<IShareWith>();
 							// Nulls are removed before the checked items are passed as the new
@@ -1240,7 +1236,7 @@ namespace AlriTia.Windows {
 								callbackMethod: (sender, e) => dialog.NewTagItemCreated(sender, CreateDataItemEventArgs<IShareWith>.Create(e)));
 						}
 					}
-					dialog.CloseRequested = closeEquest;
+					dialog.CloseRequested = closeRequested;
 				});
 			dialog.ManageAction +=
 				(a, b) => {
@@ -1398,12 +1394,12 @@ namespace AlriTia.Windows {
 						int i = 0;
 						while (i < selected.Count) {
 							NiceItem currentNiceItem = selected[i];
-							var t = currentNiceItem.Inst.Tag as ContactClass;
-							if (t != null) {
+							var contact = currentNiceItem.Inst.Tag as ContactClass;
+							if (contact != null) {
 								currentNiceItem.Remove();
 								tree.Invalidate();
 								selected.RemoveAt(i);
-								QuariVia.Assistants.General.Instance.HideContact(t.ID);
+								QuariVia.Assistants.General.Instance.HideContact(contact.ID);
 							} else {
 								i++;
 							}
@@ -1548,7 +1544,7 @@ namespace AlriTia.Windows {
 			// The extension becomes both the filter label and the pattern; for example ".pdf"
 			// gives ".pdf|*.pdf". Null or empty gives an all-files filter. Overwriting prompts for
 			// confirmation.
-			SaveFileDialog sla = new SaveFileDialog() {
+			SaveFileDialog saveFileDialog = new SaveFileDialog() {
 				OverwritePrompt = true,
 				CheckFileExists = false,
 				CheckPathExists = true,
@@ -1556,10 +1552,10 @@ namespace AlriTia.Windows {
 				Filter = (String.IsNullOrEmpty(extention) ? "(*.*)All files|*.*" : extention + "|*" + extention),
 				FileName = defaultValue
 			};
-			var dr = sla.ShowDialog();
+			var dr = saveFileDialog.ShowDialog();
 			// FileName is returned even when the user cancels, so check the DialogResult before
 			// using it.
-			filename = sla.FileName;
+			filename = saveFileDialog.FileName;
 			return dr;
 		}
 
@@ -1772,9 +1768,9 @@ namespace AlriTia.Windows {
 			var ret = new Point(pointOnScreen.X, pointOnScreen.Y);
 			switch (alignment) {
 				case ContentAlignment.TopLeft: {
-					int oveflowX = Math.Max(0, ret.X + size.Width - wa.Width - wa.X),
-						oveflowY =  Math.Max(0, ret.Y + size.Height - wa.Height - wa.Y);
-					ret.Offset(oveflowX * -1, oveflowY * -1);
+					int overflowX = Math.Max(0, ret.X + size.Width - wa.Width - wa.X),
+						overflowY =  Math.Max(0, ret.Y + size.Height - wa.Height - wa.Y);
+					ret.Offset(overflowX * -1, overflowY * -1);
 				}
 					break;
 				default:
@@ -1834,9 +1830,9 @@ namespace AlriTia.Windows {
 				// When configuration says to skip the welcome, nothing is created.
 				if (QuariVia.Assistants.Configuration.Instance.SkipWelcome)
 					return;
-				var wizzard = new AlriTia.Windows.GettingStarted.WizardFacade();
-				wizzard.SetUIFacade(this.UIFacade);
-				var window = wizzard.GettingStartedWizard();
+				var wizard = new AlriTia.Windows.GettingStarted.WizardFacade();
+				wizard.SetUIFacade(this.UIFacade);
+				var window = wizard.GettingStartedWizard();
 				window.StartPosition = FormStartPosition.CenterScreen;
 				if (showAsDialog)
 					window.ShowDialog(new DialogParent(parentHandle));
