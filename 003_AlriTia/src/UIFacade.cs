@@ -217,7 +217,7 @@ namespace AlriTia
             taggingToolStrip_worker.DoWork += TaggingToolStrip_Worker_DoWork;
         }
 
-        private delegate void DLGCRESET(BaseContentClass e, bool FLAG_MULTI);
+        private delegate void DLGCRESET(BaseContentClass element, bool isMultiSelect);
 
         private void TaggingToolStrip_CWorkerDoWork(HyperSearchBoxStrip taggingToolStrip, long ObjectID, long itemID, bool isMultiSelect)
         {
@@ -294,35 +294,35 @@ namespace AlriTia
             TaggingToolBarAvailable = true;   // the sync-async has finishd
         }
 
-        private void TaggingToolStrip_CResetSetText(BaseContentClass element, bool FLAG_MULTY)
+        private void TaggingToolStrip_CResetSetText(BaseContentClass element, bool isMultiSelect)
         {
-            if (FLAG_MULTY)
+            if (isMultiSelect)
             {
                 this.taggingToolStrip.ClearItems();
                 // NoItemsLabel is a format string with one slot. It gets "multiple items" here and
                 // the quoted caption below, e.g. 'Report'.
-                string std_label = String.Format(this.taggingToolStrip.Ops.NoItemsLabel, "multiple items");
+                string standByText = String.Format(this.taggingToolStrip.Ops.NoItemsLabel, "multiple items");
                 // The return value is discarded. Its only use is ModifyString, which asks for
-                // std_label to be shortened with an ellipsis to fit the text box width and 14
+                // standByText to be shortened with an ellipsis to fit the text box width and 14
                 // pixels of height.
-                TextRenderer.MeasureText(std_label, this.taggingToolStrip.TextBoxFont, new System.Drawing.Size(this.taggingToolStrip.TextBoxWidth, 14), TextFormatFlags.ModifyString | TextFormatFlags.TextBoxControl | TextFormatFlags.WordEllipsis);
-                this.taggingToolStrip.TextBoxStandByText = std_label; 
+                TextRenderer.MeasureText(standByText, this.taggingToolStrip.TextBoxFont, new System.Drawing.Size(this.taggingToolStrip.TextBoxWidth, 14), TextFormatFlags.ModifyString | TextFormatFlags.TextBoxControl | TextFormatFlags.WordEllipsis);
+                this.taggingToolStrip.TextBoxStandByText = standByText; 
                 this.taggingToolStrip.ClearItems();
             }
             else
             {
-                string std_label = String.Format(this.taggingToolStrip.Ops.NoItemsLabel, 
+                string standByText = String.Format(this.taggingToolStrip.Ops.NoItemsLabel, 
                     String.Format("'{0}'", element.Caption));
                 
-                TextRenderer.MeasureText(std_label, this.taggingToolStrip.TextBoxFont, new System.Drawing.Size(this.taggingToolStrip.TextBoxWidth, 14), TextFormatFlags.ModifyString | TextFormatFlags.TextBoxControl | TextFormatFlags.WordEllipsis);
-                this.taggingToolStrip.TextBoxStandByText = std_label; 
+                TextRenderer.MeasureText(standByText, this.taggingToolStrip.TextBoxFont, new System.Drawing.Size(this.taggingToolStrip.TextBoxWidth, 14), TextFormatFlags.ModifyString | TextFormatFlags.TextBoxControl | TextFormatFlags.WordEllipsis);
+                this.taggingToolStrip.TextBoxStandByText = standByText; 
             }
         }
 
-        private void TaggingToolStrip_CResetLoadElement(BaseContentClass obj, bool FLAG_MULTY)
+        private void TaggingToolStrip_CResetLoadElement(BaseContentClass element, bool isMultiSelect)
         {
            
-            taggingToolStrip.LoadElement(obj);
+            taggingToolStrip.LoadElement(element);
         }
 
         private void ExternalElementTagsChangedDelegate(HyperSearchBoxStrip taggingToolStrip,
