@@ -410,16 +410,16 @@ namespace AlriTia.Windows
             DialogsAssistant.ManageMembersDialog(Handle, sendToItems, AfterManageMembers);
         }
 
-        private void AfterManageMembers(object sender1, Extra.More.Generics.EventArgs<List<IShareWith>> e1)
+        private void AfterManageMembers(object sender, Extra.More.Generics.EventArgs<List<IShareWith>> e)
         {
             contactsListBox1.SuspendLayout();
             Windows.Parts.ShareWithListBox.FormatTemplate format = new Windows.Parts.ShareWithListBox.FormatTemplate();
-            contactsListBox1.PopulateAllItemsList(e1.Item, format);
+            contactsListBox1.PopulateAllItemsList(e.Item, format);
             // Sorting before adding the current user keeps that entry at the top rather than
             // sorted among the others.
             contactsListBox1.SortAtoZ();
             // The current user is always kept, even if the edited list dropped it.
-            if (!e1.Item.Exists(Proxies.UIConfigurationProxy.IsItMe))
+            if (!e.Item.Exists(Proxies.UIConfigurationProxy.IsItMe))
                 contactsListBox1.AddItemFirst(format.CreateInstance(Proxies.UIConfigurationProxy.Me));
             contactsListBox1.ResumeLayout();
         }
@@ -470,10 +470,10 @@ namespace AlriTia.Windows
             return Proxies.UIConfigurationProxy.IsItMe(contact.ID) || (currentElement != null && currentElement.Creator == contact.ID);
         }
 
-        private void OnSelectAdmins(object sender1, Extra.More.Generics.EventArgs<List<IShareWith>> e1)
+        private void OnSelectAdmins(object sender, Extra.More.Generics.EventArgs<List<IShareWith>> e)
         {
             // Entries that are not ContactClass become null here.
-            selectedAdmins = e1.Item.ConvertAll(contact => contact as ContactClass);
+            selectedAdmins = e.Item.ConvertAll(contact => contact as ContactClass);
             // Choosing admins ticks Restricted.
             checkBoxRestricted.Checked = true;
         }

@@ -1505,9 +1505,9 @@ namespace AlriTia.Windows
 
                 // The icon is recomputed from the new caption and ObjectID and compared with the
                 // old one, so an icon change alone also sets hasChanged.
-                int val = Icons.Instance.GetTagIconID(this);
-                hasChanged = hasChanged || val != IconID;
-                IconID = val;
+                int iconId = Icons.Instance.GetTagIconID(this);
+                hasChanged = hasChanged || iconId != IconID;
+                IconID = iconId;
 
                 hasChanged = hasChanged || (ShareWith.CompareLists(snapShot.workspaceContactsField, Comparers.CompareIDs));
                 ShareWith = snapShot.workspaceContactsField;

@@ -66,8 +66,8 @@ namespace AlriTia.Windows.Manage
 
             public static SnapShot TakeSnapShot(ContactPropertiesControl host)
             {
-                TextBox[] f = host.fields;
-                return new SnapShot { Caption = f[0].Text, Title = f[1].Text, CompanyName = f[2].Text, Email = f[3].Text, Workphone = f[4].Text, Mobile = f[5].Text };
+                TextBox[] fields = host.fields;
+                return new SnapShot { Caption = fields[0].Text, Title = fields[1].Text, CompanyName = fields[2].Text, Email = fields[3].Text, Workphone = fields[4].Text, Mobile = fields[5].Text };
             }
 
             public static SnapShot CreateSnapShot(IContact contact)

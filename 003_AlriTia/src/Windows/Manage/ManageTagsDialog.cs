@@ -1162,8 +1162,7 @@ namespace AlriTia.Windows.Manage
                     // UpdateItemInTree rebuilds it in its new place.
                     UpdateItemCategory(tag);
 
-                    int imgTemp = Icons.Instance.GetTagIconID(tag);
-                    tag.IconID = imgTemp;
+                    tag.IconID = Icons.Instance.GetTagIconID(tag);
 
                     if (alernativeName != null) tag.Caption = alernativeName;
 
@@ -1939,8 +1938,7 @@ namespace AlriTia.Windows.Manage
 
                     #endregion
 
-                    int imgTemp = Icons.Instance.GetTagIconID(tag);
-                    tag.IconID = imgTemp;
+                    tag.IconID = Icons.Instance.GetTagIconID(tag);
                     ManageFacade.TagProxyNiceItemBuilder.Instance.BuildItem(tag, host.SelectedNode);
 
                     #region Pending Changes

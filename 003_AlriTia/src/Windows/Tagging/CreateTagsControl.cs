@@ -57,9 +57,9 @@ namespace AlriTia.Windows.Tagging {
             toCreate.AddRange(strings);
             multiMode = strings.Length > 1;
             // Only the name is replaced; the other property fields keep their current values.
-            var tp = TagPropertiesControl.SnapShot.TakeSnapShot(tagPropertiesControl1);
-            tp.nameField = strings[0];
-            tp.Restore(tagPropertiesControl1);
+            var snapShot = TagPropertiesControl.SnapShot.TakeSnapShot(tagPropertiesControl1);
+            snapShot.nameField = strings[0];
+            snapShot.Restore(tagPropertiesControl1);
 
             if (multiMode) {
                 UpdateCount();

@@ -80,12 +80,12 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts {
 				// The length is taken before padding so the first link covers only the path. For
 				// example, "C:\Docs" gives a link of 0..7, then the text is padded to exactly 40
 				// characters.
-				int leng = text.Length;
+				int pathLinkLength = text.Length;
 				text += @"                                        ";
 				text = text.Substring(0, 40);
 				linkLocationLocal.Text = String.Format("{0} Click here to change", text);
 				linkLocationLocal.Links.Clear();
-				linkLocationLocal.Links.Add(0, leng, localLocation);
+				linkLocationLocal.Links.Add(0, pathLinkLength, localLocation);
 				// The text is fixed at 40 characters plus " Click here to change", so "here"
 				// starts at 40 + 7 = 47 and is 4 characters long.
 				linkLocationLocal.Links.Add(47, 4, null);
@@ -112,12 +112,12 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts {
 				serverLocation = fbd.SelectedPath;
 				habits = null;
 				string text = AlriTia.Extra.More.Win32API.TruncatePath(fbd.SelectedPath, 40);
-				int leng = text.Length;
+				int pathLinkLength = text.Length;
 				text += @"                                        ";
 				text = text.Substring(0, 40);
 				linkLocationServer.Text = String.Format("{0} Click here to change", text);
 				linkLocationServer.Links.Clear();
-				linkLocationServer.Links.Add(0, leng, serverLocation);
+				linkLocationServer.Links.Add(0, pathLinkLength, serverLocation);
 				linkLocationServer.Links.Add(47, 4, null);
 				Valid = true;
 			} else {

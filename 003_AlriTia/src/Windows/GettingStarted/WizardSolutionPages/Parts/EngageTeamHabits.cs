@@ -54,14 +54,14 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts
           localLocation = dialog.SelectedPath;
           // The path is padded or cut to exactly 40 characters so the second link has a fixed
           // offset: 40 characters, a space and "Click " put "here" at 47, length 4.
-          string sText = AlriTia.Extra.More.Win32API.TruncatePath(dialog.SelectedPath, 40);
-          int nLinkLen = sText.Length;
-          sText += "                                        ";
-          sText = sText.Substring(0, 40);
-          linkLocationLocal.Text = string.Format("{0} Click here to change", sText);
+          string linkText = AlriTia.Extra.More.Win32API.TruncatePath(dialog.SelectedPath, 40);
+          int pathLinkLength = linkText.Length;
+          linkText += "                                        ";
+          linkText = linkText.Substring(0, 40);
+          linkLocationLocal.Text = string.Format("{0} Click here to change", linkText);
           linkLocationLocal.Links.Clear();
           // The path link holds the folder, so clicking it opens that folder.
-          linkLocationLocal.Links.Add(0, nLinkLen, localLocation);
+          linkLocationLocal.Links.Add(0, pathLinkLength, localLocation);
           linkLocationLocal.Links.Add(47, 4, null);
           checkboxes_CheckedChanged(this, EventArgs.Empty);
         }
