@@ -88,9 +88,9 @@ namespace AlriTia.Windows.Abstracts
             // _CloseFrame checks it.
             base.WndProc(ref m);
 
-            // 0x10 is WM_CLOSE. 0x6 is WM_ACTIVATE, where a low word of 0 means the window became
-            // inactive. 0x8 is WM_KILLFOCUS.
-            if (m.Msg == 0x10)
+            // 0x6 is WM_ACTIVATE, where a low word of 0 means the window became inactive. 0x8 is
+            // WM_KILLFOCUS.
+            if (m.Msg == (int)Extra.More.Win32API.WindowMessages.WM_CLOSE)
             {
                 closeMessageSent = true;
             }
