@@ -718,11 +718,11 @@ namespace AlriTia.Windows
             }
 
             /// <summary>
-            /// Every ContactBuffer reports ObjectID 3309, and assignments are ignored.
+            /// Every ContactBuffer reports ObjectID Contacts (3309), and assignments are ignored.
             /// </summary>
             public override long ObjectID
             {
-                get { return 3309; }
+                get { return (long)SystemObjects.Contacts; }
                 set { }
             }
 

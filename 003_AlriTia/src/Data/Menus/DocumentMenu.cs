@@ -84,16 +84,16 @@ namespace AlriTia.Data.Menus
         transparentIcon.MakeTransparent(Color.Magenta);
 
         // Only the first entry's label depends on ObjectID, and every label runs OpenExternal. Any
-        // value other than 3106, 3107 or 3108 gets "Open Document".
+        // value other than Videos, Picture or Links gets "Open Document".
         switch (element.ObjectID)
         {
-          case 3107:
+          case (long)SystemObjects.Videos:
             AddMenuAction(new MenuAction("Open Video", transparentIcon, OpenExternal));
             break;
-          case 3108:
+          case (long)SystemObjects.Picture:
             AddMenuAction(new MenuAction("Open Picture", transparentIcon, OpenExternal));
             break;
-		  case 3106:
+		  case (long)SystemObjects.Links:
 			AddMenuAction(new MenuAction("Open Link", transparentIcon, OpenExternal));
 			break;
           default:
@@ -102,8 +102,8 @@ namespace AlriTia.Data.Menus
         }
 
         // ObjectID is read when the condition is evaluated, not now. The condition is false for
-        // 3106 and 3107; 3108 and every other value keep Save as.
-        AddMenuAction(new MenuAction("Save as..", More.GetBitmap("Action_Save.png"), SaveAs, () => element.ObjectID != 3106 && element.ObjectID != 3107));
+        // Links and Videos; Picture and every other value keep Save as.
+        AddMenuAction(new MenuAction("Save as..", More.GetBitmap("Action_Save.png"), SaveAs, () => element.ObjectID != (long)SystemObjects.Links && element.ObjectID != (long)SystemObjects.Videos));
         
         AddMenuAction(FollowAction);
         AddMenuAction(UnfollowAction);
@@ -136,13 +136,13 @@ namespace AlriTia.Data.Menus
 
         switch (element.ObjectID)
         {
-          case 3107:
+          case (long)SystemObjects.Videos:
             AddMenuAction(new MenuAction("Open Video", transparentIcon, OpenExternal));
             break;
-          case 3108:
+          case (long)SystemObjects.Picture:
             AddMenuAction(new MenuAction("Open Picture", transparentIcon, OpenExternal));
             break;
-		  case 3106:
+		  case (long)SystemObjects.Links:
 			AddMenuAction(new MenuAction("Open Link", transparentIcon, OpenExternal));
 			break;
           default:
@@ -150,7 +150,7 @@ namespace AlriTia.Data.Menus
             break;
         }
 
-        AddMenuAction(new MenuAction("Save as..", Resources.Action_Save, SaveAs, () => element.ObjectID != 3106 && element.ObjectID != 3107));
+        AddMenuAction(new MenuAction("Save as..", Resources.Action_Save, SaveAs, () => element.ObjectID != (long)SystemObjects.Links && element.ObjectID != (long)SystemObjects.Videos));
         
         AddMenuAction(FollowAction);
         AddMenuAction(UnfollowAction);
@@ -190,13 +190,13 @@ namespace AlriTia.Data.Menus
 
         switch (element.ObjectID)
         {
-          case 3107:
+          case (long)SystemObjects.Videos:
             AddMenuAction(new MenuAction("Open Video", transparentIcon, OpenExternal));
             break;
-          case 3108:
+          case (long)SystemObjects.Picture:
             AddMenuAction(new MenuAction("Open Picture", transparentIcon, OpenExternal));
             break;
-		  case 3106:
+		  case (long)SystemObjects.Links:
 			AddMenuAction(new MenuAction("Open Link", transparentIcon, OpenExternal));
 			break;
           default:
@@ -204,7 +204,7 @@ namespace AlriTia.Data.Menus
             break;
         }
 
-        AddMenuAction(new MenuAction("Save as..", Resources.Action_Save, SaveAs, () => element.ObjectID != 3106 && element.ObjectID != 3107));
+        AddMenuAction(new MenuAction("Save as..", Resources.Action_Save, SaveAs, () => element.ObjectID != (long)SystemObjects.Links && element.ObjectID != (long)SystemObjects.Videos));
         
         AddMenuAction(ShowInSidebarAction);
 
@@ -226,7 +226,7 @@ namespace AlriTia.Data.Menus
 
         // Same ObjectID rule as Save as in the other document menus.
         AddMenuAction(new MenuAction("Save As", Resources.Action_Save, () => OutlookProxy.SaveAs(element),
-     () => element.ObjectID != 3106 && element.ObjectID != 3107));
+     () => element.ObjectID != (long)SystemObjects.Links && element.ObjectID != (long)SystemObjects.Videos));
       }
     }
         #endregion

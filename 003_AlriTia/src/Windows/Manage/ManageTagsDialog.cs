@@ -3319,10 +3319,10 @@ namespace AlriTia.Windows.Manage
             CategoryClass category = selectedItem.Tag as CategoryClass;
             if (category != null)
             {
-                // A category picks its handler by ObjectID: 3309 selects the ContactBuffer
+                // A category picks its handler by ObjectID: Contacts selects the ContactBuffer
                 // handler, and any other id selects the TagProxy handler. Other items use the
                 // runtime type of their Tag.
-                expectedType = category.ObjectID == 3309 ? typeof(ManageFacade.ContactBuffer) : typeof(ManageFacade.TagProxy);
+                expectedType = category.ObjectID == (long)SystemObjects.Contacts ? typeof(ManageFacade.ContactBuffer) : typeof(ManageFacade.TagProxy);
             }
 
             ManageFacade.IManageDataProxyHandler handler;
