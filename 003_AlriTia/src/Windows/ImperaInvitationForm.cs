@@ -29,14 +29,14 @@ namespace AlriTia.Windows
 
         #region Private Fields
 
-        private UIFacade kf;
+        private UIFacade uiFacade;
 
         #endregion
 
         public UIFacade UIFacade
         {
-            get { return this.kf; }
-            private set { this.kf = value; }
+            get { return this.uiFacade; }
+            private set { this.uiFacade = value; }
         }
 
         #region Public Methods

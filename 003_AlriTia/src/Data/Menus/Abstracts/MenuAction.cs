@@ -20,18 +20,18 @@ namespace AlriTia.Data.Menus.Abstracts
         public ConditionD ConditionTarget;
 
         private Action _handler;
-        private MenuActions _sub;
+        private MenuActions _subMenu;
 
-        private string _lbl;
+        private string _label;
         private string _name;
 
         private Image _icon;
 
         private bool _enabled;
 
-        private bool _multi;
+        private bool _canBeMulti;
 
-        private bool _jit;
+        private bool _isJIT;
 
         private AlriTia.Extra.More.Generics.Func<MenuAction> _jitGen;
 
@@ -41,9 +41,9 @@ namespace AlriTia.Data.Menus.Abstracts
 
         private string _description;
 
-        public MenuActions SubMenu { get { return _sub; } set { _sub = value; } }
+        public MenuActions SubMenu { get { return _subMenu; } set { _subMenu = value; } }
 
-        public string Label { get { return _lbl; } set { _lbl = value; } }
+        public string Label { get { return _label; } set { _label = value; } }
 
         public string Name { get { return _name; } set { _name = value; } }
 
@@ -51,9 +51,9 @@ namespace AlriTia.Data.Menus.Abstracts
 
         public bool Enabled { get { return _enabled; } set { _enabled = value; } }
 
-        public bool CanBeMulti { get { return _multi; } set { _multi = value; } }
+        public bool CanBeMulti { get { return _canBeMulti; } set { _canBeMulti = value; } }
 
-        public bool IsJIT { get { return _jit; } set { _jit = value; } }
+        public bool IsJIT { get { return _isJIT; } set { _isJIT = value; } }
 
         public AlriTia.Extra.More.Generics.Func<MenuAction> JITGenMethod { get { return _jitGen; } set { _jitGen = value; } }
 
@@ -75,8 +75,8 @@ namespace AlriTia.Data.Menus.Abstracts
             remove { _handler -= value; }
         }
 
-        private static Action _handl = () => { };
-        private static ConditionD _condition = strings => true;
+        private static Action _noOpHandler = () => { };
+        private static ConditionD _alwaysTrue = strings => true;
 
         private MenuAction()
         {
@@ -117,12 +117,12 @@ namespace AlriTia.Data.Menus.Abstracts
 
             // Falls back to a shared no-op so DropDownHandler can always invoke without a null
             // check.
-            _handler = handler ?? _handl;
-            Condition = condition ?? _condition;
+            _handler = handler ?? _noOpHandler;
+            Condition = condition ?? _alwaysTrue;
 
             // ConditionTarget starts as the same delegate as Condition; reassigning one leaves the
             // other unchanged.
-            ConditionTarget = condition ?? _condition;
+            ConditionTarget = condition ?? _alwaysTrue;
         }
 
         public void DropDownHandler(object sender, EventArgs e)
