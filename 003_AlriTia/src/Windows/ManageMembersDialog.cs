@@ -201,9 +201,9 @@ namespace AlriTia.Windows
                 if (exListBox1.SelectedIndices.Count > 0)
                 {
                     List<int> contactsIndices = new List<int>();
-                    foreach (int indice in exListBox1.SelectedIndices)
+                    foreach (int index in exListBox1.SelectedIndices)
                     {
-                        contactsIndices.Add(indice);
+                        contactsIndices.Add(index);
                     }
 
                     AddMembers(contactsIndices);
@@ -225,9 +225,9 @@ namespace AlriTia.Windows
                 if (listBox2.SelectedIndices.Count > 0)
                 {
                     List<int> contactsIndices = new List<int>();
-                    foreach (int indice in listBox2.SelectedIndices)
+                    foreach (int index in listBox2.SelectedIndices)
                     {
-                        contactsIndices.Add(indice);
+                        contactsIndices.Add(index);
                     }
 
                     RemoveMembers(contactsIndices);
@@ -276,9 +276,9 @@ namespace AlriTia.Windows
                 // The dialog owns both brushes and the member wrappers.
                 normalItemBrush.Dispose();
 
-                foreach (ListBoxElementItemWrapper<IShareWith> m in members)
+                foreach (ListBoxElementItemWrapper<IShareWith> member in members)
                 {
-                    m.Dispose();
+                    member.Dispose();
                 }
 
                 members.Clear();

@@ -362,13 +362,13 @@ namespace AlriTia.Windows.Parts
             AllItems.Clear();
             if (list != null)
             {
-                foreach (T t in list)
+                foreach (T element in list)
                 {
                     listBox1.Items.Add(0);
                     formatTemplate.CreateInstance();
                     // Each element is wrapped by the template, so the template decides the icon
                     // and caption format.
-                    AllItems.Add(formatTemplate.CreateInstance(t));
+                    AllItems.Add(formatTemplate.CreateInstance(element));
                 }
             }
             listBox1.EndUpdate();
@@ -389,10 +389,10 @@ namespace AlriTia.Windows.Parts
                 this.ResumeLayout();
                 return;
             }
-            foreach (K t in list)
+            foreach (K element in list)
             {
                 listBox1.Items.Add(0);
-                AllItems.Add(new ListBoxElementItemWrapper<K> {Element = t});
+                AllItems.Add(new ListBoxElementItemWrapper<K> {Element = element});
             }
             listBox1.EndUpdate();
             ShowingItems = AllItems;
@@ -419,10 +419,10 @@ namespace AlriTia.Windows.Parts
             this.SuspendLayout();
             listBox1.BeginUpdate();
             var listToAdd = new List<ListBoxElementItemWrapper<K>>();
-            foreach (K k in items)
+            foreach (K element in items)
             {
                 listBox1.Items.Add(0);
-                listToAdd.Add(new ListBoxElementItemWrapper<K>(k));
+                listToAdd.Add(new ListBoxElementItemWrapper<K>(element));
             }
             // New items go to the top of the list, not the bottom. The first new item is then
             // selected and listeners are told.
