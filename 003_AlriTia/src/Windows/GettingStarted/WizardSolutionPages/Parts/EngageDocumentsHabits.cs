@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using QuariVia.Assistants;
-using Doc = QuariVia.Assistants.WizardAssistant.UserHabits;
+using QuariVia.Assistants.WizardAssistant;
 using Ext = AlriTia.Extra.More;
 
 namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts {
@@ -138,13 +138,13 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts {
 			}
 		}
 
-		private Doc habits;
-		public Doc Habits {
+		private UserHabits habits;
+		public UserHabits Habits {
 			get {
 				// The snapshot is rebuilt on every read while the page is invalid. While Valid
 				// stays true, the snapshot is reused until the choice or a folder changes.
 				if (habits == null || !valid)
-					habits = new Doc() {
+					habits = new UserHabits() {
 						LocationLocal = radioLocal.Checked,
 						LocationServer = radioServer.Checked,
 						WebFolder = radioWeb.Checked,
