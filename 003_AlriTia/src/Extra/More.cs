@@ -348,7 +348,7 @@ namespace AlriTia.Extra
 
                 public bool PreFilterMessage(ref Message m)
                 {
-                    if (m.Msg >= 0x0201 && m.Msg <= 0x020E)
+                    if (m.Msg >= (int)WindowMessages.WM_LBUTTONDOWN && m.Msg <= 0x020E)
                         proc(0, m.Msg, IntPtr.Zero);
                     return false;
                 }
