@@ -8,7 +8,7 @@ namespace AlriTia
     class Program
     {
         [STAThread()]
-        public static void Main(params string[] str)
+        public static void Main(params string[] args)
         {
             RunTestForm();
         }
@@ -38,9 +38,9 @@ namespace AlriTia
             Assembly assembly = Assembly.GetExecutingAssembly();
             string[] resourceNames = assembly.GetManifestResourceNames();
 
-            foreach (string str in resourceNames)
-                if (str.Contains("Icon"))
-                    Console.WriteLine(str);
+            foreach (string resourceName in resourceNames)
+                if (resourceName.Contains("Icon"))
+                    Console.WriteLine(resourceName);
             Console.ReadKey();
         }
     }
