@@ -1271,12 +1271,11 @@ namespace AlriTia.Windows.Manage
 
                 foreach (AlriTia.Controls.Complex.NiceItem niceItem in items)
                 {
-                    AlriTia.Controls.Complex.NiceItem item = niceItem;
-                    ManageFacade.TagProxyNiceItemBuilder.Instance.BuildItem(itemUpdating, item);
+                    ManageFacade.TagProxyNiceItemBuilder.Instance.BuildItem(itemUpdating, niceItem);
                     // CannotBeFiltered, set when the placeholder was created, is cleared once the
                     // tag is applied so the filter can hide it again.
-                    item.CannotBeFiltered = false;
-                    item.Invalidate();
+                    niceItem.CannotBeFiltered = false;
+                    niceItem.Invalidate();
                 }
             }
 
@@ -1352,15 +1351,13 @@ namespace AlriTia.Windows.Manage
                     // ids the commit assigned.
                     foreach (ManageFacade.TagProxy itemToCreate in host.TagsCreated)
                     {
-                        ManageFacade.TagProxy newTag = itemToCreate;
-                        newTag.CommitChanges();
+                        itemToCreate.CommitChanges();
                     }
                     foreach (ManageFacade.TagProxy itemUpdated in itemsUpdated)
                     {
-                        ManageFacade.TagProxy item = itemUpdated;
                         {
                             #region Save Updated Items
-                            item.CommitChanges();
+                            itemUpdated.CommitChanges();
 
                             #endregion
                         }
@@ -1400,15 +1397,13 @@ namespace AlriTia.Windows.Manage
                     // Only stored tags (ID > 0) are deleted. Unsaved ones never reached storage.
                     foreach (ManageFacade.IDataBuffer tagToDelete in host.TagsToDelete)
                     {
-                        ManageFacade.IDataBuffer tempTag = tagToDelete;
-                        if (tempTag != null && tempTag.ID > 0) tempTag.CommitChanges();
+                        if (tagToDelete != null && tagToDelete.ID > 0) tagToDelete.CommitChanges();
                     }
                     host.TagsToDelete.Clear();
 
                     foreach (ManageFacade.IDataBuffer hiddenTag in host.TagsHidden)
                     {
-                        ManageFacade.IDataBuffer tempHiddenTag = hiddenTag;
-                        tempHiddenTag.Hide();
+                        hiddenTag.Hide();
 
                     }
                     host.TagsHidden.Clear();
@@ -2087,15 +2082,13 @@ namespace AlriTia.Windows.Manage
                     // 0.
                     foreach (ManageFacade.IDataBuffer itemToDelete in host.TagsToDelete)
                     {
-                        ManageFacade.IDataBuffer buffer = itemToDelete;
-                        buffer.CommitChanges();
+                        itemToDelete.CommitChanges();
                     }
                     host.TagsToDelete.Clear();
 
                     foreach (ManageFacade.IDataBuffer hiddenTag in host.TagsHidden)
                     {
-                        ManageFacade.IDataBuffer tempHiddenTag = hiddenTag;
-                        tempHiddenTag.Hide();
+                        hiddenTag.Hide();
 
                     }
                     host.TagsHidden.Clear();
@@ -2371,8 +2364,7 @@ namespace AlriTia.Windows.Manage
                     {
                         foreach (AlriTia.Controls.Complex.NiceItem treeItem in treeItems)
                         {
-                            AlriTia.Controls.Complex.NiceItem item = treeItem;
-                            item.Remove();
+                            treeItem.Remove();
                         }
                     }
 
@@ -2400,8 +2392,7 @@ namespace AlriTia.Windows.Manage
                         niceTree1.BeginUpdate();
                         foreach (AlriTia.Controls.Complex.NiceItem treeItem in treeItems)
                         {
-                            AlriTia.Controls.Complex.NiceItem item = treeItem;
-                            item.Remove();
+                            treeItem.Remove();
                         }
                         niceTree1.EndUpdate(true);
                         // After removing a category, the first tree item is selected.
