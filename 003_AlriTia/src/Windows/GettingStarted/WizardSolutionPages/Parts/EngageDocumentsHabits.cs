@@ -182,9 +182,9 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts {
 		private void InvokeValidChanged() {
 			// Copy to a local so a concurrent unsubscribe cannot null the field between the check
 			// and the call.
-			EventHandler value = validChanged;
-			if (value != null)
-				value(this, EventArgs.Empty);
+			EventHandler handler = validChanged;
+			if (handler != null)
+				handler(this, EventArgs.Empty);
 		}
 
 		#endregion Event ValidChanged

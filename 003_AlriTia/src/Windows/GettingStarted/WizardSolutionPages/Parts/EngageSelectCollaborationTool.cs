@@ -46,8 +46,8 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts
             {
                 if (valid == value) return;
                 valid = value;
-                EventHandler h = ValidChanged;
-                if (h != null) h(this, EventArgs.Empty);
+                EventHandler handler = ValidChanged;
+                if (handler != null) handler(this, EventArgs.Empty);
             }
         }
 
