@@ -371,10 +371,10 @@ namespace AlriTia.Extra
                 {
                     foreach (object item in items)
                     {
-                        T el = item as T;
+                        T element = item as T;
                         // Nulls and items not of type T are skipped; a null list gives an empty
                         // result.
-                        if (el != null) list.Add(el);
+                        if (element != null) list.Add(element);
                     }
                 }
 

@@ -650,11 +650,11 @@ namespace AlriTia.Extra
                     protected override void OnRenderSeparator(ToolStripSeparatorRenderEventArgs e)
                     {
                         base.OnRenderSeparator(e);
-                        using (Pen pn1 = new Pen(Color.FromArgb(204, 221, 246)))
+                        using (Pen pen = new Pen(Color.FromArgb(204, 221, 246)))
                         {
                             // Two-line separator: light blue, with white 1 px lower. Both start 26
                             // px from the left and end 2 px before the content width.
-                            e.Graphics.DrawLine(pn1, (26), (e.Item.ContentRectangle.Bottom - 2), (e.Item.ContentRectangle.Width - 2), (e.Item.ContentRectangle.Bottom - 2));
+                            e.Graphics.DrawLine(pen, (26), (e.Item.ContentRectangle.Bottom - 2), (e.Item.ContentRectangle.Width - 2), (e.Item.ContentRectangle.Bottom - 2));
                             e.Graphics.DrawLine(System.Drawing.Pens.White, (26), (e.Item.ContentRectangle.Bottom - 1), (e.Item.ContentRectangle.Width - 2), (e.Item.ContentRectangle.Bottom - 1));
                         }
                     }

@@ -497,8 +497,8 @@ namespace AlriTia.Windows {
 		private void ItemSelected(NiceItem selectedNode)
 		{
 			object tag = selectedNode.Tag;
-			ITag t = tag as ITag;
-			if (t == null)
+			ITag selectedTag = tag as ITag;
+			if (selectedTag == null)
 			{
 				CategoryClass cat = tag as CategoryClass;
 				// This is assigned before the null check so that a non-category tag resets the
@@ -519,7 +519,7 @@ namespace AlriTia.Windows {
 			else
 			{
 				SaveMode = PropertiesSaveMode.ApplyTagItemChanges;
-				mode.TreeItemSelected(t);
+				mode.TreeItemSelected(selectedTag);
 				mode.FocusInputStart();
 			}
 		}
