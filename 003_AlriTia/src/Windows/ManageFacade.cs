@@ -182,28 +182,28 @@ namespace AlriTia.Windows
             // Content size. The window is 14 wider and 73 taller, 294 by 462, and uses that as its
             // minimum too.
             var size = new Size(280, 389);
-            var c = new TagSimplePropertiesControl();
-            c.SetUIFacade(UIFacade);
+            var propertiesControl = new TagSimplePropertiesControl();
+            propertiesControl.SetUIFacade(UIFacade);
             // The control is loaded from a TagBuffer. The tag is written from the control's
             // snapshot only when the window closes with OK.
             var buffer = new TagBuffer(tag);
-            c.LoadTag(buffer);
-            c.MinimumSize = size;
+            propertiesControl.LoadTag(buffer);
+            propertiesControl.MinimumSize = size;
 
-            var w = DialogsAssistant.GetWindow<DialogWithButtonsBase>(DialogsAssistant.PutOnBackground(c,Extra.MoreQuameLia.Theme.Backgrounds.ContourBackground),
+            var window = DialogsAssistant.GetWindow<DialogWithButtonsBase>(DialogsAssistant.PutOnBackground(propertiesControl,Extra.MoreQuameLia.Theme.Backgrounds.ContourBackground),
                                                              FormStartPosition.CenterScreen, Size.Add(size, new Size(14, 73)));
-            w.MinimumSize = Size.Add(size, new Size(14, 73));
-            c.Dock = DockStyle.Fill;
-            w.Title = "Workspace Properties";
-            w.Closed += (sender, e) =>
+            window.MinimumSize = Size.Add(size, new Size(14, 73));
+            propertiesControl.Dock = DockStyle.Fill;
+            window.Title = "Workspace Properties";
+            window.Closed += (sender, e) =>
                        {
-                           if (w.DialogResult == DialogResult.OK)
+                           if (window.DialogResult == DialogResult.OK)
                            {
                                // The single-argument overload runs here. The snapshot is taken
                                // with loadCategoryField false, and a negative snapshot ObjectID is
                                // replaced with 3005. The new TagProxy wraps this same tag, so its
                                // writes land on the tag before CommitChanges sends it.
-                               new TagProxy(tag).UpdateFromSnapShot(TagSimplePropertiesControl.SnapShot.TakeSnapShot(c,false));
+                               new TagProxy(tag).UpdateFromSnapShot(TagSimplePropertiesControl.SnapShot.TakeSnapShot(propertiesControl,false));
 
                                tag.CommitChanges();
                            }
@@ -211,17 +211,17 @@ namespace AlriTia.Windows
                            // The callback is optional and gets the dialog result on every close,
                            // after any commit.
                            if (callbackMethod != null)
-                               callbackMethod(sender, new DialogsAssistant.DialogResultEventArgs { DialogResult = w.DialogResult });
+                               callbackMethod(sender, new DialogsAssistant.DialogResultEventArgs { DialogResult = window.DialogResult });
                        };
-            w.ShowInTaskbar = true;
-            w.ButtonOK.Caption = "OK";
-            w.ButtonCancel.Caption = "Cancel";
+            window.ShowInTaskbar = true;
+            window.ButtonOK.Caption = "OK";
+            window.ButtonCancel.Caption = "Cancel";
             // ShowDialog blocks until the window closes. Show returns at once, and the Closed
             // handler does the rest later.
             if (asDialog)
-                w.ShowDialog(new DialogsAssistant.DialogParent(parentHandle));
+                window.ShowDialog(new DialogsAssistant.DialogParent(parentHandle));
             else
-                w.Show(new DialogsAssistant.DialogParent(parentHandle));
+                window.Show(new DialogsAssistant.DialogParent(parentHandle));
         }
 
         #endregion
@@ -690,23 +690,23 @@ namespace AlriTia.Windows
                 PendingDelete = false;
             }
 
-            public ContactBuffer(IContact tag)
+            public ContactBuffer(IContact contact)
             {
                 PendingChange = false;
                 
-                ID = tag.ID;
-                IconID = tag.IconID;
-                Caption = tag.Caption;
+                ID = contact.ID;
+                IconID = contact.IconID;
+                Caption = contact.Caption;
 
-                Title = tag.Title;
-                CompanyName = tag.CompanyName;
-                Workphone = tag.Workphone;
-                Mobile = tag.Mobile;
+                Title = contact.Title;
+                CompanyName = contact.CompanyName;
+                Workphone = contact.Workphone;
+                Mobile = contact.Mobile;
                 
                 IsNew = false;
 
-                EmailAddresses = tag.EmailAddresses;
-                Email = tag.Email;
+                EmailAddresses = contact.EmailAddresses;
+                Email = contact.Email;
                 PendingDelete = false;
             }
 
@@ -736,16 +736,16 @@ namespace AlriTia.Windows
                 // edits.
                 if (OriginalContact == null) return;
                 
-                IContact oc = OriginalContact;
-                ID = oc.ID;
-                IconID = oc.IconID;
-                Caption = oc.Caption;
-                Title = oc.Title;
-                CompanyName = oc.CompanyName;
-                Workphone = oc.Workphone;
-                Mobile = oc.Mobile;
-                EmailAddresses = oc.EmailAddresses;
-                Email = oc.Email;
+                IContact original = OriginalContact;
+                ID = original.ID;
+                IconID = original.IconID;
+                Caption = original.Caption;
+                Title = original.Title;
+                CompanyName = original.CompanyName;
+                Workphone = original.Workphone;
+                Mobile = original.Mobile;
+                EmailAddresses = original.EmailAddresses;
+                Email = original.Email;
             }
 
             public void RequestDelete()
@@ -1157,25 +1157,25 @@ namespace AlriTia.Windows
                 
                 if (OriginalTag == null) return;
 
-                ITag oc = OriginalTag;
-                ObjectID = oc.ObjectID;
-                ID = oc.ID;
-                IconID = oc.IconID;
-                Caption = oc.Caption;
-                Starred = oc.Starred;
-                IsPublic = oc.IsPublic;
-                Public = oc.Public;
-                IsWorkspace = oc.IsWorkspace;
-                CanRedirect = oc.CanRedirect;
-                IsRestricted = oc.IsRestricted;
-                ReDirect = oc.ReDirect;
-                ShareWith = oc.ShareWith;
-                Hidden = oc.Hidden;
-                Details = oc.Details;
-                Owners = oc.Owners;
-                Keywords = oc.Keywords;
-                UseKeywords = oc.UseKeywords;
-                tags = oc.Tags;
+                ITag original = OriginalTag;
+                ObjectID = original.ObjectID;
+                ID = original.ID;
+                IconID = original.IconID;
+                Caption = original.Caption;
+                Starred = original.Starred;
+                IsPublic = original.IsPublic;
+                Public = original.Public;
+                IsWorkspace = original.IsWorkspace;
+                CanRedirect = original.CanRedirect;
+                IsRestricted = original.IsRestricted;
+                ReDirect = original.ReDirect;
+                ShareWith = original.ShareWith;
+                Hidden = original.Hidden;
+                Details = original.Details;
+                Owners = original.Owners;
+                Keywords = original.Keywords;
+                UseKeywords = original.UseKeywords;
+                tags = original.Tags;
                 // As in the constructor, the icon is recomputed after all fields are restored.
                 IconID = Icons.Instance.GetTagIconID(this);
             }
@@ -2280,15 +2280,15 @@ namespace AlriTia.Windows
             /// </summary>
             public void Reset()
             {
-                ISuggestedTag ot = OriginalTag;
-                ObjectID = ot.ObjectID;
-                ID = ot.ID;
-                IconID = ot.IconID;
-                Caption = ot.Caption;
-                IsPublic = ot.IsPublic;
-                SuggestedLinkedContent = ot.SuggestedLinkedContent;
+                ISuggestedTag original = OriginalTag;
+                ObjectID = original.ObjectID;
+                ID = original.ID;
+                IconID = original.IconID;
+                Caption = original.Caption;
+                IsPublic = original.IsPublic;
+                SuggestedLinkedContent = original.SuggestedLinkedContent;
                 SuggestedLinksSelected = new List<IContent>();
-                MostRelevent = ot.MostRelevent;
+                MostRelevent = original.MostRelevent;
             }
 
             public void UpdateFromSnapShot(TagSuggestedPropertiesControl control)
