@@ -58,21 +58,21 @@ namespace AlriTia.Extra
             return string.Format("{0} {1}", time.ToShortDateString(), time.ToShortTimeString());
         }
 
-        public static void FixDateFormat(DateTimePicker p)
+        public static void FixDateFormat(DateTimePicker picker)
         {
-            if (!CultureInfo.CurrentUICulture.Equals(CultureInfo.CurrentCulture) && Array.Exists(culturesNeedFix, str => str.Equals(CultureInfo.CurrentCulture.Name)))
+            if (!CultureInfo.CurrentUICulture.Equals(CultureInfo.CurrentCulture) && Array.Exists(culturesNeedFix, cultureName => cultureName.Equals(CultureInfo.CurrentCulture.Name)))
             {
-                p.Format = DateTimePickerFormat.Custom;
-                p.CustomFormat = "yyyy/MM/dd";
+                picker.Format = DateTimePickerFormat.Custom;
+                picker.CustomFormat = "yyyy/MM/dd";
             }
         }
 
-        public static void FixTimeFormat(DateTimePicker p)
+        public static void FixTimeFormat(DateTimePicker picker)
         {
-            if (!CultureInfo.CurrentUICulture.Equals(CultureInfo.CurrentCulture) && Array.Exists(culturesNeedFix, str => str.Equals(CultureInfo.CurrentCulture.Name)))
+            if (!CultureInfo.CurrentUICulture.Equals(CultureInfo.CurrentCulture) && Array.Exists(culturesNeedFix, cultureName => cultureName.Equals(CultureInfo.CurrentCulture.Name)))
             {
-                p.Format = DateTimePickerFormat.Custom;
-                p.CustomFormat = "HH:mm";
+                picker.Format = DateTimePickerFormat.Custom;
+                picker.CustomFormat = "HH:mm";
             }
         }
 
@@ -105,7 +105,7 @@ namespace AlriTia.Extra
             if (list == null)
                 return emptyString;
 
-            var str = string.Empty;
+            var listText = string.Empty;
 
             list.RemoveAll(More.Generics.IsDefault);
 
@@ -114,19 +114,19 @@ namespace AlriTia.Extra
                 return emptyString;
 
             var lastMember = string.Empty;
-            foreach (var o in list)
+            foreach (var item in list)
             {
-                lastMember = converter(o);
+                lastMember = converter(item);
 
                 if (string.IsNullOrEmpty(lastMember))
                     continue;
 
-                str += string.Format("{0}, ", lastMember);
+                listText += string.Format("{0}, ", lastMember);
             }
 
-            if (str.Length == 0) return emptyString;
+            if (listText.Length == 0) return emptyString;
 
-            return count > 1 && !string.IsNullOrEmpty(lastMember) && str.Length > lastMember.Length + 2 ? string.Format("{0} {1}and {2}.", prefix, str.Remove(str.Length - 4 - lastMember.Length, 3 + lastMember.Length), lastMember) : string.Format("{0} {1}.", prefix, str.Remove(str.Length - 2, 2));
+            return count > 1 && !string.IsNullOrEmpty(lastMember) && listText.Length > lastMember.Length + 2 ? string.Format("{0} {1}and {2}.", prefix, listText.Remove(listText.Length - 4 - lastMember.Length, 3 + lastMember.Length), lastMember) : string.Format("{0} {1}.", prefix, listText.Remove(listText.Length - 2, 2));
         }
 
         /// <summary>
