@@ -231,9 +231,9 @@ namespace AlriTia.Windows {
 		public static BackgroundPanel PutOnBackground(Control control, UIInfrastructure.Strategies.Background backgroundStyle) {
 			// The one-pixel padding leaves a strip of the background panel visible around the
 			// hosted control.
-			BackgroundPanel bp = new BackgroundPanel() { Dock = DockStyle.Fill, Padding = new Padding(1), Background = backgroundStyle };
-			bp.Controls.Add(control);
-			return bp;
+			BackgroundPanel backgroundPanel = new BackgroundPanel() { Dock = DockStyle.Fill, Padding = new Padding(1), Background = backgroundStyle };
+			backgroundPanel.Controls.Add(control);
+			return backgroundPanel;
 		}
 
 		[NoNeedForUIFacade]
@@ -1744,19 +1744,19 @@ namespace AlriTia.Windows {
 
 		[NoNeedForUIFacade]
 		public static DialogResult CreateContactSimple(IntPtr parentHandle, string title, out bool isNew, out ContactClass contactCreated) {
-			CreateSimpleContactControl ocsim = new CreateSimpleContactControl();
-			var window = GetWindow<DialogBase>(ocsim, FormStartPosition.CenterScreen, new Size(302, 86));
+			CreateSimpleContactControl contactControl = new CreateSimpleContactControl();
+			var window = GetWindow<DialogBase>(contactControl, FormStartPosition.CenterScreen, new Size(302, 86));
 			window.Title = title;
 			// Enter and Escape map to the control's own OK and Cancel buttons.
-			window.AcceptButton = ocsim.exOKButton1;
-			window.CancelButton = ocsim.exCancelButton;
+			window.AcceptButton = contactControl.exOKButton1;
+			window.CancelButton = contactControl.exCancelButton;
 
 
 			// The out values are read after the dialog closes, whatever its result.
 			DialogResult dr = window.ShowDialog(new DialogParent(parentHandle));
 
-			contactCreated = ocsim.ContactCreated;
-			isNew = ocsim.IsNew;
+			contactCreated = contactControl.ContactCreated;
+			isNew = contactControl.IsNew;
 			return dr;
 		}
 		#endregion
@@ -1764,12 +1764,12 @@ namespace AlriTia.Windows {
 		[NoNeedForUIFacade]
 		internal static Point ScreenOverflowFix(Point pointOnScreen, Size size, ContentAlignment alignment) {
 			var screen = Screen.FromPoint(pointOnScreen);
-			var wa = screen.WorkingArea;
+			var workingArea = screen.WorkingArea;
 			var ret = new Point(pointOnScreen.X, pointOnScreen.Y);
 			switch (alignment) {
 				case ContentAlignment.TopLeft: {
-					int overflowX = Math.Max(0, ret.X + size.Width - wa.Width - wa.X),
-						overflowY =  Math.Max(0, ret.Y + size.Height - wa.Height - wa.Y);
+					int overflowX = Math.Max(0, ret.X + size.Width - workingArea.Width - workingArea.X),
+						overflowY =  Math.Max(0, ret.Y + size.Height - workingArea.Height - workingArea.Y);
 					ret.Offset(overflowX * -1, overflowY * -1);
 				}
 					break;
@@ -1956,13 +1956,13 @@ namespace AlriTia.Windows {
 		/// The window takes the control's current size as both its size and its minimum. It becomes
 		/// the tracked float but is not shown; the caller shows it.
 		/// </summary>
-		public static FlatWindow WrapControlFloat<T>(T c, Point location) where T : Control, IDialogPaneProxy {
-			var fw = GetWindow<FlatWindow>(PutOnBackground(c, MoreQuameLia.Theme.Backgrounds.DialogBackgroundWithBorder), location, c.Size);
-			fw.MinimumSize = c.Size;
-			fw.Proxy = c;
-			CloseLastFloatOpen(fw);
-			lastFloatOpen = fw;
-			return fw;
+		public static FlatWindow WrapControlFloat<T>(T control, Point location) where T : Control, IDialogPaneProxy {
+			var window = GetWindow<FlatWindow>(PutOnBackground(control, MoreQuameLia.Theme.Backgrounds.DialogBackgroundWithBorder), location, control.Size);
+			window.MinimumSize = control.Size;
+			window.Proxy = control;
+			CloseLastFloatOpen(window);
+			lastFloatOpen = window;
+			return window;
 		}
 
 		/// <summary>
