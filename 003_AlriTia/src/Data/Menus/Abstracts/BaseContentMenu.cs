@@ -376,8 +376,7 @@ namespace AlriTia.Data.Menus.Abstracts
 
             if (param.Count == 1)
             {
-                var obj = (IData)param[0];
-                SideBarAssistant.Tag(obj, UIFacade);
+                SideBarAssistant.Tag((IData)param[0], UIFacade);
             }
             else
                 MoreQuameLia.NotImplemented(this, MethodBase.GetCurrentMethod().ToString());
