@@ -209,15 +209,15 @@ namespace AlriTia
 
                 // The row IDs here must stay in step with the dictionary keys in
                 // TestSourceCollection, because GenerateItem looks items up by ID.
-                DataTable test = new DataTable();
-                test.Columns.Add("ID");
+                DataTable table = new DataTable();
+                table.Columns.Add("ID");
                 for (int i = 0; i < 10; i++)
                 {
-                    DataRow row = test.NewRow();
+                    DataRow row = table.NewRow();
                     row["ID"] = i;
-                    test.Rows.Add(row);
+                    table.Rows.Add(row);
                 }
-                items.Table = test;
+                items.Table = table;
             }
 
             /// <summary>
@@ -261,14 +261,14 @@ namespace AlriTia
 
         private void button1_Click(object sender, EventArgs e)
         {
-            List<ITag> dd = new List<ITag>();
+            List<ITag> itemsToCheck = new List<ITag>();
             // This predicate returns false for every tag.
-            Predicate<ITag> ddd = w =>
+            Predicate<ITag> lockItemsCondition = tag =>
             {
                 return false;
             };
             UIFacade facade = new UIFacade();
-            SmartDataItemsSelection<ITag> niceTree1 = facade.Dialogs.GetBusinessTreeControl(dd, false, ddd, null, false, null, false, callback);
+            SmartDataItemsSelection<ITag> niceTree1 = facade.Dialogs.GetBusinessTreeControl(itemsToCheck, false, lockItemsCondition, null, false, null, false, callback);
             // Each click adds one more tree to panel1. Clear removes only one control per click.
             panel1.Controls.Add(niceTree1);
             niceTree1.Dock = DockStyle.Fill;

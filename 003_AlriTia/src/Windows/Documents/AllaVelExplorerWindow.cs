@@ -100,19 +100,19 @@ namespace AlriTia.Windows.Documents {
                 label3.LinkArea = new LinkArea(0, 0);
                 UpdateMenu(currentFolder, null);
             } else {
-                Dictionary<ThinDocumentClass, ListViewItem> dic = new Dictionary<ThinDocumentClass,
+                Dictionary<ThinDocumentClass, ListViewItem> selectedFiles = new Dictionary<ThinDocumentClass,
                     ListViewItem>();
                 foreach (ListViewItem item in items) {
                     if (item.Tag == null)
                         continue;
                     // Each document may appear only once across both lists, since Add throws on a
                     // repeated key.
-                    dic.Add(item.Tag as ThinDocumentClass, item);
+                    selectedFiles.Add(item.Tag as ThinDocumentClass, item);
                 }
                 // The lists can still be empty when an item is reported as selected, so the
                 // event's own item is added. In this branch a count of 0 means IsSelected is true.
                 if (count == 0 && e.Item != null && e.Item.Tag != null) {
-                    dic.Add(e.Item.Tag as ThinDocumentClass, e.Item);
+                    selectedFiles.Add(e.Item.Tag as ThinDocumentClass, e.Item);
                 }
                 if (e.Item != null)
                     lastSelected = e.Item.Tag as ThinDocumentClass;
@@ -122,7 +122,7 @@ namespace AlriTia.Windows.Documents {
                     }
                 // A new dictionary is built on every call, so it never matches currentFiles by
                 // reference and always rebuilds the actions.
-                UpdateMenu(currentFolder, dic);
+                UpdateMenu(currentFolder, selectedFiles);
             }
         }
 
