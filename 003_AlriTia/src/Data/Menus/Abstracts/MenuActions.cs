@@ -280,16 +280,16 @@ namespace AlriTia.Data.Menus.Abstracts
 						break;
 					// Plain menu items get no tooltip.
 					default:
-						System.Windows.Forms.ToolStripMenuItem item2 = new System.Windows.Forms.ToolStripMenuItem(pairs.Value.Label, pairs.Value.Icon, pairs.Value.DropDownHandler);
-						item2.Checked = pairs.Value.Checked;
-						item2.Enabled = pairs.Value.Enabled;
-						owner.Add(item2);
+						System.Windows.Forms.ToolStripMenuItem menuItem = new System.Windows.Forms.ToolStripMenuItem(pairs.Value.Label, pairs.Value.Icon, pairs.Value.DropDownHandler);
+						menuItem.Checked = pairs.Value.Checked;
+						menuItem.Enabled = pairs.Value.Enabled;
+						owner.Add(menuItem);
 						if (pairs.Value.SubMenu != null)
 						{
-							GenerateItemsCollection(item2.DropDownItems, ToolStripType.Menu, source, pairs.Value.SubMenu.Actions);
+							GenerateItemsCollection(menuItem.DropDownItems, ToolStripType.Menu, source, pairs.Value.SubMenu.Actions);
 							// A submenu item is disabled when none of its children passed their
 							// Condition.
-							item2.Enabled = item2.DropDownItems.Count > 0;
+							menuItem.Enabled = menuItem.DropDownItems.Count > 0;
 						}
 						break;
 				}
