@@ -95,12 +95,11 @@ namespace AlriTia.Windows.GettingStarted.SettingsPage
                     // Copy the shared counter so each handler keeps its own position. Without it
                     // every handler would read the final value of i, which is 3.
                     var tabIndex = i;
-                    var tab1 = tab;
                     tab.SelectedEvent += (a, b) =>
                     {
                         // Indexes follow list order: 0 general, 1 outlook, 2 windows.
                         CurrentTabIndex = tabIndex;
-                        CurrentTab = tab1;
+                        CurrentTab = tab;
                         InvalidateDoubleBuffered();
                     };
                     i++;
