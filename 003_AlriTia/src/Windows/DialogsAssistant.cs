@@ -1760,7 +1760,7 @@ namespace AlriTia.Windows {
 			return dr;
 		}
 		#endregion
-		#region Form handling Methods possible migrated to a utils class
+		#region Form handling Methods
 		[NoNeedForUIFacade]
 		internal static Point ScreenOverflowFix(Point pointOnScreen, Size size, ContentAlignment alignment) {
 			var screen = Screen.FromPoint(pointOnScreen);
