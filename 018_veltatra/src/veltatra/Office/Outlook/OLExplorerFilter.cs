@@ -42,21 +42,21 @@ namespace veltatra.Office.Outlook
 
         private void CreateFilter(object res)
         {
-            string str;
+            string folderEntryID;
             object[] rgprops;
-            object obj1;
-            object obj2;
+            object entryIdHex;
+            object parentEntryIdHex;
             IMAPIOBJECT iMAPIOBJECT = null;
             OLMAPIFolder olmapiFolder = new OLMAPIFolder();
             try
             {
                 if (olmapiFolder.BindToPtr(Parent.SinkHelper.LPCurrentFolder))
                 {
-                    str = olmapiFolder.EntryID;
+                    folderEntryID = olmapiFolder.EntryID;
                     // Saved before any check so Clear can return to this folder; an empty ID stops
                     // the filter from being created.
-                    originalFolderEntryID = str;
-                    if (!string.IsNullOrEmpty(str))
+                    originalFolderEntryID = folderEntryID;
+                    if (!string.IsNullOrEmpty(folderEntryID))
                     {
                         if (CCOM.SUCCEEDED(MAPISUPPORT.Session.Support.GetObject(olmapiFolder.LPMAPIOBJECT, out iMAPIOBJECT)))
                         {
@@ -72,14 +72,14 @@ namespace veltatra.Office.Outlook
                                     // Index 0 of the first property row is PR_ENTRYID and index 1
                                     // is PR_PARENT_ENTRYID, matching the order of the requested
                                     // tags.
-                                    MAPISUPPORT.Session.Support.BinToHex(((object[])rgprops[0])[0] as byte[], out obj1);
-                                    MAPISUPPORT.Session.Support.BinToHex(((object[])rgprops[0])[1] as byte[], out obj2);
+                                    MAPISUPPORT.Session.Support.BinToHex(((object[])rgprops[0])[0] as byte[], out entryIdHex);
+                                    MAPISUPPORT.Session.Support.BinToHex(((object[])rgprops[0])[1] as byte[], out parentEntryIdHex);
                                     storeID = olmapiFolder.StoreID;
-                                    searchParentEntryID = Convert.ToString(obj2);
+                                    searchParentEntryID = Convert.ToString(parentEntryIdHex);
                                     // Set before navigating, so a failed navigation still leaves a
                                     // search folder that Release must delete.
                                     FILTER_MODE = true;
-                                    NavigateToFolder(searchFolderEntryID = Convert.ToString(obj1));
+                                    NavigateToFolder(searchFolderEntryID = Convert.ToString(entryIdHex));
                                 }
                             }
                         }
@@ -128,7 +128,7 @@ namespace veltatra.Office.Outlook
         {
             if (searchFolder == null)
                 return;
-            uint num = MAPISUPPORT.Session.Support.SetSearchCriteria(searchFolder, null, null, MAPI_SEARCH_FLAG.STOP_SEARCH);
+            MAPISUPPORT.Session.Support.SetSearchCriteria(searchFolder, null, null, MAPI_SEARCH_FLAG.STOP_SEARCH);
         }
 
         private void DeleteSearchFolder()
