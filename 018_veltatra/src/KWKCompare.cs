@@ -129,12 +129,12 @@
         public static veltatra.Office.Outlook.OLItemSinkHelper GetWindowState(veltatra.Office.Outlook.OLApplication olk)
         {
             nint pinspector = olk.SinkHelper.LPActiveWindow;
-            bool flag = veltatra.CCOM.QueryInterface(pinspector, veltatra.IIDLIB.IID_IOutlookInspector, out nint value);
+            bool isInspector = veltatra.CCOM.QueryInterface(pinspector, veltatra.IIDLIB.IID_IOutlookInspector, out nint value);
             // The pointers are used only for the interface test and are released right away.
             veltatra.CCOM.Release(value);
             veltatra.CCOM.Release(pinspector);
             System.Collections.IList sinks;
-            if (!flag)
+            if (!isInspector)
             {
                 sinks = olk.ExplorersAdviseSink;
             }
@@ -142,8 +142,7 @@
             {
                 sinks = olk.InspectorsAdviseSink;
             }
-            System.Collections.IList list = sinks;
-            System.Collections.IEnumerator enumerator = list.GetEnumerator();
+            System.Collections.IEnumerator enumerator = sinks.GetEnumerator();
             uint[] properties = new uint[]
             {
                 veltatra.MAPI.PSETID.PR_ENTRYID,

@@ -73,10 +73,10 @@
                 return;
             }
             // The fraction is cut off, so up to count minus 1 pixels on the right stay unused.
-            int num = (int)((double)width / (double)count);
+            int slotWidth = (int)((double)width / (double)count);
             for (int i = 0; i < count; i++)
             {
-                System.Drawing.Rectangle rect = new System.Drawing.Rectangle(new System.Drawing.Point(i * num, 0), new System.Drawing.Size(num, height));
+                System.Drawing.Rectangle rect = new System.Drawing.Rectangle(new System.Drawing.Point(i * slotWidth, 0), new System.Drawing.Size(slotWidth, height));
                 categories[i].SetRect(System.Drawing.Rectangle.Inflate(rect, -2, -1));
             }
         }
@@ -86,8 +86,7 @@
         /// </summary>
         public static void HighlightCategory(veltatra.UI.MAPI.TCategory category, veltatra.UI.VisualState state, System.Windows.Forms.PaintEventArgs e)
         {
-            veltatra.UI.VisualState visualState = state;
-            switch (visualState)
+            switch (state)
             {
             default:
                 KWKGraphics.DrawCategory(e, category);
@@ -107,8 +106,7 @@
         /// </summary>
         public static void DrawCheckmark(veltatra.UI.MAPI.TCategory category, veltatra.UI.VisualState state, System.Windows.Forms.PaintEventArgs e)
         {
-            veltatra.UI.VisualState visualState = state;
-            switch (visualState)
+            switch (state)
             {
             case veltatra.UI.VisualState.Selected:
                 KWKGraphics.DrawCatSelectGraphics(e, category.GetCheckRect(), true);

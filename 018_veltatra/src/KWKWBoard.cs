@@ -151,12 +151,12 @@
             this.Reset();
             if (table != null)
             {
-                object obj;
-                if (veltatra.CCOM.SUCCEEDED(table.GetRowCount(out obj)))
+                object rowCountValue;
+                if (veltatra.CCOM.SUCCEEDED(table.GetRowCount(out rowCountValue)))
                 {
                     // The row count comes back unsigned; a value above int.MaxValue turns negative
                     // after the cast, and then the table is not bound and the list stays empty.
-                    uint rowCount = (uint)obj;
+                    uint rowCount = (uint)rowCountValue;
                     this.SetCountMember((int)rowCount);
                     if ((int)rowCount >= 0)
                     {
