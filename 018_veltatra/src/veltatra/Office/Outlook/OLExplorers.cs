@@ -24,17 +24,17 @@ namespace veltatra.Office.Outlook
         /// </summary>
         public bool BindToObject(OLApplication appObj)
         {
-            bool flag = false;
+            bool bound = false;
             if (appObj != null)
             {
-                flag = SinkHelper.BindToPtr(appObj.SinkHelper.LPExplorers);
-                if (flag)
+                bound = SinkHelper.BindToPtr(appObj.SinkHelper.LPExplorers);
+                if (bound)
                 {
                     SetApplication(appObj);
                     Advise();
                 }
             }
-            return flag;
+            return bound;
         }
 
         public void Release()
@@ -48,9 +48,9 @@ namespace veltatra.Office.Outlook
         /// </summary>
         public bool Advise()
         {
-            bool num = SinkHelper.m_COMSINK.Advise(Events, ref IIDLIB.IID_IExplorersEvents);
+            bool advised = SinkHelper.m_COMSINK.Advise(Events, ref IIDLIB.IID_IExplorersEvents);
             Events.Parent = this;
-            return num;
+            return advised;
         }
     }
 }

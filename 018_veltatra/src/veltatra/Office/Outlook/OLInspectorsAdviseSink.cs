@@ -136,7 +136,7 @@ namespace veltatra.Office.Outlook
 			this.Clear();
 		}
 
-		private void SetEventsBound(bool flag)
+		private void SetEventsBound(bool bind)
 		{
 			// Without a bound Inspectors object neither subscribing nor unsubscribing is possible,
 			// and isBound stays unchanged.
@@ -145,13 +145,13 @@ namespace veltatra.Office.Outlook
 				return;
 			}
 			// The isBound checks keep the NewInspector handler attached at most once and make
-			// repeated calls with the same flag do nothing.
-			if (flag && !isBound)
+			// repeated calls with the same value do nothing.
+			if (bind && !isBound)
 			{
 				Inspectors.Events.E_NewInspector += new InspectorsEvents_NewInspector(OnNewInspector);
 				isBound = true;
 			}
-			if (!flag && isBound)
+			if (!bind && isBound)
 			{
 				// Removal uses a new delegate of the same method and target, which matches the one
 				// added.
@@ -164,13 +164,13 @@ namespace veltatra.Office.Outlook
 		/// One flag selects attaching or detaching all seven inspector events, so both lists must
 		/// stay in step.
 		/// </summary>
-		private void BindInspectorEvents(OLInspector inspector, bool flag)
+		private void BindInspectorEvents(OLInspector inspector, bool bind)
 		{
 			if (inspector == null)
 			{
 				return;
 			}
-			if (flag)
+			if (bind)
 			{
 				inspector.Events.E_Inspector_Activate += new InspectorEvents_10_Notify1(this.OnActivate);
 				inspector.Events.E_Inspector_Deactivate += new InspectorEvents_10_Notify1(this.OnDeactivate);
@@ -211,15 +211,15 @@ namespace veltatra.Office.Outlook
 			return inspector;
 		}
 
-		internal OLInspector FindInspector(IntPtr intPtrPointer)
+		internal OLInspector FindInspector(IntPtr handle)
 		{
-			if (IntPtr.Zero != intPtrPointer)
+			if (IntPtr.Zero != handle)
 			{
 				foreach (OLInspector oLInspector in this)
 				{
 					// The first inspector whose handle matches wins; a zero pointer never matches
 					// and returns null.
-					if (intPtrPointer == oLInspector.SinkHelper.Handle)
+					if (handle == oLInspector.SinkHelper.Handle)
 					{
 						return oLInspector;
 					}
@@ -228,37 +228,37 @@ namespace veltatra.Office.Outlook
 			return null;
 		}
 
-		private void OnBeforeSize(InspectorEvents_10_SinkHelper inspectorEvents_10SinkHelper, ref bool flag)
+		private void OnBeforeSize(InspectorEvents_10_SinkHelper inspectorEvents_10SinkHelper, ref bool cancel)
 		{
 			if (this.E_Inspector_BeforeSize != null)
 			{
 				// The cancel flag is passed by reference, so a subscriber can set it to stop the
 				// resize.
-				this.E_Inspector_BeforeSize(this, inspectorEvents_10SinkHelper, ref flag);
+				this.E_Inspector_BeforeSize(this, inspectorEvents_10SinkHelper, ref cancel);
 			}
 		}
 
-		private void OnBeforeMove(InspectorEvents_10_SinkHelper inspectorEvents_10SinkHelper, ref bool flag)
+		private void OnBeforeMove(InspectorEvents_10_SinkHelper inspectorEvents_10SinkHelper, ref bool cancel)
 		{
 			if (this.E_Inspector_BeforeMove != null)
 			{
-				this.E_Inspector_BeforeMove(this, inspectorEvents_10SinkHelper, ref flag);
+				this.E_Inspector_BeforeMove(this, inspectorEvents_10SinkHelper, ref cancel);
 			}
 		}
 
-		private void OnBeforeMinimize(InspectorEvents_10_SinkHelper inspectorEvents_10SinkHelper, ref bool flag)
+		private void OnBeforeMinimize(InspectorEvents_10_SinkHelper inspectorEvents_10SinkHelper, ref bool cancel)
 		{
 			if (this.E_Inspector_BeforeMinimize != null)
 			{
-				this.E_Inspector_BeforeMinimize(this, inspectorEvents_10SinkHelper, ref flag);
+				this.E_Inspector_BeforeMinimize(this, inspectorEvents_10SinkHelper, ref cancel);
 			}
 		}
 
-		private void OnBeforeMaximize(InspectorEvents_10_SinkHelper inspectorEvents_10SinkHelper, ref bool flag)
+		private void OnBeforeMaximize(InspectorEvents_10_SinkHelper inspectorEvents_10SinkHelper, ref bool cancel)
 		{
 			if (this.E_Inspector_BeforeMaximize != null)
 			{
-				this.E_Inspector_BeforeMaximize(this, inspectorEvents_10SinkHelper, ref flag);
+				this.E_Inspector_BeforeMaximize(this, inspectorEvents_10SinkHelper, ref cancel);
 			}
 		}
 
@@ -266,7 +266,7 @@ namespace veltatra.Office.Outlook
 		{
 			// The close of the window's views runs before subscribers are told, so handlers see
 			// the views already closed; the result is not used.
-			bool flag = inspectorEvents_10SinkHelper.Parent.Window.Views.Close();
+			inspectorEvents_10SinkHelper.Parent.Window.Views.Close();
 			if (this.E_Inspector_Close != null)
 			{
 				this.E_Inspector_Close(this, inspectorEvents_10SinkHelper);
