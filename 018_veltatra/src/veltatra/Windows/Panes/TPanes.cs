@@ -133,10 +133,9 @@ namespace veltatra.Windows.Panes
 		{
 			get
 			{
-				TPane[] tList = TList;
-				foreach (TPane TPane in tList)
+				foreach (TPane pane in TList)
 				{
-					if (TPane.Properties.State())
+					if (pane.Properties.State())
 					{
 						return true;
 					}
@@ -150,10 +149,9 @@ namespace veltatra.Windows.Panes
 		{
 			get
 			{
-				TPane[] tList = TList;
-				foreach (TPane TPane in tList)
+				foreach (TPane pane in TList)
 				{
-					if (TPane.Properties.Visible)
+					if (pane.Properties.Visible)
 					{
 						return true;
 					}
@@ -167,10 +165,9 @@ namespace veltatra.Windows.Panes
 		{
 			get
 			{
-				TPane[] tList = TList;
-				foreach (TPane TPane in tList)
+				foreach (TPane pane in TList)
 				{
-					if (TPane.Properties.Visible && !TPane.Component.IsHandleCreated)
+					if (pane.Properties.Visible && !pane.Component.IsHandleCreated)
 					{
 						return true;
 					}
@@ -193,10 +190,9 @@ namespace veltatra.Windows.Panes
 		{
 			get
 			{
-				nint num = IntPtr.Zero;
 				// While no window has been subclassed yet, the folder view's handle is reported
 				// instead, so callers can lay out before SetBase runs.
-				if (num == _SUB.Hwnd)
+				if (IntPtr.Zero == _SUB.Hwnd)
 				{
 					if (Parent != null && Parent.OpusView != null)
 					{
@@ -239,16 +235,15 @@ namespace veltatra.Windows.Panes
 			if (!(Handle == Hwnd))
 			{
 				_SUB.Hwnd = Hwnd;
-				TPane[] tList = TList;
-				foreach (TPane TPane in tList)
+				foreach (TPane pane in TList)
 				{
-					if (TPane.Properties.Visible)
+					if (pane.Properties.Visible)
 					{
 						// Marks the pane for a state update, so CanUpdateState lets the next
 						// ApplyLayout run.
-						TPane.Properties.SkipState(Val: true);
-						aj.kf(TPane.Properties, ref P->x, ref P->y, ref P->cx, ref P->cy);
-						aj.kb(TPane, P->hwndParent);
+						pane.Properties.SkipState(Val: true);
+						aj.kf(pane.Properties, ref P->x, ref P->y, ref P->cx, ref P->cy);
+						aj.kb(pane, P->hwndParent);
 					}
 				}
 			}
@@ -345,10 +340,9 @@ namespace veltatra.Windows.Panes
 						ptr->flags |= SWP.SWP_HIDEWINDOW;
 					}
 				}
-				TPane[] tList = TList;
-				foreach (TPane TPane in tList)
+				foreach (TPane pane in TList)
 				{
-					aj.kd(TPane.Properties, (WINDOWPOS*)lParam);
+					aj.kd(pane.Properties, (WINDOWPOS*)lParam);
 				}
 			}
 			if (_NCaretStruct != null)
@@ -363,14 +357,12 @@ namespace veltatra.Windows.Panes
 			{
 				return;
 			}
-			TPane[] tList;
 			// Once the host has moved, each pane is repositioned under the host's current parent.
 			if (Msg == WM.WM_WINDOWPOSCHANGED)
 			{
-				tList = TList;
-				foreach (TPane p in tList)
+				foreach (TPane pane in TList)
 				{
-					aj.kb(p, USER32.GetParent(hWnd));
+					aj.kb(pane, USER32.GetParent(hWnd));
 				}
 			}
 			if (_NCaretStruct != null)
@@ -411,18 +403,17 @@ namespace veltatra.Windows.Panes
 			// Passing zero ends any window-update lock, so the show and hide calls below are
 			// painted.
 			USER32.LockWindowUpdate(IntPtr.Zero);
-			bool flag = IntPtr.Zero != _SUB.Hwnd && CanShowPanes();
-			TPane[] tList = TList;
-			foreach (TPane TPane in tList)
+			bool canShow = IntPtr.Zero != _SUB.Hwnd && CanShowPanes();
+			foreach (TPane pane in TList)
 			{
 				// Only panes with a created handle that are meant to be visible are touched, so
 				// they are shown or hidden as the current view allows.
-				if (TPane.Component.IsHandleCreated && TPane.Properties.Visible)
+				if (pane.Component.IsHandleCreated && pane.Properties.Visible)
 				{
-					USER32.ShowWindow(TPane.Handle, flag ? SW.SW_SHOW : SW.SW_HIDE);
-					if (flag)
+					USER32.ShowWindow(pane.Handle, canShow ? SW.SW_SHOW : SW.SW_HIDE);
+					if (canShow)
 					{
-						E_ModuleControl.BeginInvoke(new MethodInvoker(TPane.Component.Refresh), null);
+						E_ModuleControl.BeginInvoke(new MethodInvoker(pane.Component.Refresh), null);
 					}
 				}
 			}
@@ -437,12 +428,11 @@ namespace veltatra.Windows.Panes
 			bool result = false;
 			if (USER32.IsWindow(Handle) && Visible)
 			{
-				TPane[] tList = TList;
-				foreach (TPane TPane in tList)
+				foreach (TPane pane in TList)
 				{
-					if (TPane.Component.IsHandleCreated)
+					if (pane.Component.IsHandleCreated)
 					{
-						TPane.Properties.Visible = false;
+						pane.Properties.Visible = false;
 						result = true;
 					}
 				}
@@ -479,17 +469,15 @@ namespace veltatra.Windows.Panes
 			{
 				return;
 			}
-			TPane[] tList = TList;
-			foreach (TPane tPane in tList)
+			foreach (TPane pane in TList)
 			{
-				aj.ks(this, tPane.Properties, ref wp.x, ref wp.y, ref wp.cx, ref wp.cy);
+				aj.ks(this, pane.Properties, ref wp.x, ref wp.y, ref wp.cx, ref wp.cy);
 			}
 			if (!IsWPChanging())
 			{
-				tList = TList;
-				foreach (TPane tPane2 in tList)
+				foreach (TPane pane in TList)
 				{
-					aj.kg(this, tPane2.Properties, ref wp.x, ref wp.y, ref wp.cx, ref wp.cy);
+					aj.kg(this, pane.Properties, ref wp.x, ref wp.y, ref wp.cx, ref wp.cy);
 				}
 			}
 			USER32.SetWindowPos(Handle, IntPtr.Zero, wp.x, wp.y, wp.cx, wp.cy, SWP.SWP_NOSENDCHANGING | SWP.SWP_NOACTIVATE | SWP.SWP_NOZORDER | (Visible ? SWP.SWP_SHOWWINDOW : SWP.SWP_HIDEWINDOW));
@@ -525,10 +513,9 @@ namespace veltatra.Windows.Panes
 			_TDockLeft.Properties.ViewDockType = DockType.Left;
 			_TDockRight.Properties.ViewDockType = DockType.Right;
 			_TFill.Properties.ViewDockType = DockType.Fill;
-			TPane[] tList = TList;
-			foreach (TPane TPane in tList)
+			foreach (TPane pane in TList)
 			{
-				TPane.SetParent(this);
+				pane.SetParent(this);
 			}
 		}
 	}
