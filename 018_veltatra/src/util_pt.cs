@@ -95,8 +95,7 @@ internal static partial class util_pt {
 
         if (value != null && value.Count > 0) {
             string tmp = string.Empty;
-            foreach (float i_tmp in value) {
-                float i = (float)i_tmp;
+            foreach (float i in value) {
 
                 byte_value = i;
 
@@ -119,8 +118,7 @@ internal static partial class util_pt {
 
         if (value != null && value.Count > 0) {
             string tmp = string.Empty;
-            foreach (double i_tmp in value) {
-                double i = (double)i_tmp;
+            foreach (double i in value) {
 
                 byte_value = i;
 
@@ -176,8 +174,7 @@ internal static partial class util_pt {
             string tmp = string.Empty;
             object byteToHex_result;
 
-            foreach (object i_tmp in value) {
-                object i = (object)i_tmp;
+            foreach (object i in value) {
                 if ((byteToHex_result = ClsidToHex(i as byte[])) == null) {
                     continue;
                 }
@@ -313,8 +310,7 @@ internal static partial class util_pt {
             string tmp = string.Empty;
             object byteToHex_result;
 
-            foreach (object i_tmp in value) {
-                object i = (object)i_tmp;
+            foreach (object i in value) {
 
                 if ((byteToHex_result = BinaryToHex(i as byte[])) == null) {
                     continue;
