@@ -106,8 +106,8 @@ namespace veltatra.MAPI
         public IEnumerable<MAPIOBJECT> GetAttachments(IMAPIOBJECT msg)
         {
             if (Support == null || !CCOM.SUCCEEDED(Support.GetAttachmentsTable(msg, out IMAPITABLE t))) yield break;
-            uint num = PSETID.PROP_TAG(PT.PT_LONG, PIDTAG.PidTagAttachNumber);
-            t.SetColumns(new[] { num }, 0);
+            uint attachNumberTag = PSETID.PROP_TAG(PT.PT_LONG, PIDTAG.PidTagAttachNumber);
+            t.SetColumns(new[] { attachNumberTag }, 0);
             while (CCOM.SUCCEEDED(t.QueryRows(1, 0, out object[] rows)) && rows?.Length > 0 && rows[0] is object[] set && set.Length > 0)
                 if (set[0] is object[] r && r.Length > 0 && r[0] is object[] p && CCOM.SUCCEEDED(Support.OpenAttach(msg, Convert.ToInt32(p[0]), out IMAPIOBJECT a)))
                     yield return new MAPIOBJECT(a, true);

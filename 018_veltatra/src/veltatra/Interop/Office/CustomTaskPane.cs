@@ -86,8 +86,8 @@ public class CustomTaskPane : IDisposable, IBind
 				if (iCTPFactory != null)
 				{
 					object Unk = iCTPFactory.CreateCTP(br.vn(-894306898), E_ModuleControl.AppName, Type.Missing);
-					bool flag = (loaded = BindToObject(Unk));
-					if (flag)
+					loaded = BindToObject(Unk);
+					if (loaded)
 					{
 						// These settings are applied only after a successful bind, because the
 						// setters act on the bound pane.
