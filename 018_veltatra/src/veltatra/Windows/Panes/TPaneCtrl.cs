@@ -320,7 +320,7 @@ namespace veltatra.Windows.Panes
 			if(Pane.Properties.ViewDockType!=DockType.Top)
 				return;
 
-			bool eS=Pane.Splitter.Properties.Enabled;
+			bool splitterEnabled=Pane.Splitter.Properties.Enabled;
 			// Indexes 4 and 5 mark the top of the splitter strip along the bottom edge; side lines
 			// stop there when the splitter is on, so the strip keeps its own outline.
 			Point[] nodes=new Point[]	{
@@ -337,16 +337,16 @@ namespace veltatra.Windows.Panes
 
 			if(ToggleStreachLeftExplorer || Pane.Parent[DockType.Left ].Properties.Visible)
 				if(!bz.yb())
-					e.Graphics.DrawLine(border,nodes[0],eS ? nodes[4] : nodes[2])							;
+					e.Graphics.DrawLine(border,nodes[0],splitterEnabled ? nodes[4] : nodes[2])							;
 			
 			if(ToggleStreachRightExplorer || Pane.Parent[DockType.Right].Properties.Visible)
 				if(!bz.yb())
-					e.Graphics.DrawLine(border,nodes[1],eS ? nodes[5] : nodes[3])							;
+					e.Graphics.DrawLine(border,nodes[1],splitterEnabled ? nodes[5] : nodes[3])							;
 											
 			if(ToggleStreachBottom)					
 				e.Graphics.DrawLine(border,nodes[2],nodes[3])							;
 
-			if(eS)									
+			if(splitterEnabled)									
 				e.Graphics.DrawLine(border,nodes[4],nodes[5])							;
 		}
 		
@@ -356,7 +356,7 @@ namespace veltatra.Windows.Panes
 			if(Pane.Properties.ViewDockType!=DockType.Bottom)
 				return;
 
-			bool eS=Pane.Splitter.Properties.Enabled;
+			bool splitterEnabled=Pane.Splitter.Properties.Enabled;
 			// Indexes 2 and 3 mark the bottom of the splitter strip along the top edge, one pixel
 			// inside so the line stays within the client area.
 			Point[] nodes=new Point[]	{
@@ -368,17 +368,17 @@ namespace veltatra.Windows.Panes
 											new Point(this.Width-1	,this.Height-1)	,
 										} ;
 			
-			if(eS)									
+			if(splitterEnabled)									
 				e.Graphics.DrawLine(border,nodes[2],nodes[3])							;
 
 			if(ToggleStreachTopExplorer)			
 				e.Graphics.DrawLine(border,nodes[0],nodes[1])							;
 
 			if(ToggleStreachRightExplorer || Pane.Parent[DockType.Right].Properties.Visible)
-				e.Graphics.DrawLine(border,eS ? nodes[2] : nodes[0],nodes[4])							;
+				e.Graphics.DrawLine(border,splitterEnabled ? nodes[2] : nodes[0],nodes[4])							;
 
 			if(ToggleStreachLeftExplorer  || Pane.Parent[DockType.Left].Properties.Visible)
-				e.Graphics.DrawLine(border,eS ? nodes[3] : nodes[1],nodes[5])							;
+				e.Graphics.DrawLine(border,splitterEnabled ? nodes[3] : nodes[1],nodes[5])							;
 											
 			if(ToggleStreachBottom)					
 				e.Graphics.DrawLine(border,nodes[4],nodes[5])							;
@@ -390,7 +390,7 @@ namespace veltatra.Windows.Panes
 			if(Pane.Properties.ViewDockType!=DockType.Right)
 				return;
 
-			bool eS=Pane.Splitter.Properties.Enabled;
+			bool splitterEnabled=Pane.Splitter.Properties.Enabled;
 			// Indexes 4 and 5 mark the inner edge of the splitter strip along the left side of a
 			// right docked pane.
 			Point[] nodes=new Point[]	{
@@ -402,14 +402,14 @@ namespace veltatra.Windows.Panes
 											new Point(this.Pane.Splitter.Properties.Size-1	,this.Height-1)	,
 										} ;
 			
-			if(eS)									
+			if(splitterEnabled)									
 				e.Graphics.DrawLine(border,nodes[4],nodes[5])							;
 
 			if(ToggleStreachTopExplorer)			
-				e.Graphics.DrawLine(border,eS ? nodes[4] : nodes[0],nodes[1])							;
+				e.Graphics.DrawLine(border,splitterEnabled ? nodes[4] : nodes[0],nodes[1])							;
 
 			if(ToggleStreachBottom)			
-				e.Graphics.DrawLine(border,eS ? nodes[5] : nodes[2],nodes[3])							;
+				e.Graphics.DrawLine(border,splitterEnabled ? nodes[5] : nodes[2],nodes[3])							;
 											
 			if(ToggleStreachRightExplorer)					
 				e.Graphics.DrawLine(border,nodes[1],nodes[3])							;
@@ -421,7 +421,7 @@ namespace veltatra.Windows.Panes
 			if(Pane.Properties.ViewDockType!=DockType.Left)
 				return;
 
-			bool eS=Pane.Splitter.Properties.Enabled;
+			bool splitterEnabled=Pane.Splitter.Properties.Enabled;
 			// Indexes 5 and 6 mark the inner edge of the splitter strip on the right side; index 4
 			// ends the bottom line one pixel before that strip.
 			Point[] nodes=new Point[]	{
@@ -435,9 +435,9 @@ namespace veltatra.Windows.Panes
 										} ;
 			
 			e.Graphics.DrawLine(border,nodes[0],nodes[2])							;
-			e.Graphics.DrawLine(border,nodes[2],eS ? nodes[4] : nodes[3])					;
+			e.Graphics.DrawLine(border,nodes[2],splitterEnabled ? nodes[4] : nodes[3])					;
 
-			if(eS)
+			if(splitterEnabled)
 				e.Graphics.DrawLine(border,nodes[5],nodes[6])							;
 		}
 		#endregion
