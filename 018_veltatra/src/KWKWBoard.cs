@@ -19,8 +19,8 @@
             // StartIndex and then read forward, so SeekRow must come before QueryRows.
             this.CacheVirtualItems += new System.Windows.Forms.CacheVirtualItemsEventHandler((c, e) =>
             {
-                object o;
-                object[] ret;
+                object rowsSought;
+                object[] rows;
                 // The range is inclusive at both ends, so StartIndex 10 and EndIndex 14 ask for 5
                 // rows.
                 int count = e.EndIndex - e.StartIndex + 1;
@@ -32,10 +32,10 @@
                 }
                 if (this.GetMapiTable() != null)
                 {
-                    if (veltatra.CCOM.SUCCEEDED(this.GetMapiTable().SeekRow(0, e.StartIndex, out o)) &&
-                        veltatra.CCOM.SUCCEEDED(this.GetMapiTable().QueryRows(count, 0, out ret)))
+                    if (veltatra.CCOM.SUCCEEDED(this.GetMapiTable().SeekRow(0, e.StartIndex, out rowsSought)) &&
+                        veltatra.CCOM.SUCCEEDED(this.GetMapiTable().QueryRows(count, 0, out rows)))
                     {
-                        using (veltatra.MAPI.CSRowSet row = new veltatra.MAPI.CSRowSet(ret))
+                        using (veltatra.MAPI.CSRowSet row = new veltatra.MAPI.CSRowSet(rows))
                         {
                             this.GetCachedItems(row, e);
                         }
@@ -65,15 +65,15 @@
         /// </summary>
         internal void AddOnSelected(KWKWBoard.KWKWEvent e)
         {
-            KWKWBoard.KWKWEvent m_Event = this.m_Event;
-            KWKWBoard.KWKWEvent value;
+            KWKWBoard.KWKWEvent current = this.m_Event;
+            KWKWBoard.KWKWEvent previous;
             do
             {
-                value = m_Event;
-                KWKWBoard.KWKWEvent value2 = (KWKWBoard.KWKWEvent)System.Delegate.Combine(value, e);
-                m_Event = System.Threading.Interlocked.CompareExchange<KWKWBoard.KWKWEvent>(ref this.m_Event, value2, value);
+                previous = current;
+                KWKWBoard.KWKWEvent updated = (KWKWBoard.KWKWEvent)System.Delegate.Combine(previous, e);
+                current = System.Threading.Interlocked.CompareExchange<KWKWBoard.KWKWEvent>(ref this.m_Event, updated, previous);
             }
-            while ((object)m_Event != (object)value);
+            while ((object)current != (object)previous);
         }
 
         /// <summary>
@@ -81,15 +81,15 @@
         /// </summary>
         internal void RemoveOnSelected(KWKWBoard.KWKWEvent e)
         {
-            KWKWBoard.KWKWEvent m_Event = this.m_Event;
-            KWKWBoard.KWKWEvent value;
+            KWKWBoard.KWKWEvent current = this.m_Event;
+            KWKWBoard.KWKWEvent previous;
             do
             {
-                value = m_Event;
-                KWKWBoard.KWKWEvent value2 = (KWKWBoard.KWKWEvent)System.Delegate.Remove(value, e);
-                m_Event = System.Threading.Interlocked.CompareExchange<KWKWBoard.KWKWEvent>(ref this.m_Event, value2, value);
+                previous = current;
+                KWKWBoard.KWKWEvent updated = (KWKWBoard.KWKWEvent)System.Delegate.Remove(previous, e);
+                current = System.Threading.Interlocked.CompareExchange<KWKWBoard.KWKWEvent>(ref this.m_Event, updated, previous);
             }
-            while ((object)m_Event != (object)value);
+            while ((object)current != (object)previous);
         }
 
         public int GetCount()
