@@ -22,24 +22,24 @@ namespace veltatra.Office.Outlook {
 			// CompareExchange, the loop retries with the newer list, so no concurrent add or
 			// remove is lost. Combine with a null list yields just the new handler.
 			add {
-				IExplorersEvents_NewExplorer eventMulticaster = newExplorerHandler;
+				IExplorersEvents_NewExplorer current = newExplorerHandler;
 				IExplorersEvents_NewExplorer previous;
 				do {
-					previous = eventMulticaster;
-					IExplorersEvents_NewExplorer eventMulticaster2 = (IExplorersEvents_NewExplorer)Delegate.Combine(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<IExplorersEvents_NewExplorer>(ref newExplorerHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					IExplorersEvents_NewExplorer updated = (IExplorersEvents_NewExplorer)Delegate.Combine(previous, value);
+					current = Interlocked.CompareExchange<IExplorersEvents_NewExplorer>(ref newExplorerHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 			// Same retry loop as add. Removing a handler that was never added leaves the list as
 			// it was, and removing the last one sets the field to null.
 			remove {
-				IExplorersEvents_NewExplorer eventMulticaster = newExplorerHandler;
+				IExplorersEvents_NewExplorer current = newExplorerHandler;
 				IExplorersEvents_NewExplorer previous;
 				do {
-					previous = eventMulticaster;
-					IExplorersEvents_NewExplorer eventMulticaster2 = (IExplorersEvents_NewExplorer)Delegate.Remove(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<IExplorersEvents_NewExplorer>(ref newExplorerHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					IExplorersEvents_NewExplorer updated = (IExplorersEvents_NewExplorer)Delegate.Remove(previous, value);
+					current = Interlocked.CompareExchange<IExplorersEvents_NewExplorer>(ref newExplorerHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 		}
 		#endregion

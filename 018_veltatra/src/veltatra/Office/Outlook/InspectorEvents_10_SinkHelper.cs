@@ -25,24 +25,24 @@ namespace veltatra.Office.Outlook {
 			// retries until the field still holds the list it was built from, so concurrent
 			// subscribers don't overwrite each other.
 			add {
-				InspectorEvents_10_Notify1 eventMulticaster = activateHandler;
+				InspectorEvents_10_Notify1 current = activateHandler;
 				InspectorEvents_10_Notify1 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify1 eventMulticaster2 = (InspectorEvents_10_Notify1)Delegate.Combine(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify1>(ref activateHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify1 updated = (InspectorEvents_10_Notify1)Delegate.Combine(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify1>(ref activateHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 			// Delegate.Remove drops the last matching occurrence only. A handler added twice must
 			// be removed twice.
 			remove {
-				InspectorEvents_10_Notify1 eventMulticaster = activateHandler;
+				InspectorEvents_10_Notify1 current = activateHandler;
 				InspectorEvents_10_Notify1 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify1 eventMulticaster2 = (InspectorEvents_10_Notify1)Delegate.Remove(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify1>(ref activateHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify1 updated = (InspectorEvents_10_Notify1)Delegate.Remove(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify1>(ref activateHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 		}
 		#endregion
@@ -50,22 +50,22 @@ namespace veltatra.Office.Outlook {
 		#region Event E_Inspector_Deactivate
 		public event InspectorEvents_10_Notify1 E_Inspector_Deactivate {
 			add {
-				InspectorEvents_10_Notify1 eventMulticaster = deactivateHandler;
+				InspectorEvents_10_Notify1 current = deactivateHandler;
 				InspectorEvents_10_Notify1 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify1 eventMulticaster2 = (InspectorEvents_10_Notify1)Delegate.Combine(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify1>(ref deactivateHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify1 updated = (InspectorEvents_10_Notify1)Delegate.Combine(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify1>(ref deactivateHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 			remove {
-				InspectorEvents_10_Notify1 eventMulticaster = deactivateHandler;
+				InspectorEvents_10_Notify1 current = deactivateHandler;
 				InspectorEvents_10_Notify1 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify1 eventMulticaster2 = (InspectorEvents_10_Notify1)Delegate.Remove(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify1>(ref deactivateHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify1 updated = (InspectorEvents_10_Notify1)Delegate.Remove(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify1>(ref deactivateHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 		}
 		#endregion
@@ -73,22 +73,22 @@ namespace veltatra.Office.Outlook {
 		#region Event E_Inspector_Close
 		public event InspectorEvents_10_Notify1 E_Inspector_Close {
 			add {
-				InspectorEvents_10_Notify1 eventMulticaster = closeHandler;
+				InspectorEvents_10_Notify1 current = closeHandler;
 				InspectorEvents_10_Notify1 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify1 eventMulticaster2 = (InspectorEvents_10_Notify1)Delegate.Combine(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify1>(ref closeHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify1 updated = (InspectorEvents_10_Notify1)Delegate.Combine(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify1>(ref closeHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 			remove {
-				InspectorEvents_10_Notify1 eventMulticaster = closeHandler;
+				InspectorEvents_10_Notify1 current = closeHandler;
 				InspectorEvents_10_Notify1 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify1 eventMulticaster2 = (InspectorEvents_10_Notify1)Delegate.Remove(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify1>(ref closeHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify1 updated = (InspectorEvents_10_Notify1)Delegate.Remove(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify1>(ref closeHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 		}
 		#endregion
@@ -100,22 +100,22 @@ namespace veltatra.Office.Outlook {
 		/// </summary>
 		public event InspectorEvents_10_Notify2 E_Inspector_BeforeMaximize {
 			add {
-				InspectorEvents_10_Notify2 eventMulticaster = beforeMaximizeHandler;
+				InspectorEvents_10_Notify2 current = beforeMaximizeHandler;
 				InspectorEvents_10_Notify2 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify2 eventMulticaster2 = (InspectorEvents_10_Notify2)Delegate.Combine(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeMaximizeHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify2 updated = (InspectorEvents_10_Notify2)Delegate.Combine(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeMaximizeHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 			remove {
-				InspectorEvents_10_Notify2 eventMulticaster = beforeMaximizeHandler;
+				InspectorEvents_10_Notify2 current = beforeMaximizeHandler;
 				InspectorEvents_10_Notify2 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify2 eventMulticaster2 = (InspectorEvents_10_Notify2)Delegate.Remove(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeMaximizeHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify2 updated = (InspectorEvents_10_Notify2)Delegate.Remove(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeMaximizeHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 		}
 		#endregion
@@ -123,22 +123,22 @@ namespace veltatra.Office.Outlook {
 		#region Event E_Inspector_BeforeMinimize
 		public event InspectorEvents_10_Notify2 E_Inspector_BeforeMinimize {
 			add {
-				InspectorEvents_10_Notify2 eventMulticaster = beforeMinimizeHandler;
+				InspectorEvents_10_Notify2 current = beforeMinimizeHandler;
 				InspectorEvents_10_Notify2 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify2 eventMulticaster2 = (InspectorEvents_10_Notify2)Delegate.Combine(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeMinimizeHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify2 updated = (InspectorEvents_10_Notify2)Delegate.Combine(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeMinimizeHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 			remove {
-				InspectorEvents_10_Notify2 eventMulticaster = beforeMinimizeHandler;
+				InspectorEvents_10_Notify2 current = beforeMinimizeHandler;
 				InspectorEvents_10_Notify2 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify2 eventMulticaster2 = (InspectorEvents_10_Notify2)Delegate.Remove(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeMinimizeHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify2 updated = (InspectorEvents_10_Notify2)Delegate.Remove(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeMinimizeHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 		}
 		#endregion
@@ -146,22 +146,22 @@ namespace veltatra.Office.Outlook {
 		#region Event E_Inspector_BeforeMove
 		public event InspectorEvents_10_Notify2 E_Inspector_BeforeMove {
 			add {
-				InspectorEvents_10_Notify2 eventMulticaster = beforeMoveHandler;
+				InspectorEvents_10_Notify2 current = beforeMoveHandler;
 				InspectorEvents_10_Notify2 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify2 eventMulticaster2 = (InspectorEvents_10_Notify2)Delegate.Combine(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeMoveHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify2 updated = (InspectorEvents_10_Notify2)Delegate.Combine(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeMoveHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 			remove {
-				InspectorEvents_10_Notify2 eventMulticaster = beforeMoveHandler;
+				InspectorEvents_10_Notify2 current = beforeMoveHandler;
 				InspectorEvents_10_Notify2 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify2 eventMulticaster2 = (InspectorEvents_10_Notify2)Delegate.Remove(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeMoveHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify2 updated = (InspectorEvents_10_Notify2)Delegate.Remove(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeMoveHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 		}
 		#endregion
@@ -169,22 +169,22 @@ namespace veltatra.Office.Outlook {
 		#region Event E_Inspector_BeforeSize
 		public event InspectorEvents_10_Notify2 E_Inspector_BeforeSize {
 			add {
-				InspectorEvents_10_Notify2 eventMulticaster = beforeSizeHandler;
+				InspectorEvents_10_Notify2 current = beforeSizeHandler;
 				InspectorEvents_10_Notify2 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify2 eventMulticaster2 = (InspectorEvents_10_Notify2)Delegate.Combine(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeSizeHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify2 updated = (InspectorEvents_10_Notify2)Delegate.Combine(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeSizeHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 			remove {
-				InspectorEvents_10_Notify2 eventMulticaster = beforeSizeHandler;
+				InspectorEvents_10_Notify2 current = beforeSizeHandler;
 				InspectorEvents_10_Notify2 previous;
 				do {
-					previous = eventMulticaster;
-					InspectorEvents_10_Notify2 eventMulticaster2 = (InspectorEvents_10_Notify2)Delegate.Remove(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeSizeHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorEvents_10_Notify2 updated = (InspectorEvents_10_Notify2)Delegate.Remove(previous, value);
+					current = Interlocked.CompareExchange<InspectorEvents_10_Notify2>(ref beforeSizeHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 		}
 		#endregion

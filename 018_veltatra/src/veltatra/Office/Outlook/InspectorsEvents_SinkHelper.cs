@@ -19,22 +19,22 @@ namespace veltatra.Office.Outlook {
 		
 		public event InspectorsEvents_NewInspector E_NewInspector {
 			add {
-				InspectorsEvents_NewInspector eventMulticaster = newInspectorHandler;
+				InspectorsEvents_NewInspector current = newInspectorHandler;
 				InspectorsEvents_NewInspector previous;
 				do {
-					previous = eventMulticaster;
-					InspectorsEvents_NewInspector eventMulticaster2 = (InspectorsEvents_NewInspector)Delegate.Combine(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorsEvents_NewInspector>(ref newInspectorHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorsEvents_NewInspector updated = (InspectorsEvents_NewInspector)Delegate.Combine(previous, value);
+					current = Interlocked.CompareExchange<InspectorsEvents_NewInspector>(ref newInspectorHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 			remove {
-				InspectorsEvents_NewInspector eventMulticaster = newInspectorHandler;
+				InspectorsEvents_NewInspector current = newInspectorHandler;
 				InspectorsEvents_NewInspector previous;
 				do {
-					previous = eventMulticaster;
-					InspectorsEvents_NewInspector eventMulticaster2 = (InspectorsEvents_NewInspector)Delegate.Remove(previous, value);
-					eventMulticaster = Interlocked.CompareExchange<InspectorsEvents_NewInspector>(ref newInspectorHandler, eventMulticaster2, previous);
-				} while ((object)eventMulticaster != (object)previous);
+					previous = current;
+					InspectorsEvents_NewInspector updated = (InspectorsEvents_NewInspector)Delegate.Remove(previous, value);
+					current = Interlocked.CompareExchange<InspectorsEvents_NewInspector>(ref newInspectorHandler, updated, previous);
+				} while ((object)current != (object)previous);
 			}
 		}
 		#endregion
