@@ -251,11 +251,10 @@ namespace veltatra.Windows.Panes
             }
             // 부모 창이 지정 창과 다르면 지정 창으로 붙인다.
             IntPtr ppWnd = USER32.GetParent(this.Handle);
-            IntPtr v1 = Window_Handle;                    
             IntPtr v2 = Window_Handle;
             // The pane is reparented only when needed, because SetParent on an unchanged parent is
             // wasted native work.
-            if (ppWnd != v1)
+            if (ppWnd != Window_Handle)
             {
                 USER32.SetParent(this.Handle, v2);
             }
@@ -281,7 +280,7 @@ namespace veltatra.Windows.Panes
                 {
                     USER32.SetWindowPos(
                         this.Handle,
-                        new IntPtr(0),
+                        IntPtr.Zero,
                         ctlpoint.X,
                         ctlpoint.Y,
                         0,
@@ -294,7 +293,7 @@ namespace veltatra.Windows.Panes
             {
                 USER32.SetWindowPos(
                     this.Handle,
-                    new IntPtr(0),
+                    IntPtr.Zero,
                     ctlpoint.X,
                     ctlpoint.Y,
                     ctlsize.Width,
