@@ -556,7 +556,7 @@ namespace veltatra.Office.Outlook
   {
     /// <summary>
     /// These values are passed to and from Outlook as numbers, so each must keep its explicit
-    /// value; 4 is skipped on purpose.
+    /// value; 4 (olEas in Outlook's own enum) has no member here.
     /// </summary>
     olExchange = 0,
     olImap = 1,
