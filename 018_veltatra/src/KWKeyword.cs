@@ -57,14 +57,13 @@
                             if (value is string)
                             {
                                 string contentId = (string)value;
-                                string cid = contentId;
-                                if (!string.IsNullOrEmpty(contentId) && !string.IsNullOrEmpty(cid))
+                                if (!string.IsNullOrEmpty(contentId))
                                 {
                                     string reference;
                                     string savedPath;
                                     // A reference at position 0 is not matched, because the test
                                     // is greater than zero.
-                                    if (((string)body).IndexOf(reference = string.Format("cid:{0}", cid), System.StringComparison.Ordinal) > 0 && veltatra.MAPI.MAPISUPPORT.Session.SaveAttach(enumerator.Current, true, out savedPath))
+                                    if (((string)body).IndexOf(reference = string.Format("cid:{0}", contentId), System.StringComparison.Ordinal) > 0 && veltatra.MAPI.MAPISUPPORT.Session.SaveAttach(enumerator.Current, true, out savedPath))
                                     {
                                         body = ((string)body).Replace(reference, savedPath);
                                     }
