@@ -134,18 +134,18 @@ namespace veltatra.Office.Outlook
         private void DeleteSearchFolder()
         {
             object[] rgprops = new object[1];
-            IMAPIOBJECT obj = null;
+            IMAPIOBJECT parentFolder = null;
             if (searchFolder == null)
                 return;
             // The held search folder object is released before the folder is reopened through its
             // store and parent container by ID and deleted.
             CCOM.ReleaseComObj(searchFolder);
             rgprops[0] = storeID;
-            IMAPIOBJECT lp;
-            if (CCOM.SUCCEEDED(MAPISUPPORT.Session.Support.GetObject(rgprops, out lp)) && CCOM.SUCCEEDED(MAPISUPPORT.Session.Support.OpenContainer(lp, searchParentEntryID, out obj)))
-                MAPISUPPORT.Session.Support.DeleteFolder(obj, searchFolderEntryID, true);
-            CCOM.ReleaseComObj(obj);
-            CCOM.ReleaseComObj(lp);
+            IMAPIOBJECT store;
+            if (CCOM.SUCCEEDED(MAPISUPPORT.Session.Support.GetObject(rgprops, out store)) && CCOM.SUCCEEDED(MAPISUPPORT.Session.Support.OpenContainer(store, searchParentEntryID, out parentFolder)))
+                MAPISUPPORT.Session.Support.DeleteFolder(parentFolder, searchFolderEntryID, true);
+            CCOM.ReleaseComObj(parentFolder);
+            CCOM.ReleaseComObj(store);
             searchFolder = null;
         }
 
