@@ -142,9 +142,9 @@ namespace veltatra.Office.Outlook
         {
             get
             {
-                object x = SinkHelper.Call("ActiveExplorer");
-                try { foreach (var e in ExplorersAdviseSink) if (e.SinkHelper.Object != null && e.SinkHelper.Object.Equals(x)) return e; return null; }
-                finally { CCOM.ReleaseComObj(x); }
+                object active = SinkHelper.Call("ActiveExplorer");
+                try { foreach (var e in ExplorersAdviseSink) if (e.SinkHelper.Object != null && e.SinkHelper.Object.Equals(active)) return e; return null; }
+                finally { CCOM.ReleaseComObj(active); }
             }
         }
         public OLInspector ActiveInspectorEx { get { foreach (var i in InspectorsAdviseSink) if (IsActive(i)) return i; return null; } }
