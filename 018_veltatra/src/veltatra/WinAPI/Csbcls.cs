@@ -28,7 +28,7 @@ namespace veltatra.WinAPI
         // dispose 유무
         private bool disposed;
         // notavaibale.
-        private bool notAvaiable;
+        private bool notAvailable;
         // windows mode.
         private bool ansiMode;
         // wndproc
@@ -133,7 +133,7 @@ namespace veltatra.WinAPI
         /// </summary>
         private Boolean IsNotAvailable()
         {
-            return notAvaiable;
+            return notAvailable;
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace veltatra.WinAPI
         /// </summary>
         private void SetNotAvailable(bool e)
         {
-            notAvaiable = e;
+            notAvailable = e;
         }        
 
         /// <summary>
