@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Drawing;
 using Actions = AlriTia.Extra.More.Generics.Action;
-using EArgs = System.EventArgs;
 using System.Drawing.Text;
 using System.Drawing.Drawing2D;
 using QuariVia.Extentions;
@@ -740,7 +739,7 @@ namespace AlriTia.Controls.Complex
             if (Selected)
             {
                 if (this.SelectionGained != null)
-					this.SelectionGained(this, EArgs.Empty);
+					this.SelectionGained(this, EventArgs.Empty);
             }
             else
             {

@@ -16,7 +16,6 @@ using static AlriTia.Extra.More.Generics;
 using AlriTia.Proxies;
 using AlriTia.Properties;
 using UIInfrastructure.Extra;
-using Drawing = System.Drawing.Image;
 using System.Diagnostics;
 using Errors = Diagnostic.Errors;
 
@@ -229,7 +228,7 @@ namespace AlriTia.Controls.Complex.Documents
                 if (!imageListSmall.Images.ContainsKey(imageKey))
                 {
 
-                    Drawing image, bigImage;
+                    Image image, bigImage;
                     string extension = Path.GetExtension(doc.Name);
                     if (isRealDocument)
                     {
@@ -281,7 +280,7 @@ namespace AlriTia.Controls.Complex.Documents
                         // Other documents take their icon from the library by extension, which is
                         // empty when the name has none. A blank 16x16 bitmap stands in when
                         // nothing is found, and the same bitmap backs both sizes.
-                        Drawing iconBitmap = UIProxyIconsLibrary.Instance.GetFileIcon(extension);
+                        Image iconBitmap = UIProxyIconsLibrary.Instance.GetFileIcon(extension);
 
                         if (iconBitmap==null)
                         {
