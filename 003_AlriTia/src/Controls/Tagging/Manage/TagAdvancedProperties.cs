@@ -70,12 +70,12 @@ namespace AlriTia.Controls.Tagging.Manage
             DialogsAssistant.ManageMembersDialog(Handle, item, AfterManageMembers);
         }
 
-        private void AfterManageMembers(object sender1, EventArgs<List<IShareWith>> e1)
+        private void AfterManageMembers(object sender, EventArgs<List<IShareWith>> e)
         {
-            listboxOwners.PopulateSortAndAddMeFirst<IShareWith>(e1.Item);
+            listboxOwners.PopulateSortAndAddMeFirst<IShareWith>(e.Item);
             // This checks for more than zero, where LoadTag checks for more than one, so an empty
             // result switches back to All.
-            distributionRestrictedRadio.Checked = e1.Item.Count > 0;
+            distributionRestrictedRadio.Checked = e.Item.Count > 0;
         }
     }
 

@@ -504,16 +504,16 @@ namespace AlriTia.Controls.Tagging.Manage
 			DialogsAssistant.ManageMembersDialog(Handle, allItemsShared, AfterManageMembers);
 		}
 
-		private void AfterManageMembers(object sender1, EventArgs<List<IShareWith>> e1)
+		private void AfterManageMembers(object sender, EventArgs<List<IShareWith>> e)
 		{
 			contactsListBox1.SuspendLayout();
 
 			var element = new ShareWithListBox.FormatTemplate();
-			contactsListBox1.PopulateAllItemsList(e1.Item, element);
+			contactsListBox1.PopulateAllItemsList(e.Item, element);
 			contactsListBox1.SortAtoZ();
 
 			// Added after the A-to-Z sort so the current user stays first.
-			if (!e1.Item.Exists(UIConfigurationProxy.IsItMe))
+			if (!e.Item.Exists(UIConfigurationProxy.IsItMe))
 				contactsListBox1.AddItemFirst(element.CreateInstance(UIConfigurationProxy.Me));
 
 			contactsListBox1.ResumeLayout();
@@ -572,11 +572,11 @@ namespace AlriTia.Controls.Tagging.Manage
 			return UIConfigurationProxy.IsItMe(contact.ID) || (currentLoadedTag != null && currentLoadedTag.Creator == contact.ID);
 		}
 
-		private void OnSelectAdmins(object sender1, EventArgs<List<IShareWith>> e1)
+		private void OnSelectAdmins(object sender, EventArgs<List<IShareWith>> e)
 		{
 			// Entries that are not ContactClass become null. Picking admins also checks
 			// Restricted.
-			selectedAdmins = e1.Item.ConvertAll(contact => contact as ContactClass);
+			selectedAdmins = e.Item.ConvertAll(contact => contact as ContactClass);
 			checkBoxRestricted.Checked = true;
 		}
 		#endregion

@@ -578,16 +578,16 @@ namespace AlriTia.Controls.Tagging.Manage
             DialogsAssistant.ManageMembersDialog(Handle, currentMembers, AfterManageMembers);
         }
 
-        private void AfterManageMembers(object sender1, EventArgs<List<IShareWith>> e1)
+        private void AfterManageMembers(object sender, EventArgs<List<IShareWith>> e)
         {
             contactsListBox1.SuspendLayout();
 
             var prov = new ShareWithListBox.FormatTemplate();
-            contactsListBox1.PopulateAllItemsList(e1.Item, prov);
+            contactsListBox1.PopulateAllItemsList(e.Item, prov);
             contactsListBox1.SortAtoZ();
 
             //// put 'me' at the top
-            if (!e1.Item.Exists(UIConfigurationProxy.IsItMe))
+            if (!e.Item.Exists(UIConfigurationProxy.IsItMe))
                 contactsListBox1.AddItemFirst(prov.CreateInstance(UIConfigurationProxy.Me));
 
             contactsListBox1.ResumeLayout();
@@ -640,9 +640,9 @@ namespace AlriTia.Controls.Tagging.Manage
                 (currentLoadedTag != null && currentLoadedTag.Creator == contact.ID);
         }
 
-        void OnSelectAdmins(object sender1, EventArgs<List<IShareWith>> e1)
+        void OnSelectAdmins(object sender, EventArgs<List<IShareWith>> e)
         {
-            selectedAdmins = e1.Item.ConvertAll(contact => contact as ContactClass);
+            selectedAdmins = e.Item.ConvertAll(contact => contact as ContactClass);
             // Choosing admins always turns the restriction on.
             checkBoxRestricted.Checked = true;
         }

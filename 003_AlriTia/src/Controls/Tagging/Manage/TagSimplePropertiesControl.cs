@@ -549,9 +549,9 @@ namespace AlriTia.Controls.Tagging.Manage
             DialogsAssistant.ManageMembersDialog(Handle,l, AfterManageMembers);
         }
 
-        private void AfterManageMembers(object sender1, Extra.More.Generics.EventArgs<List<IShareWith>> e1)
+        private void AfterManageMembers(object sender, Extra.More.Generics.EventArgs<List<IShareWith>> e)
         {            
-            shareWithListBox1.PopulateSortAndAddMeFirst(e1.Item);
+            shareWithListBox1.PopulateSortAndAddMeFirst(e.Item);
         }
 
         #region Tags
