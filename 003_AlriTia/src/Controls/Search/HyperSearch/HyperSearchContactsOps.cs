@@ -107,7 +107,7 @@ namespace AlriTia.Controls.Search.HyperSearch
             
             // LockAllItems overrides LockCondition. On Done, the checked list becomes the
             // selection and the strip text is rebuilt from it before the closed event is raised.
-            var sw = SelectContactsFloat(GetHandle(), location, strip.Width - 1, MaximumNumberOfItems, itemsToCheck, itemsToLoad, LockAllItems ? More.Generics.ReturnTrue : LockCondition, strip.InsideText, (o, e) =>
+            var window = SelectContactsFloat(GetHandle(), location, strip.Width - 1, MaximumNumberOfItems, itemsToCheck, itemsToLoad, LockAllItems ? More.Generics.ReturnTrue : LockCondition, strip.InsideText, (o, e) =>
             {
                 var contactsChecked = e.Item;
                 Element.ContactsThin = contactsChecked;
@@ -117,10 +117,10 @@ namespace AlriTia.Controls.Search.HyperSearch
 
             // The closed handler is posted through BeginInvoke, so InvokeWindowClosed runs later
             // on the strip's thread, after FormClosed has returned.
-            sw.FormClosed += (sender, args) => strip.BeginInvoke(new FormClosedEventHandler(InvokeWindowClosed), sender, args);
+            window.FormClosed += (sender, args) => strip.BeginInvoke(new FormClosedEventHandler(InvokeWindowClosed), sender, args);
 
-            sw.Show(new DialogsAssistant.DialogParent(GetHandle()));
-            sw.BringToFront();
+            window.Show(new DialogsAssistant.DialogParent(GetHandle()));
+            window.BringToFront();
         }
 
         /// <summary>
@@ -139,28 +139,28 @@ namespace AlriTia.Controls.Search.HyperSearch
         [UsingUIFacade (true)]
         public FlatWindow SelectContactsFloat(IntPtr parentHandle, Point location, int width, int maximumNumberOfItems, List<IThinContact> itemsToCheck, List<IThinContact> itemsToLoad, Predicate<IThinContact> LockItemsCondition, string initialString, EventHandler<More.Generics.EventArgs<List<IThinContact>>> callbackMethod)
         {
-            var no = new Size(Math.Max(230, width), SmartTagSelectionControlDefaultHeight);
+            var windowSize = new Size(Math.Max(230, width), SmartTagSelectionControlDefaultHeight);
             // In single-selection mode nothing is pre-checked.
-            var c = GetSmartContactsSelectionControl(maximumNumberOfItems == 1 ? null : itemsToCheck, itemsToLoad, LockItemsCondition, callbackMethod);
-            c.ManageLinkVisible = false;
+            var selectionControl = GetSmartContactsSelectionControl(maximumNumberOfItems == 1 ? null : itemsToCheck, itemsToLoad, LockItemsCondition, callbackMethod);
+            selectionControl.ManageLinkVisible = false;
             // The control is 2 px narrower than the window and placed at (1,1), so the bordered
             // background stays visible around it.
-            c.MinimumSize = c.Size = new Size(no.Width - 2, no.Height);
-            c.Location = new Point(1, 1);
+            selectionControl.MinimumSize = selectionControl.Size = new Size(windowSize.Width - 2, windowSize.Height);
+            selectionControl.Location = new Point(1, 1);
 
             var subLocation = new Point(location.X, location.Y - 1);
-            var sw = DialogsAssistant.GetWindow<FlatWindow>(DialogsAssistant.PutOnBackground(c, Extra.MoreQuameLia.Theme.Backgrounds.DialogBackgroundWithBorder), subLocation, no);
-            sw.MinimumSize = no;
-            sw.Proxy = c;
-            sw.Activated += (a, b) => c.ForceFocus();
+            var window = DialogsAssistant.GetWindow<FlatWindow>(DialogsAssistant.PutOnBackground(selectionControl, Extra.MoreQuameLia.Theme.Backgrounds.DialogBackgroundWithBorder), subLocation, windowSize);
+            window.MinimumSize = windowSize;
+            window.Proxy = selectionControl;
+            window.Activated += (a, b) => selectionControl.ForceFocus();
 
-            c.MultiSelect = maximumNumberOfItems != 1;
+            selectionControl.MultiSelect = maximumNumberOfItems != 1;
 
-            c.SetInitialString(initialString);
+            selectionControl.SetInitialString(initialString);
             
-            DialogsAssistant.CloseLastFloatOpen(sw);           
+            DialogsAssistant.CloseLastFloatOpen(window);           
 
-            return sw;
+            return window;
         }
 
         /// <summary>
@@ -202,8 +202,8 @@ namespace AlriTia.Controls.Search.HyperSearch
 
                     var contact = QuariVia.Assistants.General.Instance.CreatePerson(email);       
 
-                    var a = new CreateDataItemsEventArgs<IThinContact> { CreatedItems = new List<IThinContact> { contact } };
-                    sc.NewTagItemCreated(null, CreateDataItemEventArgs<IThinContact>.Create(a));
+                    var createdItems = new CreateDataItemsEventArgs<IThinContact> { CreatedItems = new List<IThinContact> { contact } };
+                    sc.NewTagItemCreated(null, CreateDataItemEventArgs<IThinContact>.Create(createdItems));
                 }
                 sc.CloseRequested = containerClose;
             });
@@ -292,25 +292,18 @@ namespace AlriTia.Controls.Search.HyperSearch
 
         public override void LoadElement(IContent element, HyperSearchBoxStrip strip)
         {
-            HyperSearchContactsOps that;
-            FakeElementContainer aux;
-            that = this;
-            aux = Element;
-
 #pragma warning disable 612,618
             // A null element or a null Contacts gives an empty list. Each contact is copied into a
             // ThinContactClass built from its ID, Email and Caption.
             var items = element != null && element.Contacts != null ? element.Contacts.ConvertAll<IThinContact>(contact => new ThinContactClass(contact.ID, contact.Email, contact.Caption)) : new List<IThinContact>();
 #pragma warning restore 612,618
 
-            var bu = items;
             // Element.ContactsThin and firstLoadedItems now point to the same list instance, so a
             // change made through one shows in the other.
-            aux.ContactsThin = items;
-            that.firstLoadedItems = bu;
+            Element.ContactsThin = items;
+            firstLoadedItems = items;
 
-            var aux2 = Element;
-            HyperSearchBoxStrip.SnapShot.CreateSnapShot(aux2.ContactsThin, NoItemsLabel).Restore(strip);
+            HyperSearchBoxStrip.SnapShot.CreateSnapShot(Element.ContactsThin, NoItemsLabel).Restore(strip);
         }
         #endregion
 
@@ -323,26 +316,19 @@ namespace AlriTia.Controls.Search.HyperSearch
 
         public void LoadContactsSelected(List<IThinContact> contacts, HyperSearchBoxStrip strip)
         {
-            HyperSearchContactsOps that;
-            FakeElementContainer aux;
-            that = this;
-            aux = Element;
-            
-            List<IThinContact> auxList = contacts;
+            List<IThinContact> selected = contacts;
             // Null is stored as an empty list, so ContactsSelected is not left null by this
             // method.
             if (contacts == null)
             {
-                auxList = new List<IThinContact>();
+                selected = new List<IThinContact>();
             }
 
-            var bu = auxList;
             // The same list instance is shared with firstLoadedItems, as in LoadElement.
-            aux.ContactsThin = auxList;
-            that.firstLoadedItems = bu;
+            Element.ContactsThin = selected;
+            firstLoadedItems = selected;
 
-            var aux2 = Element;
-            HyperSearchBoxStrip.SnapShot.CreateSnapShot (aux2.ContactsThin, NoItemsLabel).Restore(strip);
+            HyperSearchBoxStrip.SnapShot.CreateSnapShot (Element.ContactsThin, NoItemsLabel).Restore(strip);
         }
         #endregion
     }
