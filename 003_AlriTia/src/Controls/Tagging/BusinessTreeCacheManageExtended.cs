@@ -163,8 +163,8 @@ namespace AlriTia.Controls.Tagging
                     foreach (long folderID in foldersIDs)
                     {
                         ITag itemTag;
-                        bool suc = Folders.TryGetItem(folderID, out itemTag);
-                        if (!suc) continue;
+                        bool folderFound = Folders.TryGetItem(folderID, out itemTag);
+                        if (!folderFound) continue;
                         var folderNode = new Node() { ID = folderID, NodeTypeId = NodeTypeId.Leaf };
                         wkChild.SubNodes.Add(folderNode);
                     }
@@ -181,20 +181,20 @@ namespace AlriTia.Controls.Tagging
             {
                 case NodeTypeId.TopGroup:
                     CategoryBuffer catItem;
-                    bool suc = Categories.TryGetItem(node.ID, out catItem);
-                    if (suc) BuildCategory(catItem, itemToBuild);
+                    bool topCategoryFound = Categories.TryGetItem(node.ID, out catItem);
+                    if (topCategoryFound) BuildCategory(catItem, itemToBuild);
                     else return false;
                     return true;
                 case NodeTypeId.ChildGroup:
                     CategoryBuffer childCat;
-                    bool suc2 = Categories.TryGetItem(node.ID, out childCat);
-                    if (suc2) BuildCategory(childCat, itemToBuild);
+                    bool childCategoryFound = Categories.TryGetItem(node.ID, out childCat);
+                    if (childCategoryFound) BuildCategory(childCat, itemToBuild);
                     else return false;
                     return true;
                 case NodeTypeId.Group:
                     TagProxy workspaceItem;
-                    bool suc3 = Workspaces.TryGetItem(node.ID, out workspaceItem);
-                    if (suc3) BuildWorkspace(workspaceItem, itemToBuild);
+                    bool workspaceFound = Workspaces.TryGetItem(node.ID, out workspaceItem);
+                    if (workspaceFound) BuildWorkspace(workspaceItem, itemToBuild);
                     else return false;
                     return true;
             }
@@ -208,8 +208,8 @@ namespace AlriTia.Controls.Tagging
             {
                 case NodeTypeId.ChildGroup:
                     CategoryBuffer tag;
-                    bool suc = Categories.TryGetItem(node.ID, out tag);
-                    if (suc)
+                    bool categoryFound = Categories.TryGetItem(node.ID, out tag);
+                    if (categoryFound)
                     {
                         BuildCategory<TLeaf>(tag, itemToBuild);
                     }
@@ -217,8 +217,8 @@ namespace AlriTia.Controls.Tagging
                     return true;
                 case NodeTypeId.Group:
                     TagProxy workspaceProxy;
-                    bool suc2 = Workspaces.TryGetItem(node.ID, out workspaceProxy);
-                    if (suc2)
+                    bool workspaceFound = Workspaces.TryGetItem(node.ID, out workspaceProxy);
+                    if (workspaceFound)
                     {
                         BuildWorkspace<TLeaf>(workspaceProxy, itemToBuild); 
                         // A workspace reached here has no nested nodes, so the plus/minus glyph
@@ -229,8 +229,8 @@ namespace AlriTia.Controls.Tagging
                     return true;
                 case NodeTypeId.Leaf:
                     ITag folder;
-                    bool suc3 = Folders.TryGetItem(node.ID, out folder);
-                    if (suc3) BuildFolder(folder, itemToBuild);
+                    bool folderFound = Folders.TryGetItem(node.ID, out folder);
+                    if (folderFound) BuildFolder(folder, itemToBuild);
                     else return false;
                     return true;
             }

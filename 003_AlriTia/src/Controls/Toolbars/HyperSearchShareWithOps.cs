@@ -227,12 +227,12 @@ namespace AlriTia.Controls.Toolbars
         public override void LoadElement(IContent element, HyperSearchBoxStrip strip)
         {
             // A null ShareWith becomes an empty list, so neither field below is null after a load.
-            var shareWith1 = element.ShareWith ?? new List<IShareWith>();
+            var shareWith = element.ShareWith ?? new List<IShareWith>();
 
             // Both fields point to the same list instance until a selection in the drop-down
             // assigns a new one.
-            this.firstLoadedItems = Element.ShareWith = shareWith1;
-            SnapShot.CreateSnapShot(shareWith1, this.NoItemsLabel).Restore(strip);
+            this.firstLoadedItems = Element.ShareWith = shareWith;
+            SnapShot.CreateSnapShot(shareWith, this.NoItemsLabel).Restore(strip);
         }
     }
 }

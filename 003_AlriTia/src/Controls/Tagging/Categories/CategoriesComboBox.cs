@@ -90,12 +90,11 @@ namespace AlriTia.Controls.Tagging.Categories
 
 			public static SnapShot CreateSnapShot(CategoriesType type, long objectID)
 			{
-				long objectID1 = objectID;
 				// An unknown ID falls back to the type's default category. Suggested tags are
 				// searched only in the suggested list, with no fallback.
 				var category = (type != CategoriesType.SuggestedTags)
-									? QuariVia.Assistants.Tagging.Instance.GetCategory(objectID1) ?? GetDefaultCategory(type)
-									: QuariVia.Assistants.Tagging.Instance.SuggestedCategories.Find(cat => cat.ObjectID == objectID1);
+									? QuariVia.Assistants.Tagging.Instance.GetCategory(objectID) ?? GetDefaultCategory(type)
+									: QuariVia.Assistants.Tagging.Instance.SuggestedCategories.Find(cat => cat.ObjectID == objectID);
 
 
 				return new SnapShot {SelectedIndex = -1, SelectedCategory = category, CategoriesToDisplay = type};
