@@ -120,9 +120,9 @@ namespace AlriTia.Controls.Search.HyperSearch
 
         public void SetSearchConstraints(params Proxies.SearchProxy.SearchConstraints[] constraints)
         {
-            var temp = new List<Proxies.SearchProxy.SearchConstraints>();
-            temp.AddRange(constraints);
-            Ops.SetSearchConstraints(temp);
+            var constraintList = new List<Proxies.SearchProxy.SearchConstraints>();
+            constraintList.AddRange(constraints);
+            Ops.SetSearchConstraints(constraintList);
         }
 
         private int maximumNumberOfItems = -1;
@@ -780,15 +780,15 @@ namespace AlriTia.Controls.Search.HyperSearch
                     TaggingToolBarAvailable = true;
                     return;
                 }
-                var FLAG_MULTY = (bool)((object[])e.Result)[1];
+                var multipleItems = (bool)((object[])e.Result)[1];
                 if (!IsDisposed && !Disposing && IsHandleCreated)
                 {
                     // The text is set synchronously. Loading is queued with BeginInvoke, so it
                     // always runs after the text is set.
-                    DLGCRESET del = TaggingToolStrip_CResetSetText;
-                    Invoke(del, new object[] { element, FLAG_MULTY });
-                    DLGCRESET delUp = TaggingToolStrip_CResetLoadElement;
-                    BeginInvoke(delUp, new object[] { element, FLAG_MULTY });
+                    DLGCRESET setText = TaggingToolStrip_CResetSetText;
+                    Invoke(setText, new object[] { element, multipleItems });
+                    DLGCRESET loadElement = TaggingToolStrip_CResetLoadElement;
+                    BeginInvoke(loadElement, new object[] { element, multipleItems });
                 }
                 else
                 {
@@ -798,37 +798,37 @@ namespace AlriTia.Controls.Search.HyperSearch
             TaggingToolBarAvailable = true;
         }
 
-        private delegate void DLGCRESET(BaseContentClass e, bool FLAG_MULTI);
+        private delegate void DLGCRESET(BaseContentClass element, bool multipleItems);
 
-        private void TaggingToolStrip_CResetSetText(BaseContentClass element, bool FLAG_MULTY)
+        private void TaggingToolStrip_CResetSetText(BaseContentClass element, bool multipleItems)
         {
             if (IsDisposed || Disposing || !IsHandleCreated) return;
-            string temp;
-            if (FLAG_MULTY)
+            string standByText;
+            if (multipleItems)
             {
                 ClearItems();
                 // NoItemsLabel is used as a format string, and {0} receives the subject text.
-                temp = string.Format(Ops.NoItemsLabel, ("multiple items"));
+                standByText = string.Format(Ops.NoItemsLabel, ("multiple items"));
                 // With ModifyString, the measured string is shortened in place with an ellipsis to
                 // fit TextBoxWidth, which is why the return value is not used.
-                TextRenderer.MeasureText(temp, TextBoxFont, new Size(TextBoxWidth, 14), TextFormatFlags.ModifyString | TextFormatFlags.TextBoxControl | TextFormatFlags.WordEllipsis);
-                TextBoxStandByText = temp;
+                TextRenderer.MeasureText(standByText, TextBoxFont, new Size(TextBoxWidth, 14), TextFormatFlags.ModifyString | TextFormatFlags.TextBoxControl | TextFormatFlags.WordEllipsis);
+                TextBoxStandByText = standByText;
                 // ClearItems ends with TryStandBy, so this second call shows the stand-by text set
                 // just above.
                 ClearItems();
             }
             else
             {
-                temp = string.Format(Ops.NoItemsLabel, string.Format("'{0}'", element.Caption));
-                TextRenderer.MeasureText(temp, TextBoxFont, new Size(TextBoxWidth, 14), TextFormatFlags.ModifyString | TextFormatFlags.TextBoxControl | TextFormatFlags.WordEllipsis);
-                TextBoxStandByText = temp;
+                standByText = string.Format(Ops.NoItemsLabel, string.Format("'{0}'", element.Caption));
+                TextRenderer.MeasureText(standByText, TextBoxFont, new Size(TextBoxWidth, 14), TextFormatFlags.ModifyString | TextFormatFlags.TextBoxControl | TextFormatFlags.WordEllipsis);
+                TextBoxStandByText = standByText;
             }
         }
 
-        private void TaggingToolStrip_CResetLoadElement(BaseContentClass obj, bool FLAG_MULTY)
+        private void TaggingToolStrip_CResetLoadElement(BaseContentClass element, bool multipleItems)
         {
             if (IsDisposed || Disposing || !IsHandleCreated) return;
-            LoadElement(obj);
+            LoadElement(element);
         }
 
         /// <summary>
@@ -1022,13 +1022,13 @@ namespace AlriTia.Controls.Search.HyperSearch
                             continue;
                         }
                         var copy = searchBox.superSearchBox1.AddControl(item.Text, false);
-                        var temp = item.TagData;
-                        copy.TagData = temp;
+                        var tagData = item.TagData;
+                        copy.TagData = tagData;
                         // Restored chips update the Ops lists the same way ItemAdded does, without
                         // depending on search results.
-                        if (temp == null) searchBox.ItemIsNewSpace(copy);
-                        else searchBox.Ops.CurrentItems.Add(temp);
-                        if (temp != null && !searchBox.Ops.ListToUnTag.Remove(temp)) searchBox.Ops.ListToTag.Add(temp);
+                        if (tagData == null) searchBox.ItemIsNewSpace(copy);
+                        else searchBox.Ops.CurrentItems.Add(tagData);
+                        if (tagData != null && !searchBox.Ops.ListToUnTag.Remove(tagData)) searchBox.Ops.ListToTag.Add(tagData);
                         copy.Icon = item.Icon;
                         copy.Invalidate();
                     }
@@ -1182,10 +1182,10 @@ namespace AlriTia.Controls.Search.HyperSearch
                 // Null, empty, or any list containing All collapses to just All. For example, {A,
                 // All} becomes {All}. The list is cleared before value is read, so passing this
                 // same SearchConstraints instance back resets it to All.
-                var temp = value == null || value.Count == 0 || value.Contains(Proxies.SearchProxy.SearchConstraints.All)
+                var newConstraints = value == null || value.Count == 0 || value.Contains(Proxies.SearchProxy.SearchConstraints.All)
                     ? new List<Proxies.SearchProxy.SearchConstraints>() { Proxies.SearchProxy.SearchConstraints.All }
                     : value;
-                searchConstraints.AddRange(temp);
+                searchConstraints.AddRange(newConstraints);
             }
 
 
