@@ -139,17 +139,17 @@ namespace AlriTia.Controls.Toolbars
             // Cleared in place rather than replaced, so any list holding this reference ends up
             // with the new items too.
             lastTags.Clear();
-            List<IData> lst = new List<IData>();
+            List<IData> items = new List<IData>();
             if (element is FakeElementContainer)
             {
-                FakeElementContainer fec = (FakeElementContainer) element;
-                if (fec.OtherItems != null)  lst.AddRange(fec.OtherItems);
+                FakeElementContainer fakeElement = (FakeElementContainer) element;
+                if (fakeElement.OtherItems != null)  items.AddRange(fakeElement.OtherItems);
             }
-            if (element.Tags != null) lst.AddRange(element.Tags.ConvertAll<IData>(item => item));
-            if (element.ShareWith != null) lst.AddRange(element.ShareWith.ConvertAll<IData>(item => item));
-            if (element.Contacts != null) lst.AddRange(element.Contacts.ConvertAll<IData>(item => item));
-            lastTags.AddRange(lst);
-            HyperSearchBoxStrip.SnapShot.CreateSnapShot(lst).Restore(strip);
+            if (element.Tags != null) items.AddRange(element.Tags.ConvertAll<IData>(item => item));
+            if (element.ShareWith != null) items.AddRange(element.ShareWith.ConvertAll<IData>(item => item));
+            if (element.Contacts != null) items.AddRange(element.Contacts.ConvertAll<IData>(item => item));
+            lastTags.AddRange(items);
+            HyperSearchBoxStrip.SnapShot.CreateSnapShot(items).Restore(strip);
         }
 
         public override void Dispose()

@@ -186,9 +186,9 @@ namespace AlriTia.Controls.Complex.Documents {
         private void documentsListEx1_BoxFilterChanged(object sender, HandledEventArgs e) {
             // Reruns the search with the stored text so box and text filters apply together. The
             // stored text may still be null.
-            var e2 = new SearchEventArgs(lastTextFilter, true);
-            documentsListEx1_SearchExecuteEvent(sender, e2);
-            e.Handled = e2.Handled;
+            var searchArgs = new SearchEventArgs(lastTextFilter, true);
+            documentsListEx1_SearchExecuteEvent(sender, searchArgs);
+            e.Handled = searchArgs.Handled;
         }
 
         [DebuggerStepThrough]
@@ -218,11 +218,11 @@ namespace AlriTia.Controls.Complex.Documents {
             background.Dispose();
             background = new Bitmap(Width, Height);
             Graphics G = Graphics.FromImage(background);
-            Bitmap bbb = Resources.splitter_bkg;
-            for (int y = Height, c = 0; c < y; c++) {
-                G.DrawImage(bbb, 0, c, bbb.Width, bbb.Height);
-                G.DrawImage(bbb, 1, c, bbb.Width, bbb.Height);
-                G.DrawImage(bbb, 2, c, bbb.Width, bbb.Height);
+            Bitmap tile = Resources.splitter_bkg;
+            for (int height = Height, row = 0; row < height; row++) {
+                G.DrawImage(tile, 0, row, tile.Width, tile.Height);
+                G.DrawImage(tile, 1, row, tile.Width, tile.Height);
+                G.DrawImage(tile, 2, row, tile.Width, tile.Height);
             }
             G.Dispose();
         }
@@ -240,8 +240,8 @@ namespace AlriTia.Controls.Complex.Documents {
         public void InvokeDoubleClickCustomEvent(EventArgs<ListViewItem> e) {
             // The copy keeps a concurrent unsubscribe from nulling the handler between the check
             // and the call.
-            var tmp = DoubleClickCustomEvent;
-            if (tmp != null) tmp(this, e);
+            var handler = DoubleClickCustomEvent;
+            if (handler != null) handler(this, e);
         }
 
         private bool _doubleClickOpensItem = false;

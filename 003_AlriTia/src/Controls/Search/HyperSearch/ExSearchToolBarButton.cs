@@ -11,10 +11,10 @@ namespace AlriTia.Controls.Search.HyperSearch
         Background NormalTag = null;
         public ExSearchToolBarButton()
         {
-            var c = Properties.Resources.toolbar_icon_tag;
+            var tagIcon = Properties.Resources.toolbar_icon_tag;
             // Every pixel matching the top-left color becomes transparent across the whole image.
-            c.MakeTransparent(c.GetPixel(0, 0)); //Makes the first pixel as transparant
-            NormalTag = FactoryBackgrounds.SimpleImage(c);
+            tagIcon.MakeTransparent(tagIcon.GetPixel(0, 0)); //Makes the first pixel as transparant
+            NormalTag = FactoryBackgrounds.SimpleImage(tagIcon);
             Current = NormalTag;
         }
 

@@ -12,11 +12,11 @@ namespace AlriTia.Controls.Search.SuperSearchBox
 
         public ExToolbarDropDownButton()
         {
-            Bitmap tmp = Extra.More.GetBitmap("toolbar_icon_arrow.png");
+            Bitmap arrowIcon = Extra.More.GetBitmap("toolbar_icon_arrow.png");
             // The top-left pixel's colour is treated as the background and becomes transparent
             // throughout the icon.
-            tmp.MakeTransparent(tmp.GetPixel(0, 0));
-            Normal = UIInfrastructure.Strategies.FactoryBackgrounds.SimpleImage(tmp);
+            arrowIcon.MakeTransparent(arrowIcon.GetPixel(0, 0));
+            Normal = UIInfrastructure.Strategies.FactoryBackgrounds.SimpleImage(arrowIcon);
             // This image is the only background the button ever assigns.
             this.Current = Normal;
         }
