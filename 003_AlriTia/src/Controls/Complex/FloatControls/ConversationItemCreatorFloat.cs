@@ -59,25 +59,25 @@ namespace AlriTia.Controls.Complex.FloatControls
             // These are the screen coordinates of this control's top-left corner, where the window
             // is placed.
             System.Drawing.Point point = PointToScreen(System.Drawing.Point.Empty);
-            FlatWindow d = DialogsAssistant.GetWindow<FlatWindow>(conversationItemCreator1, point, size);
-            d.AutoSize = false;
-            d.Size = size;
-            d.Proxy = this;
-            d.ShadowVisible = false;
-            d.Closing += new System.ComponentModel.CancelEventHandler(d_Closing);
-            d.Show();
-            Control c = conversationItemCreator1.GetChildAtPoint(location);
+            FlatWindow floatWindow = DialogsAssistant.GetWindow<FlatWindow>(conversationItemCreator1, point, size);
+            floatWindow.AutoSize = false;
+            floatWindow.Size = size;
+            floatWindow.Proxy = this;
+            floatWindow.ShadowVisible = false;
+            floatWindow.Closing += new System.ComponentModel.CancelEventHandler(floatWindow_Closing);
+            floatWindow.Show();
+            Control clickedChild = conversationItemCreator1.GetChildAtPoint(location);
             // Focus goes to the child under the click, or to the text box when the click hit no
             // child.
-            if (c != null) c.Focus(); else conversationItemCreator1.FocusTextBox();
+            if (clickedChild != null) clickedChild.Focus(); else conversationItemCreator1.FocusTextBox();
         }
 
-        private void d_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void floatWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            System.Windows.Forms.Form l = (System.Windows.Forms.Form)sender;
+            System.Windows.Forms.Form window = (System.Windows.Forms.Form)sender;
             // Closing a window opened with Show disposes its child controls. Removing the creator
             // first keeps it usable for the next open.
-            l.Controls.Remove(conversationItemCreator1);
+            window.Controls.Remove(conversationItemCreator1);
             doRepaint = true;
             this.Invalidate();
         }

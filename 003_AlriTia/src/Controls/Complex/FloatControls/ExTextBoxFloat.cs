@@ -85,14 +85,14 @@ public partial class ExTextBoxFloat : Control, IDialogPaneProxy
         // The window opens at this control's screen position and size, so the editor covers the
         // control.
         var pt = PointToScreen(Point.Empty);
-        var d = DialogsAssistant.GetWindow<FlatWindow>(textBox, pt, Size);
-        d.AutoSize = false;
-        d.Size = Size;
-        d.Proxy = this;
-        d.ShadowVisible = false;
-        d.Closing += d_Closing;
-        d.Show();
-        Reg();
+        var floatWindow = DialogsAssistant.GetWindow<FlatWindow>(textBox, pt, Size);
+        floatWindow.AutoSize = false;
+        floatWindow.Size = Size;
+        floatWindow.Proxy = this;
+        floatWindow.ShadowVisible = false;
+        floatWindow.Closing += floatWindow_Closing;
+        floatWindow.Show();
+        SetMouseHook();
     }
 
     public event EventHandler? TextChangedEvent;
@@ -108,10 +108,10 @@ public partial class ExTextBoxFloat : Control, IDialogPaneProxy
         if (TextChangedEvent != null) TextChangedEvent(this, e);
     }
 
-    private void d_Closing(object? sender, CancelEventArgs e)
+    private void floatWindow_Closing(object? sender, CancelEventArgs e)
     {
         // Remove the hook first, then copy the final text back and repaint.
-        UnReg();
+        RemoveMouseHook();
         Text = textBox.Text;
         Invalidate();
     }
@@ -134,7 +134,7 @@ public partial class ExTextBoxFloat : Control, IDialogPaneProxy
         OpenFloat();
     }
 
-    private void Reg()
+    private void SetMouseHook()
     {
         clicked = false;
         // Keep the delegate in a field, because the native hook calls it after this method returns
@@ -159,18 +159,18 @@ public partial class ExTextBoxFloat : Control, IDialogPaneProxy
             if ((nCode >= 0) && (WM_LBUTTONDOWN == (int)wParam))
                 try
                 {
-                    var p = Cursor.Position;
-                    var pc = PointToClient(p);
-                    var rec = ClientRectangle.Contains(pc);
-                    if (!rec)
+                    var cursorPosition = Cursor.Position;
+                    var clientPoint = PointToClient(cursorPosition);
+                    var isInside = ClientRectangle.Contains(clientPoint);
+                    if (!isInside)
                     {
                         clicked = true;
-                        var s = Win32API.WindowFromPoint(p.X, p.Y);
-                        var pl = Win32API.SetForegroundWindow(s);
-                        Debug.WriteLine($"outside. Inside: {(pl ? s.ToString() : "unknown")}");
+                        var windowUnderCursor = Win32API.WindowFromPoint(cursorPosition.X, cursorPosition.Y);
+                        var broughtForward = Win32API.SetForegroundWindow(windowUnderCursor);
+                        Debug.WriteLine($"outside. Inside: {(broughtForward ? windowUnderCursor.ToString() : "unknown")}");
                         // The hook (a WinForms message filter) lets the press through to its
                         // target, so it is not replayed with user32's mouse_event.
-                        UnReg();
+                        RemoveMouseHook();
                     }
                     else
                         Debug.WriteLine("inside");
@@ -186,7 +186,7 @@ public partial class ExTextBoxFloat : Control, IDialogPaneProxy
     }
 
 
-    private void UnReg()
+    private void RemoveMouseHook()
     {
         // Clearing HookDelegate makes a second call do nothing, such as the one from Closing after
         // an outside press.
