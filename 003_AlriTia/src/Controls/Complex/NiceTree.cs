@@ -603,10 +603,10 @@ namespace AlriTia.Controls.Complex
                 // Errors.OnError.
                 using (var bmp = new Bitmap(ClientRectangle.Width, ClientRectangle.Height))
                 {
-                    using (var bte = Graphics.FromImage(bmp))
+                    using (var bufferGraphics = Graphics.FromImage(bmp))
                     {
                         int width = ClientRectangle.Width;
-                        DrawItems(bte, FirstVisibleIndex, ClientRectangle.Height, width, 0);
+                        DrawItems(bufferGraphics, FirstVisibleIndex, ClientRectangle.Height, width, 0);
 
                         // The grayed copy is used when the tree is disabled, or when it is locked
                         // with GrayOnLock set.
@@ -1126,8 +1126,8 @@ namespace AlriTia.Controls.Complex
         {
             var items = new List<NiceItem>(uniqueIdToFind.Count);
 
-            var nVI = itemCollection.ToArray();
-            foreach (NiceVirtualItem item in nVI)
+            var virtualItems = itemCollection.ToArray();
+            foreach (NiceVirtualItem item in virtualItems)
             {
                 if (uniqueIdToFind.Contains(item.UniqueID))
                 {

@@ -189,8 +189,8 @@ namespace AlriTia.Controls.Complex
             rootItem.BeginUpdate();
             foreach (var tagList in tagsLists)
             {
-                var dic = LoadItemsWithCategories(tagList);
-                foreach (var kv in dic)
+                var itemsByCategory = LoadItemsWithCategories(tagList);
+                foreach (var kv in itemsByCategory)
                 {
                     var category = kv.Key;
                     var group = new NiceItemCheckGroup();
@@ -387,8 +387,8 @@ namespace AlriTia.Controls.Complex
             var categoriesDictionary = new Dictionary<CategoryClass, List<T>>();
             foreach (var tagsList in tagsLists)
             {
-                var dic = LoadItemsWithCategories(tagsList);
-                foreach (var kv in dic)
+                var itemsByCategory = LoadItemsWithCategories(tagsList);
+                foreach (var kv in itemsByCategory)
                 {
                     // Only the "<no category>" bucket has a negative ID. Its tags are listed flat
                     // at the top of the tree. Categories that repeat across lists are merged into
@@ -488,10 +488,9 @@ namespace AlriTia.Controls.Complex
                 var categories = item.Value;
                 foreach (var category in categories)
                 {
-                    var c = category;
                     var folder = new NiceItemCheckGroup();
-                    categoryBuilderComposite.Build(c, folder);
-                    var dictionaryVal = categoriesDictionary[c];
+                    categoryBuilderComposite.Build(category, folder);
+                    var dictionaryVal = categoriesDictionary[category];
                     rootGroup.AddGroup(folder);
                     folder.BeginUpdate();
                     foreach (var tag in dictionaryVal)
@@ -525,7 +524,7 @@ namespace AlriTia.Controls.Complex
         /// </summary>
         private static Dictionary<CategoryClass, List<T>> LoadItemsWithCategories<T>(IEnumerable<T> tags) where T : IData
         {
-            var preCategory0 = new PreCategoryDataContainer(0, "<Others>");
+            var preCategoryOthers = new PreCategoryDataContainer(0, "<Others>");
             var preCategoryNoCategory = new PreCategoryDataContainer(-2, "<no category>");
 
             var itemIdToItems = new Dictionary<long, List<T>>();
@@ -535,12 +534,12 @@ namespace AlriTia.Controls.Complex
                 if (!itemIdToItems.TryGetValue(tag.ObjectID, out var items))
                 {
                     if (tag.ObjectID > 0)
-                        items = GetOrAddBucket(categoryToItems, QuariVia.Assistants.Tagging.Instance.GetCategory(tag.ObjectID) ?? preCategory0);
+                        items = GetOrAddBucket(categoryToItems, QuariVia.Assistants.Tagging.Instance.GetCategory(tag.ObjectID) ?? preCategoryOthers);
                     else
                     {
                         if (tag.ObjectID == 0)
                         {
-                            items = GetOrAddBucket(categoryToItems, preCategory0);
+                            items = GetOrAddBucket(categoryToItems, preCategoryOthers);
                         }
                         else items = GetOrAddBucket(categoryToItems, preCategoryNoCategory);
                     }
@@ -829,9 +828,9 @@ namespace AlriTia.Controls.Complex
             // Compare yields -1, 0 or 1, so only a sum of -2 or 2 means the item lies outside the
             // visible range on one side. Only then is the tree scrolled to it. A missing last
             // visible row counts as -1.
-            var op = before + after;
+            var sideSum = before + after;
 
-            var go = item.Inst;
+            var targetItem = item.Inst;
             // Every closed ancestor is opened first, so the item has a row that can be scrolled to
             // and selected.
             if (!item.Visible)
@@ -843,10 +842,10 @@ namespace AlriTia.Controls.Complex
                     parentItem = parentItem.Parent;
                 }
             }
-            switch (op)
+            switch (sideSum)
             {
                 case -2:
-                    niceTree.GotoItem(item.UniqueID, out go);
+                    niceTree.GotoItem(item.UniqueID, out targetItem);
                     break;
                 case -1:
                     break;
@@ -855,10 +854,10 @@ namespace AlriTia.Controls.Complex
                 case 1:
                     break;
                 case 2:
-                    niceTree.GotoItem(item.UniqueID, out go);
+                    niceTree.GotoItem(item.UniqueID, out targetItem);
                     break;
             }
-            if (go == null) return;
+            if (targetItem == null) return;
             currentFocusedItem = item.Inst;
             // The designer sets CheckOnSelection, so selecting an item would also check it.
             // Locking the check state lets focus move without touching the checks. The same lock

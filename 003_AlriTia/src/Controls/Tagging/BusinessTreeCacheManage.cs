@@ -414,10 +414,10 @@ namespace AlriTia.Controls.Tagging
                 if (subNodes != null && subNodes.Count > 0)
                 {
                     //Create a group item and add sub nodes
-                    var ngi = new NiceItemCheckGroup();
-                    groupItem.AddGroup(ngi);
-                    TryBuildGroup(node, ngi);
-                    AddNiceItemsToParent(node, ngi);
+                    var childGroup = new NiceItemCheckGroup();
+                    groupItem.AddGroup(childGroup);
+                    TryBuildGroup(node, childGroup);
+                    AddNiceItemsToParent(node, childGroup);
                 }
                 else //No sub nodes
                 {
@@ -426,15 +426,15 @@ namespace AlriTia.Controls.Tagging
                     // ChildGroup keeps a group item.
                     if (node.NodeTypeId == NodeTypeId.ChildGroup) //ChildGroup nodes are either categories that don't have children, or folders
                     {
-                        var ngi = new NiceItemCheckGroup();
-                        TryBuildGroup(node, ngi);
-                        groupItem.AddItem(ngi);
+                        var childGroup = new NiceItemCheckGroup();
+                        TryBuildGroup(node, childGroup);
+                        groupItem.AddItem(childGroup);
                     }
                     else  //Leaf nodes, including the folder leaves
                     {
-                        var ni = new NiceItem();
-                        TryBuildLeaf(node, ni);
-                        groupItem.AddItem(ni);
+                        var leafItem = new NiceItem();
+                        TryBuildLeaf(node, leafItem);
+                        groupItem.AddItem(leafItem);
                     }
                 }
             }
