@@ -881,22 +881,22 @@ namespace AlriTia.Controls.SideBar
             // first. The wait is 1000 ms while an update is in progress and 200 ms otherwise.
             // Cancellation is read only after this wait.
             System.Threading.Thread.Sleep(FLAG_UPDATING ? 1000 : 200);
-            var cb = (ElementID)e.Argument;
+            var elementId = (ElementID)e.Argument;
 
 
-            bool cl = worker.CancellationPending;
+            bool cancelled = worker.CancellationPending;
             
-            if (cl == false)
+            if (cancelled == false)
             {
                try
                {
                  // Runs on the worker thread. An exception is only logged and leaves Result null,
                  // which Ondatachanged ignores.
-                 e.Result = UIFacade.CreateDataProviderInstance(cb.objectId, cb.itemId);
+                 e.Result = UIFacade.CreateDataProviderInstance(elementId.objectId, elementId.itemId);
                }
-               catch (Exception m)
+               catch (Exception ex)
                {
-                  Debug.WriteLine(m.Message);
+                  Debug.WriteLine(ex.Message);
                }
             }
          }

@@ -71,7 +71,7 @@ namespace AlriTia.Controls.Toolbars
             // For a FakeElementContainer the choice is only stored on the container, split into
             // tags and workspaces. Otherwise it is applied to the captured elements. Either way
             // the strip is refreshed and the drop-down closes.
-            var del = new EventHandler<AlriTia.Extra.More.Generics.EventArgs<List<ITag>>>((sender, e) =>
+            var onTagsSelected = new EventHandler<AlriTia.Extra.More.Generics.EventArgs<List<ITag>>>((sender, e) =>
             {
 				var objectToSelect = (strip.LastElementLoaded as FakeElementContainer);
 				var listTags = e.Item.FindAll(item => !item.IsWorkspace);
@@ -93,7 +93,7 @@ namespace AlriTia.Controls.Toolbars
             });
 
             // The flag is true for object ID 3105 or for items with attachments.
-            var ctrl = UIFacade.Dialogs.SelectWorkspacesControl(strip.Width - 1, currentTagsIDs, Element.ObjectID == 3105L || Element.HasAttachments, true, del: del);
+            var ctrl = UIFacade.Dialogs.SelectWorkspacesControl(strip.Width - 1, currentTagsIDs, Element.ObjectID == 3105L || Element.HasAttachments, true, del: onTagsSelected);
 
 			// Asks before sharing only for real items, with auto-send on and the warning not
 			// switched off.
@@ -120,9 +120,9 @@ namespace AlriTia.Controls.Toolbars
 					}
 				};
 
-			var dil = ctrl.WrapControlFloat(parentCenter);
+			var floatWindow = ctrl.WrapControlFloat(parentCenter);
 
-			dil.Show(new DialogsAssistant.DialogParent(GetHandle.Invoke()));
+			floatWindow.Show(new DialogsAssistant.DialogParent(GetHandle.Invoke()));
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace AlriTia.Controls.Toolbars
             var currentElements = MoreQuameLia.Data.BuildDictionaryFromElements(fakeElement);
             var currentTagsIDs = new List<ITag>(fakeElement.Tags);
 
-            var del = new EventHandler<AlriTia.Extra.More.Generics.EventArgs<List<ITag>>>((sender, e) =>
+            var onTagsSelected = new EventHandler<AlriTia.Extra.More.Generics.EventArgs<List<ITag>>>((sender, e) =>
 			{
 				var objectToSelect = (strip.LastElementLoaded as FakeElementContainer);
 				var listTags = e.Item.FindAll(item => !item.IsWorkspace);
@@ -160,7 +160,7 @@ namespace AlriTia.Controls.Toolbars
 			});
 
             var activated = UIFacade.Dialogs.SelectWorkspacesControl(strip.Width - 1, currentTagsIDs, fakeElement.ObjectID == 3105L ||
-				(fakeElement is IContent && (fakeElement as IContent).HasAttachments), true, del: del);
+				(fakeElement is IContent && (fakeElement as IContent).HasAttachments), true, del: onTagsSelected);
 
             return activated;
         }

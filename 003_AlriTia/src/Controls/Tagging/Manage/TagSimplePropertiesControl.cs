@@ -598,13 +598,13 @@ namespace AlriTia.Controls.Tagging.Manage
 
         private void OnUserSelectedTags(object sender, AlriTia.Extra.More.Generics.EventArgs<List<ITag>> e)
         {
-            var al = currentLoadedTag.Tags;
+            var tags = currentLoadedTag.Tags;
             
             // The tag's own list is replaced in place. A null selection leaves it empty.
-            al.Clear();
+            tags.Clear();
             if(e.Item!=null)
             {
-                al.AddRange(e.Item);
+                tags.AddRange(e.Item);
             }
             
             UpdateTagsLine(currentLoadedTag, e.Item);                                    
@@ -859,12 +859,12 @@ namespace AlriTia.Controls.Tagging.Manage
             control.LoadTag(currentLoadedTag);
             control.Dock = DockStyle.Fill;
             Size advanvedSize = new Size(300, 259);
-            var d = DialogsAssistant.GetWindow<DialogWithButtonsBase>(DialogsAssistant.PutOnBackground(control, Extra.MoreQuameLia.Theme.Backgrounds.DialogBackgroundWhiteBorder), FormStartPosition.CenterScreen, advanvedSize);
-            d.OKText = "Done";
-            d.CancelText = "Cancel";
-            d.Title = "Advanced Options";
-            d.OKClick += advanced_OKClick;
-            d.ShowDialog(new DialogsAssistant.DialogParent(this.Handle));
+            var dialog = DialogsAssistant.GetWindow<DialogWithButtonsBase>(DialogsAssistant.PutOnBackground(control, Extra.MoreQuameLia.Theme.Backgrounds.DialogBackgroundWhiteBorder), FormStartPosition.CenterScreen, advanvedSize);
+            dialog.OKText = "Done";
+            dialog.CancelText = "Cancel";
+            dialog.Title = "Advanced Options";
+            dialog.OKClick += advanced_OKClick;
+            dialog.ShowDialog(new DialogsAssistant.DialogParent(this.Handle));
         }
 
         private void advanced_OKClick(object sender, EventArgs e)
