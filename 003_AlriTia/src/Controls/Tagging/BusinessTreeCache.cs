@@ -52,8 +52,7 @@ namespace AlriTia.Controls.Tagging
 
         private static ITag LoadFolder(long itemId)
         {
-            TagClass tmpTag = QuariVia.Assistants.Tagging.Instance.GetTag(itemId);
-            return tmpTag;
+            return QuariVia.Assistants.Tagging.Instance.GetTag(itemId);
         }
 
         public void Reload(IEnumerable<CategoryClass> categories, IEnumerable<ITag> workspaces, IEnumerable<ITag> folders)

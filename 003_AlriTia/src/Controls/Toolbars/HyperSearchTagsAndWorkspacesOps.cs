@@ -159,10 +159,8 @@ namespace AlriTia.Controls.Toolbars
 				}
 			});
 
-            var activated = UIFacade.Dialogs.SelectWorkspacesControl(strip.Width - 1, currentTagsIDs, fakeElement.ObjectID == 3105L ||
+            return UIFacade.Dialogs.SelectWorkspacesControl(strip.Width - 1, currentTagsIDs, fakeElement.ObjectID == 3105L ||
 				(fakeElement is IContent && (fakeElement as IContent).HasAttachments), true, del: onTagsSelected);
-
-            return activated;
         }
 
         void CreateNewTags()

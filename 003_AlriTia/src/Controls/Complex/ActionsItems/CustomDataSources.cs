@@ -399,8 +399,7 @@ namespace AlriTia.Controls.Complex.ActionsItems
                     IDataContentItem<TK2> item = _dataContentItemsCollection[index];
                     TK2 v = item.DataItem;
                     TK t = v as TK;
-                    DataContentItem<TK> newItem = new DataContentItem<TK>(t);
-                    return newItem;
+                    return new DataContentItem<TK>(t);
                 }
             }
 

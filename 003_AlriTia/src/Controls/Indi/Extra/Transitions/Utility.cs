@@ -11,18 +11,14 @@ namespace AlriTia.Controls.Indi.Extra.Transitions
             double dLinear1 = (dElapsed > 0.5) ? 0.5 : dElapsed;
             double dLinear2 = (dElapsed > 0.5) ? dElapsed - 0.5 : 0.0;
 
-            double dValue = (2 * dLinear1 * dLinear1) + (2 * dLinear2 * (1 - dLinear2));
-
-            return dValue;
+            return (2 * dLinear1 * dLinear1) + (2 * dLinear2 * (1 - dLinear2));
         }
 
         public static double interpolate(double d1, double d2, double dPercentage)
         {
             double dDiff = d2 - d1;
             double dDiff2 = dDiff * dPercentage;
-            double d = d1 + dDiff2;
-
-            return d;
+            return d1 + dDiff2;
         }
 
         public static int interpolate(int i1, int i2, double dPercentage)
