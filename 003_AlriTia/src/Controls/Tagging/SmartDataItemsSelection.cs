@@ -65,7 +65,7 @@ namespace AlriTia.Controls.Tagging
         private bool supportsManageItems;
         private bool showingAll = true;
         private bool showAllOnStart = true;
-        private Action<SmartSelectionControl> afi;
+        private Action<SmartSelectionControl> createItemAction;
         public Image Icon { set { smartSelectionControl1.Icon = value; } }
         private Action<List<T>> CallbackDelegate;
 
@@ -613,7 +613,7 @@ namespace AlriTia.Controls.Tagging
 
         public void SetCreateAction(Action<SmartSelectionControl> createAction)
         {
-            afi = createAction;
+            createItemAction = createAction;
         }
 
         public string CreateLinkCaption
@@ -660,30 +660,30 @@ namespace AlriTia.Controls.Tagging
         {
             add
             {
-                Action<SmartSelectionControl> a = afi;
+                Action<SmartSelectionControl> current = createItemAction;
                 Action<SmartSelectionControl> initial;
                 do
                 {
-                    initial = a;
+                    initial = current;
                     Action<SmartSelectionControl> combined = (Action<SmartSelectionControl>)Delegate.Combine(initial, value);
 
-                    a = Interlocked.CompareExchange(ref afi, combined, initial);
+                    current = Interlocked.CompareExchange(ref createItemAction, combined, initial);
 
-                } while (a != initial);
+                } while (current != initial);
             }
             remove
             {
-                Action<SmartSelectionControl> a = afi;
+                Action<SmartSelectionControl> current = createItemAction;
                 Action<SmartSelectionControl> initial;
 
                 do
                 {
-                    initial = a;
+                    initial = current;
                     Action<SmartSelectionControl> combined = (Action<SmartSelectionControl>)Delegate.Remove(initial, value);
 
-                    a = Interlocked.CompareExchange(ref afi, combined, initial);
+                    current = Interlocked.CompareExchange(ref createItemAction, combined, initial);
 
-                } while (a != initial);
+                } while (current != initial);
 
             }
         }
@@ -714,8 +714,8 @@ namespace AlriTia.Controls.Tagging
 
         private void linkCreate_Click(object sender, EventArgs e)
         {
-            if (afi != null)
-                afi(smartSelectionControl1);
+            if (createItemAction != null)
+                createItemAction(smartSelectionControl1);
         }
 
         [Updated("Jordan", "16/1/2013")]
@@ -831,10 +831,10 @@ namespace AlriTia.Controls.Tagging
                         item.Tree.Refresh();
                     }
             }
-            else if (afi != null)
+            else if (createItemAction != null)
             {
                 CloseRequested = true;
-                afi(smartSelectionControl1);
+                createItemAction(smartSelectionControl1);
             }
             else
             {

@@ -397,9 +397,9 @@ namespace AlriTia.Controls.Complex.ActionsItems
                 get
                 {
                     IDataContentItem<TK2> item = _dataContentItemsCollection[index];
-                    TK2 v = item.DataItem;
-                    TK t = v as TK;
-                    return new DataContentItem<TK>(t);
+                    TK2 dataItem = item.DataItem;
+                    TK typedItem = dataItem as TK;
+                    return new DataContentItem<TK>(typedItem);
                 }
             }
 

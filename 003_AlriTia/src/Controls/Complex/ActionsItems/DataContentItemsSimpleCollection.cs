@@ -50,16 +50,16 @@ namespace AlriTia.Controls.Complex.ActionsItems
 
         public IDataContentItem<T> GetItem(long ID)
         {
-            DataContentItem<T> ret;
+            DataContentItem<T> wrapper;
 
             
             // The ID must be in the list, because Find returns default(T), which then has its ID
             // read.
-            if (!this.dictionary.TryGetValue(ID,out ret))
+            if (!this.dictionary.TryGetValue(ID,out wrapper))
             
-                this.dictionary[ID] = ret=new DataContentItem<T>(this.list.Find(item1 => item1.ID == ID));
+                this.dictionary[ID] = wrapper=new DataContentItem<T>(this.list.Find(item => item.ID == ID));
             
-            return ret;
+            return wrapper;
           
         }
 
@@ -72,12 +72,12 @@ namespace AlriTia.Controls.Complex.ActionsItems
             {
                 T item = this.list[index];
 
-                DataContentItem<T> ret;
+                DataContentItem<T> wrapper;
                
-                    if (!this.dictionary.TryGetValue(item.ID,out ret))
-                        this.dictionary[item.ID] = ret = new DataContentItem<T>(item);
+                    if (!this.dictionary.TryGetValue(item.ID,out wrapper))
+                        this.dictionary[item.ID] = wrapper = new DataContentItem<T>(item);
                     
-                    return ret;
+                    return wrapper;
             }
           
         }
