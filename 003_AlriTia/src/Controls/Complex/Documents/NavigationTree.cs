@@ -177,8 +177,8 @@ namespace AlriTia.Controls.Complex.Documents
                     if (dict != null)
                         foreach (var dir in dict)
                         {
-                            var di = new DirectoryInfo(dir.Key);
-                            if(((di.Attributes & FileAttributes.System) != 0) || ((di.Attributes & FileAttributes.Hidden)!=0))
+                            var directory = new DirectoryInfo(dir.Key);
+                            if(((directory.Attributes & FileAttributes.System) != 0) || ((directory.Attributes & FileAttributes.Hidden)!=0))
                             {
                                 continue;
                             }
@@ -871,8 +871,8 @@ namespace AlriTia.Controls.Complex.Documents
             {
                 // The key matches one registered in the NavigationTree constructor for every
                 // DriveType. An icon value of 3 gives "drive3ready" or "drive3notready".
-                var sis = Win32API.DriveTypeToIconEnum(drive.DriveType, drive.IsReady);
-                SelectedImageKey = ImageKey = ImageKeyOpened = ImageKeyClosed = string.Format("drive{0}{1}ready", ((int)sis).ToString(), drive.IsReady ? "" : "not");
+                var shellIcon = Win32API.DriveTypeToIconEnum(drive.DriveType, drive.IsReady);
+                SelectedImageKey = ImageKey = ImageKeyOpened = ImageKeyClosed = string.Format("drive{0}{1}ready", ((int)shellIcon).ToString(), drive.IsReady ? "" : "not");
 
                 this.drive = drive;
                 // A ready drive shows its volume label, so a label "Data" on D:\ gives

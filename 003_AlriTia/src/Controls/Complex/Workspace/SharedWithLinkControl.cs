@@ -140,13 +140,13 @@ namespace AlriTia.Controls.Complex.Workspace
             if (Disposing || IsDisposed || !IsHandleCreated)
                 return;
 
-            var eh = Element as ITag;
+            var tag = Element as ITag;
 
-            if (eh != null)
+            if (tag != null)
             {
-                QuariVia.Assistants.Tagging.Instance.ModifyMembers(e.Item, eh);
+                QuariVia.Assistants.Tagging.Instance.ModifyMembers(e.Item, tag);
                 // Reload so the summary reflects the new members, keeping the same exclusion.
-                this.LoadElement(eh, this.excludedID);
+                this.LoadElement(tag, this.excludedID);
             }
         }
         #endregion
