@@ -159,7 +159,7 @@ namespace AlriTia.Controls.Toolbars
         {
             base.OpenExtendedDropDown(strip);
 
-            var p = DialogsAssistant.CalcPosition(strip, ContentAlignment.TopLeft);
+            var position = DialogsAssistant.CalcPosition(strip, ContentAlignment.TopLeft);
 
             var items = this.Element.ShareWith;
 
@@ -171,7 +171,7 @@ namespace AlriTia.Controls.Toolbars
             // LockAllItems overrides LockCondition by passing a predicate that locks every item.
             this.UIFacade.Dialogs.SelectWorkspacesAndContactsFloat(
                 this.GetHandle(),
-                p,
+                position,
                 strip.Width - 1,
                 items,
                 workspaces,

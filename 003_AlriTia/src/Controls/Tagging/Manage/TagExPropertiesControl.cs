@@ -26,7 +26,7 @@ using static AlriTia.Extra.More.Forms;
 using AlriTia.Windows.Tagging;
 using System.Linq;
 using UIInfrastructure.Strategies;
-using TaggingAssitant = QuariVia.Assistants.Tagging;
+using TaggingAssistant = QuariVia.Assistants.Tagging;
 using Diagnostic;
 
 namespace AlriTia.Controls.Tagging.Manage
@@ -195,7 +195,7 @@ namespace AlriTia.Controls.Tagging.Manage
                     target.panelRedirect.Enabled = !UIConfigurationProxy.IsItMe(CreatorID);
                     if (this.Redirect > 0)
                     {
-                        target.labelRedirectTo.Text = TaggingAssitant.Instance.GetTagName(Redirect);
+                        target.labelRedirectTo.Text = TaggingAssistant.Instance.GetTagName(Redirect);
                         target.labelRedirectTo.Visible = (this.Redirect > 0);
                     }
                     else
@@ -465,7 +465,7 @@ namespace AlriTia.Controls.Tagging.Manage
             }
             else
             {
-                List<ITag> tags = TaggingAssitant.Instance.GetTags(TaggingScope.All);
+                List<ITag> tags = TaggingAssistant.Instance.GetTags(TaggingScope.All);
                 // Candidates leave out hidden tags, tags that already redirect, and the tag
                 // itself, so a redirect never points at another redirect or back at its own tag.
                 List<ITag> items = tags.FindAll(item => !item.Hidden && item.ReDirect == 0 && item.ID != tag.ID);
@@ -519,7 +519,7 @@ namespace AlriTia.Controls.Tagging.Manage
             }
             else
             {
-                List<ITag> tags = TaggingAssitant.Instance.GetTags(TaggingScope.All);
+                List<ITag> tags = TaggingAssistant.Instance.GetTags(TaggingScope.All);
                 List<ITag> items = tags.FindAll(item => !item.Hidden && item.ReDirect == 0 && item.ID != tag.ID);
                 items.Insert(0, new PreTagDataContainer()
                                     {
