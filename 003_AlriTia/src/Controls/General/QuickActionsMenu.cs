@@ -64,8 +64,8 @@ namespace AlriTia.Controls.General
                  owner,
                 (sender, e) =>
                 {
-                    var bembed = sender as ToolStripItem;
-                    var parent = bembed.Owner;
+                    var clickedItem = sender as ToolStripItem;
+                    var parent = clickedItem.Owner;
                     var location = Point.Add(parent.PointToScreen(new Point(0, 0)), new Size(-parent.Left - 6, 1));
                     this.UIFacade.Dialogs.SelectTagsFloat(parentHandle, location, width, TaggingScope.Default, tags, callback);
                 });
@@ -93,8 +93,8 @@ namespace AlriTia.Controls.General
                         var tags = new List<ITag>();
                         if (owner.Tags != null)
                             tags.AddRange(owner.Tags);
-                        var bembed = sender as ToolStripItem;
-                        var parent = bembed.Owner;
+                        var clickedItem = sender as ToolStripItem;
+                        var parent = clickedItem.Owner;
                         // Screen origin of the owning strip, moved left by the strip's Left plus 2
                         // and down by 1. A strip at screen (500, 300) with Left 40 gives (458,
                         // 301).
@@ -121,8 +121,8 @@ namespace AlriTia.Controls.General
                     width,
                     null,
                     true,
-                    (sender1, e1) => 
-                        SideBarAssistant.SetElementsTags(owner, e1.Item));
+                    (sender, e) => 
+                        SideBarAssistant.SetElementsTags(owner, e.Item));
         }
 
         /// <summary>
@@ -150,8 +150,8 @@ namespace AlriTia.Controls.General
                     width,
                     null,
                     true,
-                    (sender1, e1) =>
-                        SideBarAssistant.SetElementsTags(owner, e1.Item));
+                    (sender, e) =>
+                        SideBarAssistant.SetElementsTags(owner, e.Item));
         }
 
         public ToolStripLabel TagTextActionInstance(
@@ -167,8 +167,8 @@ namespace AlriTia.Controls.General
                  owner,
                 (sender, e) =>
                 {
-                    var bembed = sender as ToolStripItem;
-                    var parent = bembed.Owner;
+                    var clickedItem = sender as ToolStripItem;
+                    var parent = clickedItem.Owner;
                     this.TagTextAction(parent, parentHandle, owner, width, lockItemsCondition, supportManage, callback);
                 });
         }
@@ -186,8 +186,8 @@ namespace AlriTia.Controls.General
                 width,
                 null,
                 true,
-                (sender1, e1) =>
-                    SideBarAssistant.SetElementsTags(owner, e1.Item));
+                (sender, e) =>
+                    SideBarAssistant.SetElementsTags(owner, e.Item));
         }
 
         public void TagTextAction(
@@ -239,8 +239,8 @@ namespace AlriTia.Controls.General
                     width,
                     null,
                     true,
-                    (sender1, e1) =>
-                        SideBarAssistant.SetElementsTags(dataProvider.CurrentElement, e1.Item));
+                    (sender, e) =>
+                        SideBarAssistant.SetElementsTags(dataProvider.CurrentElement, e.Item));
         }
 
         private ToolStripLabel AddToWorkspacesAndFoldersTextActionInstance(
@@ -256,8 +256,8 @@ namespace AlriTia.Controls.General
                     dataProvider,
                     (sender, e) =>
                     {
-                        var bembed = sender as ToolStripItem;
-                        var parent = bembed.Owner;
+                        var clickedItem = sender as ToolStripItem;
+                        var parent = clickedItem.Owner;
                         this.AddToWorkspacesAndFoldersTextAction(parent, parentHandle, dataProvider, width, lockItemsCondition, supportManage, callback);
                     });
         }
@@ -269,12 +269,10 @@ namespace AlriTia.Controls.General
             IQuameLiaCoreDataProvider dataProvider,
             EventHandler onClick)
         {
-            var inst = dataProvider;
-
             return
                 new ToolStripLabel("In workspaces:", null, true, onClick)
                 {
-                    Tag = inst,
+                    Tag = dataProvider,
                     LinkBehavior = LinkBehavior.HoverUnderline,
                     LinkColor = Colors.LinkFontColor,
                     Margin = new Padding(1, 0, 1, 0)
@@ -288,17 +286,15 @@ namespace AlriTia.Controls.General
             IQuameLiaCoreDataProvider dataProvider,
             int width)
         {
-            var inst = dataProvider;
-
             // This callback also invalidates the provider's workspaces and folders after setting
             // the tags; the other public overload's callback only sets tags.
-            EventHandler<EventArgs<List<ITag>>> callback = (sender1, e1) =>
+            EventHandler<EventArgs<List<ITag>>> callback = (sender, e) =>
             {
-                SideBarAssistant.SetElementsTags(dataProvider.CurrentElement, e1.Item);
+                SideBarAssistant.SetElementsTags(dataProvider.CurrentElement, e.Item);
                 dataProvider.InvalidateWorkspacesAndFolders();
             };
 
-            this.AddToWorkspacesAndFoldersTextAction(strip, parentHandle, inst, width, null, true, callback);
+            this.AddToWorkspacesAndFoldersTextAction(strip, parentHandle, dataProvider, width, null, true, callback);
         }
 
         [Updated("Noa", "3/1/2013", Comment = "Added choise between SelectWorkspacesAndFoldersFloat and SelectTagsAndWorkspacesFloat")]
@@ -311,18 +307,17 @@ namespace AlriTia.Controls.General
             bool supportManage,
             EventHandler<EventArgs<List<ITag>>> callback)
         {
-            var dataProviderInst = dataProvider;
             width = Math.Max(width, 220);
             
             // Tags and folders are merged into one preselected list. Either source may be null and
             // is then skipped, and duplicates between them are kept.
             var selectedTags = new List<ITag>();
-            if (dataProviderInst.Tags != null)
+            if (dataProvider.Tags != null)
             {
-                selectedTags.AddRange(dataProviderInst.Tags);
+                selectedTags.AddRange(dataProvider.Tags);
             }
             
-            var workspaceFolders = dataProviderInst.Folders;
+            var workspaceFolders = dataProvider.Folders;
             if (workspaceFolders != null)
             {
                 selectedTags.AddRange(workspaceFolders);
