@@ -517,18 +517,18 @@ namespace AlriTia.Controls.Complex
             {
                 this.Clicked(this, new NiceTree4.NiceTreeItemEventArgs(this));
             }
-			bool ret_e;
+			bool keepCheckState;
 			if (!Tree.CheckOnSelection)
 			{
-				var purda = CheckRectangle;
+				var checkRectangle = CheckRectangle;
 				// Only the X coordinate is tested (Y is forced to 0), so a click anywhere in the
 				// check column counts. With CheckOnSelection, every single click toggles the
 				// check.
-				ret_e = (!(purda).Contains(new Point(e.Location.X, 0)));
+				keepCheckState = (!(checkRectangle).Contains(new Point(e.Location.X, 0)));
 			}
 			else
-				ret_e = false;
-			if (!ret_e)
+				keepCheckState = false;
+			if (!keepCheckState)
                 this.CheckState = (CheckState == CheckState.Checked) ? CheckState.Unchecked : CheckState.Checked;
 
 

@@ -360,11 +360,11 @@ namespace AlriTia.Controls.Complex
                         // clicked item is not passed through ItemClicked on this path.
                         for (; to < from; to++)
                         {
-                            var _item = ItemCollection[to].Inst;
-                            if (_item.Selectable && _item.Visible && !_item.Selected)
+                            var rangeItem = ItemCollection[to].Inst;
+                            if (rangeItem.Selectable && rangeItem.Visible && !rangeItem.Selected)
                             {
-                                multiSelectContainer.TrySelect(_item, "WallDrawableItem");
-                                _item.Invalidate();
+                                multiSelectContainer.TrySelect(rangeItem, "WallDrawableItem");
+                                rangeItem.Invalidate();
                             }
                         }
                         

@@ -422,9 +422,9 @@ namespace AlriTia.Controls.Complex
                 }
                 else sortedCategories.Add(key.OrderIndex, new List<CategoryClass> { key });
             }
-            foreach (var cort in sortedCategories)
+            foreach (var orderGroup in sortedCategories)
             {
-                foreach (var category in cort.Value)
+                foreach (var category in orderGroup.Value)
                 {
                     // Categories without a RootFolder go to the noRoot sentinel. They are taken
                     // out below and loaded at the top level after the root groups.

@@ -122,10 +122,9 @@ namespace AlriTia.Controls.Tagging
                             childNode.SubNodes = new List<Node>();
                             if (subWorkspacesId != null && subWorkspacesId.Count > 0)
                             {
-                                foreach (long subWorkspacesID in subWorkspacesId)
+                                foreach (long subWorkspaceID in subWorkspacesId)
                                 {
-                                    var subWsid = subWorkspacesID;
-                                    var subWkNode = new Node() { ID = subWsid, NodeTypeId = NodeTypeId.Group };
+                                    var subWkNode = new Node() { ID = subWorkspaceID, NodeTypeId = NodeTypeId.Group };
                                     childNode.SubNodes.Add(subWkNode);
                                 }
                             }
@@ -137,10 +136,9 @@ namespace AlriTia.Controls.Tagging
                     {
                         if (subWorkspacesId != null && subWorkspacesId.Count > 0)
                         {
-                            foreach (long subWorkspacesID in subWorkspacesId)
+                            foreach (long subWorkspaceID in subWorkspacesId)
                             {
-                                var subWsid = subWorkspacesID;
-                                var subWkNode = new Node() { ID = subWsid, NodeTypeId = NodeTypeId.Group };
+                                var subWkNode = new Node() { ID = subWorkspaceID, NodeTypeId = NodeTypeId.Group };
                                 children.Add(subWkNode);
                             }
                         }

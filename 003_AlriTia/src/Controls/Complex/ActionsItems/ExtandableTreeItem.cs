@@ -222,12 +222,12 @@ namespace AlriTia.Controls.Complex.ActionsItems
         {
 			if (linksLineSpot == null)
 			{
-				var bnds = LinksLineRectangle;
+				var linksLineBounds = LinksLineRectangle;
                 linksLineSpot = new HotSpot2(this)
                 {
                     ControlType = typeof(WallLinksStrip),
                     InstantiateStrategy = linksLineInst,
-                    Bounds = bnds,
+                    Bounds = linksLineBounds,
                     DeactivateOnLostFocus = false,
                     DeactivateOnMouseLeave = false
                 };

@@ -272,29 +272,29 @@ namespace AlriTia.Controls.Complex.Documents {
 
             // Only a list view selection is accepted. Any other drag data returns null and is
             // ignored.
-            object ocoll = e.Data.GetData(typeof(System.Windows.Forms.ListView.SelectedListViewItemCollection));
-            if (ocoll == null) return;
+            object dragData = e.Data.GetData(typeof(System.Windows.Forms.ListView.SelectedListViewItemCollection));
+            if (dragData == null) return;
 
-            var coll = (System.Windows.Forms.ListView.SelectedListViewItemCollection)ocoll;
-            if (coll.Count == 0) return;
+            var selectedItems = (System.Windows.Forms.ListView.SelectedListViewItemCollection)dragData;
+            if (selectedItems.Count == 0) return;
             List<ThinDocumentClass> docs = new List<ThinDocumentClass>();
             
             // Items whose Tag is not a document are skipped rather than failing the drop.
-            foreach (ListViewItem i in coll) {
-                ThinDocumentClass idoc = i.Tag as ThinDocumentClass;
-                if (idoc != null) docs.Add(idoc);
+            foreach (ListViewItem listItem in selectedItems) {
+                ThinDocumentClass document = listItem.Tag as ThinDocumentClass;
+                if (document != null) docs.Add(document);
             }
 
             // Workspace nodes tag each document and directory nodes call MoveToFolder on each.
             // This happens whatever effect DragOver showed. Any other node type does nothing.
             if (item is NavigationTree.WorkspaceNode) {
                 var node  = (NavigationTree.WorkspaceNode) item;
-                var wspace = node.Workspace as ITag;
+                var workspace = node.Workspace as ITag;
 
                 // If the workspace is not an ITag, nothing is tagged.
-                if (wspace != null) {
+                if (workspace != null) {
                     foreach (var doc in docs) {
-                        QuariVia.Assistants.Tagging.Instance.Tag(doc.ID, wspace);
+                        QuariVia.Assistants.Tagging.Instance.Tag(doc.ID, workspace);
                     }
                 }
             } else if (item is NavigationTree.DirectoryNode) {

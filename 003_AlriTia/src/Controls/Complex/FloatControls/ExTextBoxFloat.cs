@@ -46,22 +46,22 @@ public partial class ExTextBoxFloat : Control, IDialogPaneProxy
     {
         base.OnPaint(pe);
         pe.Graphics.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
-        var clib = pe.ClipRectangle;
+        var clip = pe.ClipRectangle;
         // A Bitmap cannot have zero width or height, so empty clips are skipped.
-        if (clib.Width < 1 || clib.Height < 1) return;
+        if (clip.Width < 1 || clip.Height < 1) return;
         Buffer.Dispose();
-        Buffer = new Bitmap(clib.Width, clib.Height);
+        Buffer = new Bitmap(clip.Width, clip.Height);
         using (var g = Graphics.FromImage(Buffer))
         {
-            g.FillRectangle(brush, clib);
+            g.FillRectangle(brush, clip);
             // One pixel smaller so the right and bottom border lines fall inside the bitmap.
-            g.DrawRectangle(pen, new Rectangle(clib.X, clib.Y, clib.Width - 1, clib.Height - 1));
+            g.DrawRectangle(pen, new Rectangle(clip.X, clip.Y, clip.Width - 1, clip.Height - 1));
             g.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
             if (!string.IsNullOrEmpty(Text))
-                g.DrawString(Text, Font, Brushes.Black, new Rectangle(3, 3, clib.Width - 6, clib.Height - 6));
+                g.DrawString(Text, Font, Brushes.Black, new Rectangle(3, 3, clip.Width - 6, clip.Height - 6));
             else
             if (!string.IsNullOrEmpty(StandByText))
-                g.DrawString(StandByText, Font, Brushes.Gray, new Rectangle(3, 3, clib.Width - 6, clib.Height - 6));
+                g.DrawString(StandByText, Font, Brushes.Gray, new Rectangle(3, 3, clip.Width - 6, clip.Height - 6));
         }
 
         pe.Graphics.DrawImage(Buffer, 0, 0);
