@@ -861,18 +861,18 @@ namespace AlriTia.Controls.Tagging
                 {
                     Cursor.Current = Cursors.WaitCursor;
                     var checkedItems = GetCheckedItems();
-                    var listItms = new List<T>();
-                    var tmpIds = new List<long>();
+                    var uniqueItems = new List<T>();
+                    var seenIds = new List<long>();
                     // Removes checked items that repeat an ID and keeps the first, for example IDs
                     // 5, 7, 5 become 5, 7.
                     foreach (T item in checkedItems)
-                        if (!tmpIds.Contains(item.ID))
+                        if (!seenIds.Contains(item.ID))
                         {
-                            tmpIds.Add(item.ID);
-                            listItms.Add(item);
+                            seenIds.Add(item.ID);
+                            uniqueItems.Add(item);
                         }
 
-                    var args = new CancelEventArgs<List<T>>(listItms, false);
+                    var args = new CancelEventArgs<List<T>>(uniqueItems, false);
                     // A cancel from BeforeCloseCallbackMethod resets DialogResult to None and
                     // returns before the callback and before the parent form is messaged, so the
                     // pane stays open.
@@ -894,7 +894,7 @@ namespace AlriTia.Controls.Tagging
                     if (ParentForm.Modal || !UIFacade.SideBarCreated || !UIFacade.SideBar.IsHandleCreated)
                         CallbackMethod(null, args);
                     else
-                        UIFacade.SideBar.BeginInvoke(CallbackMethod, new object[] { null, new EventArgs<List<T>>(listItms) });
+                        UIFacade.SideBar.BeginInvoke(CallbackMethod, new object[] { null, new EventArgs<List<T>>(uniqueItems) });
                     Cursor.Current = Cursors.Default;
                 }
                 Win32API.SendMessage(ParentForm.Handle, 0x10, 0, 0);

@@ -582,13 +582,13 @@ namespace AlriTia.Controls.Tagging.Manage
         {
             contactsListBox1.SuspendLayout();
 
-            var prov = new ShareWithListBox.FormatTemplate();
-            contactsListBox1.PopulateAllItemsList(e.Item, prov);
+            var format = new ShareWithListBox.FormatTemplate();
+            contactsListBox1.PopulateAllItemsList(e.Item, format);
             contactsListBox1.SortAtoZ();
 
             //// put 'me' at the top
             if (!e.Item.Exists(UIConfigurationProxy.IsItMe))
-                contactsListBox1.AddItemFirst(prov.CreateInstance(UIConfigurationProxy.Me));
+                contactsListBox1.AddItemFirst(format.CreateInstance(UIConfigurationProxy.Me));
 
             contactsListBox1.ResumeLayout();
             UpdateLimitedToolTip();
@@ -597,13 +597,13 @@ namespace AlriTia.Controls.Tagging.Manage
         {
             if (contactsAndTeams == null)
                 return;
-            var prov = new ShareWithListBox.FormatTemplate();
+            var format = new ShareWithListBox.FormatTemplate();
             // Workspace entries are dropped. The check for the current user below looks at the
             // unfiltered input.
-            contactsListBox1.PopulateAllItemsList(contactsAndTeams.FindAll(item=>!item.IsWorkspace), prov);
+            contactsListBox1.PopulateAllItemsList(contactsAndTeams.FindAll(item=>!item.IsWorkspace), format);
             contactsListBox1.SortAtoZ();
             if (!contactsAndTeams.Exists(UIConfigurationProxy.IsItMe))
-                contactsListBox1.AddItemFirst(prov.CreateInstance(UIConfigurationProxy.Me));
+                contactsListBox1.AddItemFirst(format.CreateInstance(UIConfigurationProxy.Me));
         }
         #endregion
 
