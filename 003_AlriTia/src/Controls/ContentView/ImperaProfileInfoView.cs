@@ -362,13 +362,13 @@ namespace AlriTia.Controls.ContentView
 				// TagActionInstance returns null.
 				tagsToolStrip.EmptyTagLinkAction = () => addToBriefcaseToolStripMenuItem.PerformClick();
 			}
-			var lstTags = new List<ITag>();
+			var tags = new List<ITag>();
 			if (element.Tags != null && element.Tags.Count > 0)
-				lstTags.AddRange(element.Tags);
+				tags.AddRange(element.Tags);
 			// An empty tag list is passed to ReloadFirstLine as null rather than as an empty list.
-			if (lstTags.Count == 0)lstTags = null;
+			if (tags.Count == 0)tags = null;
 
-			tagsToolStrip.ReloadFirstLine(addToBriefcaseToolStripMenuItem, lstTags, element);
+			tagsToolStrip.ReloadFirstLine(addToBriefcaseToolStripMenuItem, tags, element);
 			tagsToolStrip.FirstLineVisible = true;
 		}
 		private void LoadMembers(IData element)

@@ -72,8 +72,8 @@ namespace AlriTia.Controls.Tagging
             var nodesDict = new Dictionary<long, Node>();
             // The root carries no ID or type; only its SubNodes, the top categories, are rendered.
             Node rootNode = new Node() { SubNodes = new List<Node>() };
-            var flatten = QuariVia.Assistants.Tagging.Instance;
-            var generaliser = QuariVia.Assistants.General.Instance;
+            var tagging = QuariVia.Assistants.Tagging.Instance;
+            var general = QuariVia.Assistants.General.Instance;
             var explore = Explore.Instance;
 
             // Workspaces are walked only after every category node is registered, so the category
@@ -113,7 +113,7 @@ namespace AlriTia.Controls.Tagging
                 if (!string.IsNullOrEmpty(cat.ChildrenCategoriesIDsST))
                 {
                     List<long> childrenCategoriesIDs =
-                        generaliser.ConvertTextToLong(cat.ChildrenCategoriesIDsST);
+                        general.ConvertTextToLong(cat.ChildrenCategoriesIDsST);
                     if (childrenCategoriesIDs != null && childrenCategoriesIDs.Count > 0)
                     {
                         foreach (long childCatID in childrenCategoriesIDs)
@@ -152,7 +152,7 @@ namespace AlriTia.Controls.Tagging
                 // Folders are looked up by the workspace and category pair. IDs missing from the
                 // Folders cache are skipped below, so the tree never holds a folder that
                 // TryBuildLeaf cannot build.
-                List<long> foldersIDs = flatten.GetFoldersIDs(workspaceID, categoryID);
+                List<long> foldersIDs = tagging.GetFoldersIDs(workspaceID, categoryID);
                 if (foldersIDs != null && foldersIDs.Count > 0)
                 {
                     // Created lazily because the list is left null when no child categories or

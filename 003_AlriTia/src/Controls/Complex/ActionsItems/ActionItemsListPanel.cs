@@ -275,18 +275,18 @@ namespace AlriTia.Controls.Complex.ActionsItems
         {
             stagesControl1.SuspendLayout();
             stagesControl1.ClearControls();
-            foreach (var s in list)
+            foreach (var stage in list)
             {
                 // Every label starts at the same location. The strip receives them through
                 // AddControl.
                 const int position = 2;
                 var label = new Label
                             {
-                                Tag = s,
-                                Text = s,
+                                Tag = stage,
+                                Text = stage,
                                 AutoSize = false,
                                 Font = Fonts.DefaultFont,
-                                Width = TextRenderer.MeasureText(s, Fonts.DefaultFont).Width + 5,
+                                Width = TextRenderer.MeasureText(stage, Fonts.DefaultFont).Width + 5,
                                 Location = new Point(position, 0),
                                 Cursor = Cursors.Hand
                             };
