@@ -489,8 +489,8 @@ namespace AlriTia.Controls.Search.HyperSearch
         {
             // The local copy keeps an unsubscription between the null check and the call from
             // causing a null call.
-            var del = itemsNumberChangeEvent;
-            if (del != null) del(this, EventArgs.Empty);
+            var handler = itemsNumberChangeEvent;
+            if (handler != null) handler(this, EventArgs.Empty);
         }
 
         private void ItemsNumberChanged()
