@@ -488,22 +488,22 @@ namespace AlriTia.Controls.Complex
                 var categories = item.Value;
                 foreach (var category in categories)
                 {
-                    var folder = new NiceItemCheckGroup();
-                    categoryBuilderComposite.Build(category, folder);
-                    var dictionaryVal = categoriesDictionary[category];
-                    rootGroup.AddGroup(folder);
-                    folder.BeginUpdate();
-                    foreach (var tag in dictionaryVal)
+                    var categoryGroup = new NiceItemCheckGroup();
+                    categoryBuilderComposite.Build(category, categoryGroup);
+                    var categoryTags = categoriesDictionary[category];
+                    rootGroup.AddGroup(categoryGroup);
+                    categoryGroup.BeginUpdate();
+                    foreach (var tag in categoryTags)
                     {
-                        var status = new NiceItemCheckGroup()
+                        var tagItem = new NiceItemCheckGroup()
                         {
                             IsCheckItem = true
                         };
-                        folder.AddItem(status);
-                        tagFormat.Build(tag, status);
-                        status.Selectable = item.Key.ID != 0;
+                        categoryGroup.AddItem(tagItem);
+                        tagFormat.Build(tag, tagItem);
+                        tagItem.Selectable = item.Key.ID != 0;
                     }
-                    folder.EndUpdate();
+                    categoryGroup.EndUpdate();
                 }
                 rootGroup.EndUpdate();
             }
