@@ -202,17 +202,17 @@ namespace AlriTia.Controls.Tagging
 
                         foreach (long id in FoldersIDs)
                         {
-                            ITag tmp;
+                            ITag folder;
                             // Folder ids the Folders cache cannot supply are skipped.
-                            if (this.Folders.TryGetItem(id, out tmp))
+                            if (this.Folders.TryGetItem(id, out folder))
                             {
-                                Node fol = new Node()
+                                Node folderNode = new Node()
                                 {
                                     ID = id,
                                     NodeTypeId = NodeTypeId.Leaf
 
                                 };
-                                cat.SubNodes.Add(fol);
+                                cat.SubNodes.Add(folderNode);
                             }
 
                         }

@@ -205,11 +205,11 @@ namespace AlriTia.Controls.Tagging
             switch (node.NodeTypeId)
             {
                 case NodeTypeId.ChildGroup:
-                    CategoryBuffer tag;
-                    bool categoryFound = Categories.TryGetItem(node.ID, out tag);
+                    CategoryBuffer category;
+                    bool categoryFound = Categories.TryGetItem(node.ID, out category);
                     if (categoryFound)
                     {
-                        BuildCategory<TLeaf>(tag, itemToBuild);
+                        BuildCategory<TLeaf>(category, itemToBuild);
                     }
                     else return false;
                     return true;
