@@ -490,22 +490,22 @@ namespace AlriTia.Controls.Complex.Documents
                 if (doc == null) return;
                 InvokeItemSelectionChanged(new ListViewItemSelectionChangedEventArgs(item, item.Index, item.Selected));
                 var menus = new Dictionary<ListViewItem, MenuActions>();
-                ThinDocumentClass temp;
+                ThinDocumentClass rowDocument;
                 // One menu is built per selected document row, keyed by that row.
                 foreach (ListViewItem selectedItem in SelectedItems)
                 {
-                    temp = selectedItem.Tag as ThinDocumentClass;
-                    if (temp != null)
+                    rowDocument = selectedItem.Tag as ThinDocumentClass;
+                    if (rowDocument != null)
                     {
-                        menus[selectedItem] = GenerateMenu == null ? GenerateDefaultMenu(temp, selectedItem) : GenerateMenu(temp, selectedItem);
+                        menus[selectedItem] = GenerateMenu == null ? GenerateDefaultMenu(rowDocument, selectedItem) : GenerateMenu(rowDocument, selectedItem);
                     }
 
                 }
                 // With nothing selected, the clicked row gets the only menu.
                 if (SelectedItems.Count == 0)
                 {
-                    temp = item.Tag as ThinDocumentClass;
-                    if (temp != null)
+                    rowDocument = item.Tag as ThinDocumentClass;
+                    if (rowDocument != null)
                     {
                         menus[item] = GenerateMenu == null ? GenerateDefaultMenu(doc, item) : GenerateMenu(doc, item);
                     }
