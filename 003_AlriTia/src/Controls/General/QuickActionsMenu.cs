@@ -101,7 +101,7 @@ namespace AlriTia.Controls.General
                         var location = Point.Add(parent.PointToScreen(new Point(0, 0)), new Size(-parent.Left - 2, 1));
                         // The size passed is the clamped width by a fixed 217 height, anchored at
                         // the top-left corner.
-                        location = DialogsAssistant.ScreenOverflowFix(location, new Size(width, 217), ContentAlignment.TopLeft);
+                        location = DialogsAssistant.ScreenOverflowFix(location, new Size(width, DialogsAssistant.SmartTagSelectionControlDefaultHeight), ContentAlignment.TopLeft);
                         // ObjectID 3703 selects the Trash scope; every other ID uses Default.
                         this.UIFacade.Dialogs.SelectTagsFloat(parentHandle, location, width, owner.ObjectID != 3703L ? TaggingScope.Default : TaggingScope.Trash, tags, lockItemsCondition, supportManage, callback);
                     });
@@ -206,7 +206,7 @@ namespace AlriTia.Controls.General
             if (owner.Tags != null)
                 tags.AddRange(owner.Tags);
             var location = Point.Add(strip.PointToScreen(new Point(0, 0)), new Size(-strip.Left - 2, 1));
-            location = DialogsAssistant.ScreenOverflowFix(location, new Size(width, 217), ContentAlignment.TopLeft);
+            location = DialogsAssistant.ScreenOverflowFix(location, new Size(width, DialogsAssistant.SmartTagSelectionControlDefaultHeight), ContentAlignment.TopLeft);
             this.UIFacade.Dialogs.SelectTagsFloat(parentHandle, location, width, owner.ObjectID != 3703L ? TaggingScope.Default : TaggingScope.Trash, tags, lockItemsCondition, supportManage, callback);
         }
 
@@ -324,7 +324,7 @@ namespace AlriTia.Controls.General
             }
             
             var location = Point.Add(strip.PointToScreen(new Point(0, 0)), new Size(-strip.Left - 2, 1));
-            location = DialogsAssistant.ScreenOverflowFix(location, new Size(width, 217), ContentAlignment.TopLeft);
+            location = DialogsAssistant.ScreenOverflowFix(location, new Size(width, DialogsAssistant.SmartTagSelectionControlDefaultHeight), ContentAlignment.TopLeft);
 
             // ObjectID 3105 selects the workspaces-and-folders list with its flag fixed to true.
             // Any other element, or none, gets the tags-and-workspaces list, whose flag is false
