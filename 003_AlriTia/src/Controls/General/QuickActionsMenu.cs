@@ -329,7 +329,7 @@ namespace AlriTia.Controls.General
             // ObjectID 3105 selects the workspaces-and-folders list with its flag fixed to true.
             // Any other element, or none, gets the tags-and-workspaces list, whose flag is false
             // when there is no current element.
-            if (dataProvider.CurrentElement != null && dataProvider.CurrentElement.ObjectID == 3105)
+            if (dataProvider.CurrentElement != null && dataProvider.CurrentElement.ObjectID == (long)SystemObjects.Documents)
             {
                 this.UIFacade.Dialogs.SelectWorkspacesAndFoldersFloat(parentHandle, location, width, selectedTags, true, lockItemsCondition, supportManage, callback);
             }

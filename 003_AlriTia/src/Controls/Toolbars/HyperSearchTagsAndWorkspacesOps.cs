@@ -93,7 +93,7 @@ namespace AlriTia.Controls.Toolbars
             });
 
             // The flag is true for object ID 3105 or for items with attachments.
-            var ctrl = UIFacade.Dialogs.SelectWorkspacesControl(strip.Width - 1, currentTagsIDs, Element.ObjectID == 3105L || Element.HasAttachments, true, del: onTagsSelected);
+            var ctrl = UIFacade.Dialogs.SelectWorkspacesControl(strip.Width - 1, currentTagsIDs, Element.ObjectID == (long)SystemObjects.Documents || Element.HasAttachments, true, del: onTagsSelected);
 
 			// Asks before sharing only for real items, with auto-send on and the warning not
 			// switched off.
@@ -159,7 +159,7 @@ namespace AlriTia.Controls.Toolbars
 				}
 			});
 
-            return UIFacade.Dialogs.SelectWorkspacesControl(strip.Width - 1, currentTagsIDs, fakeElement.ObjectID == 3105L ||
+            return UIFacade.Dialogs.SelectWorkspacesControl(strip.Width - 1, currentTagsIDs, fakeElement.ObjectID == (long)SystemObjects.Documents ||
 				(fakeElement is IContent && (fakeElement as IContent).HasAttachments), true, del: onTagsSelected);
         }
 
