@@ -205,7 +205,7 @@ namespace AlriTia.Controls.ContentView {
 
             // Elements with this ObjectID open the workspace documents page instead of the
             // discussions page.
-            if (this.currentElement.ObjectID == 3105L)
+            if (this.currentElement.ObjectID == (long)SystemObjects.Documents)
                 webURL = QuariVia.Assistants.Tagging.Instance.GetWorkspaceDocumentsUrl(currentElement.ID);
 
             // Only a well-formed absolute URL is started; an empty, null or relative URL shows the

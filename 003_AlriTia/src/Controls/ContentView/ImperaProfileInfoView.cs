@@ -323,7 +323,7 @@ namespace AlriTia.Controls.ContentView
 
 			labelName.Text = element.Caption;
 			// ObjectID 3309 shows ContactsString instead of a category name from Tagging.
-			labelCategory.Text = element.ObjectID == 3309 ? ContactsString : QuariVia.Assistants.Tagging.Instance.GetCategoryName(element.ObjectID);
+			labelCategory.Text = element.ObjectID == (long)SystemObjects.Contacts ? ContactsString : QuariVia.Assistants.Tagging.Instance.GetCategoryName(element.ObjectID);
 			// Null or empty Details shows NoDescriptionString.
 			labelDescription.Text = string.IsNullOrEmpty(element.Details) ? NoDescriptionString : element.Details;
 
@@ -343,7 +343,7 @@ namespace AlriTia.Controls.ContentView
 			SuspendLayout();
 
 			labelName.Text = element.Caption;
-			labelCategory.Text = element.ObjectID == 3309 ? ContactsString : QuariVia.Assistants.Tagging.Instance.GetCategoryName(element.ObjectID);
+			labelCategory.Text = element.ObjectID == (long)SystemObjects.Contacts ? ContactsString : QuariVia.Assistants.Tagging.Instance.GetCategoryName(element.ObjectID);
 			labelDescription.Text = string.IsNullOrEmpty(element.Details) ? NoDescriptionString : element.Details;
 
 			LoadMembers(element);

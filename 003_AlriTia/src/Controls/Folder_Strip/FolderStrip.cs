@@ -539,7 +539,7 @@ namespace AlriTia.Controls.Folder_Strip
                 }
                 if (WorkspaceID > 0)
                 {
-                    QuariVia.Assistants.Tagging.Instance.Tag(3699L, WorkspaceID, id);
+                    QuariVia.Assistants.Tagging.Instance.Tag((long)QuariVia.Assistants.SystemObjects.Folders, WorkspaceID, id);
                     QuariVia.Drivers.LocalDriversEngine.Instance.ModifyWorkspace_Call(WorkspaceID);
                     
                 }

@@ -831,10 +831,10 @@ namespace AlriTia.Controls.SideBar
 
             switch (objectId)
             {
-               case 3105:
-               case 3303:
-               case 3312:
-               case 3314:
+               case (long)SystemObjects.Documents:
+               case (long)SystemObjects.Tasks:
+               case (long)SystemObjects.EMails:
+               case (long)SystemObjects.Meetings:
                   break;
                default:
                   return;
