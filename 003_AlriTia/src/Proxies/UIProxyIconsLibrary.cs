@@ -212,20 +212,20 @@ namespace AlriTia.Proxies {
 					RegistryKey key = r.OpenSubKey(ext, false);
 					if (key == null)
 						continue;
-					object v1 = key.GetValue(String.Empty);
-					if (v1 == null)
+					object progId = key.GetValue(String.Empty);
+					if (progId == null)
 						continue;
-					string kf1 = v1 + "\\DefaultIcon";
-					RegistryKey key1 = r.OpenSubKey(kf1);
-					if (key1 != null) {
-						object v2 = key1.GetValue("");
-						if (v2 != null) {
-							string val = v2.ToString().Replace("\"", "");
+					string defaultIconKeyName = progId + "\\DefaultIcon";
+					RegistryKey defaultIconKey = r.OpenSubKey(defaultIconKeyName);
+					if (defaultIconKey != null) {
+						object defaultIcon = defaultIconKey.GetValue("");
+						if (defaultIcon != null) {
+							string val = defaultIcon.ToString().Replace("\"", "");
 							// A duplicate extension makes Add throw. The catch then ends the loop
 							// and returns only what was gathered so far.
 							retHash.Add(ext.TrimStart('.').ToLower(), val);
 						}
-						key1.Close();
+						defaultIconKey.Close();
 					}
 					key.Close();
 				}
@@ -244,25 +244,25 @@ namespace AlriTia.Proxies {
 			if (string.IsNullOrEmpty(fileAndParam)) return retVal;
 
 
-			string s1 = string.Empty;
+			string fileName = string.Empty;
 			int iconIndex = 0;
-			string s2 = string.Empty;
+			string indexText = string.Empty;
 
 			// Split at the first comma, e.g. "C:\x\app.exe,3" gives FileName "C:\x\app.exe" and
 			// IconIndex 3. A comma at position 0 leaves the whole string as the file name.
 			int n = fileAndParam.IndexOf(',');
 			if (n > 0) {
-				s1 = fileAndParam.Substring(0, n);
-				s2 = fileAndParam.Substring(n + 1);
+				fileName = fileAndParam.Substring(0, n);
+				indexText = fileAndParam.Substring(n + 1);
 			} else
-				s1 = fileAndParam;
-			if (!string.IsNullOrEmpty(s2)) {
+				fileName = fileAndParam;
+			if (!string.IsNullOrEmpty(indexText)) {
 				// A non-numeric index makes int.Parse throw. Negative values are clamped to 0.
-				iconIndex = int.Parse(s2);
+				iconIndex = int.Parse(indexText);
 				if (iconIndex < 0)
 					iconIndex = 0;
 			}
-			retVal.FileName = s1;
+			retVal.FileName = fileName;
 			retVal.IconIndex = iconIndex;
 			return retVal;
 		}
