@@ -217,10 +217,10 @@ namespace AlriTia.Controls.Wall.Controls.WallNewItem
                 do
                 {
                     tmp = eventHandler;
-                    System.EventHandler<AttachmentControlEventArgs> value2 = (System.EventHandler<AttachmentControlEventArgs>)
+                    System.EventHandler<AttachmentControlEventArgs> updated = (System.EventHandler<AttachmentControlEventArgs>)
                         System.Delegate.Combine(tmp, value);
                     eventHandler = System.Threading.Interlocked.CompareExchange(
-                        ref attachmentFrameEventHandler, value2, tmp);
+                        ref attachmentFrameEventHandler, updated, tmp);
                 } while ((object)eventHandler != tmp);
             }
             // Same compare-and-swap loop as add; removing a handler that was never added leaves
@@ -232,10 +232,10 @@ namespace AlriTia.Controls.Wall.Controls.WallNewItem
                 do
                 {
                     tmp = eventHandler;
-                    System.EventHandler<AttachmentControlEventArgs> value2 = (System.EventHandler<AttachmentControlEventArgs>)
+                    System.EventHandler<AttachmentControlEventArgs> updated = (System.EventHandler<AttachmentControlEventArgs>)
                         System.Delegate.Remove(tmp, value);
                     eventHandler = System.Threading.Interlocked.CompareExchange(
-                        ref attachmentFrameEventHandler, value2, tmp);
+                        ref attachmentFrameEventHandler, updated, tmp);
                 } while ((object)eventHandler != tmp);
             }
         }

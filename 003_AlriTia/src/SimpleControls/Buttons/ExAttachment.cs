@@ -78,39 +78,39 @@ namespace AlriTia.SimpleControls.Buttons
         {
             add
             {
-                System.EventHandler ResetEventProxy2;
-                System.EventHandler ResetEventProxy3 = this.ResetEventProxy;
+                System.EventHandler previous;
+                System.EventHandler current = this.ResetEventProxy;
                 // Compare-and-swap loop. It retries when another thread changed ResetEventProxy
                 // between the read and the swap, so concurrent subscribe or unsubscribe calls are
                 // never lost.
                 do
                 {
-                    ResetEventProxy2 = ResetEventProxy3;
-                    System.EventHandler value2 = (System.EventHandler)System.Delegate.Combine(ResetEventProxy2, value);
-                    ResetEventProxy3 = System.Threading.Interlocked.CompareExchange<System.EventHandler>(ref this.ResetEventProxy, value2, ResetEventProxy2);
+                    previous = current;
+                    System.EventHandler updated = (System.EventHandler)System.Delegate.Combine(previous, value);
+                    current = System.Threading.Interlocked.CompareExchange<System.EventHandler>(ref this.ResetEventProxy, updated, previous);
                 }
-                while (ResetEventProxy3 != ResetEventProxy2);
+                while (current != previous);
             }
             remove
             {
-                System.EventHandler ResetEventProxy2;
-                System.EventHandler ResetEventProxy3 = this.ResetEventProxy;
+                System.EventHandler previous;
+                System.EventHandler current = this.ResetEventProxy;
                 do
                 {
-                    ResetEventProxy2 = ResetEventProxy3;
-                    System.EventHandler value2 = (System.EventHandler)System.Delegate.Remove(ResetEventProxy2, value);
-                    ResetEventProxy3 = System.Threading.Interlocked.CompareExchange<System.EventHandler>(ref this.ResetEventProxy, value2, ResetEventProxy2);
+                    previous = current;
+                    System.EventHandler updated = (System.EventHandler)System.Delegate.Remove(previous, value);
+                    current = System.Threading.Interlocked.CompareExchange<System.EventHandler>(ref this.ResetEventProxy, updated, previous);
                 }
-                while (ResetEventProxy3 != ResetEventProxy2);
+                while (current != previous);
             }
         }
         private void InvokeOnResetEvent()
         {
             // The handler is copied to a local so that a removal racing between the null check and
             // the call cannot make the call hit null.
-            System.EventHandler ResetEventProxy = this.ResetEventProxy;
-            if (ResetEventProxy != null)
-                ResetEventProxy(this, System.EventArgs.Empty);
+            System.EventHandler handler = this.ResetEventProxy;
+            if (handler != null)
+                handler(this, System.EventArgs.Empty);
         }
         #endregion
 
