@@ -159,12 +159,12 @@ namespace AlriTia.Proxies
             /// </summary>
             private void VisitWorkspace(TagClass element)
             {
-                // lineHeigh only feeds Math.Max. maxLenOfString is the card height, 52 px, which
-                // leaves room for the 47 px picture frame drawn at y=3 (3 + 47 = 50).
-                int lineHeigh = 51;
+                // pictureColumnWidth only feeds Math.Max. cardHeight is 52 px, which leaves room
+                // for the 47 px picture frame drawn at y=3 (3 + 47 = 50).
+                int pictureColumnWidth = 51;
                 int width = 51;
-                int maxLenOfString = 52;
-                using (var boldUnderlined = new Font(
+                int cardHeight = 52;
+                using (var underlinedFont = new Font(
                     AlriTia.Extra.MoreQuameLia.Theme.Fonts.DefaultFont.FontFamily, 7, FontStyle.Underline))
                 {
                     int count = 0;
@@ -172,7 +172,7 @@ namespace AlriTia.Proxies
                     foreach (var s in list)
                     {
                         count++;
-                        width += TextRenderer.MeasureText(s.Caption, boldUnderlined).Width + 2;
+                        width += TextRenderer.MeasureText(s.Caption, underlinedFont).Width + 2;
                         width += 12;
                         // Stops after four members, the same limit the draw loop uses.
                         if (count == 4)
@@ -199,14 +199,14 @@ namespace AlriTia.Proxies
                     {
                         // With no members, only a placeholder line is measured.
                         width +=
-                            TextRenderer.MeasureText("This group is empty.", boldUnderlined).Width;
+                            TextRenderer.MeasureText("This group is empty.", underlinedFont).Width;
                     }
                 }
 
                 PopUpEventArgs.Cancel = false;
                 // Cards are never narrower than 200 px. For example, 51 + one short member (20 + 2
                 // + 12) + label (55 + 2) = 142, which becomes 200.
-                PopUpEventArgs.ToolTipSize = new Size(Math.Max(200, Math.Max(lineHeigh, width)), maxLenOfString);
+                PopUpEventArgs.ToolTipSize = new Size(Math.Max(200, Math.Max(pictureColumnWidth, width)), cardHeight);
                 PopUpEventArgs = null;
             }
 
@@ -216,10 +216,10 @@ namespace AlriTia.Proxies
             /// </summary>
             private void VisitTag(TagClass element)
             {
-                int lineHeigh = 51;
+                int pictureColumnWidth = 51;
                 int width = 51;
-                int maxLenOfString = 52;
-                using (var boldUnderlined = new Font(
+                int cardHeight = 52;
+                using (var underlinedFont = new Font(
                     AlriTia.Extra.MoreQuameLia.Theme.Fonts.DefaultFont.FontFamily, 7, FontStyle.Underline))
                 {
                     var category = Tagging.Instance.GetCategory(element.ObjectID);
@@ -230,7 +230,7 @@ namespace AlriTia.Proxies
                 }
 
                 PopUpEventArgs.Cancel = false;
-                PopUpEventArgs.ToolTipSize = new Size(Math.Max(200, Math.Max(lineHeigh, width)), maxLenOfString);
+                PopUpEventArgs.ToolTipSize = new Size(Math.Max(200, Math.Max(pictureColumnWidth, width)), cardHeight);
                 PopUpEventArgs = null;
             }
 
@@ -248,34 +248,34 @@ namespace AlriTia.Proxies
             }
 
             /// <summary>
-            /// width covers the e-mail row: label + address + 10 px. lineHeigh holds the width of
-            /// the phone row drawn at y=34. The wider row sets the card width, with a minimum of
+            /// width covers the e-mail row: label + address + 10 px. phoneRowWidth holds the width
+            /// of the phone row drawn at y=34. The wider row sets the card width, with a minimum of
             /// 200, and the height is fixed at 52.
             /// </summary>
             public void Visit(ContactClass element)
             {
-                int lineHeigh = 51;
+                int phoneRowWidth = 51;
                 int width = 51;
                 //We need to build up the toolTip strings before
                 //hand due to the fact that we need to determine the
                 //ToolTip size up front for the "DrawWindow".
-                using (Font ver = new Font(Extra.MoreQuameLia.Theme.Fonts.DefaultFont.FontFamily, 7, FontStyle.Underline)
+                using (Font underlinedFont = new Font(Extra.MoreQuameLia.Theme.Fonts.DefaultFont.FontFamily, 7, FontStyle.Underline)
                     )
                 {
-                    width += TextRenderer.MeasureText("Primary Email :", ver).Width;
-                    width += TextRenderer.MeasureText(element.Email, ver).Width;
+                    width += TextRenderer.MeasureText("Primary Email :", underlinedFont).Width;
+                    width += TextRenderer.MeasureText(element.Email, underlinedFont).Width;
                     width += 10;
                     if (!string.IsNullOrEmpty(element.HomePhone))
                     {
-                        lineHeigh += TextRenderer.MeasureText("Home :",
+                        phoneRowWidth += TextRenderer.MeasureText("Home :",
                                                               Extra.MoreQuameLia.Theme.Fonts.DefaultFont).Width;
-                        lineHeigh += TextRenderer.MeasureText(element.HomePhone, ver).Width;
+                        phoneRowWidth += TextRenderer.MeasureText(element.HomePhone, underlinedFont).Width;
                     }
                     if (!string.IsNullOrEmpty(element.Workphone))
                     {
-                        lineHeigh += TextRenderer.MeasureText("Workphone :",
+                        phoneRowWidth += TextRenderer.MeasureText("Workphone :",
                                                               Extra.MoreQuameLia.Theme.Fonts.DefaultFont).Width;
-                        lineHeigh += TextRenderer.MeasureText(element.Workphone, ver).Width;
+                        phoneRowWidth += TextRenderer.MeasureText(element.Workphone, underlinedFont).Width;
                     }
                     else
                     {
@@ -283,13 +283,13 @@ namespace AlriTia.Proxies
                         // draw path.
                         if (string.IsNullOrEmpty(element.HomePhone))
                         {
-                            lineHeigh += TextRenderer.MeasureText("Phone numbers unknown.", ver).Width;
+                            phoneRowWidth += TextRenderer.MeasureText("Phone numbers unknown.", underlinedFont).Width;
                         }
                     }
                 }
 
                 PopUpEventArgs.Cancel = false;
-                PopUpEventArgs.ToolTipSize = new Size(Math.Max(200, Math.Max(lineHeigh, width)), 52);
+                PopUpEventArgs.ToolTipSize = new Size(Math.Max(200, Math.Max(phoneRowWidth, width)), 52);
                 PopUpEventArgs = null;
             }
 
@@ -400,7 +400,7 @@ namespace AlriTia.Proxies
 
                 //Write the contents
 
-                using (Font boldUnderlined = new Font(
+                using (Font textFont = new Font(
                     Extra.MoreQuameLia.Theme.Fonts.DefaultFont.FontFamily, 7))
                 {
                     using (SolidBrush unSelectedItemTextBrush = new SolidBrush(Colors.DefaultFontColor))
@@ -415,7 +415,7 @@ namespace AlriTia.Proxies
 
                             // p is the running x of the member strip. Each member advances it by
                             // icon width + caption width + 2 px.
-                            p += TextRenderer.MeasureText("Members : ", boldUnderlined).Width + 2;
+                            p += TextRenderer.MeasureText("Members : ", textFont).Width + 2;
                             using (Font linkFont = new Font(
                                     AlriTia.Extra.MoreQuameLia.Theme.Fonts.DefaultFont.FontFamily, 7,
                                     FontStyle.Underline))
@@ -427,7 +427,7 @@ namespace AlriTia.Proxies
                                     // Each icon is drawn 3 px higher than its caption row.
                                     g.DrawImage(i, p, h - 3);
                                     p += i.Width;
-                                    g.DrawString(s.Caption, boldUnderlined, unSelectedItemTextBrush, p, h);
+                                    g.DrawString(s.Caption, textFont, unSelectedItemTextBrush, p, h);
                                     p += TextRenderer.MeasureText(s.Caption, linkFont).Width;
 
                                     p += 2; //2px of space
@@ -444,13 +444,13 @@ namespace AlriTia.Proxies
                             if (list.Count > 4)
                             {
                                 string moreText = string.Format("({0} more)", list.Count - 4);
-                                g.DrawString(moreText, boldUnderlined, unSelectedItemTextBrush, p, h);
+                                g.DrawString(moreText, textFont, unSelectedItemTextBrush, p, h);
                             }
                         }
                         else
                         {
                             //Send them a noresult code
-                            g.DrawString("Only you in the workspace.", boldUnderlined, unSelectedItemTextBrush, p, h);
+                            g.DrawString("Only you in the workspace.", textFont, unSelectedItemTextBrush, p, h);
                         }
                         h += 15;
                         p = 51;
@@ -488,7 +488,7 @@ namespace AlriTia.Proxies
 
                 //Write the contents
 
-                using (Font boldUnderlined = new Font(
+                using (Font textFont = new Font(
                     Extra.MoreQuameLia.Theme.Fonts.DefaultFont.FontFamily, 7))
                 {
                     using (SolidBrush unSelectedItemTextBrush = new SolidBrush(Colors.DefaultFontColor))
@@ -496,7 +496,7 @@ namespace AlriTia.Proxies
                         int p = 51;
                         var category = Tagging.Instance.GetCategory(element.ObjectID);
                         var name = category == null ? "No Category." : "In category " + category.Caption;
-                        g.DrawString(name, boldUnderlined, unSelectedItemTextBrush, p, h);
+                        g.DrawString(name, textFont, unSelectedItemTextBrush, p, h);
                         h += 15;
                         p = 51;
                         var overview = element.Overview;
@@ -505,13 +505,13 @@ namespace AlriTia.Proxies
                             string s = overview;
                             // The overview wraps in a box from x=51 to 4 px short of the right
                             // edge and 32 px high. Text beyond the box is clipped.
-                            g.DrawString(s, boldUnderlined, unSelectedItemTextBrush,
+                            g.DrawString(s, textFont, unSelectedItemTextBrush,
                                          new RectangleF(p, h, DrawToolTipEventArgs.Bounds.Width - p - 4, 32));
                         }
                         else
                         {
                             //Send them a noresult code
-                            g.DrawString("No overview.", boldUnderlined, unSelectedItemTextBrush, p, h);
+                            g.DrawString("No overview.", textFont, unSelectedItemTextBrush, p, h);
                         }
                     }
                 }
@@ -560,36 +560,36 @@ namespace AlriTia.Proxies
                         g.DrawString("Primary Email :", fontNormal, b, 51, 20);
                         // Measured with the same Graphics, so the address starts right after the
                         // drawn label.
-                        int width1 = TextRenderer.MeasureText(g, "Primary Email :", fontNormal).Width;
+                        int emailLabelWidth = TextRenderer.MeasureText(g, "Primary Email :", fontNormal).Width;
 
                         using (Font fontUnderline = new Font(fontNormal, FontStyle.Underline))
-                            g.DrawString(element.Email, fontUnderline, b, (float) (51 + width1), 20);
+                            g.DrawString(element.Email, fontUnderline, b, (float) (51 + emailLabelWidth), 20);
 
-                        int width2 = 51;
+                        int phoneX = 51;
                         if (!string.IsNullOrEmpty(element.HomePhone))
                         {
-                            g.DrawString("Home :", fontNormal, b, width2, 34);
-                            int width3 = TextRenderer.MeasureText(g, "Home :", fontNormal).Width;
+                            g.DrawString("Home :", fontNormal, b, phoneX, 34);
+                            int homeLabelWidth = TextRenderer.MeasureText(g, "Home :", fontNormal).Width;
 
-                            g.DrawString(element.HomePhone, fontNormal, b, width2 + width3, 34);
+                            g.DrawString(element.HomePhone, fontNormal, b, phoneX + homeLabelWidth, 34);
 
-                            // width2 is the x where the next phone entry starts. It is still 51
+                            // phoneX is the x where the next phone entry starts. It is still 51
                             // only when no home phone was drawn.
-                            width2 += width3 + TextRenderer.MeasureText(element.HomePhone, fontNormal).Width;
+                            phoneX += homeLabelWidth + TextRenderer.MeasureText(element.HomePhone, fontNormal).Width;
                         }
                         if (!string.IsNullOrEmpty(element.Workphone))
                         {
-                            g.DrawString("Workphone :", fontNormal, b, width2, 34);
-                            int width4 = TextRenderer.MeasureText(g, "Workphone :", fontNormal).Width;
-                            g.DrawString(element.Workphone, fontNormal, b, width2 + width4, 34);
+                            g.DrawString("Workphone :", fontNormal, b, phoneX, 34);
+                            int workLabelWidth = TextRenderer.MeasureText(g, "Workphone :", fontNormal).Width;
+                            g.DrawString(element.Workphone, fontNormal, b, phoneX + workLabelWidth, 34);
                         }
                         else
                         {
                             // No home phone and no work phone, so the placeholder is shown
                             // instead.
-                            if (width2 == 51)
+                            if (phoneX == 51)
                             {
-                                g.DrawString("Phone numbers unknown.", fontNormal, b, width2, 34);
+                                g.DrawString("Phone numbers unknown.", fontNormal, b, phoneX, 34);
                             }
                         }
                     }
