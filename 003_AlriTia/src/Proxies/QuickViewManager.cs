@@ -41,18 +41,18 @@ namespace AlriTia.Proxies
             {
                 timer.Stop();
                 toolTip.RemoveAll();
-                String s;
-                var me = (Control) timer.Tag;
+                String tipText;
+                var control = (Control) timer.Tag;
                 // Controls without a handle, or that are being torn down, get no tip.
-                if (me == null || me.IsDisposed || me.Disposing || !me.IsHandleCreated ) return;
-                if(!registeredItems.TryGetValue(me,out s)) return;
-                if (s == null)
+                if (control == null || control.IsDisposed || control.Disposing || !control.IsHandleCreated ) return;
+                if(!registeredItems.TryGetValue(control,out tipText)) return;
+                if (tipText == null)
                 {
-                    var c = me as IHaveCustomTooltip;
-                    if (c == null) return;
-                    s = c.CustomToolTip;
+                    var customTooltip = control as IHaveCustomTooltip;
+                    if (customTooltip == null) return;
+                    tipText = customTooltip.CustomToolTip;
                 }
-                toolTip.Show(s, me, me.PointToClient(Control.MousePosition) + OffsetExtra, 4000);
+                toolTip.Show(tipText, control, control.PointToClient(Control.MousePosition) + OffsetExtra, 4000);
             }
             catch(Exception ex)
             {

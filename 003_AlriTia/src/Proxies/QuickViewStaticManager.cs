@@ -78,20 +78,20 @@ namespace AlriTia.Proxies
             {
                 timer.Stop();
                 toolTip.RemoveAll();
-                String s; 
+                String tipText; 
                 // StartTimer sets Tag and StopTimer clears it, so a null here means the pointer
                 // has already left.
-                var me = (Control)timer.Tag;
-                if (me == null || me.IsDisposed || me.Disposing || !me.IsHandleCreated) return;
+                var control = (Control)timer.Tag;
+                if (control == null || control.IsDisposed || control.Disposing || !control.IsHandleCreated) return;
                 
-                if (!registeredItems.TryGetValue(me, out s)) return;
-                if (s == null)
+                if (!registeredItems.TryGetValue(control, out tipText)) return;
+                if (tipText == null)
                 {
-                    var ttr = me as IHaveCustomTooltip;
-                    if (ttr == null) return;
-                    s = ttr.CustomToolTip;
+                    var customTooltip = control as IHaveCustomTooltip;
+                    if (customTooltip == null) return;
+                    tipText = customTooltip.CustomToolTip;
                 }
-                toolTip.Show(s, me, me.PointToClient(Control.MousePosition) + OffsetExtra, 4000);
+                toolTip.Show(tipText, control, control.PointToClient(Control.MousePosition) + OffsetExtra, 4000);
             }
             catch(Exception ex)
             {

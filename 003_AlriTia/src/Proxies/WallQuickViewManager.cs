@@ -111,15 +111,15 @@ namespace AlriTia.Proxies
                 toolTip.RemoveAll();
                 // Tag holds the component that started the countdown. Anything that is not a
                 // Control ends up null and shows nothing.
-                var desc = timer.Tag as System.Windows.Forms.Control;
+                var control = timer.Tag as System.Windows.Forms.Control;
                 
-                if(desc == null || desc.IsDisposed) return;
+                if(control == null || control.IsDisposed) return;
                 // Throws if the control was unregistered after the countdown started. The catch
                 // below reports it.
-                string tag = registeredItems[desc];
+                string tipText = registeredItems[control];
                 // Cursor in client coordinates plus the 12,20 offset. A cursor at 100,50 places
                 // the tip at 112,70 for 4000 ms.
-                toolTip.Show(tag, desc, Point.Add(desc.PointToClient(Control.MousePosition), OffsetExtra), 4000);
+                toolTip.Show(tipText, control, Point.Add(control.PointToClient(Control.MousePosition), OffsetExtra), 4000);
                 
             }
             catch(Exception ex)
@@ -171,18 +171,18 @@ namespace AlriTia.Proxies
                 // leaves no tip pending.
                 Instance.StopTimer();
                 if (e.CurrentItem == null) return;
-                NiceTree4 desc = e.CurrentItem.Inst.Tree;
+                NiceTree4 tree = e.CurrentItem.Inst.Tree;
                 
-                if (desc.IsDisposed)
+                if (tree.IsDisposed)
                 {
                     return;
                 }
-                var tag = e.CurrentItem.Inst.Tag as string;
-                if (string.IsNullOrEmpty(tag)) return;
+                var tipText = e.CurrentItem.Inst.Tag as string;
+                if (string.IsNullOrEmpty(tipText)) return;
                 
                 // One entry per tree, so the most recently hovered item's tag wins.
-                Instance.registeredItems[desc] = tag;
-                Instance.StartTimer(desc);
+                Instance.registeredItems[tree] = tipText;
+                Instance.StartTimer(tree);
             }
             catch (Exception ex)
             {
