@@ -308,10 +308,10 @@ namespace AlriTia.Proxies
 
             // A submenu that ends up empty becomes null, so the rebuilt item has no submenu at
             // all.
-            MultiMenuActions actionsMulti = itemsDictionarySub.Count == 0 ? null : new MultiMenuActions(itemsDictionarySub);
-            var actions =
+            MultiMenuActions mergedSubMenu = itemsDictionarySub.Count == 0 ? null : new MultiMenuActions(itemsDictionarySub);
+            var rebuiltItem =
                 new MenuAction(menuItem.Label, menuItem.Icon, null,
-                                    menuItem.ConditionTarget, actionsMulti) {
+                                    menuItem.ConditionTarget, mergedSubMenu) {
                                                                                 CanBeMulti = menuItem.CanBeMulti,
                                                                                 Checked = menuItem.Checked,
                                                                                 Enabled = menuItem.Enabled,
@@ -319,9 +319,9 @@ namespace AlriTia.Proxies
                                                                             };
 
             // The rebuilt action is a new object; the handler is copied over separately.
-            actions.CopyHandlerFromItem(menuItem);
+            rebuiltItem.CopyHandlerFromItem(menuItem);
 
-            return actions;
+            return rebuiltItem;
         }
 
         /// <summary>
@@ -356,11 +356,11 @@ namespace AlriTia.Proxies
 
                     // Params from every selected item accumulate, so the multi handler receives
                     // all of them, one per item that supplied a Param.
-                    var multiMenuItem1 = (value as MenuActionMulti);
+                    var mergedMultiItem = (value as MenuActionMulti);
                     if (multiMenuItem.Param != null)
-                        multiMenuItem1.AddParam(multiMenuItem.Param);
+                        mergedMultiItem.AddParam(multiMenuItem.Param);
                     if (multiMenuItem.paramsList != null)
-                        multiMenuItem1.paramsList.AddRange(multiMenuItem.paramsList);
+                        mergedMultiItem.paramsList.AddRange(multiMenuItem.paramsList);
                 }
                 else
                 {
@@ -380,11 +380,11 @@ namespace AlriTia.Proxies
                         }
                         return i < conditionDs.Count;
                     });
-                    var multiMenuItem1 = (value as MenuActionMulti);
+                    var mergedMultiItem = (value as MenuActionMulti);
                     if (multiMenuItem.Param != null)
-                        multiMenuItem1.AddParam(multiMenuItem.Param);
+                        mergedMultiItem.AddParam(multiMenuItem.Param);
                     if (multiMenuItem.paramsList != null)
-                        multiMenuItem1.paramsList.AddRange(multiMenuItem.paramsList);
+                        mergedMultiItem.paramsList.AddRange(multiMenuItem.paramsList);
                 }
 
             }
