@@ -502,10 +502,9 @@ namespace AlriTia.Proxies
                         var overview = element.Overview;
                         if (!string.IsNullOrEmpty(overview))
                         {
-                            string s = overview;
                             // The overview wraps in a box from x=51 to 4 px short of the right
                             // edge and 32 px high. Text beyond the box is clipped.
-                            g.DrawString(s, textFont, unSelectedItemTextBrush,
+                            g.DrawString(overview, textFont, unSelectedItemTextBrush,
                                          new RectangleF(p, h, DrawToolTipEventArgs.Bounds.Width - p - 4, 32));
                         }
                         else
@@ -563,7 +562,7 @@ namespace AlriTia.Proxies
                         int emailLabelWidth = TextRenderer.MeasureText(g, "Primary Email :", fontNormal).Width;
 
                         using (Font fontUnderline = new Font(fontNormal, FontStyle.Underline))
-                            g.DrawString(element.Email, fontUnderline, b, (float) (51 + emailLabelWidth), 20);
+                            g.DrawString(element.Email, fontUnderline, b, 51 + emailLabelWidth, 20);
 
                         int phoneX = 51;
                         if (!string.IsNullOrEmpty(element.HomePhone))

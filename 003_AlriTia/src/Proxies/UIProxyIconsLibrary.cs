@@ -154,7 +154,7 @@ namespace AlriTia.Proxies {
 		private void LoadExtIcons() {
 			try {
 				// добавляем иконку для неустановленного расширения
-				extIcons[noIcon] = (Image)
+				extIcons[noIcon] =
 					More.Win32API.ExtractShellIcon(More.Win32API.SHELLICONS.SI_UNKNOWN, false).ToBitmap();
 			} catch (Exception) {
 				// extIcons[noIcon] must always exist; GetFileIcon and DefaultFileIcon index it
@@ -293,9 +293,8 @@ namespace AlriTia.Proxies {
 			// Get icon index and real file path
 			try {
 				EmbeddedIconInfo embeddedIconInfo = getEmbeddedIconInfo(fileAndParam);
-				Icon icon = More.Win32API.ExtractIconFromExe(
+				return More.Win32API.ExtractIconFromExe(
 					embeddedIconInfo.FileName, embeddedIconInfo.IconIndex, large);
-				return icon;
 			} catch (Exception ex) {
 				throw ex;
 			}
