@@ -108,7 +108,7 @@ namespace AlriTia.SideBar.Header
         {
             // A comment gets the header of its source item, built by a nested visitor with the
             // same UIFacade. If that item yields no header, the receiver is called with null.
-            reciever(Convert((IElementVisitorHost)((BaseContentClass)element).SourceItem, UIFacade));
+            reciever(Convert(element.SourceItem, UIFacade));
         }
 
         public void Visit(NotificationClass notificationClass)
@@ -121,7 +121,7 @@ namespace AlriTia.SideBar.Header
         {
             // A sub-discussion also gets the header of its source item, with the same null
             // pass-through as comments.
-            reciever(Convert((IElementVisitorHost)((BaseContentClass)element).SourceItem, UIFacade));
+            reciever(Convert(element.SourceItem, UIFacade));
         }
 
         public void Visit(CategoryClass element)
@@ -138,9 +138,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    // The element is read through BaseContentClass throughout, and the same cast
-                    // pattern repeats in the other content headers.
-                    return ((BaseContentClass) element).SenderID;
+                    return element.SenderID;
                 }
             }
 
@@ -165,7 +163,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return ((BaseContentClass)element).SenderName;
+                    return element.SenderName;
                 }
             }
 
@@ -177,7 +175,7 @@ namespace AlriTia.SideBar.Header
                     // up again on the next get.
                     if (firstLineIcon == null)
                     {
-                        firstLineIcon = UIProxyIconsLibrary.Instance.GetIcon(((BaseContentClass)element).IconID);
+                        firstLineIcon = UIProxyIconsLibrary.Instance.GetIcon(element.IconID);
                     }
                     return firstLineIcon;
                 }
@@ -192,7 +190,7 @@ namespace AlriTia.SideBar.Header
                     return infoLine ??
                            (infoLine =
                             FactoryToolStripItemDirector.FromStrings(
-                                ((BaseContentClass)element).RecievedDate.ToShortDateString() + " " + ((BaseContentClass) element).RecievedDate.ToShortTimeString()));
+                                element.RecievedDate.ToShortDateString() + " " + element.RecievedDate.ToShortTimeString()));
                 }
             }
 
@@ -201,7 +199,7 @@ namespace AlriTia.SideBar.Header
                 get
                 {
                     // A null or empty caption shows "No Subject".
-                    return string.IsNullOrEmpty(((BaseContentClass)element).Caption) ? "No Subject" : ((BaseContentClass)element).Caption;
+                    return string.IsNullOrEmpty(element.Caption) ? "No Subject" : element.Caption;
                 }
             }
 
@@ -213,7 +211,7 @@ namespace AlriTia.SideBar.Header
                     // up. The generic contact image is used when no picture is found.
                     return photo ??
                            (photo =
-                            PicturesCache.Instance.GetPicture(((BaseContentClass)element).PictureID) ??
+                            PicturesCache.Instance.GetPicture(element.PictureID) ??
                             Resources.SidebarHeader_contact);
                 }
             }
@@ -225,13 +223,13 @@ namespace AlriTia.SideBar.Header
                     // Built fresh on every get. Entries present both in Tags and as ITag share
                     // entries are not merged, so they appear twice.
                     var tags = new List<ITag>();
-                    if (((BaseContentClass) element).Tags != null)
+                    if (element.Tags != null)
                     {
-                        tags.AddRange(((BaseContentClass)element).Tags);
+                        tags.AddRange(element.Tags);
                     }
-                    if (((BaseContentClass)element).ShareWith != null)
+                    if (element.ShareWith != null)
                     {
-                        tags.AddRange(((BaseContentClass)element).ShareWith.FindAll(shareWith => shareWith is ITag).ConvertAll(tag => tag as ITag));
+                        tags.AddRange(element.ShareWith.FindAll(shareWith => shareWith is ITag).ConvertAll(tag => tag as ITag));
                     }
                     return tags;
                 }
@@ -243,11 +241,11 @@ namespace AlriTia.SideBar.Header
                 {
                     // Keeps only share entries whose ObjectID equals 3309. ContactHeader keeps the
                     // complement of the same test. The result is cached on first get.
-                    if (((BaseContentClass)element).ShareWith == null) return null;
+                    if (element.ShareWith == null) return null;
                     return sharedWithLine ??
                            (sharedWithLine =
                             FactoryToolStripItemDirector.FromDrillables(UIFacade.SideBar,
-                                                                        ((BaseContentClass)element).ShareWith.FindAll(
+                                                                        element.ShareWith.FindAll(
                                                                             item =>
                                                                             item.ObjectID == 3309)
                                                                             .ToArray()));
@@ -258,7 +256,7 @@ namespace AlriTia.SideBar.Header
             {
                 // Drill-down happens only once the sidebar exists. Otherwise the click does
                 // nothing.
-                if(UIFacade.SideBarCreated) UIFacade.DrillDown(((BaseContentClass)element).Sender);
+                if(UIFacade.SideBarCreated) UIFacade.DrillDown(element.Sender);
             }
 
             public override MenuActions QuickActions
@@ -282,7 +280,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return ((BaseContentClass)element).Shared;
+                    return element.Shared;
                 }
             }
         }
@@ -296,7 +294,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return ((BaseContentClass) element).SenderID;
+                    return element.SenderID;
                 }
             }
 
@@ -321,7 +319,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return ((BaseContentClass)element).SenderName;
+                    return element.SenderName;
                 }
             }
 
@@ -331,7 +329,7 @@ namespace AlriTia.SideBar.Header
                 {
                     if (firstLineIcon == null)
                     {
-                        firstLineIcon = UIProxyIconsLibrary.Instance.GetIcon(((BaseContentClass)element).IconID);
+                        firstLineIcon = UIProxyIconsLibrary.Instance.GetIcon(element.IconID);
                     }
                     return firstLineIcon;
                 }
@@ -345,20 +343,20 @@ namespace AlriTia.SideBar.Header
                     // DateTime.MinValue, null is returned and nothing is stored, so the check runs
                     // again on every get.
                     if(infoLine != null) return infoLine;
-                    if (((BaseContentClass)element).RecievedDate.Equals(DateTime.MinValue))
+                    if (element.RecievedDate.Equals(DateTime.MinValue))
                         return null;
 
                     // DateTime.MinValue marks an unset date. The order is start and due as a
                     // range, then start only, then due only, then the received date and time.
                     bool hasStartLabel = !element.StartDate.Equals(DateTime.MinValue);
-                    bool hasDueLabel = !((BaseContentClass)element).DueDate.Equals(DateTime.MinValue);
+                    bool hasDueLabel = !element.DueDate.Equals(DateTime.MinValue);
                     if (hasStartLabel)
                     {
                         if (hasDueLabel)
                             return infoLine = FactoryToolStripItemDirector.FromStrings(
                                string.Format("{0} - {1}",
                                element.StartDate.ToShortDateString(),
-                                               ((BaseContentClass)element).DueDate.ToShortDateString()));
+                                               element.DueDate.ToShortDateString()));
 
                         return infoLine = FactoryToolStripItemDirector.FromStrings(
                             string.Format("Start: {0}", element.StartDate.ToShortDateString()));
@@ -366,9 +364,9 @@ namespace AlriTia.SideBar.Header
 
                     if (hasDueLabel)
                         return infoLine = FactoryToolStripItemDirector.FromStrings(
-                            string.Format("Due: {0}", ((BaseContentClass)element).DueDate.ToShortDateString()));
+                            string.Format("Due: {0}", element.DueDate.ToShortDateString()));
                     return infoLine = FactoryToolStripItemDirector.FromStrings(
-                        string.Format("{0} {1}", ((BaseContentClass) element).RecievedDate.ToShortDateString(), ((BaseContentClass) element).RecievedDate.ToShortTimeString()));
+                        string.Format("{0} {1}", element.RecievedDate.ToShortDateString(), element.RecievedDate.ToShortTimeString()));
 
                 }
             }
@@ -377,7 +375,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return string.IsNullOrEmpty(((BaseContentClass)element).Caption) ? "No Subject" : ((BaseContentClass)element).Caption;
+                    return string.IsNullOrEmpty(element.Caption) ? "No Subject" : element.Caption;
                 }
             }
 
@@ -397,9 +395,9 @@ namespace AlriTia.SideBar.Header
                     // The URL is cached only when the lookup returns a non-empty value, so an
                     // empty result is looked up again on every get. When ShadowOf is 0 or less,
                     // this returns the cached value, which is null unless set earlier.
-                    if (((BaseContentClass)element).ShadowOf > 0 && string.IsNullOrEmpty(shadowWorkspaceUrl))
+                    if (element.ShadowOf > 0 && string.IsNullOrEmpty(shadowWorkspaceUrl))
                     {
-                        shadowWorkspaceUrl = Tagging.Instance.GetWorkspaceDiscussionsUrl(((BaseContentClass)element).ShadowOf);
+                        shadowWorkspaceUrl = Tagging.Instance.GetWorkspaceDiscussionsUrl(element.ShadowOf);
                     }
                     return shadowWorkspaceUrl;
                 }
@@ -408,7 +406,7 @@ namespace AlriTia.SideBar.Header
             public override void MoreInfoLinkAction()
             {
                 // Starts the URL only for shadow copies. Otherwise the click does nothing.
-                if (((BaseContentClass)element).ShadowOf > 0)
+                if (element.ShadowOf > 0)
                 {
                     ProcessAssistant.Instance.Start(ShadowWorkspaceUrl);
                 }
@@ -420,7 +418,7 @@ namespace AlriTia.SideBar.Header
                 {
                     return photo ??
                            (photo =
-                            PicturesCache.Instance.GetPicture(((BaseContentClass)element).PictureID) ??
+                            PicturesCache.Instance.GetPicture(element.PictureID) ??
                             Resources.SidebarHeader_contact);
                 }
             }
@@ -430,13 +428,13 @@ namespace AlriTia.SideBar.Header
                 get
                 {
                     var tags = new List<ITag>();
-                    if (((BaseContentClass) element).Tags != null)
+                    if (element.Tags != null)
                     {
-                        tags.AddRange(((BaseContentClass)element).Tags);
+                        tags.AddRange(element.Tags);
                     }
-                    if (((BaseContentClass)element).ShareWith != null)
+                    if (element.ShareWith != null)
                     {
-                        tags.AddRange(((BaseContentClass)element).ShareWith.FindAll(shareWith => shareWith is ITag).ConvertAll(tag => tag as ITag));
+                        tags.AddRange(element.ShareWith.FindAll(shareWith => shareWith is ITag).ConvertAll(tag => tag as ITag));
                     }
                     return tags;
                 }
@@ -449,7 +447,7 @@ namespace AlriTia.SideBar.Header
 
             public override void FirstLineAction()
             {
-                if (UIFacade.SideBarCreated) UIFacade.DrillDown(((BaseContentClass)element).Sender);
+                if (UIFacade.SideBarCreated) UIFacade.DrillDown(element.Sender);
             }
 
             public override MenuActions QuickActions
@@ -464,7 +462,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return ((BaseContentClass)element).Shared;
+                    return element.Shared;
                 }
             }
         }
@@ -615,7 +613,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return ((BaseContentClass) element).SenderID;
+                    return element.SenderID;
                 }
             }
 
@@ -644,7 +642,7 @@ namespace AlriTia.SideBar.Header
                 {
                     // For meetings both the first line and MoreInfoLine come from the caption, but
                     // only MoreInfoLine substitutes "No Subject".
-                    return ((BaseContentClass)element).Caption;
+                    return element.Caption;
                 }
             }
 
@@ -654,7 +652,7 @@ namespace AlriTia.SideBar.Header
                 {
                     if (firstLineIcon == null)
                     {
-                        firstLineIcon = UIProxyIconsLibrary.Instance.GetIcon(((BaseContentClass)element).IconID);
+                        firstLineIcon = UIProxyIconsLibrary.Instance.GetIcon(element.IconID);
                     }
                     return firstLineIcon;
                 }
@@ -665,7 +663,7 @@ namespace AlriTia.SideBar.Header
                 get
                 {
                     if(infoLine != null) return infoLine;
-                    if (((BaseContentClass)element).RecievedDate.Equals(DateTime.MinValue))
+                    if (element.RecievedDate.Equals(DateTime.MinValue))
                         return null;
                     // Only calendar days are compared, so a meeting ending later the same day
                     // shows the date once with both times. A meeting that crosses midnight shows
@@ -685,7 +683,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return string.IsNullOrEmpty(((BaseContentClass)element).Caption) ? "No Subject" : ((BaseContentClass)element).Caption;
+                    return string.IsNullOrEmpty(element.Caption) ? "No Subject" : element.Caption;
                 }
             }
 
@@ -701,9 +699,9 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    if (((BaseContentClass)element).ShadowOf > 0 && string.IsNullOrEmpty(shadowWorkspaceUrl))
+                    if (element.ShadowOf > 0 && string.IsNullOrEmpty(shadowWorkspaceUrl))
                     {
-                        shadowWorkspaceUrl = Tagging.Instance.GetWorkspaceDiscussionsUrl(((BaseContentClass)element).ShadowOf);
+                        shadowWorkspaceUrl = Tagging.Instance.GetWorkspaceDiscussionsUrl(element.ShadowOf);
                     }
                     return shadowWorkspaceUrl;
                 }
@@ -711,7 +709,7 @@ namespace AlriTia.SideBar.Header
 
             public override void MoreInfoLinkAction()
             {
-                if (((BaseContentClass)element).ShadowOf > 0)
+                if (element.ShadowOf > 0)
                 {
                     ProcessAssistant.Instance.Start(ShadowWorkspaceUrl);
                 }
@@ -723,7 +721,7 @@ namespace AlriTia.SideBar.Header
                 {
                     return photo ??
                            (photo =
-                            PicturesCache.Instance.GetPicture(((BaseContentClass)element).PictureID) ??
+                            PicturesCache.Instance.GetPicture(element.PictureID) ??
                             Resources.SidebarHeader_contact);
                 }
             }
@@ -733,13 +731,13 @@ namespace AlriTia.SideBar.Header
                 get
                 {
                     var tags = new List<ITag>();
-                    if (((BaseContentClass) element).Tags != null)
+                    if (element.Tags != null)
                     {
-                        tags.AddRange(((BaseContentClass)element).Tags);
+                        tags.AddRange(element.Tags);
                     }
-                    if (((BaseContentClass)element).ShareWith != null)
+                    if (element.ShareWith != null)
                     {
-                        tags.AddRange(((BaseContentClass)element).ShareWith.FindAll(shareWith => shareWith is ITag).ConvertAll(tag => tag as ITag));
+                        tags.AddRange(element.ShareWith.FindAll(shareWith => shareWith is ITag).ConvertAll(tag => tag as ITag));
                     }
                     return tags;
                 }
@@ -756,7 +754,7 @@ namespace AlriTia.SideBar.Header
 
             public override void FirstLineAction()
             {
-                if (UIFacade.SideBarCreated) UIFacade.DrillDown(((BaseContentClass)element).Sender);
+                if (UIFacade.SideBarCreated) UIFacade.DrillDown(element.Sender);
             }
 
             public override MenuActions QuickActions
@@ -771,7 +769,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return ((BaseContentClass)element).Shared;
+                    return element.Shared;
                 }
             }
         }
@@ -785,7 +783,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return ((BaseContentClass) element).SenderID;
+                    return element.SenderID;
                 }
             }
 
@@ -810,7 +808,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return ((BaseContentClass)element).SenderName;
+                    return element.SenderName;
                 }
             }
 
@@ -820,7 +818,7 @@ namespace AlriTia.SideBar.Header
                 {
                     if (firstLineIcon == null)
                     {
-                        firstLineIcon = UIProxyIconsLibrary.Instance.GetIcon(((BaseContentClass)element).IconID);
+                        firstLineIcon = UIProxyIconsLibrary.Instance.GetIcon(element.IconID);
                     }
                     return firstLineIcon;
                 }
@@ -831,7 +829,7 @@ namespace AlriTia.SideBar.Header
                 get
                 {
                     return infoLine ?? (infoLine = FactoryToolStripItemDirector.FromStrings(
-                         string.Format("{0} {1}", ((BaseContentClass)element).RecievedDate.ToShortDateString(), ((BaseContentClass)element).RecievedDate.ToShortTimeString())));
+                         string.Format("{0} {1}", element.RecievedDate.ToShortDateString(), element.RecievedDate.ToShortTimeString())));
                 }
             }
 
@@ -847,9 +845,9 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    if (((BaseContentClass)element).ShadowOf > 0 && string.IsNullOrEmpty(shadowWorkspaceUrl))
+                    if (element.ShadowOf > 0 && string.IsNullOrEmpty(shadowWorkspaceUrl))
                     {
-                        shadowWorkspaceUrl = Tagging.Instance.GetWorkspaceDiscussionsUrl(((BaseContentClass)element).ShadowOf);
+                        shadowWorkspaceUrl = Tagging.Instance.GetWorkspaceDiscussionsUrl(element.ShadowOf);
                     }
                     return shadowWorkspaceUrl;
                 }
@@ -860,7 +858,7 @@ namespace AlriTia.SideBar.Header
                 // A shadow copy opens its workspace discussions URL. Other documents open
                 // externally unless they are a link or video, in which case the document name
                 // itself is started as the target.
-                if (((BaseContentClass)element).ShadowOf > 0)
+                if (element.ShadowOf > 0)
                 {
                     ProcessAssistant.Instance.Start(ShadowWorkspaceUrl);
                 }
@@ -888,7 +886,7 @@ namespace AlriTia.SideBar.Header
                 {
                     return photo ??
                            (photo =
-                            PicturesCache.Instance.GetPicture(((BaseContentClass)element).PictureID) ??
+                            PicturesCache.Instance.GetPicture(element.PictureID) ??
                             Resources.SidebarHeader_contact);
                 }
             }
@@ -901,13 +899,13 @@ namespace AlriTia.SideBar.Header
                     // a workspace.
                     if (!element.CanBeAddedToWorkspace) return null;
                     var tags = new List<ITag>();
-                    if (((BaseContentClass) element).Tags != null)
+                    if (element.Tags != null)
                     {
-                        tags.AddRange(((BaseContentClass)element).Tags);
+                        tags.AddRange(element.Tags);
                     }
-                    if (((BaseContentClass)element).ShareWith != null)
+                    if (element.ShareWith != null)
                     {
-                        tags.AddRange(((BaseContentClass)element).ShareWith.FindAll(shareWith => shareWith is ITag).ConvertAll(tag => tag as ITag));
+                        tags.AddRange(element.ShareWith.FindAll(shareWith => shareWith is ITag).ConvertAll(tag => tag as ITag));
                     }
                     return tags;
                 }
@@ -917,7 +915,7 @@ namespace AlriTia.SideBar.Header
 
             public override void FirstLineAction()
             {
-                if (UIFacade.SideBarCreated) UIFacade.DrillDown(((BaseContentClass)element).Sender);
+                if (UIFacade.SideBarCreated) UIFacade.DrillDown(element.Sender);
             }
 
             public override MenuActions QuickActions
@@ -932,7 +930,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return ((BaseContentClass)element).Shared;
+                    return element.Shared;
                 }
             }
         }
@@ -946,7 +944,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return ((BaseContentClass)element).SenderID;
+                    return element.SenderID;
                 }
             }
 
@@ -969,7 +967,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    return ((BaseContentClass)element).Caption;
+                    return element.Caption;
                 }
             }
 
@@ -1018,11 +1016,11 @@ namespace AlriTia.SideBar.Header
                     // Contact tags come only from Tags. The share entries feed SharedWithLine
                     // instead. Null is returned, not an empty list, when the contact cannot be
                     // added to a workspace.
-                    if (!((BaseContentClass) element).CanAddToWorkspace()) return null;
+                    if (!element.CanAddToWorkspace()) return null;
                     var tags = new List<ITag>();
-                    if (((BaseContentClass) element).Tags != null)
+                    if (element.Tags != null)
                     {
-                        tags.AddRange(((BaseContentClass)element).Tags);
+                        tags.AddRange(element.Tags);
                     }
                     return tags;
                 }
@@ -1044,11 +1042,11 @@ namespace AlriTia.SideBar.Header
                 {
                     // Keeps the entries whose ObjectID is not 3309, the opposite of the email
                     // filter. The result is cached on first get, and ShareWithLabel reads it too.
-                    if (((BaseContentClass)element).ShareWith == null) return null;
+                    if (element.ShareWith == null) return null;
                     return sharedWithLine ??
                            (sharedWithLine =
                             FactoryToolStripItemDirector.FromDrillables(UIFacade.SideBar,
-                                                                        ((BaseContentClass)element).ShareWith.FindAll(
+                                                                        element.ShareWith.FindAll(
                                                                             workspace =>
                                                                             workspace.ObjectID != 3309).ToArray()));
                 }
