@@ -527,7 +527,7 @@ namespace AlriTia.Proxies
         [Updated("dev", "6/3/2013")]
         public bool IsInDocument
         {
-            get { return CurrentElement.ObjectID == 3105L; }
+            get { return CurrentElement.ObjectID == (long)SystemObjects.Documents; }
         }
 
         [Updated("dev", "6/3/2013")]

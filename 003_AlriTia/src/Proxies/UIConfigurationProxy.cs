@@ -39,10 +39,9 @@ namespace AlriTia.Proxies
         #region Managed data
 
         /// <summary>
-        /// A null element counts as neither a link nor a video. Only these two ObjectID values
-        /// match.
+        /// A null element counts as neither a link nor a video.
         /// </summary>
-        public static bool IsLinkOrVideo(BaseContentClass element) => element == null ? false : element.ObjectID == 3106L || element.ObjectID == 3107L;
+        public static bool IsLinkOrVideo(BaseContentClass element) => element == null ? false : element.ObjectID == (long)SystemObjects.Links || element.ObjectID == (long)SystemObjects.Videos;
 
         public static bool ShareBackgroundResources => false;
 

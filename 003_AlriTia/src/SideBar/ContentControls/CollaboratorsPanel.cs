@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using QuariVia.Assistants;
 using QuariVia.Data;
 using QuariVia.Drivers;
 using static AlriTia.Data.Menus.ContactMenu;
@@ -198,8 +199,8 @@ namespace AlriTia.SideBar.ContentControls
                 if (e.Value2 == MouseButtons.Left)
                 {
                     // Left clicks add nothing when there is no current element, or when it has
-                    // ObjectID 3312 and ShadowOf exactly 0.
-                    if (DataProvider.CurrentElement == null || DataProvider.CurrentElement.ObjectID == 3312L && DataProvider.CurrentElement.ShadowOf == 0L)
+                    // it is an e-mail (SystemObjects.EMails) with ShadowOf exactly 0.
+                    if (DataProvider.CurrentElement == null || DataProvider.CurrentElement.ObjectID == (long)SystemObjects.EMails && DataProvider.CurrentElement.ShadowOf == 0L)
                         return;
 
                     BaseContentClass element = DataProvider.CurrentElement as BaseContentClass;
@@ -356,11 +357,11 @@ namespace AlriTia.SideBar.ContentControls
                 {
                     Debug.WriteLineIf(SideBarDebugging, "Test Side Bar Document CollaborationPanel LoadElement 2/5");
                     // The element counts as collaborative unless there is no current element, or its
-                    // ObjectID is 3312 and ShadowOf is zero or less. In that case the title reads "Recipients" and the Choose
+                    // it is an e-mail and ShadowOf is zero or less. In that case the title reads "Recipients" and the Choose
                     // link is hidden.
-                    bool isCollaborative = DataProvider.CurrentElement != null && (DataProvider.CurrentElement.ObjectID != 3312L || DataProvider.CurrentElement.ShadowOf > 0L);
-                    // The slide gets true only for ObjectID 3105.
-                    contactsSlide1.LoadContacts_UI(DataProvider.CurrentElement != null && DataProvider.CurrentElement.ObjectID == 3105L);
+                    bool isCollaborative = DataProvider.CurrentElement != null && (DataProvider.CurrentElement.ObjectID != (long)SystemObjects.EMails || DataProvider.CurrentElement.ShadowOf > 0L);
+                    // The slide gets true only for documents.
+                    contactsSlide1.LoadContacts_UI(DataProvider.CurrentElement != null && DataProvider.CurrentElement.ObjectID == (long)SystemObjects.Documents);
                     Debug.WriteLineIf(SideBarDebugging, "Test Side Bar Document CollaborationPanel LoadElement 3/5");
                     if (isCollaborative)
                     {
@@ -410,7 +411,7 @@ namespace AlriTia.SideBar.ContentControls
             }
             else
             {
-                bool isCollaborative = DataProvider.CurrentElement.ObjectID != 3312L || DataProvider.CurrentElement.ShadowOf > 0L;
+                bool isCollaborative = DataProvider.CurrentElement.ObjectID != (long)SystemObjects.EMails || DataProvider.CurrentElement.ShadowOf > 0L;
                 if (isCollaborative && DataProvider.ElementAsBaseDocumentClass != null && DataProvider.ElementAsBaseDocumentClass.ProtectedDocument)
                 {
                     this.BackColor = AlriTia.Extra.MoreQuameLia.Theme.Colors.ProtectedItemCollaboratorsBackground;

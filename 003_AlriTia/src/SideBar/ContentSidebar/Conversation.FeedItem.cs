@@ -447,7 +447,7 @@ namespace AlriTia.SideBar.ContentSidebar
 
 		protected void InitDeleteItemButton()
 		{
-			if (DataProvider == null || DataProvider.ElementIsNull || (decimal)DataProvider.CurrentElement.ObjectID != 3105m) return;
+			if (DataProvider == null || DataProvider.ElementIsNull || DataProvider.CurrentElement.ObjectID != (long)SystemObjects.Documents) return;
 			if (deleteItemSpot == null)
 			{
 				deleteItemSpot = new Controls.Wall.Tech.HotSpot2(this)

@@ -411,9 +411,9 @@ namespace AlriTia.SideBar.ContentSidebar
                 switch (_currentFeedsTab) {
                     case FeedsTab.ConversationTab:
                         ConversationStrategy.WithRelatedMode = conversationWithRelatedMode;
-                        // Items whose ObjectID equals 3105 get the placeholder text box and the
+                        // Documents (SystemObjects.Documents) get the placeholder text box and the
                         // title link. Other items get the creator open at its preferred height.
-                        var isPageItem = currentElement != null && currentElement.ObjectID == 3105;
+                        var isPageItem = currentElement != null && currentElement.ObjectID == (long)SystemObjects.Documents;
                         feedWidget1.LoadUI();
                         feedTitle1.LinkVisible = isPageItem;
                         panelDisabled.Visible = false;
@@ -448,7 +448,7 @@ namespace AlriTia.SideBar.ContentSidebar
                         panelDisabled.Visible = false;
                         // The same ObjectID test decides between the documents strategy with its
                         // view link and the attachments caption.
-                        isPageItem = currentElement != null && currentElement.ObjectID == 3105;
+                        isPageItem = currentElement != null && currentElement.ObjectID == (long)SystemObjects.Documents;
                         if (isPageItem) {
                             feedTitle1.LinkVisible = true;
                             DocumentsStrategy.DocumentsViewMode = documentsViewMode;
@@ -571,7 +571,7 @@ namespace AlriTia.SideBar.ContentSidebar
             feedTitle1.Caption = ConversationStrategy.Title;
             feedTitle1.Image = Extra.More.GetImage("FeedConversations.png");
             // DataProvider and its CurrentElement must be non-null when the tab changes.
-            bool isPageItem = DataProvider.CurrentElement.ObjectID == 3105;
+            bool isPageItem = DataProvider.CurrentElement.ObjectID == (long)SystemObjects.Documents;
             feedTitle1.LinkVisible = isPageItem;
             LinkLabel linkLabel = feedTitle1.GetLinkControl();
             linkLabel.Links.Clear();
@@ -600,7 +600,7 @@ namespace AlriTia.SideBar.ContentSidebar
             panelDisabled.Visible = false;
 
             feedTitle1.Visible = true;
-            if (DataProvider.CurrentElement.ObjectID == 3105) {
+            if (DataProvider.CurrentElement.ObjectID == (long)SystemObjects.Documents) {
                 DocumentsStrategy.DocumentsViewMode = documentsViewMode;
                 feedTitle1.Caption = DocumentsStrategy.Title;
                 feedTitle1.Image = Extra.More.GetImage("FeedDocuments.png");

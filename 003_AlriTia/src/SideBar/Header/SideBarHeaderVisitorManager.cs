@@ -239,7 +239,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    // Keeps only share entries whose ObjectID equals 3309. ContactHeader keeps the
+                    // Keeps only share entries that are contacts (SystemObjects.Contacts). ContactHeader keeps the
                     // complement of the same test. The result is cached on first get.
                     if (element.ShareWith == null) return null;
                     return sharedWithLine ??
@@ -247,7 +247,7 @@ namespace AlriTia.SideBar.Header
                             FactoryToolStripItemDirector.FromDrillables(UIFacade.SideBar,
                                                                         element.ShareWith.FindAll(
                                                                             item =>
-                                                                            item.ObjectID == 3309)
+                                                                            item.ObjectID == (long)SystemObjects.Contacts)
                                                                             .ToArray()));
                 }
             }
@@ -1040,7 +1040,7 @@ namespace AlriTia.SideBar.Header
             {
                 get
                 {
-                    // Keeps the entries whose ObjectID is not 3309, the opposite of the email
+                    // Keeps the entries that are not contacts, the opposite of the email
                     // filter. The result is cached on first get, and ShareWithLabel reads it too.
                     if (element.ShareWith == null) return null;
                     return sharedWithLine ??
@@ -1048,7 +1048,7 @@ namespace AlriTia.SideBar.Header
                             FactoryToolStripItemDirector.FromDrillables(UIFacade.SideBar,
                                                                         element.ShareWith.FindAll(
                                                                             workspace =>
-                                                                            workspace.ObjectID != 3309).ToArray()));
+                                                                            workspace.ObjectID != (long)SystemObjects.Contacts).ToArray()));
                 }
             }
 

@@ -164,7 +164,7 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
                 Debug.WriteLineIf(SideBarDebugging,
                                   "Test Side Bar ConversationItemCreator 4/6 "
                     );
-                if (element.ObjectID == 3312)
+                if (element.ObjectID == (long)SystemObjects.EMails)
                 //Private Message
                 {
                     // The email layout must run before Lock is set, because DualModeSendEmailClick
@@ -223,7 +223,7 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
                             );
                     // Unlocked so the user can turn email on.
                     exDualModeSendEmail.Lock = false;
-                    // Elements other than ObjectID 3312 start in share-only mode.
+                    // Elements other than e-mails start in share-only mode.
                     exDualModeSendEmail.Set(false);
                     DualModeSendEmailClick(false);
                 }
