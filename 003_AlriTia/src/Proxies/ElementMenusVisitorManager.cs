@@ -85,7 +85,7 @@ namespace AlriTia.Proxies
         {
             // A comment has no menu of its own. It shows the menu of the item it belongs to, built
             // recursively, and a null source item gives a null menu.
-            this.reciever(ElementMenusVisitorManager.Convert(((BaseContentClass)element).SourceItem, this.UIFacade));
+            this.reciever(ElementMenusVisitorManager.Convert(element.SourceItem, this.UIFacade));
         }
 
         public void Visit(NotificationClass notificationClass)
@@ -97,7 +97,7 @@ namespace AlriTia.Proxies
         {
             // As with comments, the source item's menu is passed on unchanged, completion actions
             // included, unlike the wall and manage views.
-            this.reciever(ElementMenusVisitorManager.Convert(((BaseContentClass)element).SourceItem, this.UIFacade));
+            this.reciever(ElementMenusVisitorManager.Convert(element.SourceItem, this.UIFacade));
         }
 
         public void Visit(TaskClass element)

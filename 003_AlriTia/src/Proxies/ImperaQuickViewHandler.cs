@@ -537,7 +537,7 @@ namespace AlriTia.Proxies
 
 
                 //Draw a picture and the box around it.
-                Image pic = PicturesCache.Instance.GetPicture(((BaseContentClass)element).PictureID) ??
+                Image pic = PicturesCache.Instance.GetPicture(element.PictureID) ??
                             Resources.ContactHeaderPicture;
                 g.DrawImage(pic, 6, 6, 41, 41);
 

@@ -266,12 +266,12 @@ namespace AlriTia.SideBar.ContentControls
 
         private void contactsSlide1_ContactDoubleClicked(object sender, Generics.EventArgs<ContactClass, MouseButtons> e)
         {
-            LocalDriversEngine.Instance.OpenContactPage(((BaseContentClass)e.Value).ID);
+            LocalDriversEngine.Instance.OpenContactPage(e.Value.ID);
         }
 
         private void contactsSlide1_CollaboratorDoubleClicked(object sender, Generics.EventArgs<ContactClass, MouseButtons> e)
         {
-            LocalDriversEngine.Instance.OpenContactPage(((BaseContentClass)e.Value).ID);
+            LocalDriversEngine.Instance.OpenContactPage(e.Value.ID);
         }
 
         /// <summary>
