@@ -171,23 +171,23 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
             // A disposed or zero-sized control keeps its previous state images.
             if (suspandLayout || IsDisposed || Size.IsEmpty) return;
             var f = font;
-            var ts = TextRenderer.MeasureText(text, f);
+            var textSize = TextRenderer.MeasureText(text, f);
             // The caption width is capped at Width - 10, and the icon width is added after the
             // cap. For example, Width 80 and a caption measuring 95 give 70, and a 16px icon makes
             // it 88.
-            var wt = Math.Min(Width - 10, ts.Width);
+            var boxWidth = Math.Min(Width - 10, textSize.Width);
             if (icon != null)
             {
-                wt += icon.Width+2;
+                boxWidth += icon.Width+2;
             }
 
-            var w0 = Size.Width;
-            // Centres the caption box. For example, Width 80, wt 50, Height 24 and a text height
-            // of 13 give l = 15 and t = 5, because the int cast truncates 5.5.
-            var l = (int)(Width / 2f - wt / 2f);
-            var t = (int)(Height / 2f - ts.Height / 2f);
-            Rectangle r;
-            r = new Rectangle(l, t, wt, ts.Height);
+            var controlWidth = Size.Width;
+            // Centres the caption box. For example, Width 80, boxWidth 50, Height 24 and a text
+            // height of 13 give left = 15 and top = 5, because the int cast truncates 5.5.
+            var left = (int)(Width / 2f - boxWidth / 2f);
+            var top = (int)(Height / 2f - textSize.Height / 2f);
+            Rectangle textBox;
+            textBox = new Rectangle(left, top, boxWidth, textSize.Height);
             Font fnClone;
             // One clone is shared by all four images and disposed afterwards, so the font field
             // itself is never disposed here.
@@ -195,30 +195,30 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
             try
             {
                 // Each state stretches its left, fill and right resources to the full control
-                // size, then draws the caption and icon inside r.
+                // size, then draws the caption and icon inside textBox.
                 Normal = new ExVisualState(FactoryBackgrounds.SimpleImage(
-                GraphicAssistant.WeldTextAndIconLayerToImage(text, icon, r, fnClone,
+                GraphicAssistant.WeldTextAndIconLayerToImage(text, icon, textBox, fnClone,
                 TextColorNormal, 2, GraphicAssistant.AssembleImage(
                     Properties.Resources.button_left_regular, Properties.Resources.button_fill_regular,
-                    Properties.Resources.button_right_regular, w0, Height))));
+                    Properties.Resources.button_right_regular, controlWidth, Height))));
 
                 Down = new ExVisualState(FactoryBackgrounds.SimpleImage(
-                GraphicAssistant.WeldTextAndIconLayerToImage(text, icon, r, fnClone,
+                GraphicAssistant.WeldTextAndIconLayerToImage(text, icon, textBox, fnClone,
                 TextColorDown, 2, GraphicAssistant.AssembleImage(
                     Properties.Resources.button_left_pushed, Properties.Resources.button_fill_pushed,
-                    Properties.Resources.button_right_pushed, w0, Height))));
+                    Properties.Resources.button_right_pushed, controlWidth, Height))));
 
                 Over = new ExVisualState(FactoryBackgrounds.SimpleImage(
-                GraphicAssistant.WeldTextAndIconLayerToImage(text, icon, r, fnClone,
+                GraphicAssistant.WeldTextAndIconLayerToImage(text, icon, textBox, fnClone,
                 TextColorOver, 2, GraphicAssistant.AssembleImage(
                     Properties.Resources.button_left_over, Properties.Resources.button_fill_over,
-                    Properties.Resources.button_right_over, w0, Height))));
+                    Properties.Resources.button_right_over, controlWidth, Height))));
                 // Disabled text is always Silver, whatever the colour properties hold.
                 Disabled = new ExVisualState(FactoryBackgrounds.SimpleImage(
-                GraphicAssistant.WeldTextAndIconLayerToImage(text, icon, r, fnClone,
+                GraphicAssistant.WeldTextAndIconLayerToImage(text, icon, textBox, fnClone,
                 Color.Silver, 2, GraphicAssistant.AssembleImage(
                     Properties.Resources.button_left_disable, Properties.Resources.button_fill_disable,
-                    Properties.Resources.button_right_disable, w0, Height))));
+                    Properties.Resources.button_right_disable, controlWidth, Height))));
             }
             finally
             {
