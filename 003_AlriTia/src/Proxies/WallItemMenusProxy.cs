@@ -93,14 +93,14 @@ namespace AlriTia.Proxies
 		public void Visit(SubDiscussionClass element)
 		{
 			// A sub-discussion shows its source item's wall menu without the completion toggles.
-			MenuActions ac = Convert(element.SourceItem, this.UIFacade);
+			MenuActions sourceMenu = Convert(element.SourceItem, this.UIFacade);
 
 			// Entries are removed by display name, so these strings must match the names the
 			// source menus register exactly, or the entries stay.
-			ac.Actions.Remove("Mark as Completed");
-			ac.Actions.Remove("Mark as Not Completed");
+			sourceMenu.Actions.Remove("Mark as Completed");
+			sourceMenu.Actions.Remove("Mark as Not Completed");
 
-			this.reciever(ac);
+			this.reciever(sourceMenu);
 		}
 
 		public void Visit(TaskClass element)

@@ -175,11 +175,11 @@ namespace AlriTia.SideBar.ContentSidebar
         /// </summary>
         private void saveButton_Click(object sender, System.EventArgs e)
         {
-            string a;
+            string savePath;
             // The save request goes out only on OK, with the chosen path; the dialog is seeded
             // with the name and its extension.
-            if (DialogResult.OK == DialogsAssistant.SaveAsDialog(item.DocumentName, System.IO.Path.GetExtension(item.DocumentName), out a))
-                OutlookRequestsGateway.Instance.FireSaveAsDocument(item.ID,a);
+            if (DialogResult.OK == DialogsAssistant.SaveAsDialog(item.DocumentName, System.IO.Path.GetExtension(item.DocumentName), out savePath))
+                OutlookRequestsGateway.Instance.FireSaveAsDocument(item.ID,savePath);
             Invalidate();
         }
         #endregion

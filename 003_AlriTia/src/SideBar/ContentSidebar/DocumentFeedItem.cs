@@ -135,18 +135,18 @@ namespace AlriTia.SideBar.ContentSidebar
             if (linkLabel == null || linkLabel.control.IsDisposed || linkLabel.control.Disposing) return;
             linkLabel.BackColor = BackgroundBrushColor;
 
-            string t = Subject;
-            string tt = null;
+            string linkText = Subject;
+            string toolTipText = null;
             // The current version shows "Current Version" as both text and tooltip, and its link
             // is disabled so it cannot be clicked to open again.
             bool isCurrent = DataProvider.CurrentElement.ID == item.ID;
             if (isCurrent)
             {
-                t = "Current Version";
-                tt = t;
+                linkText = "Current Version";
+                toolTipText = linkText;
             }
 
-            linkLabel.SetTextAndToolTip(t, tt);
+            linkLabel.SetTextAndToolTip(linkText, toolTipText);
             linkLabel.RightToLeft = RTL ? RightToLeft.Yes : RightToLeft.No;
             linkLabel.ActiveLinkColor = Theme.Colors.LinkFontColor;
             linkLabel.LinkColor = Theme.Colors.LinkFontColor;
@@ -530,11 +530,11 @@ namespace AlriTia.SideBar.ContentSidebar
             saving = true;
             saveButtonSpot.Deactivate();
 
-            string a;
+            string savePath;
             // The dialog is seeded with the document name and its extension. The save request goes
             // out only on OK, with the chosen path.
-            if (DialogResult.OK == DialogsAssistant.SaveAsDialog(item.DocumentName, System.IO.Path.GetExtension(item.DocumentName), out a))
-                OutlookRequestsGateway.Instance.FireSaveAsDocument(item.ID, a);
+            if (DialogResult.OK == DialogsAssistant.SaveAsDialog(item.DocumentName, System.IO.Path.GetExtension(item.DocumentName), out savePath))
+                OutlookRequestsGateway.Instance.FireSaveAsDocument(item.ID, savePath);
 
             Invalidate();
             saving = false;
