@@ -575,11 +575,11 @@ namespace AlriTia.SideBar.Header
 
                 if (Header.ShadowWorkspaceID > 0)
                 {
-                    if (currentElement.ObjectID == 3105L)
+                    if (currentElement.ObjectID == (long)QuariVia.Assistants.SystemObjects.Documents)
                                 linkLabelMakeOrOpenWorkspace.Text = "Open document online workspace";
-                    else if (currentElement.ObjectID == 3314L)
+                    else if (currentElement.ObjectID == (long)QuariVia.Assistants.SystemObjects.Meetings)
                                 linkLabelMakeOrOpenWorkspace.Text = "Open meeting online workspace";
-                    else if (currentElement.ObjectID == 3303L)
+                    else if (currentElement.ObjectID == (long)QuariVia.Assistants.SystemObjects.Tasks)
                                 linkLabelMakeOrOpenWorkspace.Text = "Open task online workspace";
                          
 
@@ -595,7 +595,7 @@ namespace AlriTia.SideBar.Header
                 UpdateTitleIcon(
                     Header.TitleIcon,
                     Header.ShadowWorkspaceID > 0,
-                    currentElement.ObjectID == 3312L);
+                    currentElement.ObjectID == (long)QuariVia.Assistants.SystemObjects.EMails);
                 
                 UpdateTitle(
                     Header.Title,
@@ -615,8 +615,8 @@ namespace AlriTia.SideBar.Header
                 if (this.DataProvider.Tags != null && this.DataProvider.Tags.Count > 0)
                     allTags.AddRange(this.DataProvider.Tags);
 
-                if (currentElement.ObjectID == 3312L && currentElement.HasAttachments ||
-                    currentElement.ObjectID == 3105L)
+                if (currentElement.ObjectID == (long)QuariVia.Assistants.SystemObjects.EMails && currentElement.HasAttachments ||
+                    currentElement.ObjectID == (long)QuariVia.Assistants.SystemObjects.Documents)
                     if (this.DataProvider.Folders != null && this.DataProvider.Folders.Count > 0)
                         allTags.AddRange(this.DataProvider.Folders);
 

@@ -131,12 +131,12 @@ namespace AlriTia.SideBar.WorkspacesFeed
 
         private void ShowHelpMeeting()
         {
-            ShowHelpItem(3314L);
+            ShowHelpItem((long)SystemObjects.Meetings);
         }
 
         private void ShowHelpDocument()
         {
-            ShowHelpItem(3105L);
+            ShowHelpItem((long)SystemObjects.Documents);
         }
         private void ShowHelpShell()
         {
