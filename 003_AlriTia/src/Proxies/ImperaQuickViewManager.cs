@@ -154,7 +154,7 @@ namespace AlriTia.Proxies
         /// Items whose extractor returns null are skipped. The ItemAdded lambda is not stored
         /// anywhere, so it stays attached for the life of the strip.
         /// </summary>
-        public static void RegisterToolStrip(ToolStrip strip, AlriTia.Extra.More.Generics.Func<ToolStripItem, IData> extractor)
+        public static void RegisterToolStrip(ToolStrip strip, System.Func<ToolStripItem, IData> extractor)
         {
             foreach (ToolStripItem item in strip.Items)
             {

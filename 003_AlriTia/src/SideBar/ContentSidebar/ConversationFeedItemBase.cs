@@ -579,7 +579,7 @@ namespace AlriTia.SideBar.ContentSidebar
             // to the control's thread first.
             if (pic.InvokeRequired)
             {
-                More.Generics.Action<IPictureBox, Image> simpleAction = new More.Generics.Action<IPictureBox, Image>(UpdatePicture);
+                System.Action<IPictureBox, Image> simpleAction = new System.Action<IPictureBox, Image>(UpdatePicture);
                 pic.Invoke(simpleAction, new object[] { pic, image });
             }
             else

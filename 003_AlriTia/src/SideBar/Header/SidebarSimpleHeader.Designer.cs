@@ -603,7 +603,7 @@ namespace AlriTia.SideBar.Header
                                 
                 if (!Header.FirstLineLoadAsync) UpdateFirstLine(Header); else
                 {
-                    UpdateFirstLineAsync("Retrieving data..", new AlriTia.Extra.More.Generics.Func<string>(
+                    UpdateFirstLineAsync("Retrieving data..", new System.Func<string>(
                             this.GetHeaderFirstLine // Does a network call
                         ));
                 }
@@ -673,7 +673,7 @@ namespace AlriTia.SideBar.Header
             }
         }
 
-        private void UpdateFirstLineAsync(string loadingString, AlriTia.Extra.More.Generics.Func<string> runMethod)
+        private void UpdateFirstLineAsync(string loadingString, System.Func<string> runMethod)
         {
             UpdateFirstLine(loadingString);
 
