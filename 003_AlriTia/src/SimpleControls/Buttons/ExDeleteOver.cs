@@ -53,27 +53,27 @@ namespace AlriTia.SimpleControls.Buttons
         {
             add
             {
-                EventHandler temp;
-                EventHandler t;
+                EventHandler previous;
+                EventHandler updated;
                 // This retries until no other thread has changed the field between reading it and
                 // swapping in the combined delegate, so a concurrent subscription is never lost.
                 do
                 {
-                    temp = this.onResetEvent;
-                    t = (EventHandler)Delegate.Combine(temp, value);
+                    previous = this.onResetEvent;
+                    updated = (EventHandler)Delegate.Combine(previous, value);
                 }
-                while (temp != System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.onResetEvent, t, temp));
+                while (previous != System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.onResetEvent, updated, previous));
             }
             remove
             {
-                EventHandler temp;
-                EventHandler t;
+                EventHandler previous;
+                EventHandler updated;
                 do
                 {
-                    temp = this.onResetEvent;
-                    t = (EventHandler)Delegate.Remove(temp, value);
+                    previous = this.onResetEvent;
+                    updated = (EventHandler)Delegate.Remove(previous, value);
                 }
-                while (temp != System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.onResetEvent, t, temp));
+                while (previous != System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.onResetEvent, updated, previous));
             }
         }
         void InvokeOnResetEvent()

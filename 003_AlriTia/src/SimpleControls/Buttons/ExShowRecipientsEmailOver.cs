@@ -63,27 +63,27 @@ namespace AlriTia.SimpleControls.Buttons
 		{
 			add
 			{
-				EventHandler a = onResetEventHandler;
-				EventHandler b;
+				EventHandler current = onResetEventHandler;
+				EventHandler previous;
 				// Lock-free add. The loop retries until no other thread has swapped the delegate
 				// between the read and the compare-exchange.
 				do
 				{
-					b = a;
-					EventHandler c = (EventHandler)Delegate.Combine(b, value);
-					a = Interlocked.CompareExchange(ref onResetEventHandler, c, b);
-				} while (a != b);
+					previous = current;
+					EventHandler updated = (EventHandler)Delegate.Combine(previous, value);
+					current = Interlocked.CompareExchange(ref onResetEventHandler, updated, previous);
+				} while (current != previous);
 			}
 			remove
 			{
-				EventHandler a = onResetEventHandler;
-				EventHandler b;
+				EventHandler current = onResetEventHandler;
+				EventHandler previous;
 				do
 				{
-					b = a;
-					EventHandler c = (EventHandler)Delegate.Remove(b, value);
-					a = Interlocked.CompareExchange(ref onResetEventHandler, c, b);
-				} while (a != b);
+					previous = current;
+					EventHandler updated = (EventHandler)Delegate.Remove(previous, value);
+					current = Interlocked.CompareExchange(ref onResetEventHandler, updated, previous);
+				} while (current != previous);
 			}
 		}
 
@@ -91,8 +91,8 @@ namespace AlriTia.SimpleControls.Buttons
 		{
 			// Read once into a local so that a concurrent removal cannot null the delegate between
 			// the check and the call.
-			EventHandler a = onResetEventHandler;
-			if (a != null) a(this, EventArgs.Empty);
+			EventHandler handler = onResetEventHandler;
+			if (handler != null) handler(this, EventArgs.Empty);
 		}
 
 		public new event EventHandler Click
