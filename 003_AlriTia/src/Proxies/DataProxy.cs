@@ -41,13 +41,11 @@ namespace AlriTia.Proxies
         }
         public static TagClass CreateTag(string caption, long objectID, bool isPublic, string description, string keywords)
         {
-            TagClass tag = Tagging.Instance.CreateTagObject(caption, objectID, isPublic, description, keywords, null);
-            return tag;
+            return Tagging.Instance.CreateTagObject(caption, objectID, isPublic, description, keywords, null);
         }
         public static TagClass CreateWorkspace(string caption, long objectID)
         {
-            TagClass tag = Tagging.Instance.CreateWorkspace(caption, objectID);
-            return tag;
+            return Tagging.Instance.CreateWorkspace(caption, objectID);
         }
         public static TagClass CreateGroup<T>(string caption, string description, List<T> members, bool isRestricted) where T :QuariVia.Data.IData
         {

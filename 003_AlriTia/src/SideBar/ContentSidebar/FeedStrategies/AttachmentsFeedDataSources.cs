@@ -24,8 +24,7 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
         {
             protected override DataContentItem<AttachmentConversationItem> GenerateItem(long ID, DataRow row)
             {
-                var att = new AttachmentConversationItem(row);
-                return new DataContentItem<AttachmentConversationItem>(att);
+                return new DataContentItem<AttachmentConversationItem>(new AttachmentConversationItem(row));
             }
         }
 

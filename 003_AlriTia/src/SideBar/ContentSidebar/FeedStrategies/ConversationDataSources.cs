@@ -106,8 +106,7 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
         {
             protected override DataContentItem<ConversationItem> GenerateItem(long ID, DataRow row)
             {
-                var conversion = new ConversationItem(row);
-                return new DataContentItem<ConversationItem>(conversion);
+                return new DataContentItem<ConversationItem>(new ConversationItem(row));
             }
         }
 

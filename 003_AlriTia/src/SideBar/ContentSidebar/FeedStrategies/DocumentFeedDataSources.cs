@@ -144,8 +144,7 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
             /// </summary>
             protected override DataContentItem<DocumentConversationItem> GenerateItem(long ID, DataRow row)
             {
-                var doc = new DocumentConversationItem(row);
-                return new DataContentItem<DocumentConversationItem>(doc);
+                return new DataContentItem<DocumentConversationItem>(new DocumentConversationItem(row));
             }
         }
 
