@@ -242,14 +242,14 @@ namespace AlriTia.SideBar.ContentSidebar
             panelInner.Left = 0;
             var oldControls = panelInner.Controls.OfType<ContactItem>().ToArray();
             panelInner.Controls.Clear();
-            var taxArray = contactsControls.ToArray();
-            foreach (var control in taxArray)
+            var newControls = contactsControls.ToArray();
+            foreach (var control in newControls)
             {
                 panelInner.Controls.Add(control);
             }
             foreach (var oldControl in oldControls)
             {
-                if (!taxArray.Contains(oldControl)) oldControl.Dispose();
+                if (!newControls.Contains(oldControl)) oldControl.Dispose();
             }
             index = 0;
             panelInner.ResumeLayout();

@@ -676,17 +676,17 @@ namespace AlriTia.SideBar.ContentSidebar
 		{
 			get
 			{
-				var n = 0;
+				var attachmentsOffset = 0;
 				// With attachments the share button moves 18 px further in, next to the
 				// attachments indicator. In LTR the attachments spot spans Width-60..Width-42, so
 				// the share button spans Width-76..Width-60. Without attachments it takes the span
 				// Width-58..Width-42.
-				if (hasAttachments) n += 18;
+				if (hasAttachments) attachmentsOffset += 18;
 				
 				if (RTL)
 					return new Rectangle
 							   (
-								   44 + 5 + n,
+								   44 + 5 + attachmentsOffset,
 								   Height - 8 - shareModesIndicatorHeight - (More == MoreStatus.NoMore ? 21 : 2),
 								   shareModesIndicatorWidth,
 								   shareModesIndicatorHeight
@@ -694,7 +694,7 @@ namespace AlriTia.SideBar.ContentSidebar
 
 				return new Rectangle
 						   (
-							   Width - 42 - n - shareModesIndicatorWidth,
+							   Width - 42 - attachmentsOffset - shareModesIndicatorWidth,
 							   Height - 8 - shareModesIndicatorHeight - (More == MoreStatus.NoMore ? 21 : 2),
 							   shareModesIndicatorWidth,
 							   shareModesIndicatorHeight

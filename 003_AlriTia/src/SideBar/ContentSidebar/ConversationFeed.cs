@@ -475,13 +475,13 @@ namespace AlriTia.SideBar.ContentSidebar {
                     // The strategy, data provider and IsInDocument are all in place before Build
                     // runs, and the row replaces this placeholder only after it is built.
                     elementSource = item;
-                    var mydocItem = new TK();
-                    mydocItem.IsInDocument = this.IsDocument;
-                    rowItem = mydocItem;
+                    var newItem = new TK();
+                    newItem.IsInDocument = this.IsDocument;
+                    rowItem = newItem;
                     rowItem.SetParent(Parent);
 
-                    mydocItem.DataProvider = _conversationStrategy.DataProvider;
-                    _conversationStrategy.Builder.Build(item.DataItem, mydocItem);
+                    newItem.DataProvider = _conversationStrategy.DataProvider;
+                    _conversationStrategy.Builder.Build(item.DataItem, newItem);
 
                     rowItem.UniqueID = item.DataItem.ID;
                     rowItem.Indent = Indent;

@@ -81,15 +81,15 @@ namespace AlriTia.SideBar.Header
         {
             // A null header is logged and returned as null, so callers of Convert must handle
             // null.
-            var obj = Explore.Instance.GenerateHeader(objectID, itemID);
+            var header = Explore.Instance.GenerateHeader(objectID, itemID);
 
-            if (obj == null)
+            if (header == null)
             {
                 DebugT.WriteLine("Could not generate item: ObjectID = " + objectID + " | itemID = " + itemID);
                 return null;
             }
 
-            return Convert(obj, sidebar);
+            return Convert(header, sidebar);
         }
 
         /// <summary>

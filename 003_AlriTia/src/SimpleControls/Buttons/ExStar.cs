@@ -35,24 +35,24 @@ namespace AlriTia.SimpleControls.Buttons
             this.disposePropertyOnVisualChange = false;
             
             this.InitializeComponent();
-            System.Drawing.Image on = AlriTia.Extra.More.GetImage("Followed_Hover.png");
-            System.Drawing.Image off = AlriTia.Extra.More.GetImage("Followed_true.png");
-            System.Drawing.Image nop = AlriTia.Extra.More.GetImage("Followed_Disabled.png");
-            System.Drawing.Image off2 = AlriTia.Extra.More.GetImage("Followed_false.png");
+            System.Drawing.Image hoverImage = AlriTia.Extra.More.GetImage("Followed_Hover.png");
+            System.Drawing.Image followedImage = AlriTia.Extra.More.GetImage("Followed_true.png");
+            System.Drawing.Image disabledImage = AlriTia.Extra.More.GetImage("Followed_Disabled.png");
+            System.Drawing.Image notFollowedImage = AlriTia.Extra.More.GetImage("Followed_false.png");
 
             // Set 1 and set 2 differ only in the normal and pressed image. Hover uses the same
             // image in both.
-            Normal = Normal1 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(off));
-            Over = Over1 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(on));
-            Down = Down1 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(off));
+            Normal = Normal1 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(followedImage));
+            Over = Over1 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(hoverImage));
+            Down = Down1 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(followedImage));
 
-            Disabled = Disbaled1 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(GraphicAssistant.DrawImageDisabled(nop, System.Drawing.Color.Transparent)));
+            Disabled = Disbaled1 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(GraphicAssistant.DrawImageDisabled(disabledImage, System.Drawing.Color.Transparent)));
 
 
-            Normal2 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(off2));
-            Over2 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(on));
-            Down2 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(off2));
-            Disabled2 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(GraphicAssistant.DrawImageDisabled(nop, System.Drawing.Color.Transparent)));
+            Normal2 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(notFollowedImage));
+            Over2 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(hoverImage));
+            Down2 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(notFollowedImage));
+            Disabled2 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(GraphicAssistant.DrawImageDisabled(disabledImage, System.Drawing.Color.Transparent)));
 
             this.stateNormal = true;
             // Subscribed in the constructor, so every click flips the state before any handler
