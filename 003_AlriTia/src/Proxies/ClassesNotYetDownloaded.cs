@@ -74,16 +74,16 @@ namespace AlriTia.Controls.Indi.SizingContainer
             CollapseAll();
             // Read before boardItems.Add; afterwards LastControl would return the new container
             // itself.
-            System.Windows.Forms.Control f = LastControl;
+            System.Windows.Forms.Control controlAbove = LastControl;
             // The first item has no control above it; later ones are linked to the previous last
             // item.
-            BoardItemContainer c = f == null
+            BoardItemContainer container = controlAbove == null
                     ? BoardItemContainer.CreateBoardItem(control)
-                    : BoardItemContainer.CreateBoardItem(control, f);
+                    : BoardItemContainer.CreateBoardItem(control, controlAbove);
 
-            boardItems.Add(c);
-            Controls.Add(c);
-            return c;
+            boardItems.Add(container);
+            Controls.Add(container);
+            return container;
         }
         public void CollapseAll()
         {
@@ -94,15 +94,15 @@ namespace AlriTia.Controls.Indi.SizingContainer
         }
         protected void RemoveItem(int i)
         {
-            BoardItemContainer c = boardItems[i];
-            System.Windows.Forms.Control f = i > 0 ? boardItems[i - 1] : null;
+            BoardItemContainer removed = boardItems[i];
+            System.Windows.Forms.Control controlAbove = i > 0 ? boardItems[i - 1] : null;
             if (i + 1 < boardItems.Count) {
-                boardItems[i + 1].ControlAbove = f;
+                boardItems[i + 1].ControlAbove = controlAbove;
             }
             boardItems.RemoveAt(i);
             // Disposing a control also takes it out of its parent's Controls collection, so no
             // separate Controls.Remove is needed.
-            c.Dispose();
+            removed.Dispose();
         }
         /// <summary>
         /// Returns -1 instead of throwing when the index is negative or past the end.

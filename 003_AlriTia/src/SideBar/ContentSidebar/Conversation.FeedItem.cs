@@ -798,18 +798,18 @@ namespace AlriTia.SideBar.ContentSidebar
 			if (e.Button == MouseButtons.Left)
 			if (!item.IsEmail)
 			{
-				MoreTextWindow f = new MoreTextWindow {StartPosition = FormStartPosition.CenterScreen};
+				MoreTextWindow textWindow = new MoreTextWindow {StartPosition = FormStartPosition.CenterScreen};
 				string body = item.BodyPlainText;
 				if (String.IsNullOrEmpty(body))
 				{
 					// An empty plain-text body falls back to the original message.
 					body = item.OriginalMessage;
 				}
-				f.TextContent = body;
+				textWindow.TextContent = body;
 				// Items with a positive ThreadID are captioned as comments.
-				f.CaptionText = item.ThreadID > 0 ? "Comment:" : "Conversation:";
-				f.Title = item.Caption;
-				f.Show();
+				textWindow.CaptionText = item.ThreadID > 0 ? "Comment:" : "Conversation:";
+				textWindow.Title = item.Caption;
+				textWindow.Show();
 				return;
 			}
 
@@ -1018,16 +1018,16 @@ namespace AlriTia.SideBar.ContentSidebar
 		protected override void showMoreOrLessTextInst(Controls.Wall.Tech.IComeToLife control, Controls.Wall.Tech.HotSpot2 placeHolder, bool fixPosition)
 		{
 			if (fixPosition) FixLocation(control, placeHolder);
-			Controls.Wall.Tech.LinkOver ct = control as Controls.Wall.Tech.LinkOver;
-			if (ct == null) return;
-			ct.AutoSize = false;
-			ct.LinkBehavior = LinkBehavior.HoverUnderline;
-			ct.BackColor = Color.White;
-			ct.LinkColor = Theme.Colors.LinkFontColor;
+			Controls.Wall.Tech.LinkOver moreLink = control as Controls.Wall.Tech.LinkOver;
+			if (moreLink == null) return;
+			moreLink.AutoSize = false;
+			moreLink.LinkBehavior = LinkBehavior.HoverUnderline;
+			moreLink.BackColor = Color.White;
+			moreLink.LinkColor = Theme.Colors.LinkFontColor;
 			// The link reads "Less" only while expanded.
 			string status = ((More != MoreStatus.ShowingMore) ? "More" : "Less");
-			ct.SetTextAndToolTip(status, null, false);
-			ct.LinkClicked += link_LinkClicked;
+			moreLink.SetTextAndToolTip(status, null, false);
+			moreLink.LinkClicked += link_LinkClicked;
 		}
 
 		protected override void link_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -277,13 +277,13 @@ namespace AlriTia.SideBar.ContentSidebar
                     // Whatever spot currently holds a live control is deactivated first, before a
                     // control is fetched for this one.
                     Manager.DeactivateLastActive();
-                    IComeToLife a = Manager.GetControl(typeof(LinkBoldOver));
-                    if ((a == null) || (a.control == null) || (a.control.IsDisposed) || a.control.Disposing)
+                    IComeToLife linkControl = Manager.GetControl(typeof(LinkBoldOver));
+                    if ((linkControl == null) || (linkControl.control == null) || (linkControl.control.IsDisposed) || linkControl.control.Disposing)
                     {
                     }
                     else
                     {
-                        ((ILink)a).SetTextAndToolTip(Subject, null);
+                        ((ILink)linkControl).SetTextAndToolTip(Subject, null);
                         ReInitSpot(subjectSpot);
                         Manager.RepaintSpot(subjectSpot);
                     }

@@ -214,11 +214,11 @@ namespace AlriTia.SideBar.WorkspacesFeed
             // questions and list still holds the last how-to topic.
             if (qaMode)
             {
-                string str = GetStartedAssisant.Instance.GetAnswer(currentQuestionsIDsList[stringsListBox1.SelectedIndex]);
+                string answer = GetStartedAssisant.Instance.GetAnswer(currentQuestionsIDsList[stringsListBox1.SelectedIndex]);
                 pictureBox.Visible = false;
                 panel1.Location = new Point(0, 0);
                 // Shows a placeholder when the question has no answer yet.
-                labelDetails.Text = !String.IsNullOrEmpty(str) ? str : "Answer not available yet.";
+                labelDetails.Text = !String.IsNullOrEmpty(answer) ? answer : "Answer not available yet.";
                 return;
 
             }
@@ -229,12 +229,12 @@ namespace AlriTia.SideBar.WorkspacesFeed
             // indexes match.
             if (list == null)
                 return;
-            HowToClass hc = list[stringsListBox1.SelectedIndex];
-            if (hc == null)
+            HowToClass howTo = list[stringsListBox1.SelectedIndex];
+            if (howTo == null)
                 return;
-            labelDetails.Text = hc.Details;
+            labelDetails.Text = howTo.Details;
 
-            if (hc.Image == null)
+            if (howTo.Image == null)
             {
                 pictureBox.Visible = false;
                 panel1.Location = new Point(0, 0);
@@ -242,19 +242,19 @@ namespace AlriTia.SideBar.WorkspacesFeed
             else
             {
                 pictureBox.Visible = true;
-                pictureBox.Height = hc.Image.Height;
-                clearImage = hc.Image;
+                pictureBox.Height = howTo.Image.Height;
+                clearImage = howTo.Image;
 
                 // The previous hatched copy is disposed before a new one is drawn. The 1x1
                 // starting bitmap means there is always something to dispose.
                 inactiveImage.Dispose();
-                inactiveImage = new Bitmap(hc.Image.Width, hc.Image.Height);
+                inactiveImage = new Bitmap(howTo.Image.Width, howTo.Image.Height);
                 using (var gr = Graphics.FromImage(inactiveImage))
                 {
                     // Draws the image and lays a silver diagonal hatch over it. The hatched copy
                     // shows by default, and the clear image shows while the mouse is over the
                     // picture.
-                    gr.DrawImage(hc.Image, 0, 0);
+                    gr.DrawImage(howTo.Image, 0, 0);
                     using (var brush = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.ForwardDiagonal, Color.Silver, Color.Transparent))
                     {
                         gr.FillRectangle(brush, 0, 0, inactiveImage.Width, inactiveImage.Height);
@@ -264,7 +264,7 @@ namespace AlriTia.SideBar.WorkspacesFeed
                 pictureBox.Image = inactiveImage;
                 // Puts the details one pixel under the picture. For example, a 190 pixel high
                 // image puts the details at y = 191, as in the designer layout.
-                panel1.Location = new Point(0, hc.Image.Height + 1);
+                panel1.Location = new Point(0, howTo.Image.Height + 1);
             }
         }
 

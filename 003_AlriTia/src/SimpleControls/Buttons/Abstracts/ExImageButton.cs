@@ -373,12 +373,12 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
         }
 
 
-        DialogResult ape;
+        DialogResult dialogResult;
 
         public DialogResult DialogResult
         {
-            get { return ape; }
-            set { ape = value; }
+            get { return dialogResult; }
+            set { dialogResult = value; }
         }
 
         #endregion
