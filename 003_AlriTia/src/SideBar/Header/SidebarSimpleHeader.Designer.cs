@@ -430,7 +430,7 @@ namespace AlriTia.SideBar.Header
             OnHeaderWorkspaceChanged;
 
         private bool _headerWorkspaceAssignedToEvent = false; // Keep track if it is already assigned
-        private long _headerWorkspaceIdAssigned = 0; // Just for debugging since I do not know what is going on in the application 
+        private long _headerWorkspaceIdAssigned = 0; // Shadow workspace ID last assigned to the header; 0 when none.
 
         static private void OnHeaderWorkspaceChanged(object sender, Talnenor.Server.Client.TagCollaborationWatcher.ChangedEventArgs e)
         {
@@ -500,7 +500,7 @@ namespace AlriTia.SideBar.Header
             {
                 System.Diagnostics.Debug.WriteLineIf(SideBarDebugging, "Test Side Bar Document SimpleHeader LoadElement 1-1 : header not null");
 
-                // Current element has not ID = different element
+                // A different element than before clears the workspace assignment.
                 if (_headerWorkspaceAssignedToEvent)
                 {
                     if (
