@@ -30,14 +30,14 @@ namespace AlriTia.Proxies
 
         public Image GetCachedPicture(Int64 contactId)
         {
-            Image buff;
-            if(!imagesCache.TryGetValue(contactId,out buff))
+            Image picture;
+            if(!imagesCache.TryGetValue(contactId,out picture))
             {
                 // On a miss, the NoFace.png image is stored under that id. Each id keeps one
                 // entry, so later calls return that same Image object until ClearCache runs.
-                imagesCache[contactId] = buff = AlriTia.Extra.More.GetImage("NoFace.png");
+                imagesCache[contactId] = picture = AlriTia.Extra.More.GetImage("NoFace.png");
             }
-            return buff;
+            return picture;
         }
 
         public void ClearCache()

@@ -158,21 +158,21 @@ namespace AlriTia.Proxies
         {
             foreach (ToolStripItem item in strip.Items)
             {
-                var tmp = extractor(item);
+                var data = extractor(item);
 
-                if (tmp != null)
+                if (data != null)
                 {
-                    Register(item, tmp);
+                    Register(item, data);
                 }
             }
 
             strip.ItemAdded += (_, evArg) =>
             {
-                var tmp = extractor(evArg.Item);
+                var data = extractor(evArg.Item);
 
-                if (tmp != null)
+                if (data != null)
                 {
-                    Register(evArg.Item, tmp);
+                    Register(evArg.Item, data);
                 }
             };
             strip.ItemRemoved += strip_ItemRemoved;

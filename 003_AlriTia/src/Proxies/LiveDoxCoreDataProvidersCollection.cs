@@ -152,10 +152,10 @@ namespace AlriTia.Proxies
 
                 // This overload builds no new view. It uses the event's ObjectID and ItemID, and
                 // on success rewrites the event to point at the shown element.
-                var res = NerveCenter.Instance.RefreshItem(dataUpdateEventsArgs.ObjectID, dataUpdateEventsArgs.ItemID, _currentItem.CurrentElement.ObjectID, _currentItem.CurrentElement.ID);
-                if (res)
+                var refreshed = NerveCenter.Instance.RefreshItem(dataUpdateEventsArgs.ObjectID, dataUpdateEventsArgs.ItemID, _currentItem.CurrentElement.ObjectID, _currentItem.CurrentElement.ID);
+                if (refreshed)
                     dataUpdateEventsArgs.updateItem(_currentItem.CurrentElement.ObjectID, _currentItem.CurrentElement.ID);
-                return res;
+                return refreshed;
             }
             catch (Exception e)
             {

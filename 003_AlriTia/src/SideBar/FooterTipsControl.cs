@@ -253,11 +253,11 @@ namespace AlriTia.SideBar
 				// The link covers the first occurrence of ActionText. For Text "Try" and
 				// ActionText "Manage" the text is "Try Manage" and the link starts at 4 with
 				// length 6.
-				var strtotip = string.Format(@"{0} {1}", tipGuide.Text, tipGuide.ActionText);
-				linkTip.Text = strtotip;
+				var tipText = string.Format(@"{0} {1}", tipGuide.Text, tipGuide.ActionText);
+				linkTip.Text = tipText;
 				// Old link ranges are cleared so they cannot point past or into the new text.
 				linkTip.Links.Clear();
-				if (tipGuide.HasAction && !string.IsNullOrEmpty(tipGuide.ActionText)) linkTip.Links.Add(strtotip.IndexOf(tipGuide.ActionText), tipGuide.ActionText.Length, tipGuide.Action);
+				if (tipGuide.HasAction && !string.IsNullOrEmpty(tipGuide.ActionText)) linkTip.Links.Add(tipText.IndexOf(tipGuide.ActionText), tipGuide.ActionText.Length, tipGuide.Action);
 				toolTip1.SetToolTip(linkTip, tipGuide.ToolTipText);
 				// A TipIcon of 0 means no icon.
 				if (tipGuide.TipIcon == 0)

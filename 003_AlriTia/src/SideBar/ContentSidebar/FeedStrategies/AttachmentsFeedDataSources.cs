@@ -43,23 +43,23 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
             if (!reload && items.Table != null && ReferenceEquals(CurrentElement, element)) return;
 
             CurrentElement = element;
-            DataTable dat;
+            DataTable attachmentsTable;
             if (DataProvider != null)
             {
                 if (AllThread)
-                    dat = DataProvider.GetOutlookItemAttachements(element.ID);
+                    attachmentsTable = DataProvider.GetOutlookItemAttachements(element.ID);
                 else
                 {
-                    dat = DataProvider.GetOutlookItemAttachementsNoThread(element.ID);
+                    attachmentsTable = DataProvider.GetOutlookItemAttachementsNoThread(element.ID);
                 }
             }
             else
             {
                 // Without a DataProvider the thread-less query is always used, whatever AllThread
                 // says.
-                dat = Explore.Instance.GetOutlookItemAttachementsNoThread(element.ID);
+                attachmentsTable = Explore.Instance.GetOutlookItemAttachementsNoThread(element.ID);
             }
-            items.Table = dat;
+            items.Table = attachmentsTable;
             // The filter is rebuilt on every load that reaches this point.
             items.Filter = BuildFilter();
         }
