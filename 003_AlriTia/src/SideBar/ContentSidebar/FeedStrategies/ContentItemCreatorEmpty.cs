@@ -55,7 +55,7 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
         {
         }
 
-        private bool _t;
-        public bool TopDown { get => _t; private set => _t = value; }
+        private bool _topDown;
+        public bool TopDown { get => _topDown; private set => _topDown = value; }
     }
 }

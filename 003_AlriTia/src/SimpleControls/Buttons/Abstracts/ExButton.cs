@@ -31,7 +31,7 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
         /// taller or shorter.
         /// </summary>
         private const int HEIGHT = 24;
-        private DialogResult afr;
+        private DialogResult dialogResult;
         private Font font = new Font("Tahoma", 8F);
 
         /// <summary>
@@ -188,8 +188,8 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
 
         public DialogResult DialogResult
         {
-            get { return afr; }
-            set { afr = value; }
+            get { return dialogResult; }
+            set { dialogResult = value; }
         }
 
         #endregion
