@@ -96,7 +96,7 @@ namespace AlriTia.SimpleControls.Buttons
             get => Visible;
             set => Visible = value;
         }
-        void IComeToLife.DrawToBitmap(Bitmap a, Rectangle b) => DrawToBitmap(a, b);
+        void IComeToLife.DrawToBitmap(Bitmap buffer, Rectangle rect) => DrawToBitmap(buffer, rect);
         /// <summary>
         /// Always raises OnResetEvent to the listeners subscribed at that moment.
         /// </summary>

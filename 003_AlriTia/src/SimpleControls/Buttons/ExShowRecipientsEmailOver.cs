@@ -221,9 +221,9 @@ namespace AlriTia.SimpleControls.Buttons
 			}
 		}
 
-		void IComeToLife.DrawToBitmap(Bitmap a, Rectangle b)
+		void IComeToLife.DrawToBitmap(Bitmap buffer, Rectangle rect)
 		{
-			this.DrawToBitmap(a, b);
+			this.DrawToBitmap(buffer, rect);
 		}
 	}
 
