@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using AlriTia.Proxies;
 using AlriTia.Auxilliary;
 using AlriTia.Extra;
+using QuariVia.Assistants;
 using QuariVia.Data;
 using QuariVia.Drivers;
 
@@ -39,16 +40,16 @@ namespace AlriTia.SideBar.WorkspacesFeed
                 pictureBox.Image = More.GetImage("FeedIcon_FolderWorkspace.png");
             else switch (workspaceFeed.ObjectID)
                 {
-                    case 3707L:
+                    case (long)SystemObjects.TasksWorkspaces:
                         pictureBox.Image = More.GetImage("FeedIcon_Task.png");
                         break;
-                    case 3708L:
+                    case (long)SystemObjects.DocumentsWorkspaces:
                         pictureBox.Image = More.GetImage("FeedIcon_Document.png");
                         break;
-                    case 3706L:
+                    case (long)SystemObjects.MeetingsWorkspaces:
                         pictureBox.Image = More.GetImage("FeedIcon_Meeting.png");
                         break;
-                    case 3703L:
+                    case (long)SystemObjects.Topics:
                         pictureBox.Image = More.GetImage("FeedIcon_Email.png");
                         break;
                     default:
