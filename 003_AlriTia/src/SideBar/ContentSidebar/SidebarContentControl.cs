@@ -746,7 +746,7 @@ namespace AlriTia.SideBar.ContentSidebar
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             Tagging.Instance.MakeItAWorkspace(DataProvider.CurrentElement as EmailClass);
-            UIFacade.DrillDown((IBaseData) DataProvider.CurrentElement);
+            UIFacade.DrillDown(DataProvider.CurrentElement);
         }
 
         TaskItemCreator taskItemCreator;

@@ -30,7 +30,7 @@ namespace AlriTia.SideBar.WorkspacesFeed
         {
             WorkspaceID = workspaceFeed.WorkspaceID;
 
-            Image _image = PicturesCache.Instance.GetPicture((long)workspaceFeed.SenderID);
+            Image _image = PicturesCache.Instance.GetPicture(workspaceFeed.SenderID);
             
             // Icon precedence: a cached sender picture wins, then the folder icon, then an icon
             // picked by ObjectID. Any ObjectID not listed gets the shared-workspace icon.
