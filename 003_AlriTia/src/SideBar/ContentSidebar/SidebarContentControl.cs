@@ -413,12 +413,12 @@ namespace AlriTia.SideBar.ContentSidebar
                         ConversationStrategy.WithRelatedMode = conversationWithRelatedMode;
                         // Documents (SystemObjects.Documents) get the placeholder text box and the
                         // title link. Other items get the creator open at its preferred height.
-                        var isPageItem = currentElement != null && currentElement.ObjectID == (long)SystemObjects.Documents;
+                        var isDocument = currentElement != null && currentElement.ObjectID == (long)SystemObjects.Documents;
                         feedWidget1.LoadUI();
-                        feedTitle1.LinkVisible = isPageItem;
+                        feedTitle1.LinkVisible = isDocument;
                         panelDisabled.Visible = false;
                         CurrentCreator.LoadUI();
-                        if (isPageItem) {
+                        if (isDocument) {
                             feedTitle1.LinkCaption = string.Empty;
                             CurrentCreator.ControlVisible = false;
                             textBoxItemCreatorPlaceHolder.Visible = true;
@@ -448,8 +448,8 @@ namespace AlriTia.SideBar.ContentSidebar
                         panelDisabled.Visible = false;
                         // The same ObjectID test decides between the documents strategy with its
                         // view link and the attachments caption.
-                        isPageItem = currentElement != null && currentElement.ObjectID == (long)SystemObjects.Documents;
-                        if (isPageItem) {
+                        isDocument = currentElement != null && currentElement.ObjectID == (long)SystemObjects.Documents;
+                        if (isDocument) {
                             feedTitle1.LinkVisible = true;
                             DocumentsStrategy.DocumentsViewMode = documentsViewMode;
                             feedTitle1.Caption = DocumentsStrategy.Title;
@@ -571,21 +571,21 @@ namespace AlriTia.SideBar.ContentSidebar
             feedTitle1.Caption = ConversationStrategy.Title;
             feedTitle1.Image = Extra.More.GetImage("FeedConversations.png");
             // DataProvider and its CurrentElement must be non-null when the tab changes.
-            bool isPageItem = DataProvider.CurrentElement.ObjectID == (long)SystemObjects.Documents;
-            feedTitle1.LinkVisible = isPageItem;
+            bool isDocument = DataProvider.CurrentElement.ObjectID == (long)SystemObjects.Documents;
+            feedTitle1.LinkVisible = isDocument;
             LinkLabel linkLabel = feedTitle1.GetLinkControl();
             linkLabel.Links.Clear();
             linkLabel.Visible = false;
             feedTitle1.Visible = true;
-            if (isPageItem)
+            if (isDocument)
                 ChangeItemCreator(conversationItemCreator1, true);
             else
                 ChangeItemCreator(ContentItemCreatorEmpty.Instance, false);
             feedWidget1.LoadConversationStrategy(ConversationStrategy);
             feedWidget1.LoadDataProvider(DataProvider, true);
             feedWidget1.LoadUI();
-            // Only non-page items scroll to the newest entry.
-            if (!isPageItem)
+            // Only items that are not documents scroll to the newest entry.
+            if (!isDocument)
                 feedWidget1.ScrollToEnd();
             ResumeLayout();
         }
