@@ -16,19 +16,19 @@ namespace lbxutl32.Db
         /// </summary>
         public static long Link(bool fComposed, long FromObjId, long FromId, long ToObjId, long ToId, bool fDelete, long LinkTypeId = 0L, long msoId = 0L, bool fUpdateIfExist = true)
         {
-            long num = -1L;
+            long linkId = -1L;
             string whr = Synchronizer.SQL_LINK(FromId, ToId);
             if ((FromId > 0L) && (ToId > 0L))
             {
-                num = Convert.ToInt64(Synchronizer.CAPP.SQlReadField(sysinfo.GetTable(objtype.link), "id", whr));
-                if ((num <= 0L) && !fDelete)
+                linkId = Convert.ToInt64(Synchronizer.CAPP.SQlReadField(sysinfo.GetTable(objtype.link), "id", whr));
+                if ((linkId <= 0L) && !fDelete)
                 {
-                    // The new id is taken from NextId inside the initializer, so num holds it even
+                    // The new id is taken from NextId inside the initializer, so linkId holds it even
                     // if the insert fails; that case resets it to -1 below.
                     if (!Synchronizer.CAPP.SQlCreate(sysinfo.GetTable(objtype.link), string.Empty, new Dictionary<string, object> { 
                         { 
                             "id",
-                            num = Synchronizer.NextId(true)
+                            linkId = Synchronizer.NextId(true)
                         },
                         { 
                             "source_object_id",
@@ -72,20 +72,20 @@ namespace lbxutl32.Db
                         }
                      }, true))
                     {
-                        num = -1L;
+                        linkId = -1L;
                     }
                     else
                     {
                         // Clients hear of the link only after a successful insert.
-                        DBNotify.OnNotify_LinkCreated(fComposed, num, FromObjId, FromId, ToObjId, ToId);
+                        DBNotify.OnNotify_LinkCreated(fComposed, linkId, FromObjId, FromId, ToObjId, ToId);
                     }
                 }
                 else if (fUpdateIfExist || fDelete)
                 {
-                    UpdateLinkInfo(num, FromObjId, ToObjId, fDelete, msoId);
+                    UpdateLinkInfo(linkId, FromObjId, ToObjId, fDelete, msoId);
                 }
             }
-            return num;
+            return linkId;
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ namespace lbxutl32.Db
             {
                 return false;
             }
-            bool flag = false;
+            bool linked = false;
             List<long>.Enumerator enumerator = Ids.GetEnumerator();
             using (MsoItemInfo info = new MsoItemInfo(MsoId))
             {
@@ -121,25 +121,25 @@ namespace lbxutl32.Db
                     long tagIdFromIID = SyncUtil.GetTagIdFromIID(enumerator.Current);
                     if (tagIdFromIID > 0L)
                     {
-                        long num2;
-                        if ((num2 = SyncUtil.ReadObjectId(objtype.folder, tagIdFromIID)) > 0L)
+                        long folderObjectId;
+                        if ((folderObjectId = SyncUtil.ReadObjectId(objtype.folder, tagIdFromIID)) > 0L)
                         {
                             // When deleting, object ids are passed as -1 so UpdateLinkInfo leaves
                             // source and target columns unchanged.
-                            if (flag = (Link(false, fDelete ? -1L : info.SysObjectId, info.SysId, fDelete ? -1L : num2, tagIdFromIID, fDelete, LinkTypeId, 0L, true) > 0L))
+                            if (linked = (Link(false, fDelete ? -1L : info.SysObjectId, info.SysId, fDelete ? -1L : folderObjectId, tagIdFromIID, fDelete, LinkTypeId, 0L, true) > 0L))
                             {
                                 // Attachment links are tried only when the item's own link
                                 // succeeded; their results are ignored.
-                                foreach (long num3 in info.SysAttachmentIds)
+                                foreach (long attachmentId in info.SysAttachmentIds)
                                 {
-                                    Link(false, fDelete ? -1L : sysinfo.GetObjectId(objtype.attachment), num3, fDelete ? -1L : num2, tagIdFromIID, fDelete, LinkTypeId, 0L, true);
+                                    Link(false, fDelete ? -1L : sysinfo.GetObjectId(objtype.attachment), attachmentId, fDelete ? -1L : folderObjectId, tagIdFromIID, fDelete, LinkTypeId, 0L, true);
                                 }
                             }
                         }
                     }
                 }
             }
-            return flag;
+            return linked;
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace lbxutl32.Db
                 {
                     dictionary.Add("extid", msoId);
                 }
-                dictionary.Add("deleted", fDelete ? ((int)1) : ((int)0));
+                dictionary.Add("deleted", fDelete ? 1 : 0);
                 // SQlCreate is called with a where clause and false, which is used here to update
                 // the existing row.
                 if (Synchronizer.CAPP.SQlCreate(sysinfo.GetTable(objtype.link), Synchronizer.SQL_FIELD_LONG("id", Id), dictionary, false))
@@ -204,20 +204,20 @@ namespace lbxutl32.Db
                         if ((inspector != null) && !inspector.SinkHelper.IsWordMail)
                         {
                             var window = inspector.Window;
-                            var objA = (window.Views[veltatra.Panes.DockType.Top].ContainedControl as veltatra.UI.MAPI.TCtgCtrl);
-                            if (!ReferenceEquals(null, objA))
+                            var categoryControl = (window.Views[veltatra.Panes.DockType.Top].ContainedControl as veltatra.UI.MAPI.TCtgCtrl);
+                            if (!ReferenceEquals(null, categoryControl))
                             {
-                                objA.Categories.Clear();
-                                objA.Categories.AddRange(SyncUtil.getSysCategories(info.AppID));
-                                bool flag = SyncUtil.IsCategorized(info.ID);
+                                categoryControl.Categories.Clear();
+                                categoryControl.Categories.AddRange(SyncUtil.getSysCategories(info.AppID));
+                                bool isCategorized = SyncUtil.IsCategorized(info.ID);
                                 // The top pane is shown only when the item still has categories.
-                                window.Views[veltatra.Panes.DockType.Top].Properties.Visible = flag;
+                                window.Views[veltatra.Panes.DockType.Top].Properties.Visible = isCategorized;
                                 window.UpdateLayout();
                                 // Refresh is queued with BeginInvoke to run on the control's UI
                                 // thread, and only once its handle exists.
-                                if (flag && objA.IsHandleCreated)
+                                if (isCategorized && categoryControl.IsHandleCreated)
                                 {
-                                    objA.BeginInvoke(new MethodInvoker(objA.Refresh));
+                                    categoryControl.BeginInvoke(new MethodInvoker(categoryControl.Refresh));
                                 }
                             }
                         }
