@@ -93,7 +93,7 @@ namespace lbxutl32.Components
         /// </summary>
         private void HandleParamsChanged()
         {
-            if (InvokeRequired && null != (Object)Invoker)
+            if (InvokeRequired && null != Invoker)
                 Invoke(Invoker);
             else
                 Refresh();

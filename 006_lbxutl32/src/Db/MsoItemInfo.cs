@@ -142,15 +142,15 @@ namespace lbxutl32.Db
             // leaves every field at its default (0 or null) and raises no error.
             if (l.Count == 9)
             {
-                this.piidID = Convert.ToInt64((object)l[0]);
-                this.piidSEntryID = Convert.ToString((object)l[1]);
-                this.piidPEntryID = Convert.ToString((object)l[2]);
-                this.piidEntryID = Convert.ToString((object)l[3]);
-                this.piidKey = Convert.ToString((object)l[4]);
-                this.piidParent = Convert.ToInt64((object)l[5]);
-                this.piidNUM = Convert.ToInt32((object)l[6]);
-                this.piidIco = Convert.ToInt32((object)l[8]);
-                this.T = (veltatra.MAPI.MAPI_OBJTYPE)Convert.ToInt32((object)l[7]);
+                this.piidID = Convert.ToInt64(l[0]);
+                this.piidSEntryID = Convert.ToString(l[1]);
+                this.piidPEntryID = Convert.ToString(l[2]);
+                this.piidEntryID = Convert.ToString(l[3]);
+                this.piidKey = Convert.ToString(l[4]);
+                this.piidParent = Convert.ToInt64(l[5]);
+                this.piidNUM = Convert.ToInt32(l[6]);
+                this.piidIco = Convert.ToInt32(l[8]);
+                this.T = (veltatra.MAPI.MAPI_OBJTYPE)Convert.ToInt32(l[7]);
             }
             }
         }

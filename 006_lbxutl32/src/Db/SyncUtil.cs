@@ -652,7 +652,7 @@ namespace lbxutl32.Db
                     // TagId2Category never returns null. For a missing folder it returns an empty
                     // TCategory (ID not set), and that is still added.
                     o = SyncUtil.TagId2Category(nId, null);
-                    if (null != (object)o) Ls.Add(o); 
+                    if (null != o) Ls.Add(o); 
 
                 }
             }
