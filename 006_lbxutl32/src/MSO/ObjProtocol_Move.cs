@@ -17,41 +17,41 @@ namespace lbxutl32.MSO
             // types are ignored.
             if ((Id > 0L) && (e.ulObjectType == MAPI_OBJTYPE.MAPI_FOLDER))
             {
-                long num;
+                long newParentId;
                 CFolder folder = new CFolder(MAPISUPPORT.Session.GetObject(e.SEntryId, e.PEntryId), true);
                 // Moves into the outbox or sent items are skipped entirely.
                 if ((folder.Info != null) && !(folder.Info.FLAG_OUTBOX || folder.Info.IsSentItems))
                 {
-                    CFolder folder2 = new CFolder(MAPISUPPORT.Session.GetObject(e.SEntryId, e.OldParentId), true);
-                    // Both parents must sync to a positive id; num, the new parent's id, becomes
+                    CFolder oldParentFolder = new CFolder(MAPISUPPORT.Session.GetObject(e.SEntryId, e.OldParentId), true);
+                    // Both parents must sync to a positive id; newParentId, the new parent's id, becomes
                     // the hub's Parent field.
-                    if (((num = Synchronizer.Synchronize(folder)) > 0L) && (Synchronizer.Synchronize(folder2) > 0L))
+                    if (((newParentId = Synchronizer.Synchronize(folder)) > 0L) && (Synchronizer.Synchronize(oldParentFolder) > 0L))
                     {
                         // EntryId is preferred, with EntryIdEx as the fallback when it is null or
                         // empty.
-                        ModifyHubInfo(Id, e.SEntryId, e.PEntryId, !string.IsNullOrEmpty(e.EntryId) ? e.EntryId : e.EntryIdEx, num);
-                        ModifySysInfo(Id, folder, folder2);
+                        ModifyHubInfo(Id, e.SEntryId, e.PEntryId, !string.IsNullOrEmpty(e.EntryId) ? e.EntryId : e.EntryIdEx, newParentId);
+                        ModifySysInfo(Id, folder, oldParentFolder);
                         // The old parent's tag links are removed first, then the new parent's are
                         // added; either change triggers a category rewrite.
-                        bool flag = LinkDb.Move(Id, folder2, true);
-                        bool flag2 = LinkDb.Move(Id, folder, false);
-                        if (flag || flag2)
+                        bool oldLinksChanged = LinkDb.Move(Id, oldParentFolder, true);
+                        bool newLinksChanged = LinkDb.Move(Id, folder, false);
+                        if (oldLinksChanged || newLinksChanged)
                         {
                             UCOMIEX.WritePidNameIdWorks(Id);
                         }
                     }
                     // Each folder is released on every path once it has been opened, whether or
                     // not the sync succeeded.
-                    folder2.Release();
+                    oldParentFolder.Release();
                 }
                 folder.Release();
             }
         }
 
-        private static void ModifyHubInfo(long MsoId, string SEID, string PEID, string EID, long PanentId)
+        private static void ModifyHubInfo(long MsoId, string SEID, string PEID, string EID, long ParentId)
         {
             // Attachment rows are updated only if the message row update succeeded.
-            if (Synchronizer.CHUB.SQlUpdate("msoHub", Synchronizer.SQL_FIELD_LONG("id", MsoId), getHubArgsMsg(SEID, PEID, EID, PanentId)))
+            if (Synchronizer.CHUB.SQlUpdate("msoHub", Synchronizer.SQL_FIELD_LONG("id", MsoId), getHubArgsMsg(SEID, PEID, EID, ParentId)))
             {
                 Synchronizer.CHUB.SQlUpdate("msoHub", SyncUtil.HubAttachmentSql(MsoId), getHubArgsAtt(SEID, PEID, EID));
             }
@@ -60,14 +60,14 @@ namespace lbxutl32.MSO
         private static void ModifySysInfo(long MsoId, CFolder prnt, CFolder src)
         {
             IDictionary<string, object> args = getSysArgs(prnt);
-            long num = SyncUtil.HubId2SysId(MsoId);
-            if (num > 0L)
+            long sysId = SyncUtil.HubId2SysId(MsoId);
+            if (sysId > 0L)
             {
                 // Documents under the content item are updated only after the item itself was
                 // updated.
-                if (Synchronizer.CAPP.SQlUpdate("ContentItems", Synchronizer.SQL_FIELD_LONG("id", num), args))
+                if (Synchronizer.CAPP.SQlUpdate("ContentItems", Synchronizer.SQL_FIELD_LONG("id", sysId), args))
                 {
-                    Synchronizer.CAPP.SQlUpdate("Documents", Synchronizer.SQL_FIELD_LONG("parentid", num), args);
+                    Synchronizer.CAPP.SQlUpdate("Documents", Synchronizer.SQL_FIELD_LONG("parentid", sysId), args);
                 }
             }
         }
@@ -80,13 +80,13 @@ namespace lbxutl32.MSO
             "EntryID", EID } };
         }
 
-        private static IDictionary<string, object> getHubArgsMsg(string SEID, string PEID, string EID, long PanentId)
+        private static IDictionary<string, object> getHubArgsMsg(string SEID, string PEID, string EID, long ParentId)
         {
             return new Dictionary<string, object>(StringComparer.InvariantCultureIgnoreCase) { { 
             "SEntryID", SEID }, { 
             "PEntryID", PEID }, { 
             "EntryID", EID }, { 
-            "Parent", PanentId } };
+            "Parent", ParentId } };
         }
 
         private static IDictionary<string, object> getSysArgs(CFolder obj)
