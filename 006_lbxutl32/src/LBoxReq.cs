@@ -283,11 +283,11 @@ namespace lbxutl32
 		/// </summary>
 		public static void ClientRequest_ExternalFilter(Dictionary<long, List<long>> filters, bool fUseANDFlag)
 		{
-			List<long> list2 = new List<long>();
+			List<long> ids = new List<long>();
 			foreach (long key in filters.Keys)
 				if (null != filters[key])
-					list2.AddRange(filters[key]);
-			Remote.LocalClient32.E_REQUEST_DoFilter(list2);
+					ids.AddRange(filters[key]);
+			Remote.LocalClient32.E_REQUEST_DoFilter(ids);
 		}
 
 		public static void ClientRequest_ShadowWorkspaceChanged(long Id)

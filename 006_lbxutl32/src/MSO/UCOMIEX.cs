@@ -107,17 +107,17 @@ namespace lbxutl32.MSO
     }
     public static System.Boolean Save(long Id, System.String zPath) {
       bool ret = false;
-      object obj;
+      object stream;
       object res;
       MAPIOBJECT ao;
       using (ao = MsoId2MAPIOBJECT(System.Convert.ToInt64(lbxutl32.Db.Synchronizer.ReadField(lbxutl32.MSO.objtype.attachment, lbxutl32.Db.Synchronizer.SQL_FIELD_LONG("id", Id), "extid")))) {
       // The attachment data is opened as a stream with deny-write sharing, so no one can change it
       // while it is copied to the file.
-      if (null != ao && veltatra.CCOM.SUCCEEDED(ao.INTERFACE.OpenProperty(OXTAG.PR_ATTACH_DATA_BIN, OXTAG.IID_ISTREAM, (UInt32)VOPTS.STGM_SHARE_DENY_WRITE, 0, out obj))) {
-          ret = veltatra.CCOM.SUCCEEDED(veltatra.MAPI.MAPISUPPORT.Session.Support.HrStreamToFile((System.Runtime.InteropServices.ComTypes.IStream)obj, zPath, true, out res));
+      if (null != ao && veltatra.CCOM.SUCCEEDED(ao.INTERFACE.OpenProperty(OXTAG.PR_ATTACH_DATA_BIN, OXTAG.IID_ISTREAM, (UInt32)VOPTS.STGM_SHARE_DENY_WRITE, 0, out stream))) {
+          ret = veltatra.CCOM.SUCCEEDED(veltatra.MAPI.MAPISUPPORT.Session.Support.HrStreamToFile((System.Runtime.InteropServices.ComTypes.IStream)stream, zPath, true, out res));
           // The stream is released inside the using block, before the attachment object itself is
           // disposed.
-          veltatra.CCOM.ReleaseComObj(obj);
+          veltatra.CCOM.ReleaseComObj(stream);
         }
 
       }

@@ -27,7 +27,7 @@ namespace lbxutl32.UI.Forms
         /// </summary>
         public bool Bind(nint lParam, nint H2, long msoId, long WorkspaceId, bool fSinkMode)
         {
-            bool flag = false;
+            bool hasRows = false;
 
             if (msoId > 0L)
             {
@@ -48,7 +48,7 @@ namespace lbxutl32.UI.Forms
                                             if (LIIDS.Count == 0)
                                                 LIIDS.Add(WorkspaceId);
 
-                                            flag = true;
+                                            hasRows = true;
                                         }
             }
 
@@ -58,7 +58,7 @@ namespace lbxutl32.UI.Forms
             
             LocalServer32.E_RefreshEx(lParam, H2, Db.sysinfo.GetObjectId(MSO.objtype.folder), WorkspaceId, msoId);
 
-            return flag;
+            return hasRows;
         }
 
         public void Release()
