@@ -1036,9 +1036,9 @@ namespace olkchrn32
 						Save(e);
 					}
 
-					bool b1 = false;
+					bool succeeded = false;
 					// synchronization
-					b1 = !fSync ? lpw.Reset(undo_impera) : lbxutl32.Db.Synchronizer.Synchronize(lpw, true) > 0;
+					succeeded = !fSync ? lpw.Reset(undo_impera) : lbxutl32.Db.Synchronizer.Synchronize(lpw, true) > 0;
 
 					Reset(lpw.FullName);
 					// The view parameter prefers the synchronized ID. It falls back to ImperaId
@@ -1491,9 +1491,9 @@ namespace olkchrn32
 
 		private static void LModuleEvents_e_WritebkinfoEx()
 		{
-			string text;
-			LModule.RPC_E_VABSTRARR = WdGetbookmarks(out text);
-			LModule.RPC_E_SELECTION = text;
+			string selection;
+			LModule.RPC_E_VABSTRARR = WdGetbookmarks(out selection);
+			LModule.RPC_E_SELECTION = selection;
 		}
 
 		private static void LModuleEvents_e_Addbookmark(string z)
