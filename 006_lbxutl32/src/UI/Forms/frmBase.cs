@@ -287,23 +287,23 @@ namespace lbxutl32.UI.Forms
 
             switch (m.Msg)
             {
-                case 0x0084: // WM_NCHITTEST
+                case (int)wndmsg.WM_NCHITTEST:
                     {
                         // Points outside the HRGNNC region that default to HTCLIENT become
                         // HTCAPTION, so dragging there moves the borderless form. Points inside
                         // stay client and receive the button mouse messages.
                         if (PtInClient(m.LParam, true))
-                            if (m.Result.ToInt32() == 1) // HTCLIENT
-                                m.Result = new IntPtr(2); // HTCAPTION
+                            if (m.Result.ToInt32() == (int)wndprms.HTCLIENT)
+                                m.Result = new IntPtr((int)wndprms.HTCAPTION);
                     }
                     break;
-                case 0x0201: // WM_LBUTTONDOWN
+                case (int)wndmsg.WM_LBUTTONDOWN:
                     {
                         FLAG_MOUSE_STATE_DOWN = true;
                         UpdateSysRct();
                     }
                     break;
-                case 0x0202: // WM_LBUTTONUP
+                case (int)wndmsg.WM_LBUTTONUP:
                     {
                         FLAG_MOUSE_STATE_DOWN = false;
                         UpdateSysRct();
@@ -313,12 +313,12 @@ namespace lbxutl32.UI.Forms
                             RequestClose();
                     }
                     break;
-                case 0x0200: // WM_MOUSEMOVE
+                case (int)wndmsg.WM_MOUSEMOVE:
                     {
                         QueryMouseMoove(m.HWnd, m.LParam);
                     }
                     break;
-                case 0x00A0: // WM_NCMOUSEMOVE
+                case (int)wndmsg.WM_NCMOUSEMOVE:
                     {
                         QueryNcMouseMoove(m.HWnd, m.LParam);
                     }
