@@ -118,7 +118,7 @@ namespace LiveDoxService
 			// WM_CLOSE requests worker cancellation before the base handler closes the form.
 			// CancelAsync only sets CancellationPending, and nothing here waits for the workers to
 			// stop.
-			if( m.Msg == 0x10 )	// WM_CLOSE
+			if( m.Msg == (int)AlriTia.Extra.More.Win32API.WindowMessages.WM_CLOSE )
 				this.fLiveboxWorker_Shutdown();				
 
 			base.WndProc (ref m);
