@@ -354,8 +354,7 @@ namespace lbxutl32
         }
         public static System.Windows.Forms.Control CreateControlDebug()
         {
-            CDebug ctrl = new CDebug();
-            return ctrl;
+            return new CDebug();
         }
         /// <summary>
         /// Creates the control for one slot of a frame. Dropdowns are built from the matching
