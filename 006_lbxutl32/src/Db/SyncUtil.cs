@@ -475,7 +475,7 @@ namespace lbxutl32.Db
                 List<object> rf;
                 // Handles only links whose two fields both came back. A shorter result skips the
                 // link.
-                if ((rf = (List<object>)Synchronizer.CAPP.SQlReadFields(sysinfo.GetTable(objtype.link), fld_names, string.Format(Synchronizer.SQL_FIELD_LONG("id", id_link), id_link))).Count == 2)
+                if ((rf = Synchronizer.CAPP.SQlReadFields(sysinfo.GetTable(objtype.link), fld_names, string.Format(Synchronizer.SQL_FIELD_LONG("id", id_link), id_link))).Count == 2)
                 {
                     long cid;
                     if (!IGNORED_CATEGORIES_IDS.Contains(cid = Convert.ToInt64(rf[0])))
@@ -716,10 +716,10 @@ namespace lbxutl32.Db
             {
                 res.ID = ID;
                 res.Text = Convert.ToString(f[2]);
-                // Object id 3699 chooses color type 2 and the Folder icon. Any other value chooses
+                // The folder object id (3699) chooses color type 2 and the Folder icon. Any other value chooses
                 // type 3 and the IMPERA16 icon.
-                res.ColorType = 3699 == Convert.ToInt64(f[1]) ? (TCategoryColor)2 : (TCategoryColor)3;
-                res.Icon = 3699 == Convert.ToInt64(f[1]) ? Properties.Resources.Folder : Properties.Resources.TALNENOR16;
+                res.ColorType = SyncObjUtl.FOLDER_OBJECT_ID == Convert.ToInt64(f[1]) ? (TCategoryColor)2 : (TCategoryColor)3;
+                res.Icon = SyncObjUtl.FOLDER_OBJECT_ID == Convert.ToInt64(f[1]) ? Properties.Resources.Folder : Properties.Resources.TALNENOR16;
             }
             return res;
 
