@@ -716,8 +716,8 @@ namespace lbxutl32.Db
             {
                 res.ID = ID;
                 res.Text = Convert.ToString(f[2]);
-                // The folder object id (3699) chooses color type 2 and the Folder icon. Any other value chooses
-                // type 3 and the IMPERA16 icon.
+                // The folder object id (3699) chooses color type 2 and the Folder icon. Any other value
+                // chooses type 3 and the TALNENOR16 icon.
                 res.ColorType = SyncObjUtl.FOLDER_OBJECT_ID == Convert.ToInt64(f[1]) ? (TCategoryColor)2 : (TCategoryColor)3;
                 res.Icon = SyncObjUtl.FOLDER_OBJECT_ID == Convert.ToInt64(f[1]) ? Properties.Resources.Folder : Properties.Resources.TALNENOR16;
             }
