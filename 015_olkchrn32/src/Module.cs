@@ -1110,7 +1110,7 @@ namespace olkchrn32
 			if (FLAG_DISABLE_MODULE_CONTROL) return;
 			// The frame id is stored so a later Outlook 2003 Word-mail inspector can take it as
 			// its handle. Everything after the Handled check runs once per view.
-			LModule.RPC_E_INSPECTORID = ((IntPtr)v.FrameId).ToInt32();
+			LModule.RPC_E_INSPECTORID = v.FrameId.ToInt32();
 			v.Parameter = v.Handle.ToString();
 			if (v.Handled) return;
 			v.Handled = true;

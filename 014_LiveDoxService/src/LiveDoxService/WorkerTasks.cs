@@ -29,7 +29,7 @@ namespace LiveDoxService
         }
         static Boolean Run_W2()
         {
-            try { return NerveCenter.Instance.GetNotifications((String)null); }
+            try { return NerveCenter.Instance.GetNotifications(null); }
             catch(Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
             return false;
         }
