@@ -152,7 +152,7 @@ namespace lbxutl32.Db.SyncObjects
     }
     public static bool SyncFolder(long msoId) { return Sync(sncobjtype.folder, msoId, null, null); }
     public static bool SyncList(long msoId) { return Sync(sncobjtype.list, msoId, null, null); }
-    public static IDictionary<string, object> GetSyncObjectUpdateArgs(string zName) { var args = new Dictionary<string, object>() { { "name", zName } }; return args; }
+    public static IDictionary<string, object> GetSyncObjectUpdateArgs(string zName) { return new Dictionary<string, object>() { { "name", zName } }; }
     /// <summary>
     /// A State that is not a syncstate, including null, falls back to the creation state, which is
     /// always tag.
@@ -163,9 +163,9 @@ namespace lbxutl32.Db.SyncObjects
     /// <summary>
     /// A deleted space gets tool 0, so it no longer counts as attached to a collaboration tool.
     /// </summary>
-    public static IDictionary<string, object> GetCollaborationSpaceUpdateArgs(SyncObjInfo e) { var args = new Dictionary<string, object>(System.StringComparer.InvariantCultureIgnoreCase) { { "deleted", e.Deleted }, { "CollaborationTool", (int)(e.Deleted ? 0 : e.TYPE) } }; return args; }
-    public static IDictionary<string, object> GetCollaborationSpaceCrArgs(SyncObjInfo e) { var args = new Dictionary<string, object>(System.StringComparer.InvariantCultureIgnoreCase) { { "id", Synchronizer.NextId(true) }, { "name", e.Name }, { "ImperaID", e.StateId }, { "ImperaType", (int)e.State }, { "CollaborationTool", (int)e.TYPE }, { "crdate", System.DateTime.Now }, { "creator", LModule.RPC_E_LUSERID }, { "deleted", false } }; return args; }
-    public static IDictionary<string, object> GetCrObjectArgs(SyncObjInfo obj, long ObjId) { var args = new Dictionary<string, object>(System.StringComparer.InvariantCultureIgnoreCase) { { "id", Synchronizer.NextId(true) }, { "objectid", ObjId }, { "name", obj.Name }, { "caption", obj.Name }, { "is_group", false }, { "deleted", false }, { "IsWorkSpace", true }, { "ispublic", SyncObjInfo.GetPublicState }, { "TemplateID", SyncObjInfo.CRTEMPLATEID }, { "crdate", System.DateTime.Now }, { "creator", LModule.RPC_E_LUSERID }, { "UniqueID", General.Instance.GenerateShortUID() } }; return args; }
+    public static IDictionary<string, object> GetCollaborationSpaceUpdateArgs(SyncObjInfo e) { return new Dictionary<string, object>(System.StringComparer.InvariantCultureIgnoreCase) { { "deleted", e.Deleted }, { "CollaborationTool", (int)(e.Deleted ? 0 : e.TYPE) } }; }
+    public static IDictionary<string, object> GetCollaborationSpaceCrArgs(SyncObjInfo e) { return new Dictionary<string, object>(System.StringComparer.InvariantCultureIgnoreCase) { { "id", Synchronizer.NextId(true) }, { "name", e.Name }, { "ImperaID", e.StateId }, { "ImperaType", (int)e.State }, { "CollaborationTool", (int)e.TYPE }, { "crdate", System.DateTime.Now }, { "creator", LModule.RPC_E_LUSERID }, { "deleted", false } }; }
+    public static IDictionary<string, object> GetCrObjectArgs(SyncObjInfo obj, long ObjId) { return new Dictionary<string, object>(System.StringComparer.InvariantCultureIgnoreCase) { { "id", Synchronizer.NextId(true) }, { "objectid", ObjId }, { "name", obj.Name }, { "caption", obj.Name }, { "is_group", false }, { "deleted", false }, { "IsWorkSpace", true }, { "ispublic", SyncObjInfo.GetPublicState }, { "TemplateID", SyncObjInfo.CRTEMPLATEID }, { "crdate", System.DateTime.Now }, { "creator", LModule.RPC_E_LUSERID }, { "UniqueID", General.Instance.GenerateShortUID() } }; }
     /// <summary>
     /// Only changed fields are added, so an undeleted object that keeps its object id yields an
     /// empty dictionary. The default object id 3000 never overwrites an existing one.
@@ -174,7 +174,7 @@ namespace lbxutl32.Db.SyncObjects
     /// <summary>
     /// The list always holds exactly one entry, even when that entry is unbound.
     /// </summary>
-    public static List<SyncObjInfo> AutoSyncMulty(MAPIOBJECT pUnk, bool fRelease) { var lst = new List<SyncObjInfo>() { AutoSyncSingle(pUnk, fRelease) }; return lst; }
+    public static List<SyncObjInfo> AutoSyncMulty(MAPIOBJECT pUnk, bool fRelease) { return new List<SyncObjInfo>() { AutoSyncSingle(pUnk, fRelease) }; }
     public static SyncObjInfo AutoSyncSingle(MAPIOBJECT pUnk, bool fRelease)
     {
       var inf = new SyncObjInfo(); long msoId;
