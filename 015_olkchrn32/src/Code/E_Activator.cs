@@ -166,7 +166,7 @@ namespace olkchrn32.Code
 		  // Outlook 2010 and 2013 show these commands on the ribbon, so only the older command-bar
 		  // builds are updated here.
 		  if (Module.OlApplication.Version == OLVersion.v2010 || Module.OlApplication.Version == OLVersion.v2015) return;
-		  bool pCheked = e.Sidebar.Properties.Visible; MSOCommandBarSinkHelper pCbar = e.CommandBars.GetObject(e.CommandBars.SinkHelper.LPActiveMenuBar, true);
+		  bool sidebarVisible = e.Sidebar.Properties.Visible; MSOCommandBarSinkHelper pCbar = e.CommandBars.GetObject(e.CommandBars.SinkHelper.LPActiveMenuBar, true);
 		  if (null == pCbar) return;
 		  MSOCommandBarButtonSinkHelper pMeldevo = ((MSOCommandBarPopUpSinkHelper)pCbar["IDM_LIVEBOX11"]).Controls["MELDEVO_BARV11"] as MSOCommandBarButtonSinkHelper;
 		  if (null == pMeldevo) return;
@@ -174,8 +174,8 @@ namespace olkchrn32.Code
 		  // here also blocks visibility changes, unlike Update_MELDEVO_CLEAR11.
 		  pCbar.SinkHelper.Protection = MsoBarProtection.msoBarNoProtection;
 		  // The button reads as pressed (down) while the panel is hidden.
-		  pMeldevo.SinkHelper.State = pCheked ? MsoButtonState.msoButtonUp : MsoButtonState.msoButtonDown;
-		  pMeldevo.Control.Caption = pCheked ? "Hide Allavel Bar" : "Show Allavel Bar";
+		  pMeldevo.SinkHelper.State = sidebarVisible ? MsoButtonState.msoButtonUp : MsoButtonState.msoButtonDown;
+		  pMeldevo.Control.Caption = sidebarVisible ? "Hide Allavel Bar" : "Show Allavel Bar";
 		  pCbar.SinkHelper.Protection = MsoBarProtection.msoBarNoCustomize | MsoBarProtection.msoBarNoChangeVisible | MsoBarProtection.msoBarNoChangeDock;
 		}
 
