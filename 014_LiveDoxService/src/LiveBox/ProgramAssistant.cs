@@ -243,11 +243,11 @@ namespace LiveBox
 
             long ID                         = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from CollaborationSpaces where id = " + CollaborationSpaceID + " LIMIT 1");
             List<ITag> tags                 = Tagging.Instance.GetTagsOf(ID, 3105L);
-            SmartDataItemsSelection<ITag> control2	= uiFacade.Dialogs.SelectWorkspacesControl(280, tags, true, true, null, new EventHandler<EventArgs<List<ITag>>>(delegate(object s, EventArgs<List<ITag>> a) { if (a.Item.Count > 0) selected = a.Item[0].ID; }));
+            SmartDataItemsSelection<ITag> workspacesControl	= uiFacade.Dialogs.SelectWorkspacesControl(280, tags, true, true, null, new EventHandler<EventArgs<List<ITag>>>(delegate(object s, EventArgs<List<ITag>> a) { if (a.Item.Count > 0) selected = a.Item[0].ID; }));
 
-            control2.Tree.MultiSelectEnabled = false;
-            control2.Dock = DockStyle.Fill;
-            DialogBase dialog = DialogsAssistant.GetWindow<DialogBase>(DialogsAssistant.PutOnBackground(control2, Backgrounds.DialogBackground), FormStartPosition.CenterScreen, new Size(300, 310));            
+            workspacesControl.Tree.MultiSelectEnabled = false;
+            workspacesControl.Dock = DockStyle.Fill;
+            DialogBase dialog = DialogsAssistant.GetWindow<DialogBase>(DialogsAssistant.PutOnBackground(workspacesControl, Backgrounds.DialogBackground), FormStartPosition.CenterScreen, new Size(300, 310));            
             dialog.Title = "Add the document to a Workspace";
 			
 			dialog.StartPosition					= FormStartPosition.Manual;
@@ -409,12 +409,12 @@ namespace LiveBox
                
 
                 List<ITag> tags                 = General.Instance.GetTags(TalnenorCollaborationSpaceID, 3105L);
-                SmartDataItemsSelection<ITag> control2	= uiFacade.Dialogs.SelectWorkspacesControl(280, tags, true, true, null, new EventHandler<EventArgs<List<ITag>>>(delegate(object s, EventArgs<List<ITag>> a) { if (a.Item.Count > 0) selected = a.Item[0].ID; }));
+                SmartDataItemsSelection<ITag> workspacesControl	= uiFacade.Dialogs.SelectWorkspacesControl(280, tags, true, true, null, new EventHandler<EventArgs<List<ITag>>>(delegate(object s, EventArgs<List<ITag>> a) { if (a.Item.Count > 0) selected = a.Item[0].ID; }));
 
-                control2.Tree.MultiSelectEnabled = false;
-                control2.Dock = DockStyle.Fill;
+                workspacesControl.Tree.MultiSelectEnabled = false;
+                workspacesControl.Dock = DockStyle.Fill;
 
-                DialogBase dialog = DialogsAssistant.GetWindow<DialogBase>(DialogsAssistant.PutOnBackground(control2, Backgrounds.DialogBackground), FormStartPosition.CenterScreen, new Size(300, 310));
+                DialogBase dialog = DialogsAssistant.GetWindow<DialogBase>(DialogsAssistant.PutOnBackground(workspacesControl, Backgrounds.DialogBackground), FormStartPosition.CenterScreen, new Size(300, 310));
                 dialog.Title = "Select Workspace to Connect";
 
                 dialog.StartPosition					= FormStartPosition.Manual;
