@@ -93,16 +93,16 @@ namespace LiveDoxService
         
 		#region :: Events ::
 		/// <summary>
-		/// Adds the minimize box style to the window.
+		/// Adds WS_MINIMIZE to the window style, so the window is created minimized.
 		/// </summary>
 		protected override CreateParams CreateParams
 		{
 			get
 			{
                 CreateParams p = base.CreateParams;                
-                // 0x20000000 is WS_MINIMIZEBOX. It is added to the style at window creation, so
-                // the window gets it even though MinimizeBox is false in InitializeComponent.
-                p.Style |= 0x20000000;  // Turn ON WS_MINIMIZEBOX
+                // 0x20000000 is WS_MINIMIZE (WS_MINIMIZEBOX would be 0x00020000). It is added to the
+                // style at window creation, so the window starts minimized.
+                p.Style |= 0x20000000;  // WS_MINIMIZE
 
 
                 return p;
