@@ -119,9 +119,9 @@ namespace lbxutl32.Remote
 					cHyperSearchBoxStrip.ExternalElementTagsChangedDelegate(ObjectId, ItemId, false);
 			}
 
-			catch (Exception e2)
+			catch (Exception ex)
 			{
-				System.Diagnostics.Debug.WriteLine(e2.Message);
+				System.Diagnostics.Debug.WriteLine(ex.Message);
 			}
 
 		}
