@@ -39,9 +39,9 @@ namespace lbxutl32.UI.Workspaces {
         private void CWContact_RetrieveVirtualItem(object sender, RetrieveVirtualItemEventArgs e) {
             // Virtual mode asks for rows by index; each index gets one TWContact, built once and
             // kept, so the tick state survives redraws until the next load clears the cache.
-            if (!Chache.ContainsKey(e.ItemIndex))
-                Chache.Add(e.ItemIndex, new TWContact((long)(DataSource.Rows[e.ItemIndex][0])));
-            e.Item = Chache[e.ItemIndex];
+            if (!Cache.ContainsKey(e.ItemIndex))
+                Cache.Add(e.ItemIndex, new TWContact((long)(DataSource.Rows[e.ItemIndex][0])));
+            e.Item = Cache[e.ItemIndex];
         }
         #endregion
 		#region Load
@@ -53,7 +53,7 @@ namespace lbxutl32.UI.Workspaces {
                 Workspace       = WorkspaceId;
                 // The cache must be cleared before the data source changes, or old items keyed by
                 // index would stand for rows of the new table.
-                Chache.Clear();
+                Cache.Clear();
                 DataSource      = ImperaDb.Instance.Svr32
                             .SQlSelectTable  (
                                     "Links", 
@@ -72,7 +72,7 @@ namespace lbxutl32.UI.Workspaces {
         /// </summary>
         public void Loadid() {
                 Workspace = 0L;
-                Chache.Clear();
+                Cache.Clear();
                 DataSource = ImperaDb.Instance.Svr32
                     .SQlSelectTable(
                       "SELECT ID FROM PEOPLE WHERE [NAME] IS NOT NULL"
@@ -87,8 +87,8 @@ namespace lbxutl32.UI.Workspaces {
         /// </summary>
         private IList<long> GetSelectedIds() {
             List<long> list = new List<long>();
-            foreach (int key in Chache.Keys)
-                if (Chache[key].Checked) list.Add(Chache[key].ID);
+            foreach (int key in Cache.Keys)
+                if (Cache[key].Checked) list.Add(Cache[key].ID);
             return list;
         }
         /// <summary>
@@ -96,10 +96,10 @@ namespace lbxutl32.UI.Workspaces {
         /// regions at once.
         /// </summary>
         public void ClearSelection() {
-            foreach (int key in Chache.Keys) 
-                if (Chache[key].Checked) {
-                    Chache[key].Checked = false;
-                    Invalidate(Chache[key].Bounds);
+            foreach (int key in Cache.Keys) 
+                if (Cache[key].Checked) {
+                    Cache[key].Checked = false;
+                    Invalidate(Cache[key].Bounds);
                 }
             Update();
         }
@@ -124,7 +124,7 @@ namespace lbxutl32.UI.Workspaces {
         #endregion
         #region UI
         private DataTable DataSource { get; set; }
-        private readonly Dictionary<int, TWContact> Chache = new Dictionary<int, TWContact>();
+        private readonly Dictionary<int, TWContact> Cache = new Dictionary<int, TWContact>();
         #endregion
         #region Events
         private void CWContact_Click(object sender, EventArgs e) {
