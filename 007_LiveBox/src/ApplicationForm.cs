@@ -307,7 +307,7 @@ namespace LiveBox
         {
             // Close is posted rather than called directly, so the form closes after the menu click
             // handler has returned and the context menu has finished closing.
-            BeginInvoke((Action)Close);
+            BeginInvoke(Close);
             
         }
 
