@@ -515,7 +515,7 @@ namespace LiveBox
 				{									
 					FolderContentWatcherEventArgs e;
 					lock( this.FolderEvents )
-						e										= this.FolderEvents.Dequeue() as FolderContentWatcherEventArgs;
+						e										= this.FolderEvents.Dequeue();
 					e.Cancel										= false;
 
 					LocalDriversEngine.Instance.OnWatcherCatch(e);								

@@ -21,7 +21,7 @@ namespace LiveDoxService
                     using(fLiveboxWorker form = new fLiveboxWorker())
                     {
                         lbxutl32.LModuleEvents.CloseOnModuleShutdown(form);
-                        System.Windows.Forms.Application.Run((System.Windows.Forms.Form)form);
+                        System.Windows.Forms.Application.Run(form);
                     }
                     // Runs only after the form closes normally; an exception skips this teardown.
                     FinalizeClient();
