@@ -19,10 +19,10 @@ namespace lbxutl32.MSO
                     {
                         if (null != msg)
                         {
-                            using (CMessage message2 = new CMessage(msg, false))
+                            using (CMessage message = new CMessage(msg, false))
                             {
                                 // Only the Connected getter is read here; its value is unused.
-                                bool connected = message2.Connected;
+                                bool connected = message.Connected;
                             }
                         }
                     }
