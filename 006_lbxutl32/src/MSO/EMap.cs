@@ -43,13 +43,13 @@ namespace lbxutl32.MSO
                 {
                     using (MAPIOBJECT msg = new MAPIOBJECT(ppvObj))
                     {
-                        using (CMessage message2 = new CMessage(msg, false))
+                        using (CMessage message = new CMessage(msg, false))
                         {
                             // Marked as submitted before the header is bound so the sync sees the
                             // message in that state.
-                            message2.submittedex = true;
-                            message2.BindHeader();
-                            lbxutl32.Db.Synchronizer.Synchronize(message2);
+                            message.submittedex = true;
+                            message.BindHeader();
+                            lbxutl32.Db.Synchronizer.Synchronize(message);
                         }
                     }
                 }
