@@ -436,8 +436,8 @@ namespace LiveBox
                     if (selected > 0)
                     {
                         Tagging.Instance.Tag(3708L, shadowid, selected, null);
-                        string location2 = QuariVia.DataEngine.Instance.ExecuteScalar<string>("Select location from collaborationspaces where id = " + CollaborationSpaceID + " LIMIT 1");
-                        QuariVia.Assistants.ServiceCommunication.Instance.OnAddToLiveBoxUpload(TalnenorCollaborationSpaceID, location2);                        
+                        string spaceLocation = QuariVia.DataEngine.Instance.ExecuteScalar<string>("Select location from collaborationspaces where id = " + CollaborationSpaceID + " LIMIT 1");
+                        QuariVia.Assistants.ServiceCommunication.Instance.OnAddToLiveBoxUpload(TalnenorCollaborationSpaceID, spaceLocation);                        
                     }
 				}
 				else
