@@ -269,18 +269,18 @@ namespace UIInfrastructure.Extra
 					g.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
 					using (Brush brush = new SolidBrush(color))
 					{
-						Rectangle bounds2 = bounds;
+						Rectangle textBounds = bounds;
 						if (icon != null)
 						{
 							// When there is an icon, the text box is moved right and narrowed by
 							// the icon width plus the gap, so text starts after the icon.
 							int offset = icon.Width + pixelsBetweenIconAndText;
-							bounds2 = new Rectangle(bounds.Left + offset, bounds.Top, bounds.Width - offset, bounds.Height);
+							textBounds = new Rectangle(bounds.Left + offset, bounds.Top, bounds.Width - offset, bounds.Height);
 							// The icon is drawn at its own size at the top-left of the bounds; its
 							// height is not fitted to the bounds.
 							g.DrawImage(icon, bounds.Left, bounds.Top, icon.Width, icon.Height);
 						}
-						g.DrawString(text, font, brush, bounds2);
+						g.DrawString(text, font, brush, textBounds);
 					}
 					g.Flush(FlushIntention.Sync);
 				}
