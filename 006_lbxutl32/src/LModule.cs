@@ -285,7 +285,7 @@ namespace lbxutl32
             // view starts from an empty state.
             LModuleRegistry.ClearIndexingRegistry();
             E_SelectionChanged(H, BarViewType.index);
-            ((CIndex)((CBar)(((CBar)(Frames[H][SysCtrlType.Sidebar])))).pIndex).OnUIActivate();
+            ((CIndex)((CBar)Frames[H][SysCtrlType.Sidebar]).pIndex).OnUIActivate();
         }
         /// <summary>
         /// Synchronisierung

@@ -47,9 +47,9 @@ namespace lbxutl32.UI
             // another thread, or its window no longer exists. This avoids cross-thread or
             // dead-handle calls.
             if (null == Host ||
-                (((Control)Host).Disposing || ((Control)Host).IsDisposed ||
-                !((Control)Host).IsHandleCreated || ((Control)Host).InvokeRequired ||
-                !USER32.IsWindow(((Control)Host).Handle))) return;
+                (Host.Disposing || Host.IsDisposed ||
+                !Host.IsHandleCreated || Host.InvokeRequired ||
+                !USER32.IsWindow(Host.Handle))) return;
             Host.OnUIDeactivate();
         }
         public void OnUIActivate(ITDocInfo e)
@@ -96,7 +96,7 @@ namespace lbxutl32.UI
             Host = new TCHRNCtrl(obj.Handle, T);
             if (T == SysCtrlType.FilterStrip || T == SysCtrlType.TagStrip)
                 Host.BackColor = Color.White;
-            ((Control)Host).Tag = this;
+            Host.Tag = this;
         }
 
 

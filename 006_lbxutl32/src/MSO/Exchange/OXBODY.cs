@@ -98,7 +98,7 @@ namespace lbxutl32.MSO.Exchange
 			new object[]{OXTAG.PidNameContentClass}}, false, out MappingCID)))
             {
                 int c = 0;
-                uint v = (uint)pUnk.SetProps(
+                uint v = pUnk.SetProps(
                    new[]{PSETID.CHANGE_PROP_TYPE(MappingCID[0], PT.UNICODE), OXTAG.PR_MESSAGE_CLASS_A, OXTAG.PR_SUBJECT_W},
                    new object[] { CONTENTID, IPMID, Subject });
                 hr = (MAPI_E)v;

@@ -136,9 +136,9 @@ namespace lbxutl32.MSO.Exchange
                 for (int index = 0; index < cPropCode; index++)
                     ids[index] = PSETID.CHANGE_PROP_TYPE(ids[index], OXTAG.TR_CR_PT[index]);
                 hr =  (MAPI_E)pUnk.SetProps(ids, new object[]{
-					(int)0, 0f, 0, 
+					0, 0f, 0, 
                     1, 1, 0, 1, 1, 3, -1000, 5, DateTime.Now.ToUniversalTime().ToOADate(),
-                    zSender, zSender, (int)2, zRecipient, false, 
+                    zSender, zSender, 2, zRecipient, false, 
 					Due.ToUniversalTime().ToOADate()});
             }
             return hr;
