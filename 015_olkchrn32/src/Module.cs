@@ -671,7 +671,7 @@ namespace olkchrn32
 
 		public static IList<CMessage> getSelection(IRibbonControl e)
 		{
-			return getSelection((object)OlApplication[e]);
+			return getSelection(OlApplication[e]);
 		}
 		public static IList<CMessage> getSelection(OLInspector e)
 		{
@@ -681,7 +681,7 @@ namespace olkchrn32
 			if (getItemFromId(e, out msg))
 				// validate whether the pointer is subscriptable
 				if (msg.Connected) selmsg.Add(msg);
-				else ((CMpiObj)msg).Dispose();
+				else msg.Dispose();
 
 			return selmsg;
 		}
@@ -713,7 +713,7 @@ namespace olkchrn32
 										!item.IsInspector);
 									if (connect = msg.Connected)
 										selmsg.Add(msg);
-									else ((CMpiObj)msg).Dispose();
+									else msg.Dispose();
 								}
 								else item.Dispose();
 							}
@@ -823,7 +823,7 @@ namespace olkchrn32
 									if (!f) f = (z.PR_ContentCount == 0);
 								}
 							}
-							finally { if (null != z) ((IDisposable)z).Dispose(); }
+							finally { if (null != z) z.Dispose(); }
 						}
 						finally { if (null != mo) ((IDisposable)mo).Dispose(); }
 					}

@@ -253,7 +253,7 @@ namespace olkchrn32.Code
 		/// one ID becomes AND(exists, content match). For example, pushing [1,2] and then [2,3]
 		/// adds only 3 the second time.
 		/// </summary>
-		public  void     Push(List<long> Ids) { if (null != Context) if (RemoveDublicateIds(Ids)) { if (Ids.Count > 1) Append(E_FilterUtil.GetResUNICODE(this, Context, PRPSPCMSG.LPS_PUBLIC_STRINGS, PRPSPCMSG.PidNameIdWorks, PT.PT_MV_UNICODE, (IEnumerable)Ids)); else Append(E_FilterUtil.GetResUNICODE(this, Context, PRPSPCMSG.LPS_PUBLIC_STRINGS, PRPSPCMSG.PidNameIdWorks, PT.PT_MV_UNICODE, (object)Ids[0].ToString())); LElements.AddRange(Ids); } }
+		public  void     Push(List<long> Ids) { if (null != Context) if (RemoveDublicateIds(Ids)) { if (Ids.Count > 1) Append(E_FilterUtil.GetResUNICODE(this, Context, PRPSPCMSG.LPS_PUBLIC_STRINGS, PRPSPCMSG.PidNameIdWorks, PT.PT_MV_UNICODE, Ids)); else Append(E_FilterUtil.GetResUNICODE(this, Context, PRPSPCMSG.LPS_PUBLIC_STRINGS, PRPSPCMSG.PidNameIdWorks, PT.PT_MV_UNICODE, (object)Ids[0].ToString())); LElements.AddRange(Ids); } }
 		public  bool BindToObject(OLExplorer e) { if (null != e && e.Filter.FLAG_FILTER_MODE) return null != Context; /* the view shows this filter's search folder: keep its folder */ if (null != e) using (OLMAPIFolder pFolder = new OLMAPIFolder()) { if (pFolder.BindToPtr(e.SinkHelper.LPCurrentFolder)) return BindToObject(pFolder); } return false;  }
 		public  bool BindToObject(OLMAPIFolder e)
 		{ bool F = false; object[] r; IMAPIOBJECT pContext = null;
