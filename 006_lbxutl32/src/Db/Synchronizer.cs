@@ -392,7 +392,7 @@ namespace lbxutl32.Db
             string key = SyncUtil.GenerateGroupKey(obj.Message.PR_ConversationIndex);
             object threadid = null;
             object details = null;
-            Dictionary<string, object> enumerable = new Dictionary<string, object>(StringComparer.InvariantCultureIgnoreCase){
+            Dictionary<string, object> args = new Dictionary<string, object>(StringComparer.InvariantCultureIgnoreCase){
 					{ "caption", obj.Message.PR_Subject }
 					,{ "startdate" , obj.Message.piidStartDate }
 					,{ "enddate" , obj.Message.piidEndDate }
@@ -422,28 +422,28 @@ namespace lbxutl32.Db
             // appear in the initializer, because Dictionary.Add throws on a duplicate key.
             if (fCreateId)
             {
-                enumerable.Add("creator", LModule.RPC_E_LUSERID);
-                enumerable.Add("crdate", DateTime.Now);
-                enumerable.Add("scanned", 0);
-                enumerable.Add("synchid", 0);
-                enumerable.Add("starred", null);
-                enumerable.Add("deleted", 0);
-                enumerable.Add("objectid", sysinfo.GetObjectId(obj.TType));
-                enumerable.Add("extid", obj.ID);
-                enumerable.Add("piidUUID", obj.Message.piidNameUUID);
-                enumerable.Add("rootuid", uuid);
-                enumerable.Add("recieved", obj.Message.PR_MessageDeliveryTime);
-                enumerable.Add("IsEmail", true);
-                enumerable.Add("id", NextId(true));
+                args.Add("creator", LModule.RPC_E_LUSERID);
+                args.Add("crdate", DateTime.Now);
+                args.Add("scanned", 0);
+                args.Add("synchid", 0);
+                args.Add("starred", null);
+                args.Add("deleted", 0);
+                args.Add("objectid", sysinfo.GetObjectId(obj.TType));
+                args.Add("extid", obj.ID);
+                args.Add("piidUUID", obj.Message.piidNameUUID);
+                args.Add("rootuid", uuid);
+                args.Add("recieved", obj.Message.PR_MessageDeliveryTime);
+                args.Add("IsEmail", true);
+                args.Add("id", NextId(true));
             }
             // && binds tighter than ||, so a submittedex message gets a threadid even in server
             // mode. If no thread is found, threadid is written as 0L rather than left out.
             if (!obj.Message.servermode && obj.Message.CanSaveData || obj.Message.submittedex)
-                if ((threadid = SyncUtil.GetThreadId(uuid, key, obj.ID)) != null) enumerable.Add("threadid", threadid);
-                else enumerable.Add("threadid", 0L);
+                if ((threadid = SyncUtil.GetThreadId(uuid, key, obj.ID)) != null) args.Add("threadid", threadid);
+                else args.Add("threadid", 0L);
             // The sender info is disposed only after its ID has been copied into "sender".
             zsinfo.Dispose();
-            return enumerable;
+            return args;
         }
         private static IDictionary<String, Object> vaArgsCrS(LSM.CAttachInfo obj, Boolean fCreateId)
         {
