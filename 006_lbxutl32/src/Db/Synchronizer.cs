@@ -538,9 +538,8 @@ namespace lbxutl32.Db
         #region private sql functions.
         public static Int64 ReadObjectId(LSM.objtype T, long ID)
         {
-            object e;
             // If the field is missing, ReadField returns null and Convert.ToInt64(null) gives 0.
-            return Convert.ToInt64((e = ReadField(T, ID, "objectid")));
+            return Convert.ToInt64(ReadField(T, ID, "objectid"));
         }
         public static Object ReadField(LSM.objtype T, string zSql, string Index)
         {
