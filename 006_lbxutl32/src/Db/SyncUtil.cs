@@ -337,10 +337,10 @@ namespace lbxutl32.Db
         /// <returns></returns>
         public static long GetTagIdFromIID(long iid)
         {
-            long lv = 0;
+            long tagId = 0;
             // Gives back iid only if a folder row with that id exists, and 0 otherwise.
-            if (iid > 0) lv = Convert.ToInt64(Synchronizer.ReadField(objtype.folder, (Synchronizer.SQL_FIELD_LONG("id", iid)), "id"));
-            return lv;
+            if (iid > 0) tagId = Convert.ToInt64(Synchronizer.ReadField(objtype.folder, (Synchronizer.SQL_FIELD_LONG("id", iid)), "id"));
+            return tagId;
         }
         /// <summary>
         /// ReadObjectId
@@ -369,12 +369,12 @@ namespace lbxutl32.Db
         /// <returns></returns>
         public static string getCategories2List(long msoId)
         {
-            Dictionary<long, List<long>> RET = SyncUtil.getSysCategoriesLinkIdsEx(SyncUtil.HubId2SysId(msoId));
+            Dictionary<long, List<long>> categoryLinks = SyncUtil.getSysCategoriesLinkIdsEx(SyncUtil.HubId2SysId(msoId));
             using (CStringSplt rs = new CStringSplt())
             {
                 // Puts all target IDs of every category group into one list. The group keys are
                 // dropped.
-                foreach (long oid in RET.Keys) rs.Add(RET[oid]);
+                foreach (long oid in categoryLinks.Keys) rs.Add(categoryLinks[oid]);
                 return rs.ToString();
             }
         }
@@ -497,17 +497,17 @@ namespace lbxutl32.Db
         {
 
             // Attachment IDs are read before any delete, because their hub rows are removed below.
-            List<long> l_attachemnt_ids = SyncUtil.getSysAttachmentIds(msoId);
-            long nId;
+            List<long> attachmentIds = SyncUtil.getSysAttachmentIds(msoId);
+            long sysId;
             // Does nothing, hub rows included, when the hub item has no matching system row.
-            if ((nId = SyncUtil.HubId2SysId(msoId)) <= 0) return;
+            if ((sysId = SyncUtil.HubId2SysId(msoId)) <= 0) return;
             // Child hub rows (Parent = msoId) go first, then the item's own hub row.
             Synchronizer.CHUB.SQlDelete("msoHub", string.Format(Synchronizer.SQL_FIELD_LONG("Parent", msoId), msoId));
             Synchronizer.CHUB.SQlDelete("msoHub", string.Format(Synchronizer.SQL_FIELD_LONG("id", msoId), msoId));
-            Synchronizer.CAPP.SQlDelete("Documents", Synchronizer.SQL_FIELD_LONG("parentid", nId));
-            Synchronizer.CAPP.SQlDelete("ContentItems", Synchronizer.SQL_FIELD_LONG("id", nId));
-            Synchronizer.CAPP.SQlDelete("Links", Synchronizer.SQL_LINK(nId));
-            foreach (long id in l_attachemnt_ids)
+            Synchronizer.CAPP.SQlDelete("Documents", Synchronizer.SQL_FIELD_LONG("parentid", sysId));
+            Synchronizer.CAPP.SQlDelete("ContentItems", Synchronizer.SQL_FIELD_LONG("id", sysId));
+            Synchronizer.CAPP.SQlDelete("Links", Synchronizer.SQL_LINK(sysId));
+            foreach (long id in attachmentIds)
                 Synchronizer.CAPP.SQlDelete("Links", Synchronizer.SQL_LINK(id));
         }
         /// <summary>
