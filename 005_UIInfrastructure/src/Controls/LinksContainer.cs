@@ -139,7 +139,7 @@ namespace UIInfrastructure.Controls
             // The Enabled check comes before the empty-list check, so a disabled container ignores
             // movement even when it has children.
             if (!Enabled) return;
-            bool change1 = false;
+            bool changed = false;
             if (controls == null || controls.Count == 0) return;
 
             // Leaving the last hovered child drops it and the container back to normal before a
@@ -148,7 +148,7 @@ namespace UIInfrastructure.Controls
             {
                 lastChanged.SetStateNormal(e);
                 SetStateNormal(e);
-                change1 = true;
+                changed = true;
             }
 
             foreach (LinkControl control in controls)
@@ -161,25 +161,25 @@ namespace UIInfrastructure.Controls
                 {
                     control.SetStateMouseHover(e);
                     lastChanged = control;
-                    change1 = true;
+                    changed = true;
                     break;
                 }
             }
 
             // Repaints only when some state actually changed, which keeps mouse-move traffic from
             // redrawing on every pixel.
-            if (change1) Invalidate();
+            if (changed) Invalidate();
         }
 
         public virtual void OnMouseDown(object sender, MouseEventArgs e)
         {
             if (!Enabled) return;
-            bool change1 = false;
+            bool changed = false;
 
             if (!lastChanged.MyRegion.IsVisible(e.X, e.Y))
             {
                 lastChanged.SetStateNormal(e);
-                change1 = true;
+                changed = true;
             }
 
             // Iterates over a snapshot, so a state handler that adds or removes children cannot
@@ -195,11 +195,11 @@ namespace UIInfrastructure.Controls
                 if (!control.MyRegion.IsVisible(e.X, e.Y)) continue;
                 control.SetStateMouseDown(e);
                 lastChanged = control;
-                change1 = true;
+                changed = true;
                 break;
             }
 
-            if (change1)
+            if (changed)
             {
                 Invalidate();
             }
