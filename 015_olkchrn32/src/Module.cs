@@ -1958,7 +1958,7 @@ namespace olkchrn32
 		{
 			string z = string.Empty;
 
-			IMAPIOBJECT z2 = null;
+			IMAPIOBJECT resolvedRecipient = null;
 
 			using (OLNamespace n = new OLNamespace())
 			{
@@ -1981,10 +1981,10 @@ namespace olkchrn32
 										if (!string.IsNullOrEmpty(z = wn.SmtpAddress)) return LoadAccountSettings(wn.UserName, wn.SmtpAddress);
 
 										// exchange resolution in olk12 systems
-										if (CCOM.SUCCEEDED(MAPISUPPORT.Session.Support.ResolveName(wn.UserName, true, out z2)))
+										if (CCOM.SUCCEEDED(MAPISUPPORT.Session.Support.ResolveName(wn.UserName, true, out resolvedRecipient)))
 										{
 											using (CRecipient r = new CRecipient(
-												new veltatra.MAPI.MAPIOBJECT(z2, true),
+												new veltatra.MAPI.MAPIOBJECT(resolvedRecipient, true),
 												MAPI_RECIPIENT_TYPE.MAPI_TO))
 												using (CRecipientInfo zr = new CRecipientInfo(r))
 												{
