@@ -222,14 +222,14 @@ namespace Diagnostic
 		/// MD5 serves only as a bucket key, and EnqueueIssue compares the full bytes within a
 		/// bucket. Returns null for null or empty input.
 		/// </summary>
-		private static string IssueToHash(byte[] Issue)
+		private static string IssueToHash(byte[] issueBytes)
 		{
-			if(Issue == null || Issue.Length <= 0)
+			if(issueBytes == null || issueBytes.Length <= 0)
 				return null;
 			MD5 md5 = new MD5CryptoServiceProvider();
 			using(md5)
 			{
-				var hash = md5.ComputeHash(Issue);
+				var hash = md5.ComputeHash(issueBytes);
 				return Convert.ToBase64String(hash);
 			}
 		}
