@@ -22,8 +22,7 @@ namespace Diagnostic
 			{
 				try
 				{
-					var process = System.Diagnostics.Process.GetCurrentProcess();
-					processName = process.ProcessName;
+					processName = System.Diagnostics.Process.GetCurrentProcess().ProcessName;
 				}
 				catch
 				{
@@ -229,8 +228,7 @@ namespace Diagnostic
 			MD5 md5 = new MD5CryptoServiceProvider();
 			using(md5)
 			{
-				var hash = md5.ComputeHash(issueBytes);
-				return Convert.ToBase64String(hash);
+				return Convert.ToBase64String(md5.ComputeHash(issueBytes));
 			}
 		}
 
