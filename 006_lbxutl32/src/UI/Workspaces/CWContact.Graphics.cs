@@ -21,9 +21,9 @@ namespace lbxutl32.UI.Workspaces
 		/// </summary>
 		public void		Loadid(CWTTag tag)
 		{
-			bool a = tag.FLAG_TAG_OBJECT;
-			btnAdd.Enabled = a;
-			btnRemove.Enabled = a;
+			bool isTagObject = tag.FLAG_TAG_OBJECT;
+			btnAdd.Enabled = isTagObject;
+			btnRemove.Enabled = isTagObject;
 			Contacts.Loadid(tag);
 		}
 	}
