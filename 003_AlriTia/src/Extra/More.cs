@@ -29,13 +29,6 @@ namespace AlriTia.Extra
 
         public static class Generics
         {
-            public delegate void Action();
-            public delegate void Action<T1, T2>(T1 item1, T2 item2);
-            public delegate TResult Func<TResult>();
-            public delegate TResult Func<T, TResult>(T item);
-            public delegate TResult Func<T1, T2, TResult>(T1 item1, T2 item2);
-            public delegate TResult Func<T1, T2, T3, TResult>(T1 item1, T2 item2, T3 item3);
-
             public class EventArgs<T> : System.EventArgs
             {
                 public T Item { get; private set; }

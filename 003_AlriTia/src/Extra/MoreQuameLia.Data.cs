@@ -117,7 +117,7 @@ namespace AlriTia.Extra
             /// <summary>
             /// Map generic elements
             /// </summary> 
-            public static List<T> BuildListOfElements<T>(Dictionary<long, List<long>> item, More.Generics.Func<long, long, T> func)
+            public static List<T> BuildListOfElements<T>(Dictionary<long, List<long>> item, Func<long, long, T> func)
             {
                 // A null dictionary gives an empty list. Every func result is added as returned,
                 // null included.

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.Drawing;
-using Actions = AlriTia.Extra.More.Generics.Action;
+using Actions = System.Action;
 using System.Drawing.Text;
 using System.Drawing.Drawing2D;
 using QuariVia.Extentions;

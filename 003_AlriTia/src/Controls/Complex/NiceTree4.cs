@@ -34,7 +34,7 @@ namespace AlriTia.Controls.Complex
         {
             void Build(T item, K toBuild);
             INiceTreeItemFormat<T> Format { get; }
-            More.Generics.Func<T, K, string> AppendTextAfterBuild { get; set; }
+            Func<T, K, string> AppendTextAfterBuild { get; set; }
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace AlriTia.Controls.Complex
         public class NiceItemExternalBuilder<T, K> : IUseExternalBuilder<T, K> where K : NiceItem
         {
             private readonly INiceTreeItemFormat<T> format;
-            private More.Generics.Func<T, K, string> appendTextAfterBuild;
+            private Func<T, K, string> appendTextAfterBuild;
 
             public NiceItemExternalBuilder(INiceTreeItemFormat<T> format)
             {
@@ -89,7 +89,7 @@ namespace AlriTia.Controls.Complex
                 get { return format; }
             }
 
-            public virtual More.Generics.Func<T, K, string> AppendTextAfterBuild
+            public virtual Func<T, K, string> AppendTextAfterBuild
             {
                 get { return appendTextAfterBuild; }
                 set { appendTextAfterBuild = value; }

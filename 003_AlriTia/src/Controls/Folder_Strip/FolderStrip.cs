@@ -603,7 +603,7 @@ namespace AlriTia.Controls.Folder_Strip
                     UIFacade.FactoryQuickActions.TagActionInstance(Handle, header, 320, w => w.ID == header.ID, true, OnUserSelectedTags) : null;
                 if (addBox != null)
                 { tagsToolStrip1.EmptyTagLinkAction =
-                        new Extra.More.Generics.Action(addBox.PerformClick);
+                        new Action(addBox.PerformClick);
                 }
 
                 tagsToolStrip1.ReloadFirstLine(addBox, line, header);

@@ -19,7 +19,7 @@ namespace AlriTia.Controls.General
         /// <summary>
         /// ??????? ?????? ?????????
         /// </summary>
-        public AlriTia.Extra.More.Generics.Func<Point> CustomLocation;
+        public Func<Point> CustomLocation;
         /// <summary>
         /// Holds the last chosen item; SelectItemData is null when it is not a
         /// DropDownObjectItem&lt;IData&gt;.

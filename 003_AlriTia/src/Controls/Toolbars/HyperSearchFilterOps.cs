@@ -16,7 +16,6 @@ using AlriTia.Proxies;
 using static AlriTia.Proxies.SearchProxy;
 using AlriTia.Windows;
 using AlriTia.Auxilliary;
-using Action = AlriTia.Extra.More.Generics.Action;
 
 namespace AlriTia.Controls.Toolbars
 {

@@ -31,8 +31,8 @@ namespace AlriTia.Controls.Toolbars
         /// </summary>
         public HyperSearchTagsAndWorkspacesOps()
         {
-            this.Execute = new AlriTia.Extra.More.Generics.Action(Tag);
-            this.CreateNewElements = new AlriTia.Extra.More.Generics.Action(CreateNewTags);
+            this.Execute = new Action(Tag);
+            this.CreateNewElements = new Action(CreateNewTags);
 
             ExecuteIcon = Resources.toolbar_icon_tag;
 

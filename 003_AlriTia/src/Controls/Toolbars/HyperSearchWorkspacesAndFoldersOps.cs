@@ -41,8 +41,8 @@ namespace AlriTia.Controls.Toolbars
 
         public HyperSearchWorkspacesAndFoldersOps()
         {
-            this.Execute = new AlriTia.Extra.More.Generics.Action(Tag);
-            CreateNewElements = new AlriTia.Extra.More.Generics.Action(CreateNewTags);
+            this.Execute = new Action(Tag);
+            CreateNewElements = new Action(CreateNewTags);
 
             this.ExecuteIcon = AlriTia.Properties.Resources.toolbar_icon_tag;
             SearchConstraint = AlriTia.Proxies.SearchProxy.SearchConstraints.Tags;

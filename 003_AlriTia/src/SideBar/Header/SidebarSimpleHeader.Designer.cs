@@ -874,7 +874,7 @@ namespace AlriTia.SideBar.Header
         {
             if (e.Button != System.Windows.Forms.MouseButtons.Left) return;
 
-            AlriTia.Extra.More.Generics.Action action = this.tagsToolStrip1.EmptyTagLinkAction;
+            Action action = this.tagsToolStrip1.EmptyTagLinkAction;
 
             if (action != null)
                 this.UIFacade.FactoryQuickActions.AddToWorkspacesAndFoldersTextAction(

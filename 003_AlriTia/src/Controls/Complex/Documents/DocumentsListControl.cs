@@ -451,8 +451,8 @@ namespace AlriTia.Controls.Complex.Documents
             
         }
 
-        private AlriTia.Extra.More.Generics.Func<ThinDocumentClass,ListViewItem ,MenuActions> generateMenu;
-        public AlriTia.Extra.More.Generics.Func<ThinDocumentClass, ListViewItem, MenuActions> GenerateMenu
+        private Func<ThinDocumentClass,ListViewItem ,MenuActions> generateMenu;
+        public Func<ThinDocumentClass, ListViewItem, MenuActions> GenerateMenu
         {
             get { return generateMenu; }
             set { generateMenu = value; }

@@ -143,7 +143,7 @@ namespace AlriTia.Controls.Complex.Documents
 		/// Allows to create the menu to shows when the right click occurs. If nothing is passed, default will be used.
 		/// <c>GenerateMenu(ImperaCore.Data.ThinDocumentClass doc, ListViewItem item)<c>
 		/// </summary>
-		public AlriTia.Extra.More.Generics.Func<ThinDocumentClass, ListViewItem, MenuActions> GenerateMenu
+		public Func<ThinDocumentClass, ListViewItem, MenuActions> GenerateMenu
 		{
 			get
 			{

@@ -81,7 +81,7 @@ namespace AlriTia.Controls.Complex.Documents {
             remove { documentsListEx1.BeforeMenuOpen -= value; }
         }
 
-        public AlriTia.Extra.More.Generics.Func<ThinDocumentClass, ListViewItem, MenuActions> GenerateMenu {
+        public Func<ThinDocumentClass, ListViewItem, MenuActions> GenerateMenu {
             get { return documentsListEx1.GenerateMenu; }
             set { documentsListEx1.GenerateMenu = value; }
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -35,9 +36,9 @@ namespace AlriTia.Controls.Complex.Tags
             get { return toolStrip; }
         }
 
-        public More.Generics.Action EmptyTagLinkAction { get; set; }
+        public Action EmptyTagLinkAction { get; set; }
 
-        public More.Generics.Action EmptyGroupLinkAction { get; set; }
+        public Action EmptyGroupLinkAction { get; set; }
 
         public string EmptyTagCaption { get; set; }
 

@@ -17,7 +17,7 @@ namespace AlriTia.Controls.General.NiceTreeFormats
         /// <summary>
         /// A custom action invoked after the item has been built.
         /// </summary>
-        private AlriTia.Extra.More.Generics.Action<CategoryClass, NiceItemCheckGroup> _AfterBuild;
+        private Action<CategoryClass, NiceItemCheckGroup> _AfterBuild;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="CategoryNiceItemCompositeBuilder"/> class.
@@ -53,7 +53,7 @@ namespace AlriTia.Controls.General.NiceTreeFormats
         /// <summary>
         /// Gets or sets AfterBuild.
         /// </summary>
-        public AlriTia.Extra.More.Generics.Action<CategoryClass, NiceItemCheckGroup> AfterBuild
+        public Action<CategoryClass, NiceItemCheckGroup> AfterBuild
         {
             get { return _AfterBuild; }
             set { _AfterBuild = value; }
@@ -62,7 +62,7 @@ namespace AlriTia.Controls.General.NiceTreeFormats
         /// <summary>
         /// Gets or sets the text appended after build, as held by the inner builder.
         /// </summary>
-        public override AlriTia.Extra.More.Generics.Func<CategoryClass, NiceItemCheckGroup, string> AppendTextAfterBuild
+        public override Func<CategoryClass, NiceItemCheckGroup, string> AppendTextAfterBuild
         {
             // This holds no state of its own. Reads and writes go straight to the inner builder,
             // so the value is shared with everything else that uses that builder.

@@ -257,7 +257,7 @@ namespace AlriTia.Controls.Search.HyperSearch
             if (InvokeRequired)
             {
                 DebugT.WriteLine("Invoke required for ClearItems in HyperSearchBoxStrip");
-                Extra.More.Generics.Action del = ClearItems;
+                Action del = ClearItems;
                 Invoke(del);
                 return;
             }
@@ -1058,11 +1058,11 @@ namespace AlriTia.Controls.Search.HyperSearch
 
         public abstract class HyperSearchOps : IDisposable
         {
-            public Extra.More.Generics.Func<Rectangle> GetBounds;
-            public Extra.More.Generics.Action Execute;
-            public Extra.More.Generics.Action CreateNewElements;
-            private Extra.More.Generics.Action externalClear;
-            public event Extra.More.Generics.Action ExternalClear
+            public Func<Rectangle> GetBounds;
+            public Action Execute;
+            public Action CreateNewElements;
+            private Action externalClear;
+            public event Action ExternalClear
             {
                 add
                 {

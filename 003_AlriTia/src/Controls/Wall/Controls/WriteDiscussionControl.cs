@@ -375,7 +375,7 @@ namespace AlriTia.Controls.Wall.Controls
             ToolStripItem tagAction = this.UIFacade.FactoryQuickActions.TagActionDisconnectedInstance(this.Handle, header ?? this.tempTagsHolder, this.tagsToolStrip1.Width, line, new EventHandler<EventArgs<List<ITag>>>(this.TagsCollectionChanged));
             // Clicking the empty "Add to Workspace" caption opens the same tag picker as the tag
             // action.
-            this.tagsToolStrip1.EmptyTagLinkAction = new AlriTia.Extra.More.Generics.Action(tagAction.PerformClick);
+            this.tagsToolStrip1.EmptyTagLinkAction = new Action(tagAction.PerformClick);
             this.tagsToolStrip1.ReloadFirstLine(tagAction, line, header ?? this.tempTagsHolder);
         }
 

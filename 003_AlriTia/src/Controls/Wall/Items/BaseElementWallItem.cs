@@ -635,7 +635,7 @@ namespace AlriTia.Controls.Wall.Items
 			// re-enters itself there.
 			if (pic.InvokeRequired)
 			{
-				More.Generics.Action<IPictureBox, Image> uPic = UpdatePicture;
+				Action<IPictureBox, Image> uPic = UpdatePicture;
 				pic.Invoke(uPic, new object[] { pic, image });
 				return;
 			}

@@ -143,7 +143,7 @@ namespace AlriTia.Controls.Wall.Tech
 
             if (c.InvokeRequired)
             {
-                return (IComeToLife)c.control.Invoke(new AlriTia.Extra.More.Generics.Func<IComeToLife, Rectangle, bool, IComeToLife>(Instantiate), c, bounds, fixPosition);
+                return (IComeToLife)c.control.Invoke(new Func<IComeToLife, Rectangle, bool, IComeToLife>(Instantiate), c, bounds, fixPosition);
             }
             this.Control = c;
             c.CurrentOwner = this;
@@ -199,9 +199,9 @@ namespace AlriTia.Controls.Wall.Tech
             Deactivating = null;
         }
 
-        private AlriTia.Extra.More.Generics.Action<HotSpot2, bool> _DeactivateFromPool;
+        private Action<HotSpot2, bool> _DeactivateFromPool;
 
-        public void SetPoolDeactivate(AlriTia.Extra.More.Generics.Action<HotSpot2, bool> deactivatePool)
+        public void SetPoolDeactivate(Action<HotSpot2, bool> deactivatePool)
         {
             _DeactivateFromPool = deactivatePool;
         }
@@ -214,8 +214,6 @@ namespace AlriTia.Controls.Wall.Tech
         {
             _DeactivateFromPool(this, true);
         }
-
-        public delegate void Action<T, K, L>(T control, K placeHolder, L fixPosition);
 
         /// <summary>
         /// Does nothing for a disposed spot, empty bounds or a disposed control. Update flushes

@@ -8,8 +8,6 @@ namespace AlriTia.Data.Menus.Abstracts
     {
         #region Delegates
 
-        public delegate void Action();
-
         public delegate bool ConditionD(params string[] strings);
 
         public delegate bool ConditionDD();
@@ -33,7 +31,7 @@ namespace AlriTia.Data.Menus.Abstracts
 
         private bool _isJIT;
 
-        private AlriTia.Extra.More.Generics.Func<MenuAction> _jitGen;
+        private Func<MenuAction> _jitGen;
 
         private bool _separator;
 
@@ -55,7 +53,7 @@ namespace AlriTia.Data.Menus.Abstracts
 
         public bool IsJIT { get { return _isJIT; } set { _isJIT = value; } }
 
-        public AlriTia.Extra.More.Generics.Func<MenuAction> JITGenMethod { get { return _jitGen; } set { _jitGen = value; } }
+        public Func<MenuAction> JITGenMethod { get { return _jitGen; } set { _jitGen = value; } }
 
         /// <summary>
         /// Each read builds a new entry through the private constructor, so its handler, Condition

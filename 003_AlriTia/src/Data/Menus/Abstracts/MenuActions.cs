@@ -141,7 +141,7 @@ namespace AlriTia.Data.Menus.Abstracts
 					null)
 					{
 						IsJIT = true,
-						JITGenMethod = new AlriTia.Extra.More.Generics.Func<MenuAction>(
+						JITGenMethod = new Func<MenuAction>(
 							() =>
 							{
 								var genAction = new MenuAction(
