@@ -290,12 +290,12 @@ namespace lbxutl32
         /// <summary>
         /// Synchronisierung
         /// </summary>
-        public static void E_DoSync(IntPtr H1, IntPtr H2, Int64 extId, Int64 StateId, String Text, syncMeldevoType meldevo)
+        public static void E_DoSync(IntPtr H1, IntPtr H2, Int64 extId, Int64 StateId, String Text, syncMeldevoType command)
         {
             // A failed Bind returns without showing the form. Only syncMeldevoType.meldevoRemove passes
             // false as the last Bind argument.
             frmSync f = new frmSync();
-            if (f.Bind(H1, H2, extId, StateId, (meldevo!=syncMeldevoType.meldevoRemove)) == false) return;
+            if (f.Bind(H1, H2, extId, StateId, (command!=syncMeldevoType.meldevoRemove)) == false) return;
             f.Text = Text;
             // Owned by the host window H1, so the dialog stays above that window.
             f.Show(new CWindow(H1));

@@ -55,12 +55,12 @@ namespace lbxutl32.Remote
 		/// The sync command enum is sent as its int value, so renumbering syncMeldevoType breaks the
 		/// receiver.
 		/// </summary>
-		public static void	E_REQUEST_SyncFolder(int H1, int H2, long msoId, long WorkspaceId, string Text, Db.SyncObjects.syncMeldevoType meldevo)
+		public static void	E_REQUEST_SyncFolder(int H1, int H2, long msoId, long WorkspaceId, string Text, Db.SyncObjects.syncMeldevoType command)
 		{
 			LModuleEvents.ESource32.Notify
 			(
 				Resources.EX_MODULE_NAME
-	            ,	new object[]{(int)EOT.OPT_SyncFolder, H1, H2, msoId, WorkspaceId, Text, (int)meldevo}
+	            ,	new object[]{(int)EOT.OPT_SyncFolder, H1, H2, msoId, WorkspaceId, Text, (int)command}
 	        );
 		}
 

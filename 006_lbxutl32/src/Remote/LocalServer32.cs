@@ -642,11 +642,11 @@ namespace lbxutl32.Remote
         /// to pSync on the server thread.
         /// </summary>
         private static void E_HANDLE_Synchronize ( int H1, int H2,
-            long extId, long StateId, string Text, int meldevo )
+            long extId, long StateId, string Text, int command )
         {
             CCHRNServer.BeginInvoke (
                 pSync, new Object[] { new IntPtr ( H1 ), new IntPtr ( H2 ),
-                    extId, StateId, Text, (syncMeldevoType)meldevo });
+                    extId, StateId, Text, (syncMeldevoType)command });
         }
 
        

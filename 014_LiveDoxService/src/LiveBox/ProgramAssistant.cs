@@ -88,7 +88,7 @@ namespace LiveBox
 			}
 		}
 
-        private delegate void _ExecuteCommand(ShellEventType meldevo, long id, bool bfile, IntPtr H);
+        private delegate void _ExecuteCommand(ShellEventType command, long id, bool bfile, IntPtr H);
 		/// <summary>
 		/// BeginInvoke runs the command on a thread-pool thread, so the event raiser is not
 		/// blocked. Pool threads are MTA, which is why the dialog paths below start their own STA

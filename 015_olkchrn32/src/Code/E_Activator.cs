@@ -168,14 +168,14 @@ namespace olkchrn32.Code
 		  if (Module.OlApplication.Version == OLVersion.v2010 || Module.OlApplication.Version == OLVersion.v2015) return;
 		  bool sidebarVisible = e.Sidebar.Properties.Visible; MSOCommandBarSinkHelper pCbar = e.CommandBars.GetObject(e.CommandBars.SinkHelper.LPActiveMenuBar, true);
 		  if (null == pCbar) return;
-		  MSOCommandBarButtonSinkHelper pMeldevo = ((MSOCommandBarPopUpSinkHelper)pCbar["IDM_LIVEBOX11"]).Controls["MELDEVO_BARV11"] as MSOCommandBarButtonSinkHelper;
-		  if (null == pMeldevo) return;
+		  MSOCommandBarButtonSinkHelper pButton = ((MSOCommandBarPopUpSinkHelper)pCbar["IDM_LIVEBOX11"]).Controls["MELDEVO_BARV11"] as MSOCommandBarButtonSinkHelper;
+		  if (null == pButton) return;
 		  // Protection is lifted only while the button is edited, then restored. The restored set
 		  // here also blocks visibility changes, unlike Update_MELDEVO_CLEAR11.
 		  pCbar.SinkHelper.Protection = MsoBarProtection.msoBarNoProtection;
 		  // The button reads as pressed (down) while the panel is hidden.
-		  pMeldevo.SinkHelper.State = sidebarVisible ? MsoButtonState.msoButtonUp : MsoButtonState.msoButtonDown;
-		  pMeldevo.Control.Caption = sidebarVisible ? "Hide Allavel Bar" : "Show Allavel Bar";
+		  pButton.SinkHelper.State = sidebarVisible ? MsoButtonState.msoButtonUp : MsoButtonState.msoButtonDown;
+		  pButton.Control.Caption = sidebarVisible ? "Hide Allavel Bar" : "Show Allavel Bar";
 		  pCbar.SinkHelper.Protection = MsoBarProtection.msoBarNoCustomize | MsoBarProtection.msoBarNoChangeVisible | MsoBarProtection.msoBarNoChangeDock;
 		}
 
@@ -185,10 +185,10 @@ namespace olkchrn32.Code
 		  MSOCommandBarSinkHelper pCbar = e.CommandBars["olkchrnbar"];
 		  if (null != pCbar && null != pCbar.SinkHelper) {
 			  pCbar.SinkHelper.Protection = MsoBarProtection.msoBarNoProtection;
-			  MSOCommandBarButtonSinkHelper pMeldevo = (MSOCommandBarButtonSinkHelper)pCbar["MELDEVO_CLEAR"];
-			  if (null != pMeldevo && pMeldevo.Accessible)
-			  { pCbar.Controls.LoadIco(System.Reflection.Assembly.GetExecutingAssembly(), pMeldevo, e.Filter.FLAG_FILTER_MODE ? "IMG_RED_CROSS.png" : "IMG_BLUE_CROSS.png", true);
-				pCbar.Controls.LoadIco(System.Reflection.Assembly.GetExecutingAssembly(), pMeldevo, e.Filter.FLAG_FILTER_MODE ? "MSK_RED_CROSS.png" : "MSK_BLUE_CROSS.png", false);
+			  MSOCommandBarButtonSinkHelper pButton = (MSOCommandBarButtonSinkHelper)pCbar["MELDEVO_CLEAR"];
+			  if (null != pButton && pButton.Accessible)
+			  { pCbar.Controls.LoadIco(System.Reflection.Assembly.GetExecutingAssembly(), pButton, e.Filter.FLAG_FILTER_MODE ? "IMG_RED_CROSS.png" : "IMG_BLUE_CROSS.png", true);
+				pCbar.Controls.LoadIco(System.Reflection.Assembly.GetExecutingAssembly(), pButton, e.Filter.FLAG_FILTER_MODE ? "MSK_RED_CROSS.png" : "MSK_BLUE_CROSS.png", false);
 				}
 			  pCbar.SinkHelper.Protection = MsoBarProtection.msoBarNoCustomize | MsoBarProtection.msoBarNoChangeDock;
 			}

@@ -176,7 +176,7 @@ namespace lbxutl32.Db.SyncObjects
         /// host to start a background content update; set-as and open commands only change state
         /// locally.
         /// </summary>
-        public static bool RunMeldevo(int H1, int H2, syncMeldevoType meldevo, long msoId, long arg)
+        public static bool RunMeldevo(int H1, int H2, syncMeldevoType command, long msoId, long arg)
         {
             bool isOK = false;
 
@@ -184,9 +184,9 @@ namespace lbxutl32.Db.SyncObjects
             if (msoId > 0)
             {
                 long WorkspaceId; string zName;
-                if (isOK = PrepareMeldevo(meldevo, msoId, arg, out WorkspaceId, out zName))
+                if (isOK = PrepareMeldevo(command, msoId, arg, out WorkspaceId, out zName))
                 {
-                    switch (meldevo)
+                    switch (command)
                     {
                         case syncMeldevoType.meldevoCreateDiscrete:
                         case syncMeldevoType.meldevoCreateSotial:
@@ -200,10 +200,10 @@ namespace lbxutl32.Db.SyncObjects
                                 switch (Remote.LocalServer32.SERVER_ENVORONMENT_TYPE)
                                 {
                                     case Remote.LSENVIRONMENT.OUTLOOK:
-                                        Remote.LocalClient32.E_REQUEST_SyncFolder(H1, H2, msoId, WorkspaceId, string.Format(UPDATE_MESSAGE, zName), meldevo);
+                                        Remote.LocalClient32.E_REQUEST_SyncFolder(H1, H2, msoId, WorkspaceId, string.Format(UPDATE_MESSAGE, zName), command);
                                         break;
                                     case Remote.LSENVIRONMENT.APPLICATION_SERVER:
-                                        LModule.E_DoSync(new IntPtr(H1), new IntPtr(H2), msoId, WorkspaceId, string.Format(UPDATE_MESSAGE, zName), meldevo);
+                                        LModule.E_DoSync(new IntPtr(H1), new IntPtr(H2), msoId, WorkspaceId, string.Format(UPDATE_MESSAGE, zName), command);
                                         break;
                                 }
                                 break;
@@ -217,20 +217,20 @@ namespace lbxutl32.Db.SyncObjects
         /// <summary>
         /// Runs the command and returns the workspace id and name used in the update message.
         /// </summary>
-        private static bool PrepareMeldevo(syncMeldevoType meldevo, long msoId, long arg, out long WorkspaceId, out string zName)
+        private static bool PrepareMeldevo(syncMeldevoType command, long msoId, long arg, out long WorkspaceId, out string zName)
         {
             bool isOK = false; zName = string.Empty; WorkspaceId = 0;
             using (SyncObjInfo sncobj = new SyncObjInfo(sncobjtype.folder, msoId))
             {
                 // For a remove, name and workspace id are read before the command runs, since the
                 // records they come from are deleted by it.
-                if ( meldevo == syncMeldevoType.meldevoRemove )
+                if ( command == syncMeldevoType.meldevoRemove )
                 {
                     zName       = sncobj.Name;
                     WorkspaceId = sncobj.StateId;
                 }
 
-                switch (meldevo)
+                switch (command)
                 {
                     case syncMeldevoType.meldevoCreateDiscrete: isOK = meldevoCreateDiscrete(msoId); break;
                     case syncMeldevoType.meldevoCreateSotial: isOK = meldevoCreateSotial(msoId); break;
@@ -245,7 +245,7 @@ namespace lbxutl32.Db.SyncObjects
 
                 // For every other command they are read afterwards, so a newly created or attached
                 // workspace reports its own id and name.
-                if(meldevo != syncMeldevoType.meldevoRemove )
+                if(command != syncMeldevoType.meldevoRemove )
                 {
                     zName       = sncobj.Name;
                     WorkspaceId = sncobj.StateId;
