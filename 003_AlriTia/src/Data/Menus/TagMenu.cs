@@ -219,7 +219,7 @@ namespace AlriTia.Data.Menus
         {
             // The dialog hands the chosen members back through the callback, and only then are
             // they written with ModifyMembers.
-            DialogsAssistant.ManageMembersDialog(ParentHandle, element, (sender1, e1) => Tagging.Instance.ModifyMembers(e1.Item, element));
+            DialogsAssistant.ManageMembersDialog(ParentHandle, element, (sender, e) => Tagging.Instance.ModifyMembers(e.Item, element));
         }
 
         private void Manage()
