@@ -59,11 +59,11 @@ namespace Talnenor.Server.API {
                 // возвращаем расчетное значение
                 if (string.IsNullOrEmpty(contentItemTable) && ContentObjectID > 0) {
                     switch (ContentObjectID) {
-                        case 3105L:
-                        case 3107L:
-                        case 3108L:
+                        case DocumentObjects.Documents:
+                        case DocumentObjects.Videos:
+                        case DocumentObjects.Picture:
                             return "IMP_Documents";
-                        case 3309L:
+                        case SystemCategories.Contacts:
                             return "IMP_Users";
                         default:
                             // Any other object goes to "IMP_Tags" when SystemCategories.IsShadow
