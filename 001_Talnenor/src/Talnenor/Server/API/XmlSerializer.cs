@@ -71,7 +71,7 @@ namespace Talnenor.Server.API
         public XmlDocument Serialize(T value)
         {
             XmlDocument doc = null;
-            if (null == (object)value)
+            if (null == value)
                 throw new ArgumentNullException("value");
 
             XmlSerializer serializer = CreateSerializer();
