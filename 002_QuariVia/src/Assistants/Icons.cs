@@ -297,18 +297,18 @@ namespace QuariVia.Assistants
             // other sender gets 73205 (IconTasksAssignedID).
             if (Sender == RegistrationAssistant.Instance.MyUserID)
             {
-                return 73204;
+                return IconTasksRequestedID;
             }
             else
             {
-                return 73205;
+                return IconTasksAssignedID;
             }
 
         }
 
         public int GetContentIconID(MeetingClass Meeting)
         {
-            return 71200;
+            return IconMeetingsID;
         }
 
         public int GetContentIconID(BaseDocumentClass Document)
@@ -318,10 +318,10 @@ namespace QuariVia.Assistants
             // Object IDs 3106 and 3107 use the pseudo-extensions "http" and "tube" in place of a
             // real one. These map to 51200 and 52200, the same values as IconLinksID and
             // IconVideosID.
-            if (Document.ObjectID == 3106L)
+            if (Document.ObjectID == (long)SystemObjects.Links)
                 res = GetDocumentIconID("http");
             else
-                if (Document.ObjectID == 3107L)
+                if (Document.ObjectID == (long)SystemObjects.Videos)
                     res = GetDocumentIconID("tube");
                 else
                     res = GetDocumentIconID(Document.Extension);
@@ -442,7 +442,7 @@ namespace QuariVia.Assistants
                 return 0;
             }
 
-            if (Tag.ObjectID == 3699L)
+            if (Tag.ObjectID == (long)SystemObjects.Folders)
             {
                 return 1777;
             }
