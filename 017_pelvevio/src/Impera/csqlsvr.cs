@@ -48,7 +48,7 @@ namespace pelvevio.Impera
             // The loop keeps looking up the same class name until no window matches or the same
             // window is found again. Closing is posted, not sent, so a window that ignores WM_CLOSE
             // (0x0010) or closes slowly ends the lookup for that class name.
-            foreach (string z in zTray) { IntPtr Hlast = IntPtr.Zero; while (IntPtr.Zero != (Htray = FindWindow("T" + z, IntPtr.Zero)) && Htray != Hlast) { _wCloseEx(Htray, z); Hlast = Htray; } }
+            foreach (string className in zTray) { IntPtr Hlast = IntPtr.Zero; while (IntPtr.Zero != (Htray = FindWindow("T" + className, IntPtr.Zero)) && Htray != Hlast) { _wCloseEx(Htray, className); Hlast = Htray; } }
         }
 
         private static void CloseLocalProcesses()
@@ -56,7 +56,7 @@ namespace pelvevio.Impera
             IntPtr Hx = IntPtr.Zero; string[] zRx = new[] { "lbxtray", "lbxworker", "lbxex" };
             // These names are matched as window titles, with a null class, unlike the class-name
             // lookup in CloseLocalServices; the same rule applies, ending when the same window is found again.
-            foreach (string z in zRx) { IntPtr Hlast = IntPtr.Zero; while (IntPtr.Zero != (Hx = FindWindow(IntPtr.Zero, z)) && Hx != Hlast) { _wCloseEx(Hx, z); Hlast = Hx; } }
+            foreach (string windowName in zRx) { IntPtr Hlast = IntPtr.Zero; while (IntPtr.Zero != (Hx = FindWindow(IntPtr.Zero, windowName)) && Hx != Hlast) { _wCloseEx(Hx, windowName); Hlast = Hx; } }
         }
 
         /// <summary>
@@ -170,25 +170,25 @@ namespace pelvevio.Impera
         /// </summary>
         public object ExecuteScalar(System.Data.Common.DbCommand command)
         {
-            object z = null;
+            object result = null;
             using (System.Data.DataTable t = this.ExecuteReader(command))
             {
                 if (null != t && t.Rows.Count > 0 && t.Columns.Count > 0)
-                    z = t.Rows[0][0];
+                    result = t.Rows[0][0];
             }
-            return z;
+            return result;
         }
         #endregion
 
         #region QDbh
         public bool FieldExists(string TableName, string Index)
         {
-            int z = 0;
+            int columnType = 0;
 
             // Svr32 never returns null, so this check always passes; the column type found is
             // thrown away and only success is reported.
             if (null != Svr32)
-                return Svr32.SQlCheckColumn(TableName, Index, out z);
+                return Svr32.SQlCheckColumn(TableName, Index, out columnType);
             return false;
         }
         #endregion
@@ -199,16 +199,16 @@ namespace pelvevio.Impera
         /// </summary>
         public long GenerateId(int increment)
         {
-            object z_id = null;
+            object nextId = null;
             if (null == Svr32)
                 return 0;
             try
             {
-                Svr32.SupportObj.NextId(false, "Software\\GardaRia\\Impera\\Client", "PrimaryIdentity", increment, out z_id);
+                Svr32.SupportObj.NextId(false, "Software\\GardaRia\\Impera\\Client", "PrimaryIdentity", increment, out nextId);
             }
             catch (System.Exception er) { EInterfaceError.TraceDebugInfo(er); }
 
-            return Convert.ToInt64(z_id);
+            return Convert.ToInt64(nextId);
         }
 
         /// <summary>
@@ -330,14 +330,14 @@ namespace pelvevio.COM
             ppv = IntPtr.Zero;
             // A 32-bit local server is tried first; if that activation yields no pointer, any
             // local server is requested instead.
-            uint z = CoCreateInstance(ref riid, IntPtr.Zero, CLSCTX.CLSCTX_LOCAL_SERVER | CLSCTX.CLSCTX_ACTIVATE_32_BIT_SERVER, ref iid, out ppv);
+            uint hr = CoCreateInstance(ref riid, IntPtr.Zero, CLSCTX.CLSCTX_LOCAL_SERVER | CLSCTX.CLSCTX_ACTIVATE_32_BIT_SERVER, ref iid, out ppv);
             // Failure is detected by the null pointer, not by the HRESULT, so the fallback runs
             // even when the first call returns a success code with no object.
             if (IntPtr.Zero == ppv)
-                z = CoCreateInstance(ref riid, IntPtr.Zero, CLSCTX.CLSCTX_LOCAL_SERVER, ref iid, out ppv);
+                hr = CoCreateInstance(ref riid, IntPtr.Zero, CLSCTX.CLSCTX_LOCAL_SERVER, ref iid, out ppv);
 
             // @Note: Query~Validity
-            return (z == 0 && IntPtr.Zero != ppv);
+            return (hr == 0 && IntPtr.Zero != ppv);
         }
 
         // Where COM activation does not exist (Mono), HKCU\Software\GardaRia\Impera\CLSID\{clsid} may name a managed
@@ -407,17 +407,17 @@ namespace pelvevio.sqlite32
         }
         public object SQlReadField(string zTable, string zFields, string zSql)
         {
-            object z = null;
+            object value = null;
             if (Connected)
-                SupportObj.ReadField(Cookie, zTable, zFields, zSql, out z);
-            return z;
+                SupportObj.ReadField(Cookie, zTable, zFields, zSql, out value);
+            return value;
         }
         public object SQlReadField(string zSql)
         {
-            object z = null;
+            object value = null;
             if (Connected)
-                SupportObj.ReadField(Cookie, zSql, out z);
-            return z;
+                SupportObj.ReadField(Cookie, zSql, out value);
+            return value;
         }
 
         public DataTable SQlSelectTable(string zTable, string zFields, string zSql, int nOptMaxRows)
@@ -544,12 +544,12 @@ namespace pelvevio.sqlite32
         public bool SQlDelete(string zTable, string zSql)
         {
             bool fRet = false;
-            uint z = 0;
+            uint rc = 0;
             if (Connected)
             {
-                z = SupportObj.Delete(Cookie, zTable, zSql);
+                rc = SupportObj.Delete(Cookie, zTable, zSql);
                 // RC_DONE also counts as success, alongside 0.
-                fRet = 0 == z || (uint)RCResult.RC_DONE == z;
+                fRet = 0 == rc || (uint)RCResult.RC_DONE == rc;
             }
             return fRet;
         }
@@ -604,16 +604,16 @@ namespace pelvevio.sqlite32
         }
         public bool Open(string zDb)
         {
-            int z;
+            int cookie;
             // An open connection is never reopened or switched to another database; the database
             // has to be closed first.
-            if (!String.IsNullOrEmpty(zDb) && LoggedIn && !Connected && null != SupportObj && 0 == SupportObj.Connect(zDb, out z))
+            if (!String.IsNullOrEmpty(zDb) && LoggedIn && !Connected && null != SupportObj && 0 == SupportObj.Connect(zDb, out cookie))
             {
-                Cookie = z;
+                Cookie = cookie;
                 DBNAME = zDb;
                 m_bConnected = true;
                 // Optimize runs only when the server hands back cookie 0.
-                if (z == 0)
+                if (cookie == 0)
                 {
                     Optimize();
                 }
@@ -711,9 +711,9 @@ namespace pelvevio.sqlite32
             // Column names come from vaArgs[0][0] as a string[] and column type codes from
             // vaArgs[0][1] as an int[]; both arrays must be the same length, because the code
             // indexes the types by the running position n.
-            foreach (var z in (string[])((object[])vaArgs[0])[0])
+            foreach (var columnName in (string[])((object[])vaArgs[0])[0])
             {
-                dt.Columns.Add(z, vaType2Type(((int[])((object[])vaArgs[0])[1])[n]));
+                dt.Columns.Add(columnName, vaType2Type(((int[])((object[])vaArgs[0])[1])[n]));
                 n++;
             }
             dt.EndInit();
