@@ -608,7 +608,7 @@ namespace Talnenor.Server.API {
 				int F = 0;
 				int V = 0;
 				string Str;
-				int Length1;
+				int Length;
 				// Each case leaves V on the last character of its state, and the V++ at the bottom
 				// of the loop moves to the next state. Parsing stops when either the names or the
 				// states run out.
@@ -644,29 +644,29 @@ namespace Talnenor.Server.API {
 					case 'D': {
 							V++;
 							Int64 Temp = ToInt64(Vals, ref V);
-							DateTime Temp1 = DateTime.FromBinary(Temp);
+							DateTime DateValue = DateTime.FromBinary(Temp);
 							if (TimeZone != 0)
-								Temp1 = Temp1.AddHours(TimeZone);
+								DateValue = DateValue.AddHours(TimeZone);
 							// A date that the offset shifts outside
 							// MinimumDateTime..MaximumDateTime is stored as DBNullEx by the
 							// indexer.
-							Result[Name] = Temp1;
+							Result[Name] = DateValue;
 							break;
 						}
 
 					case 'U': {
 							V++;
-							Length1 = 21;
-							if (V + Length1 - 1 >= Vals.Length)
+							Length = 21;
+							if (V + Length - 1 >= Vals.Length)
 								throw new ArgumentException("missing information (0x04A2FFB6B20).", "S");
-							Str = Vals.Substring(V, Length1).Trim();
+							Str = Vals.Substring(V, Length).Trim();
 							if (Str.Length < 1)
 								throw new ArgumentException("invalid number format (0x04A2FFB5F48).", "S");
 							ulong Temp = 0;
 							if (!ulong.TryParse(Str, NumberStyles.Integer, DefaultFormatProvider, out Temp))
 								throw new ArgumentException("unrecognized number format (0x04A2FFB11A5).", "S");
 							Result[Name] = Temp;
-							V += Length1 - 1;
+							V += Length - 1;
 							break;
 						}
 
@@ -689,19 +689,19 @@ namespace Talnenor.Server.API {
 									Str = Vals.Substring(V, 2).Trim().TrimStart(new char[] { '0' });
 									if (Str.Length < 1)
 										throw new ArgumentException("length is not defined (0x04A3000CD7B).", "S");
-									if (!int.TryParse(Str, NumberStyles.Integer, DefaultFormatProvider, out Length1) || Length1 <= 0)
+									if (!int.TryParse(Str, NumberStyles.Integer, DefaultFormatProvider, out Length) || Length <= 0)
 										throw new ArgumentException("length is not defined (0x04A30032E4E).", "S");
 									V += 2;
-									if (V + Length1 - 1 >= Vals.Length)
+									if (V + Length - 1 >= Vals.Length)
 										throw new ArgumentException("missing information (0x04A300395B3).", "S");
-									Str = Vals.Substring(V, Length1).Trim();
+									Str = Vals.Substring(V, Length).Trim();
 									if (Str.Length < 1)
 										throw new ArgumentException("invalid number format (0x04A3003FFF6).", "S");
 									decimal Temp = 0;
 									if (!decimal.TryParse(Str, NumberStyles.Float, DefaultFormatProvider, out Temp))
 										throw new ArgumentException("unrecognized number format (0x04A300454FC).", "S");
 									Result[Name] = Negative ? -1 * Temp : Temp;
-									V += Length1 - 1;
+									V += Length - 1;
 									break;
 								}
 
@@ -718,14 +718,14 @@ namespace Talnenor.Server.API {
 
 					case 'S': {
 							V++;
-							Length1 = (int)ToInt64(Vals, ref V);
+							Length = (int)ToInt64(Vals, ref V);
 							// This moves V from the last length digit to the first text character.
 							V++;
-							if (Length1 > 0) {
-								if (V + Length1 - 1 >= Vals.Length)
+							if (Length > 0) {
+								if (V + Length - 1 >= Vals.Length)
 									throw new ArgumentException("missing information (0x04A30077305).", "S");
-								Str = Vals.Substring(V, Length1);
-								V += Length1 - 1;
+								Str = Vals.Substring(V, Length);
+								V += Length - 1;
 							} else {
 								Str = "";
 								// For an empty string, V steps back so that the loop's V++ lands
@@ -764,11 +764,11 @@ namespace Talnenor.Server.API {
 		private static string Compress(string value) {
 			string Result = "";
 			if (!string.IsNullOrEmpty(value)) {
-				byte[] Temp = System.Text.Encoding.UTF8.GetBytes(value);
-				byte[] Temp1 = Compress(Temp);
-				Temp = null;
-				Result = System.Convert.ToBase64String(Temp1);
-				Temp1 = null;
+				byte[] Bytes = System.Text.Encoding.UTF8.GetBytes(value);
+				byte[] Compressed = Compress(Bytes);
+				Bytes = null;
+				Result = System.Convert.ToBase64String(Compressed);
+				Compressed = null;
 			}
 			return Result;
 		}
@@ -782,11 +782,11 @@ namespace Talnenor.Server.API {
 		private static string Decompress(string value) {
 			string Result = "";
 			if (!string.IsNullOrEmpty(value)) {
-				byte[] Temp = System.Convert.FromBase64String(value);
-				byte[] Temp1 = Decompress(Temp);
-				Temp = null;
-				Result = System.Text.Encoding.UTF8.GetString(Temp1);
-				Temp1 = null;
+				byte[] Compressed = System.Convert.FromBase64String(value);
+				byte[] Bytes = Decompress(Compressed);
+				Compressed = null;
+				Result = System.Text.Encoding.UTF8.GetString(Bytes);
+				Bytes = null;
 			}
 			return Result;
 		}
