@@ -93,10 +93,10 @@ namespace Talnenor.Server.API
     {
       if (String.IsNullOrEmpty(Table) || Workspace <= 0 || this.items.Count <= 0)
         return false;
-      Dictionary<string, Int64[]> table1;
-      if (!this.items.TryGetValue(Workspace, out table1) || table1.Count <= 0)
+      Dictionary<string, Int64[]> table;
+      if (!this.items.TryGetValue(Workspace, out table) || table.Count <= 0)
         return false;
-      return table1.ContainsKey(Table);
+      return table.ContainsKey(Table);
     }
 
     public void SetContent(Int64 Workspace, string Table, Int64[] Content)
@@ -121,12 +121,12 @@ namespace Talnenor.Server.API
     {
       if (String.IsNullOrEmpty(Table) || Workspace <= 0 || this.items.Count <= 0)
         return null;
-      Dictionary<string, long[]> table1;
-      if (!this.items.TryGetValue(Workspace, out table1) || table1.Count <= 0)
+      Dictionary<string, long[]> table;
+      if (!this.items.TryGetValue(Workspace, out table) || table.Count <= 0)
         return null;
 
       Int64[] regItems;
-      if (!table1.TryGetValue(Table, out regItems))
+      if (!table.TryGetValue(Table, out regItems))
         return null;
       return regItems;
     }
