@@ -67,22 +67,22 @@ namespace Talnenor.Server.API {
             string result = "";
 
             if (!string.IsNullOrEmpty(Value)) {
-                int pos = 0;
+                int start = 0;
 
-                for (; pos < Value.Length; ++pos) {
-                    if (!char.IsWhiteSpace(Value, pos))
+                for (; start < Value.Length; ++start) {
+                    if (!char.IsWhiteSpace(Value, start))
                         break;
                 }
 
-                if (pos < Value.Length) {
-                    int pos2 = Value.Length - 1;
+                if (start < Value.Length) {
+                    int end = Value.Length - 1;
 
-                    for (; pos2 > pos; --pos2) {
-                        if (!char.IsWhiteSpace(Value, pos2))
+                    for (; end > start; --end) {
+                        if (!char.IsWhiteSpace(Value, end))
                             break;
                     }
 
-                    result = Value.Substring(pos, pos2 - pos + 1);
+                    result = Value.Substring(start, end - start + 1);
                 }
             }
             return result;
