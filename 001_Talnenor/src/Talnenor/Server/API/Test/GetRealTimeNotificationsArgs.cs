@@ -52,12 +52,12 @@ namespace Talnenor.Server.API.Test
       {
         using (var ms = new System.IO.MemoryStream())
         {
-          byte[] buffer1 = new byte[4000];
-          int read = fstream.Read(buffer1, 0, buffer1.Length);
+          byte[] block = new byte[4000];
+          int read = fstream.Read(block, 0, block.Length);
           while (read > 0)
           {
-            ms.Write(buffer1, 0, read);
-            read = fstream.Read(buffer1, 0, buffer1.Length);
+            ms.Write(block, 0, read);
+            read = fstream.Read(block, 0, block.Length);
           }
           fstream.Close();
           buffer = ms.ToArray();
