@@ -311,28 +311,28 @@ namespace Talnenor.Server.API.Exchange
                 return;
             //---------------------------------
             List<long> list = new List<long>();
-            long key1, key2;
+            long key, pairedValue;
             foreach (long item in items)
             {
-                key1 = item;
+                key = item;
                 if (this.primary.Count <= 0)
                     break;
                 // Keys are removed from primary first and the paired values collected, then those
                 // values are removed from secondary, so both maps stay consistent.
-                if (!this.primary.TryGetValue(key1, out key2))
+                if (!this.primary.TryGetValue(key, out pairedValue))
                     continue;
-                this.primary.Remove(key1);
-                list.Add(key2);
+                this.primary.Remove(key);
+                list.Add(pairedValue);
             }
             if (list.Count <= 0)
                 return;
             foreach (long item in list)
             {
-                key1 = item;
+                key = item;
                 if (this.secondary.Count <= 0)
                     break;
-                if (this.secondary.ContainsKey(key1))
-                    this.secondary.Remove(key1);
+                if (this.secondary.ContainsKey(key))
+                    this.secondary.Remove(key);
             }
             list.Clear();
         }
