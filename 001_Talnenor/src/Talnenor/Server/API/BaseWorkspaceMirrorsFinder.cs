@@ -97,7 +97,7 @@ namespace Talnenor.Server.API
 				if (category <= 0) return 0;
 
 				// -----------------------------------------------------------------
-				// The current Category is 3699 (for now)
+				// A Folders (3699) or hidden category is not matched
 				// -----------------------------------------------------------------
 				if (category == SystemCategories.Folders || SystemCategories.IsHidden(category, false)) return 0;
 
