@@ -198,8 +198,8 @@ namespace AlriTia.SideBar.ContentControls
             {
                 if (e.Value2 == MouseButtons.Left)
                 {
-                    // Left clicks add nothing when there is no current element, or when it has
-                    // it is an e-mail (SystemObjects.EMails) with ShadowOf exactly 0.
+                    // Left clicks add nothing when there is no current element, or when it is
+                    // an e-mail (SystemObjects.EMails) with ShadowOf exactly 0.
                     if (DataProvider.CurrentElement == null || DataProvider.CurrentElement.ObjectID == (long)SystemObjects.EMails && DataProvider.CurrentElement.ShadowOf == 0L)
                         return;
 
@@ -356,8 +356,8 @@ namespace AlriTia.SideBar.ContentControls
                 try
                 {
                     Debug.WriteLineIf(SideBarDebugging, "Test Side Bar Document CollaborationPanel LoadElement 2/5");
-                    // The element counts as collaborative unless there is no current element, or its
-                    // it is an e-mail and ShadowOf is zero or less. In that case the title reads "Recipients" and the Choose
+                    // The element counts as collaborative unless there is no current element, or it
+                    // is an e-mail and ShadowOf is zero or less. In that case the title reads "Recipients" and the Choose
                     // link is hidden.
                     bool isCollaborative = DataProvider.CurrentElement != null && (DataProvider.CurrentElement.ObjectID != (long)SystemObjects.EMails || DataProvider.CurrentElement.ShadowOf > 0L);
                     // The slide gets true only for documents.
