@@ -212,31 +212,31 @@ namespace AlriTia.Controls.Wall.Controls.WallNewItem
             // so concurrent subscriptions are not lost.
             add
             {
-                System.EventHandler<AttachmentControlEventArgs> eventHandler = attachmentFrameEventHandler;
-                System.EventHandler<AttachmentControlEventArgs> tmp;
+                System.EventHandler<AttachmentControlEventArgs> current = attachmentFrameEventHandler;
+                System.EventHandler<AttachmentControlEventArgs> previous;
                 do
                 {
-                    tmp = eventHandler;
+                    previous = current;
                     System.EventHandler<AttachmentControlEventArgs> updated = (System.EventHandler<AttachmentControlEventArgs>)
-                        System.Delegate.Combine(tmp, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange(
-                        ref attachmentFrameEventHandler, updated, tmp);
-                } while ((object)eventHandler != tmp);
+                        System.Delegate.Combine(previous, value);
+                    current = System.Threading.Interlocked.CompareExchange(
+                        ref attachmentFrameEventHandler, updated, previous);
+                } while ((object)current != previous);
             }
             // Same compare-and-swap loop as add; removing a handler that was never added leaves
             // the list unchanged.
             remove
             {
-                System.EventHandler<AttachmentControlEventArgs> eventHandler = attachmentFrameEventHandler;
-                System.EventHandler<AttachmentControlEventArgs> tmp;
+                System.EventHandler<AttachmentControlEventArgs> current = attachmentFrameEventHandler;
+                System.EventHandler<AttachmentControlEventArgs> previous;
                 do
                 {
-                    tmp = eventHandler;
+                    previous = current;
                     System.EventHandler<AttachmentControlEventArgs> updated = (System.EventHandler<AttachmentControlEventArgs>)
-                        System.Delegate.Remove(tmp, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange(
-                        ref attachmentFrameEventHandler, updated, tmp);
-                } while ((object)eventHandler != tmp);
+                        System.Delegate.Remove(previous, value);
+                    current = System.Threading.Interlocked.CompareExchange(
+                        ref attachmentFrameEventHandler, updated, previous);
+                } while ((object)current != previous);
             }
         }
         /// <summary>
