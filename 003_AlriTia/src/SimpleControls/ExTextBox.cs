@@ -184,9 +184,9 @@ namespace AlriTia.SimpleControls
     }
     private void InvokeTextChangedEvent( EventArgs e )
     {
-      EventHandler tmp = TextChangedEvent;
-      if ( tmp != null )
-        tmp( this, e );
+      EventHandler handler = TextChangedEvent;
+      if ( handler != null )
+        handler( this, e );
     }
 
     public int SelectionStart

@@ -304,10 +304,10 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
         {
             // The delegate is copied first, so a handler removed between the check and the call
             // cannot cause a null call.
-            EventHandler temp = Close;
+            EventHandler handler = Close;
 
-            if (temp != null)
-                temp(this, e);
+            if (handler != null)
+                handler(this, e);
         }
 
         private void Reset()
