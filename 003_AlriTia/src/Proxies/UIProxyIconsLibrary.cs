@@ -201,7 +201,7 @@ namespace AlriTia.Proxies {
 		/// <param name="extentions">Массив расширений</param>
 		/// <returns>Hashtable (Ext=>IconInfo)</returns>
 		public static Hashtable GetFileTypeAndIcon(params string[] extentions) {
-			RegistryKey r = Registry.ClassesRoot;
+			RegistryKey classesRoot = Registry.ClassesRoot;
 			Hashtable retHash = new Hashtable();
 			try {
 				foreach (string exttmp in extentions) {
@@ -209,14 +209,14 @@ namespace AlriTia.Proxies {
 					// "<ProgID>\DefaultIcon" (default value, quotes stripped). Result keys are
 					// lowercase with no dot.
 					string ext = '.' + exttmp.TrimStart('.').ToLower();
-					RegistryKey key = r.OpenSubKey(ext, false);
+					RegistryKey key = classesRoot.OpenSubKey(ext, false);
 					if (key == null)
 						continue;
 					object progId = key.GetValue(String.Empty);
 					if (progId == null)
 						continue;
 					string defaultIconKeyName = progId + "\\DefaultIcon";
-					RegistryKey defaultIconKey = r.OpenSubKey(defaultIconKeyName);
+					RegistryKey defaultIconKey = classesRoot.OpenSubKey(defaultIconKeyName);
 					if (defaultIconKey != null) {
 						object defaultIcon = defaultIconKey.GetValue("");
 						if (defaultIcon != null) {
@@ -231,7 +231,7 @@ namespace AlriTia.Proxies {
 				}
 			} catch (Exception) {
 			} finally {
-				r.Close();
+				classesRoot.Close();
 			}
 			return retHash;
 		}

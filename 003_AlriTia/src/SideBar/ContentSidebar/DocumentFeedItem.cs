@@ -193,11 +193,11 @@ namespace AlriTia.SideBar.ContentSidebar
                         opening = true;
                     }
 
-                    LinkLabel ll = sender as LinkLabel;
-                    if (ll != null)
+                    LinkLabel clickedLink = sender as LinkLabel;
+                    if (clickedLink != null)
                     {
                         // Shows the new prefix at once, without waiting for a repaint.
-                        ll.Text = Subject;
+                        clickedLink.Text = Subject;
                     }
                 }
             }

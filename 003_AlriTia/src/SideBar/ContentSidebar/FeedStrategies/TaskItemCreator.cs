@@ -249,9 +249,9 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
                     }
                     else
                     {
-                        BaseDocumentClass bc = DataProvider.ElementAsBaseDocumentClass;
-                        if (bc != null)
-                            bookmarkdata = bc.GetDataToBookmark();
+                        BaseDocumentClass document = DataProvider.ElementAsBaseDocumentClass;
+                        if (document != null)
+                            bookmarkdata = document.GetDataToBookmark();
                     }
                 }
                     
