@@ -92,9 +92,9 @@ namespace AlriTia.Proxies
         }
         private void control_MouseEnter(object sender, EventArgs e)
         {
-            Component me = sender as Component;
-            if (me == null) return;
-            StartTimer(me);
+            Component component = sender as Component;
+            if (component == null) return;
+            StartTimer(component);
         } 
 
 

@@ -43,9 +43,9 @@ namespace AlriTia.Proxies
         }
         private static void control_MouseEnter(object sender, EventArgs e)
         {
-            Component me = sender as Component;
-            if (me == null) return;
-            Instance.StartTimer(me);
+            Component component = sender as Component;
+            if (component == null) return;
+            Instance.StartTimer(component);
         } 
 
 
