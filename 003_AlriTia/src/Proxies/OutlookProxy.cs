@@ -43,14 +43,14 @@ namespace AlriTia.Proxies
             // A workspace with no members returns None and shows no confirmation.
             if (!Tagging.Instance.HasMembers(workspaceID)) return DialogResult.None;
 
-            var rsp = ConfirmationProxy.Manage.WorkspaceChange();
+            var answer = ConfirmationProxy.Manage.WorkspaceChange();
             
             // Members are cleared only on Yes. Any other answer is returned so the caller can
             // cancel the change.
-            if (rsp == DialogResult.Yes) 
+            if (answer == DialogResult.Yes) 
                 Tagging.Instance.ClearMembers(workspaceID);
 
-            return rsp;
+            return answer;
         }
 
     }

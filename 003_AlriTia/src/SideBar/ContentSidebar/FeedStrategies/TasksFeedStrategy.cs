@@ -122,13 +122,13 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
                     }
                     else
                     {
-                        var h = header as BaseDocumentClass;
-                        if (h != null)
+                        var documentHeader = header as BaseDocumentClass;
+                        if (documentHeader != null)
                         {
                             // Document headers match by text: the task caption must contain the
                             // document name.
-                            if (!string.IsNullOrEmpty(item.Caption) && !string.IsNullOrEmpty(h.DocumentName))
-                                return item.Caption.Contains(h.DocumentName);
+                            if (!string.IsNullOrEmpty(item.Caption) && !string.IsNullOrEmpty(documentHeader.DocumentName))
+                                return item.Caption.Contains(documentHeader.DocumentName);
                         }
                     }
                 }
