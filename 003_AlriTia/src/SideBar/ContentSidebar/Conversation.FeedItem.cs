@@ -242,9 +242,9 @@ namespace AlriTia.SideBar.ContentSidebar
 			{
 				Controls.Wall.Tech.IButton button = sender as Controls.Wall.Tech.IButton;
 				if (button == null) return;
-				BaseDocumentClass bdc = DataProvider.GenerateHeaderAs<BaseDocumentClass>(item.ObjectID, item.ID);
+				BaseDocumentClass document = DataProvider.GenerateHeaderAs<BaseDocumentClass>(item.ObjectID, item.ID);
 				// Saving happens only when the header resolves to a BaseDocumentClass.
-				if (bdc != null) OutlookProxy.SaveAs(bdc);
+				if (document != null) OutlookProxy.SaveAs(document);
 			}
 			#endregion SaveButton
 

@@ -145,9 +145,9 @@ namespace AlriTia.SideBar.FrontBoard
 			// The two named formats go through the gateway parser into object/item ID pairs. They
 			// are checked before the typed IBaseData formats, so if both kinds are present this
 			// path wins.
-			bool res = Array.Exists(e.Data.GetFormats(), element => (element.Equals("RenPrivateItem")) || (element.Equals("RenPrivateMessages")));
+			bool hasGatewayFormat = Array.Exists(e.Data.GetFormats(), element => (element.Equals("RenPrivateItem")) || (element.Equals("RenPrivateMessages")));
 
-			if (res)
+			if (hasGatewayFormat)
 			{
 				ImperaRequestsGateway.Instance.FireParseDragAndDropData(e, out objectItemsDictionary);
 
@@ -261,10 +261,10 @@ namespace AlriTia.SideBar.FrontBoard
 		{
 			// Uses the same format tests as the drop: Copy for the gateway formats, Move for typed
 			// IBaseData data, anything else refused.
-			bool res = Array.Exists(e.Data.GetFormats(), element => (element.Equals("RenPrivateItem")) || (element.Equals("RenPrivateMessages")));
+			bool hasGatewayFormat = Array.Exists(e.Data.GetFormats(), element => (element.Equals("RenPrivateItem")) || (element.Equals("RenPrivateMessages")));
 
 			// current dropped element is an ImperaItem or ImperaMessage
-			if (res)
+			if (hasGatewayFormat)
 			{
 				e.Effect = DragDropEffects.Copy;
 			}					

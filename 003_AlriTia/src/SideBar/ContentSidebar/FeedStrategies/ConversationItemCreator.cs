@@ -498,18 +498,18 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
 
             try
             {
-                StringBuilder str = new StringBuilder();
+                StringBuilder shareTip = new StringBuilder();
                 if (exDualModeSendEmail.IsSet)
                 {
                     if (!string.IsNullOrEmpty(reciepientsString))
                     {
-                        str.AppendFormat(" will be sent as email to: {0}", reciepientsString);
+                        shareTip.AppendFormat(" will be sent as email to: {0}", reciepientsString);
                     }
                     buttonShare.Text = "Send";
                     // Prefixed after the append so the clause reads as one sentence. For example,
                     // with recipient A and no collaborators the text is "Comment will be sent as
                     // email to: A" followed by a new line and "And will be shared via AllaVel."
-                    str.Insert(0, "Comment");
+                    shareTip.Insert(0, "Comment");
                 }
                 else
                 {
@@ -517,7 +517,7 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
                     // The trailing "It" starts the collaborator clause appended below. With
                     // collaborators B and no email recipients, the second line reads "It will be
                     // shared with B".
-                    str.Insert(0, "Comment will be shared only via AllaVel. No email will be sent." + ((!string.IsNullOrEmpty(collaboratorsString))?("\nIt"):(""))
+                    shareTip.Insert(0, "Comment will be shared only via AllaVel. No email will be sent." + ((!string.IsNullOrEmpty(collaboratorsString))?("\nIt"):(""))
                         );
                 }
 
@@ -525,24 +525,24 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
                 {
                     if (!string.IsNullOrEmpty(reciepientsString))
                     {
-                        str.AppendFormat("\nAnd will be shared with {0}", collaboratorsString);
+                        shareTip.AppendFormat("\nAnd will be shared with {0}", collaboratorsString);
                     }
                     else
-                        str.AppendFormat(" will be shared with {0}", collaboratorsString);
+                        shareTip.AppendFormat(" will be shared with {0}", collaboratorsString);
 
                 }
                 else
                 {
-                    str.Append("\nAnd will be shared via AllaVel.");
+                    shareTip.Append("\nAnd will be shared via AllaVel.");
                 }
 
                 if (popToolTip)
                 {
                     // Popped for 4 seconds only when the user clicked the email toggle.
-                    toolTip1.Show(str.ToString(), buttonShare, 4000);
+                    toolTip1.Show(shareTip.ToString(), buttonShare, 4000);
                 }
                 // The hover tooltip is always updated.
-                toolTip1.SetToolTip(buttonShare, str.ToString());
+                toolTip1.SetToolTip(buttonShare, shareTip.ToString());
 
             }
             catch (Exception exp)
