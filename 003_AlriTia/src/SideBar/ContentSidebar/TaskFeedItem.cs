@@ -122,9 +122,9 @@ namespace AlriTia.SideBar.ContentSidebar
             // header comes back; other buttons keep the base behaviour.
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
-                BaseContentClass className = DataProvider.GenerateHeader(item.ObjectID, item.ID);
-                if (className != null)
-                    ExternalOpenVisitorManager.ExternalOpen(className);
+                BaseContentClass header = DataProvider.GenerateHeader(item.ObjectID, item.ID);
+                if (header != null)
+                    ExternalOpenVisitorManager.ExternalOpen(header);
             }
             else
                 base.OnSubjectMouseClick(sender, e);
