@@ -185,7 +185,7 @@ namespace AlriTia.SimpleControls.Buttons
         }
         Size AlriTia.Controls.Wall.Tech.IComeToLife.Size
         {
-            get { return (Size)this.Size; }
+            get { return this.Size; }
             set { this.Size = value; }
         }
 
