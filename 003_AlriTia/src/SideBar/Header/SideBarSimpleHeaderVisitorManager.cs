@@ -529,7 +529,7 @@ namespace AlriTia.SideBar.Header
             /// <summary>
             /// The meeting created.
             /// </summary>
-            private const string TaskCreated = "Meeting set up by {0} {1}";
+            private const string MeetingCreated = "Meeting set up by {0} {1}";
 
             /// <summary>
             /// The meeting visit.
@@ -585,7 +585,7 @@ namespace AlriTia.SideBar.Header
                 get
                 {
                     return string.Format(
-                            TaskCreated, UIConfigurationProxy.IsItMe(element.SenderID) ? "you" : element.SenderName, this.Time.ToLower());
+                            MeetingCreated, UIConfigurationProxy.IsItMe(element.SenderID) ? "you" : element.SenderName, this.Time.ToLower());
                 }
             }
 
