@@ -600,14 +600,14 @@ namespace AlriTia.SideBar.ContentSidebar
 					return new Rectangle
 							   (
 								   3 + 32 + 14,
-								   Height - 8 - 16 - (More == MoreStatus.NoMore ? 21 : 2),
-								   18, 16
+								   Height - 8 - attachmentsIndicatorHeight - (More == MoreStatus.NoMore ? 21 : 2),
+								   attachmentsIndicatorWidth, attachmentsIndicatorHeight
 							   );
 				return new Rectangle
 						   (
-							   Width - 42 - 18,
-							   Height - 8 - 16 - (More == MoreStatus.NoMore ? 21 : 2),
-							   18, 16
+							   Width - 42 - attachmentsIndicatorWidth,
+							   Height - 8 - attachmentsIndicatorHeight - (More == MoreStatus.NoMore ? 21 : 2),
+							   attachmentsIndicatorWidth, attachmentsIndicatorHeight
 						   );
 
 			}
@@ -681,7 +681,7 @@ namespace AlriTia.SideBar.ContentSidebar
 				// attachments indicator. In LTR the attachments spot spans Width-60..Width-42, so
 				// the share button spans Width-76..Width-60. Without attachments it takes the span
 				// Width-58..Width-42.
-				if (hasAttachments) attachmentsOffset += 18;
+				if (hasAttachments) attachmentsOffset += attachmentsIndicatorWidth;
 				
 				if (RTL)
 					return new Rectangle
