@@ -826,7 +826,7 @@ namespace AlriTia.SideBar.ContentSidebar
 			g.DrawImageUnscaled(buffImage, 0, 0);
 
 			// At most 16 lines are drawn, and a visible subject takes one of them.
-			maxLines = Math.Min(16, maxLines);
+			maxLines = Math.Min(MaxExpandedTextLines, maxLines);
 			Point pointText = new Point(PicRightPosition + extendedAreaBounds.Left, extendedAreaBounds.Top + (SubjectVisible ? 12 : 0));
 			pointText.Offset(11, 5);
 			// In LTR the text region is the area width minus PicRightPosition, minus 31 (2 + 14
