@@ -364,12 +364,12 @@ namespace AlriTia.SideBar {
 		}
 
 		[QuariVia.Extentions.Updated("Robin", "23/8/2012")]
-		public void LoadUI(bool flag) {
+		public void LoadUI(bool disconnected) {
 			// Layout stays suspended so that all visibility changes apply in one pass.
 			SuspendLayout();
-				// When flag is true, the label, connect link and export button are shown. When
+				// When disconnected is true, the label, connect link and export button are shown. When
 				// false, the parent arrow and top link are shown instead.
-				isDisconnected = flag;
+				isDisconnected = disconnected;
 				exButtonGotoParent.Visible = !isDisconnected;
 				labelStandBy.Visible = isDisconnected;
 				linkLabelTopLink.Visible = !isDisconnected;
