@@ -169,10 +169,10 @@ namespace AlriTia.Proxies
                 {
                     int count = 0;
                     var list = Tagging.Instance.GetContactsAndTeamsOf(element.ID);
-                    foreach (var s in list)
+                    foreach (var member in list)
                     {
                         count++;
-                        width += TextRenderer.MeasureText(s.Caption, underlinedFont).Width + 2;
+                        width += TextRenderer.MeasureText(member.Caption, underlinedFont).Width + 2;
                         width += 12;
                         // Stops after four members, the same limit the draw loop uses.
                         if (count == 4)
@@ -420,15 +420,15 @@ namespace AlriTia.Proxies
                                     AlriTia.Extra.MoreQuameLia.Theme.Fonts.DefaultFont.FontFamily, 7,
                                     FontStyle.Underline))
                             {
-                                foreach (var s in list)
+                                foreach (var member in list)
                                 {
                                     count++;
-                                    var i = UIProxyIconsLibrary.Instance.GetIcon(s.IconID);
+                                    var memberIcon = UIProxyIconsLibrary.Instance.GetIcon(member.IconID);
                                     // Each icon is drawn 3 px higher than its caption row.
-                                    g.DrawImage(i, p, h - 3);
-                                    p += i.Width;
-                                    g.DrawString(s.Caption, textFont, unSelectedItemTextBrush, p, h);
-                                    p += TextRenderer.MeasureText(s.Caption, linkFont).Width;
+                                    g.DrawImage(memberIcon, p, h - 3);
+                                    p += memberIcon.Width;
+                                    g.DrawString(member.Caption, textFont, unSelectedItemTextBrush, p, h);
+                                    p += TextRenderer.MeasureText(member.Caption, linkFont).Width;
 
                                     p += 2; //2px of space
 
