@@ -47,8 +47,8 @@ namespace AlriTia.SimpleControls.Buttons
         {
             // The delegate is copied first so that an unsubscription between the test and the call
             // cannot leave a null reference.
-            EventHandler h = _OnResetEvent;
-            if (h != null) h(this, EventArgs.Empty);
+            EventHandler handler = _OnResetEvent;
+            if (handler != null) handler(this, EventArgs.Empty);
         }
 
         #region Control Proxies
