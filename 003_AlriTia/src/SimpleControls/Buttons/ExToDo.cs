@@ -24,17 +24,17 @@ namespace AlriTia.SimpleControls.Buttons
         {
             disposePropertyOnVisualChange = false;
             InitializeComponent();
-            ExVisualState b;
+            ExVisualState state;
             // Over uses the same hover image in both states. Only Normal and Down tell checked and
             // unchecked apart.
-            Normal1 = b = new ExVisualState(FactoryBackgrounds.SimpleImage(Properties.Resources.ToDo_true));
-            Normal = b;
+            Normal1 = state = new ExVisualState(FactoryBackgrounds.SimpleImage(Properties.Resources.ToDo_true));
+            Normal = state;
 
-            Over1 = b = new ExVisualState(FactoryBackgrounds.SimpleImage(Properties.Resources.ToDo_Hover));
-            Over = b;
+            Over1 = state = new ExVisualState(FactoryBackgrounds.SimpleImage(Properties.Resources.ToDo_Hover));
+            Over = state;
 
-            Down1 = b = new ExVisualState(FactoryBackgrounds.SimpleImage(Properties.Resources.ToDo_true));
-            Down = b;
+            Down1 = state = new ExVisualState(FactoryBackgrounds.SimpleImage(Properties.Resources.ToDo_true));
+            Down = state;
 
             Normal2 = new ExVisualState(FactoryBackgrounds.SimpleImage(Properties.Resources.ToDo_false));
             Over2 = new ExVisualState(FactoryBackgrounds.SimpleImage(Properties.Resources.ToDo_Hover));
