@@ -408,9 +408,9 @@ namespace AlriTia.Proxies
             CurrentElement.ModifyCollaborators(collaborators);
             // ContactClass instances are kept as they are. Any other IShareWith is replaced by a
             // contact generated from its ID.
-            _elementCollaborators = collaborators.ConvertAll(item1 => (item1 as ContactClass ??
+            _elementCollaborators = collaborators.ConvertAll(collaborator => (collaborator as ContactClass ??
                                                                        ElementsFactory.Instance.GenerateContact(
-                                                                           item1.ID)));
+                                                                           collaborator.ID)));
         }
 
         public List<IThinContact> GetAllContacts()

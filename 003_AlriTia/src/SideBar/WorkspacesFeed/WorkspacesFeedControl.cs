@@ -67,7 +67,7 @@ namespace AlriTia.SideBar.WorkspacesFeed
 
             SuspendLayout();
 
-            int pos = workspaceFeeds.FindIndex(item1 => item1.UID == workspaceFeed.UID);
+            int pos = workspaceFeeds.FindIndex(feed => feed.UID == workspaceFeed.UID);
 
             if (pos >= 0)
             {
