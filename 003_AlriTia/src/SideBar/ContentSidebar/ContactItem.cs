@@ -63,9 +63,9 @@ namespace AlriTia.SideBar.ContentSidebar
             Image = AlriTia.Extra.More.GetImage("Collaborator_Gray.png");
             pictureBox1.Visible = false;
             linkLabel1.Visible = false;
-            Bitmap AlwaysAvailableCollaborator_AddSuggested = AlriTia.Extra.More.GetBitmap("Collaborator_AddSuggested.png");
+            Bitmap addSuggestedBitmap = AlriTia.Extra.More.GetBitmap("Collaborator_AddSuggested.png");
             BackgroundColor = System.Drawing.Color.Transparent;
-            AlwaysAvailableCollaborator_AddSuggested.MakeTransparent();
+            addSuggestedBitmap.MakeTransparent();
         }
 
         #region Public methods.
