@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using NS = QuariVia.Data.NerveCenter;
+using NerveCenter = QuariVia.Data.NerveCenter;
 using UIInfrastructure.Strategies;
 using QuariVia.Data;
 using QuariVia.Assistants;
@@ -27,9 +27,9 @@ namespace AlriTia.SideBar.WorkspacesFeed
 		public string TitleLinkCaption => null;
 
 		[UsingExternalEvent]
-		public void StartSync(NS.NewWorkspaceFeedAddedDelegate newWorkspaceFeedAdded) {}
+		public void StartSync(NerveCenter.NewWorkspaceFeedAddedDelegate newWorkspaceFeedAdded) {}
 
-		public void StopSync(NS.NewWorkspaceFeedAddedDelegate newWorkspaceFeedAdded) {
+		public void StopSync(NerveCenter.NewWorkspaceFeedAddedDelegate newWorkspaceFeedAdded) {
 		}
 
 		public List<WorkspaceFeedItemClass> GetFeedItems() =>
