@@ -93,7 +93,7 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
             this.Controls.Add(buttonSave);
             this.Name = "DocumentUpdatePostEditor";
             this.Size = new System.Drawing.Size(230, 94);                     
-            this.Load += ConversationItemCreator_Load;
+            this.Load += DocumentUpdatePostEditor_Load;
             ((System.ComponentModel.ISupportInitialize)pictureBox1).EndInit();
             this.ResumeLayout(false);
         }
@@ -129,7 +129,7 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
             textBox1.SetBackground(UIInfrastructure.Strategies.FactoryBackgrounds.BoundedBox(Color.Silver, Color.White), Color.White);
         }
 
-        private void ConversationItemCreator_Load(object sender, EventArgs e)
+        private void DocumentUpdatePostEditor_Load(object sender, EventArgs e)
         {
             if (_loaded) return;
             _loaded = true;
