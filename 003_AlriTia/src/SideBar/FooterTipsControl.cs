@@ -110,7 +110,7 @@ namespace AlriTia.SideBar
 
 		#region Event handlers
 
-		private void FooterControl_Load(object sender, EventArgs e)
+		private void FooterTipsControl_Load(object sender, EventArgs e)
 		{
 			if (_loaded) return;
 
@@ -495,7 +495,7 @@ namespace AlriTia.SideBar
 			this.MinimumSize = new System.Drawing.Size(235, 27);
 			this.Name = "FooterTipsControl";
 			this.Size = new System.Drawing.Size(235, 84);
-			this.Load += new System.EventHandler(this.FooterControl_Load);
+			this.Load += new System.EventHandler(this.FooterTipsControl_Load);
 			this.backgroundPanel1.ResumeLayout(false);
 			this.backgroundPanel1.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();

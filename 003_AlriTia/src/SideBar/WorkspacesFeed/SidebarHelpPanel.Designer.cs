@@ -497,7 +497,7 @@ namespace AlriTia.SideBar.WorkspacesFeed
             this.Controls.Add(this.backgroundPanel);
             this.Name = "SidebarHelpPanel";
             this.Size = new System.Drawing.Size(270, 498);
-            this.Load += new System.EventHandler(this.SidebarWorkspacesFeedControl_Load);
+            this.Load += new System.EventHandler(this.SidebarHelpPanel_Load);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.exImageButton1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.exImageButton2)).EndInit();

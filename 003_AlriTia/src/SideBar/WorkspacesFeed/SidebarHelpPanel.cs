@@ -77,7 +77,7 @@ namespace AlriTia.SideBar.WorkspacesFeed
         }
 
         private bool _loaded = false;
-        private void SidebarWorkspacesFeedControl_Load(object sender, EventArgs e)
+        private void SidebarHelpPanel_Load(object sender, EventArgs e)
         {
             if (_loaded)
                 return;
