@@ -741,27 +741,26 @@ namespace Talnenor.Server.Client
 				// non-positive IDs in ServerAdded are ignored.
 				if (result != null && result.ServerAdded != null)
 				{
-					var resourceList = new Dictionary<long, bool>();
-					foreach (CollaborationWebService.ServerIDEx resource in result.ServerAdded)
-						if (resource != null && resource.ID > 0 && !resourceList.ContainsKey(resource.ID))
-							resourceList.Add(resource.ID, true);
+					var addedIds = new Dictionary<long, bool>();
+					foreach (CollaborationWebService.ServerIDEx added in result.ServerAdded)
+						if (added != null && added.ID > 0 && !addedIds.ContainsKey(added.ID))
+							addedIds.Add(added.ID, true);
 					values = new Dictionary<ServerID, ElementIdentifier>();
 					foreach (CollaborationWebService.SerializableElementIdentifierEx element in result.Elements)
 					{
-						var element01 = element;
-						if (element01 != null && element01.ID > 0 && resourceList.ContainsKey(element01.ID))
+						if (element != null && element.ID > 0 && addedIds.ContainsKey(element.ID))
 						{
-							var S = (ServerID)element01.ID;
+							var serverId = (ServerID)element.ID;
 							var value = new SerializableElementIdentifier
 							{
-								ID = element01.ID,
-								Table = element01.Table,
-								Fields = element01.Fields,
-								Values = element01.Values
+								ID = element.ID,
+								Table = element.Table,
+								Fields = element.Fields,
+								Values = element.Values
 							};
 							// Add throws if Elements repeats an ID; the exception goes to OnError,
 							// and the values built so far are returned.
-							values.Add(S, value.ToElementIdentifier());
+							values.Add(serverId, value.ToElementIdentifier());
 						}
 					}
 				}
