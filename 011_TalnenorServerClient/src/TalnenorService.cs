@@ -1235,14 +1235,14 @@ namespace Talnenor.Server.Client
 								// long are dropped, and for a repeated ExtCID the first mapping
 								// wins.
 								if (N.Name != "Item" || N.Attributes == null || N.Attributes.Count <= 1) continue;
-								XmlAttribute A = N.Attributes["ExtCID"];
-								XmlAttribute E = N.Attributes["ExtID"];
-								if (A == null || string.IsNullOrEmpty(A.Value)) continue;
-								if (E == null || string.IsNullOrEmpty(E.Value)) continue;
+								XmlAttribute extCidAttribute = N.Attributes["ExtCID"];
+								XmlAttribute extIdAttribute = N.Attributes["ExtID"];
+								if (extCidAttribute == null || string.IsNullOrEmpty(extCidAttribute.Value)) continue;
+								if (extIdAttribute == null || string.IsNullOrEmpty(extIdAttribute.Value)) continue;
 								long ID;
-								if (long.TryParse(E.Value, out ID) && ID > 0)
-									if (!values.ContainsKey(A.Value))
-										values.Add(A.Value, ID);
+								if (long.TryParse(extIdAttribute.Value, out ID) && ID > 0)
+									if (!values.ContainsKey(extCidAttribute.Value))
+										values.Add(extCidAttribute.Value, ID);
 							}
 						}
 					}
