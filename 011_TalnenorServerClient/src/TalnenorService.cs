@@ -1282,7 +1282,7 @@ namespace Talnenor.Server.Client
 			}
 			if (users.Count > 0)
 			{
-				DataRequestArgs A = DataRequestArgs.Default;
+				DataRequestArgs defaults = DataRequestArgs.Default;
 				var request = new AddUsersRequest
 				{
 					Users = users.ToArray()
@@ -1317,7 +1317,7 @@ namespace Talnenor.Server.Client
 				}
 				if (users.Count > 0)
 				{
-					DataRequestArgs A = DataRequestArgs.Default;
+					DataRequestArgs defaults = DataRequestArgs.Default;
 					var request = new AddUsersRequest
 					{
 						Users = users.ToArray()
@@ -1333,11 +1333,11 @@ namespace Talnenor.Server.Client
 					{
 						Args = new CollaborationWebService.DataRequestArgsEx
 						{
-							Client = A.Client,
-							Company = A.Company,
-							SessionId = A.SessionId,
-							User = A.User,
-							Version = A.Version
+							Client = defaults.Client,
+							Company = defaults.Company,
+							SessionId = defaults.SessionId,
+							User = defaults.User,
+							Version = defaults.Version
 						},
 						ArgsXml = Content
 					};
