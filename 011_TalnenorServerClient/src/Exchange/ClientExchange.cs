@@ -3451,12 +3451,12 @@ namespace Talnenor.Server.Client.Exchange
 					ClientID ClientID = (ClientID)Item.Key;
 					ServerID ServerID = (ServerID)Item.Value;
 
-					ServerID Dummy1;
-					if (!this.ClientToServer.TryGetValue(ClientID, out Dummy1))
+					ServerID existingServerID;
+					if (!this.ClientToServer.TryGetValue(ClientID, out existingServerID))
 						this.ClientToServer.Add(ClientID, ServerID);
 
-					ClientID Dummy2;
-					if (!this.ServerToClient.TryGetValue(ServerID, out Dummy2))
+					ClientID existingClientID;
+					if (!this.ServerToClient.TryGetValue(ServerID, out existingClientID))
 						this.ServerToClient.Add(ServerID, ClientID);
 				}
 			}
