@@ -148,7 +148,7 @@ namespace GardaRia.Web.Services.Client {
                 if (!IsNetworkAvailable())
                     throw new Exception("Network is unavailable");
 
-                service = Contructor() as IWebService;
+                service = Contructor();
 
                 if (service == null)
                     throw new Exception("Cannot create service");
