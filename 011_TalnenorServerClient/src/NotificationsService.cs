@@ -90,10 +90,10 @@ namespace Talnenor.Server.Client
                 // as a fallback.
                 if (!isNewStation.HasValue)
                 {
-                    string S = Registry.GetValue(GardaRia.Utils.Registry.CurrentUserRegistryKeyFullName + "\\Client", "NotificationsCheckPoint");
-                    if (string.IsNullOrEmpty(S)) S = Registry.GetValue(GardaRia.Utils.Registry.CurrentUserRegistryKeyFullName, "NotificationsCheckPoint");
+                    string storedCheckPoint = Registry.GetValue(GardaRia.Utils.Registry.CurrentUserRegistryKeyFullName + "\\Client", "NotificationsCheckPoint");
+                    if (string.IsNullOrEmpty(storedCheckPoint)) storedCheckPoint = Registry.GetValue(GardaRia.Utils.Registry.CurrentUserRegistryKeyFullName, "NotificationsCheckPoint");
                     // A missing, unparsable or below-minimum checkpoint marks this station as new.
-                    if (!string.IsNullOrEmpty(S) && long.TryParse(S, out long TryValue))
+                    if (!string.IsNullOrEmpty(storedCheckPoint) && long.TryParse(storedCheckPoint, out long TryValue))
                         isNewStation = TryValue < RealTimeNotificationCollection.MinimumCheckPoint;
                     else isNewStation = true;
 
@@ -127,11 +127,11 @@ namespace Talnenor.Server.Client
         {
             get
             {
-                string S = Registry.GetValue(GardaRia.Utils.Registry.CurrentUserRegistryKeyFullName + "\\Client", "NotificationsCheckPoint");
-                if (string.IsNullOrEmpty(S)) S = Registry.GetValue(GardaRia.Utils.Registry.CurrentUserRegistryKeyFullName, "NotificationsCheckPoint");
+                string storedCheckPoint = Registry.GetValue(GardaRia.Utils.Registry.CurrentUserRegistryKeyFullName + "\\Client", "NotificationsCheckPoint");
+                if (string.IsNullOrEmpty(storedCheckPoint)) storedCheckPoint = Registry.GetValue(GardaRia.Utils.Registry.CurrentUserRegistryKeyFullName, "NotificationsCheckPoint");
                 // Stored values under the minimum are raised to it, so a stored 5 with a minimum
                 // of 100 reads as 100.
-                if (!string.IsNullOrEmpty(S) && long.TryParse(S, out long TryValue))
+                if (!string.IsNullOrEmpty(storedCheckPoint) && long.TryParse(storedCheckPoint, out long TryValue))
                     return TryValue < RealTimeNotificationCollection.MinimumCheckPoint ? RealTimeNotificationCollection.MinimumCheckPoint : TryValue;
                 // With nothing valid stored, a new station reads 0 and any other reads the
                 // minimum.
@@ -189,7 +189,7 @@ namespace Talnenor.Server.Client
             // A checkpoint of 0 is pushed up to the minimum before the request is built.
             if (CheckPoint <= 0) CheckPoint = RealTimeNotificationCollection.MinimumCheckPoint;
 
-            byte[] B = null;
+            byte[] package = null;
             if (string.IsNullOrEmpty(localPackage))
             {
                 GetRealTimeNotificationsArgsEx e = new GetRealTimeNotificationsArgsEx()
@@ -201,19 +201,19 @@ namespace Talnenor.Server.Client
                     Timeout = 60,
                     NewStation = IsNewStation
                 };
-                var S = GetResponse(e);
+                var response = GetResponse(e);
                 // The response is Base64 text of a compressed array; an empty string decodes to no
                 // bytes.
-                if (S is not null) B = Compression.DecompressArray(Convert.FromBase64String(S));
+                if (response is not null) package = Compression.DecompressArray(Convert.FromBase64String(response));
             }
             else
             {
                 // A local package is read as raw bytes, with no Base64 decoding or decompression.
-                B = File.ReadAllBytes(localPackage);
+                package = File.ReadAllBytes(localPackage);
             }
-            if (B is not null)
+            if (package is not null)
             {
-                R = RealTimeNotificationCollection.Deserialize(B);
+                R = RealTimeNotificationCollection.Deserialize(package);
             }
             return R;
         }
