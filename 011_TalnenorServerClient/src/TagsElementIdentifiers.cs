@@ -41,8 +41,8 @@ namespace Talnenor.Server.Client
 			if( SystemCategories.IsShadow( T.CategoryID ) && string.IsNullOrEmpty( T.UID ) )
 				return null;
 
-			CategoriesElementIdentifier _id_c = new CategoriesElementIdentifier( T.CategoryID ) { Name = T.Category, CompanyID = T.CompanyID };
-			long _category = CategoriesElementIdentifiers.Instance.Locate( _id_c );
+			CategoriesElementIdentifier _categoryIdentifier = new CategoriesElementIdentifier( T.CategoryID ) { Name = T.Category, CompanyID = T.CompanyID };
+			long _category = CategoriesElementIdentifiers.Instance.Locate( _categoryIdentifier );
 			// An unresolved category (zero or negative) means no candidate can be matched.
 			if( _category == 0 || _category < 0 )
 				return null;
