@@ -45,9 +45,9 @@ namespace Talnenor.Server.Client
             else
             {
                 // A positive mapped id is returned at once and the query is skipped.
-                long nReal = ElementIdentifiers.Find("tagstypes", Entity.ID);
-                if (nReal > 0)
-                    return nReal;
+                long localID = ElementIdentifiers.Find("tagstypes", Entity.ID);
+                if (localID > 0)
+                    return localID;
             }
 
             // Matches by local id, sync id, or name within the company. A CompanyID of 0 matches

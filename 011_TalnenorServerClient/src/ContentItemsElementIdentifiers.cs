@@ -42,9 +42,9 @@ namespace Talnenor.Server.Client
 
             // A positive mapped id is returned directly and skips both the query and the clone
             // redirect.
-            long nReal = ElementIdentifiers.Find("contentitems", Entity.ID);
-            if (nReal > 0)
-                return nReal;
+            long localID = ElementIdentifiers.Find("contentitems", Entity.ID);
+            if (localID > 0)
+                return localID;
 
             // Matches by local id, sync id or uid. With no ORDER BY, LIMIT 1 returns any one of
             // several matching rows.

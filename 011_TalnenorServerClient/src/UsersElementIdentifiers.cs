@@ -41,9 +41,9 @@ namespace Talnenor.Server.Client
                 throw new InvalidCastException();
 
             // A positive mapped id is returned at once and the query is skipped.
-            long nReal = ElementIdentifiers.Find("people", Entity.ID);
-            if (nReal > 0)
-                return nReal;
+            long localID = ElementIdentifiers.Find("people", Entity.ID);
+            if (localID > 0)
+                return localID;
 
             // Matches by local id, sync id or e-mail. With no ORDER BY, LIMIT 1 returns any one of
             // several matching rows.
