@@ -152,7 +152,7 @@ namespace Talnenor.Server.Client.Data
       if (Table == null) throw new NullReferenceException("UNDEFINED TABLE (0x04AAE483D74)");
       if (Service == null) throw new GardaRia.Web.Services.UndefinedServiceException("(0x04D25095853)");
       Dictionary<long, Talnenor.Server.API.DataValueCollection> data = Service.Select(Table.TableName, items);
-      int I = 0;
+      int loadedCount = 0;
       if (data != null) 
         if (data.Count > 0)
         {
@@ -167,14 +167,14 @@ namespace Talnenor.Server.Client.Data
             {
               row = new DataRow(Table, ID, _Values);
               Items.Add(ID, row);
-              I++;
+              loadedCount++;
             }
-            else if (row.Load(_Values)) I++; 
+            else if (row.Load(_Values)) loadedCount++; 
           }
         }
         // Succeeds only when every requested ID was either newly added or reloaded; rows whose
         // Load returns false, and rows the service omitted, count as missing.
-        result = (I == items.Length);
+        result = (loadedCount == items.Length);
       _Stopwatch.Stop();
       return result;
     }
@@ -400,17 +400,17 @@ namespace Talnenor.Server.Client.Data
       if (Count > 0)
       {
         //  Se cauta prin nodurile deja incarcate
-        DataRow O = null;
+        DataRow candidate = null;
         if (Items.Count > 0)
         {
           // Loaded rows are tested first so that no service call is made when a cached row
           // matches.
           foreach (DataRow item in Items.Values)
           {
-            O = item;
-            if (Match(O))
+            candidate = item;
+            if (Match(candidate))
             {
-              result = O;
+              result = candidate;
               break;
             }
           } 
@@ -422,10 +422,10 @@ namespace Talnenor.Server.Client.Data
           // fails to load passes null to Match.
           foreach (long item in Cursors)
           {
-            O = this[item];
-            if (Match(O))
+            candidate = this[item];
+            if (Match(candidate))
             {
-              result = O;
+              result = candidate;
               break;
             }
           }
