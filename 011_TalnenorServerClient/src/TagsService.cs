@@ -467,11 +467,11 @@ namespace Talnenor.Server.Client
       var doc_ = Root.OwnerDocument;
       if (SynchID <= 0 || doc_ == null) return;
 
-      var XnN = (XmlElement)Root.AppendChild(doc_.CreateElement(Name));
-      if (XnN.Attributes == null) return;
+      var relationElement = (XmlElement)Root.AppendChild(doc_.CreateElement(Name));
+      if (relationElement.Attributes == null) return;
 
-      XnN.Attributes.Append(doc_.CreateAttribute("ID")).Value = SynchID.ToString();
-      XnN.Attributes.Append(doc_.CreateAttribute("Deleted")).Value = (Deleted ? "true" : "false");
+      relationElement.Attributes.Append(doc_.CreateAttribute("ID")).Value = SynchID.ToString();
+      relationElement.Attributes.Append(doc_.CreateAttribute("Deleted")).Value = (Deleted ? "true" : "false");
     }
 
     public static string GetRelations(long[] Parents, long[] deletedParents, long[] Children, long[] deletedChildren)
@@ -479,7 +479,7 @@ namespace Talnenor.Server.Client
       var doc_ = new XmlDocument();
       var Root = doc_.AppendChild(doc_.CreateNode(XmlNodeType.Element, "", "Relations", ""));
 
-      var XnN = Root.AppendChild(doc_.CreateNode(XmlNodeType.Element, "", "Parents", ""));
+      var groupNode = Root.AppendChild(doc_.CreateNode(XmlNodeType.Element, "", "Parents", ""));
       if (Parents != null && Parents.Length > 0)
       {
         Parents = Array.FindAll(Parents, P => P > 0);
@@ -488,7 +488,7 @@ namespace Talnenor.Server.Client
         {
           long ID = Parents[i];
           // Sorted input lets this skip repeated ids; e.g. [7,3,7] sends 3 and 7 once.
-          if (i == 0 || ID > Parents[i - 1]) LoadRelation(XnN, ID, "Parent", false);
+          if (i == 0 || ID > Parents[i - 1]) LoadRelation(groupNode, ID, "Parent", false);
         }
       }
       if (deletedParents != null && deletedParents.Length > 0)
@@ -498,11 +498,11 @@ namespace Talnenor.Server.Client
         for (int i = 0; i < deletedParents.Length; i++)
         {
           long ID = deletedParents[i];
-          if (i == 0 || ID > deletedParents[i - 1]) LoadRelation(XnN, ID, "Parent", true);
+          if (i == 0 || ID > deletedParents[i - 1]) LoadRelation(groupNode, ID, "Parent", true);
         }
       }
 
-      XnN = Root.AppendChild(doc_.CreateNode(XmlNodeType.Element, "", "Children", ""));
+      groupNode = Root.AppendChild(doc_.CreateNode(XmlNodeType.Element, "", "Children", ""));
       if (Children != null && Children.Length > 0)
       {
         Children = Array.FindAll(Children, C => C > 0);
@@ -517,7 +517,7 @@ namespace Talnenor.Server.Client
         for (int i = 0; i < Children.Length; i++)
         {
           long ID = Children[i];
-          if (i == 0 || ID > Children[i - 1]) LoadRelation(XnN, ID, "Child", false);
+          if (i == 0 || ID > Children[i - 1]) LoadRelation(groupNode, ID, "Child", false);
         }
       }
       if (deletedChildren != null && deletedChildren.Length > 0)
@@ -530,7 +530,7 @@ namespace Talnenor.Server.Client
         for (int i = 0; i < deletedChildren.Length; i++)
         {
           long ID = deletedChildren[i];
-          if (i == 0 || ID > deletedChildren[i - 1]) LoadRelation(XnN, ID, "Child", true);
+          if (i == 0 || ID > deletedChildren[i - 1]) LoadRelation(groupNode, ID, "Child", true);
         }
       }
 
@@ -811,17 +811,17 @@ namespace Talnenor.Server.Client
         SynchID = Helpers.DataHelper.GetSynchInfo("people", ID);
       }
       if (SynchID <= 0 || doc_ == null) return;
-      string e_mail = Helpers.SqlHelper.ExecuteScalar<string>(
+      string email = Helpers.SqlHelper.ExecuteScalar<string>(
         @"SELECT [email] FROM [people] WHERE ([deleted] IS NULL OR [deleted] = 0) AND ([id] = " +
         ID + @" OR [synchid] = " + SynchID + @") LIMIT 1", true);
-      if (string.IsNullOrEmpty(e_mail)) return;
+      if (string.IsNullOrEmpty(email)) return;
 
-      var XnN = (XmlElement)Root.AppendChild(doc_.CreateElement(Name));
-      if (XnN.Attributes == null) return;
+      var memberElement = (XmlElement)Root.AppendChild(doc_.CreateElement(Name));
+      if (memberElement.Attributes == null) return;
 
-      XnN.Attributes.Append(doc_.CreateAttribute("ID")).Value = SynchID.ToString();
-      XnN.Attributes.Append(doc_.CreateAttribute("Email")).Value = e_mail;
-      XnN.Attributes.Append(doc_.CreateAttribute("Deleted")).Value = (Deleted ? "true" : "false");
+      memberElement.Attributes.Append(doc_.CreateAttribute("ID")).Value = SynchID.ToString();
+      memberElement.Attributes.Append(doc_.CreateAttribute("Email")).Value = email;
+      memberElement.Attributes.Append(doc_.CreateAttribute("Deleted")).Value = (Deleted ? "true" : "false");
     }
   }
 }
