@@ -323,10 +323,10 @@ namespace Talnenor.Server.Client
                 }
 
                 if (!(result.TryGetValue("objectid", out val) && null != val && !(val is DBNull))) return null;
-                Int64 OID = (Int64)val;
+                Int64 categoryID = (Int64)val;
                 val = null;
 
-                if (!(OID > 0))
+                if (!(categoryID > 0))
                 {
                     
                     System.Diagnostics.Debug.WriteLine("undefined category", "GenerateWorkspacePortalUrl");
@@ -335,7 +335,7 @@ namespace Talnenor.Server.Client
 
                 // A category id that is positive but not a defined system category is sent as 0
                 // rather than rejected.
-                if (!Talnenor.Server.API.SystemCategories.IsDefined(OID)) OID = 0;
+                if (!Talnenor.Server.API.SystemCategories.IsDefined(categoryID)) categoryID = 0;
 
                 Int64 synchId;
                 // A missing, null or non-positive synchid falls back to the local id; for example
@@ -363,7 +363,7 @@ namespace Talnenor.Server.Client
                     return null;
                 }
 
-                Talnenor.Server.API.HttpQueryString Qry = Talnenor.Server.API.HttpQueryString.CreateNewFromWorkspace(synchId, OID, caption, Talnenor.Server.API.HttpQueryStringError.NoError, View);
+                Talnenor.Server.API.HttpQueryString Qry = Talnenor.Server.API.HttpQueryString.CreateNewFromWorkspace(synchId, categoryID, caption, Talnenor.Server.API.HttpQueryStringError.NoError, View);
                 if (null != Qry) ret = GeneratePortalUrl(Qry);
                 
             }
