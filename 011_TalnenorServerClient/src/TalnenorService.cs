@@ -1594,17 +1594,17 @@ namespace Talnenor.Server.Client
 				CollaborationWebService.GetUserInfoResultEx R = GetResponse(arguments);
 				if (R != null)
 				{
-					CollaborationWebService.UserInfoEx I = R.Info;
+					CollaborationWebService.UserInfoEx info = R.Info;
 					// Info is read without a null check; a missing Info throws and is passed to
 					// OnError, which leaves the result null.
-					string UserEmail = I.Email;
-					string Name = I.Name;
-					string Image = I.Image;
-					bool IsMember = I.IsMember;
-					bool IsRegistered = I.IsRegistered;
+					string UserEmail = info.Email;
+					string Name = info.Name;
+					string Image = info.Image;
+					bool IsMember = info.IsMember;
+					bool IsRegistered = info.IsRegistered;
 					DateTime? LastVisit;
 					// LastVisit is null unless the server reports a visit.
-					LastVisit = (!I.HasVisit ? (DateTime?)null : I.LastVisit);
+					LastVisit = (!info.HasVisit ? (DateTime?)null : info.LastVisit);
 					result = new UserInfo(UserEmail, Name, Image, IsMember, IsRegistered, LastVisit);
 				}
 			}
