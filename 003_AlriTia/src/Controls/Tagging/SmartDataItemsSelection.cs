@@ -897,7 +897,7 @@ namespace AlriTia.Controls.Tagging
                         UIFacade.SideBar.BeginInvoke(CallbackMethod, new object[] { null, new EventArgs<List<T>>(uniqueItems) });
                     Cursor.Current = Cursors.Default;
                 }
-                Win32API.SendMessage(ParentForm.Handle, 0x10, 0, 0);
+                Win32API.SendMessage(ParentForm.Handle, (int)Win32API.WindowMessages.WM_CLOSE, 0, 0);
             }
             else
             {
