@@ -154,8 +154,8 @@ namespace AlriTia.Controls.Tagging
             // Re-enters on the UI thread. _loaded is set only there.
             if (InvokeRequired)
             {
-                System.Action<object, EventArgs> tmp = SmartDataItemsSelection_Load;
-                Invoke(tmp, new object[] { sender, e });
+                System.Action<object, EventArgs> load = SmartDataItemsSelection_Load;
+                Invoke(load, new object[] { sender, e });
                 return;
             }
             _loaded = true;
@@ -1056,8 +1056,8 @@ namespace AlriTia.Controls.Tagging
             // touching controls.
             if (InvokeRequired)
             {
-                Action<List<long>> a = _UpdateUIAfterVisibleIDsList;
-                Invoke(a, new object[] { value });
+                Action<List<long>> update = _UpdateUIAfterVisibleIDsList;
+                Invoke(update, new object[] { value });
                 return;
             }
 
