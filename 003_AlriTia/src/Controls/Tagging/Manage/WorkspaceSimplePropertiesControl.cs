@@ -93,29 +93,29 @@ namespace AlriTia.Controls.Tagging.Manage
         {
             add
             {
-                EventHandler local = this.updateNofity;
-                EventHandler handler2;
+                EventHandler current = this.updateNofity;
+                EventHandler initial;
                 // Lock-free add: if another thread replaced the delegate between the read and the
                 // swap, CompareExchange returns the newer value and the loop retries with it.
                 do
                 {
-                    handler2 = local;
-                    EventHandler handler3 = (EventHandler)Delegate.Combine(handler2, value);
-                    local = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.updateNofity, handler3, handler2);
+                    initial = current;
+                    EventHandler combined = (EventHandler)Delegate.Combine(initial, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.updateNofity, combined, initial);
                 }
-                while (local != handler2);
+                while (current != initial);
             }
             remove
             {
-                EventHandler local = this.updateNofity;
-                EventHandler handler2;
+                EventHandler current = this.updateNofity;
+                EventHandler initial;
                 do
                 {
-                    handler2 = local;
-                    EventHandler handler3 = (EventHandler)Delegate.Remove(handler2, value);
-                    local = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.updateNofity, handler3, handler2);
+                    initial = current;
+                    EventHandler combined = (EventHandler)Delegate.Remove(initial, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.updateNofity, combined, initial);
                 }
-                while (local != handler2);
+                while (current != initial);
             }
         }
 
