@@ -375,12 +375,12 @@ namespace AlriTia.Controls.Complex.ActionsItems
         private void checkboxInst(IComeToLife control, HotSpot2 controlPlaceHolder, bool fixPosition)
         {
             if (fixPosition) FixLocation(control, controlPlaceHolder);
-            IDualModeButton ep = control as IDualModeButton;
-            if (ep == null) return;
-            ep.Set(Checked);
+            IDualModeButton checkbox = control as IDualModeButton;
+            if (checkbox == null) return;
+            checkbox.Set(Checked);
             // The handler is attached on every instantiation of the button.
-            ep.Click += cb_Click;
-            ep.BackColor = BackgroundBrushColor;
+            checkbox.Click += cb_Click;
+            checkbox.BackColor = BackgroundBrushColor;
         }
 
         void cb_Click(object sender, EventArgs e)
@@ -646,15 +646,15 @@ namespace AlriTia.Controls.Complex.ActionsItems
         private void ownerLinkInst(IComeToLife obj, HotSpot2 controlPlaceHolder, bool fixPosition)
         {
             if (fixPosition) FixLocation(obj, controlPlaceHolder);
-            ILink ep = obj as ILink;
-            if (ep == null) return;
-            ep.BackColor = BackgroundBrushColor;
-            ep.SetTextAndToolTip(Owner.Caption, string.Format("Assigned To: {0}", Owner.Caption), false);
-            ep.ActiveLinkColor = Color.Black;
-            ep.LinkColor = Theme.Colors.Wall.Sender;
-            ep.LinkBehavior = LinkBehavior.HoverUnderline;
-            ep.Click += OnOwnerClick;
-            ep.MouseClick += ownerLink_MouseClick;
+            ILink ownerLink = obj as ILink;
+            if (ownerLink == null) return;
+            ownerLink.BackColor = BackgroundBrushColor;
+            ownerLink.SetTextAndToolTip(Owner.Caption, string.Format("Assigned To: {0}", Owner.Caption), false);
+            ownerLink.ActiveLinkColor = Color.Black;
+            ownerLink.LinkColor = Theme.Colors.Wall.Sender;
+            ownerLink.LinkBehavior = LinkBehavior.HoverUnderline;
+            ownerLink.Click += OnOwnerClick;
+            ownerLink.MouseClick += ownerLink_MouseClick;
         }
 
         void ownerLink_MouseClick(object sender, MouseEventArgs e)
@@ -691,28 +691,28 @@ namespace AlriTia.Controls.Complex.ActionsItems
         private void requestorLabelInst(IComeToLife obj, HotSpot2 controlPlaceHolder, bool fixPosition)
         {
             if (fixPosition) FixLocation(obj, controlPlaceHolder);
-            ILabel ep = obj as ILabel;
-            if (ep == null) return;
-            ep.BackColor = BackgroundBrushColor;
-            ep.AutoSize = false;
+            ILabel requestorLabel = obj as ILabel;
+            if (requestorLabel == null) return;
+            requestorLabel.BackColor = BackgroundBrushColor;
+            requestorLabel.AutoSize = false;
             // Items from the current user, or with no requestor, show only the creation date.
             // Others name the sender, or show "unknown" when the requestor cannot be resolved.
             if (item.Requestor == 0 || UIConfigurationProxy.IsItMe(item.Requestor))
             {
-                ep.Text = string.Format("Created at {0}", item.RecievedDate.ToShortDateString());
-                ep.CustomToolTip = string.Format("Created at {0} {1}", item.RecievedDate.ToShortTimeString(), item.RecievedDate.ToShortDateString());
+                requestorLabel.Text = string.Format("Created at {0}", item.RecievedDate.ToShortDateString());
+                requestorLabel.CustomToolTip = string.Format("Created at {0} {1}", item.RecievedDate.ToShortTimeString(), item.RecievedDate.ToShortDateString());
             }
             else
             {
                 if (Requestor != null)
                 {
-                    ep.Text = string.Format("From: {0} at {1}", Requestor.Caption, item.RecievedDate.ToShortDateString());
-                    ep.CustomToolTip = string.Format("From: {0} at {1} {2}", Requestor.Caption, item.RecievedDate.ToShortTimeString(), item.RecievedDate.ToShortDateString());
+                    requestorLabel.Text = string.Format("From: {0} at {1}", Requestor.Caption, item.RecievedDate.ToShortDateString());
+                    requestorLabel.CustomToolTip = string.Format("From: {0} at {1} {2}", Requestor.Caption, item.RecievedDate.ToShortTimeString(), item.RecievedDate.ToShortDateString());
                 }
                 else
-                    ep.Text = ep.CustomToolTip = "unknown";
+                    requestorLabel.Text = requestorLabel.CustomToolTip = "unknown";
             }
-            ep.ForeColor = Color.FromArgb(80, 80, 80);
+            requestorLabel.ForeColor = Color.FromArgb(80, 80, 80);
         }
         #endregion
 
@@ -728,16 +728,16 @@ namespace AlriTia.Controls.Complex.ActionsItems
         private void subjectInst(IComeToLife obj, HotSpot2 controlPlaceHolder, bool fixPosition)
         {
             if (fixPosition) FixLocation(obj, controlPlaceHolder);
-            ILink ep = obj as ILink;
-            if (ep == null) return;
-            ep.BackColor = BackgroundBrushColor;
-            ep.SetTextAndToolTip(Subject, null, false);
-            ep.ActiveLinkColor = Color.Black;
-            ep.LinkColor = Color.Black;
-            ep.LinkBehavior = LinkBehavior.HoverUnderline;
-            ep.Click += OnSubjectClick;
-            ep.DoubleClick += OnSubjectDoubleClick;
-            ep.MouseClick += OnSubjectMouseClick;
+            ILink subjectLink = obj as ILink;
+            if (subjectLink == null) return;
+            subjectLink.BackColor = BackgroundBrushColor;
+            subjectLink.SetTextAndToolTip(Subject, null, false);
+            subjectLink.ActiveLinkColor = Color.Black;
+            subjectLink.LinkColor = Color.Black;
+            subjectLink.LinkBehavior = LinkBehavior.HoverUnderline;
+            subjectLink.Click += OnSubjectClick;
+            subjectLink.DoubleClick += OnSubjectDoubleClick;
+            subjectLink.MouseClick += OnSubjectMouseClick;
         }
 
         protected virtual void OnSubjectDoubleClick(object sender, EventArgs e)
@@ -794,13 +794,13 @@ namespace AlriTia.Controls.Complex.ActionsItems
         private void dueDateInst(IComeToLife obj, HotSpot2 controlPlaceHolder, bool fixPosition)
         {
             if (fixPosition) FixLocation(obj, controlPlaceHolder);
-            ILabel ep = obj as ILabel;
-            if (ep == null) return;
-            ep.BackColor = BackgroundBrushColor;
-            ep.AutoSize = false;
-            ep.Text = DueDate;
-            ep.ForeColor = Color.FromArgb(131, 131, 131);
-            ep.CustomToolTip = DateTime.MinValue.Equals(item.DueDate) ? NoDueDate : string.Format("Due Date: {0}", DueDateAndTime);
+            ILabel dueDateLabel = obj as ILabel;
+            if (dueDateLabel == null) return;
+            dueDateLabel.BackColor = BackgroundBrushColor;
+            dueDateLabel.AutoSize = false;
+            dueDateLabel.Text = DueDate;
+            dueDateLabel.ForeColor = Color.FromArgb(131, 131, 131);
+            dueDateLabel.CustomToolTip = DateTime.MinValue.Equals(item.DueDate) ? NoDueDate : string.Format("Due Date: {0}", DueDateAndTime);
         }
         #endregion Due Date
 
