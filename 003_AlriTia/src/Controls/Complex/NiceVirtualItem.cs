@@ -455,10 +455,10 @@ namespace AlriTia.Controls.Complex
 		public virtual NiceItem AddItem<TItem, NiceItemType>(TItem item, NiceTree4.IUseExternalBuilder<TItem, NiceItemType> formatItem)
 			where NiceItemType : NiceItem, new()
 		{
-			NiceItemType var = new NiceItemType();
-			formatItem.Build(item, var);
-			AddItem(var);
-			return var;
+			NiceItemType newItem = new NiceItemType();
+			formatItem.Build(item, newItem);
+			AddItem(newItem);
+			return newItem;
 		}
 
 		/// <summary>

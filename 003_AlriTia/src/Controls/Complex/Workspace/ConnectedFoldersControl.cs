@@ -51,12 +51,12 @@ namespace AlriTia.Controls.Complex.Workspace
 			}
 		}
 
-		ITag bhl;
+		ITag element;
 
 		public ITag Element
 		{
-			get { return bhl;}
-			private set{bhl = value;}
+			get { return element;}
+			private set{element = value;}
 		}
 
 		public Color LinkColor

@@ -114,14 +114,14 @@ namespace AlriTia.Controls.Complex.Workspace
         /// </summary>
         private void OnSelectedMembers(object sender, EventArgs<List<IShareWith>> e)
         {
-            ITag me = Element as ITag;
+            ITag tag = Element as ITag;
             // if it is a tag then we are in 
             // Tag=>Member mode.
-            if (me != null)
+            if (tag != null)
             {
-                QuariVia.Assistants.Tagging.Instance.ModifyMembers(e.Item, me);
+                QuariVia.Assistants.Tagging.Instance.ModifyMembers(e.Item, tag);
                 // Members are saved first, so reloading shows the new count.
-                LoadElement(me);
+                LoadElement(tag);
             }
         }
         /// <summary>

@@ -513,16 +513,16 @@ namespace AlriTia.Controls.Tagging.Manage
             switch ((SystemObjects)currentLoadedTag.ObjectID)
             {
                 case SystemObjects.Company:
-                    WorkspaceCompanyAdvancedOptionsDialog qqq = new WorkspaceCompanyAdvancedOptionsDialog();
-                    qqq.LoadWorkspace(currentLoadedTag);
-                    DialogResult result = qqq.ShowDialog(new DialogsAssistant.DialogParent(this.Handle));
+                    WorkspaceCompanyAdvancedOptionsDialog dialog = new WorkspaceCompanyAdvancedOptionsDialog();
+                    dialog.LoadWorkspace(currentLoadedTag);
+                    DialogResult result = dialog.ShowDialog(new DialogsAssistant.DialogParent(this.Handle));
                     if (result == DialogResult.OK)
                     {
                         // On OK, all custom values are removed, and only IsShared and Domains are
                         // written back.
                         currentLoadedTag.CustomValues.Clear();
-                        currentLoadedTag.CustomValues["IsShared"] = qqq.IsShared;
-                        currentLoadedTag.CustomValues["Domains"] = qqq.Domains;
+                        currentLoadedTag.CustomValues["IsShared"] = dialog.IsShared;
+                        currentLoadedTag.CustomValues["Domains"] = dialog.Domains;
                     }
                     return; 
             }    
@@ -540,13 +540,13 @@ namespace AlriTia.Controls.Tagging.Manage
 
         private void ManageMembers()
         {
-            List<IShareWith> l = shareWithListBox1.Items;
+            List<IShareWith> members = shareWithListBox1.Items;
             
             // The current user is taken out before the dialog opens. AfterManageMembers puts that
             // user back first when it repopulates the list.
-            l.RemoveAll(UIConfigurationProxy.IsItMe);
+            members.RemoveAll(UIConfigurationProxy.IsItMe);
             
-            DialogsAssistant.ManageMembersDialog(Handle,l, AfterManageMembers);
+            DialogsAssistant.ManageMembersDialog(Handle,members, AfterManageMembers);
         }
 
         private void AfterManageMembers(object sender, Extra.More.Generics.EventArgs<List<IShareWith>> e)
