@@ -137,8 +137,8 @@ public partial class ExTextBoxFloat : Control, IDialogPaneProxy
     private void SetMouseHook()
     {
         clicked = false;
-        // Keep the delegate in a field, because the native hook calls it after this method returns
-        // and an unreferenced delegate could be collected.
+        // The delegate stays in a field while the hook (a message filter) is set, and
+        // RemoveMouseHook clears it.
         HookDelegate = Listen;
         _hookID = Win32API.SetHook(HookDelegate);
     }
@@ -150,7 +150,7 @@ public partial class ExTextBoxFloat : Control, IDialogPaneProxy
 
     /// <summary>
     /// Only the first left-button press outside this control's rectangle is acted on. The window
-    /// under the cursor is brought forward, the press is replayed there, and the hook is removed.
+    /// under the cursor is brought forward, the press goes on to it, and the hook is removed.
     /// Presses inside leave the editor open.
     /// </summary>
     private nint Listen(int nCode, nint wParam, IntPtr lParam)
