@@ -150,40 +150,40 @@ namespace AlriTia.Controls.Complex.Documents
         {
             if (item.ID > 0)
             {
-                Icon ic;
+                Icon fileIcon;
                 string ext = Path.GetExtension(item.Name);
                 if (!String.IsNullOrEmpty(ext))
                 {
-                    if (!FileIconsCache.TryGetValue(ext, out ic))
+                    if (!FileIconsCache.TryGetValue(ext, out fileIcon))
                     {
-                        ic = OutlookRequestsGateway.Instance.FireDoGetLargeIconOfFileName(item.Name) ??
+                        fileIcon = OutlookRequestsGateway.Instance.FireDoGetLargeIconOfFileName(item.Name) ??
                              OutlookRequestsGateway.Instance.FireGetIconOfFileName(item.Name);
                         // A null lookup result is cached as well, so that extension is not queried
                         // again while this cache lives.
-                        FileIconsCache[ext] = ic;
+                        FileIconsCache[ext] = fileIcon;
                     }
                 }
                 else
                 {
                     // Names without an extension are never cached and query the gateway on every
                     // call.
-                    ic = OutlookRequestsGateway.Instance.FireDoGetLargeIconOfFileName(item.Name) ??
+                    fileIcon = OutlookRequestsGateway.Instance.FireDoGetLargeIconOfFileName(item.Name) ??
                          OutlookRequestsGateway.Instance.FireGetIconOfFileName(item.Name);
                 }
 
                 Image image = null;
-                if (ic != null)
+                if (fileIcon != null)
                 {
                     if (item.IsPublished)
                     {
-                        image = ic.ToBitmap().WeldImageToImage(Resources.DocumentIndicatorPublished, 8,
+                        image = fileIcon.ToBitmap().WeldImageToImage(Resources.DocumentIndicatorPublished, 8,
                             ContentAlignment.BottomRight);
                     }
                     else
                     {
                         if (item.IsLatest)
                         {
-                            image = ic.ToBitmap().WeldImageToImage(Resources.DocumentIndicatorNewest, 8,
+                            image = fileIcon.ToBitmap().WeldImageToImage(Resources.DocumentIndicatorNewest, 8,
                                 ContentAlignment.BottomRight);
                         }
                         else
@@ -250,10 +250,10 @@ namespace AlriTia.Controls.Complex.Documents
             // available".
             if (!string.IsNullOrEmpty(documentClass.Path) && File.Exists(documentClass.Path))
             {
-                FileInfo fi = new FileInfo(documentClass.Path);
+                FileInfo fileInfo = new FileInfo(documentClass.Path);
                 labelLastModified.Text = string.Format("Modified: {0} {1}",
-                                                       fi.LastWriteTime.ToShortTimeString(),
-                                                       fi.LastWriteTime.ToShortDateString());
+                                                       fileInfo.LastWriteTime.ToShortTimeString(),
+                                                       fileInfo.LastWriteTime.ToShortDateString());
             }
             else
             {
@@ -275,20 +275,20 @@ namespace AlriTia.Controls.Complex.Documents
             }
             else
             {
-                BaseContentClass con = ElementsFactory.Instance.GenerateContentItem(documentClass.EmailID);
+                BaseContentClass relatedEmail = ElementsFactory.Instance.GenerateContentItem(documentClass.EmailID);
                 // Clears the previous element's link so a stale email cannot be opened.
                 labelRelatedEmail.Links.Clear();
-                if (con != null)
+                if (relatedEmail != null)
                 {
-                    if (String.IsNullOrEmpty(con.Caption))
+                    if (String.IsNullOrEmpty(relatedEmail.Caption))
                     {
                         labelRelatedEmail.Text = "No Subject";
-                        labelRelatedEmail.Links.Add(0, "No Subject".Length, con);
+                        labelRelatedEmail.Links.Add(0, "No Subject".Length, relatedEmail);
                     }
                     else
                     {
-                        labelRelatedEmail.Text = con.Caption;
-                        labelRelatedEmail.Links.Add(0, con.Caption.Length, con);
+                        labelRelatedEmail.Text = relatedEmail.Caption;
+                        labelRelatedEmail.Links.Add(0, relatedEmail.Caption.Length, relatedEmail);
                     }
                 }
                 else
@@ -417,9 +417,9 @@ namespace AlriTia.Controls.Complex.Documents
             // Links created through LinkArea carry no data.
             if (e.Link.LinkData == null) return;
 
-            IElementVisitorHost eg = e.Link.LinkData as IElementVisitorHost;
-            if (eg != null)
-                ExternalOpenVisitorManager.ExternalOpen(eg);
+            IElementVisitorHost linkedElement = e.Link.LinkData as IElementVisitorHost;
+            if (linkedElement != null)
+                ExternalOpenVisitorManager.ExternalOpen(linkedElement);
         }
 
         /// <summary>
