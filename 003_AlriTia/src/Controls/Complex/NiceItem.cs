@@ -1219,11 +1219,11 @@ namespace AlriTia.Controls.Complex
                 if (this.CheckStateLocked || !this.IsCheckItem)
                     return;
 
-                CheckState s = checkState;
+                CheckState previousState = checkState;
                 checkState = value;
 
                 // CheckChanged receives the old and new state even when they are equal.
-                CheckChanged(s, checkState);
+                CheckChanged(previousState, checkState);
             }
         }
         #endregion

@@ -287,10 +287,10 @@ namespace AlriTia.Controls.Complex
             {
                 if (TreeLocked && ReleaseLockOnClick)
                 {
-                    CancelEventArgs ce = new CancelEventArgs();
+                    CancelEventArgs releaseArgs = new CancelEventArgs();
                     // BeforeReleaseLockEvent handlers can set Cancel to keep the tree locked.
-                    BeforeReleaseLock(ce);
-                    if (!ce.Cancel) ReleaseLock();
+                    BeforeReleaseLock(releaseArgs);
+                    if (!releaseArgs.Cancel) ReleaseLock();
                 }
 
                 DebugT.WriteLine("Nice Tree locked. Click cancelled.");
@@ -1617,9 +1617,9 @@ namespace AlriTia.Controls.Complex
                 // Entries before updateIndexStart keep their index, and later ones get their list
                 // position. With start 3, entries 0 to 2 are untouched and the fourth entry gets
                 // 3.
-                List<NiceVirtualItem> lst = Tree.niceTree.itemCollection;
+                List<NiceVirtualItem> items = Tree.niceTree.itemCollection;
                 int lIndex = 0;
-                foreach (NiceVirtualItem item in lst)
+                foreach (NiceVirtualItem item in items)
                 {
                     if (lIndex < updateIndexStart)
                     {

@@ -134,9 +134,9 @@ namespace AlriTia.Controls.ContentView {
             QuariVia.Data.IShareWith contentWith = element as QuariVia.Data.IShareWith;
             if (contentWith != null) {
                 this.sharedWithControl1.Visible = true;
-                QuariVia.Data.BaseContentClass bcc = element as QuariVia.Data.BaseContentClass;
+                QuariVia.Data.BaseContentClass content = element as QuariVia.Data.BaseContentClass;
                 // Elements that are not BaseContentClass are passed a sender ID of 0.
-                long senderID = (bcc != null) ? bcc.SenderID : 0L;
+                long senderID = (content != null) ? content.SenderID : 0L;
 
                 this.sharedWithControl1.LoadElement(contentWith, senderID);
             }

@@ -304,8 +304,8 @@ namespace AlriTia.Controls.SideBar
 
          if(InvokeRequired)
          {
-            EventHandler c = workspacesFeedControl_VisibleChanged;
-            Invoke(c,new object[]{sender, e});
+            EventHandler handler = workspacesFeedControl_VisibleChanged;
+            Invoke(handler,new object[]{sender, e});
          } else
          {
             if(workspacesFeedControl.Visible)
@@ -387,8 +387,8 @@ namespace AlriTia.Controls.SideBar
          // The callback can arrive off the UI thread, so it is rerun there with Invoke.
          if(InvokeRequired)
          {
-            EventHandler c = workspacesFeedTransition_Callback;
-            Invoke(c,new object[]{sender, e});
+            EventHandler handler = workspacesFeedTransition_Callback;
+            Invoke(handler,new object[]{sender, e});
          } else
          {
             if (_workspacesFeedControlOpened)

@@ -128,13 +128,13 @@ namespace AlriTia.Controls.Complex.ActionsItems
 
             private void InvokeClicked(MouseEventArgs e)
             {
-                MouseEventHandler ev = ControlClicked;
-                if (ev != null) ev.Invoke(Control, e);
+                MouseEventHandler handler = ControlClicked;
+                if (handler != null) handler.Invoke(Control, e);
             }
             private void InvokeMouseClicked(EventArgs<ControlContainer, MouseButtons> e)
             {
-                EventHandler<EventArgs<ControlContainer, MouseButtons>> ev = MouseClicked;
-                if (ev != null) ev.Invoke(this, e);
+                EventHandler<EventArgs<ControlContainer, MouseButtons>> handler = MouseClicked;
+                if (handler != null) handler.Invoke(this, e);
             }
             /// <summary>
             /// WM_PARENTNOTIFY reaches this panel when a child control gets a mouse-down. The low
@@ -145,24 +145,24 @@ namespace AlriTia.Controls.Complex.ActionsItems
                 switch (m.Msg)
                 {
                     case (int)Win32API.WindowMessages.WM_PARENTNOTIFY:
-                        MouseButtons mb;
+                        MouseButtons button;
                         switch (Win32API.Get_LowOrder(m.WParam))
                         {
                             case (int)Win32API.WindowMessages.WM_LBUTTONDOWN:
-                                mb = MouseButtons.Left;
+                                button = MouseButtons.Left;
                                 break;
                             case (int)Win32API.WindowMessages.WM_RBUTTONDOWN:
-                                mb = MouseButtons.Right;
+                                button = MouseButtons.Right;
                                 break;
                             // Other notifications raise neither event.
                             default:
                                 base.WndProc(ref m);
                                 return;
                         }
-                        InvokeMouseClicked(new EventArgs<ControlContainer, MouseButtons>(this, mb));
+                        InvokeMouseClicked(new EventArgs<ControlContainer, MouseButtons>(this, button));
                         // X and Y come from Control.MousePosition, so they are screen coordinates,
                         // not client ones.
-                        InvokeClicked(new MouseEventArgs(mb, 0, MousePosition.X, MousePosition.Y, 0));
+                        InvokeClicked(new MouseEventArgs(button, 0, MousePosition.X, MousePosition.Y, 0));
                         break;
                 }
                 // The base handler still runs, so default processing of every message continues.

@@ -68,8 +68,8 @@ namespace AlriTia.Controls.Complex.Workspace
 
                             for (int i = 0; i < lastUserIndex; i++)
                             {
-                                IShareWith obj = data[i];
-                                sb.AppendFormat("{0}, ", obj.Caption);
+                                IShareWith member = data[i];
+                                sb.AppendFormat("{0}, ", member.Caption);
                             }
 
                             sb.Remove(sb.Length - 2, 2);
@@ -115,9 +115,9 @@ namespace AlriTia.Controls.Complex.Workspace
         /// </summary>
         private void InvokeOnResetEvent()
         {
-            EventHandler eh = OnResetEvent;
-            if (eh != null)
-                eh(this, EventArgs.Empty);
+            EventHandler handler = OnResetEvent;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
         }
 
         /// <summary>

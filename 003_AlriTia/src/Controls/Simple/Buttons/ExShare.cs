@@ -30,18 +30,18 @@ namespace AlriTia.Controls.Simple.Buttons
 
             InitializeComponent();
 
-            ExVisualState b;
-            Normal = b = new ExVisualState(FactoryBackgrounds.SimpleImage(Extra.More.GetImage("ContentShared.png")));
-            Normal1 = b;
+            ExVisualState state;
+            Normal = state = new ExVisualState(FactoryBackgrounds.SimpleImage(Extra.More.GetImage("ContentShared.png")));
+            Normal1 = state;
 
-            Over = b = new ExVisualState(FactoryBackgrounds.SimpleImage(Extra.More.GetImage("ContentShared.png")));
-            Over1 = b;
+            Over = state = new ExVisualState(FactoryBackgrounds.SimpleImage(Extra.More.GetImage("ContentShared.png")));
+            Over1 = state;
 
-            Down = b = new ExVisualState(FactoryBackgrounds.SimpleImage(Extra.More.GetImage("ContentShared.png")));
-            Down1 = b;
+            Down = state = new ExVisualState(FactoryBackgrounds.SimpleImage(Extra.More.GetImage("ContentShared.png")));
+            Down1 = state;
 
-            Disabled = b = new ExVisualState(FactoryBackgrounds.SimpleImage(Extra.More.GetImage("ContentShared.png")));
-            Disbaled1 = b;
+            Disabled = state = new ExVisualState(FactoryBackgrounds.SimpleImage(Extra.More.GetImage("ContentShared.png")));
+            Disbaled1 = state;
 
             Normal2 = new ExVisualState(FactoryBackgrounds.SimpleImage(Extra.More.GetImage("ContentNotShared.png")));
             Over2 = new ExVisualState(FactoryBackgrounds.SimpleImage(Extra.More.GetImage("ContentNotShared.png")));
