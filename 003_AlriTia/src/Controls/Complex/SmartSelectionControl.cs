@@ -413,14 +413,13 @@ namespace AlriTia.Controls.Complex
             // Groups categories by OrderIndex, so that order decides where categories appear under
             // their roots.
             var sortedCategories = new SortedList<int, List<CategoryClass>>();
-            foreach (var keyValuePair in categoriesDictionary.Keys)
+            foreach (var category in categoriesDictionary.Keys)
             {
-                var key = keyValuePair;
-                if (sortedCategories.TryGetValue(key.OrderIndex, out var orderList))
+                if (sortedCategories.TryGetValue(category.OrderIndex, out var orderList))
                 {
-                    orderList.Add(key);
+                    orderList.Add(category);
                 }
-                else sortedCategories.Add(key.OrderIndex, new List<CategoryClass> { key });
+                else sortedCategories.Add(category.OrderIndex, new List<CategoryClass> { category });
             }
             foreach (var orderGroup in sortedCategories)
             {
