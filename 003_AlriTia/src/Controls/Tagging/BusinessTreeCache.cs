@@ -395,7 +395,7 @@ namespace AlriTia.Controls.Tagging
         public override Dictionary<string, long> GetSearchTextCache(char searchTermDelimiter)
         {
 
-            Dictionary<string, long> ret = new Dictionary<string, long>();
+            Dictionary<string, long> searchTextCache = new Dictionary<string, long>();
            
             if (!Workspaces.IsEmpty)
             {
@@ -404,10 +404,10 @@ namespace AlriTia.Controls.Tagging
                     // The id suffix keeps keys distinct when workspaces share search text. Search
                     // text Sales with delimiter '|' and id 42 gives "Sales|42".
                     string searchText = item.SearchText + searchTermDelimiter + item.ID;
-                    ret.Add(searchText, item.ID);
+                    searchTextCache.Add(searchText, item.ID);
                 } 
             }
-            return ret;
+            return searchTextCache;
         }
 
         [Updated("Robin", "16/1/2013")]

@@ -174,7 +174,7 @@ namespace AlriTia.Controls.Search.HyperSearch
         [UsingUIFacade (true)]
         internal SmartDataItemsSelection<IThinContact> GetSmartContactsSelectionControl(List<IThinContact> itemsToCheck, List<IThinContact> itemsToLoad, Predicate<IThinContact> LockItemsCheckedCondition, EventHandler<More.Generics.EventArgs<List<IThinContact>>> callbackMethod)
         {
-            var sc = new SmartDataItemsSelection<IThinContact>
+            var contactsSelection = new SmartDataItemsSelection<IThinContact>
             {
                 CallbackMethod = callbackMethod,
                 Icon = More.GetImage("toolbar_icon_shar.png"),
@@ -183,16 +183,16 @@ namespace AlriTia.Controls.Search.HyperSearch
                 LockItemsCondition = LockItemsCheckedCondition
             };
 
-            sc.SetUIFacade(UIFacade);
-            sc.SetCreateAction(smartSelectionControl =>
+            contactsSelection.SetUIFacade(UIFacade);
+            contactsSelection.SetCreateAction(smartSelectionControl =>
             {
                 var separators = new[] { ',', ';' };
-                sc.CanParentCloseOnDeactivate = false;
+                contactsSelection.CanParentCloseOnDeactivate = false;
                 var emails = smartSelectionControl.UserInputText.Split(separators);
-                var containerClose = sc.CloseRequested;
+                var containerClose = contactsSelection.CloseRequested;
                 // The container's close request is held back while the new contacts are added,
                 // then restored to its earlier value.
-                sc.CloseRequested = false;
+                contactsSelection.CloseRequested = false;
                 // Entries that are not valid e-mail addresses are skipped without notice. Each
                 // valid one becomes its own person and its own created-item event.
                 foreach (var email in emails)
@@ -203,18 +203,18 @@ namespace AlriTia.Controls.Search.HyperSearch
                     var contact = QuariVia.Assistants.General.Instance.CreatePerson(email);       
 
                     var createdItems = new CreateDataItemsEventArgs<IThinContact> { CreatedItems = new List<IThinContact> { contact } };
-                    sc.NewTagItemCreated(null, CreateDataItemEventArgs<IThinContact>.Create(createdItems));
+                    contactsSelection.NewTagItemCreated(null, CreateDataItemEventArgs<IThinContact>.Create(createdItems));
                 }
-                sc.CloseRequested = containerClose;
+                contactsSelection.CloseRequested = containerClose;
             });
 
-            sc.ManageAction += (o, e) =>
+            contactsSelection.ManageAction += (o, e) =>
             {
                 // The parent is kept open while the manage dialog runs. Afterwards the list is
                 // rebuilt, because the contacts may have changed.
-                sc.CanParentCloseOnDeactivate = false;
-                sc.UIFacade.Dialogs.ManageWorkspacesAndContacts(true);
-                sc.CanParentCloseOnDeactivate = true;
+                contactsSelection.CanParentCloseOnDeactivate = false;
+                contactsSelection.UIFacade.Dialogs.ManageWorkspacesAndContacts(true);
+                contactsSelection.CanParentCloseOnDeactivate = true;
 
                 // A new list is built each time, so the control never receives the caller's list
                 // itself. A null itemsToLoad fetches all contacts again.
@@ -229,7 +229,7 @@ namespace AlriTia.Controls.Search.HyperSearch
                 }
 
 #pragma warning disable 618,612
-                sc.LoadAllTagsItems(itemstoReload, true, new ContactThinBuilder(ContactThinDefaultFormat.Instance, itemsToCheck) { LockItemsCondition = LockItemsCheckedCondition });
+                contactsSelection.LoadAllTagsItems(itemstoReload, true, new ContactThinBuilder(ContactThinDefaultFormat.Instance, itemsToCheck) { LockItemsCondition = LockItemsCheckedCondition });
 #pragma warning restore 618,612 
             };
 
@@ -244,12 +244,12 @@ namespace AlriTia.Controls.Search.HyperSearch
             }
 
             var builder = new ContactThinBuilder(ContactThinDefaultFormat.Instance, itemsToCheck) { LockItemsCondition = LockItemsCheckedCondition };
-            sc.LoadAllTagsItems(initialItems, true, builder);
+            contactsSelection.LoadAllTagsItems(initialItems, true, builder);
 
-            sc.UserInputTextChanged += (o, e) =>
+            contactsSelection.UserInputTextChanged += (o, e) =>
                                            {
                                                var separators = new[] { ',', ';' };
-                                               var emails = sc.UserInputText.Split(separators);
+                                               var emails = contactsSelection.UserInputText.Split(separators);
                                                var qemail = 0;
                                                var qnotemail = 0;
                                                foreach (var email in emails)
@@ -266,15 +266,15 @@ namespace AlriTia.Controls.Search.HyperSearch
 
                                                if ((qemail > 0) && (qnotemail == 0))
                                                {
-                                                   sc.CreateLinkCaption = "Create Contact";
+                                                   contactsSelection.CreateLinkCaption = "Create Contact";
                                                    if (qemail > 1)
                                                    {
-                                                       sc.CreateLinkCaption += "s";
+                                                       contactsSelection.CreateLinkCaption += "s";
                                                    }
                                                }                                               
                                            };
 
-            return sc;
+            return contactsSelection;
         }
 
         #endregion     
