@@ -15,7 +15,7 @@ namespace AlriTia.Controls.Simple.Buttons
         readonly ExVisualState Normal1;
         readonly ExVisualState Over1;
         readonly ExVisualState Down1;
-        readonly ExVisualState Disbaled1;
+        readonly ExVisualState Disabled1;
         bool stateNormal;
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace AlriTia.Controls.Simple.Buttons
             Down1 = state;
 
             Disabled = state = new ExVisualState(FactoryBackgrounds.SimpleImage(Extra.More.GetImage("ContentShared.png")));
-            Disbaled1 = state;
+            Disabled1 = state;
 
             Normal2 = new ExVisualState(FactoryBackgrounds.SimpleImage(Extra.More.GetImage("ContentNotShared.png")));
             Over2 = new ExVisualState(FactoryBackgrounds.SimpleImage(Extra.More.GetImage("ContentNotShared.png")));
