@@ -1029,30 +1029,30 @@ namespace AlriTia.Controls.Complex.Documents
 
             public override void Visit(TagClass element)
             {
-                TagMenu.NavigationMenu r = new TagMenu.NavigationMenu(element, UIFacade);
-                r.AddMenuAction(CollapseAction);
-                Reciever(r);
+                TagMenu.NavigationMenu menu = new TagMenu.NavigationMenu(element, UIFacade);
+                menu.AddMenuAction(CollapseAction);
+                Reciever(menu);
             }
 
             public override void Visit(CategoryClass categoryClass)
             {
-                CategoryMenu.NavigationMenu r = new CategoryMenu.NavigationMenu(categoryClass);
-                r.AddMenuAction(CollapseAction);
-                Reciever(r);
+                CategoryMenu.NavigationMenu menu = new CategoryMenu.NavigationMenu(categoryClass);
+                menu.AddMenuAction(CollapseAction);
+                Reciever(menu);
             }
 
             public override void Visit(ContactClass element)
             {
-                ContactMenu.NavigationMenu r = new ContactMenu.NavigationMenu(element, UIFacade);
-                r.AddMenuAction(CollapseAction);
-                Reciever(r);
+                ContactMenu.NavigationMenu menu = new ContactMenu.NavigationMenu(element, UIFacade);
+                menu.AddMenuAction(CollapseAction);
+                Reciever(menu);
             }
 
             private void VisitDefault(IElementVisitorHost host)
             {
-                MenuActions.MenuActionsDefault r = new MenuActions.MenuActionsDefault();
-                r.AddMenuAction(CollapseAction);
-                Reciever(r);
+                MenuActions.MenuActionsDefault menu = new MenuActions.MenuActionsDefault();
+                menu.AddMenuAction(CollapseAction);
+                Reciever(menu);
             }
         }
 
@@ -1117,9 +1117,9 @@ namespace AlriTia.Controls.Complex.Documents
 
             private void VisitDefault(IFolderVisitorHost host)
             {
-                MenuDefault r = new MenuDefault();
-                r.AddMenuAction(CollapseAction);
-                Reciever(r);
+                MenuDefault menu = new MenuDefault();
+                menu.AddMenuAction(CollapseAction);
+                Reciever(menu);
             }
 
             public void Visit(DirectoryNode element)
@@ -1400,8 +1400,8 @@ namespace AlriTia.Controls.Complex.Documents
             imageList1.Images.Add(@"_recent", More.GetImage(@"DocumentsRecentIcon.png"));
             imageList1.Images.Add(@"_contacts", More.GetImage(@"WallFolderWorkspaces.png"));
             imageList1.Images.Add(@"_favorites", Win32API.ExtractShellIcon(Win32API.SHELLICONS.SI_STAR, false));
-            Bitmap b = More.GetBitmap(@"OutlookIcon.gif");
-            imageList1.Images.Add(@"_outlook", b);
+            Bitmap outlookIcon = More.GetBitmap(@"OutlookIcon.gif");
+            imageList1.Images.Add(@"_outlook", outlookIcon);
             imageList1.Images.Add(@"_mycomputer", Win32API.ExtractShellIcon(Win32API.SHELLICONS.SI_MYCOMPUTER, false));
             imageList1.Images.Add(@"_allaVel", More.GetImage(@"icon_Allavel16.png"));
             Win32API.SHELLICONS shellIcon;
@@ -1642,23 +1642,23 @@ namespace AlriTia.Controls.Complex.Documents
 
             try
             {
-                System.Diagnostics.Stopwatch sw3 = System.Diagnostics.Stopwatch.StartNew();
+                System.Diagnostics.Stopwatch stepWatch = System.Diagnostics.Stopwatch.StartNew();
                 nodes.Clear();
 
                 // A new SelectedItemsNode is created on every reload even when hidden, so
                 // SelectedNode and ShowSelectedNode always have one.
                 nodeSelected = new SelectedItemsNode();
                 if (showSelectedNode) nodes.Add(nodeSelected);
-                sw3.Stop();
-                Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading SelectedNode took {0}ms", sw3.ElapsedMilliseconds));
-                sw3.Reset();
-                sw3.Start();
+                stepWatch.Stop();
+                Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading SelectedNode took {0}ms", stepWatch.ElapsedMilliseconds));
+                stepWatch.Reset();
+                stepWatch.Start();
                 RecentNode nodeRecent = new RecentNode();
                 nodes.Add(nodeRecent);
-                sw3.Stop();
-                Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading RecentNode took {0}ms", sw3.ElapsedMilliseconds));
-                sw3.Reset();
-                sw3.Start();
+                stepWatch.Stop();
+                Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading RecentNode took {0}ms", stepWatch.ElapsedMilliseconds));
+                stepWatch.Reset();
+                stepWatch.Start();
                 CategoryNode nodeContacts
                     = new CategoryNode(new CategoryClass(0, "Contacts", true)) { Name = "_contacts" };
                 nodeContacts.ImageKeyOpened = nodeContacts.ImageKeyClosed = nodeContacts.ImageKey = nodeContacts.SelectedImageKey = "_contacts";
@@ -1672,14 +1672,14 @@ namespace AlriTia.Controls.Complex.Documents
                 // of its own, and Nodes.Clear on load removes both.
                 nodeContacts.OnFolderNodeItemLoad = LoadContacts;
                 nodes.Add(nodeContacts);
-                sw3.Stop();
-                Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading Contacts took {0}ms", sw3.ElapsedMilliseconds));
-                sw3.Reset();
-                sw3.Start();
-                sw3.Stop();
-                Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading Outlook node took {0}ms", sw3.ElapsedMilliseconds));
-                sw3.Reset();
-                sw3.Start();
+                stepWatch.Stop();
+                Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading Contacts took {0}ms", stepWatch.ElapsedMilliseconds));
+                stepWatch.Reset();
+                stepWatch.Start();
+                stepWatch.Stop();
+                Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading Outlook node took {0}ms", stepWatch.ElapsedMilliseconds));
+                stepWatch.Reset();
+                stepWatch.Start();
                 // LoadComputerDirectories must be set before ReloadData, which runs on Load.
                 if (LoadComputerDirectories)
                 {
@@ -1688,17 +1688,17 @@ namespace AlriTia.Controls.Complex.Documents
                     nodes.Add(nodeDesktop);
                     // This key is registered by ReloadDataEnd after the nodes are added.
                     nodeDesktop.ImageKey = nodeDesktop.SelectedImageKey = nodeDesktop.ImageKeyOpened = nodeDesktop.ImageKeyClosed = @"nodeDesktopIcon";
-                    sw3.Stop();
-                    Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading Desktop node took {0}ms", sw3.ElapsedMilliseconds));
-                    sw3.Reset();
-                    sw3.Start();
+                    stepWatch.Stop();
+                    Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading Desktop node took {0}ms", stepWatch.ElapsedMilliseconds));
+                    stepWatch.Reset();
+                    stepWatch.Start();
                     MyComputerNode nodeMyComputer
                         = new MyComputerNode();
                     nodes.Add(nodeMyComputer);
-                    sw3.Stop();
-                    Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading MyComputer node took {0}ms", sw3.ElapsedMilliseconds));
-                    sw3.Reset();
-                    sw3.Start();
+                    stepWatch.Stop();
+                    Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading MyComputer node took {0}ms", stepWatch.ElapsedMilliseconds));
+                    stepWatch.Reset();
+                    stepWatch.Start();
                     DriveInfo[] drives = DriveInfo.GetDrives();
   
                     foreach (var drive in drives)
@@ -1719,12 +1719,12 @@ namespace AlriTia.Controls.Complex.Documents
                             Debug.WriteLine(ex.StackTrace);
                         }
                     }
-                    sw3.Stop();
-                    Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading Drives took {0}ms", sw3.ElapsedMilliseconds));
+                    stepWatch.Stop();
+                    Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading Drives took {0}ms", stepWatch.ElapsedMilliseconds));
                 }
 
-                sw3.Reset();
-                sw3.Start();
+                stepWatch.Reset();
+                stepWatch.Start();
                 // The Workspaces node is kept in _nodeAllaVel for FindWorkspace and
                 // ShowActionItemCategories.
                 _nodeAllaVel = new AllaVelNode();
@@ -1735,10 +1735,10 @@ namespace AlriTia.Controls.Complex.Documents
                 // placeholder only then. AllaVelNode.LoadFolder does its own loading and never
                 // invokes this callback, so what the assignment adds here is the placeholder.
                 _nodeAllaVel.OnFolderNodeItemLoad = this.AsyncNodeLoad;
-                sw3.Stop();
-                Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading QuameLiaFolder took {0}ms", sw3.ElapsedMilliseconds));
+                stepWatch.Stop();
+                Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : ReloadData() loading QuameLiaFolder took {0}ms", stepWatch.ElapsedMilliseconds));
 
-                sw3.Stop();
+                stepWatch.Stop();
             }
             catch (Exception ex)
             {
@@ -2124,12 +2124,12 @@ namespace AlriTia.Controls.Complex.Documents
                 Nodes.Clear();
                 List<CategoryClass> categories = QuariVia.Assistants.Tagging.Instance.GetAllCategories(false);
                
-                System.Diagnostics.Stopwatch swc = System.Diagnostics.Stopwatch.StartNew();
+                System.Diagnostics.Stopwatch categoryWatch = System.Diagnostics.Stopwatch.StartNew();
                 CategoryNode node = null;
                 foreach (var category in categories)
                 {
-                    swc.Reset();
-                    swc.Start();
+                    categoryWatch.Reset();
+                    categoryWatch.Start();
                     node = new CategoryNode(category)
                                           {
                                               Name = category.ObjectID.ToString()
@@ -2147,8 +2147,8 @@ namespace AlriTia.Controls.Complex.Documents
                     node.LoadFolder();
                     // remove all categories without matching items
                     if (node.Nodes.Count == 0 && !string.IsNullOrEmpty(TreeFilter) && !category.Caption.ToLower().Contains(TreeFilter.ToLower())) node.Remove(); 
-                    swc.Stop();
-                    Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : QuameLiaNode loading Category '{0}' took {1}ms", category.Caption, swc.ElapsedMilliseconds));
+                    categoryWatch.Stop();
+                    Debug.WriteLineIf(DocumentSelectionDebug, string.Format("QuameLiaUI : Documents Selection : Navigation Tree : QuameLiaNode loading Category '{0}' took {1}ms", category.Caption, categoryWatch.ElapsedMilliseconds));
                 }
                 if (!string.IsNullOrEmpty(TreeFilter))
                 {
