@@ -443,8 +443,8 @@ namespace AlriTia.Controls.Complex.ActionsItems
                 try
                 {
                     g.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
-                    string num = CommentsCount.ToString();
-                    g.DrawString(num, txtFont, Brushes.Black, new RectangleF(4, 5, 14, 14), new StringFormat { Alignment = StringAlignment.Center });
+                    string countText = CommentsCount.ToString();
+                    g.DrawString(countText, txtFont, Brushes.Black, new RectangleF(4, 5, 14, 14), new StringFormat { Alignment = StringAlignment.Center });
                 }
                 finally
                 {

@@ -350,10 +350,10 @@ namespace AlriTia.Controls.Complex.ActionsItems
 
 			int width = extendedAreaBounds.Width - LeftMarginWidth - 4;
 			Rectangle textARea = new Rectangle(expandedAreaBounds.X, expandedAreaBounds.Y, width, 120);
-			GraphicsPath p = GraphicAssistant.GetRoundRectangle(textARea, 4);
+			GraphicsPath textFrame = GraphicAssistant.GetRoundRectangle(textARea, 4);
 
-			g.FillPath(Brushes.White, p);
-			g.DrawPath(Pens.Silver, p);
+			g.FillPath(Brushes.White, textFrame);
+			g.DrawPath(Pens.Silver, textFrame);
 
 			g.DrawString(_CommentText, TextFont, TextBrush, textARea);
 		}

@@ -46,12 +46,12 @@ namespace AlriTia.Controls.Indi.SizingContainer {
             // clamping, so the step is dropped. For example, height 100, minimum 40, delta 60
             // gives 40, which is rejected.
             if (SlaveControl.Height - delta <= SlaveControl.MinimumSize.Height) return;
-            CancelEventArgs<int> c;
+            CancelEventArgs<int> resizeArgs;
             // Raised before the height changes. A cancelled step leaves both the height and y0
             // unchanged.
             if (AfterResize != null) {
-                AfterResize(this, c = new CancelEventArgs<int>(delta));
-                if (c.Cancel) return;
+                AfterResize(this, resizeArgs = new CancelEventArgs<int>(delta));
+                if (resizeArgs.Cancel) return;
             }
             SlaveControl.Height -= delta;
             // Later moves are measured from the top edge, not from the press point.
@@ -76,11 +76,11 @@ namespace AlriTia.Controls.Indi.SizingContainer {
             background.Dispose();
             background = new Bitmap(this.Width, this.Height);
             var g = Graphics.FromImage(background);
-            Bitmap bkg = Resources.splitter_bkg;
-            int col = this.Width;
+            Bitmap tile = Resources.splitter_bkg;
+            int columns = this.Width;
             // Draws one tile copy per pixel column, each at the tile's own size.
-            for (var x = 0; x < col; x++) {
-                g.DrawImage(bkg, x, 0, bkg.Width, bkg.Height);
+            for (var x = 0; x < columns; x++) {
+                g.DrawImage(tile, x, 0, tile.Width, tile.Height);
             }
             g.DrawImage(Resources.splitter_dots, this.Width / 2 - Resources.splitter_dots.Width / 2, 0);
             g.Dispose();

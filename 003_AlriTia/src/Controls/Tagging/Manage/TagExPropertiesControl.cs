@@ -78,7 +78,7 @@ namespace AlriTia.Controls.Tagging.Manage
             }
             else
             {
-                StringBuilder str = new StringBuilder();
+                StringBuilder toolTipText = new StringBuilder();
                 var count = contactsListBox1.Items.Count;
                 // The list always holds the current user first, so more than one item means at
                 // least one other member.
@@ -88,7 +88,7 @@ namespace AlriTia.Controls.Tagging.Manage
                     // At most the first five items are named. For example, 8 items name up to five
                     // callers (the current user is skipped) and then add " and 3 more.".
                     int to = Math.Min(count, 5);
-                    str.Append("Content Shared With:\n");
+                    toolTipText.Append("Content Shared With:\n");
                     if (to > 1)
                     {
                         for (int i = 0; i < to; i++)
@@ -100,27 +100,27 @@ namespace AlriTia.Controls.Tagging.Manage
                             {
                                 continue;
                             }
-                            str.AppendFormat("'{0}'", currentItemObj.Caption);
-                            str.Append(", ");
+                            toolTipText.AppendFormat("'{0}'", currentItemObj.Caption);
+                            toolTipText.Append(", ");
                         }
                         // Drops the trailing ", " left by the last named item.
-                        str.Remove(str.Length - 2, 2);
+                        toolTipText.Remove(toolTipText.Length - 2, 2);
                     }
 
                     if (count - to > 0)
                     {
-                        str.AppendFormat(" and {0} more.", count - to);
+                        toolTipText.AppendFormat(" and {0} more.", count - to);
                     }
                     else
                     {
-                        str.Append(".");
+                        toolTipText.Append(".");
                     }
                 }
                 else
                 {
-                    str.Append("Private Workspace.");
+                    toolTipText.Append("Private Workspace.");
                 }
-                toolTip1.SetToolTip(tagPropertiesControl1.TagPrivacyControl.distributionPrivateRadio, str.ToString());
+                toolTip1.SetToolTip(tagPropertiesControl1.TagPrivacyControl.distributionPrivateRadio, toolTipText.ToString());
             }
         }
 
