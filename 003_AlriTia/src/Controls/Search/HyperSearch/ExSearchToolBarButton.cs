@@ -13,7 +13,7 @@ namespace AlriTia.Controls.Search.HyperSearch
         {
             var tagIcon = Properties.Resources.toolbar_icon_tag;
             // Every pixel matching the top-left color becomes transparent across the whole image.
-            tagIcon.MakeTransparent(tagIcon.GetPixel(0, 0)); //Makes the first pixel as transparant
+            tagIcon.MakeTransparent(tagIcon.GetPixel(0, 0));
             NormalTag = FactoryBackgrounds.SimpleImage(tagIcon);
             Current = NormalTag;
         }
