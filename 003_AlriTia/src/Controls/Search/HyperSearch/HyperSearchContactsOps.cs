@@ -250,24 +250,24 @@ namespace AlriTia.Controls.Search.HyperSearch
                                            {
                                                var separators = new[] { ',', ';' };
                                                var emails = contactsSelection.UserInputText.Split(separators);
-                                               var qemail = 0;
-                                               var qnotemail = 0;
+                                               var emailCount = 0;
+                                               var nonEmailCount = 0;
                                                foreach (var email in emails)
                                                {
                                                    if (TextTransformer.IsInputValidEmail(email))
                                                    {
-                                                       qemail++;
+                                                       emailCount++;
                                                    }
                                                    else
                                                    {
-                                                       qnotemail++;
+                                                       nonEmailCount++;
                                                    }
                                                }
 
-                                               if ((qemail > 0) && (qnotemail == 0))
+                                               if ((emailCount > 0) && (nonEmailCount == 0))
                                                {
                                                    contactsSelection.CreateLinkCaption = "Create Contact";
-                                                   if (qemail > 1)
+                                                   if (emailCount > 1)
                                                    {
                                                        contactsSelection.CreateLinkCaption += "s";
                                                    }

@@ -417,15 +417,15 @@ namespace AlriTia.Controls.Tagging.Manage
         /// </summary>
         private ContactClass GetContact(long id)
         {
-            ContactClass ci;
-            if (!contactsCache.TryGetValue(id, out ci))
+            ContactClass contact;
+            if (!contactsCache.TryGetValue(id, out contact))
             {
                 // Whatever GenerateContact returns, null included, is stored. A later call for the
                 // same id then returns it without calling the factory again.
-                contactsCache[id] = ci = ElementsFactory.Instance.GenerateContact(id, true);
+                contactsCache[id] = contact = ElementsFactory.Instance.GenerateContact(id, true);
             }
 
-            return ci;
+            return contact;
         }
 
         public long TemporaryIdForLoadedTag
@@ -453,12 +453,12 @@ namespace AlriTia.Controls.Tagging.Manage
             // the snapshot and creator label are in place.
             SnapShot.CreateSnapShot(tag, true).Restore(this);
 
-            ContactClass ci = GetContact(tag.Creator);
-            if (ci != null)
+            ContactClass creator = GetContact(tag.Creator);
+            if (creator != null)
             {
                 labelCreator.Visible = true;
                 // The caption shows "you" when the creator id is the current user.
-                labelCreator.Text = string.Format("Created by {0}", UIConfigurationProxy.IsItMe(tag.Creator) ? "you" : ci.Caption);
+                labelCreator.Text = string.Format("Created by {0}", UIConfigurationProxy.IsItMe(tag.Creator) ? "you" : creator.Caption);
             }
             else
             {
