@@ -1618,15 +1618,15 @@ namespace AlriTia.Controls.Complex
                 // position. With start 3, entries 0 to 2 are untouched and the fourth entry gets
                 // 3.
                 List<NiceVirtualItem> items = Tree.niceTree.itemCollection;
-                int lIndex = 0;
+                int index = 0;
                 foreach (NiceVirtualItem item in items)
                 {
-                    if (lIndex < updateIndexStart)
+                    if (index < updateIndexStart)
                     {
-                        lIndex++;
+                        index++;
                         continue; ;
                     }
-                    item._internalIndex = lIndex++;
+                    item._internalIndex = index++;
                 }
                 // The root stays at -1, so it never collides with a list position.
                 Tree.RootItem._internalIndex = -1;

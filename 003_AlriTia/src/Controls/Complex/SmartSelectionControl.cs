@@ -661,13 +661,13 @@ namespace AlriTia.Controls.Complex
                         lastCharClicked = (char)e.KeyValue;
                         numberOfTimesClicked = 1;
                     }
-                    int tempNumberOfTimesCounter = 0;
+                    int matchCount = 0;
                     var item = niceTree.FindTreeItem(obj =>
                     {
                         var tag = obj.Tag as IData;
                         if (tag != null && tag.Caption.ToLower().StartsWith(lastCharClicked.ToString().ToLower()))
-                            tempNumberOfTimesCounter++;
-                        return tempNumberOfTimesCounter == numberOfTimesClicked;
+                            matchCount++;
+                        return matchCount == numberOfTimesClicked;
                     });
 
                     if (item != null)

@@ -93,14 +93,14 @@ namespace AlriTia.Controls.Tagging.Manage
                     {
                         for (int i = 0; i < to; i++)
                         {
-                            IShareWith currentItemObj = all[i];
-                            if (currentItemObj == null)
+                            IShareWith member = all[i];
+                            if (member == null)
                                 continue;
-                            if (UIConfigurationProxy.IsItMe(currentItemObj))
+                            if (UIConfigurationProxy.IsItMe(member))
                             {
                                 continue;
                             }
-                            toolTipText.AppendFormat("'{0}'", currentItemObj.Caption);
+                            toolTipText.AppendFormat("'{0}'", member.Caption);
                             toolTipText.Append(", ");
                         }
                         // Drops the trailing ", " left by the last named item.
