@@ -157,7 +157,7 @@ namespace AlriTia.Controls.Wall.ImperaWallInnerControls
         }
 
         /// <summary>
-        /// Write-only. The interface exposes no getter here.
+        /// Reads and writes the control's own Bounds.
         /// </summary>
         Rectangle IComeToLife.Bounds
         {

@@ -181,7 +181,7 @@ namespace AlriTia.Controls.Wall.ImperaWallInnerControls
             }
         }
         /// <summary>
-        /// Set-only here, so bounds cannot be read back through IComeToLife.
+        /// Reads and writes the control's own Bounds.
         /// </summary>
         Rectangle IComeToLife.Bounds
         {

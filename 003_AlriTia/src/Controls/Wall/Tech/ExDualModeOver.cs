@@ -178,7 +178,7 @@ namespace AlriTia.Controls.Wall.Tech
             }
         }
         /// <summary>
-        /// Set-only, so bounds cannot be read back through IComeToLife.
+        /// Reads and writes the control's own Bounds.
         /// </summary>
         Rectangle IComeToLife.Bounds
         {

@@ -154,8 +154,7 @@ namespace AlriTia.Controls.Wall.Tech
         {
         }
         /// <summary>
-        /// Explicit implementations forward to the Control members. Bounds can only be set through
-        /// the interface.
+        /// Explicit implementations forward to the Control members, for reading and for writing.
         /// </summary>
         Point IComeToLife.Location { get => Location; set => Location = value; }
         Rectangle IComeToLife.Bounds { get => Bounds; set => Bounds = value; }

@@ -199,7 +199,7 @@ namespace AlriTia.Controls.Wall.Tech
 			}
 
 			/// <summary>
-			/// The interface only sets Bounds.
+			/// Reads and writes the control's own Bounds.
 			/// </summary>
 			Rectangle IComeToLife.Bounds
 			{

@@ -336,7 +336,7 @@ namespace AlriTia.Controls.Wall.Tech
         }
 
         /// <summary>
-        /// Write-only, because IComeToLife only needs to place the control.
+        /// Reads and writes the control's own Bounds.
         /// </summary>
         Rectangle IComeToLife.Bounds
         {

@@ -201,7 +201,7 @@ namespace AlriTia.Controls.Wall.Tech
 			}
 		}
 		/// <summary>
-		/// This interface can only write the bounds.
+		/// Reads and writes the control's own Bounds.
 		/// </summary>
 		Rectangle IComeToLife.Bounds
 		{

@@ -466,8 +466,7 @@ namespace AlriTia.Controls.Wall.Tech
         }
 
         /// <summary>
-        /// Write-only through IComeToLife. Callers set the bounds but never read them back through
-        /// this interface.
+        /// Reads and writes the label's own Bounds.
         /// </summary>
         System.Drawing.Rectangle IComeToLife.Bounds
         {

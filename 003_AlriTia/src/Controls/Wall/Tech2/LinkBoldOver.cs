@@ -195,7 +195,7 @@ namespace AlriTia.Controls.Wall.Tech2
 
         Point IComeToLife.Location { get => Location; set => Location = value; }
         /// <summary>
-        /// Bounds is write-only through IComeToLife.
+        /// Reads and writes the control's own Bounds.
         /// </summary>
         Rectangle IComeToLife.Bounds { get => Bounds; set => this.Bounds = value; }
         Size IComeToLife.Size { get => Size; set => Size = value; }
