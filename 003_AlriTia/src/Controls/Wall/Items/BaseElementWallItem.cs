@@ -743,7 +743,7 @@ namespace AlriTia.Controls.Wall.Items
         {
             ToolStripOverflowButton button = (ToolStripOverflowButton) sender;
             // The lock's close callback closes the dropdown that requested the lock.
-            Manager.LockWall(false, true, null, (a, b) => button.DropDown.Close());
+            Manager.LockWall(false, true, null, (lockSender, lockArgs) => button.DropDown.Close());
         }
 
 		#endregion WrapLine
@@ -1104,7 +1104,7 @@ namespace AlriTia.Controls.Wall.Items
                         InstantiateStrategy = commentCreatorInst,
                         DeactivateOnLostFocus = false,
                         DeactivateOnMouseLeave = false,
-                        Deactivating = a=> CloseWriteComment(),
+                        Deactivating = spot=> CloseWriteComment(),
                     };
 
                 AddHotSpot(WriteComment);

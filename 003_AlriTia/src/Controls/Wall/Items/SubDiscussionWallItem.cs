@@ -659,7 +659,7 @@ namespace AlriTia.Controls.Wall.Items
                         InstantiateStrategy = commentCreatorInst,
                         DeactivateOnLostFocus = false,
                         DeactivateOnMouseLeave = false,
-                        Deactivating = (Tech.HotSpot2 a) =>
+                        Deactivating = (Tech.HotSpot2 spot) =>
                         {
                             // Losing activation closes the editor through the same guarded path.
                             CloseWriteComment();

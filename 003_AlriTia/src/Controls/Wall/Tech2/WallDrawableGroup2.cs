@@ -242,7 +242,7 @@ namespace AlriTia.Controls.Wall.Tech2
 
 			// The handler is attached only while Activation is empty. Repeated InitSpot calls
 			// therefore do not stack handlers, but any handler attached earlier prevents this one.
-			if (spot.Activation == null) spot.Activation += (a, b) =>
+			if (spot.Activation == null) spot.Activation += (sender, e) =>
 			{
 				Manager.Activate(spot);
 				Invalidate();
