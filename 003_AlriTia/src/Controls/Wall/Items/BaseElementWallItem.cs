@@ -635,8 +635,8 @@ namespace AlriTia.Controls.Wall.Items
 			// re-enters itself there.
 			if (pic.InvokeRequired)
 			{
-				Action<IPictureBox, Image> uPic = UpdatePicture;
-				pic.Invoke(uPic, new object[] { pic, image });
+				Action<IPictureBox, Image> update = UpdatePicture;
+				pic.Invoke(update, new object[] { pic, image });
 				return;
 			}
 			
@@ -1035,8 +1035,8 @@ namespace AlriTia.Controls.Wall.Items
 		private void commentCreatorInst(IComeToLife control, HotSpot2 placeHolder, bool fixPosition)
 		{
             if (fixPosition) FixLocation(control, placeHolder);
-            CommentCreatorOver comments = control as CommentCreatorOver;
-            if (comments == null) return;
+            CommentCreatorOver commentCreator = control as CommentCreatorOver;
+            if (commentCreator == null) return;
             {
                 // The item is selected before the editor loads it.
                 if (!Selected) Select();
@@ -1046,12 +1046,12 @@ namespace AlriTia.Controls.Wall.Items
                 if (item.SourceItem == null && !(item is CommentClass))
                     Extender.UIFacade.DrillDown(item);
 
-                comments.SetUIFacade(Extender.UIFacade);
-                comments.BackColor = BackgroundBrushColor;
-                comments.LoadDiscussedItem(item);
-                comments.Close += CloseWriteComment;
-                comments.SizeChanged += Invalidate;
-                comments.CommentCreated += OnCommentCreated;
+                commentCreator.SetUIFacade(Extender.UIFacade);
+                commentCreator.BackColor = BackgroundBrushColor;
+                commentCreator.LoadDiscussedItem(item);
+                commentCreator.Close += CloseWriteComment;
+                commentCreator.SizeChanged += Invalidate;
+                commentCreator.CommentCreated += OnCommentCreated;
 
             }
 		}
@@ -1128,11 +1128,11 @@ namespace AlriTia.Controls.Wall.Items
         private void BeforeCloseWriteComment(object sender, CancelEventArgs e)
         {
             if (!WriteCommentOpen) return;
-            CommentCreatorOver comments = WriteComment.Control as CommentCreatorOver;
-            if (comments == null) return;
+            CommentCreatorOver commentCreator = WriteComment.Control as CommentCreatorOver;
+            if (commentCreator == null) return;
             // Choosing Cancel in the save prompt cancels the close, so the editor stays open with
             // its text.
-            if (comments.AskToSave() == DialogResult.Cancel) e.Cancel = true;
+            if (commentCreator.AskToSave() == DialogResult.Cancel) e.Cancel = true;
         }
 
 	    private void CloseWriteComment(object sender, EventArgs e)
