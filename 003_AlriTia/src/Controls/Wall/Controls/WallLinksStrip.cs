@@ -59,8 +59,8 @@ namespace AlriTia.Controls.Wall.Controls {
             // Layout must resume before the widths are summed, so the AutoSize links report their
             // width for the new text.
             this.flowLayoutPanel1.ResumeLayout(true);
-            foreach (Control c in this.flowLayoutPanel1.Controls) {
-                lineWidth += c.Width + c.Margin.Horizontal;
+            foreach (Control link in this.flowLayoutPanel1.Controls) {
+                lineWidth += link.Width + link.Margin.Horizontal;
             }
             // Five pixels of slack are added. For example, padding 0 and two links of width 40
             // with margin 6 give LineWidth 97.
@@ -110,11 +110,11 @@ namespace AlriTia.Controls.Wall.Controls {
         /// This hides Control.DrawToBitmap rather than overriding it, so it only runs when called
         /// through this type.
         /// </summary>
-        public void DrawToBitmap(Bitmap b, Rectangle r) {
-            base.DrawToBitmap(b, r);
+        public void DrawToBitmap(Bitmap bitmap, Rectangle targetBounds) {
+            base.DrawToBitmap(bitmap, targetBounds);
 
-            foreach (Control c in this.flowLayoutPanel1.Controls) {
-                c.DrawToBitmap(b, c.Bounds);
+            foreach (Control link in this.flowLayoutPanel1.Controls) {
+                link.DrawToBitmap(bitmap, link.Bounds);
             }
         }
 

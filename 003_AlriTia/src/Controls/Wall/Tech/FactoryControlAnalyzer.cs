@@ -140,7 +140,7 @@ namespace AlriTia.Controls.Wall.Tech
         public static string ProduceInstCode<T>(Control control) where T : IComeToLife
         {
             // Emits one "control.<property> = <value>;" line per property of the interface T.
-            StringBuilder st = new StringBuilder();
+            StringBuilder code = new StringBuilder();
             var properties = typeof(T).GetProperties();
             
             var values = new Dictionary<string, string>();
@@ -151,9 +151,9 @@ namespace AlriTia.Controls.Wall.Tech
 
             foreach (var prop in properties)
             {
-                st.AppendLine("control." + prop.Name + " = " + values [prop.Name] + ";");
+                code.AppendLine("control." + prop.Name + " = " + values [prop.Name] + ";");
             }
-            return st.ToString();
+            return code.ToString();
         }
 
         /// <summary>

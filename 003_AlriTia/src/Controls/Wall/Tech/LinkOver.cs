@@ -234,9 +234,9 @@ namespace AlriTia.Controls.Wall.Tech
             if (linkLabel == null || linkLabel.control == null)
                 return;
 
-            Control c = linkLabel.control;
+            Control linkControl = linkLabel.control;
             
-            if (c.IsDisposed || c.Disposing)
+            if (linkControl.IsDisposed || linkControl.Disposing)
                 return;
 
             linkLabel.AutoSize = autoSize;
@@ -245,7 +245,7 @@ namespace AlriTia.Controls.Wall.Tech
             // CustomToolTip.
             if (autoSize)
             {
-                c.Text = text;
+                linkControl.Text = text;
                 linkLabel.CustomToolTip = tooltip;
             }
             else
@@ -253,13 +253,13 @@ namespace AlriTia.Controls.Wall.Tech
                 // Off so the control does not add its own ellipsis on top of the one computed
                 // below.
                 linkLabel.AutoEllipsis = false;
-                Size size = c.Size;
+                Size size = linkControl.Size;
                 // ModifyString writes the shortened text into the string's own buffer. Measuring a
                 // private copy keeps the caller's string and any interned literal unchanged.
                 var txt = string.Copy(text ?? string.Empty);
                 // Truncates txt at a word boundary with an ellipsis so it fits the current Size.
                 TextRenderer.MeasureText(txt, linkLabel.Font, size, TextFormatFlags.ModifyString | TextFormatFlags.WordEllipsis);
-                c.Text = txt;
+                linkControl.Text = txt;
                 // The tooltip defaults to the untruncated text so a shortened label still shows
                 // everything on hover.
                 linkLabel.CustomToolTip = tooltip ?? text;
