@@ -100,8 +100,8 @@ namespace AlriTia.Controls.Wall.Tech
         {
             // Copied to a local, so a removal between the null check and the call cannot leave a
             // null to invoke.
-            EventHandler implementation = OnResetEventEvent;
-            if (implementation != null) implementation(this, EventArgs.Empty);
+            EventHandler handler = OnResetEventEvent;
+            if (handler != null) handler(this, EventArgs.Empty);
         }
         #endregion
 
