@@ -1,4 +1,3 @@
-using WForms = System.Windows.Forms;
 using AlriTia.Controls.Indi.Extra.ToolstripRenderers;
 using System.Drawing;
 using AlriTia.Controls.Indi;

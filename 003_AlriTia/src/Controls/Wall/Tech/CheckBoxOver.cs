@@ -1,4 +1,3 @@
-using WForms = System.Windows.Forms;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System;

@@ -1,4 +1,3 @@
-using WForms = System.Windows.Forms;
 using AlriTia.Controls.Complex.Tags;
 using System.ComponentModel;
 using AlriTia.Controls.Indi;
