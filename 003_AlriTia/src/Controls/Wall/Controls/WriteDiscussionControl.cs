@@ -285,18 +285,18 @@ namespace AlriTia.Controls.Wall.Controls
                 {
                     while (enumerator.MoveNext())
                     {
-                        AttachmentControl.AddedAttachment item = new AttachmentControl.AddedAttachment {
+                        AttachmentControl.AddedAttachment addedAttachment = new AttachmentControl.AddedAttachment {
                             Element = enumerator.Current,
                             FilePath = string.Format( "Outlook\\{0}", enumerator.Current.Caption ),
                             IsFromPST = true
                         };
-                        this.attachmentsFileNames.Add(item);
-                        AttachmentControl control = new AttachmentControl {
+                        this.attachmentsFileNames.Add(addedAttachment);
+                        AttachmentControl attachmentControl = new AttachmentControl {
                             Caption = enumerator.Current.Caption,
-                            Value = item
+                            Value = addedAttachment
                         };
-                        control.Remove += new EventHandler<AttachmentControl.AttachmentControlEventArgs>(this.OnRemovedAttachmentControl);
-                        this.flowLayoutAttachments.Controls.Add(control);
+                        attachmentControl.Remove += new EventHandler<AttachmentControl.AttachmentControlEventArgs>(this.OnRemovedAttachmentControl);
+                        this.flowLayoutAttachments.Controls.Add(attachmentControl);
                     }
                 }
                 this.FixAttachmentsLayout();
@@ -412,15 +412,15 @@ namespace AlriTia.Controls.Wall.Controls
                         }
                         else
                         {
-                            AttachmentControl control = new AttachmentControl {
+                            AttachmentControl attachmentControl = new AttachmentControl {
                                 Caption = Path.GetFileName(fileName),
                                 Value = new AttachmentControl.AddedAttachment { 
                                     FilePath = fileName
                                 }
                             };
-                            this.attachmentsFileNames.Add(control.Value);
-                            control.Remove += new EventHandler<AttachmentControl.AttachmentControlEventArgs>(this.OnRemovedAttachmentControl);
-                            this.flowLayoutAttachments.Controls.Add(control);
+                            this.attachmentsFileNames.Add(attachmentControl.Value);
+                            attachmentControl.Remove += new EventHandler<AttachmentControl.AttachmentControlEventArgs>(this.OnRemovedAttachmentControl);
+                            this.flowLayoutAttachments.Controls.Add(attachmentControl);
                         }
                     }
                 }
