@@ -204,12 +204,12 @@ namespace AlriTia.Controls.Wall.Controls
 			// result is returned as is, and only Yes saves a draft.
 			if (string.IsNullOrEmpty(this.Body))
 				return DialogResult.OK;
-			DialogResult dr = ConfirmationProxy.SaveDraftConfirmation();
-			if (dr == DialogResult.Yes)
+			DialogResult answer = ConfirmationProxy.SaveDraftConfirmation();
+			if (answer == DialogResult.Yes)
 			{
 				Save();
 			}
-			return dr;
+			return answer;
 		}
 
 		void Save()

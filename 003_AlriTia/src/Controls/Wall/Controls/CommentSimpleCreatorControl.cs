@@ -222,17 +222,17 @@ namespace AlriTia.Controls.Wall.Controls
 		{
 			if (string.IsNullOrEmpty(Body)) return DialogResult.OK;
 
-			DialogResult dr = ConfirmationProxy.SaveDraftConfirmation();
+			DialogResult answer = ConfirmationProxy.SaveDraftConfirmation();
 
 			// Only Yes saves. Any other answer is returned for the caller to act on.
-			switch (dr)
+			switch (answer)
 			{
 				case DialogResult.Yes:
 					Save();
 					break;
 			}
 
-			return dr;
+			return answer;
 		}
 
 		private void Save()
@@ -298,8 +298,8 @@ namespace AlriTia.Controls.Wall.Controls
 		{
 			flowLayoutAttachments.SuspendLayout();
 			openFileDialog1.FileName = String.Empty;
-			DialogResult dr = openFileDialog1.ShowDialog();
-			if (dr != DialogResult.OK)
+			DialogResult result = openFileDialog1.ShowDialog();
+			if (result != DialogResult.OK)
 			{
 				// Every early exit must resume the layout suspended above.
 				flowLayoutAttachments.ResumeLayout(false);
