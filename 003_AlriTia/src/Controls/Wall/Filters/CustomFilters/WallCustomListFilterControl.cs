@@ -38,13 +38,13 @@ namespace AlriTia.Controls.Wall.Filters.CustomFilters {
             niceTree.BeginUpdate();
 
             var newItems = niceTree.LoadItems(items, new GroupItem());
-            var bmp = global::AlriTia.Properties.Resources.list_tag_icon;
+            var icon = global::AlriTia.Properties.Resources.list_tag_icon;
             // Magenta is the key colour, the same one the tree's ImageTransparentColor uses.
-            bmp.MakeTransparent(System.Drawing.Color.Magenta);
+            icon.MakeTransparent(System.Drawing.Color.Magenta);
 
             foreach (var group in newItems) {
                 group.ShowSelectionRect = true;
-                group.Icon = bmp;
+                group.Icon = icon;
                 group.Click += treeItem_Click;
             }
 
