@@ -206,7 +206,7 @@ namespace AlriTia.Controls.Wall.Tech2 {
 				Tree.TreeLocked = true;
 				// When the requestor supplies no release handler, an empty delegate is stored so
 				// that adding and removing it later stays symmetric.
-				ReleaseEventForLastWallLockRequestor = (e.ReleaseEvent != null ? e.ReleaseEvent : delegate( object s, EventArgs a ) { } );
+				ReleaseEventForLastWallLockRequestor = (e.ReleaseEvent != null ? e.ReleaseEvent : delegate( object releaseSender, EventArgs releaseArgs ) { } );
 
 				BeforeReleaseEventForLastWallLockRequestor = e.BeforeReleaseEvent;
 				Tree.BeforeReleaseLockEvent += this.BeforeReleaseEventForLastWallLockRequestor;
