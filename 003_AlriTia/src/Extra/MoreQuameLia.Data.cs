@@ -230,7 +230,7 @@ namespace AlriTia.Extra
                 List<CategoryClass> categoriesToBuild = Tagging.Instance.GetAllCategories();                
                 
                 if (!withFolders)
-                    categoriesToBuild.RemoveAll((cat) => (cat.ID == 3699));                
+                    categoriesToBuild.RemoveAll((cat) => (cat.ID == (long)SystemObjects.Folders));                
                 
 
                 foreach (CategoryClass cat in categoriesToBuild)
@@ -392,12 +392,12 @@ namespace AlriTia.Extra
                         return Tagging.Instance.GetCategory(3002);
                     case CategoriesType.Workspaces:
                         return Tagging.Instance.GetCategory(3005);
-                    // Any type without its own case falls through to 3000, the same ID as
-                    // MetaData.DefaultCategoryID.
+                    // Any type without its own case falls through to MyTags (3000), the same ID
+                    // as MetaData.DefaultCategoryID.
                     default:
                     case CategoriesType.Tags:
                     case CategoriesType.SuggestedTags:
-                        return Tagging.Instance.GetCategory(3000);
+                        return Tagging.Instance.GetCategory((long)SystemObjects.MyTags);
                 }
             }
 

@@ -18,9 +18,9 @@ namespace AlriTia.Extra
             {
                 get
                 {
-                    // 3000 is also written in DefaultCategoryID and in Data.GetDefaultCategory;
-                    // keep all three the same.
-                    return Tagging.Instance.GetCategory(3000);
+                    // MyTags (3000) is also used in DefaultCategoryID and in
+                    // Data.GetDefaultCategory; keep all three the same.
+                    return Tagging.Instance.GetCategory((long)SystemObjects.MyTags);
                 }
             }
 
@@ -28,14 +28,14 @@ namespace AlriTia.Extra
             {
                 get
                 {
-                    return 3000;
+                    return (long)SystemObjects.MyTags;
                 }
             }
 
             public static bool IsNotificationType(long objectID)
             {
-                // True only for object IDs 2999 and 2998.
-                return (objectID == 2999 || objectID == 2998);
+                // True only for the Notifications (2999) and SentNotification (2998) object IDs.
+                return (objectID == (long)SystemObjects.Notifications || objectID == (long)SystemObjects.SentNotification);
             }
 
             public static bool IsCategory(IBaseData item)

@@ -1487,7 +1487,7 @@ namespace AlriTia.Windows {
 			if (callbackMethod == null) {
 				throw new ApplicationException("DialogsAssitant.CreateWorkspaceTopicDialog cannot open dialog without callback method. (callbackMethod == null)");
 			}
-			var topic = QuariVia.Assistants.Tagging.Instance.GetCategory(3703);
+			var topic = QuariVia.Assistants.Tagging.Instance.GetCategory((long)QuariVia.Assistants.SystemObjects.Topics);
 			// The topic category is passed to the create dialog and then loaded into it, under the
 			// "Make it a Topic" title.
 			var dialog = UIFacade.ManageFacade.CreateTagDialog(name, topic, callbackMethod);

@@ -940,9 +940,9 @@ namespace AlriTia.Windows.Manage
                 #region SnapShot
 
                 AlriTia.Controls.Tagging.Manage.TagSimplePropertiesControl.SnapShot snapShot = AlriTia.Controls.Tagging.Manage.TagSimplePropertiesControl.SnapShot.TakeSnapShot(viewProperties, false);
-                // A snapshot ObjectID of -1 becomes 3000, the same id AddWorkspace falls back to
-                // when nothing is selected.
-                if (snapShot.ObjectID == -1) snapShot.ObjectID = 3000;
+                // A snapshot ObjectID of -1 becomes MyTags (3000), the same id AddWorkspace falls
+                // back to when nothing is selected.
+                if (snapShot.ObjectID == -1) snapShot.ObjectID = (long)SystemObjects.MyTags;
                 ManageFacade.TagProxy newTag = new ManageFacade.TagProxy(snapShot);
                 // The placeholder's temporary id is carried into the new proxy so that
                 // NewTagAdditionalInfoClass, UpdateItemInTree and RemoveSelectedItem can still
@@ -3298,10 +3298,10 @@ namespace AlriTia.Windows.Manage
             AlriTia.Controls.Complex.NiceItem selectedItem = SelectedNode;
 
             newNode = null;
-            // With no selection, creation falls back to the node with id 3000.
+            // With no selection, creation falls back to the node with id MyTags (3000).
             if (selectedItem == null || selectedItem.Tag == null)
             {
-                long tempSelectedCategory = 3000; //Tag presets are not yet in the tagging cache which support the Dialog NICE tree and thus will have to be selected by a tag id in the tree.
+                long tempSelectedCategory = (long)SystemObjects.MyTags; //Tag presets are not yet in the tagging cache which support the Dialog NICE tree and thus will have to be selected by a tag id in the tree.
                 List<AlriTia.Controls.Complex.NiceItem> results = niceTree1.FindTreeItems(new List<long> { tempSelectedCategory });
                 SelectedNode = selectedItem = results[0];
                 panelExplanation.Visible = false;
