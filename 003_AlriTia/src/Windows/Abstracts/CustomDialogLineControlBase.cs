@@ -94,14 +94,14 @@ namespace AlriTia.Windows.Abstracts {
 		protected override void WndProc(ref Message m) {
 			switch(m.Msg) {
 				case WM_LBUTTONDOWN:
-					Win32API.POINTAPI e = new Win32API.POINTAPI();
-					Win32API.GetCursorPos(ref e);
-					Win32API.ScreenToClient(Handle.ToInt32(), ref e);
+					Win32API.POINTAPI cursorPoint = new Win32API.POINTAPI();
+					Win32API.GetCursorPos(ref cursorPoint);
+					Win32API.ScreenToClient(Handle.ToInt32(), ref cursorPoint);
 
                     // A drag starts only when the press lands more than 2 pixels inside the top,
                     // left and right edges. Mouse capture keeps move messages arriving after the
                     // cursor leaves the strip.
-                    if (e.y > 2 && e.y < Height && e.x > 2 && e.x < Width - 2) {
+                    if (cursorPoint.y > 2 && cursorPoint.y < Height && cursorPoint.x > 2 && cursorPoint.x < Width - 2) {
 						Win32API.SetCapture(Handle.ToInt32());
 						Moving = true;
 					}

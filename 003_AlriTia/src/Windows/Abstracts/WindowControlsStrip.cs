@@ -72,22 +72,22 @@ namespace AlriTia.Windows.Abstracts
         {
             get
             {
-                WindowControlsStrip rv = new WindowControlsStrip();
+                WindowControlsStrip strip = new WindowControlsStrip();
                 // closeControl is set only by these factory properties. The public constructor
                 // never sets it, so RegisterToCloseEvent has no effect on strips built that way.
-                rv.Add(rv.closeControl = DefaultCloseControl);
-                rv.Add(DefaultMaximizeControl);
-                rv.Add(DefaultMinimizeControl);
-                return rv;
+                strip.Add(strip.closeControl = DefaultCloseControl);
+                strip.Add(DefaultMaximizeControl);
+                strip.Add(DefaultMinimizeControl);
+                return strip;
             }
         }
         public static WindowControlsStrip LiteWindowControlStrip
         {
             get
             {
-                WindowControlsStrip rv = new WindowControlsStrip();
-                rv.Add(rv.closeControl = DefaultCloseControl);
-                return rv;
+                WindowControlsStrip strip = new WindowControlsStrip();
+                strip.Add(strip.closeControl = DefaultCloseControl);
+                return strip;
             }
         }
 

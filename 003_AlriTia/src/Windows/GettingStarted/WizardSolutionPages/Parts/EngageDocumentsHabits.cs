@@ -162,20 +162,20 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts {
 			// Lock-free add: retry until no other thread has swapped the delegate between the read
 			// and the exchange.
 			add {
-				EventHandler tmp, tmp1;
+				EventHandler previous, newValue;
 				do {
-					tmp = validChanged;
-					tmp1 = (EventHandler)(Delegate.Combine(tmp, value));
+					previous = validChanged;
+					newValue = (EventHandler)(Delegate.Combine(previous, value));
 				} while (System.Threading.Interlocked.CompareExchange
-					(ref validChanged, tmp1, tmp) != tmp);
+					(ref validChanged, newValue, previous) != previous);
 			}
 			remove {
-				EventHandler tmp, tmp1;
+				EventHandler previous, newValue;
 				do {
-					tmp = validChanged;
-					tmp1 = (EventHandler)(Delegate.Remove(tmp, value));
+					previous = validChanged;
+					newValue = (EventHandler)(Delegate.Remove(previous, value));
 				} while (System.Threading.Interlocked.CompareExchange
-					(ref validChanged, tmp1, tmp) != tmp);
+					(ref validChanged, newValue, previous) != previous);
 			}
 		}
 
