@@ -25,13 +25,13 @@ namespace AlriTia.Data.Menus
             this.UIFacade = uiFacade;
             
             // This one 1x1 bitmap is shared as the image of every entry below.
-            Bitmap b = new Bitmap(1,1);
+            Bitmap blankIcon = new Bitmap(1,1);
 
-            AddMenuAction(new MenuAction("Online Workspaces", b, OpenPortal));
-            AddMenuAction(new MenuAction("Manage Workspaces", b, ManageTagsAndWorkspaces));
+            AddMenuAction(new MenuAction("Online Workspaces", blankIcon, OpenPortal));
+            AddMenuAction(new MenuAction("Manage Workspaces", blankIcon, ManageTagsAndWorkspaces));
             // The condition is passed as a delegate, so the setting is read whenever the menu
             // evaluates it, not once here.
-            AddMenuAction(new MenuAction("Getting Started", b, WelcomeScreen, () => Configuration.Instance.GettingStarted));
+            AddMenuAction(new MenuAction("Getting Started", blankIcon, WelcomeScreen, () => Configuration.Instance.GettingStarted));
 
             AddSeparator();
 
@@ -40,13 +40,13 @@ namespace AlriTia.Data.Menus
             if (Configuration.IsDeveloper)
             {
                 // Shown only while at least one invitation is left.
-                AddMenuAction(new MenuAction("Send Invitations", b, SendInvitations, () => Configuration.Instance.Invitations > 0));
-                AddMenuAction(new MenuAction("Developer: Open Dev Form", b, DevForm));
-                AddMenuAction(new MenuAction("Developer: Open Documents Explorer", b, OpenQuameLiaExplorer));
-                AddMenuAction(new MenuAction("StandBy", b, SideBarStandBy));
+                AddMenuAction(new MenuAction("Send Invitations", blankIcon, SendInvitations, () => Configuration.Instance.Invitations > 0));
+                AddMenuAction(new MenuAction("Developer: Open Dev Form", blankIcon, DevForm));
+                AddMenuAction(new MenuAction("Developer: Open Documents Explorer", blankIcon, OpenQuameLiaExplorer));
+                AddMenuAction(new MenuAction("StandBy", blankIcon, SideBarStandBy));
 
                 AddSeparator();
-                AddMenuAction(new MenuAction("Connect SP", b, ConnectSP));
+                AddMenuAction(new MenuAction("Connect SP", blankIcon, ConnectSP));
             }
         }
 
@@ -128,8 +128,8 @@ namespace AlriTia.Data.Menus
         /// </summary>
         public static void GenerateMenu(Point location, string source, UIFacade uiFacade)
         {
-            MainMenu mm = new MainMenu(uiFacade);
-            ContextMenusManager.OpenMenu(location, mm, source);
+            MainMenu menu = new MainMenu(uiFacade);
+            ContextMenusManager.OpenMenu(location, menu, source);
         }
 
         /// <summary>

@@ -280,9 +280,9 @@ namespace AlriTia.Windows.Documents
         {
             List<object> senderItems = sender as List<object>;
             if (senderItems == null) return;
-            foreach (object o in senderItems)
+            foreach (object senderItem in senderItems)
             {
-                var item = o as ListViewItem;
+                var item = senderItem as ListViewItem;
                 if (item != null)
                 {
                     var tag = item.Tag as ThinDocumentClass;

@@ -236,10 +236,10 @@ namespace AlriTia.Windows.GettingStarted
                   if (buffers == null || buffers.Count == 0) return;
 
                 ITag newTag;
-                foreach (ManageFacade.SuggestedTagBuffer b in buffers)
+                foreach (ManageFacade.SuggestedTagBuffer buffer in buffers)
                 {
-                    newTag = tagSuggestions.AcceptSuggestedTag(b);
-                    foreach (var content in b.SuggestedLinksSelected)
+                    newTag = tagSuggestions.AcceptSuggestedTag(buffer);
+                    foreach (var content in buffer.SuggestedLinksSelected)
                     {
                         QuariVia.Assistants.Tagging.Instance.Tag(content.ObjectID, content.ID, newTag);
                     }

@@ -70,11 +70,11 @@ namespace AlriTia.Windows.Tagging
             // Without a callback, no tag is built or checked and the form just closes with OK.
             if (this.CallbackMethod != null)
             {
-                TagClass t = this.CreateItem();
+                TagClass createdTag = this.CreateItem();
                 // Returning here skips the close below, so the dialog stays open after an error
                 // and the user can correct the name and press OK again.
-                if (t == null) return;
-                this.CallbackMethod(this, new CreateDataItemEventArgs<ITag>() {CreatedItem = t});
+                if (createdTag == null) return;
+                this.CallbackMethod(this, new CreateDataItemEventArgs<ITag>() {CreatedItem = createdTag});
             }
 
             if (this.ParentForm != null)

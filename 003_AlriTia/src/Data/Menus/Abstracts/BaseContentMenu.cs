@@ -258,9 +258,8 @@ namespace AlriTia.Data.Menus.Abstracts
 
                     if (elementAlreadyHasTags)
                     {
-                        ITag tag1 = userTag;
                         bool foundTag =
-                            element.Tags.Exists(existingTag => tag1.ID == existingTag.ID);
+                            element.Tags.Exists(existingTag => userTag.ID == existingTag.ID);
 
                         menuAction.Enabled = !foundTag;
 
