@@ -1123,7 +1123,7 @@ namespace AlriTia.Windows.Manage
                     // A collision is another tag (different ID) with the same caption,
                     // case-insensitive, in the target category. It counts only when the tag is
                     // moving category.
-                    ITag alreadyExistCompare = QuariVia.Assistants.Tagging.Instance.GetTag(snapShotTagProxy.Caption, snapShotTagProxy.ObjectID) ?? host.TagsCreated.Find(tag1 => tag1.ObjectID == tempObjectId && tag1.Caption.ToLower().Equals(tempCaptionLower));
+                    ITag alreadyExistCompare = QuariVia.Assistants.Tagging.Instance.GetTag(snapShotTagProxy.Caption, snapShotTagProxy.ObjectID) ?? host.TagsCreated.Find(createdTag => createdTag.ObjectID == tempObjectId && createdTag.Caption.ToLower().Equals(tempCaptionLower));
                     if (alreadyExistCompare != null && tag.ID != alreadyExistCompare.ID && (tag.ObjectID != alreadyExistCompare.ObjectID || tag.CategoryChanged))
                     {
                         CreateTag.TagAlreadyExists(snapShotTagProxy.Caption);
@@ -1861,7 +1861,7 @@ namespace AlriTia.Windows.Manage
                     #region Check Against Original
                     string tempCaptionLower = snapShotTagProxy.Caption.ToLower();
                     long tempObjectID = snapShotTagProxy.ObjectID;
-                    ITag alreadyExistCompare = QuariVia.Assistants.Tagging.Instance.GetTag(snapShotTagProxy.Caption, snapShotTagProxy.ObjectID) ?? host.TagsCreated.Find(tag1 => tag1.ObjectID == tempObjectID && tag1.Caption.ToLower().Equals(tempCaptionLower));
+                    ITag alreadyExistCompare = QuariVia.Assistants.Tagging.Instance.GetTag(snapShotTagProxy.Caption, snapShotTagProxy.ObjectID) ?? host.TagsCreated.Find(createdTag => createdTag.ObjectID == tempObjectID && createdTag.Caption.ToLower().Equals(tempCaptionLower));
                     if (alreadyExistCompare != null && tag.ID != alreadyExistCompare.ID && (tag.ObjectID != alreadyExistCompare.ObjectID || tag.CategoryChanged))
                     {
                         CreateTag.TagAlreadyExists(snapShotTagProxy.Caption);
@@ -1879,7 +1879,7 @@ namespace AlriTia.Windows.Manage
                             // "Plans(3)".
                             int i = 2;
                             string currentTempName = string.Format("{0}({1})", snapShotTagProxy.Caption, i);
-                            while ((QuariVia.Assistants.Tagging.Instance.GetTag(currentTempName, snapShotTagProxy.ObjectID) ?? host.TagsCreated.Find(tag1 => tag1.ObjectID == tempObjectID && tag1.Caption.ToLower().Equals(currentTempName.ToLower()))) != null)
+                            while ((QuariVia.Assistants.Tagging.Instance.GetTag(currentTempName, snapShotTagProxy.ObjectID) ?? host.TagsCreated.Find(createdTag => createdTag.ObjectID == tempObjectID && createdTag.Caption.ToLower().Equals(currentTempName.ToLower()))) != null)
                             {
                                 i++;
                                 currentTempName = string.Format("{0}({1})", snapShotTagProxy.Caption, i);
@@ -2297,7 +2297,7 @@ namespace AlriTia.Windows.Manage
         /// <returns></returns>
         private AlriTia.Controls.Complex.NiceItem GetNiceItemByTagID(ITag tag)
         {
-            AlriTia.Controls.Complex.NiceItem item = niceTree1.FindTreeItem(item1 => item1.UniqueID == tag.ID);
+            AlriTia.Controls.Complex.NiceItem item = niceTree1.FindTreeItem(candidate => candidate.UniqueID == tag.ID);
             if (item == null) return null;
             return item.Inst;
         }
