@@ -196,97 +196,97 @@ namespace AlriTia.Data.Menus.Abstracts
 		{
 			if (actions.Count == 0) return;
 
-			foreach (KeyValuePair<string, MenuAction> pairs in actions)
+			foreach (KeyValuePair<string, MenuAction> pair in actions)
 			{
-				if (pairs.Value.IsSeparator)
+				if (pair.Value.IsSeparator)
 				{
 					owner.Add(new ToolStripSeparator());
 					continue;
 				}
 				// Condition decides per source whether the action is shown at all.
-				if (pairs.Value.Condition(source) == false) continue;
+				if (pair.Value.Condition(source) == false) continue;
 
 				switch (ownerType)
 				{
 					// Icon-only buttons have no text, so the tooltip carries the Label, falling
 					// back to Description.
 					case ToolStripType.ToolStripOnlyIcons:
-						if (pairs.Value.SubMenu == null)
+						if (pair.Value.SubMenu == null)
 						{
-							var item = new System.Windows.Forms.ToolStripButton(string.Empty, pairs.Value.Icon, pairs.Value.DropDownHandler);
-							item.Checked = pairs.Value.Checked;
+							var item = new System.Windows.Forms.ToolStripButton(string.Empty, pair.Value.Icon, pair.Value.DropDownHandler);
+							item.Checked = pair.Value.Checked;
 							item.AutoToolTip = true;
-							item.Enabled = pairs.Value.Enabled;
-							item.ToolTipText = !String.IsNullOrEmpty(pairs.Value.Label) ? pairs.Value.Label : pairs.Value.Description;
+							item.Enabled = pair.Value.Enabled;
+							item.ToolTipText = !String.IsNullOrEmpty(pair.Value.Label) ? pair.Value.Label : pair.Value.Description;
 							owner.Add(item);
 						}
 						else
 						{
-							System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(string.Empty, pairs.Value.Icon, pairs.Value.DropDownHandler);
-							item.Checked = pairs.Value.Checked;
+							System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(string.Empty, pair.Value.Icon, pair.Value.DropDownHandler);
+							item.Checked = pair.Value.Checked;
 							item.AutoToolTip = true;
 							// Unlike the button above, this tooltip uses only Description.
-							item.ToolTipText = pairs.Value.Description;
-							item.Enabled = pairs.Value.Enabled;
+							item.ToolTipText = pair.Value.Description;
+							item.Enabled = pair.Value.Enabled;
 							owner.Add(item);
 							// ownerType is passed on unchanged here, so nested items are also
 							// icon-only. The text modes below switch submenus to Menu.
-							GenerateItemsCollection(item.DropDownItems, ownerType, source, pairs.Value.SubMenu.Actions);
+							GenerateItemsCollection(item.DropDownItems, ownerType, source, pair.Value.SubMenu.Actions);
 						}
 						break;
 					case ToolStripType.ToolStripOnlyText:
-						if (pairs.Value.SubMenu == null)
+						if (pair.Value.SubMenu == null)
 						{
-							var item = new System.Windows.Forms.ToolStripButton(pairs.Value.Label, null, pairs.Value.DropDownHandler);
-							item.Checked = pairs.Value.Checked;
+							var item = new System.Windows.Forms.ToolStripButton(pair.Value.Label, null, pair.Value.DropDownHandler);
+							item.Checked = pair.Value.Checked;
 							item.AutoToolTip = true;
-							item.Enabled = pairs.Value.Enabled;
+							item.Enabled = pair.Value.Enabled;
 							// Text modes prefer Description for the tooltip and fall back to
 							// Label.
-							item.ToolTipText = !String.IsNullOrEmpty(pairs.Value.Description) ? pairs.Value.Description : pairs.Value.Label;
+							item.ToolTipText = !String.IsNullOrEmpty(pair.Value.Description) ? pair.Value.Description : pair.Value.Label;
 							owner.Add(item);
 						}
 						else
 						{
-							System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(pairs.Value.Label, null, pairs.Value.DropDownHandler);
-							item.Checked = pairs.Value.Checked;
+							System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(pair.Value.Label, null, pair.Value.DropDownHandler);
+							item.Checked = pair.Value.Checked;
 							item.AutoToolTip = true;
-							item.Enabled = pairs.Value.Enabled;
-							item.ToolTipText = !String.IsNullOrEmpty(pairs.Value.Description) ? pairs.Value.Description : pairs.Value.Label;
+							item.Enabled = pair.Value.Enabled;
+							item.ToolTipText = !String.IsNullOrEmpty(pair.Value.Description) ? pair.Value.Description : pair.Value.Label;
 							owner.Add(item);
-							GenerateItemsCollection(item.DropDownItems, ToolStripType.Menu, source, pairs.Value.SubMenu.Actions);
+							GenerateItemsCollection(item.DropDownItems, ToolStripType.Menu, source, pair.Value.SubMenu.Actions);
 						}
 						break;
 					case ToolStripType.ToolStripTextAndIcons:
-						if (pairs.Value.SubMenu == null)
+						if (pair.Value.SubMenu == null)
 						{
-							var item = new System.Windows.Forms.ToolStripButton(pairs.Value.Label, pairs.Value.Icon, pairs.Value.DropDownHandler);
-							item.Checked = pairs.Value.Checked;
+							var item = new System.Windows.Forms.ToolStripButton(pair.Value.Label, pair.Value.Icon, pair.Value.DropDownHandler);
+							item.Checked = pair.Value.Checked;
 							item.AutoToolTip = true;
-							item.Enabled = pairs.Value.Enabled;
-							item.ToolTipText = !String.IsNullOrEmpty(pairs.Value.Description) ? pairs.Value.Description : pairs.Value.Label;
+							item.Enabled = pair.Value.Enabled;
+							item.ToolTipText = !String.IsNullOrEmpty(pair.Value.Description) ? pair.Value.Description : pair.Value.Label;
 							owner.Add(item);
 						}
 						else
 						{
-							System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(pairs.Value.Label, pairs.Value.Icon, pairs.Value.DropDownHandler);
-							item.Checked = pairs.Value.Checked;
+							System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(pair.Value.Label, pair.Value.Icon, pair.Value.DropDownHandler);
+							item.Checked = pair.Value.Checked;
 							item.AutoToolTip = true;
-							item.Enabled = pairs.Value.Enabled;
-							item.ToolTipText = !String.IsNullOrEmpty(pairs.Value.Description) ? pairs.Value.Description : pairs.Value.Label;
+							item.Enabled = pair.Value.Enabled;
+							item.ToolTipText = !String.IsNullOrEmpty(pair.Value.Description) ? pair.Value.Description : pair.Value.Label;
 							owner.Add(item);
-							GenerateItemsCollection(item.DropDownItems, ToolStripType.Menu, source, pairs.Value.SubMenu.Actions);
+							GenerateItemsCollection(item.DropDownItems, ToolStripType.Menu, source, pair.Value.SubMenu.Actions);
 						}
 						break;
 					// Plain menu items get no tooltip.
 					default:
-						System.Windows.Forms.ToolStripMenuItem menuItem = new System.Windows.Forms.ToolStripMenuItem(pairs.Value.Label, pairs.Value.Icon, pairs.Value.DropDownHandler);
-						menuItem.Checked = pairs.Value.Checked;
-						menuItem.Enabled = pairs.Value.Enabled;
+						System.Windows.Forms.ToolStripMenuItem menuItem = new System.Windows.Forms.ToolStripMenuItem(pair.Value.Label, pair.Value.Icon, pair.Value.DropDownHandler);
+						menuItem.Checked = pair.Value.Checked;
+						menuItem.Enabled = pair.Value.Enabled;
 						owner.Add(menuItem);
-						if (pairs.Value.SubMenu != null)
+						if (pair.Value.SubMenu != null)
 						{
-							GenerateItemsCollection(menuItem.DropDownItems, ToolStripType.Menu, source, pairs.Value.SubMenu.Actions);
+							GenerateItemsCollection(menuItem.DropDownItems, ToolStripType.Menu, source, pair.Value.SubMenu.Actions);
 							// A submenu item is disabled when none of its children passed their
 							// Condition.
 							menuItem.Enabled = menuItem.DropDownItems.Count > 0;
@@ -307,9 +307,9 @@ namespace AlriTia.Data.Menus.Abstracts
 		public void Dispose()
 		{
 			//clean some memory
-			foreach(var pairs in this.Actions)
+			foreach(var pair in this.Actions)
 			{
-				pairs.Value.Dispose();
+				pair.Value.Dispose();
 			}
 			this.Actions.Clear();
 		}
