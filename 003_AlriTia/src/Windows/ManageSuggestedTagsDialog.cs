@@ -1044,7 +1044,7 @@ namespace AlriTia.Windows {
                     {
                         // The suggestion must be accepted first, because the ITag it returns is
                         // what the linked content gets tagged with.
-                        ITag tag = host.tagSuggestions.AcceptSuggestedTag((ISuggestedTag)buffer);
+                        ITag tag = host.tagSuggestions.AcceptSuggestedTag(buffer);
 
 	                    foreach (var selectedContent in buffer.SuggestedLinksSelected)
 	                    {
