@@ -355,10 +355,10 @@ namespace AlriTia
         {
             try
             {
-                List<CategoryClass> cat = QuariVia.Assistants.Tagging.Instance.GetAllCategories();
+                List<CategoryClass> categories = QuariVia.Assistants.Tagging.Instance.GetAllCategories();
                 List<ITag> tags = QuariVia.Assistants.Tagging.Instance.GetTags(TaggingScope.Business);
 
-                BusinessTreeCacheManage manage = new BusinessTreeCacheManage(cat, tags, null);
+                BusinessTreeCacheManage manage = new BusinessTreeCacheManage(categories, tags, null);
                 manage.LoadToBusinessTree(niceTree1);
                 
             }

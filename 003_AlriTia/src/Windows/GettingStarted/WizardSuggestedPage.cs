@@ -56,9 +56,9 @@ namespace AlriTia.Windows.GettingStarted
             exTextButtonAccept.Enabled  = !niceTree1.IsEmpty;
         }
 
-        private void CheckAll(NiceVirtualItem obj)
+        private void CheckAll(NiceVirtualItem item)
         {
-            obj.IsChecked = true;
+            item.IsChecked = true;
         }
 
         private void format_AfterBuild(object sender, ManageFacade.TagSuggestedNiceItemBuilder.SuggestedNiceItemEventArgs e)
