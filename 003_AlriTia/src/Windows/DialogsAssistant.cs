@@ -1782,38 +1782,38 @@ namespace AlriTia.Windows {
 
 		[NoNeedForUIFacade]
 		internal static Point CalcPosition(Control control, ContentAlignment alignment) {
-			Point p;
+			Point clientPoint;
 			switch (alignment) {
 				case ContentAlignment.TopLeft:
-					p = new Point(0, 0);
+					clientPoint = new Point(0, 0);
 					break;
 				case ContentAlignment.TopRight:
-					p = new Point(control.Width, 0);
+					clientPoint = new Point(control.Width, 0);
 					break;
 				case ContentAlignment.TopCenter:
-					p = new Point((int)(control.Width / 2f), 0);
+					clientPoint = new Point((int)(control.Width / 2f), 0);
 					break;
 				case ContentAlignment.MiddleLeft:
-					p = new Point(0, (int)(control.Height / 2f));
+					clientPoint = new Point(0, (int)(control.Height / 2f));
 					break;
 				case ContentAlignment.MiddleRight:
-					p = new Point(control.Width, (int)(control.Height / 2f));
+					clientPoint = new Point(control.Width, (int)(control.Height / 2f));
 					break;
 				case ContentAlignment.MiddleCenter:
-					p = new Point((int)(control.Width / 2f), (int)(control.Height / 2f));
+					clientPoint = new Point((int)(control.Width / 2f), (int)(control.Height / 2f));
 					break;
 				case ContentAlignment.BottomLeft:
-					p = new Point(0, control.Height);
+					clientPoint = new Point(0, control.Height);
 					break;
 				case ContentAlignment.BottomCenter:
-					p = new Point((int)(control.Width / 2f), control.Height);
+					clientPoint = new Point((int)(control.Width / 2f), control.Height);
 					break;
 				default:
-					p = new Point(control.Size);
+					clientPoint = new Point(control.Size);
 					break;
 			}
 
-			return control.PointToScreen(p);
+			return control.PointToScreen(clientPoint);
 		}
 		#endregion
 		#region WellcomeWindow

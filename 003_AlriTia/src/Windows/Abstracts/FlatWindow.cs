@@ -31,17 +31,17 @@ namespace AlriTia.Windows.Abstracts
             InitializeComponent();
 
             // The button is never added to Controls. It exists only as CancelButton, so Escape
-            // reaches b_Click through KeyPreview.
-            Button b = new Button();
-            b.DialogResult = DialogResult.Cancel;
-            b.Click += new EventHandler(b_Click);
-            CancelButton = b;
+            // reaches escapeButton_Click through KeyPreview.
+            Button escapeButton = new Button();
+            escapeButton.DialogResult = DialogResult.Cancel;
+            escapeButton.Click += new EventHandler(escapeButton_Click);
+            CancelButton = escapeButton;
             ShadowVisible = true;
             
         }
 
 
-        void b_Click(object sender, EventArgs e)
+        void escapeButton_Click(object sender, EventArgs e)
         {
             if (DialogResult == DialogResult.None) DialogResult = DialogResult.Cancel;
             
