@@ -117,14 +117,14 @@ namespace AlriTia.Extra
             /// <summary>
             /// Map generic elements
             /// </summary> 
-            public static List<T> BuildListOfElements<T>(Dictionary<long, List<long>> item, Func<long, long, T> func)
+            public static List<T> BuildListOfElements<T>(Dictionary<long, List<long>> items, Func<long, long, T> func)
             {
                 // A null dictionary gives an empty list. Every func result is added as returned,
                 // null included.
                 List<T> list = new List<T>();
 
-                if (item == null) return list;
-                foreach (KeyValuePair<long, List<long>> pair in item)
+                if (items == null) return list;
+                foreach (KeyValuePair<long, List<long>> pair in items)
                 {
                     long objectID = pair.Key;
                     foreach (long id in pair.Value)
