@@ -21,26 +21,26 @@ namespace veltatra.Interop.Documents
         public static MsoHostType GetHostType(object app)
         {
             MsoHostType rst = MsoHostType.Unknown;
-            IntPtr i = IntPtr.Zero, h = IntPtr.Zero;
+            IntPtr dispatch = IntPtr.Zero, hostApp = IntPtr.Zero;
             // A null or non-COM argument returns Unknown without touching any interface.
             if (app != null)
             {
                 if (global::System.Runtime.InteropServices.Marshal.IsComObject(app))
                 {
-                    if (IntPtr.Zero != (i = global::System.Runtime.InteropServices.Marshal.GetIDispatchForObject(app)))
+                    if (IntPtr.Zero != (dispatch = global::System.Runtime.InteropServices.Marshal.GetIDispatchForObject(app)))
                     {
                         // The order of the checks fixes the result: Word, then presentation, then
                         // spreadsheet. An object answering more than one interface is reported as
                         // the first match.
-                        if (CCOM.QueryInterface(i, ref IIDLIB.IID_IWdApplication, out h))
+                        if (CCOM.QueryInterface(dispatch, ref IIDLIB.IID_IWdApplication, out hostApp))
                         {
                             rst = MsoHostType.Word;
                         }
-                        else if (CCOM.QueryInterface(i, ref IIDLIB.IID_IPPTApplication, out h))
+                        else if (CCOM.QueryInterface(dispatch, ref IIDLIB.IID_IPPTApplication, out hostApp))
                         {
                             rst = MsoHostType.PPT;
                         }
-                        else if (CCOM.QueryInterface(i, ref IIDLIB.IID_IXLSApplication, out h))
+                        else if (CCOM.QueryInterface(dispatch, ref IIDLIB.IID_IXLSApplication, out hostApp))
                         {
                             rst = MsoHostType.Excel;
                         }
@@ -54,8 +54,8 @@ namespace veltatra.Interop.Documents
             // Both pointers are released unconditionally at the end, so early matches and failed
             // queries share one cleanup path. The host type is decided only by which interface the
             // object answers first.
-            CCOM.Release(h);
-            CCOM.Release(i);
+            CCOM.Release(hostApp);
+            CCOM.Release(dispatch);
             return (rst);
         }
 
@@ -72,29 +72,29 @@ namespace veltatra.Interop.Documents
             {
                 if (global::System.Runtime.InteropServices.Marshal.IsComObject(doc))
                 {
-                    IntPtr i = global::System.Runtime.InteropServices.Marshal.GetIDispatchForObject(doc);
-                    IntPtr h = IntPtr.Zero;
-                    if (CCOM.QueryInterface(i, ref IIDLIB.IID_IWdDocument, out h))
+                    IntPtr dispatch = global::System.Runtime.InteropServices.Marshal.GetIDispatchForObject(doc);
+                    IntPtr docInterface = IntPtr.Zero;
+                    if (CCOM.QueryInterface(dispatch, ref IIDLIB.IID_IWdDocument, out docInterface))
                     {
-                        // When a query succeeds, the interface pointer h passes to the new wrapper
-                        // and is not released here. Only the no-match branch releases it.
-                        rst = new WdDocument(h);
+                        // When a query succeeds, the interface pointer docInterface passes to the new
+                        // wrapper and is not released here. Only the no-match branch releases it.
+                        rst = new WdDocument(docInterface);
                     }
-                    else if (CCOM.QueryInterface(i, ref IIDLIB.IID_IPPTPresentation, out h))
+                    else if (CCOM.QueryInterface(dispatch, ref IIDLIB.IID_IPPTPresentation, out docInterface))
                     {
-                        rst = new PPTPresentation(h);
+                        rst = new PPTPresentation(docInterface);
                     }
-                    else if (CCOM.QueryInterface(i, ref IIDLIB.IID_Workbook, out h))
+                    else if (CCOM.QueryInterface(dispatch, ref IIDLIB.IID_Workbook, out docInterface))
                     {
-                        rst = new Workbook(h);
+                        rst = new Workbook(docInterface);
                     }
                     else
                     {
-                        CCOM.Release(h);
+                        CCOM.Release(docInterface);
                     }
                     // GetIDispatchForObject returns an added reference, so it is released on every
                     // path, including when no document interface matched.
-                    CCOM.Release(i);
+                    CCOM.Release(dispatch);
                     if (fRelease)
                     {
                         // The caller's runtime callable wrapper is released only after the
@@ -118,22 +118,22 @@ namespace veltatra.Interop.Documents
             ITDoc rst = null;
             if (IntPtr.Zero != pUnk)
             {
-                IntPtr h;
-                if (CCOM.QueryInterface(pUnk, ref IIDLIB.IID_IWdDocument, out h))
+                IntPtr docInterface;
+                if (CCOM.QueryInterface(pUnk, ref IIDLIB.IID_IWdDocument, out docInterface))
                 {
-                    rst = new WdDocument(h);
+                    rst = new WdDocument(docInterface);
                 }
-                else if (CCOM.QueryInterface(pUnk, ref IIDLIB.IID_IPPTPresentation, out h))
+                else if (CCOM.QueryInterface(pUnk, ref IIDLIB.IID_IPPTPresentation, out docInterface))
                 {
-                    rst = new PPTPresentation(h);
+                    rst = new PPTPresentation(docInterface);
                 }
-                else if (CCOM.QueryInterface(pUnk, ref IIDLIB.IID_Workbook, out h))
+                else if (CCOM.QueryInterface(pUnk, ref IIDLIB.IID_Workbook, out docInterface))
                 {
-                    rst = new Workbook(h);
+                    rst = new Workbook(docInterface);
                 }
                 else
                 {
-                    CCOM.Release(h);
+                    CCOM.Release(docInterface);
                 }
                 // With fRelease set, the caller's reference is dropped even when no wrapper was
                 // created, so the pointer must not be used afterwards.
@@ -228,22 +228,23 @@ namespace veltatra.Interop.Documents
             }
             // The full name is read before saving, so SaveCompleted receives the same path that
             // the document had when the save started.
-            String f = p.FullName;
-            Boolean r = false;
-            IntPtr h;
-            if (CCOM.QueryInterface(p.LPCDocument, IIDLIB.IID_IPersistFile, out h))
+            String fullName = p.FullName;
+            Boolean saved = false;
+            IntPtr persistFile;
+            if (CCOM.QueryInterface(p.LPCDocument, IIDLIB.IID_IPersistFile, out persistFile))
             {
                 // A null file name together with false asks IPersistFile to save to the document's
                 // current file and to keep that file as current. SaveCompleted is called only
                 // after a successful save, following the IPersistFile protocol.
-                if (IPERSISFILE.Save(h, IntPtr.Zero, false))
+                if (IPERSISFILE.Save(persistFile, IntPtr.Zero, false))
                 {
-                    r = IPERSISFILE.SaveCompleted(h, f);
+                    saved = IPERSISFILE.SaveCompleted(persistFile, fullName);
                 }
             }
-            // h is released on both paths, whether or not the IPersistFile query succeeded.
-            CCOM.Release(h);
-            return r;
+            // persistFile is released on both paths, whether or not the IPersistFile query
+            // succeeded.
+            CCOM.Release(persistFile);
+            return saved;
         }
 
         /// <summary>
@@ -255,35 +256,35 @@ namespace veltatra.Interop.Documents
         {
             // Zero is returned for null input, for a non-COM object, and for any object that is
             // not a Word, presentation or spreadsheet document.
-            IntPtr fw = IntPtr.Zero;
+            IntPtr docWindow = IntPtr.Zero;
             if (doc != null)
             {
                 if (global::System.Runtime.InteropServices.Marshal.IsComObject(doc))
                 {
-                    IntPtr i = global::System.Runtime.InteropServices.Marshal.GetIDispatchForObject(doc);
-                    IntPtr h = IntPtr.Zero;
-                    if (CCOM.QueryInterface(i, ref IIDLIB.IID_IWdDocument, out h))
+                    IntPtr dispatch = global::System.Runtime.InteropServices.Marshal.GetIDispatchForObject(doc);
+                    IntPtr docInterface = IntPtr.Zero;
+                    if (CCOM.QueryInterface(dispatch, ref IIDLIB.IID_IWdDocument, out docInterface))
                     {
-                        // Each helper is passed true so that it takes ownership of h and releases
-                        // it. Only the no-match branch releases h here.
-                        fw = Word2Handle(h, true);
+                        // Each helper is passed true so that it takes ownership of docInterface and
+                        // releases it. Only the no-match branch releases docInterface here.
+                        docWindow = Word2Handle(docInterface, true);
                     }
-                    else if (CCOM.QueryInterface(i, ref IIDLIB.IID_IPPTPresentation, out h))
+                    else if (CCOM.QueryInterface(dispatch, ref IIDLIB.IID_IPPTPresentation, out docInterface))
                     {
-                        fw = PPT2Handle(h, true);
+                        docWindow = PPT2Handle(docInterface, true);
                     }
-                    else if (CCOM.QueryInterface(i, ref IIDLIB.IID_Workbook, out h))
+                    else if (CCOM.QueryInterface(dispatch, ref IIDLIB.IID_Workbook, out docInterface))
                     {
-                        fw = Excel2Handle(h, true);
+                        docWindow = Excel2Handle(docInterface, true);
                     }
                     else
                     {
-                        CCOM.Release(h);
+                        CCOM.Release(docInterface);
                     }
-                    CCOM.Release(i);
+                    CCOM.Release(dispatch);
                 }
             }
-            return fw;
+            return docWindow;
         }
 
         /// <summary>
@@ -294,28 +295,28 @@ namespace veltatra.Interop.Documents
         /// <returns>h のウィンドウ ハンドルが返されます。</returns>
         private static IntPtr Word2Handle(IntPtr h, bool fRelease)
         {
-            IntPtr r = IntPtr.Zero, v;
-            if (CCOM.QueryInterface(h, ref IIDLIB.IID_IOleDocumentView, out v))
+            IntPtr hwnd = IntPtr.Zero, view;
+            if (CCOM.QueryInterface(h, ref IIDLIB.IID_IOleDocumentView, out view))
             {
                 // Reads the fourth pointer-sized slot reachable from the view pointer and treats
                 // it as an IOleWindow-style interface; a zero result skips the window lookup and
                 // leaves the returned handle at zero.
-                IntPtr i = CCOM.getPTR(v, 4);
-                if (IntPtr.Zero != i)
+                IntPtr oleWindow = CCOM.getPTR(view, 4);
+                if (IntPtr.Zero != oleWindow)
                 {
-                    IOLEWINDOW.GetWindow(i, out r);
+                    IOLEWINDOW.GetWindow(oleWindow, out hwnd);
                 }
                 // The pointer read above is released whether or not GetWindow ran, so this method
                 // never hands it back to the caller.
-                CCOM.Release(i);
-                CCOM.Release(v);
+                CCOM.Release(oleWindow);
+                CCOM.Release(view);
             }
             // h is released after the view query, whether or not the query succeeded.
             if (fRelease)
             {
                 CCOM.Release(h);
             }
-            return r;
+            return hwnd;
         }
 
         /// <summary>
@@ -326,14 +327,14 @@ namespace veltatra.Interop.Documents
         /// <returns>h のウィンドウ ハンドルが返されます。</returns>
         private static IntPtr PPT2Handle(IntPtr h, bool fRelease)
         {
-            IntPtr r = IntPtr.Zero, v;
-            CCOM.QueryInterface(h, ref IIDLIB.IID_IOleDocumentView, out v);
-            CCOM.Release(v);
+            IntPtr hwnd = IntPtr.Zero, view;
+            CCOM.QueryInterface(h, ref IIDLIB.IID_IOleDocumentView, out view);
+            CCOM.Release(view);
             if (fRelease)
             {
                 CCOM.Release(h);
             }
-            return r;
+            return hwnd;
         }
 
         /// <summary>
@@ -344,18 +345,18 @@ namespace veltatra.Interop.Documents
         /// <returns>h のウィンドウ ハンドルが返されます。</returns>
         private static IntPtr Excel2Handle(IntPtr h, bool fRelease)
         {
-            IntPtr r = IntPtr.Zero, v;
+            IntPtr hwnd = IntPtr.Zero, oleWindow;
             // For a workbook, the window comes from IOleWindow directly, and Ptr2Window is passed
             // true for the pointer it receives.
-            if (CCOM.QueryInterface(h, ref IIDLIB.IID_IOleWindow, out v))
+            if (CCOM.QueryInterface(h, ref IIDLIB.IID_IOleWindow, out oleWindow))
             {
-                r = IOLEWINDOW.Ptr2Window(v, true);
+                hwnd = IOLEWINDOW.Ptr2Window(oleWindow, true);
             }
             if (fRelease)
             {
                 CCOM.Release(h);
             }
-            return r;
+            return hwnd;
         }
     }
 }
