@@ -111,7 +111,7 @@ namespace veltatra.Interop.Office
             // COM collection indexes are one-based, so this visits Count down to 1.
             for(index = count;index > 0;index--)
             {
-                pUnk = SinkHelper.Item( (object)index );
+                pUnk = SinkHelper.Item( index );
                 if ( IntPtr.Zero == pUnk )
                     continue;
                 // GetObject is passed false, so the pointer stays alive here and can be handed to
@@ -231,7 +231,7 @@ namespace veltatra.Interop.Office
         {
             object o;object created;
             // By Index
-            if ( null == ( o = this.GetObject( (object)Index, _Type, Id, Tag ) ) )
+            if ( null == ( o = this.GetObject( Index, _Type, Id, Tag ) ) )
             {
                 // Create By
                 if ( null != ( created = CreateObject( SinkHelper.Add( _Type, Id, Parameter, Before, Temporary ) ) ) )
@@ -253,7 +253,7 @@ namespace veltatra.Interop.Office
             // Find Control
             if ( IntPtr.Zero == pUnk )
                 if ( !Type.Missing.Equals( Id ) || !Type.Missing.Equals( Tag ) )
-                    pUnk = CommandBar.SinkHelper.FindControl(_Type, Id, Tag, Type.Missing, (object)true);
+                    pUnk = CommandBar.SinkHelper.FindControl(_Type, Id, Tag, Type.Missing, true);
             if ( IntPtr.Zero == pUnk )
                 if ( null != Index && !Type.Missing.Equals( Index ) )
                     if ( Index is int || Index is string ) 
@@ -351,7 +351,7 @@ namespace veltatra.Interop.Office
             // A user control is always built as a pop-up, whatever type spc.T asks for.
             MsoControlType controlType = spc.UserControl ? MsoControlType.msoControlPopup : spc.T;
 
-            ICommandBarControlEx control = Add(spc.Caption1, (object)(int)controlType, (object)spc.ID);
+            ICommandBarControlEx control = Add(spc.Caption1, (int)controlType, spc.ID);
             if ( null == control )
                 return;
 
