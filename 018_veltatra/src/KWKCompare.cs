@@ -80,14 +80,14 @@
                         nint item = sel.GetItem(index);
                         if (System.IntPtr.Zero != item)
                         {
-                            string subject = sel.CalcEID(item, false);
+                            string itemEntryId = sel.CalcEID(item, false);
                             object[] props = sel.GetProps(item, properties, false);
                             if (props != null && props.Length == 3)
                             {
                                 string entryIdHex = veltatra.MAPI.MAPISUPPORT.Session.BinToHex(((object[])props[0])[0]);
                                 string searchKeyHex = veltatra.MAPI.MAPISUPPORT.Session.BinToHex(((object[])props[0])[1]);
                                 string recordKeyHex = veltatra.MAPI.MAPISUPPORT.Session.BinToHex(((object[])props[0])[2]);
-                                if (KWKCompare.CompareEx(subject, entryid) || KWKCompare.CompareEx(entryIdHex, entryid) || KWKCompare.CompareEx(searchKeyHex, key) || KWKCompare.CompareEx(recordKeyHex, key))
+                                if (KWKCompare.CompareEx(itemEntryId, entryid) || KWKCompare.CompareEx(entryIdHex, entryid) || KWKCompare.CompareEx(searchKeyHex, key) || KWKCompare.CompareEx(recordKeyHex, key))
                                 {
                                     veltatra.Office.Outlook.OLItemSinkHelper sinkHelper = new veltatra.Office.Outlook.OLItemSinkHelper(explorer);
                                     // On a successful bind the item pointer stays with the
@@ -128,11 +128,11 @@
         /// </summary>
         public static veltatra.Office.Outlook.OLItemSinkHelper GetWindowState(veltatra.Office.Outlook.OLApplication olk)
         {
-            nint pinspector = olk.SinkHelper.LPActiveWindow;
-            bool isInspector = veltatra.CCOM.QueryInterface(pinspector, veltatra.IIDLIB.IID_IOutlookInspector, out nint value);
+            nint activeWindow = olk.SinkHelper.LPActiveWindow;
+            bool isInspector = veltatra.CCOM.QueryInterface(activeWindow, veltatra.IIDLIB.IID_IOutlookInspector, out nint inspectorInterface);
             // The pointers are used only for the interface test and are released right away.
-            veltatra.CCOM.Release(value);
-            veltatra.CCOM.Release(pinspector);
+            veltatra.CCOM.Release(inspectorInterface);
+            veltatra.CCOM.Release(activeWindow);
             System.Collections.IList sinks;
             if (!isInspector)
             {
