@@ -4,12 +4,12 @@
     internal sealed class KWKeyword
     {
         /// <summary>
-        /// For example weighted true with path A/B gives "{KWKMenuItem:A/B}", and false gives
+        /// For example isItem true with path A/B gives "{KWKMenuItem:A/B}", and false gives
         /// "{KWKMenuFolder:A/B}"; the doubled braces in the format come out as single ones.
         /// </summary>
-        public static string GetMenuKey(bool weighted, string path)
+        public static string GetMenuKey(bool isItem, string path)
         {
-            string format = "{{KWKMenu" + (weighted ? "Item" : "Folder") + ":{0}}}";
+            string format = "{{KWKMenu" + (isItem ? "Item" : "Folder") + ":{0}}}";
             return string.Format(format, path);
         }
 
