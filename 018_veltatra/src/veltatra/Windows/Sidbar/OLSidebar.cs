@@ -264,7 +264,7 @@ namespace veltatra.Windows.Sidbar {
 			}
 			// A collapsed panel is 33 px wide, and expanding restores DefaultSize. The splitter is
 			// disabled while collapsed so the user cannot drag it open.
-			int width = fCollapse ? 33 : Properties.DefaultSize;
+			int width = fCollapse ? FrameSpecs.BARX_DEFAULT_SIZE_COLLAPSE : Properties.DefaultSize;
 			Properties.Collapsed = fCollapse;
 			Splitter.Properties.Enabled = !fCollapse;
 			// Window updates for the parent are locked around the resize to suppress intermediate
