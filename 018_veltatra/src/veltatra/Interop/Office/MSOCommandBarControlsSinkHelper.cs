@@ -229,21 +229,21 @@ namespace veltatra.Interop.Office
         
         public ICommandBarControlEx Add(string Index, object _Type, object Id, object Tag, object Parameter, object Before, object Temporary)
         {
-            object o;object created;
+            object control;object created;
             // By Index
-            if ( null == ( o = this.GetObject( Index, _Type, Id, Tag ) ) )
+            if ( null == ( control = this.GetObject( Index, _Type, Id, Tag ) ) )
             {
                 // Create By
                 if ( null != ( created = CreateObject( SinkHelper.Add( _Type, Id, Parameter, Before, Temporary ) ) ) )
                 {
-                    o = created;
+                    control = created;
                     // The caption and tag are set only on a newly created control, so an existing
                     // control keeps its caption. If creation or binding fails, the method returns
                     // null.
-                    SetCaption( o, Index, Tag );
+                    SetCaption( control, Index, Tag );
                 }
             }
-            return o as ICommandBarControlEx;
+            return control as ICommandBarControlEx;
         }
 
         
@@ -263,7 +263,7 @@ namespace veltatra.Interop.Office
         }
         public ICommandBarControlEx GetObject(IntPtr pUnk, bool fRelease)
         {
-            object o = null;
+            object wrapper = null;
             IntPtr control;
 
             // The lookup uses the control's Id and InstanceId, read at fixed offsets from the
@@ -272,7 +272,7 @@ namespace veltatra.Interop.Office
             {
                 int id = CCOM.GetInt( control, IdOffset );
                 int instanceId = CCOM.GetInt( control, InstanceIdOffset );
-                o = FindById( id, instanceId );
+                wrapper = FindById( id, instanceId );
                 CCOM.Release(control);
             }
 
@@ -282,7 +282,7 @@ namespace veltatra.Interop.Office
             {
                 CCOM.Release(pUnk);
             }
-            return o as ICommandBarControlEx;
+            return wrapper as ICommandBarControlEx;
         }
         
         private ICommandBarControlEx FindById(int ArgId, int INSTANCEID)
