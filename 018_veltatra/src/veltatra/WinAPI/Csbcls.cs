@@ -27,7 +27,7 @@ namespace veltatra.WinAPI
         private string name;
         // dispose 유무
         private bool disposed;
-        // notavaibale.
+        // not available.
         private bool notAvailable;
         // windows mode.
         private bool ansiMode;
