@@ -425,26 +425,26 @@ namespace veltatra.Windows.Splt
             }
         }
 
-        static void SpltWndMove_Horiz( IntPtr hWnd, int _x_y, bool usingX )
+        static void SpltWndMove_Horiz( IntPtr hWnd, int coordinate, bool usingX )
         {
             // Default true moves only the drag window; false resizes the pane or sidebar directly.
             if ( RunSptt.Properties.Default )
             {
-                SpltWndMoveToFwd( hWnd, (Int16)_x_y, usingX );
+                SpltWndMoveToFwd( hWnd, (Int16)coordinate, usingX );
             }
             else
             {
-                SpltWndMoveToBkw( hWnd, (Int16)_x_y, usingX );
+                SpltWndMoveToBkw( hWnd, (Int16)coordinate, usingX );
             }
         }
 
-        static void SpltWndMoveToFwd( IntPtr hWnd, Int16 _x_y, bool usingX )
+        static void SpltWndMoveToFwd( IntPtr hWnd, Int16 coordinate, bool usingX )
         {
 
             WinAPI.POINT pt = new WinAPI.POINT()
                                 {
-                                    x = usingX ? _x_y : tRect.X,
-                                    y = !usingX ? _x_y : tRect.Y
+                                    x = usingX ? coordinate : tRect.X,
+                                    y = !usingX ? coordinate : tRect.Y
                                 };
 
             // Converts the point from the drag window's client coordinates into its parent's,
@@ -472,7 +472,7 @@ namespace veltatra.Windows.Splt
             }
         }
 
-        static void SpltWndMoveToBkw( IntPtr hWnd, Int16 _x_y, bool usingX )
+        static void SpltWndMoveToBkw( IntPtr hWnd, Int16 coordinate, bool usingX )
         {
             // WINDOWPLACEMENT.dwLength must hold the structure size before GetWindowPlacement
             // fills it.
@@ -484,8 +484,8 @@ namespace veltatra.Windows.Splt
                 };
             WinAPI.POINT pt = new WinAPI.POINT()
                                 {
-                                    x = usingX ? _x_y : tRect.X,
-                                    y = !usingX ? _x_y : tRect.Y
+                                    x = usingX ? coordinate : tRect.X,
+                                    y = !usingX ? coordinate : tRect.Y
                                 };
 
             // The point is mapped into the coordinate space of the window that is being resized,
