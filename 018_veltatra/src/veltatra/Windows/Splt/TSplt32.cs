@@ -418,14 +418,14 @@ namespace veltatra.Windows.Splt
             {
                 // Top and bottom docks move along Y, left and right along X; with no running
                 // splitter nothing moves.
-                case DockType.Top: { SpltWndMove_Horiz( hWnd, y, false ); break; }
-                case DockType.Bottom: { SpltWndMove_Horiz( hWnd, y, false ); break; }
-                case DockType.Right: { SpltWndMove_Horiz( hWnd, x, true ); break; }
-                case DockType.Left: { SpltWndMove_Horiz( hWnd, x, true ); break; }
+                case DockType.Top: { SpltWndMoveOnAxis( hWnd, y, false ); break; }
+                case DockType.Bottom: { SpltWndMoveOnAxis( hWnd, y, false ); break; }
+                case DockType.Right: { SpltWndMoveOnAxis( hWnd, x, true ); break; }
+                case DockType.Left: { SpltWndMoveOnAxis( hWnd, x, true ); break; }
             }
         }
 
-        static void SpltWndMove_Horiz( IntPtr hWnd, int coordinate, bool usingX )
+        static void SpltWndMoveOnAxis( IntPtr hWnd, int coordinate, bool usingX )
         {
             // Default true moves only the drag window; false resizes the pane or sidebar directly.
             if ( RunSptt.Properties.Default )
