@@ -241,27 +241,27 @@ namespace veltatra.Interop.Office
                 // Lock-free add. Combine builds a new delegate list, and CompareExchange stores it
                 // only if the field still holds the copy that was read. Otherwise the loop retries
                 // with the newer list.
-                ICommandBarsEvents_OnUpdate ICommandBarsEvents_OnUpdateEventHandlers = _ICommandBarsEvents_OnUpdateEventHandlers;
-                ICommandBarsEvents_OnUpdate ICommandBarsEvents_OnUpdateEventHandlersEventHandlerCopy;
+                ICommandBarsEvents_OnUpdate current = _ICommandBarsEvents_OnUpdateEventHandlers;
+                ICommandBarsEvents_OnUpdate previous;
                 do
                 {
-                    ICommandBarsEvents_OnUpdateEventHandlersEventHandlerCopy = ICommandBarsEvents_OnUpdateEventHandlers;
-                    ICommandBarsEvents_OnUpdate ICommandBarsEvents_OnUpdateEventHandlersNewEventHandler = (ICommandBarsEvents_OnUpdate)global::System.Delegate.Combine(ICommandBarsEvents_OnUpdateEventHandlersEventHandlerCopy, value);
-                    ICommandBarsEvents_OnUpdateEventHandlers = global::System.Threading.Interlocked.CompareExchange<ICommandBarsEvents_OnUpdate>(ref _ICommandBarsEvents_OnUpdateEventHandlers, ICommandBarsEvents_OnUpdateEventHandlersNewEventHandler, ICommandBarsEvents_OnUpdateEventHandlersEventHandlerCopy);
-                } while (ICommandBarsEvents_OnUpdateEventHandlers != ICommandBarsEvents_OnUpdateEventHandlersEventHandlerCopy);
+                    previous = current;
+                    ICommandBarsEvents_OnUpdate updated = (ICommandBarsEvents_OnUpdate)global::System.Delegate.Combine(previous, value);
+                    current = global::System.Threading.Interlocked.CompareExchange<ICommandBarsEvents_OnUpdate>(ref _ICommandBarsEvents_OnUpdateEventHandlers, updated, previous);
+                } while (current != previous);
             }
             remove
             {
                 // Lock-free remove, using the same retry loop as add. Removing a handler that is
                 // not in the list leaves the list unchanged.
-                ICommandBarsEvents_OnUpdate ICommandBarsEvents_OnUpdateEventHandlers = _ICommandBarsEvents_OnUpdateEventHandlers;
-                ICommandBarsEvents_OnUpdate ICommandBarsEvents_OnUpdateEventHandlersEventHandlerCopy;
+                ICommandBarsEvents_OnUpdate current = _ICommandBarsEvents_OnUpdateEventHandlers;
+                ICommandBarsEvents_OnUpdate previous;
                 do
                 {
-                    ICommandBarsEvents_OnUpdateEventHandlersEventHandlerCopy = ICommandBarsEvents_OnUpdateEventHandlers;
-                    ICommandBarsEvents_OnUpdate ICommandBarsEvents_OnUpdateEventHandlersNewEventHandler = (ICommandBarsEvents_OnUpdate)global::System.Delegate.Remove(ICommandBarsEvents_OnUpdateEventHandlersEventHandlerCopy, value);
-                    ICommandBarsEvents_OnUpdateEventHandlers = global::System.Threading.Interlocked.CompareExchange<ICommandBarsEvents_OnUpdate>(ref _ICommandBarsEvents_OnUpdateEventHandlers, ICommandBarsEvents_OnUpdateEventHandlersNewEventHandler, ICommandBarsEvents_OnUpdateEventHandlersEventHandlerCopy);
-                } while (ICommandBarsEvents_OnUpdateEventHandlers != ICommandBarsEvents_OnUpdateEventHandlersEventHandlerCopy);
+                    previous = current;
+                    ICommandBarsEvents_OnUpdate updated = (ICommandBarsEvents_OnUpdate)global::System.Delegate.Remove(previous, value);
+                    current = global::System.Threading.Interlocked.CompareExchange<ICommandBarsEvents_OnUpdate>(ref _ICommandBarsEvents_OnUpdateEventHandlers, updated, previous);
+                } while (current != previous);
             }
         }
 
