@@ -45,20 +45,20 @@ internal static partial class util_pt {
     /// 2} gives "1; 2". Null or an empty list gives null.
     /// </summary>
     private static object BinToHex(System.Collections.Generic.ICollection<short> value) {
-        short byte_value = 0;
+        short number = 0;
 
         if (value != null && value.Count > 0) {
             string tmp = string.Empty;
             foreach (short i in value) {
 
-                byte_value = i;
+                number = i;
 
                 if (tmp.Length > 0) {
                     tmp += "; ";
                 } else {
                     tmp = string.Empty;
                 }
-                tmp += byte_value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                tmp += number.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 
             return tmp;
@@ -68,20 +68,20 @@ internal static partial class util_pt {
     }
 
     private static object BinToHex(System.Collections.Generic.ICollection<int> value) {
-        int byte_value = 0;
+        int number = 0;
 
         if (value != null && value.Count > 0) {
             string tmp = string.Empty;
             foreach (int i in value) {
 
-                byte_value = i;
+                number = i;
 
                 if (tmp.Length > 0) {
                     tmp += "; ";
                 } else {
                     tmp = string.Empty;
                 }
-                tmp += byte_value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                tmp += number.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 
             return tmp;
@@ -91,20 +91,20 @@ internal static partial class util_pt {
     }
 
     private static object BinToHex(System.Collections.Generic.ICollection<float> value) {
-        float byte_value = 0;
+        float number = 0;
 
         if (value != null && value.Count > 0) {
             string tmp = string.Empty;
             foreach (float i in value) {
 
-                byte_value = i;
+                number = i;
 
                 if (tmp.Length > 0) {
                     tmp += "; ";
                 } else {
                     tmp = string.Empty;
                 }
-                tmp += byte_value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                tmp += number.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 
             return tmp;
@@ -114,20 +114,20 @@ internal static partial class util_pt {
     }
 
     private static object BinToHex(System.Collections.Generic.ICollection<double> value) {
-        double byte_value = 0;
+        double number = 0;
 
         if (value != null && value.Count > 0) {
             string tmp = string.Empty;
             foreach (double i in value) {
 
-                byte_value = i;
+                number = i;
 
                 if (tmp.Length > 0) {
                     tmp += "; ";
                 } else {
                     tmp = string.Empty;
                 }
-                tmp += byte_value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                tmp += number.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 
             return tmp;
@@ -141,13 +141,13 @@ internal static partial class util_pt {
     /// strings gives an empty string, not null.
     /// </summary>
     private static object BinToHex(System.Collections.Generic.ICollection<string> value) {
-        string byte_value = null;
+        string text = null;
 
         if (value != null && value.Count > 0) {
             string tmp = string.Empty;
             foreach (string i in value) {
 
-                if (string.IsNullOrEmpty(byte_value = i)) {
+                if (string.IsNullOrEmpty(text = i)) {
                     continue;
                 }
 
@@ -156,7 +156,7 @@ internal static partial class util_pt {
                 } else {
                     tmp = string.Empty;
                 }
-                tmp += byte_value;
+                tmp += text;
             }
 
             return tmp;
