@@ -20,7 +20,7 @@ namespace veltatra.Windows.Remote
         static int F(TCHRNCtrl c) => c.HFRAME.ToInt32();
         static int T(TCHRNCtrl c) => Convert.ToInt32(c.UserType);
         static int H(TCHRNCtrl c) => c.Handle.ToInt32();
-        internal static void UIActivate(TCHRNCtrl c, bool flag) => Send(0x7FFFFFFE, F(c), T(c), H(c), flag);
+        internal static void UIActivate(TCHRNCtrl c, bool active) => Send(0x7FFFFFFE, F(c), T(c), H(c), active);
         internal static void Redraw(TCHRNCtrl c) => Send(0x7FFFFFFD, F(c), T(c), H(c), c.Width, c.Height);
         internal static void DataChanged(TCHRNCtrl c, object[] va) => Send(0x7FFFFFFC, F(c), T(c), H(c), va);
         internal static void UIDeactivate(TCHRNCtrl c) => Send(0x7FFFFFFB, F(c), T(c), H(c));
@@ -39,11 +39,11 @@ namespace veltatra.Windows.Remote
             return c;
         }
         /// <summary>The control is placed in the client's placeholder window and shown (or hidden).</summary>
-        public void OnActivate(int f, int t, int h, bool flag)
+        public void OnActivate(int f, int t, int h, bool active)
         {
             Control c = Get(f, t);
             WinAPI.USER32.SetParent(c.Handle, (IntPtr)h);
-            WinAPI.USER32.ShowWindow(c.Handle, flag ? WinAPI.SW.SW_SHOW : WinAPI.SW.SW_HIDE);
+            WinAPI.USER32.ShowWindow(c.Handle, active ? WinAPI.SW.SW_SHOW : WinAPI.SW.SW_HIDE);
             CCHRNServer.OnUIActivate((IntPtr)f, t, false, c, null);
         }
         public void OnLayout(int f, int t, int h, int w, int hh)
