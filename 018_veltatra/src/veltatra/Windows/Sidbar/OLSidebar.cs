@@ -244,11 +244,9 @@ namespace veltatra.Windows.Sidbar {
 			if (_taskPane != null) {
 				if (Version == Outlook.OLVersion.v2010 || Version == Outlook.OLVersion.v2015) {
 					_taskPane.SinkHelper.Visible = fShow;
-					SidebarAction callback = new SidebarAction(ModuleControl.RaiseSpBarStateChanged);
-					var args = new object[] {
+					ModuleControl.BeginInvoke(new SidebarAction(ModuleControl.RaiseSpBarStateChanged), new object[] {
 						this
-					};
-					ModuleControl.BeginInvoke(callback, args);
+					});
 					return;
 				}
 			}
