@@ -87,20 +87,20 @@ namespace veltatra.Windows.Panes
 
         /// <summary>
         /// Returns an OLExplorer.
-        /// NULL, if this TPante is not initialized or is not a wrapper for an explorer.
+        /// NULL, if this TWindow is not initialized or is not a wrapper for an explorer.
         /// </summary>
         [Browsable(false)]
         public OLExplorer Explorer { get { return Parent as OLExplorer; } }
 
         /// <summary>
         /// Returns an OpusView.
-        /// NULL, if this TPante is not initialized or is not a wrapper for an OpusView.
+        /// NULL, if this TWindow is not initialized or is not a wrapper for an OpusView.
         /// </summary>
         [Browsable(false)]
         public TOpusView OpusView { get { return Parent as TOpusView; } }
 
         /// <summary>
-        /// Returns a window handle for this inspector.
+        /// Returns the window handle of the inspector, explorer or opus view this wrapper holds.
         /// </summary>
         public IntPtr Handle
         {
@@ -146,7 +146,7 @@ namespace veltatra.Windows.Panes
         public void UpdateLayout() { Views.UpdateLayout(true); }
 
         /// <summary>
-        /// Binding this wrapper to an inspector.
+        /// Binds this wrapper to an inspector or an explorer.
         /// </summary>
         public bool BindToObject(object obj)
         {
