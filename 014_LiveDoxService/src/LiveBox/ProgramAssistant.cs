@@ -242,7 +242,7 @@ namespace LiveBox
             long selected                   = 0;
 
             long ID                         = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from CollaborationSpaces where id = " + CollaborationSpaceID + " LIMIT 1");
-            List<ITag> tags                 = Tagging.Instance.GetTagsOf(ID, 3105L);
+            List<ITag> tags                 = Tagging.Instance.GetTagsOf(ID, (long)SystemObjects.Documents);
             SmartDataItemsSelection<ITag> workspacesControl	= uiFacade.Dialogs.SelectWorkspacesControl(280, tags, true, true, null, new EventHandler<EventArgs<List<ITag>>>(delegate(object s, EventArgs<List<ITag>> a) { if (a.Item.Count > 0) selected = a.Item[0].ID; }));
 
             workspacesControl.Tree.MultiSelectEnabled = false;
@@ -408,7 +408,7 @@ namespace LiveBox
                 }
                
 
-                List<ITag> tags                 = General.Instance.GetTags(TalnenorCollaborationSpaceID, 3105L);
+                List<ITag> tags                 = General.Instance.GetTags(TalnenorCollaborationSpaceID, (long)SystemObjects.Documents);
                 SmartDataItemsSelection<ITag> workspacesControl	= uiFacade.Dialogs.SelectWorkspacesControl(280, tags, true, true, null, new EventHandler<EventArgs<List<ITag>>>(delegate(object s, EventArgs<List<ITag>> a) { if (a.Item.Count > 0) selected = a.Item[0].ID; }));
 
                 workspacesControl.Tree.MultiSelectEnabled = false;
@@ -435,7 +435,7 @@ namespace LiveBox
                     // OK with nothing selected tags and uploads nothing.
                     if (selected > 0)
                     {
-                        Tagging.Instance.Tag(3708L, shadowid, selected, null);
+                        Tagging.Instance.Tag((long)SystemObjects.DocumentsWorkspaces, shadowid, selected, null);
                         string spaceLocation = QuariVia.DataEngine.Instance.ExecuteScalar<string>("Select location from collaborationspaces where id = " + CollaborationSpaceID + " LIMIT 1");
                         QuariVia.Assistants.ServiceCommunication.Instance.OnAddToLiveBoxUpload(TalnenorCollaborationSpaceID, spaceLocation);                        
                     }
