@@ -472,12 +472,12 @@ namespace LiveBox
                 lastParentWindowHandle                  = parentWindow;
                 long CollaborationSpace                 = ID;
                 // The space's TalnenorID is what OpenWorkspace receives as the workspace ID.
-                long impType                            = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from CollaborationSpaces where id = " + CollaborationSpace);
+                long workspaceId                        = DataEngine.Instance.ExecuteScalar<long>("Select TalnenorID from CollaborationSpaces where id = " + CollaborationSpace);
 				
 				if(Command == ShellEventType.Browse && !fIsFile)
 				{
 					Debug.WriteLine("SHELL: Browse folder");
-                    this.OpenWorkspace(impType);
+                    this.OpenWorkspace(workspaceId);
 				}
                 else if (Command == ShellEventType.Share1 || Command == ShellEventType.Add2Workspace1)
                 {
