@@ -5,6 +5,7 @@ using System.Drawing;
 using veltatra;
 using System.Runtime.InteropServices;
 using QuariVia.StgEx;
+using QuariVia.Assistants;
 using lbxutl32.MSO;
 using lbxutl32.Db;
 using lbxutl32.UI;
@@ -440,7 +441,7 @@ namespace lbxutl32.Db
         /// Link target objects that never count as categories. They are left out both in SQL
         /// (getCategoriesSql) and in code (getSysCategoriesLinkIdsEx).
         /// </summary>
-        static readonly List<long> IGNORED_CATEGORIES_IDS = new List<long>(new long[] { 3703L, 3706L, 3707L, 3708L });
+        static readonly List<long> IGNORED_CATEGORIES_IDS = new List<long>(new long[] { (long)SystemObjects.Topics, (long)SystemObjects.MeetingsWorkspaces, (long)SystemObjects.TasksWorkspaces, (long)SystemObjects.DocumentsWorkspaces });
         /// <summary>
         /// getSysCategoriesLinkIds
         /// </summary>

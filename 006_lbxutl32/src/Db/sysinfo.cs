@@ -4,6 +4,7 @@ using veltatra.Office.Outlook;
 using veltatra.MAPI;
 
 using lbxutl32.MSO;
+using QuariVia.Assistants;
 
 namespace lbxutl32.Db
 {
@@ -24,7 +25,7 @@ namespace lbxutl32.Db
 		/// recipient, task, attachment and default ids from GetObjectId, but not the folder id
 		/// 3000.
 		/// </summary>
-		public static readonly IList<long> SysobjectIds = new List<long>(9) { 3707, 3708, 3706, 3699, 3309, 3105 , 3303, 3314, 3312};
+		public static readonly IList<long> SysobjectIds = new List<long>(9) { (long)SystemObjects.TasksWorkspaces, (long)SystemObjects.DocumentsWorkspaces, (long)SystemObjects.MeetingsWorkspaces, (long)SystemObjects.Folders, (long)SystemObjects.Contacts, (long)SystemObjects.Documents , (long)SystemObjects.Tasks, (long)SystemObjects.Meetings, (long)SystemObjects.EMails};
 
 		public const string	MCLS_APPOINTMENT = "Appointment",
 							MCLS_MEETING = "Meeting",
@@ -61,12 +62,12 @@ namespace lbxutl32.Db
 		{
 			switch (T)
 			{
-				case objtype.appointment: return 3314;
-				case objtype.recipient: return 3309;
-				case objtype.task: return 3303;
-				case objtype.attachment: return 3105;
+				case objtype.appointment: return (long)SystemObjects.Meetings;
+				case objtype.recipient: return (long)SystemObjects.Contacts;
+				case objtype.task: return (long)SystemObjects.Tasks;
+				case objtype.attachment: return (long)SystemObjects.Documents;
 				case objtype.folder: return 3000;
-				default: return 3312;
+				default: return (long)SystemObjects.EMails;
 			}
 		}
 
@@ -78,9 +79,9 @@ namespace lbxutl32.Db
 		{
 			if (ObjectId == 3000)
 				return objtype.folder;
-			else if (ObjectId == 3309)
+			else if (ObjectId == (long)SystemObjects.Contacts)
 				return objtype.recipient;
-			else if (ObjectId == 3105)
+			else if (ObjectId == (long)SystemObjects.Documents)
 				return objtype.attachment;
 			return objtype.email;
 		} 
