@@ -89,9 +89,9 @@ namespace olkchrn32
 			// A control with a ribbon-only id (MELDEVO_BAR, IDM_MANAGE, IDM_INDEX) names its command in its tag.
 			string id = string.IsNullOrEmpty(control.Tag) ? control.Id : control.Tag;
 			if (Module.FLAG_DOC_MODE) { E_Toolbar.E_OnAction(id); return; }
-			object v = Module.OlApplication[control];
-			if (v is OLInspector) { E_Toolbar.E_OnAction((OLInspector)v, id); return; }
-			OLExplorer e = v as OLExplorer ?? Module.OlApplication.ActiveExplorerEx;
+			object window = Module.OlApplication[control];
+			if (window is OLInspector) { E_Toolbar.E_OnAction((OLInspector)window, id); return; }
+			OLExplorer e = window as OLExplorer ?? Module.OlApplication.ActiveExplorerEx;
 			if (null != e) E_Toolbar.E_OnAction(e, control, id);
 		}
 

@@ -61,17 +61,17 @@ namespace olkchrn32.Code
         {
             if (!Module.FLAG_ADDIN_ACTIVATED) return false;
             if (Module.FLAG_DOC_MODE) return FLAG_OBJECT_AVAILABILITY(c.Id);
-            object v = Module.OlApplication[c];
-            if (null == v) return FLAG_OBJECT_AVAILABILITY((Outlook.OLExplorer)null);
-            if (v is Outlook.OLExplorer) return FLAG_OBJECT_AVAILABILITY(v as Outlook.OLExplorer);
-            if (v is Outlook.OLInspector) return FLAG_OBJECT_AVAILABILITY(v as Outlook.OLInspector);
+            object window = Module.OlApplication[c];
+            if (null == window) return FLAG_OBJECT_AVAILABILITY((Outlook.OLExplorer)null);
+            if (window is Outlook.OLExplorer) return FLAG_OBJECT_AVAILABILITY(window as Outlook.OLExplorer);
+            if (window is Outlook.OLInspector) return FLAG_OBJECT_AVAILABILITY(window as Outlook.OLInspector);
             return FLAG_OBJECT_AVAILABILITY(c.Id);
         }
 
         public static bool FLAG_OBJECT_AVAILABILITY(Outlook.OLInspector e)
         {
             if (!Module.FLAG_ADDIN_ACTIVATED) return false;
-            bool v = false;
+            bool available = false;
             // An inspector is enabled only when its item resolves to a message that is connected.
             // A null inspector or disabled synchronization yields false.
             if (null != e && Module.FLAG_ENABLE_SYNCHRONIZATION)
@@ -79,14 +79,14 @@ namespace olkchrn32.Code
                 CMessage m;
                 if (Module.getItemFromId(e, out m))
                 {
-                    v = m.Connected;
+                    available = m.Connected;
                     // The message is released only when it was obtained, since the out value is
                     // otherwise not used.
                     LModule.Release(m);
                 }
             }
 
-            return v;
+            return available;
         }
 
         /// <summary>
@@ -122,18 +122,18 @@ namespace olkchrn32.Code
         public static bool FLAG_ENABLE_TOPIC(Outlook.OLInspector e)
         {
             if (!Module.FLAG_ENABLE_SYNCHRONIZATION) return false;
-            bool v = false;
+            bool enabled = false;
             CMessage msg = null;
             // Topic is enabled only for a connected message whose "shadowof" system field is
             // positive, so a value of 0 or below disables it.
             if (Module.getItemFromId(e, out msg) && msg.Connected)
                 using (CMessageInfo inf = new CMessageInfo(msg))
                     using (MsoItemInfo m = new MsoItemInfo(inf.ID))
-                        v = m.ReadSysFieldLong("shadowof") > 0L;
+                        enabled = m.ReadSysFieldLong("shadowof") > 0L;
 
             // Released on every path, including when lookup failed and msg is null.
             LModule.Release(msg);
-            return v;
+            return enabled;
         }
 
 
@@ -168,9 +168,9 @@ namespace olkchrn32.Code
 
         public static string GET_TEXT_LOCK(IRibbonControl c)
         {
-            object v = Module.OlApplication[c];
-            if (v is Outlook.OLExplorer) return GET_TEXT_LOCK((Outlook.OLExplorer)v);
-            else if (v is Outlook.OLInspector) return GET_TEXT_LOCK((Outlook.OLInspector)v);
+            object window = Module.OlApplication[c];
+            if (window is Outlook.OLExplorer) return GET_TEXT_LOCK((Outlook.OLExplorer)window);
+            else if (window is Outlook.OLInspector) return GET_TEXT_LOCK((Outlook.OLInspector)window);
             // Windows of any other kind get the private caption, so the caption never comes back
             // empty.
             return "Make Private";
@@ -182,9 +182,9 @@ namespace olkchrn32.Code
             // The lookup result is ignored. A failed lookup leaves m as produced by getItemFromId,
             // and the CMessage overload treats null as not private.
             Module.getItemFromId(e, out m);
-            string v = GET_TEXT_LOCK(m);
+            string caption = GET_TEXT_LOCK(m);
             LModule.Release(m);
-            return v;
+            return caption;
         }
 
         public static string GET_TEXT_LOCK(Outlook.OLExplorer e)
@@ -196,18 +196,18 @@ namespace olkchrn32.Code
 
         public static string GET_TEXT_LOCK(CMessage e)
         {
-            string v = "Make Private";
+            string caption = "Make Private";
             // Any nonzero sensitivity counts as private and offers "Make Public". Sensitivity 0 or
             // a null message offers "Make Private".
-            if (null != e) if (e.PR_Sensitivity != 0) v = "Make Public";
-            return v;
+            if (null != e) if (e.PR_Sensitivity != 0) caption = "Make Public";
+            return caption;
         }
 
         public static object GET_ICO_LOCK(IRibbonControl c)
         {
-            object v = Module.OlApplication[c];
-            if (v is Outlook.OLExplorer) return GET_ICO_LOCK((Outlook.OLExplorer)v);
-            else if (v is Outlook.OLInspector) return GET_ICO_LOCK((Outlook.OLInspector)v);
+            object window = Module.OlApplication[c];
+            if (window is Outlook.OLExplorer) return GET_ICO_LOCK((Outlook.OLExplorer)window);
+            else if (window is Outlook.OLInspector) return GET_ICO_LOCK((Outlook.OLInspector)window);
             // Unlike the caption fallback, the icon fallback is the "on" lock image.
             return Utils.getImage("IMG_LOCK_ON.png", true);
         }
@@ -222,17 +222,17 @@ namespace olkchrn32.Code
         {
             CMessage m = null;
             Module.getItemFromId(e, out m);
-            object v = GET_ICO_LOCK(m);
+            object icon = GET_ICO_LOCK(m);
             LModule.Release(m);
-            return v;
+            return icon;
         }
 
         public static object GET_ICO_LOCK(CMessage e)
         {
-            object v = getImage("MELDEVO_LOCK");
+            object icon = getImage("MELDEVO_LOCK");
             // Same rule as the caption: a nonzero sensitivity shows the locked image.
-            if (null != e) if (e.PR_Sensitivity != 0) v = Utils.getImage("IMG_LOCK_ON.png", true);
-            return v;
+            if (null != e) if (e.PR_Sensitivity != 0) icon = Utils.getImage("IMG_LOCK_ON.png", true);
+            return icon;
         }
 
         public static void OnUIActivate()
