@@ -168,9 +168,9 @@ namespace UIInfrastructure.Extra
 					// Left and right pieces keep their own width and are stretched to the canvas
 					// height; the center fills the gap, width minus both side widths.
 					g.DrawImage(left, 0, 0, left.Width, height);
-					using (Image c = StretchImage(center, width - right.Width - left.Width, height))
+					using (Image stretchedCenter = StretchImage(center, width - right.Width - left.Width, height))
 					{
-						g.DrawImage(c, left.Width, 0);
+						g.DrawImage(stretchedCenter, left.Width, 0);
 					}
 					// The right piece is drawn last and aligned to the right edge, so it covers
 					// any center overrun when the sides are wider than the canvas.
@@ -195,9 +195,9 @@ namespace UIInfrastructure.Extra
 				using (Graphics g = Graphics.FromImage(canvas))
 				{
 					g.DrawImage(left, 0, 0, left.Width, center.Height);
-					using (Image c = StretchImage(center, width - left.Width, center.Height))
+					using (Image stretchedCenter = StretchImage(center, width - left.Width, center.Height))
 					{
-						g.DrawImage(c, left.Width, 0);
+						g.DrawImage(stretchedCenter, left.Width, 0);
 					}
 				}
 				return canvas;
@@ -219,9 +219,9 @@ namespace UIInfrastructure.Extra
 					// The right piece is drawn before the center, so where the two overlap the
 					// center tile lies on top.
 					g.DrawImage(right, width - right.Width, 0, right.Width, center.Height);
-					using (Image c = StretchImage(center, width - right.Width, center.Height))
+					using (Image stretchedCenter = StretchImage(center, width - right.Width, center.Height))
 					{
-						g.DrawImage(c, 0, 0);
+						g.DrawImage(stretchedCenter, 0, 0);
 					}
 				}
 
