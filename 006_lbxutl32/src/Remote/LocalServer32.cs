@@ -1034,13 +1034,13 @@ namespace lbxutl32.Remote
         /// <summary>
         /// Null or empty paths, and any deletion while the database is unusable, are ignored.
         /// </summary>
-        private static void E_HANDLE_MELDEVO_DELETED(string va1)
+        private static void E_HANDLE_MELDEVO_DELETED(string path)
         {
-            if (string.IsNullOrEmpty(va1) || !LModule.RPC_E_FLAG_DBSTATE)
+            if (string.IsNullOrEmpty(path) || !LModule.RPC_E_FLAG_DBSTATE)
                 return;
 
             CCHRNServer.BeginInvoke(new e_vas(Synchronizer.Desynchronize),
-                new object[] { va1 });
+                new object[] { path });
         }
 
 
