@@ -127,9 +127,9 @@ namespace lbxutl32.UI.Workspaces
             // Ids of zero or less are skipped, so blank or placeholder rows never become entries.
             if (!(ID > 0)) return;
             CWTTag tag = new CWTTag(ID,FLAG_TAG_MODE);
-            ListViewItem r = new ListViewItem(tag.ToString());
-            r.Tag = tag;
-            Items.Add(r);
+            ListViewItem listItem = new ListViewItem(tag.ToString());
+            listItem.Tag = tag;
+            Items.Add(listItem);
         }
 
         public void Release()

@@ -188,15 +188,15 @@ namespace lbxutl32.UI.Workspaces
             // Redraw stays suspended until the matching call below releases it.
             USER32.LockWindowUpdate(Handle);
 
-            IEnumerator<CWTTag> p = CWTreeUtl.GetTags().GetEnumerator();
+            IEnumerator<CWTTag> tags = CWTreeUtl.GetTags().GetEnumerator();
 
-            IEnumerator<CWTTag> pp = CWTreeUtl.GetTypes().GetEnumerator();
+            IEnumerator<CWTTag> types = CWTreeUtl.GetTypes().GetEnumerator();
             // Category nodes are created first so every tag finds its parent.
-            while (pp.MoveNext())
-                CWTreeUtl.Forcecategorynode(this, pp.Current.CategoryId);
+            while (types.MoveNext())
+                CWTreeUtl.Forcecategorynode(this, types.Current.CategoryId);
 
-            while (p.MoveNext())
-                Loadtag(p.Current);
+            while (tags.MoveNext())
+                Loadtag(tags.Current);
 
             ExpandAll();
 
@@ -264,18 +264,18 @@ namespace lbxutl32.UI.Workspaces
 
         public void Close()
         {
-            IEnumerator ccc = Nodes.GetEnumerator();
-            while (ccc.MoveNext())
+            IEnumerator categoryNodes = Nodes.GetEnumerator();
+            while (categoryNodes.MoveNext())
             {
-                CWTTag? tp = ((TreeNode)ccc.Current).Tag as CWTTag;
+                CWTTag? category = ((TreeNode)categoryNodes.Current).Tag as CWTTag;
 
-                IEnumerator mmm = ((TreeNode)ccc.Current).Nodes.GetEnumerator();
+                IEnumerator tagNodes = ((TreeNode)categoryNodes.Current).Nodes.GetEnumerator();
                 // Only two levels are walked: each category's tags are reported before the
                 // category itself.
-                while (mmm.MoveNext())
-                    CWTreeUtl.Report(((TreeNode)mmm.Current).Tag as CWTTag);
+                while (tagNodes.MoveNext())
+                    CWTreeUtl.Report(((TreeNode)tagNodes.Current).Tag as CWTTag);
                 
-                CWTreeUtl.Report(tp);
+                CWTreeUtl.Report(category);
             }
 
             LocalDriversEngine.Instance.OnManageClosed();
@@ -391,8 +391,8 @@ namespace lbxutl32.UI.Workspaces
 
             // Dirty is set before the write, so it stays set even if the update fails.
             Dirty = true;
-            Dictionary<string, object?> puty = new(StringComparer.InvariantCultureIgnoreCase) { { "name", z }, { "caption", z } };
-            return CAPP.SQlUpdate(TableName, "[id]=" + ID, puty);
+            Dictionary<string, object?> values = new(StringComparer.InvariantCultureIgnoreCase) { { "name", z }, { "caption", z } };
+            return CAPP.SQlUpdate(TableName, "[id]=" + ID, values);
         }
 
         // update tag object id
@@ -425,12 +425,12 @@ namespace lbxutl32.UI.Workspaces
         public bool Delete()
         {
             Dirty = true;
-            string qb = $"UPDATE Tags SET [deleted] = 1 WHERE [objectid] = {ID}";
+            string deleteTagsSql = $"UPDATE Tags SET [deleted] = 1 WHERE [objectid] = {ID}";
 
             // Deleting a category also flags every tag under it as deleted. Both are soft deletes
             // through the deleted column.
             if (false == FLAG_TAG_OBJECT)
-                CAPP.SQlExecute(qb);
+                CAPP.SQlExecute(deleteTagsSql);
 
             return CAPP.SQlUpdate(TableName, "deleted", "[id]=" + ID, true);
         }
