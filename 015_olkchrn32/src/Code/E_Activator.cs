@@ -256,11 +256,11 @@ namespace olkchrn32.Code
 		public  void     Push(List<long> Ids) { if (null != Context) if (RemoveDublicateIds(Ids)) { if (Ids.Count > 1) Append(E_FilterUtil.GetResUNICODE(this, Context, PRPSPCMSG.LPS_PUBLIC_STRINGS, PRPSPCMSG.PidNameIdWorks, PT.PT_MV_UNICODE, Ids)); else Append(E_FilterUtil.GetResUNICODE(this, Context, PRPSPCMSG.LPS_PUBLIC_STRINGS, PRPSPCMSG.PidNameIdWorks, PT.PT_MV_UNICODE, (object)Ids[0].ToString())); LElements.AddRange(Ids); } }
 		public  bool BindToObject(OLExplorer e) { if (null != e && e.Filter.FLAG_FILTER_MODE) return null != Context; /* the view shows this filter's search folder: keep its folder */ if (null != e) using (OLMAPIFolder pFolder = new OLMAPIFolder()) { if (pFolder.BindToPtr(e.SinkHelper.LPCurrentFolder)) return BindToObject(pFolder); } return false;  }
 		public  bool BindToObject(OLMAPIFolder e)
-		{ bool F = false; object[] r; IMAPIOBJECT pContext = null;
+		{ bool bound = false; object[] props; IMAPIOBJECT pContext = null;
 		  // Only a folder whose type is not a search folder becomes the context. Otherwise the
 		  // object that was fetched is released below.
-		  if (null != e) if (CCOM.SUCCEEDED(MAPISUPPORT.Session.Support.GetObject(e.LPMAPIOBJECT, out pContext))) { if (CCOM.SUCCEEDED(pContext.GetProps(new uint[] { PSETID.PR_FOLDER_TYPE }, out r))) if ((int)((object[])r[0])[0] != (int)FOLDERTYPE.FOLDER_SEARCH) F = (null != (Context = pContext)); }
-		  if (!F) CCOM.ReleaseComObj(pContext); return F;
+		  if (null != e) if (CCOM.SUCCEEDED(MAPISUPPORT.Session.Support.GetObject(e.LPMAPIOBJECT, out pContext))) { if (CCOM.SUCCEEDED(pContext.GetProps(new uint[] { PSETID.PR_FOLDER_TYPE }, out props))) if ((int)((object[])props[0])[0] != (int)FOLDERTYPE.FOLDER_SEARCH) bound = (null != (Context = pContext)); }
+		  if (!bound) CCOM.ReleaseComObj(pContext); return bound;
 		}
 		private bool RemoveDublicateIds(List<long> Ids)
         { for (int p = Ids.Count - 1; (p >= 0); p--) if (LElements.Contains(Ids[p])) Ids.RemoveAt(p); return Ids.Count > 0;
