@@ -217,9 +217,9 @@ namespace LiveBox
 			{
 				foreach(string file in System.IO.Directory.GetFiles(ApplicationPath.Communication, "*.dat"))
 				{
-					string[] v = System.IO.File.ReadAllText(file).Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+					string[] fields = System.IO.File.ReadAllText(file).Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 					System.IO.File.Delete(file);
-					ServiceCommunication.RaiseShellCommand((ShellEventType)int.Parse(v[0]), long.Parse(v[1]), v[2] == "1", new IntPtr(v.Length > 3 ? long.Parse(v[3]) : 0));
+					ServiceCommunication.RaiseShellCommand((ShellEventType)int.Parse(fields[0]), long.Parse(fields[1]), fields[2] == "1", new IntPtr(fields.Length > 3 ? long.Parse(fields[3]) : 0));
 				}
 			}
 			catch(System.Exception e)
