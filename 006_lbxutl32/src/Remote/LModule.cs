@@ -58,16 +58,16 @@ namespace lbxutl32.Remote
 		/// </summary>
 		static void CCHRNServer_E_BeforeControlRelease(IntPtr H, int usertype)
 		{
-			CFacadeAdapter f = EFrames[H];
-			if(null==f)
+			CFacadeAdapter frame = EFrames[H];
+			if(null==frame)
 				return;
-			for (int i = (f.Count-1); i>=0 ; i--)
+			for (int i = (frame.Count-1); i>=0 ; i--)
 			{
-				CFacadeControl o = f._Item(i);
-				if (o._Type == (SysCtrlType)usertype)
+				CFacadeControl control = frame._Item(i);
+				if (control._Type == (SysCtrlType)usertype)
 				{
-					f.Remove(o);
-					o.Release();
+					frame.Remove(control);
+					control.Release();
 					break;
 				}
 			}
@@ -232,11 +232,11 @@ namespace lbxutl32.Remote
 
 		public void Release(int H)
 		{
-			CFacadeAdapter f = LUIUtils.getObject(this, H);
-			if(null==f)
+			CFacadeAdapter frame = LUIUtils.getObject(this, H);
+			if(null==frame)
 				return;
-			Remove(f);
-			f.Release();
+			Remove(frame);
+			frame.Release();
 		}
 
 		public bool Contains(int H)
@@ -313,9 +313,9 @@ namespace lbxutl32.Remote
 		{
 			for (int i = (Count-1); i>=0 ; i--)
 			{
-				CFacadeControl o = base[i];
-				Remove(o);
-				o.Release();
+				CFacadeControl control = base[i];
+				Remove(control);
+				control.Release();
 			}
 			
 		}
@@ -340,14 +340,14 @@ namespace lbxutl32.Remote
 		/// <summary>
 		/// Last selected item id. Standby sets it to -1 so that the next selection always reloads.
 		/// </summary>
-		long l = 0; //Controlla se l'elemento selezionato per un frame è lo stesso..se nn ripete la ricerca
+		long m_LastItemId = 0; //Controlla se l'elemento selezionato per un frame è lo stesso..se nn ripete la ricerca
 		
 		public IntPtr Handle {get{return m_handle;} private set {m_handle=value;}}
 		public CFacadeAdapter Parent {get{return m_parent;} private set {m_parent=value;}}
 		public SysCtrlType _Type { get { return m_T; } private set { m_T = value; } }
 		public Control Control { get { return m_c; } private set { m_c = value; } }
 
-		public long LastItemId {get{return l;} set {l=value;}}
+		public long LastItemId {get{return m_LastItemId;} set {m_LastItemId=value;}}
 
 		public void OnDatachanged(object[] va)
 		{
