@@ -118,8 +118,8 @@ namespace lbxutl32.UI.Workspaces
             int i;
             // Tag mode reads its ids from the tag links rather than the category table.
             this.VirtualListSize = i = (Tags = CWTreeUtl.getTaglinks(id)).Count;
-            foreach (Int64 _id in Tags)
-                Loaditem(_id);
+            foreach (Int64 tagId in Tags)
+                Loaditem(tagId);
         }
 
         private void Loaditem(Int64 ID)
