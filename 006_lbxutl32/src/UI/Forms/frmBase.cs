@@ -367,8 +367,8 @@ namespace lbxutl32.UI.Forms
         #region Public Objects
         internal void RequestClose()
         {
-            // WM_CLOSE is posted, not sent, so the close runs after the current message handler
-            // returns.
+            // Close is queued with BeginInvoke rather than called directly, so it runs after the
+            // current message handler returns.
             BeginInvoke(new MethodInvoker(Close));
         }
 
