@@ -1527,13 +1527,13 @@ namespace olkchrn32
 								zText = sel.Text;
 								if (bookmarks.BindToPtr(sel.LPBookmarks))
 								{
-									int q = bookmarks.Count;
-									while (0 < q)
+									int bookmarkIndex = bookmarks.Count;
+									while (0 < bookmarkIndex)
 									{
 										using (WdBookmark bookmark = new WdBookmark())
-											if (bookmark.BindToPtr((IntPtr)bookmarks[q]))
+											if (bookmark.BindToPtr((IntPtr)bookmarks[bookmarkIndex]))
 												if (!z.Contains(bookmark.Name)) z.Add(bookmark.Name); // prevents duplicate bookmarks kevs exceptions
-										q--;
+										bookmarkIndex--;
 									}
 								}
 							}
@@ -2009,15 +2009,15 @@ namespace olkchrn32
 			return true;
 		}
 
-		private static long GetShadowid(long va1)
+		private static long GetShadowid(long itemId)
 		{
-			if (0 >= va1) return 0;
-			long z = Convert.ToInt64(
+			if (0 >= itemId) return 0;
+			long shadowId = Convert.ToInt64(
 				lbxutl32.Db.Synchronizer.ReadField(
-				objtype.chrnOTYPENOTE1, va1, "ShadowOf"));
+				objtype.chrnOTYPENOTE1, itemId, "ShadowOf"));
 			// A positive ShadowOf value replaces the id, otherwise the id itself is kept. Ids of 0
 			// or below give 0.
-			return (0 < z) ? z : va1;
+			return (0 < shadowId) ? shadowId : itemId;
 		}
 
 		#endregion
