@@ -1911,37 +1911,37 @@ namespace olkchrn32
 
 		private static List<TCategory> GetCategories(CMessage e)
 		{
-			List<TCategory> Ix = new List<TCategory>();
+			List<TCategory> categories = new List<TCategory>();
 			if (null != e)
 				if (e.Connected)
 					using (CMessageInfo z = new CMessageInfo(e))
 					{
 						/* quick bind no resolve -by AppID */
-						Ix.AddRange(GetCategories(z.AppID, false));
+						categories.AddRange(GetCategories(z.AppID, false));
 					}
-			return Ix;
+			return categories;
 		}
 
 		private static List<TCategory> GetCategories(ITDoc e)
 		{
-			List<TCategory> Ix = new List<TCategory>();
+			List<TCategory> categories = new List<TCategory>();
 			if (null != e)
 				using (ITDocInfo z = new ITDocInfo(e))
 				{
 					// Documents resolve their categories through the shadow id.
-					Ix.AddRange(GetCategories(GetShadowid(z.ID), true));
+					categories.AddRange(GetCategories(GetShadowid(z.ID), true));
 				}
-			return Ix;
+			return categories;
 		}
 
 		private static List<TCategory> GetCategories(TOpusView e)
 		{
-			List<TCategory> Ix = new List<TCategory>();
-			long l;
+			List<TCategory> categories = new List<TCategory>();
+			long itemId;
 			// The tag must parse to a positive id, otherwise the list stays empty.
-			if (long.TryParse(Convert.ToString(e.Tag), out l) && 0 < l)
-				Ix.AddRange(GetCategories(GetShadowid(l), false));
-			return Ix;
+			if (long.TryParse(Convert.ToString(e.Tag), out itemId) && 0 < itemId)
+				categories.AddRange(GetCategories(GetShadowid(itemId), false));
+			return categories;
 		}
 
 		private static List<TCategory> GetCategories(long ID, bool fOpus)
