@@ -20,7 +20,7 @@ namespace AlriTia.SimpleControls.Buttons
         private readonly Buttons.Abstracts.ExVisualState Normal1;
         private readonly Buttons.Abstracts.ExVisualState Over1;
         private readonly Buttons.Abstracts.ExVisualState Down1;
-        private readonly Buttons.Abstracts.ExVisualState Disbaled1;
+        private readonly Buttons.Abstracts.ExVisualState Disabled1;
 
         /// <summary>
         /// True while the first image set (Followed_true) is showing. IsStarred reports this value,
@@ -46,7 +46,7 @@ namespace AlriTia.SimpleControls.Buttons
             Over = Over1 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(hoverImage));
             Down = Down1 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(followedImage));
 
-            Disabled = Disbaled1 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(GraphicAssistant.DrawImageDisabled(disabledImage, System.Drawing.Color.Transparent)));
+            Disabled = Disabled1 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(GraphicAssistant.DrawImageDisabled(disabledImage, System.Drawing.Color.Transparent)));
 
 
             Normal2 = new Buttons.Abstracts.ExVisualState(FactoryBackgrounds.SimpleImage(notFollowedImage));
@@ -142,8 +142,8 @@ namespace AlriTia.SimpleControls.Buttons
                     Over1.Dispose();
                 if (Down1 != null)
                     Down1.Dispose();
-                if (Disbaled1 != null)
-                    Disbaled1.Dispose();
+                if (Disabled1 != null)
+                    Disabled1.Dispose();
             }
             base.Dispose(disposing);
         }
