@@ -780,15 +780,15 @@ namespace AlriTia.Controls.Search.HyperSearch
                     TaggingToolBarAvailable = true;
                     return;
                 }
-                var multipleItems = (bool)((object[])e.Result)[1];
+                var isMultiSelect = (bool)((object[])e.Result)[1];
                 if (!IsDisposed && !Disposing && IsHandleCreated)
                 {
                     // The text is set synchronously. Loading is queued with BeginInvoke, so it
                     // always runs after the text is set.
                     DLGCRESET setText = TaggingToolStrip_CResetSetText;
-                    Invoke(setText, new object[] { element, multipleItems });
+                    Invoke(setText, new object[] { element, isMultiSelect });
                     DLGCRESET loadElement = TaggingToolStrip_CResetLoadElement;
-                    BeginInvoke(loadElement, new object[] { element, multipleItems });
+                    BeginInvoke(loadElement, new object[] { element, isMultiSelect });
                 }
                 else
                 {
@@ -798,13 +798,13 @@ namespace AlriTia.Controls.Search.HyperSearch
             TaggingToolBarAvailable = true;
         }
 
-        private delegate void DLGCRESET(BaseContentClass element, bool multipleItems);
+        private delegate void DLGCRESET(BaseContentClass element, bool isMultiSelect);
 
-        private void TaggingToolStrip_CResetSetText(BaseContentClass element, bool multipleItems)
+        private void TaggingToolStrip_CResetSetText(BaseContentClass element, bool isMultiSelect)
         {
             if (IsDisposed || Disposing || !IsHandleCreated) return;
             string standByText;
-            if (multipleItems)
+            if (isMultiSelect)
             {
                 ClearItems();
                 // NoItemsLabel is used as a format string, and {0} receives the subject text.
@@ -825,7 +825,7 @@ namespace AlriTia.Controls.Search.HyperSearch
             }
         }
 
-        private void TaggingToolStrip_CResetLoadElement(BaseContentClass element, bool multipleItems)
+        private void TaggingToolStrip_CResetLoadElement(BaseContentClass element, bool isMultiSelect)
         {
             if (IsDisposed || Disposing || !IsHandleCreated) return;
             LoadElement(element);
