@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.Drawing;
-using Actions = System.Action;
 using System.Drawing.Text;
 using System.Drawing.Drawing2D;
 using QuariVia.Extentions;
@@ -44,12 +43,12 @@ namespace AlriTia.Controls.Complex
         /// <summary>
         /// Invoked when a requested re-initialization is performed
         /// </summary>
-        public Actions ReInitRequired;
+        public Action ReInitRequired;
 
 		/// <summary>
 		/// fired when item requires initialization
 		/// </summary>
-		private Actions initRequired;
+		private Action initRequired;
 
 		/// <summary>
 		/// Used to receive system draw events for item  
@@ -938,17 +937,17 @@ namespace AlriTia.Controls.Complex
 		/// <summary>
 		/// Fires when the item requires initialization
 		/// </summary>
-		public event Actions InitRequired
+		public event Action InitRequired
 		{
 			add
 			{
-				Actions handler = this.initRequired;
-				Actions previous;
+				Action handler = this.initRequired;
+				Action previous;
 
 				do
 				{
 					previous = handler;
-					var newHandler = (Actions)System.Delegate.Combine(previous, value);
+					var newHandler = (Action)System.Delegate.Combine(previous, value);
 					handler = System.Threading.Interlocked.CompareExchange(ref this.initRequired, newHandler, previous);
 				}
 				while (handler != previous);
@@ -956,13 +955,13 @@ namespace AlriTia.Controls.Complex
 
 			remove
 			{
-				Actions handler = this.initRequired;
-				Actions previous;
+				Action handler = this.initRequired;
+				Action previous;
 
 				do
 				{
 					previous = handler;
-					var newHandler = (Actions)System.Delegate.Remove(previous, value);
+					var newHandler = (Action)System.Delegate.Remove(previous, value);
 					handler = System.Threading.Interlocked.CompareExchange(ref this.initRequired, newHandler, previous);
 				}
 				while (handler != previous);
