@@ -1224,9 +1224,8 @@ namespace Talnenor.Server.Client
 						D.Load(S);
 						if (D.HasChildNodes)
 						{
-							// Only the top-level siblings of the document are walked, so Item
-							// nodes nested under a root element are not visited.
-							XmlNode N = D.FirstChild;
+							// The Item nodes are the children of the document's root element.
+							XmlNode N = D.DocumentElement.FirstChild;
 							values = new Dictionary<string, long>();
 							for (; N != null; N = N.NextSibling)
 							{

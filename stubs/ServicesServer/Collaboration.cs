@@ -69,11 +69,11 @@ namespace ServicesServer
                 case "GetChangedTables":
                     return Result(op, G, Array(G, "Tables", "string", Strings(e, "Tables").Where(t => Tables.Contains(t, StringComparer.OrdinalIgnoreCase) && HasChanges(client, t))));
                 case "GetExtID":
-                    var ext = new StringBuilder();
+                    var ext = new XElement("Items");
                     foreach (string cid in Strings(e, "ExtCID"))
                     {
                         var match = LiveRows("IMP_TagsTypes").Concat(LiveRows("IMP_Tags")).FirstOrDefault(r => Value(r.Item2, "ExtCID") != null && Value(r.Item2, "ExtCID").ToString() == cid);
-                        if (match != null) ext.Append(new XElement("Item", new XAttribute("ExtCID", cid), new XAttribute("ExtID", match.Item1)));
+                        if (match != null) ext.Add(new XElement("Item", new XAttribute("ExtCID", cid), new XAttribute("ExtID", match.Item1)));
                     }
                     return Result(op, G, new XElement(G + "CIDXml", ext.ToString()));
                 case "AddUsers": return Result(op, G, new XElement(G + "ResultXml", Convert.ToBase64String(AddUsers(client, Unzip(Get<byte[]>(e, "ArgsXml"))))));

@@ -55,6 +55,22 @@ namespace TalnenorServerClient.Tests
             Assert.Equal("Remote tag", SqlHelper.ExecuteScalar<string>("SELECT caption FROM tags WHERE synchid = " + remote));
         }
 
+        // GetExtID maps each external id the server knows to its server ID, for every Item of the server's answer.
+        [Fact]
+        public void GetExtIDMapsEachKnownExternalID()
+        {
+            var ids = new Dictionary<string, long>();
+            foreach (string cid in new[] { "crm-" + Guid.NewGuid().ToString("N"), "crm-" + Guid.NewGuid().ToString("N") })
+            {
+                var row = new DataValueCollection(ids[cid] = 9000000000L + new Random().Next(1, int.MaxValue));
+                row[Talnenor.Server.API.Tables.Categories.Fields.Name] = cid;
+                row[Talnenor.Server.API.Tables.Categories.Fields.ExtCID] = cid;
+                fixture.InsertAsOtherStation("IMP_TagsTypes", row.ToString());
+            }
+
+            Assert.Equal(ids, Services.ClientExchange.Service.GetExtID(new List<string>(ids.Keys).ToArray()));
+        }
+
         // A top-level content item in no workspace (no thread, no shadow, never requested) is sent too.
         [Fact]
         public void SyncPassSendsAPlainTopLevelContentItem()
