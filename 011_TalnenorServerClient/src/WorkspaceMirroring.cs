@@ -206,13 +206,13 @@ namespace Talnenor.Server.Client
                     + "].[" + field_deleted + "] = 0)");
 
         /// <summary>
-        /// Document names count when the document shadows {0} or its rootuid equals the quoted text
-        /// in {1}.
+        /// Document names count when the document shadows {0} or its rootuid equals the @UID
+        /// parameter.
         /// </summary>
         public override string GetNamesCommandText => ("SELECT [" + field_name + "], [" 
                     + field_extension + "] FROM [" + DocumentsTable + "] WHERE ([" 
                     + field_deleted + "] IS NULL OR [" + field_deleted + "] = 0) AND "
-                    +  "(shadowof = {0} OR [rootuid] = '{1}')");
+                    +  "(shadowof = {0} OR [rootuid] = @UID)");
 
         /// <summary>
         /// Both the document and the tag it shadows must be live for an attachment to be listed.

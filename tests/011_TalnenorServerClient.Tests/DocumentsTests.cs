@@ -72,5 +72,19 @@ namespace TalnenorServerClient.Tests
             Assert.Equal(1L, SqlHelper.ExecuteScalar<long>("SELECT pending FROM documents WHERE id = " + id));
             Assert.Equal(path, SqlHelper.ExecuteScalar<string>("SELECT uploadfilelocation FROM documents WHERE id = " + id));
         }
+
+        // The workspace mirrors finder lists the names of the documents under a shadow root, whatever its stored UID
+        // holds (here a quote).
+        [Fact]
+        public void MirrorsFinderListsTheDocumentNamesOfARootUID()
+        {
+            string root = "O'Brien " + Guid.NewGuid().ToString("d");
+            Assert.True(SqlHelper.InsertRow("documents", new Dictionary<string, object> { { "id", 6000000000L + new Random().Next(1, int.MaxValue) },
+                { "uid", Guid.NewGuid().ToString("d") }, { "rootuid", root }, { "name", "plan" }, { "extension", "doc" }, { "deleted", 0 } }));
+
+            var names = typeof(BaseWorkspaceMirrorsFinder).GetMethod("GetNames", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(WorkspaceMirrorsFinder.Instance, new object[] { Talnenor.Server.Client.General.Connection, 0L, root });
+            Assert.Equal(new[] { "plan.doc" }, names);
+        }
     }
 }

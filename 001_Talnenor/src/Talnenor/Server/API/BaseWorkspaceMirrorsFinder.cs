@@ -725,43 +725,46 @@ namespace Talnenor.Server.API
 		private string[] GetNames (DbConnection Connection, long ID, string UID)
 		{
 			var list = new List<string>();
-			using (var command = Configuration.CreateCommand(Connection, string.Format(Configuration.GetNamesCommandText, ID, UID)))
-			using (var reader = Configuration.ExecuteReader(command))
+			using (var command = Configuration.CreateCommand(Connection, string.Format(Configuration.GetNamesCommandText, ID)))
 			{
-				if (reader != null)
+				Configuration.AddParameter(command, "@UID", System.Data.DbType.String, 64).Value = UID;
+				using (var reader = Configuration.ExecuteReader(command))
 				{
-					var field_name = Configuration.field_name;
-					var field_extension = Configuration.field_extension;
-					while (reader.Read())
+					if (reader != null)
 					{
-						string name = "";
-						string extension = "";
-						for (int i = 0; i < reader.FieldCount; i++)
-							if (!reader.IsDBNull(i))
-							{
-								var column = reader.GetName(i).ToLower();
-								if (column == field_name)
+						var field_name = Configuration.field_name;
+						var field_extension = Configuration.field_extension;
+						while (reader.Read())
+						{
+							string name = "";
+							string extension = "";
+							for (int i = 0; i < reader.FieldCount; i++)
+								if (!reader.IsDBNull(i))
 								{
-									name = (reader.GetString(i) ?? "").Trim();
-									if (string.IsNullOrEmpty(name)) break;
+									var column = reader.GetName(i).ToLower();
+									if (column == field_name)
+									{
+										name = (reader.GetString(i) ?? "").Trim();
+										if (string.IsNullOrEmpty(name)) break;
+									}
+									else if (column == field_extension)
+									{
+										extension = (reader.GetString(i) ?? "").Trim();
+									}
 								}
-								else if (column == field_extension)
-								{
-									extension = (reader.GetString(i) ?? "").Trim();
-								}
-							}
-						if (string.IsNullOrEmpty(name)) continue;
-						if (string.IsNullOrEmpty(extension)) extension = ".";
-						else if (!extension.StartsWith(".")) extension = "." + extension;
-						if (!name.EndsWith(extension, StringComparison.CurrentCultureIgnoreCase)) name += extension;
-						list.Add(name);
-					}
-					try
-					{
-						if (!reader.IsClosed) reader.Close();
-					}
-					catch (InvalidOperationException)
-					{
+							if (string.IsNullOrEmpty(name)) continue;
+							if (string.IsNullOrEmpty(extension)) extension = ".";
+							else if (!extension.StartsWith(".")) extension = "." + extension;
+							if (!name.EndsWith(extension, StringComparison.CurrentCultureIgnoreCase)) name += extension;
+							list.Add(name);
+						}
+						try
+						{
+							if (!reader.IsClosed) reader.Close();
+						}
+						catch (InvalidOperationException)
+						{
+						}
 					}
 				}
 			}
