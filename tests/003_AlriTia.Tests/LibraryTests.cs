@@ -260,5 +260,13 @@ namespace AlriTia.Tests
             contact.CommitChanges();
             Assert.Single(Tagging.Instance.GetAllContacts(), c => c.Caption == "Dana " + Run);
         }
+
+        [Fact]
+        public void WorkspaceCreatedThroughTheDataProxyKeepsItsCollaborationTools()
+        {
+            var tools = new List<long> { 5 };
+            TagClass workspace = AlriTia.Proxies.DataProxy.CreateWorkspace("Tools " + Run, Tagging.Instance.CreateTagCategory("Tools " + Run, false), "", new List<IShareWith>(), false, tools, 0);
+            Assert.Equal(tools, workspace.CollaborationToolIDs);
+        }
     }
 }

@@ -55,7 +55,7 @@ namespace AlriTia.Proxies
         {
             // Members are reduced to their IDs before the call, so members must not be null. An
             // empty list gives an empty ID list.
-            return Tagging.Instance.CreateWorkspaceObject(caption, objectID, description, members.ConvertAll<long>(member => member.ID), isRestricted, ispublic,false,null,null);
+            return Tagging.Instance.CreateWorkspaceObject(caption, objectID, description, members.ConvertAll<long>(member => member.ID), isRestricted, ispublic,false,null,collaborationToolIDs);
         }
         public static bool RemoveTag(ITag tag)
         {
