@@ -268,5 +268,16 @@ namespace AlriTia.Tests
             TagClass workspace = AlriTia.Proxies.DataProxy.CreateWorkspace("Tools " + Run, Tagging.Instance.CreateTagCategory("Tools " + Run, false), "", new List<IShareWith>(), false, tools, 0);
             Assert.Equal(tools, workspace.CollaborationToolIDs);
         }
+
+        [Fact]
+        public void AttachmentsOfAnItemIncludeTheUsersOwnFile()
+        {
+            var mail = Discussions.Instance.CreateDraft("Report " + Run, "", null, null, null, null, null);
+            long file = QuariVia.Drivers.FilesManager.Instance.AddLocalFile("/tmp/report " + Run + ".txt", 0);
+            QuariVia.DataEngine.Instance.ModifyRow("documents", new Dictionary<string, object> { { "parentid", mail.ID } }, "[id]=" + file);
+
+            var provider = new AlriTia.Proxies.QuameLiaCoreDataProvider(null, null, mail);
+            Assert.Equal(file, Convert.ToInt64(Assert.Single(provider.GetOutlookItemAttachements(mail.ID).Rows.Cast<System.Data.DataRow>())["id"]));
+        }
     }
 }
