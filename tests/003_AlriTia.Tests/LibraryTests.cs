@@ -99,6 +99,12 @@ namespace AlriTia.Tests
         }
 
         [Fact]
+        public void ConversationItemWithoutRecipientsListsNone()
+        {
+            Assert.Empty(new AlriTia.SideBar.ContentSidebar.FeedStrategies.ConversationItemBase(1, 1, "note", 42, 7, DateTime.Now).Recipients);
+        }
+
+        [Fact]
         public void DataCollectionKeepsItsFilteredRowsOnRefreshAndCachesItemsById()
         {
             var table = new System.Data.DataTable();

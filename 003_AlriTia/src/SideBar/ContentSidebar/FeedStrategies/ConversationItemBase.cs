@@ -96,15 +96,15 @@ namespace AlriTia.SideBar.ContentSidebar.FeedStrategies
         public List<ContactClass> Recipients {
             get {
                 // Recipients are resolved once, on first read, and cached; a later change to
-                // RecipientsString is not picked up. RecipientsString must be set before this is
-                // read.
+                // RecipientsString is not picked up. An empty or unset RecipientsString gives an
+                // empty list.
                 if (this.recipients == null) {
                     recipients = new List<ContactClass>();
-                    string[] list = RecipientsString.Split(new [] {','});
+                    string[] list = (RecipientsString ?? "").Split(new [] {','}, System.StringSplitOptions.RemoveEmptyEntries);
                     foreach (string R in list)
                     {
-                        // Every comma-separated entry must be a whole number, since
-                        // Convert.ToInt64 throws on anything else, including an empty entry.
+                        // Empty entries are skipped; every other comma-separated entry must be a
+                        // whole number, since Convert.ToInt64 throws on anything else.
                         long RecipientID = System.Convert.ToInt64(R);
                         ContactClass Recipient = ElementsFactory.Instance.GenerateContact(RecipientID);
                         // Ids the factory cannot resolve are skipped, so the list can be shorter
