@@ -216,6 +216,20 @@ namespace AlriTia.Tests
         }
 
         [Fact]
+        public void ReusedRecipientsButtonRunsOnlyTheHandlerRegisteredAfterItsReset()
+        {
+            int first = 0, second = 0;
+            using (var button = new AlriTia.SimpleControls.Buttons.ExShowRecipientsEmailOver())
+            {
+                button.RegisterToClick((s, e) => first++);
+                button.ResetEvents();
+                button.RegisterToClick((s, e) => second++);
+                button.PerformClick();
+            }
+            Assert.Equal(new[] { 0, 1 }, new[] { first, second });
+        }
+
+        [Fact]
         public void RemoveAllTakesTheRemovedRowsOffTheListBox()
         {
             using (var list = new AlriTia.Windows.Parts.StringsListBox())

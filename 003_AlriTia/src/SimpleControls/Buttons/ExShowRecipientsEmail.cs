@@ -36,9 +36,10 @@ namespace AlriTia.SimpleControls.Buttons
 
         /// <summary>
         /// Each call adds another handler. Registering the same handler twice makes it run twice
-        /// per click.
+        /// per click. The Over subclass overrides it so the handler goes through its single-slot
+        /// proxy.
         /// </summary>
-        public void RegisterToClick(System.EventHandler handler)
+        public virtual void RegisterToClick(System.EventHandler handler)
         {
             this.Click += handler;
         }

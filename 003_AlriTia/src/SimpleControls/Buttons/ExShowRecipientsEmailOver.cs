@@ -113,6 +113,11 @@ namespace AlriTia.SimpleControls.Buttons
 			}
 		}
 
+		public override void RegisterToClick(EventHandler handler)
+		{
+			Click += handler;
+		}
+
 		public new event MouseEventHandler MouseClick
 		{
 			add
