@@ -242,6 +242,20 @@ namespace AlriTia.Tests
         }
 
         [Fact]
+        public void TeamHabitsFollowTheBoxesCheckedAfterTheyWereFirstRead()
+        {
+            using (var page = new AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts.EngageTeamHabits())
+            {
+                Ui.Field<System.Windows.Forms.CheckBox>(page, "checkboxOutlook").Checked = true;
+                Assert.False(page.Habits.SendWorkspaces);
+                Ui.Field<System.Windows.Forms.CheckBox>(page, "checkboxSendWorkspaces").Checked = true;
+                Assert.True(page.Habits.SendWorkspaces);
+                Ui.Field<System.Windows.Forms.CheckBox>(page, "checkBoxWorkspacePublic").Checked = true;
+                Assert.True(page.Habits.WorkspacesPublicByDefault);
+            }
+        }
+
+        [Fact]
         public void OutlookPreferencesKeepTheStoredFollowedOnlyChoiceWhenSaved()
         {
             var config = Configuration.Instance;

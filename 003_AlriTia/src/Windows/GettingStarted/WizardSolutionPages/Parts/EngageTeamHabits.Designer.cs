@@ -129,6 +129,7 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts
       this.checkBoxWorkspacePublic.TabIndex = 24;
       this.checkBoxWorkspacePublic.Text = "I want my workspaces public by default";
       this.checkBoxWorkspacePublic.UseVisualStyleBackColor = true;
+      this.checkBoxWorkspacePublic.CheckedChanged += new System.EventHandler(this.checkboxes_CheckedChanged);
       // 
       // EngageTeamHabits
       // 

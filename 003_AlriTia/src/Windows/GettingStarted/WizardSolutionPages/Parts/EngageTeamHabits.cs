@@ -88,7 +88,7 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts
       get
       {
         // While invalid, this is rebuilt on every read. Once valid, the same object is returned
-        // until Valid turns false.
+        // until a checkbox or the folder changes.
         if (habits == null || !valid)
           habits = new UserHabits
                      {
@@ -117,6 +117,7 @@ namespace AlriTia.Windows.GettingStarted.WizardSolutionPages.Parts
     {
       // The Windows option counts only once a folder has been chosen. The public option never
       // affects validity.
+      habits = null;
       Valid = checkboxOutlook.Checked || (checkboxWindows.Checked && !string.IsNullOrEmpty(localLocation)) || checkboxSendWorkspaces.Checked || checkboxGetWorkspaces.Checked || checkBoxWorkspacesTeam.Checked;
       linkLocationLocal.Enabled = checkboxWindows.Checked;
       checkBoxWorkspacePublic.Enabled = checkboxSendWorkspaces.Checked;
