@@ -89,6 +89,18 @@ namespace AlriTia.Tests
             }
         }
 
+        [Fact]
+        public void DualModeButtonReleasesItsGrayedImagesWhenResized()
+        {
+            using (var button = new ExDualModeButton { ImageNormal1 = new Bitmap(8, 8), ImageNormal2 = new Bitmap(8, 8) })
+            {
+                var grayed = new[] { "Disabled1", "Disabled2" }.Select(s => Ui.Field<Image>(Ui.Field<ExVisualState>(button, s).Background, "image")).ToList();
+                button.Size = new Size(30, 30);
+                Assert.All(grayed, image => Assert.Throws<ArgumentException>(() => image.Width));
+                Assert.Equal(8, button.ImageNormal1.Width);
+            }
+        }
+
         class RowsCollection : AlriTia.Controls.Complex.ActionsItems.DataContentItemsCollection<AlriTia.SideBar.ContentSidebar.FeedStrategies.ConversationItemBase>
         {
             protected override AlriTia.Controls.Complex.ActionsItems.DataContentItem<AlriTia.SideBar.ContentSidebar.FeedStrategies.ConversationItemBase> GenerateItem(long ID, System.Data.DataRow row)

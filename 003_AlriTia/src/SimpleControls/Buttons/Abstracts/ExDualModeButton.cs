@@ -352,6 +352,10 @@ namespace AlriTia.SimpleControls.Buttons.Abstracts
             // Skipped while disposing, at zero size or while init is suspended; a later EndInit,
             // resize or image change builds the states.
             if (IsDisposed || Disposing || Size.IsEmpty || suspandInit) return;
+            // The grayed copies made by the last Init are the button's own and are released; the
+            // other states wrap the image fields, which stay in use.
+            if (Disabled1 != null && imageDisabled1 == null) Disabled1.Dispose();
+            if (Disabled2 != null && imageDisabled2 == null) Disabled2.Dispose();
             Normal = Normal1 = new ExVisualState(FactoryBackgrounds.SimpleImage(imageNormal1));
             Over = Over1 = new ExVisualState(FactoryBackgrounds.SimpleImage(imageOver1));
             Down = Down1 = new ExVisualState(FactoryBackgrounds.SimpleImage(imageDown1));
