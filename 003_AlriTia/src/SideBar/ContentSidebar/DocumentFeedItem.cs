@@ -228,8 +228,10 @@ namespace AlriTia.SideBar.ContentSidebar
                 Debug.WriteLine("Allavel UI: AfterDocumentOpened returned with matching documentId. (id = " + documentId + ")");
                 downloading = false;
                 opening = false;
-                UpdateSubjectControl();
             }
+            // Outside the lock: it may wait on the UI thread through Invoke, whose click handler
+            // takes the same lock.
+            UpdateSubjectControl();
         }
 
         /// <summary>
