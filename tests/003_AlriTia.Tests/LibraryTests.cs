@@ -228,17 +228,23 @@ namespace AlriTia.Tests
         }
 
         [Fact]
-        public void ReusedRecipientsButtonRunsOnlyTheHandlerRegisteredAfterItsReset()
+        public void ReusedOverButtonsRunOnlyTheHandlerRegisteredAfterTheirReset()
         {
-            int first = 0, second = 0;
-            using (var button = new AlriTia.SimpleControls.Buttons.ExShowRecipientsEmailOver())
+            foreach (string name in new[] { "ExShowRecipientsEmailOver", "ExBookmarkOver", "ExSaveOver", "ExDeleteOver", "ExDeleteSmallOver",
+                "ExShowRecipientsOver", "ExShowOriginalMessageButtonOver" })
             {
-                button.RegisterToClick((s, e) => first++);
-                button.ResetEvents();
-                button.RegisterToClick((s, e) => second++);
-                button.PerformClick();
+                int first = 0, second = 0;
+                Type type = typeof(ExBase).Assembly.GetType("AlriTia.SimpleControls.Buttons." + name, true);
+                var register = type.GetMethod("RegisterToClick");
+                using (var button = (ExBase)Activator.CreateInstance(type, true))
+                {
+                    register.Invoke(button, new object[] { (EventHandler)((s, e) => first++) });
+                    ((AlriTia.Controls.Wall.Tech.IComeToLife)button).ResetEvents();
+                    register.Invoke(button, new object[] { (EventHandler)((s, e) => second++) });
+                    button.PerformClick();
+                }
+                Assert.True(first == 0 && second == 1, name);
             }
-            Assert.Equal(new[] { 0, 1 }, new[] { first, second });
         }
 
         [Fact]

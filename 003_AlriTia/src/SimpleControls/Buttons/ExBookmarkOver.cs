@@ -37,6 +37,11 @@ namespace AlriTia.SimpleControls.Buttons
             get { return this; }
         }
 
+        public override void RegisterToClick(EventHandler handler)
+        {
+            Click += handler;
+        }
+
 
         /// <summary>
         /// Detaches the current Click handler, then notifies listeners; the other proxied events
@@ -64,8 +69,7 @@ namespace AlriTia.SimpleControls.Buttons
         /// <summary>
         /// Each event holds at most one handler: adding replaces the previous one instead of
         /// chaining, and removing clears it whatever delegate is passed. Removing a null proxy from
-        /// base does nothing. Handlers added through RegisterToClick bind to the base Click
-        /// directly and are not cleared by ResetEvents.
+        /// base does nothing. RegisterToClick goes through this single slot too.
         /// </summary>
         public new event EventHandler Click
         {

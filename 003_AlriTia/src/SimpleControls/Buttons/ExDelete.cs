@@ -29,7 +29,7 @@ namespace AlriTia.SimpleControls.Buttons
             Current = Normal;
         }
 
-        public void RegisterToClick(EventHandler handler)
+        public virtual void RegisterToClick(EventHandler handler)
         {
             Click += handler;            
         }

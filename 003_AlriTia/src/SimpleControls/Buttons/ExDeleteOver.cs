@@ -105,6 +105,11 @@ namespace AlriTia.SimpleControls.Buttons
                 this.ClickProxy = null;
             }
         }
+
+        public override void RegisterToClick(EventHandler handler)
+        {
+            Click += handler;
+        }
         /// <summary>
         /// The same one-handler rule as Click applies to this and the events below.
         /// </summary>

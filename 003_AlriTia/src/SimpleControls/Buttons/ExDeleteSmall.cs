@@ -30,7 +30,7 @@ namespace AlriTia.SimpleControls.Buttons
         /// This adds to the Click event, so repeated calls stack handlers and each one runs on a
         /// click.
         /// </summary>
-        public void RegisterToClick(EventHandler handler)
+        public virtual void RegisterToClick(EventHandler handler)
         {
             Click += handler;            
         }

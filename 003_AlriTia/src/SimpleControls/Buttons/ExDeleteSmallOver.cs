@@ -102,6 +102,11 @@ namespace AlriTia.SimpleControls.Buttons
                 this.ClickProxy = null;
             }
         }
+
+        public override void RegisterToClick(EventHandler handler)
+        {
+            Click += handler;
+        }
         /// <summary>
         /// The same replace-on-add, one-handler rule as Click applies here and to the events below.
         /// </summary>

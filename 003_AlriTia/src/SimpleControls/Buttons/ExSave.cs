@@ -30,7 +30,7 @@ namespace AlriTia.SimpleControls.Buttons
             Current = Normal;
         }
 
-        public void RegisterToClick(System.EventHandler handler)
+        public virtual void RegisterToClick(System.EventHandler handler)
         {
             Click += handler;
         }

@@ -57,7 +57,7 @@ namespace AlriTia.SimpleControls.Buttons
         /// Each proxied event holds at most one handler. Adding replaces the previous handler
         /// instead of chaining, and removing drops the current handler regardless of the value
         /// passed. These hide the base events, so subscribing through a Control or ExSave
-        /// reference, as RegisterToClick does, still chains.
+        /// reference still chains; RegisterToClick is overridden to use the single slot.
         /// </summary>
         public event EventHandler Click
         {
@@ -72,6 +72,11 @@ namespace AlriTia.SimpleControls.Buttons
                 base.Click -= ClickProxy;
                 ClickProxy = null;
             }
+        }
+
+        public override void RegisterToClick(EventHandler handler)
+        {
+            Click += handler;
         }
 
         public event MouseEventHandler MouseClick

@@ -19,10 +19,10 @@ namespace AlriTia.SimpleControls.Buttons
       Current = Normal;
     }
     /// <summary>
-    /// Adds to the Control event directly, so handlers added here stack and are not replaced by the
-    /// single-slot Click that derived classes declare.
+    /// Adds to the Control event directly, so handlers added here stack; the Over subclass
+    /// overrides it so the handler goes through its single-slot Click.
     /// </summary>
-    public void RegisterToClick(EventHandler handler) => Click += handler;
+    public virtual void RegisterToClick(EventHandler handler) => Click += handler;
 
     /// <summary>
     /// Minimum and maximum both at 16x16 pin the size, so layout cannot stretch the image.

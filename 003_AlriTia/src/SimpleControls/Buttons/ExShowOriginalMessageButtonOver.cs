@@ -48,6 +48,12 @@ namespace AlriTia.SimpleControls.Buttons
         ClickProxy = null;
       }
     }
+
+    public override void RegisterToClick(EventHandler handler)
+    {
+      Click += handler;
+    }
+
     EventHandler ClickProxy = null;
 
     /// <summary>

@@ -23,7 +23,7 @@ namespace AlriTia.SimpleControls.Buttons
             Current = Normal;
         }
 
-        public void RegisterToClick(EventHandler handler)
+        public virtual void RegisterToClick(EventHandler handler)
         {
             // Each call adds the handler again, so registering it twice runs it twice per click.
             this.Click += handler;

@@ -77,6 +77,11 @@ namespace AlriTia.SimpleControls.Buttons
             }
         }
 
+        public override void RegisterToClick(EventHandler handler)
+        {
+            Click += handler;
+        }
+
         private MouseEventHandler MouseClickProxy;
         /// <summary>
         /// Same single-handler forwarding as Click, applied to MouseClick; LostFocus, MouseLeave
