@@ -215,7 +215,7 @@ namespace GardaRia.Web.Services.Client {
                 UseDefaultWebProxy = true,
                 ReaderQuotas = XmlDictionaryReaderQuotas.Max,
             };
-            binding.Security.Mode = BasicHttpSecurityMode.None;
+            binding.Security.Mode = servicesHost.Scheme == Uri.UriSchemeHttps ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None;
             binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.None;
             var proxy = GetProxy(servicesHost);
             if (proxy != null)
