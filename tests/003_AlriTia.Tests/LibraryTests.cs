@@ -297,6 +297,39 @@ namespace AlriTia.Tests
         }
 
         [Fact]
+        public void DocumentDroppedOnADirectoryWithTheCopyEffectIsCopiedThere()
+        {
+            string from = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "drop" + Run), to = System.IO.Path.Combine(from, "to");
+            System.IO.Directory.CreateDirectory(to);
+            string file = System.IO.Path.Combine(from, "offer.txt");
+            System.IO.File.WriteAllText(file, "offer");
+            using (var form = new System.Windows.Forms.Form())
+            using (var list = new System.Windows.Forms.ListView())
+            {
+                var explorer = new AlriTia.Controls.Complex.Documents.LiveDoxExplorer { Dock = System.Windows.Forms.DockStyle.Fill };
+                form.Controls.Add(explorer);
+                form.Controls.Add(list);
+                form.Show();
+                var tree = Ui.Field<AlriTia.Controls.Complex.Documents.NavigationTree>(explorer, "navigationTree1").Tree;
+                var node = new AlriTia.Controls.Complex.Documents.NavigationTree.DirectoryNode(to, 0);
+                tree.Nodes.Insert(0, node);
+                list.Items.Add(new System.Windows.Forms.ListViewItem("offer.txt") { Tag = new ThinDocumentClass(0, 0, "offer.txt", null, 0, null, DateTime.Now, file, 0, "", 0) });
+                list.Items[0].Selected = true;
+                System.Windows.Forms.Application.DoEvents();
+
+                Point at = tree.PointToScreen(new Point(node.Bounds.X + 2, node.Bounds.Y + node.Bounds.Height / 2));
+                var drop = new System.Windows.Forms.DragEventArgs(new System.Windows.Forms.DataObject(list.SelectedItems), 9, at.X, at.Y,
+                    System.Windows.Forms.DragDropEffects.Copy | System.Windows.Forms.DragDropEffects.Move, System.Windows.Forms.DragDropEffects.Copy);
+                typeof(AlriTia.Controls.Complex.Documents.LiveDoxExplorer).GetMethod("navigationTree1_TreeDragDrop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(explorer, new object[] { tree, drop });
+
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(to, "offer.txt")));
+                Assert.True(System.IO.File.Exists(file));
+            }
+            System.IO.Directory.Delete(from, true);
+        }
+
+        [Fact]
         public void NewWorkspaceAndContactBuffersCommittedTwiceAreStoredOnceWithTheirSettings()
         {
             long category = Tagging.Instance.CreateTagCategory("Buffers " + Run, false);

@@ -285,8 +285,9 @@ namespace AlriTia.Controls.Complex.Documents {
                 if (document != null) docs.Add(document);
             }
 
-            // Workspace nodes tag each document and directory nodes call MoveToFolder on each.
-            // This happens whatever effect DragOver showed. Any other node type does nothing.
+            // Workspace nodes tag each document. Directory nodes copy each file there when DragOver
+            // showed Copy (Ctrl held) and call MoveToFolder on each otherwise. Any other node type
+            // does nothing.
             if (item is NavigationTree.WorkspaceNode) {
                 var node  = (NavigationTree.WorkspaceNode) item;
                 var workspace = node.Workspace as ITag;
@@ -301,7 +302,8 @@ namespace AlriTia.Controls.Complex.Documents {
                 var node = (NavigationTree.DirectoryNode) item;
                 var path = node.Path;
                 foreach (var doc in docs) { 
-                    doc.MoveToFolder(path);
+                    if (e.Effect != DragDropEffects.Copy) doc.MoveToFolder(path);
+                    else if (System.IO.File.Exists(doc.Location)) System.IO.File.Copy(doc.Location, System.IO.Path.Combine(path, System.IO.Path.GetFileName(doc.Location)));
                 }
             } else {
 
