@@ -330,6 +330,19 @@ namespace AlriTia.Tests
         }
 
         [Fact]
+        public void FolderStripShowsTheWorkspaceItIsGivenWhenThereIsNoOutlookFolder()
+        {
+            long category = Tagging.Instance.CreateTagCategory("Strip " + Run, false);
+            TagClass workspace = Tagging.Instance.CreateWorkspace("Strip space " + Run, category);
+            using (var strip = new AlriTia.Controls.Folder_Strip.FolderStrip())
+            {
+                strip.SetUIFacade(new UIFacade());
+                strip.InitWorkspace(category, workspace.ID);
+                Assert.Equal("Open Strip space " + Run + " online", Ui.Field<System.Windows.Forms.LinkLabel>(strip, "lnkWebPage").Text);
+            }
+        }
+
+        [Fact]
         public void NewWorkspaceAndContactBuffersCommittedTwiceAreStoredOnceWithTheirSettings()
         {
             long category = Tagging.Instance.CreateTagCategory("Buffers " + Run, false);

@@ -291,9 +291,9 @@ namespace AlriTia.Controls.Folder_Strip
             System.Diagnostics.Debug.WriteLine("ObjectID=" + _ObjectID + " Workspace=" + _WorkspaceID + " OutlookID=" + _OutlookID);
 
             OutlookID = _OutlookID;
-            // The workspace id argument is always replaced by the stateid that syncobj holds for
-            // OutlookID (extid match), so callers' own ids only count through this lookup.
-            long id = GetWorkspaceId;
+            // With an OutlookID the workspace id argument is replaced by the stateid that syncobj
+            // holds for it (extid match); with OutlookID 0 the caller's own id is kept.
+            long id = _OutlookID != 0 ? GetWorkspaceId : _WorkspaceID;
             _WorkspaceID = id;
             // Cached count and tag belong to the previous id and must be dropped before the new id
             // is used.
