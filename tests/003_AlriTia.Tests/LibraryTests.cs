@@ -343,6 +343,23 @@ namespace AlriTia.Tests
         }
 
         [Fact]
+        public void FolderStripConnectingAnOutlookFolderMakesTheFoldersWorkspaceAndTagsIt()
+        {
+            long msoId = QuariVia.DataEngine.Instance.GenerateID();
+            QuariVia.DataEngine.Instance.ExecuteSQL("INSERT INTO syncobj (id, extid, name) VALUES (@id, @extid, @name)",
+                new Dictionary<string, object> { { "@id", QuariVia.DataEngine.Instance.GenerateID() }, { "@extid", msoId }, { "@name", "Inbox " + Run } });
+            TagClass chosen = Tagging.Instance.CreateTagObject("Chosen " + Run, Tagging.Instance.CreateTagCategory("Connect " + Run, false), false, "", "", null);
+            using (var strip = new AlriTia.Controls.Folder_Strip.FolderStrip())
+            {
+                strip.Refresh(0, 0, 0, 0, msoId);
+                typeof(AlriTia.Controls.Folder_Strip.FolderStrip).GetMethod("OnTagSelected", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(strip, new object[] { null, new More.Generics.EventArgs<List<ITag>>(new List<ITag> { chosen }) });
+            }
+            ITag folder = Tagging.Instance.GetTags(TaggingScope.All).Single(t => t.Caption == "Inbox " + Run);
+            Assert.Contains(Tagging.Instance.GetTagsOf(folder.ID, 0), t => t.ID == chosen.ID);
+        }
+
+        [Fact]
         public void NewWorkspaceAndContactBuffersCommittedTwiceAreStoredOnceWithTheirSettings()
         {
             long category = Tagging.Instance.CreateTagCategory("Buffers " + Run, false);

@@ -332,26 +332,26 @@ namespace QuariVia.Assistants
         }
 
         /// <summary>
-        /// Makes the Outlook folder (syncobj row outlookID) a workspace when create is set: a workspace
+        /// Makes the Outlook folder (syncobj extid outlookID) a workspace when create is set: a workspace
         /// named after the folder is created and syncobj.stateid points at it. Without create the folder
         /// is made discrete again (unlinked from its workspace).
         /// </summary>
         public void SetWorkspaceTemplate(long outlookID, int h1, int h2, bool create)
         {
-            long current = DataEngine.Instance.ExecuteScalar<long>("SELECT stateid FROM syncobj WHERE id = " + outlookID + " LIMIT 1");
+            long current = DataEngine.Instance.ExecuteScalar<long>("SELECT stateid FROM syncobj WHERE extid = " + outlookID + " LIMIT 1");
             if (!create) { if (current > 0) RemoveConnectedWorkspace(outlookID, h1, h2, current); return; }
-            string name = DataEngine.Instance.ExecuteScalar<string>("SELECT caption FROM syncobj WHERE id = " + outlookID + " LIMIT 1");
-            if (string.IsNullOrEmpty(name)) name = DataEngine.Instance.ExecuteScalar<string>("SELECT name FROM syncobj WHERE id = " + outlookID + " LIMIT 1");
+            string name = DataEngine.Instance.ExecuteScalar<string>("SELECT caption FROM syncobj WHERE extid = " + outlookID + " LIMIT 1");
+            if (string.IsNullOrEmpty(name)) name = DataEngine.Instance.ExecuteScalar<string>("SELECT name FROM syncobj WHERE extid = " + outlookID + " LIMIT 1");
             var ws = Tagging.Instance.CreateWorkspaceObject(string.IsNullOrEmpty(name) ? "Workspace" : name, (long)SystemObjects.DocumentsWorkspaces, "", null, false);
             DataEngine.Instance.ModifyRow("tags", new Dictionary<string, object> { { "extid", outlookID } }, "[id]=" + ws.ID);
-            DataEngine.Instance.ModifyRow("syncobj", new Dictionary<string, object> { { "stateid", ws.ID } }, "[id]=" + outlookID);
+            DataEngine.Instance.ModifyRow("syncobj", new Dictionary<string, object> { { "stateid", ws.ID } }, "[extid]=" + outlookID);
             NerveCenter.Instance.FireElementUpdated(ws, DataUpdateType.Existence);
         }
 
         /// <summary>Disconnects the Outlook folder from its workspace.</summary>
         public void RemoveConnectedWorkspace(long outlookID, int h1, int h2, long workspaceID)
         {
-            DataEngine.Instance.ModifyRow("syncobj", new Dictionary<string, object> { { "stateid", 0 } }, "[id]=" + outlookID);
+            DataEngine.Instance.ModifyRow("syncobj", new Dictionary<string, object> { { "stateid", 0 } }, "[extid]=" + outlookID);
             RemoveOutlookConnectedWorkspace(workspaceID);
         }
 

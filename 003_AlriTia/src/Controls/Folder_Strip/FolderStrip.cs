@@ -535,7 +535,7 @@ namespace AlriTia.Controls.Folder_Strip
                     QuariVia.Assistants.General.Instance.SetWorkspaceTemplate(this.OutlookID, H1, H2, !this.ConnectedWorkspace);
                     // Reads back the workspace just created for this folder; if it is still 0,
                     // nothing is tagged below.
-                    WorkspaceID = QuariVia.DataEngine.Instance.ExecuteScalar<long>("Select stateid from syncobj where id = " + OutlookID);
+                    WorkspaceID = QuariVia.DataEngine.Instance.ExecuteScalar<long>("Select stateid from syncobj where extid = " + OutlookID);
                 }
                 if (WorkspaceID > 0)
                 {
