@@ -360,6 +360,25 @@ namespace AlriTia.Tests
         }
 
         [Fact]
+        public void NavigationTreeFindsAWorkspaceShownUnderTwoCategoriesUnderItsOwnCategory()
+        {
+            long own = Tagging.Instance.CreateTagCategory("Own " + Run, false), other = Tagging.Instance.CreateTagCategory("Other " + Run, false);
+            TagClass workspace = Tagging.Instance.CreateWorkspace("Twice " + Run, own);
+            Tagging.Instance.CreateWorkspace("Else " + Run, other);
+            using (var tree = new AlriTia.Controls.Complex.Documents.NavigationTree())
+            {
+                tree.ReloadData();
+                var allaVel = Ui.Field<AlriTia.Controls.Complex.Documents.NavigationTree.AllaVelNode>(tree, "_nodeAllaVel");
+                allaVel.LoadFolder();
+                allaVel.Nodes.Find(other.ToString(), false)[0].Nodes.Add(new AlriTia.Controls.Complex.Documents.NavigationTree.WorkspaceNode(workspace));
+
+                var found = tree.FindWorkspace(workspace);
+                Assert.NotNull(found);
+                Assert.Equal(own.ToString(), found.Parent.Name);
+            }
+        }
+
+        [Fact]
         public void NewWorkspaceAndContactBuffersCommittedTwiceAreStoredOnceWithTheirSettings()
         {
             long category = Tagging.Instance.CreateTagCategory("Buffers " + Run, false);

@@ -1944,14 +1944,14 @@ namespace AlriTia.Controls.Complex.Documents
             if (nodes.Length == 0) return null;
             else if (nodes.Length == 1) return nodes[0] as WorkspaceNode;
             
-            // Lets calculat the parent caption
-            string targetParentCaption = workspace.ObjectID.ToString();
+            // Category nodes are named by their ID, which is the workspace's ObjectID
+            string targetParentName = workspace.ObjectID.ToString();
 
             foreach(var node in nodes)
             {
-                // The first match whose parent Text equals the ObjectID string wins. If none
+                // The first match whose parent Name equals the ObjectID string wins. If none
                 // matches, the result is null.
-                if (node.Parent.Text.Equals(targetParentCaption)) return node as WorkspaceNode;
+                if (node.Parent.Name.Equals(targetParentName)) return node as WorkspaceNode;
             }
 
             return null;
