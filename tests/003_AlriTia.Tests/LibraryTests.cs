@@ -379,6 +379,21 @@ namespace AlriTia.Tests
         }
 
         [Fact]
+        public void CustomListFilterPassesTheClickedListOnAsTheFilterValue()
+        {
+            var clients = new CategoryClass(5, "Clients " + Run);
+            using (var filter = new AlriTia.Controls.Wall.Filters.CustomFilters.WallCustomListFilterControl())
+            {
+                IData chosen = null;
+                filter.SelectedFilterValueChanged += (s, e) => chosen = e.FilterValue;
+                filter.LoadList(new List<IData> { clients });
+                var item = Ui.Field<AlriTia.Controls.Complex.NiceTree4>(filter, "niceTree").FindTreeItem(5);
+                item.OnClick(item, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0));
+                Assert.Same(clients, chosen);
+            }
+        }
+
+        [Fact]
         public void NewWorkspaceAndContactBuffersCommittedTwiceAreStoredOnceWithTheirSettings()
         {
             long category = Tagging.Instance.CreateTagCategory("Buffers " + Run, false);

@@ -70,8 +70,8 @@ namespace AlriTia.Controls.Wall.Filters.CustomFilters {
         }
 
         private void treeItem_Click(object sender, AlriTia.Controls.Complex.NiceTree4.NiceTreeItemEventArgs e) {
-            // Items whose Tag is not an ITag hide the Clear link and send a null filter value.
-            var tag = e.Item.Tag as QuariVia.Data.ITag;
+            // Items whose Tag is not an IData hide the Clear link and send a null filter value.
+            var tag = e.Item.Tag as QuariVia.Data.IData;
             linkClear.Visible = tag != null;
             FireSelectedFilterValueChanged(tag);
         }
