@@ -394,6 +394,26 @@ namespace AlriTia.Tests
         }
 
         [Fact]
+        public void BoardItemSplitterDraggedOverTwoMovesResizesByThePointersTravel()
+        {
+            using (var above = new System.Windows.Forms.Control { Height = 200 })
+            using (var item = new AlriTia.Controls.Indi.SizingContainer.BoardItemContainer { ControlAbove = above, Height = 100 })
+            {
+                var splitter = Ui.Field<System.Windows.Forms.Control>(item, "splitter");
+                Action<string, int> mouse = (name, y) => typeof(System.Windows.Forms.Control).GetMethod(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(splitter, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 5, y, 0) });
+                mouse("OnMouseDown", 2);
+                // The pointer goes 10 down twice; the splitter follows it, so each move is 12 in its coordinates.
+                mouse("OnMouseMove", 12);
+                mouse("OnMouseMove", 12);
+                mouse("OnMouseUp", 12);
+                Assert.Equal(80, item.Height);
+                item.MoveControlY(-5);
+                Assert.Equal(85, item.Height);
+            }
+        }
+
+        [Fact]
         public void NewWorkspaceAndContactBuffersCommittedTwiceAreStoredOnceWithTheirSettings()
         {
             long category = Tagging.Instance.CreateTagCategory("Buffers " + Run, false);

@@ -54,11 +54,12 @@ namespace AlriTia.Controls.Indi.SizingContainer {
                 if (resizeArgs.Cancel) return;
             }
             SlaveControl.Height -= delta;
-            // Later moves are measured from the top edge, not from the press point.
-            y0 = 0;
         }
         private void Splitter_MouseUp(object sender, MouseEventArgs e) {
             Capture = false;
+            // The splitter moves with the pointer, so during a drag moves are measured from the
+            // press point; after it, MoveControlY's callers pass steps measured from the top edge.
+            y0 = 0;
         }
         private void Splitter_MouseDown(object sender, MouseEventArgs e) {
             // With moving off, the mouse is never captured, so MouseMove never resizes.
