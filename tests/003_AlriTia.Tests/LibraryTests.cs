@@ -414,6 +414,24 @@ namespace AlriTia.Tests
         }
 
         [Fact]
+        public void FloatTextBoxRepaintsAPartThatDoesNotStartAtItsOrigin()
+        {
+            using (var box = new AlriTia.Controls.Complex.FloatControls.ExTextBoxFloat { Size = new Size(100, 40) })
+            using (var bitmap = new Bitmap(100, 40))
+            using (var g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.Red);
+                var part = new Rectangle(50, 10, 50, 30);
+                g.SetClip(part);
+                typeof(System.Windows.Forms.Control).GetMethod("OnPaint", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(box, new object[] { new System.Windows.Forms.PaintEventArgs(g, part) });
+                Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(75, 25).ToArgb());
+                Assert.Equal(Color.Silver.ToArgb(), bitmap.GetPixel(99, 25).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(25, 25).ToArgb());
+            }
+        }
+
+        [Fact]
         public void NewWorkspaceAndContactBuffersCommittedTwiceAreStoredOnceWithTheirSettings()
         {
             long category = Tagging.Instance.CreateTagCategory("Buffers " + Run, false);

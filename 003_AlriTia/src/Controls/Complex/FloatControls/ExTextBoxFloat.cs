@@ -46,8 +46,9 @@ public partial class ExTextBoxFloat : Control, IDialogPaneProxy
     {
         base.OnPaint(pe);
         pe.Graphics.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
-        var clip = pe.ClipRectangle;
-        // A Bitmap cannot have zero width or height, so empty clips are skipped.
+        // The whole control is drawn at its origin; the Graphics' clip limits what the blit changes.
+        var clip = ClientRectangle;
+        // A Bitmap cannot have zero width or height, so an empty control is skipped.
         if (clip.Width < 1 || clip.Height < 1) return;
         Buffer.Dispose();
         Buffer = new Bitmap(clip.Width, clip.Height);
