@@ -21,7 +21,7 @@ namespace AlriTia.Controls.Complex.FloatControls;
 public partial class ExTextBoxFloat : Control, IDialogPaneProxy
 {
     [DllImport("user32.dll", EntryPoint = "mouse_event", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
-    public static extern void mouse_event(long dwFlags, long dx, long dy, long cButtons, long dwExtraInfo);
+    public static extern void mouse_event(uint dwFlags, uint dx, uint dy, uint cButtons, nuint dwExtraInfo);
 
     private const int MOUSEEVENTF_LEFTDOWN = 0x02;
     private const int MOUSEEVENTF_LEFTUP = 0x04;
