@@ -19,7 +19,7 @@ namespace AlriTia.Controls.Simple.Buttons
 		public ExImperaLogoDropDown()
 		{
 			InitializeComponent();
-			Normal = new ExVisualState(FactoryBackgrounds.SimpleImage(More.GetImage("GardaRiaLogo_DropDown_Down.png")));
+			Normal = new ExVisualState(FactoryBackgrounds.SimpleImage(More.GetImage("GardaRiaLogo_DropDown.png")));
 			Over = new ExVisualState(FactoryBackgrounds.SimpleImage(More.GetImage("GardaRiaLogo_DropDown_Over.png")));
 			Down = new ExVisualState(FactoryBackgrounds.SimpleImage(More.GetImage("GardaRiaLogo_DropDown_Down.png")));
 			Current = Normal;
