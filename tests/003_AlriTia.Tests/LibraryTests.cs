@@ -414,21 +414,31 @@ namespace AlriTia.Tests
         }
 
         [Fact]
-        public void FloatTextBoxRepaintsAPartThatDoesNotStartAtItsOrigin()
+        public void FloatTextBoxAndDropPanelRepaintAPartThatDoesNotStartAtTheirOrigin()
         {
-            using (var box = new AlriTia.Controls.Complex.FloatControls.ExTextBoxFloat { Size = new Size(100, 40) })
-            using (var bitmap = new Bitmap(100, 40))
-            using (var g = Graphics.FromImage(bitmap))
+            // Paints the control onto a red bitmap of its size, with the clip set to the part.
+            Func<System.Windows.Forms.Control, Rectangle, Bitmap> paintPart = (control, part) =>
             {
-                g.Clear(Color.Red);
-                var part = new Rectangle(50, 10, 50, 30);
-                g.SetClip(part);
-                typeof(System.Windows.Forms.Control).GetMethod("OnPaint", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(box, new object[] { new System.Windows.Forms.PaintEventArgs(g, part) });
+                var bitmap = new Bitmap(control.Width, control.Height);
+                using (var g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(Color.Red);
+                    g.SetClip(part);
+                    typeof(System.Windows.Forms.Control).GetMethod("OnPaint", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(control, new object[] { new System.Windows.Forms.PaintEventArgs(g, part) });
+                }
+                return bitmap;
+            };
+            using (var box = new AlriTia.Controls.Complex.FloatControls.ExTextBoxFloat { Size = new Size(100, 40) })
+            using (var bitmap = paintPart(box, new Rectangle(50, 10, 50, 30)))
+            {
                 Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(75, 25).ToArgb());
                 Assert.Equal(Color.Silver.ToArgb(), bitmap.GetPixel(99, 25).ToArgb());
                 Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(25, 25).ToArgb());
             }
+            using (var panel = new AlriTia.SideBar.FrontBoard.DragAndDropPanel { Size = new Size(150, 200), BackColor = Color.White })
+            using (var bitmap = paintPart(panel, new Rectangle(75, 100, 75, 100)))
+                Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(145, 190).ToArgb());
         }
 
         [Fact]

@@ -291,16 +291,17 @@ namespace AlriTia.SideBar.FrontBoard
 			// An empty clip would mean a zero-sized Bitmap, which throws.
 			if (pe.Graphics.IsClipEmpty) return;
 
-			using (Bitmap bmp = new Bitmap(pe.ClipRectangle.Width, pe.ClipRectangle.Height))
+			// The whole panel is drawn at its origin; the Graphics' clip limits what the blit changes.
+			using (Bitmap bmp = new Bitmap(ClientRectangle.Width, ClientRectangle.Height))
 			{
 				using (Graphics g = Graphics.FromImage(bmp))
 				{
 					g.Clear(this.BackColor);
 
-					// The frame is inset 10 pixels and ends 40 pixels above the clip bottom. For
-					// example, a 150x200 clip gives a 130x150 frame at (10,10).
-					g.DrawRectangle(Pen, new Rectangle(10, 10, pe.ClipRectangle.Width - 20, pe.ClipRectangle.Height - 50));
-					g.DrawString(Explanation, this.Font, Brushes.DimGray, new RectangleF(14, 14, pe.ClipRectangle.Width - 28, pe.ClipRectangle.Height - 50));
+					// The frame is inset 10 pixels and ends 40 pixels above the panel's bottom. For
+					// example, a 150x200 panel gives a 130x150 frame at (10,10).
+					g.DrawRectangle(Pen, new Rectangle(10, 10, ClientRectangle.Width - 20, ClientRectangle.Height - 50));
+					g.DrawString(Explanation, this.Font, Brushes.DimGray, new RectangleF(14, 14, ClientRectangle.Width - 28, ClientRectangle.Height - 50));
 				}
 
 				pe.Graphics.DrawImage(bmp, 0, 0);
