@@ -61,6 +61,12 @@ namespace QuariVia.Assistants
             return DataEngine.Instance.GenerateDataTable("SELECT * FROM contentitems WHERE (id = " + root + " OR threadid = " + root + ") AND " + Live + " ORDER BY recieved");
         }
 
+        /// <summary>The attachments of every item in the item's thread, whoever added them.</summary>
+        public DataTable GetOutlookItemAttachements(long itemID)
+        {
+            return DataEngine.Instance.GenerateDataTable("SELECT * FROM AllAttachments WHERE " + Live + " AND parentid IN (SELECT id FROM contentitems WHERE id = @id OR threadid = @id OR (threadid > 0 AND threadid = (SELECT threadid FROM contentitems WHERE id = @id)))", P("@id", itemID));
+        }
+
         public DataTable GetOutlookItemAttachementsNoThread(long itemID)
         {
             return DataEngine.Instance.GenerateDataTable("SELECT * FROM AllAttachments WHERE parentid = " + itemID);

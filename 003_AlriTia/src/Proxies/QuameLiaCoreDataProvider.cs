@@ -279,9 +279,7 @@ namespace AlriTia.Proxies
         [Updated("dev", "21/8/2012")]
         private DataTable AttachmentsTable(long itemId)
         {
-            // The attachments of every item in the item's thread, whoever added them.
-            return QuariVia.DataEngine.Instance.GenerateDataTable("SELECT * FROM AllAttachments WHERE (deleted IS NULL OR deleted = 0) AND parentid IN (SELECT id FROM contentitems WHERE id = @id OR threadid = @id OR (threadid > 0 AND threadid = (SELECT threadid FROM contentitems WHERE id = @id)))",
-                new Dictionary<string, object> { { "@id", itemId } });
+            return Explore.Instance.GetOutlookItemAttachements(itemId);
         }
 
         public DataTable GetOutlookItemAttachements(long itemId)
