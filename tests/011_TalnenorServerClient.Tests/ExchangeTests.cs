@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
 using Talnenor.Server.API;
 using Talnenor.Server.Client;
 using Talnenor.Server.Client.Exchange;
@@ -53,6 +55,17 @@ namespace TalnenorServerClient.Tests
             Assert.Equal("Local tag", fixture.ServerRow("IMP_Tags", tagID)[Talnenor.Server.API.Tables.Tags.Fields.Name].ToString());
             Assert.Equal(uid, fixture.ServerRow("IMP_ContentItems", itemID)[Talnenor.Server.API.Tables.ContentItems.Fields.UID].ToString());
             Assert.Equal("Remote tag", SqlHelper.ExecuteScalar<string>("SELECT caption FROM tags WHERE synchid = " + remote));
+        }
+
+        // A binary parameter, which has no literal form, is sent bound to the query ExecuteScalar runs.
+        [Fact]
+        public void ExecuteScalarBindsABinaryParameter()
+        {
+            using (DbCommand command = SqlHelper.CreateCommand("SELECT length(@Data)"))
+            {
+                command.AddParameter("@Data", DbType.Binary).Value = new byte[] { 1, 2, 3 };
+                Assert.Equal(3L, SqlHelper.ExecuteScalar<long>(command));
+            }
         }
 
         // GetExtID maps each external id the server knows to its server ID, for every Item of the server's answer.

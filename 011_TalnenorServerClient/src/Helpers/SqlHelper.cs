@@ -79,11 +79,12 @@ namespace Talnenor.Server.Client.Helpers
             }
             return result;
         }
-        static object CallExecuteScalar(string commandText)
+        static object CallExecuteScalar(DbCommand command)
         {
             if (SuspendCalls)
                 return null;
-            return Service.Svr32.SQlReadField(commandText);
+            // a command with kept (binary and other) parameters goes through ExecuteScalar, which binds them.
+            return (command.Parameters.Count > 0) ? Service.ExecuteScalar(command) : Service.Svr32.SQlReadField(command.CommandText);
         }
         static void CallExecuteNonQuery(string commandText)
         {
@@ -980,15 +981,15 @@ namespace Talnenor.Server.Client.Helpers
             string commandText = Command.CommandText;
             try
             {
-                // The command is sent as text only. Any parameter that could not be turned into a
-                // literal is lost here, because only CommandText is passed on.
+                // Parameters that could not be turned into a literal stay on the query and are
+                // sent with it.
                 using (DbCommand query = RemoveCommandParameters(Command, Inputs))
                 {
                     commandText = query.CommandText;
                     Type returnType = typeof(T);
                     if (returnType.IsArray)
                         throw new NotSupportedException("ExecuteScalar doesn't support array return value, please use ReadBinary instead.");
-                    object ret = CallExecuteScalar(commandText);
+                    object ret = CallExecuteScalar(query);
                     if (ReferenceEquals(ret, null))
                     {
                         if (!Nullable)
