@@ -68,6 +68,19 @@ namespace TalnenorServerClient.Tests
             }
         }
 
+        // A binary parameter is written bound to the command ExecuteNonQuery runs, as UpdateTable writes a blob column.
+        [Fact]
+        public void ExecuteNonQueryBindsABinaryParameter()
+        {
+            long id = 7000000000L + new Random().Next(1, int.MaxValue);
+            using (DbCommand command = SqlHelper.CreateCommand("INSERT INTO [profileimages] ([id], [picture]) VALUES (" + id + ", @Picture)"))
+            {
+                command.AddParameter("@Picture", DbType.Binary).Value = new byte[] { 1, 2, 3 };
+                Assert.True(SqlHelper.ExecuteNonQuery(command));
+            }
+            Assert.Equal(new byte[] { 1, 2, 3 }, SqlHelper.ReadBinary("profileimages", "picture", "[id] = " + id));
+        }
+
         // GetExtID maps each external id the server knows to its server ID, for every Item of the server's answer.
         [Fact]
         public void GetExtIDMapsEachKnownExternalID()

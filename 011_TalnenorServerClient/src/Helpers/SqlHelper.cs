@@ -86,11 +86,12 @@ namespace Talnenor.Server.Client.Helpers
             // a command with kept (binary and other) parameters goes through ExecuteScalar, which binds them.
             return (command.Parameters.Count > 0) ? Service.ExecuteScalar(command) : Service.Svr32.SQlReadField(command.CommandText);
         }
-        static void CallExecuteNonQuery(string commandText)
+        static void CallExecuteNonQuery(DbCommand command)
         {
             if (SuspendCalls)
                 return;
-            Service.Svr32.SQlExecute(commandText);
+            // sends the text alone when no parameter is kept, and binds the kept (binary and other) parameters otherwise.
+            Service.ExecuteNonQuery(command);
         }
         static bool CallInsertRow(string tableName, IDictionary<string, object> args)
         {
@@ -1043,7 +1044,7 @@ namespace Talnenor.Server.Client.Helpers
                     commandText = query.CommandText;
                     // Returns true whenever no exception is thrown, including while calls are
                     // suspended.
-                    CallExecuteNonQuery(commandText);
+                    CallExecuteNonQuery(query);
                     return true;
                 }
             }
