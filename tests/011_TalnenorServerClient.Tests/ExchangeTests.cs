@@ -81,6 +81,29 @@ namespace TalnenorServerClient.Tests
             Assert.Equal(new byte[] { 1, 2, 3 }, SqlHelper.ReadBinary("profileimages", "picture", "[id] = " + id));
         }
 
+        // A server link between two tags this station holds under local ids other than their server ids is written locally.
+        [Fact]
+        public void SyncPassBringsAServerLinkBetweenItemsWithOtherLocalIDs()
+        {
+            fixture.LocalUser();
+            long from = TagsTests.NewLocalTag("Link from"), to = TagsTests.NewLocalTag("Link to");
+            long serverFrom = 9000000000L + new Random().Next(1, int.MaxValue), serverTo = serverFrom + 1;
+            foreach (long[] pair in new[] { new[] { from, serverFrom }, new[] { to, serverTo } })
+            {
+                Assert.True(SqlHelper.UpdateRow("tags", "[id] = " + pair[0], new Dictionary<string, object> { { "synchid", pair[1] }, { "synched", 1 } }));
+                var row = new DataValueCollection(pair[1]);
+                row[Talnenor.Server.API.Tables.Tags.Fields.Name] = "Linked tag";
+                row[Talnenor.Server.API.Tables.Tags.Fields.Category] = SystemCategories.General;
+                fixture.InsertAsOtherStation("IMP_Tags", row.ToString());
+            }
+            fixture.Scalar("INSERT INTO links(id, fromid, toid, type, deleted) VALUES (@p0, @p1, @p2, 0, 0)", serverFrom + 2, serverFrom, serverTo);
+            Talnenor.Server.Client.General.NewID = () => 8000000000L + new Random().Next(1, int.MaxValue);
+            try { SyncPass(); }
+            finally { Talnenor.Server.Client.General.NewID = null; }
+
+            Assert.Equal(1L, SqlHelper.ExecuteScalar<long>("SELECT COUNT(*) FROM links WHERE from_item_id = " + from + " AND to_item_id = " + to));
+        }
+
         // GetExtID maps each external id the server knows to its server ID, for every Item of the server's answer.
         [Fact]
         public void GetExtIDMapsEachKnownExternalID()

@@ -2669,9 +2669,8 @@ namespace Talnenor.Server.Client.Exchange
 					nCommand.CommandText = "SELECT [id] FROM [" + Table + "] WHERE ([id] = " + itemID + " OR [synchid] = " + itemID + ") LIMIT 1";
 
 					long ID = SqlHelper.ExecuteScalar<long>(nCommand, true);
-					// Only a row whose own id matches is cached. A match found through synchid
-					// alone returns null and is queried again next time.
-					if (itemID == ID)
+					// A row found by its own id or by its synchid (a server id) locates the item.
+					if (ID > 0)
 					{
 						this.ExistsCache.Add(itemID, Table);
 						return Table;
