@@ -343,6 +343,21 @@ namespace AlriTia.Tests
         }
 
         [Fact]
+        public void FolderStripUnlinkingTheWorkspaceShowsTheFolderAsUnlinked()
+        {
+            long category = Tagging.Instance.CreateTagCategory("Unlink " + Run, false);
+            TagClass workspace = Tagging.Instance.CreateWorkspace("Unlink space " + Run, category);
+            using (var strip = new AlriTia.Controls.Folder_Strip.FolderStrip())
+            {
+                strip.SetUIFacade(new UIFacade());
+                strip.InitWorkspace(category, workspace.ID);
+                typeof(AlriTia.Controls.Folder_Strip.FolderStrip).GetMethod("exDelete1_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(strip, new object[] { null, EventArgs.Empty });
+                Assert.Equal("Add this folder to Allavel", Ui.Field<System.Windows.Forms.LinkLabel>(strip, "lnkWebPage").Text);
+            }
+        }
+
+        [Fact]
         public void FolderStripConnectingAnOutlookFolderMakesTheFoldersWorkspaceAndTagsIt()
         {
             long msoId = QuariVia.DataEngine.Instance.GenerateID();

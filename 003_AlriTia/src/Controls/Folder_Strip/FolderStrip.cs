@@ -362,8 +362,8 @@ namespace AlriTia.Controls.Folder_Strip
 
                 if (this.WorkspaceID == 0)
                 {
-                    // ConnectedWorkspace is only set in Refresh, so after an unlink here it can
-                    // still be true while WorkspaceID is 0.
+                    // ConnectedWorkspace is set from WorkspaceID in Refresh, which an unlink runs
+                    // too.
                     if (this.ConnectedWorkspace)
                         AlriTia.Proxies.OutlookProxy.CheckAndAlertWorkspaceDegrading(this.WorkspaceID);
                     if (this.MyCollaborationSpaceID == 0)
@@ -415,6 +415,7 @@ namespace AlriTia.Controls.Folder_Strip
             WorkspaceID = 0;
             m_WorkspaceURL = null;
             m_Workspace = null;
+            RefreshMe();
         }
         
         private void SetConnectedWorkspace()
@@ -586,10 +587,10 @@ namespace AlriTia.Controls.Folder_Strip
         private void exDelete1_Click(object sender, EventArgs e)
         {
             RemoveWorkspace();
-            // The strip is not redrawn here; it changes on the next Refresh.
             WorkspaceID = 0;
             m_WorkspaceURL = null;
             m_Workspace = null;
+            RefreshMe();
         }
 
         public void UpdateTagsLine(IData header, List<QuariVia.Data.ITag> line)
