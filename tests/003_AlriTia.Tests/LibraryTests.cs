@@ -358,6 +358,21 @@ namespace AlriTia.Tests
         }
 
         [Fact]
+        public void FolderStripShowsTheAddLinkForAFolderWithoutWorkspaceAfterACategory()
+        {
+            long category = Tagging.Instance.CreateTagCategory("Shown " + Run, false);
+            using (var form = new System.Windows.Forms.Form())
+            using (var strip = new AlriTia.Controls.Folder_Strip.FolderStrip())
+            {
+                form.Controls.Add(strip);
+                form.Show();
+                strip.Refresh(0, 0, 0, category, 0);
+                strip.Refresh(0, 0, 0, 0, 0);
+                Assert.True(Ui.Field<System.Windows.Forms.LinkLabel>(strip, "lnkWebPage").Visible);
+            }
+        }
+
+        [Fact]
         public void FolderStripConnectingAnOutlookFolderMakesTheFoldersWorkspaceAndTagsIt()
         {
             long msoId = QuariVia.DataEngine.Instance.GenerateID();

@@ -181,6 +181,7 @@ namespace AlriTia.Controls.Folder_Strip
         void SetNoWorkspaceUI()
         {
             lnkWebPage.Text = "Add this folder to Allavel";
+            lnkWebPage.Visible = true;
             // Forty pixels right of the link, e.g. link at 39 with width 130 puts the button at
             // 209.
             exDelete1.Location = new System.Drawing.Point(lnkWebPage.Location.X + lnkWebPage.Width + 40, exDelete1.Location.Y);
