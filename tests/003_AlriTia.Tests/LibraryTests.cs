@@ -506,5 +506,18 @@ namespace AlriTia.Tests
             var provider = new AlriTia.Proxies.QuameLiaCoreDataProvider(null, null, mail);
             Assert.Equal(file, Convert.ToInt64(Assert.Single(provider.GetOutlookItemAttachements(mail.ID).Rows.Cast<System.Data.DataRow>())["id"]));
         }
+
+        [Fact]
+        public void DiscussionPanelClosedWithADraftSavedKeepsTheTypedBody()
+        {
+            using (var panel = new AlriTia.Controls.Wall.Controls.WriteDiscussionControl())
+            {
+                Ui.Field<System.Windows.Forms.TextBox>(panel, "subjectField").Text = "Draft " + Run;
+                Ui.Field<AlriTia.SimpleControls.ExTextBox>(panel, "exTextBoxBody").Text = "Body " + Run;
+                Ui.Answer(() => Ui.Click(Ui.Field<System.Windows.Forms.Control>(panel, "cancelButton")), System.Windows.Forms.DialogResult.Yes);
+            }
+            using (var dt = QuariVia.DataEngine.Instance.GenerateDataTable("SELECT details FROM contentitems WHERE stage = 'draft' AND caption = 'Draft " + Run + "'"))
+                Assert.Equal("Body " + Run, Assert.Single(dt.Rows.Cast<System.Data.DataRow>())["details"]);
+        }
     }
 }

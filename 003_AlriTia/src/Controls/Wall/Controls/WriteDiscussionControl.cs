@@ -506,7 +506,7 @@ namespace AlriTia.Controls.Wall.Controls
                     // The holder is null after a Send, so an empty tag list is used instead.
                     List<ITag> tagsSelected = (this.tempTagsHolder != null) ? this.tempTagsHolder.Tags : new List<ITag>(1);
                     List<IShareWith> sharedWithSelected = this.shareWithField.Items.ConvertAll<IShareWith>(hyperSearchItem => hyperSearchItem.TagData as IShareWith).FindAll(shareItem => shareItem != null);
-                    Discussions.Instance.CreateDraft(this.subjectField.Text, null, sharedWithSelected, null, this.attachmentsFileNames.ConvertAll<string>(attachment => attachment.FilePath), tagsSelected, null);
+                    Discussions.Instance.CreateDraft(this.subjectField.Text, this.exTextBoxBody.Text, sharedWithSelected, null, this.attachmentsFileNames.ConvertAll<string>(attachment => attachment.FilePath), tagsSelected, null);
                 }
             }
             return true;
