@@ -122,5 +122,20 @@ namespace Talnenor.Tests
       Assert.False(set.Contains(2));
       Assert.Equal("1,3,5", (string)set);
     }
+
+    // Decimal options keep their points under a comma culture and the text reads back the same.
+    [Fact]
+    public void DecimalOptionsTextRoundTripsUnderACommaCulture()
+    {
+      var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+      System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+      try
+      {
+        OptionsSet<decimal> set = new decimal[] { 2.5m, 1.25m };
+        Assert.Equal("1.25,2.5", (string)set);
+        Assert.Equal(new[] { 1.25m, 2.5m }, ((OptionsSet<decimal>)(string)set).OptionsArray);
+      }
+      finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+    }
   }
 }

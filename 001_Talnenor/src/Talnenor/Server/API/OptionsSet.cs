@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
+using System.Globalization;
 using System.Runtime.Serialization;
 
 namespace Talnenor.Server.API
@@ -207,7 +208,7 @@ namespace Talnenor.Server.API
                     string text;
                     foreach (T item in this.optionsArray)
                     {
-                        text = item.ToString();
+                        text = Convert.ToString(item, CultureInfo.InvariantCulture);
                         if (String.IsNullOrEmpty(text))
                             this.optionsText += Seperetor;
                         else if (typeof(T).IsValueType || (text.IndexOf(Seperetor) < 0))
@@ -633,7 +634,7 @@ namespace Talnenor.Server.API
             {
                 // First tries a type conversion such as "12" → 12. If that fails, falls back to a
                 // direct cast, which succeeds only when T is string or object.
-                Value = (T)Convert.ChangeType(Expr, typeof(T));
+                Value = (T)Convert.ChangeType(Expr, typeof(T), CultureInfo.InvariantCulture);
                 return (true);
             }
             catch (Exception)
