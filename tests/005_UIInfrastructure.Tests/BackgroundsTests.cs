@@ -40,6 +40,17 @@ namespace UIInfrastructure.Tests
             Assert.Equal(0, top.GetPixel(10, 19).A);
         }
 
+        // A picture background holding a shared image (003's StagesControl) leaves it usable after disposal.
+        [Fact]
+        public void PictureBackgroundWithHoldDisposeKeepsTheSharedImage()
+        {
+            var shared = new Bitmap(10, 10);
+            var background = FactoryBackgrounds.BackgroundPicture(shared, FactoryBackgrounds.PictureAlignment.Auto);
+            background.HoldDispose = true;
+            background.Dispose();
+            using (var g = Graphics.FromImage(new Bitmap(20, 20))) g.DrawImage(shared, 0, 0);
+        }
+
         // Welding an indicator onto an icon (003's document list) grows the canvas by the margin.
         [Fact]
         public void WeldImageToImageMakesRoomForTheSecondImage()

@@ -286,11 +286,11 @@ namespace UIInfrastructure.Strategies
         }
         #region Overrides of Background
         /// <summary>
-        /// Releases all resources used by this control.
+        /// Releases all resources used by this control, except the image when HoldDispose is set.
         /// </summary>
         public override void Dispose()
         {
-            if (image != null) image.Dispose();
+            if (image != null && !HoldDispose) image.Dispose();
         }
         #endregion
     }
