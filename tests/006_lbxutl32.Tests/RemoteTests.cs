@@ -121,6 +121,27 @@ namespace lbxutl32.Tests
             Assert.InRange(sync.Y - screen.Height / 2, -1, 1);
         }
 
+        // A push button's text set from a worker thread, as the sync dialog's buttons allow, changes on the UI thread.
+        [Fact]
+        public void ButtonTextSetFromAWorkerThreadIsSetOnTheUIThread()
+        {
+            Exception error = null;
+            bool check = Control.CheckForIllegalCrossThreadCalls, done = false;
+            using (var button = new lbxutl32.Components.CtrlButton())
+            {
+                Assert.NotEqual(IntPtr.Zero, button.Handle);
+                Control.CheckForIllegalCrossThreadCalls = true;
+                try
+                {
+                    new System.Threading.Thread(() => { try { button.Text = "Stop"; } catch (Exception e) { error = e; } done = true; }).Start();
+                    Assert.True(StoreFixture.Pump(() => done));
+                }
+                finally { Control.CheckForIllegalCrossThreadCalls = check; }
+                Assert.Null(error);
+                Assert.Equal("Stop", button.Text);
+            }
+        }
+
         static System.Reflection.MethodInfo Handler(string name) => typeof(LocalServer32).GetMethod(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
 
         // Manage Workspaces (opened, modal, by the app server's E_MANAGEWORKSPACES): a category added with "Add category"

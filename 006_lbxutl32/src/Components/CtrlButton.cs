@@ -78,6 +78,8 @@ namespace lbxutl32.Components
             get { return base.Text; }
             set
             {
+                // The window text is changed on the UI thread too, not only the repaint.
+                if (InvokeRequired) { Invoke(new MethodInvoker(delegate { Text = value; })); return; }
                 base.Text = value;
                 if (Visible)
                 {
