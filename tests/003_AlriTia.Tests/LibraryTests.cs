@@ -330,7 +330,7 @@ namespace AlriTia.Tests
         }
 
         [Fact]
-        public void FolderStripShowsTheWorkspaceItIsGivenWhenThereIsNoOutlookFolder()
+        public void FolderStripShowsTheWorkspaceItIsGivenWhenThereIsNoOutlookFolderAndTheFolderAsUnlinkedAfterTheUnlink()
         {
             long category = Tagging.Instance.CreateTagCategory("Strip " + Run, false);
             TagClass workspace = Tagging.Instance.CreateWorkspace("Strip space " + Run, category);
@@ -339,18 +339,8 @@ namespace AlriTia.Tests
                 strip.SetUIFacade(new UIFacade());
                 strip.InitWorkspace(category, workspace.ID);
                 Assert.Equal("Open Strip space " + Run + " online", Ui.Field<System.Windows.Forms.LinkLabel>(strip, "lnkWebPage").Text);
-            }
-        }
 
-        [Fact]
-        public void FolderStripUnlinkingTheWorkspaceShowsTheFolderAsUnlinked()
-        {
-            long category = Tagging.Instance.CreateTagCategory("Unlink " + Run, false);
-            TagClass workspace = Tagging.Instance.CreateWorkspace("Unlink space " + Run, category);
-            using (var strip = new AlriTia.Controls.Folder_Strip.FolderStrip())
-            {
-                strip.SetUIFacade(new UIFacade());
-                strip.InitWorkspace(category, workspace.ID);
+                // Unlinking with the delete button shows the folder as unlinked at once.
                 typeof(AlriTia.Controls.Folder_Strip.FolderStrip).GetMethod("exDelete1_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                     .Invoke(strip, new object[] { null, EventArgs.Empty });
                 Assert.Equal("Add this folder to Allavel", Ui.Field<System.Windows.Forms.LinkLabel>(strip, "lnkWebPage").Text);
