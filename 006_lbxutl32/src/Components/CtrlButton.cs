@@ -83,8 +83,8 @@ namespace lbxutl32.Components
                 base.Text = value;
                 if (Visible)
                 {
-                    // Repaints on the UI thread, since the text may be set from another thread.
-                    if (InvokeRequired) Invoke(new MethodInvoker(this.Refresh)); else Refresh();
+                    // Already on the UI thread here, see above.
+                    Refresh();
                 }
             }
         }
